@@ -1,0 +1,9 @@
+//-----------------------------------------------------------------------------------------------
+public class AIKnightAttackDelayState : AIPlayerAttackDelayState
+{
+    //-----------------------------------------------------------------------------------------------
+    public AIKnightAttackDelayState(Player owner)
+        : base(owner)
+    {
+    }
+}

@@ -1,0 +1,9 @@
+//-----------------------------------------------------------------------------------------------
+public class AIKnightDamagedState : AIPlayerDamagedState
+{
+    //-----------------------------------------------------------------------------------------------
+    public AIKnightDamagedState(Player owner)
+        : base(owner)
+    {
+    }
+}

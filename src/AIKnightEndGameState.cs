@@ -1,0 +1,9 @@
+//-----------------------------------------------------------------------------------------------
+public class AIKnightEndGameState : AIPlayerEndGameState
+{
+    //-----------------------------------------------------------------------------------------------
+    public AIKnightEndGameState(Player owner)
+        : base(owner)
+    {
+    }
+}

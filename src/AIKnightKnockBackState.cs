@@ -1,0 +1,9 @@
+//-----------------------------------------------------------------------------------------------
+public class AIKnightKnockBackState : AIPlayerKnockBackState
+{
+    //-----------------------------------------------------------------------------------------------
+    public AIKnightKnockBackState(Player owner)
+        : base(owner)
+    {
+    }
+}

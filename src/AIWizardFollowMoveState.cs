@@ -1,0 +1,44 @@
+using UnityEngine;
+
+/// <summary>
+/// Follow-move state for the AI wizard; the movement itself comes entirely from the base AI player
+/// state.
+/// </summary>
+public class AIWizardFollowMoveState : AIPlayerFollowMoveState
+{
+	/// <summary> The ai wizard root. </summary>
+	protected AIWizard _aiWizardRoot;
+
+	//= Constructors ================================================================================================
+	
+	//---------------------------------------------------------------------
+	/// <summary>
+	/// Initializes a new instance of the class.
+	/// </summary>
+	/// <param name="owner">Owner.</param>
+	public AIWizardFollowMoveState(Player owner) : base(owner)
+	{
+		// Null when the owner object carries no AIWizard component.
+		_aiWizardRoot = _owner.GetComponent<AIWizard>();
+	}
+	
+	//---------------------------------------------------------------------
+	/// <summary>
+	/// Raises the enter event.
+	/// </summary>
+	public override void Enter()
+	{
+		// Call parent's method.
+		base.Enter();
+	}
+
+	//---------------------------------------------------------------------
+	/// <summary>
+	/// Raises the leave event.
+	/// </summary>
+	public override void Leave()
+	{
+		// Call parent's method.
+		base.Leave();
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// The archer uses the base animation event handling unchanged.
+/// </summary>
+public class ArcherAniEventPlayer : ActorAniEventPlayerBase
+{
+    public ArcherAniEventPlayer()
+    {
+    }
+}

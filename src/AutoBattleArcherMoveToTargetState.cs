@@ -1,0 +1,24 @@
+/// <summary>
+/// Shows the hand-held arrow while moving to the target and hides it on leave.
+/// </summary>
+public class AutoBattleArcherMoveToTargetState : AutoBattlePlayerMoveToTargetState
+{
+    protected ArcherBase _archerRoot = null;
+
+    public AutoBattleArcherMoveToTargetState(Player owner) : base(owner)
+    {
+        _archerRoot = _owner.GetComponent<ArcherBase>();
+    }
+
+    public override void Enter()
+    {
+        base.Enter();
+        _archerRoot._AttachedArrow.SetActive(true);
+    }
+
+    public override void Leave()
+    {
+        base.Leave();
+        _archerRoot._AttachedArrow.SetActive(false);
+    }
+}

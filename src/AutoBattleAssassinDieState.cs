@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class AutoBattleAssassinDieState : AutoBattlePlayerDieState
+{
+    public AutoBattleAssassinDieState(Player owner)
+        : base(owner)
+    { }
+}

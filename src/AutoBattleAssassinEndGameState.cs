@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class AutoBattleAssassinEndGameState : AutoBattlePlayerEndGameState
+{
+    public AutoBattleAssassinEndGameState(Player owner)
+        : base(owner)
+    { }
+}

@@ -1,0 +1,4 @@
+public class BlackOrcMinionChaseState : MonsterChaseState {
+    public BlackOrcMinionChaseState(MonsterRootBase owner): base(owner) {
+    }
+}

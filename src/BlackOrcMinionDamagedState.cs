@@ -1,0 +1,7 @@
+/// <summary>
+/// Damaged state for the minion, using the base behaviour.
+/// </summary>
+public class BlackOrcMinionDamagedState : MonsterDamagedState {
+    public BlackOrcMinionDamagedState(MonsterRootBase owner) : base(owner) {
+    }
+}

@@ -1,0 +1,4 @@
+public class BlackOrcMinionIdleState : MonsterIdleState {
+    public BlackOrcMinionIdleState(MonsterRootBase owner): base(owner) {
+    }
+}

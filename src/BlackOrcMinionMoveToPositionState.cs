@@ -1,0 +1,4 @@
+public class BlackOrcMinionMoveToPositionState : MonsterMoveToPositionState {
+    public BlackOrcMinionMoveToPositionState(MonsterRootBase owner): base(owner) {
+    }
+}

@@ -1,0 +1,4 @@
+public class BlackOrcMinionNextActionThinkState : MonsterNextActionThinkState {
+    public BlackOrcMinionNextActionThinkState(MonsterRootBase owner) : base(owner) {
+    }
+}

@@ -1,0 +1,4 @@
+public class BlackOrcMinionPatrolState : MonsterPatrolState {
+    public BlackOrcMinionPatrolState(MonsterRootBase owner): base(owner) {
+    }
+}

@@ -1,0 +1,4 @@
+public class BlackOrcMinionPrepareCombatState : MonsterPrepareCombatState {
+    public BlackOrcMinionPrepareCombatState(MonsterRootBase owner): base(owner) {
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class BlackOrcShamanChaseState : MonsterChaseState
+{
+	public BlackOrcShamanChaseState(MonsterRootBase owner) : base(owner)
+	{
+	}
+}

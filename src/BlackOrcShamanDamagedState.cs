@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// Uses the base damaged behaviour with no changes.
+/// </summary>
+public class BlackOrcShamanDamagedState : MonsterDamagedState
+{
+    public BlackOrcShamanDamagedState(MonsterRootBase owner) :
+        base(owner)
+    {
+    }
+}

@@ -1,0 +1,6 @@
+public class BlackOrcShamanIdleState : MonsterIdleState
+{
+	public BlackOrcShamanIdleState(MonsterRootBase owner) : base(owner)
+	{
+	}
+}

@@ -1,0 +1,6 @@
+public class BlackOrcShamanMoveToPositionState : MonsterMoveToPositionState
+{
+	public BlackOrcShamanMoveToPositionState(MonsterRootBase owner) : base(owner)
+	{
+	}
+}

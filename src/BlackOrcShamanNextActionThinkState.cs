@@ -1,0 +1,6 @@
+public class BlackOrcShamanNextActionThinkState : MonsterNextActionThinkState
+{
+	public BlackOrcShamanNextActionThinkState(MonsterRootBase owner) : base(owner)
+	{
+	}
+}

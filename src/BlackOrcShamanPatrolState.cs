@@ -1,0 +1,6 @@
+public class BlackOrcShamanPatrolState : MonsterPatrolState
+{
+	public BlackOrcShamanPatrolState(MonsterRootBase owner) : base(owner)
+	{
+	}
+}

@@ -1,0 +1,6 @@
+public class BlackOrcShamanPrepareCombatState : MonsterPrepareCombatState
+{
+	public BlackOrcShamanPrepareCombatState(MonsterRootBase owner) : base(owner)
+	{
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+using Constants;
+
+public class BlackOrcShamanRunAwayState : MonsterRunAwayState
+{
+	public BlackOrcShamanRunAwayState(MonsterRootBase owner) : base(owner)
+	{
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class BossRaidAssetBundleLoadState : BossRaidStateBase {
+	public override void Enter()
+	{
+
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class BossRaidResultState : BossRaidStateBase {
+	public override void Enter ()
+	{
+		UIBossRaidResult.Create();
+	}
+}

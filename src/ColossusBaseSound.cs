@@ -1,0 +1,9 @@
+using UnityEngine;
+using Global;
+
+public class ColossusBaseSound
+{
+	public ColossusBaseSound()
+	{
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+
+public class DoActionManager : SingletonGameObjectBase<DoActionManager>
+{
+    public void AddDoAction()
+    {
+        
+    }
+}

@@ -1,0 +1,6 @@
+public class FiregolemChaseState : MonsterChaseState
+{
+	public FiregolemChaseState(MonsterRootBase owner) : base(owner)
+	{
+	}
+}

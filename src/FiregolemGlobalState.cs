@@ -1,0 +1,25 @@
+public class FiregolemGlobalState : MonsterGlobalState
+{
+	public FiregolemGlobalState(MonsterRootBase owner) : base(owner)
+	{
+	}
+	
+	/// <summary>
+	/// Sound animation events are played here and count as handled; every other event goes to the
+	/// base state.
+	/// </summary>
+	public override bool OnMessage(object senderObj, BaseEvent evt)
+	{
+		bool flag = false;
+		if (evt._commonEventType == CommonEventType.AnimationEvent)
+		{
+			AnimationEvent animationEvent = evt as AnimationEvent;
+			if (animationEvent._AniEventType == AnimationEventType.PlaySound)
+			{
+				this._owner._ObjectAudioController.PlaySound(animationEvent);
+				flag = true;
+			}
+		}
+		return flag || base.OnMessage(senderObj, evt);
+	}
+}

@@ -1,0 +1,6 @@
+public class FiregolemIdleState : MonsterIdleState
+{
+	public FiregolemIdleState(MonsterRootBase owner) : base(owner)
+	{
+	}
+}

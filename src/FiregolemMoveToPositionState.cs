@@ -1,0 +1,6 @@
+public class FiregolemMoveToPositionState : MonsterMoveToPositionState
+{
+	public FiregolemMoveToPositionState(MonsterRootBase owner) : base(owner)
+	{
+	}
+}

@@ -1,0 +1,6 @@
+public class FiregolemNextActionThinkState : MonsterNextActionThinkState
+{
+	public FiregolemNextActionThinkState(MonsterRootBase owner) : base(owner)
+	{
+	}
+}

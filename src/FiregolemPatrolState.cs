@@ -1,0 +1,6 @@
+public class FiregolemPatrolState : MonsterPatrolState
+{
+	public FiregolemPatrolState(MonsterRootBase owner) : base(owner)
+	{
+	}
+}

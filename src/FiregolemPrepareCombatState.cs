@@ -1,0 +1,6 @@
+public class FiregolemPrepareCombatState : MonsterPrepareCombatState
+{
+	public FiregolemPrepareCombatState(MonsterRootBase owner) : base(owner)
+	{
+	}
+}

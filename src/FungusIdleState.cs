@@ -1,0 +1,7 @@
+/// <summary>
+/// Uses the shared monster idle behaviour unchanged.
+/// </summary>
+public class FungusIdleState : MonsterIdleState {
+	public FungusIdleState(MonsterRootBase owner) : base(owner) {
+	}
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Uses the shared stun behaviour unchanged.
+/// </summary>
+public class FungusStunState : MonsterStunState {
+	public FungusStunState(MonsterRootBase owner) : base(owner) {
+	}
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Easy is 0, so an unset difficulty reads as Easy.
+/// </summary>
+public enum GameDifficulty
+{
+	Easy,
+	Hard
+}

@@ -1,0 +1,5 @@
+public class GoblinWizardChaseState : MonsterChaseState
+{
+	public GoblinWizardChaseState(MonsterRootBase owner) : base(owner)
+	{}
+}

@@ -1,0 +1,11 @@
+using UnityEngine ;
+
+/// <summary>
+/// Death, inherited unchanged.
+/// </summary>
+public class GoblinWizardDieState : MonsterDieState
+{
+    public GoblinWizardDieState( MonsterRootBase owner ) : base( owner )
+    {
+    }
+}

@@ -1,0 +1,5 @@
+public class GoblinWizardIdleState : MonsterIdleState
+{
+	public GoblinWizardIdleState(MonsterRootBase owner) : base(owner)
+	{}
+}

@@ -1,0 +1,5 @@
+public class GoblinWizardMoveToPositionState : MonsterMoveToPositionState
+{
+	public GoblinWizardMoveToPositionState(MonsterRootBase owner) : base(owner)
+	{}
+}

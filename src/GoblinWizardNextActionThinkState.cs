@@ -1,0 +1,5 @@
+public class GoblinWizardNextActionThinkState : MonsterNextActionThinkState
+{
+	public GoblinWizardNextActionThinkState(MonsterRootBase owner) : base(owner)
+	{}
+}

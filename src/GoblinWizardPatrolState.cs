@@ -1,0 +1,5 @@
+public class GoblinWizardPatrolState : MonsterPatrolState
+{
+	public GoblinWizardPatrolState(MonsterRootBase owner) : base(owner)
+	{}
+}

@@ -1,0 +1,5 @@
+public class GoblinWizardPrepareCombatState : MonsterPrepareCombatState
+{
+	public GoblinWizardPrepareCombatState(MonsterRootBase owner) : base(owner)
+	{}
+}

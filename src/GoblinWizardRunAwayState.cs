@@ -1,0 +1,5 @@
+public class GoblinWizardRunAwayState : MonsterRunAwayState
+{
+	public GoblinWizardRunAwayState(MonsterRootBase owner) : base(owner)
+	{}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Uses the shared move-to-position behaviour unchanged.
+/// </summary>
+public class HarpyMoveToPositionState : MonsterMoveToPositionState
+{
+	public HarpyMoveToPositionState(MonsterRootBase owner) : base(owner) { }
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Direction is a bool where true means forward, the same sense in both methods.
+/// </summary>
+public interface IRollSkill
+{
+	bool IsForwardDirection();
+
+	void SetDirection(bool forward);
+}

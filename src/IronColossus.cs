@@ -1,0 +1,189 @@
+using UnityEngine;
+using System.Collections.Generic;
+using Constants;
+using OBTARIX;
+
+public class IronColossusSound : ElementalBaseSound
+{
+	public IronColossusSound()
+	{
+	}
+	
+	/// <summary>
+	/// This array is created lazily and shared by every instance. This variant starts with no sound
+	/// paths of its own.
+	/// </summary>
+	private static int[] _soundPaths = null;
+	
+	private static void SetSounds()
+	{
+		if (_soundPaths == null)
+		{
+			// An empty array, not null, so callers can iterate without a null check.
+			_soundPaths = new int[0];
+		}
+	}
+	
+	public static int[] GetSoundPaths()
+	{
+		SetSounds();
+		return _soundPaths;
+	}
+}
+
+public class IronColossusEffect : ElementalBaseEffect
+{
+	public IronColossusEffect()
+	{
+	}
+	
+	/// <summary>
+	/// The table is static and built once on first use, so every instance shares the same
+	/// name-to-key map.
+	/// </summary>
+	protected static Dictionary<string, int> _effectPathKeys = null;
+	
+	private static void SetEffects()
+	{
+		// Add throws on a duplicate name, so each effect name may appear only once in this table.
+		if (_effectPathKeys == null)
+		{
+			_effectPathKeys = new Dictionary<string, int>();
+			_effectPathKeys.Add("die", 568492);
+			_effectPathKeys.Add("roar", 568493);
+			_effectPathKeys.Add("skill01", 568494);
+			_effectPathKeys.Add("skill02", 568495);
+			_effectPathKeys.Add("skill02_ground", 568496);
+			_effectPathKeys.Add("skill02_indicator", 568497);
+			_effectPathKeys.Add("skill03", 568498);
+			_effectPathKeys.Add("skill03_link", 568499);
+			_effectPathKeys.Add("skill03_soul", 568500);
+			_effectPathKeys.Add("skill03_soul_ex", 568501);
+			_effectPathKeys.Add("start", 568502);
+		}
+	}
+	
+	public static int[] GetEffectPaths()
+	{
+		SetEffects();
+		// The keys come back in dictionary order. Callers should not assume they match the
+		// insertion order.
+		return GenericHelper.DicToArray<int>(_effectPathKeys.Values);
+	}
+	
+	public static int GetEffectPathKey(string effectName)
+	{
+		SetEffects();
+		// An unknown name gives 0, the value that callers read as not found.
+		return _effectPathKeys.ContainsKey(effectName) ? _effectPathKeys[effectName] : 0;
+	}
+}
+
+[System.Serializable]
+public class IronColossus : ColossusBase
+{
+
+	public IronColossus()
+	{
+		
+	}
+
+	public override int GetEffectPathKey(string effectName)
+	{
+		// A key of 0 means the name is not in this variant's table, so the lookup falls through to
+		// the base class table.
+		int result = IronColossusEffect.GetEffectPathKey(effectName);
+		if (0 < result) return result;
+		return base.GetEffectPathKey(effectName);
+	}
+	
+	protected override void SetTypes()
+	{
+		base.SetTypes();
+	}
+	
+	public override void InitActorParameter()
+	{
+		base.InitActorParameter();
+	}
+	
+	public override void InitMeshObjectComponent()
+	{
+		base.InitMeshObjectComponent();
+		
+		// Without a mesh object there is nothing to hold the animation controller, so the
+		// animation setup is skipped.
+		if(_PartsController._MeshObject == null)
+		{
+			Debug.LogWarning("objectparts null");
+			return;
+		}
+		
+		// An existing controller on the mesh is reused, so a second initialisation never adds a
+		// duplicate component.
+		_AnimationController = _PartsController._MeshObject.GetComponent<AnimationControllerBase>();
+		if(_AnimationController == null)
+		{
+			_AnimationController = _PartsController._MeshObject.AddComponent<AnimationControllerBase>();
+				
+		}
+		// The prefix picks this variant's clips out of the animation folder that all colossus
+		// variants share.
+		_AnimationController.Initialize(this, "iron_colossus_", "RALSAZO/characters/raidmonster/colossus/animation/");
+	}
+	
+	public override void InitStateMachine()
+	{
+		_StateMachine.SetGlobalState(new ColossusBaseGlobalState(this));
+		
+		_StateMachine.AddState(ObjectState.ActorStart, new ColossusBaseStartState(this));
+		_StateMachine.AddState(ObjectState.ActorIdle, new ColossusBaseIdleState(this));
+		_StateMachine.AddState(ObjectState.ActorPrepareCombat, new ColossusBasePrepareCombatState(this));
+		
+		// A skill state is registered only when the data table has that skill for this object
+		// code. A missing skill leaves its action state unregistered.
+		if (IsVaildSkillCode(_ObjectCode, "skill1"))
+		{
+			ColossusSkill1State iColossusSkill1State = new ColossusSkill1State(this);
+			_StateMachine.AddState(ObjectState.ActorSkillAction, iColossusSkill1State);	
+			iColossusSkill1State.SetActionValue(GetSkillInfo("skill1"), 
+												GameUtil.GetBuffs(SingletonGameObjectBase<DataTable>.Instance.GetData(_ObjectCode, "skill1"), this));		
+		}
+		
+		if (IsVaildSkillCode(_ObjectCode, "skill2"))
+		{
+			ColossusSkill2State iColossusSkill2State = new ColossusSkill2State(this);
+			_StateMachine.AddState(ObjectState.ActorSkillAction2, iColossusSkill2State);	
+			iColossusSkill2State.SetActionValue(GetSkillInfo("skill2"), 
+												GameUtil.GetBuffs(SingletonGameObjectBase<DataTable>.Instance.GetData(_ObjectCode, "skill2"), this));		
+			// Only skill 2 gets a weapon name. The string must match this variant's weapon asset.
+			iColossusSkill2State.SetWeaponString("iron_colossus_weapon");
+		}
+		
+		if (IsVaildSkillCode(_ObjectCode, "skill3"))
+		{
+			ColossusSkill3State iColossusSkill3State = new ColossusSkill3State(this);
+			_StateMachine.AddState(ObjectState.ActorSkillAction3, iColossusSkill3State);	
+			iColossusSkill3State.SetActionValue(GetSkillInfo("skill3"), 
+												GameUtil.GetBuffs(SingletonGameObjectBase<DataTable>.Instance.GetData(_ObjectCode, "skill3"), this));		
+		}
+		
+		if (IsVaildSkillCode(_ObjectCode, "skill4"))
+		{
+			RaidMonsterSkill4State iColossusSkill4State = new RaidMonsterSkill4State(this);
+			_StateMachine.AddState(ObjectState.ActorSkillAction4, iColossusSkill4State);	
+			iColossusSkill4State.SetActionValue(GetSkillInfo("skill4"), 
+												GameUtil.GetBuffs(SingletonGameObjectBase<DataTable>.Instance.GetData(_ObjectCode, "skill4"), this));		
+		}
+		
+		_StateMachine.AddState(ObjectState.ActorAttackDelay, new ColossusBaseAttackDelayState(this));    
+    	_StateMachine.AddState(ObjectState.ActorNextActionThink, new ColossusBaseNextActionThinkState(this));
+		_StateMachine.AddState(ObjectState.ActorDie, new ColossusBaseDieState(this));
+		
+		_StateMachine.AddState(ObjectState.ActorBossIntro, new ColossusBaseIntroState(this));
+		
+		// Every state above must already be registered before this call, because the machine
+		// switches straight into idle.
+		ChangeState(ObjectState.ActorIdle);
+	}
+}

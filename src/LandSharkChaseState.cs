@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class LandSharkChaseState : MonsterChaseState
+{
+	public LandSharkChaseState(MonsterRootBase owner) : base(owner) { }
+}

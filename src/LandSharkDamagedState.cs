@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class LandSharkDamagedState : MonsterDamagedState
+{
+	public LandSharkDamagedState(MonsterRootBase owner) : base(owner) { }
+}

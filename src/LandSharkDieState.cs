@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class LandSharkDieState : MonsterDieState
+{
+	public LandSharkDieState(MonsterRootBase owner) : base(owner) { }
+}

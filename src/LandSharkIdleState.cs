@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class LandSharkIdleState : MonsterIdleState
+{
+	public LandSharkIdleState(MonsterRootBase owner) : base(owner) { }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class LandSharkKnockBackState : MonsterKnockBackState
+{
+	public LandSharkKnockBackState(MonsterRootBase owner) : base(owner) { }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class LandSharkMoveToPositionState : MonsterMoveToPositionState
+{
+	public LandSharkMoveToPositionState(MonsterRootBase owner) : base(owner) { }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class LandSharkNextActionThinkState : MonsterNextActionThinkState
+{
+	public LandSharkNextActionThinkState(MonsterRootBase owner) : base(owner) { }
+}

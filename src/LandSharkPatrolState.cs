@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class LandSharkPatrolState : MonsterPatrolState
+{
+	public LandSharkPatrolState(MonsterRootBase owner) : base(owner) { }
+}

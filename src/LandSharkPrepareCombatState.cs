@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class LandSharkPrepareCombatState : MonsterPrepareCombatState
+{
+	public LandSharkPrepareCombatState(MonsterRootBase owner) : base(owner) { }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class LandSharkReturnToSpawnPosState : MonsterReturnToSpawnPosState
+{
+	public LandSharkReturnToSpawnPosState(MonsterRootBase owner) : base(owner) { }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class LandSharkStunState : MonsterStunState
+{
+	public LandSharkStunState(MonsterRootBase owner) : base(owner) { }
+}

@@ -1,0 +1,134 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Shared owner cast for the party fire floor states.
+/// </summary>
+public class ObdeniaArenaFireFloorStateBase : State<object>
+{
+	protected ArenaFireFloor _owner;
+
+	public ObdeniaArenaFireFloorStateBase(StageObjectBase owner)
+	{
+		_owner = owner as ArenaFireFloor;
+	}
+}
+/// <summary>
+/// Party attack state. Unlike the solo version, it swaps no shaders, plays no sound, and damages
+/// every target found, not only the hero.
+/// </summary>
+public class ObdeniaArenaFireFloorAttackState : ObdeniaArenaFireFloorStateBase
+{
+	protected float _totalTick;
+
+	protected float _curTick;
+
+	protected List<Transform> _checkTrans = new List<Transform>();
+
+	public ObdeniaArenaFireFloorAttackState(StageObjectBase owner)
+		: base(owner)
+	{
+	}
+
+	public override void Enter()
+	{
+		// The first hit comes one full delay after entering.
+		_curTick = (_totalTick = _owner._Delay);
+		string text = "fire_floor";
+		for (int i = 1; i <= 4; i++)
+		{
+			_checkTrans.Add(GameUtil.FindTransformByName(_owner.transform, text + i.ToString()));
+		}
+	}
+
+	public override void Update()
+	{
+		MapControllerBase stageController = MapControllerBase.GetStageController();
+		if (stageController != null && stageController._StageState == Constants.StageState.Complete)
+		{
+			_owner._StateMachine.ChangeState(Constants.ObjectState.StageObjectClose);
+			return;
+		}
+		if (_curTick > 0f)
+		{
+			_curTick -= Time.deltaTime;
+		}
+		if (!_owner._isAttackAble || !(_curTick <= 0f))
+		{
+			return;
+		}
+		_curTick = _totalTick;
+		List<BuffEvent> list = GameUtil.CloneBuffList(_owner._BuffEvents);
+		List<ObjectBase> list2 = new List<ObjectBase>();
+		// Same rectangle as in solo: reach 0.24, with the origin moved back 0.12 so the area is
+		// centred on each plate.
+		float num = 0.24f;
+		for (int i = 0; i < _checkTrans.Count; i++)
+		{
+			for (int j = 0; j < list.Count; j++)
+			{
+				list[j]._BuffAreaType = BuffAreaType.Rectangle;
+				list[j]._BuffScope = 0.025f;
+				list[j]._BuffReach = num;
+			}
+			List<ObjectBase> list3 = SingletonGameObjectBase<ObjectManager>.Instance.SearchBuffsTargets(list, _checkTrans[i].position - _checkTrans[i].up * num * 0.5f, _checkTrans[i].up);
+			for (int k = 0; k < list3.Count; k++)
+			{
+				// Targets found on several plates are added once, so each receives the buffs a
+				// single time per tick.
+				if (!list2.Contains(list3[k]))
+				{
+					list2.Add(list3[k]);
+				}
+			}
+		}
+		SingletonGameObjectBase<ObjectManager>.Instance.DistributionBuffEvents(list2, list);
+	}
+}
+/// <summary>
+/// Party close state. It stops looping and destroys the floor once every particle system has died
+/// out.
+/// </summary>
+public class ObdeniaArenaFireFloorCloseState : ObdeniaArenaFireFloorStateBase
+{
+	protected ParticleSystem[] _systems;
+
+	public ObdeniaArenaFireFloorCloseState(StageObjectBase owner)
+		: base(owner)
+	{
+	}
+
+	public override void Enter()
+	{
+		_systems = _owner.GetComponentsInChildren<ParticleSystem>();
+		if (_systems != null)
+		{
+			ParticleSystem[] systems = _systems;
+			foreach (ParticleSystem particleSystem in systems)
+			{
+				particleSystem.loop = false;
+			}
+		}
+	}
+
+	public override void Update()
+	{
+		bool flag = true;
+		if (_systems != null)
+		{
+			ParticleSystem[] systems = _systems;
+			foreach (ParticleSystem particleSystem in systems)
+			{
+				if (particleSystem.IsAlive(false))
+				{
+					flag = false;
+					break;
+				}
+			}
+		}
+		if (flag)
+		{
+			SingletonGameObjectBase<ResourceManager>.Instance.DestroyObject(_owner.gameObject, 0f);
+		}
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Network global state, inherited unchanged.
+/// </summary>
+public class ObdeniaGoblinWizardGlobalState : ObdeniaMonsterGlobalState
+{
+    public ObdeniaGoblinWizardGlobalState( MonsterRootBase owner ) : base( owner )
+    {
+    }
+}

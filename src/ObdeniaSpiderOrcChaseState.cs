@@ -1,0 +1,11 @@
+using UnityEngine;
+using ProtocolName;
+
+
+public class ObdeniaSpiderOrcChaseState : ObdeniaMonsterChaseState
+{
+    public ObdeniaSpiderOrcChaseState(MonsterRootBase owner)
+        : base(owner)
+    {
+    }
+}

@@ -1,0 +1,241 @@
+using UnityEngine;
+using Nettention.Proud;
+
+/// <summary>
+/// Networked werewolf monster: registers the shared WereWolf states plus the networked chase,
+/// detour chase and ready-order states, and starts in ReadyOrder instead of Idle.
+/// </summary>
+public class ObdeniaWereWolf : ObdeniaMonsterRootBase
+{
+	//////////////////////////////////////////////////////////////////////////
+	// Common Functions
+	//////////////////////////////////////////////////////////////////////////
+	public ObdeniaWereWolf()
+	{}
+
+	/// <summary>
+	/// Looks up the werewolf table first, using the boss table when the Boss flag is set; a result
+	/// of 0 means no entry, so the base lookup is used.
+	/// </summary>
+	public override int GetEffectPathKey(string effectName)
+	{
+		int key = WereWolfEffect.GetEffectPathKey(effectName, GameUtil.IsMarked((int)this._ExistType, (int)Constants.ActorExistType.Boss));	//이펙트 몬스터별 이름
+		// Effect keys are positive table IDs, so any value of 0 or less falls through to the base
+		// lookup.
+		if(0 < key)
+			return key;
+
+		return base.GetEffectPathKey(effectName);
+	}
+
+	/// <summary>
+	/// Flags are OR-ed in, so bits already set on _ExistType are kept rather than replaced.
+	/// </summary>
+	protected override void SetTypes()
+	{
+		_ExistType |= Constants.ActorExistType.Normal;
+		_ExistType |= Constants.ActorExistType.Monster;
+	}
+	
+	protected override void InitNavMeshAgent()
+	{
+		base.InitNavMeshAgent();
+
+		// The nav agent radius comes from this base value run through GameUtil.GetRadius with this
+		// actor passed in.
+		_NavAgentController.radius = GameUtil.GetRadius(0.009f,this);
+	}
+
+	public override void InitActorParameter()
+	{
+		base.InitActorParameter();
+
+		_damageSoundPathKey = GetDamageSoundPathKey();
+		
+		// The height scales linearly with _Scale; for example, a scale of 100 gives a height of
+		// 1.85.
+		const float ConstXHeight = 0.0185f;
+
+		_Height = ConstXHeight * _Scale;
+	}
+
+	static public int GetDamageSoundPathKey()
+	{
+		return 455401;
+	}
+
+	public override void InitMeshObjectComponent()
+	{
+		base.InitMeshObjectComponent();
+
+		// Without a mesh object there is nothing to attach a shadow or animation to, so both steps
+		// are skipped.
+		if(_PartsController._MeshObject == null)
+			return;
+
+		// This shadow size is 1.75, while the local WereWolf uses 3.0.
+		_Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 1.75f, 0.0f, 4001);
+
+		// Attach Animation
+		_AnimationController = _PartsController._MeshObject.GetComponent<AnimationControllerBase>();
+		// An AnimationControllerBase already on the mesh is reused; one is added only when it is
+		// missing.
+		if(_AnimationController == null)
+			_AnimationController = _PartsController._MeshObject.AddComponent<AnimationControllerBase>();
+
+		// Animation clips are looked up with the "werewolf_" prefix under this resource folder.
+		_AnimationController.Initialize(this, "werewolf_", "Characters/Monster/wereWolf/Animation/");
+	}
+
+	public override void InitStateMachine()
+	{
+		// The global state is set before any states are added, so it can handle messages such as
+		// PlaySound in every state.
+		_StateMachine.SetGlobalState(new WereWolfGlobalState(this));
+		
+		WereWolfIdleState            idleState            = new WereWolfIdleState(this);
+		_StateMachine.AddState(Constants.ObjectState.ActorIdle, idleState);
+		WereWolfPatrolState          patrolState          = new WereWolfPatrolState(this);
+		_StateMachine.AddState(Constants.ObjectState.ActorPatrol, patrolState);
+		WereWolfPrepareCombatState   prepareCombatState   = new WereWolfPrepareCombatState(this);
+		_StateMachine.AddState(Constants.ObjectState.ActorPrepareCombat, prepareCombatState);
+		WereWolfMoveToPositionState  moveToPositionState  = new WereWolfMoveToPositionState(this);
+		_StateMachine.AddState(Constants.ObjectState.ActorMoveToPosition, moveToPositionState);
+		// Each skill state is registered only when the data table holds a valid code for that
+		// slot, so a missing slot leaves its ActorSkillAction state absent.
+		if(IsVaildSkillCode(_ObjectCode, "monster_skill1_code"))
+		{
+			WereWolfSkillActionState     skillActionState     = new WereWolfSkillActionState(this);
+			_StateMachine.AddState(Constants.ObjectState.ActorSkillAction, skillActionState);
+			// The buffs come from the same table column as the skill info, with the value cast to
+			// int to use as the buff lookup key.
+			skillActionState.SetActionValue(GetSkillInfo("monster_skill1_code"), GameUtil.GetBuffs((int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_ObjectCode, "monster_skill1_code"), this));
+		}
+		if(IsVaildSkillCode(_ObjectCode, "monster_skill2_code"))
+		{
+			WereWolfSkillAction2State    skillAction2State    = new WereWolfSkillAction2State(this);
+			_StateMachine.AddState(Constants.ObjectState.ActorSkillAction2, skillAction2State);
+			skillAction2State.SetActionValue(GetSkillInfo("monster_skill2_code"), GameUtil.GetBuffs((int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_ObjectCode, "monster_skill2_code"), this));
+		}
+		if(IsVaildSkillCode(_ObjectCode, "monster_skill3_code"))
+		{
+			WereWolfSkillAction3State    skillAction3State    = new WereWolfSkillAction3State(this);
+			_StateMachine.AddState(Constants.ObjectState.ActorSkillAction3, skillAction3State);
+			skillAction3State.SetActionValue(GetSkillInfo("monster_skill3_code"), GameUtil.GetBuffs((int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_ObjectCode, "monster_skill3_code"), this));
+		}
+		if(IsVaildSkillCode(_ObjectCode, "monster_skill4_code"))
+		{
+			WereWolfSkillAction4State    skillAction4State    = new WereWolfSkillAction4State(this);
+			_StateMachine.AddState(Constants.ObjectState.ActorSkillAction4, skillAction4State);
+			skillAction4State.SetActionValue(GetSkillInfo("monster_skill4_code"), GameUtil.GetBuffs((int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_ObjectCode, "monster_skill4_code"), this));
+		}
+		WereWolfAttackDelayState     attackDelayState     = new WereWolfAttackDelayState(this);
+		_StateMachine.AddState(Constants.ObjectState.ActorAttackDelay, attackDelayState);
+		WereWolfDamagedState         damagedState         = new WereWolfDamagedState(this);
+		_StateMachine.AddState(Constants.ObjectState.ActorDamaged, damagedState);
+		WereWolfKnockBackState       knockBackState       = new WereWolfKnockBackState(this);
+		_StateMachine.AddState(Constants.ObjectState.ActorKnockBack, knockBackState);
+		WereWolfStunState            stunState            = new WereWolfStunState(this);
+		_StateMachine.AddState(Constants.ObjectState.ActorStun, stunState);
+		WereWolfReturnToSpawnPosState returnToSpawnPosState = new WereWolfReturnToSpawnPosState(this);
+		_StateMachine.AddState(Constants.ObjectState.ActorReturnPosition, returnToSpawnPosState);
+		WereWolfDieState             dieState             = new WereWolfDieState(this);
+		_StateMachine.AddState(Constants.ObjectState.ActorDie, dieState);
+		WereWolfNextActionThinkState nextActionThinkState = new WereWolfNextActionThinkState(this);
+		_StateMachine.AddState(Constants.ObjectState.ActorNextActionThink, nextActionThinkState);
+		MonsterMagnetState           magnetState          = new MonsterMagnetState(this);
+		_StateMachine.AddState(Constants.ObjectState.ActorMagnet, magnetState);
+		MonsterStoneState            stoneState           = new MonsterStoneState(this);
+		_StateMachine.AddState(Constants.ObjectState.ActorStone, stoneState);
+		MonsterFrozenState           frozenState          = new MonsterFrozenState(this);
+		_StateMachine.AddState(Constants.ObjectState.ActorFrozen, frozenState);
+		MonsterFearState             fearState            = new MonsterFearState(this);
+		_StateMachine.AddState(Constants.ObjectState.ActorFear, fearState);
+		MonsterSleepState            sleepState           = new MonsterSleepState(this);
+		_StateMachine.AddState(Constants.ObjectState.ActorSleep, sleepState);
+
+		// These three states are the networked counterparts; the local WereWolf registers
+		// WereWolfChaseState and has no ready-order state.
+		ObdeniaMonsterChaseState      chaseState           = new ObdeniaMonsterChaseState(this);
+		_StateMachine.AddState(Constants.ObjectState.ActorChase, chaseState);
+		MonsterDetourChaseState      detourChaseState     = new MonsterDetourChaseState(this);
+		_StateMachine.AddState(Constants.ObjectState.ActorDetourChase, detourChaseState);
+		ObdeniaMonsterReadyOrderState readyOrderState      = new ObdeniaMonsterReadyOrderState(this);
+		_StateMachine.AddState(Constants.ObjectState.ActorReadyOrder, readyOrderState);
+
+		MonsterArmorBreaked			 armorBreakState = new MonsterArmorBreaked(this);
+		_StateMachine.AddState(Constants.ObjectState.ActorArmorBreak, armorBreakState);
+		
+		// This must come after every AddState call, since the ReadyOrder state has to be
+		// registered before the change.
+		ChangeState(Constants.ObjectState.ActorReadyOrder);
+	}
+
+	/// <summary>
+	/// The ratio returned here is the value the base class uses for HP bar placement.
+	/// </summary>
+	protected override float GetHpbarRatio()
+	{
+		return 0.7f;
+	}
+
+	//몬스터의 스킬 상태로 슬롯번호를 얻음 0번은 무조건 공격 1~4 는 SkillNumber 그대로 적용됨
+	public override string GetSkillAnimationName(int skillNum)
+	{
+		// Any skill number outside 1 to 4 returns an empty string.
+		string skillAniName = string.Empty;
+
+		switch (skillNum)
+		{
+			case 1: { skillAniName = _atk01;  break; }
+			case 2: { skillAniName = _atk02;  break; }
+			case 3: { skillAniName = _atk03;  break; }
+			// Slot 4 reuses the atk02 animation here, while the local WereWolf maps it to _atk04.
+			case 4: { skillAniName = _atk02;  break; }
+		}
+
+		return skillAniName;
+	}
+	//////////////////////////////////////////////////////////////////////////
+}
+
+//////////////////////////////////////////////////////////////////////////
+public class ObdeniaWereWolf_Elite : ObdeniaWereWolf
+{
+	//////////////////////////////////////////////////////////////////////////
+	// Common Functions
+	//////////////////////////////////////////////////////////////////////////
+	public ObdeniaWereWolf_Elite()
+	{}
+	
+	/// <summary>
+	/// This does not call the base version, so the Normal flag is never set; Elite is set in its
+	/// place.
+	/// </summary>
+	protected override void SetTypes()
+	{
+		_ExistType |=  Constants.ActorExistType.Elite;
+		_ExistType |=  Constants.ActorExistType.Monster;
+	}
+
+	/// <summary>
+	/// Adds the optional slot-0 skill and the boss-direction state after the base states. The base
+	/// has already called ChangeState(ReadyOrder), so these states are added after that change.
+	/// </summary>
+	public override void InitStateMachine()
+	{
+		base.InitStateMachine();
+		if (IsVaildSkillCode(_ObjectCode, "monster_skill0_code"))
+		{
+			ObdeniaMonsterSkillAction5Base skillAction5State = new ObdeniaMonsterSkillAction5Base(this);
+			_StateMachine.AddState(Constants.ObjectState.ActorSkillAction0, skillAction5State);
+			// Unlike slots 1 to 4, no buff list is passed for slot 0.
+			skillAction5State.SetActionValue(GetSkillInfo("monster_skill0_code"));
+		}
+
+		ObdeniaMonsterBossDirectionState bossDirectionProductionState = new ObdeniaMonsterBossDirectionState(this);
+		_StateMachine.AddState(Constants.ObjectState.ActorBossDirection, bossDirectionProductionState);
+	}
+	//////////////////////////////////////////////////////////////////////////
+}
+//////////////////////////////////////////////////////////////////////////

@@ -1,0 +1,6 @@
+public class OrcArcherChaseState : MonsterChaseState
+{
+    public OrcArcherChaseState(MonsterRootBase owner) : base(owner)
+    {
+    }
+}

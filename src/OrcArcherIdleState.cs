@@ -1,0 +1,6 @@
+public class OrcArcherIdleState : MonsterIdleState
+{
+    public OrcArcherIdleState(MonsterRootBase owner) : base(owner)
+    {
+    }
+}

@@ -1,0 +1,6 @@
+public class OrcArcherMoveToPositionState : MonsterMoveToPositionState
+{
+    public OrcArcherMoveToPositionState(MonsterRootBase owner) : base(owner)
+    {
+    }
+}

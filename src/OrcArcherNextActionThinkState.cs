@@ -1,0 +1,6 @@
+public class OrcArcherNextActionThinkState : MonsterNextActionThinkState
+{
+    public OrcArcherNextActionThinkState(MonsterRootBase owner) : base(owner)
+    {
+    }
+}

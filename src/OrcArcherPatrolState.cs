@@ -1,0 +1,6 @@
+public class OrcArcherPatrolState : MonsterPatrolState
+{
+    public OrcArcherPatrolState(MonsterRootBase owner) : base(owner)
+    {
+    }
+}

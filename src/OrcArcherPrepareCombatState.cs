@@ -1,0 +1,6 @@
+public class OrcArcherPrepareCombatState : MonsterPrepareCombatState
+{
+    public OrcArcherPrepareCombatState(MonsterRootBase owner) : base(owner)
+    {
+    }
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Orc patrol state that adds nothing to the base monster patrol.
+/// </summary>
+public class OrcSoldierPatrolState :	MonsterPatrolState
+{
+	public OrcSoldierPatrolState(MonsterRootBase owner): base(owner)	{	}
+}

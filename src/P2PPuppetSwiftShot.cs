@@ -1,0 +1,37 @@
+using UnityEngine;
+
+/// <summary>
+/// Puppet mirror of SwiftShot that ignores Waiting animation cues.
+/// </summary>
+public class P2PPuppetSwiftShot : SwiftShot
+{
+    public P2PPuppetSwiftShot() { }
+
+    public override bool OnMessage(object senderObj, BaseEvent evt)
+    {
+        bool isDelegatedHandle = false;
+
+        if (evt != null)
+        {
+            CommonEventType eventType = evt._commonEventType;
+            switch (eventType)
+            {
+                case CommonEventType.AnimationEvent:
+                    AnimationEvent aniEvt = evt as AnimationEvent;
+                    switch (aniEvt._AniEventType)
+                    {
+                        case AnimationEventType.Waiting:
+                            isDelegatedHandle = true;
+                            break;
+                    }
+                    break;
+            }
+        }
+
+        // Only a Waiting cue stops here; a null event or any other event goes to the base handler.
+        if (false == isDelegatedHandle)
+            return base.OnMessage(senderObj, evt);
+
+        return isDelegatedHandle;
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class PetIceWolfEndState : PetEndState
+{
+    public PetIceWolfEndState(PetBase owner) : base(owner)
+    {
+    }
+}

@@ -1,0 +1,19 @@
+/// <summary>
+/// PetLamiaGlobalState.
+/// </summary>
+public class PetLamiaGlobalState : PetGlobalState
+{	
+	#region constructor
+	/// <summary>
+	/// Adds nothing to the base global state.
+	/// </summary>
+	public PetLamiaGlobalState( PetBase owner ) : base( owner ) {}	
+	#endregion
+	
+	#region MessageHandle
+	public override bool OnMessage( object sender, BaseEvent evt )
+	{
+		return base.OnMessage(sender , evt );
+	}
+	#endregion
+}

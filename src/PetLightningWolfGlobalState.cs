@@ -1,0 +1,14 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds nothing; messages pass straight to PetGlobalState.
+/// </summary>
+public class PetLightningWolfGlobalState : PetGlobalState {
+	
+	public PetLightningWolfGlobalState(PetBase owner) : base(owner) {
+	}
+	
+	public override bool OnMessage(object sender, BaseEvent evt) {
+		return base.OnMessage (sender, evt);
+	}
+}

@@ -1,0 +1,26 @@
+/// <summary>
+/// The sound keys are built once and the same array is returned each time.
+/// </summary>
+public class PetSpiderOrcSound
+{
+    private static int[] _soundPaths = null;
+
+    // 총 사운드 사이즈를 알기위해서 String으로 가져온다.
+    private static void SetSounds()
+    {
+        if (_soundPaths == null)
+        {
+            _soundPaths = new int[]
+            {
+                453500
+            };
+        }
+    }
+
+    public static int[] GetSoundPaths()
+    {
+        SetSounds();
+
+        return _soundPaths;
+    }
+}

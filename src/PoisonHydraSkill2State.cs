@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class PoisonHydraSkill2State : HydraSkill2State
+{
+	public PoisonHydraSkill2State( MonsterRootBase owner ) : base( owner )
+	{
+	}
+	
+	/// <summary>
+	/// The breath bone must be set before base.Enter, which reads it.
+	/// </summary>
+	public override void Enter()
+	{
+		_breathString = "Point002";
+        base.Enter();
+	}
+}

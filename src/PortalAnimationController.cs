@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds nothing to AnimationControllerBase.
+/// </summary>
+public class PortalAnimationController : AnimationControllerBase 
+{
+
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Uses the common monster patrol behaviour.
+/// </summary>
+public class PurpleWormPatrolState : MonsterPatrolState {
+    public PurpleWormPatrolState(MonsterRootBase owner)
+        : base(owner) {
+
+    }
+}

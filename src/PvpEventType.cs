@@ -1,0 +1,8 @@
+/// <summary>
+/// Result is 1, and None (0) is the default.
+/// </summary>
+public enum PvpEventType
+{
+	None,
+	Result
+}

@@ -1,0 +1,58 @@
+using UnityEngine;
+
+/// <summary>
+/// Village NPC with its own states; it is the only villager here whose shadow uses a nonzero second
+/// argument, 0.02.
+/// </summary>
+public class Rhea : VillageNpcBase
+{
+    //////////////////////////////////////////////////////////////////////////
+    //생성,해제
+    //////////////////////////////////////////////////////////////////////////
+
+    public override void InitStateMachine()
+    {
+        // The global state is set first, and all three keyed states are added before the
+        // ChangeState call below switches to idle by key.
+        RheaGlobalState new_global_state = new RheaGlobalState(this);
+        _StateMachine.SetGlobalState(new_global_state);
+
+        RheaIdleState new_idle_state = new RheaIdleState(this);
+        _StateMachine.AddState(Constants.ObjectState.ActorIdle, new_idle_state);
+
+        RheaWantToTalkState new_want_to_talk_state = new RheaWantToTalkState(this);
+        _StateMachine.AddState(Constants.ObjectState.ActorWantToTalk, new_want_to_talk_state);
+
+        RheaTalkingState new_talking_state = new RheaTalkingState(this);
+        _StateMachine.AddState(Constants.ObjectState.ActorTalking, new_talking_state);
+
+        // 강제상태설정
+        ChangeState(Constants.ObjectState.ActorIdle);
+    }
+
+    //////////////////////////////////////////////////////////////////
+
+    public override void InitMeshObjectComponent()
+    {
+        // 부모클래스에서 첨부한 mesh 에 다른 컴포넌트 첨부
+        base.InitMeshObjectComponent();
+
+        // The mesh can still be missing here, so the shadow and animation set-up are skipped and
+        // run only once a mesh exists.
+        if (null == _PartsController._MeshObject)
+            return;
+
+        // 그림자
+        _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(this.gameObject, 1.0f, 0.02f);
+
+        // 컴포넌트: 애니메이션제어클래스
+        _AnimationController = _PartsController._MeshObject.GetComponent<AnimationControllerBase>();
+        // Reuse a controller already on the prefab and add one only when none is found, so the
+        // mesh never ends up with two.
+        if (null == _AnimationController)
+            _AnimationController = _PartsController._MeshObject.AddComponent<AnimationControllerBase>();
+
+        // 컴포넌트 초기화
+        _AnimationController.Initialize(this, "rhea_", GameUtil.MakeString("Characters/", "Npc/rhea/Animation/"));
+    }
+}

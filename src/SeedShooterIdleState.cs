@@ -1,0 +1,10 @@
+using UnityEngine;
+using Constants;
+
+public class SeedShooterIdleState : MonsterIdleState
+{
+	public SeedShooterIdleState( MonsterRootBase owner )
+		: base( owner )
+	{
+	}
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// NONE is 0, the value of an unset socket state.
+/// </summary>
+public enum SocketState
+{
+	NONE,
+	CONNECTING,
+	CONNECTED,
+	CLOSE
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class StonegolemIdleState : MonsterIdleState
+{
+    public StonegolemIdleState(MonsterRootBase owner)
+        : base(owner)
+    {
+	}
+}

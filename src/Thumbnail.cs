@@ -1,0 +1,38 @@
+using System;
+using System.Text;
+using UnityEngine;
+
+public class Thumbnail
+{
+	public Texture2D _ThumbnailTexture;
+
+	public bool _bInit;
+
+	public string _localPath = string.Empty;
+
+	private string _fileName = string.Empty;
+
+	public string _thumbnailName = string.Empty;
+
+	public Thumbnail(string url)
+	{
+		this.Init(url);
+	}
+
+	public void Init(string url)
+	{
+		// The file name is everything after the last slash; the thumbnail name also drops the
+		// extension, e.g. "a/b/pic.png" gives "pic.png" and "pic". A URL without a dot after its
+		// last slash would give a negative length.
+		int num = url.LastIndexOf("/");
+		int num2 = url.LastIndexOf(".");
+		this._fileName = url.Substring(num + 1);
+		StringBuilder stringBuilder = new StringBuilder();
+		stringBuilder.Append(Application.persistentDataPath);
+		stringBuilder.Append("/");
+		stringBuilder.Append(this._fileName);
+		this._localPath = stringBuilder.ToString();
+		this._thumbnailName = url.Substring(num + 1, num2 - num - 1);
+		this._bInit = true;
+	}
+}

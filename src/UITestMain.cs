@@ -1,0 +1,36 @@
+using UnityEngine;
+
+public class UITestMain : MonoBehaviour
+{
+	private void OnGUI()
+	{
+		// Shows the test buttons only in debug builds.
+		if (!Debug.isDebugBuild)
+		{
+			return;
+		}
+		// Buttons are placed side by side, each 100 units to the right of the last.
+		int num = 0;
+		Rect position = new Rect((float)num, 0f, 100f, 50f);
+		if (GUI.Button(position, "create popup"))
+		{
+			GamePopupInfoBase popupInfo = new RootPopupInfo("aa", 1, 1, 1);
+			UIUppercenterPopupBase.AddGamePopupInfo(popupInfo);
+		}
+		num += 100;
+		position = new Rect((float)num, 0f, 100f, 50f);
+		if (GUI.Button(position, string.Empty))
+		{
+			GamePopupInfoBase popupInfo2 = new EnterStagePopupInfo("aa");
+			UIUppercenterPopupBase.AddGamePopupInfo(popupInfo2);
+		}
+		num += 100;
+		position = new Rect((float)num, 0f, 100f, 50f);
+		if (GUI.Button(position, string.Empty))
+		{
+			// Shows a normal level-up popup for level 3.
+			LevelupPopupInfo info = new LevelupPopupInfo(LevelType.Normal, 3);
+			UICtnLevelUpPopup.Show(info);
+		}
+	}
+}
