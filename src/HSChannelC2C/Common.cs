@@ -2,7 +2,7 @@ using Nettention.Proud;
 
 namespace HSChannelC2C
 {
-    class Common
+    partial class Common
     {
         // RMI 항목수 정보만 별도로 보관함
         public static RmiID[] RmiIDList = {

@@ -2,7 +2,7 @@ using Nettention.Proud;
 
 namespace HSWorldChatS2C
 {
-internal class Common
+internal partial class Common
 {
 	/// <summary>
 	/// Reply identifiers run consecutively from 3001 to 3008. Each constant must match the matching
