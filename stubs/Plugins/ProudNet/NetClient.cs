@@ -11,7 +11,7 @@ using System.Threading;
 
 namespace Nettention.Proud
 {
-    public class NetClient : IDisposable
+    public class NetClient : RmiHost, IDisposable
     {
         public delegate void JoinServerCompleteDelegate(ErrorInfo info, ByteArray replyFromServer);
         public delegate void LeaveServerDelegate(ErrorInfo errorInfo);
@@ -336,7 +336,7 @@ namespace Nettention.Proud
         /// <summary>What RmiProxy.RmiSend does: one Rmi frame to the server for all remote
         /// targets, and a local copy when the message is for this host itself, or for a group of
         /// its with loopback on. False when not connected.</summary>
-        internal bool Send(HostID[] remotes, RmiContext rmiContext, Message msg)
+        public override bool Send(HostID[] remotes, RmiContext rmiContext, Message msg)
         {
             Link l = link;
             if (l == null || !joined || remotes == null) return false;
@@ -359,25 +359,7 @@ namespace Nettention.Proud
             return true;
         }
 
-        public bool IsSimplePacketMode()
-        {
-            return false;
-        }
-
-        /// <summary>Called by a stub after it read an RMI's arguments: bytes left over mean the
-        /// two ends disagree on the RMI's arguments.</summary>
-        public void PostCheckReadMessage(Message msg, string rmiName)
-        {
-            if (msg.RemainingLength != 0)
-                RaiseWarning(new ErrorInfo(ErrorType.InvalidPacketFormat, rmiName + ": " + msg.RemainingLength + " bytes left unread"));
-        }
-
-        public void ShowNotImplementedRmiWarning(string rmiName)
-        {
-            RaiseWarning(new ErrorInfo(ErrorType.RmiNotImplemented, rmiName + " has no handler"));
-        }
-
-        internal void RaiseWarning(ErrorInfo info)
+        public override void RaiseWarning(ErrorInfo info)
         {
             WarningHandler?.Invoke(info);
         }
