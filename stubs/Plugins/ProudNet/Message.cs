@@ -214,8 +214,6 @@ namespace Nettention.Proud
             data = null;
             return false;
         }
-
-        public override string ToString() { return "Message(" + length + " bytes, read at " + readOffset + ")"; }
     }
 
     /// <summary>A message as it reached this host: the bytes and where they came from.</summary>

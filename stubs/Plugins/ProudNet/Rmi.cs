@@ -48,7 +48,6 @@ namespace Nettention.Proud
                 MessageSummary summary = new MessageSummary();
                 summary.rmiID = rmiID;
                 summary.rmiName = rmiName;
-                summary.payloadLength = msg.Length;
                 NotifySendByProxy(remotes, summary, rmiContext, msg);
             }
             return core.Send(remotes, rmiContext ?? RmiContext.ReliableSend, msg);

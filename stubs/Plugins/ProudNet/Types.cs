@@ -21,7 +21,6 @@ namespace Nettention.Proud
     public enum ErrorType
     {
         Ok = 0,
-        Unexpected,
         AlreadyConnected,
         ConnectFailed,
         ProtocolVersionMismatch,
@@ -74,8 +73,6 @@ namespace Nettention.Proud
         public readonly byte[] data;
 
         public ByteArray(byte[] data) { this.data = data ?? new byte[0]; }
-
-        public int Count { get { return data.Length; } }
     }
 
     public class ErrorInfo
@@ -133,7 +130,6 @@ namespace Nettention.Proud
     {
         public RmiID rmiID;
         public string rmiName;
-        public int payloadLength;
     }
 
     public class BeforeRmiSummary

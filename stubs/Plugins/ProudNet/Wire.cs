@@ -24,7 +24,7 @@
 //                     once per existing member and once for itself), as P2PMemberJoin/Leave.
 //   Error       S->C  ErrorType, comment string             fires the client's ErrorHandler
 //   Leave       both  ErrorType                              the sender closes the connection next
-using System;
+using System.Buffers.Binary;
 using System.IO;
 
 namespace Nettention.Proud
@@ -67,8 +67,7 @@ namespace Nettention.Proud
             body = null;
             byte[] head = new byte[4];
             if (!Fill(stream, head, true)) return false;
-            int n = BitConverter.ToInt32(head, 0);
-            if (!BitConverter.IsLittleEndian) n = System.Buffers.Binary.BinaryPrimitives.ReverseEndianness(n);
+            int n = BinaryPrimitives.ReadInt32LittleEndian(head);
             if (n < 1 || n > MaxFrameLength) throw new InvalidDataException("bad frame length " + n);
             byte[] data = new byte[n];
             Fill(stream, data, false);
