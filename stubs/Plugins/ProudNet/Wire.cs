@@ -1,6 +1,9 @@
 // Stands in for the ProudNet wire protocol with this stand-in's own, simple format. A client
 // (NetClient) and a stand-in server both use this file, so they speak the same frames.
 //
+// HostIDs: 1 is the server; the server gives each client its own number from 2 up, and numbers
+// each P2P group with a number no client has.
+//
 // One TCP connection per client. Every frame, either direction:
 //     int32 LE  length of what follows (kind byte + body), at most MaxFrameLength
 //     byte      FrameKind
