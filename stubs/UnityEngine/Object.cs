@@ -1,8 +1,186 @@
-// Stand-in for Unity's UnityEngine.Object (the engine is absent; see README.md, "Stand-ins").
+// Stand-in for Unity's engine (UnityEngine): Object, the base of every engine object. A destroyed object
+// compares equal to null and converts to false, as in Unity.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+
 namespace UnityEngine
 {
+    public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61 }
+
     public class Object
     {
-        public string name { get; set; }
+        static int s_nextId;
+        readonly int m_id = System.Threading.Interlocked.Increment(ref s_nextId);
+        string m_name = "";
+        internal bool m_destroyed;
+
+        public string name { get => GetName(); set => SetName(value); }
+        internal virtual string GetName() => m_name;
+        internal virtual void SetName(string v) => m_name = v;
+        public HideFlags hideFlags { get; set; }
+        public int GetInstanceID() => m_id;
+        public override int GetHashCode() => m_id;
+        public override bool Equals(object o) => o is Object x ? this == x : o == null && IsNull(this);
+        public override string ToString() => name + " (" + GetType().FullName + ")";
+
+        internal static bool IsNull(Object o) => ReferenceEquals(o, null) || o.m_destroyed;
+        public static bool operator ==(Object a, Object b)
+        {
+            bool an = IsNull(a), bn = IsNull(b);
+            return an || bn ? an && bn : ReferenceEquals(a, b);
+        }
+        public static bool operator !=(Object a, Object b) => !(a == b);
+        public static implicit operator bool(Object o) => !IsNull(o);
+
+        // Destruction happens at the end of the frame (or after t seconds), as in Unity.
+        public static void Destroy(Object obj) => Destroy(obj, 0f);
+        public static void Destroy(Object obj, float t)
+        {
+            if (IsNull(obj)) return;
+            PlayerLoop.ScheduleDestroy(obj, t);
+        }
+        public static void DestroyImmediate(Object obj) => DestroyImmediate(obj, false);
+        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
+        {
+            if (!IsNull(obj)) obj.DestroyNow();
+        }
+        public static void DestroyObject(Object obj) => Destroy(obj);
+        public static void DestroyObject(Object obj, float t) => Destroy(obj, t);
+        internal virtual void DestroyNow() => m_destroyed = true;
+
+        public static void DontDestroyOnLoad(Object target)
+        {
+            var go = target as GameObject ?? (target as Component)?.gameObject;
+            if (go != null) go.transform.root.gameObject.m_dontDestroy = true;
+        }
+
+        public static Object Instantiate(Object original) => Cloner.Clone(original, null, null, null);
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+            => Cloner.Clone(original, null, position, rotation);
+        public static Object Instantiate(Object original, Transform parent) => Instantiate(original, parent, false);
+        public static Object Instantiate(Object original, Transform parent, bool worldPositionStays)
+        {
+            var o = Cloner.Clone(original, null, null, null);
+            var t = (o as GameObject)?.transform ?? (o as Component)?.transform;
+            t?.SetParent(parent, worldPositionStays);
+            return o;
+        }
+        public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
+
+        public static Object FindObjectOfType(Type type) => FindObjectsOfType(type).FirstOrDefault();
+        public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
+        public static Object[] FindObjectsOfType(Type type)
+        {
+            var found = new List<Object>();
+            foreach (var go in PlayerLoop.SceneObjects)
+            {
+                if (!go.activeInHierarchy) continue;
+                if (type.IsInstanceOfType(go)) found.Add(go);
+                foreach (var c in go.m_components)
+                    if (type.IsInstanceOfType(c) && !(c is Behaviour b && !b.enabled)) found.Add(c);
+            }
+            return found.ToArray();
+        }
+        public static T[] FindObjectsOfType<T>() where T : Object => FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
+
+        internal Object ShallowCopy() { var o = (Object)MemberwiseClone(); return o; }
+    }
+
+    // Instantiate: a deep copy of a GameObject hierarchy; serialized fields of components are copied and
+    // references to objects inside the copied hierarchy are pointed at their copies.
+    static class Cloner
+    {
+        internal static Object Clone(Object original, Transform parent, Vector3? pos, Quaternion? rot)
+        {
+            if (Object.IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
+            GameObject srcGo = original as GameObject ?? (original as Component)?.gameObject;
+            if (srcGo == null)
+            {
+                var copy = original.ShallowCopy();
+                copy.name = original.name + "(Clone)";
+                return copy;
+            }
+            var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
+            var created = new List<GameObject>();
+            var root = CopyTree(srcGo, map, created);
+            root.name = srcGo.name + "(Clone)";
+            foreach (var pair in map)
+                if (pair.Key is Component c && !(c is Transform)) CopyFields(c, (Component)pair.Value, map);
+            if (pos.HasValue) root.transform.position = pos.Value;
+            if (rot.HasValue) root.transform.rotation = rot.Value;
+            foreach (var go in created) go.m_suspended = false;
+            if (root.activeInHierarchy) root.ActivateTree();
+            return map[original];
+        }
+
+        static GameObject CopyTree(GameObject src, Dictionary<Object, Object> map, List<GameObject> created)
+        {
+            var dst = new GameObject(src.name, true, true);
+            created.Add(dst);
+            dst.m_activeSelf = src.m_activeSelf;
+            dst.m_placeholder = src.m_placeholder;
+            dst.tag = src.tag; dst.layer = src.layer;
+            map[src] = dst; map[src.transform] = dst.transform;
+            var st = src.transform; var dt = dst.transform;
+            dt.localPosition = st.localPosition; dt.localRotation = st.localRotation; dt.localScale = st.localScale;
+            foreach (var c in src.m_components)
+                if (!(c is Transform)) map[c] = dst.AddComponent(c.GetType());
+            foreach (var child in st.m_children.ToArray())
+            {
+                var cc = CopyTree(child.gameObject, map, created);
+                cc.transform.SetParent(dt, false);
+            }
+            return dst;
+        }
+
+        static readonly HashSet<Type> s_engineBases = new HashSet<Type> { typeof(Object), typeof(Component), typeof(Behaviour), typeof(MonoBehaviour) };
+
+        static void CopyFields(Component src, Component dst, Dictionary<Object, Object> map)
+        {
+            bool engineAsm = false;
+            for (var t = src.GetType(); t != null && !s_engineBases.Contains(t); t = t.BaseType)
+            {
+                engineAsm = t.Assembly == typeof(Object).Assembly;
+                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (f.IsInitOnly || f.IsNotSerialized) continue;
+                    if (!engineAsm && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
+                    f.SetValue(dst, Remap(f.GetValue(src), map));
+                }
+            }
+        }
+
+        static object Remap(object v, Dictionary<Object, Object> map)
+        {
+            if (v is Object o) return map.TryGetValue(o, out var m) ? m : o;
+            if (v is Array arr && typeof(Object).IsAssignableFrom(arr.GetType().GetElementType()))
+            {
+                var copy = (Array)arr.Clone();
+                for (int i = 0; i < copy.Length; i++) copy.SetValue(Remap(copy.GetValue(i), map), i);
+                return copy;
+            }
+            if (v is IList list && v.GetType().IsGenericType && v.GetType().GetGenericTypeDefinition() == typeof(List<>))
+            {
+                var copy = (IList)Activator.CreateInstance(v.GetType());
+                foreach (var e in list) copy.Add(Remap(e, map));
+                return copy;
+            }
+            return v;
+        }
+    }
+
+    public class ScriptableObject : Object
+    {
+        public static ScriptableObject CreateInstance(Type type)
+        {
+            var so = (ScriptableObject)Activator.CreateInstance(type, true);
+            Behaviour.Send(so, "Awake");
+            Behaviour.Send(so, "OnEnable");
+            return so;
+        }
+        public static T CreateInstance<T>() where T : ScriptableObject => (T)CreateInstance(typeof(T));
     }
 }
