@@ -38,7 +38,7 @@ public class DFont : SpriteFont {
 	/// </summary>
 	public override float GetWidth( string str ,float spacingCoef)
 	{
-		CharacterInfo charInfo;
+		UnityEngine.CharacterInfo charInfo;
 		float w = 0.0f;
 		if( str.Length < 1 )
 			return 0.0f;
@@ -80,7 +80,7 @@ public class DFont : SpriteFont {
 	
 	public override float GetWidth( string str, int start, int end , float spacingCoef)
 	{
-		CharacterInfo charInfo;
+		UnityEngine.CharacterInfo charInfo;
 		float w = 0.0f;
 		// Returns 0 when start is past the end or the range is reversed; end is clamped to the
 		// last index, so the range is inclusive.
@@ -121,7 +121,7 @@ public class DFont : SpriteFont {
 	
 	public override float GetWidth( StringBuilder sb, int start, int end,float spacingCoef )
 	{
-		CharacterInfo charInfo;
+		UnityEngine.CharacterInfo charInfo;
 		float w = 0.0f;
 		if( start >= sb.Length || end < start )
 			return 0.0f;
@@ -159,7 +159,7 @@ public class DFont : SpriteFont {
 	/// </summary>
 	public override float GetWidth( int prevChar, int c )
 	{
-		CharacterInfo charInfo;
+		UnityEngine.CharacterInfo charInfo;
 		if( _dynamicFont.dynamicFont.GetCharacterInfo( (char)c, out charInfo, _dynamicFont.dynamicfontSize , _dynamicFont.dynamicFontStyle ) )
 		{
 			if( charInfo.vert.width == 0.0f )
@@ -173,7 +173,7 @@ public class DFont : SpriteFont {
 	
 	public override float GetAdvance(int c)
 	{
-		CharacterInfo charInfo;
+		UnityEngine.CharacterInfo charInfo;
 		if( _dynamicFont.dynamicFont.GetCharacterInfo( (char)c, out charInfo,  _dynamicFont.dynamicfontSize , _dynamicFont.dynamicFontStyle ) )
 		{
 			return charInfo.width * _dynamicFont.scale;

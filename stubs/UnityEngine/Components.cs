@@ -5,10 +5,15 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using UnityEngine.Rendering;
+
+namespace UnityEngine.Rendering
+{
+    public enum ShadowCastingMode { Off, On, TwoSided, ShadowsOnly }
+}
 
 namespace UnityEngine
 {
-    public enum ShadowCastingMode { Off, On, TwoSided, ShadowsOnly }
 
     public class Renderer : Component
     {

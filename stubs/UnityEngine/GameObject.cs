@@ -14,7 +14,7 @@ namespace UnityEngine
     {
         internal readonly List<Component> m_components = new List<Component>();
         internal bool m_activeSelf = true, m_inScene, m_placeholder, m_dontDestroy, m_suspended;
-        readonly Transform m_transform;
+        Transform m_transform;
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, true, false) { }
@@ -90,7 +90,16 @@ namespace UnityEngine
 
         public Component AddComponent(Type type)
         {
-            if (type == typeof(Transform)) return m_transform;
+            if (typeof(Transform).IsAssignableFrom(type))
+            {
+                if (type.IsInstanceOfType(m_transform) || type.IsAbstract) return m_transform;
+                var nt = (Transform)Activator.CreateInstance(type, true);
+                nt.m_gameObject = this;
+                m_transform.MoveTo(nt);
+                m_components[m_components.IndexOf(m_transform)] = nt;
+                m_transform.m_destroyed = true;
+                return m_transform = nt;
+            }
             foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
                 foreach (var req in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
                     if (req != null && !req.IsAbstract && GetComponentNoAdd(req) == null) AddComponent(req);

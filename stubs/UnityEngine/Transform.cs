@@ -166,6 +166,16 @@ namespace UnityEngine
             return t;
         }
 
+        // Hands this transform's place in the hierarchy to t (a RectTransform replacing a Transform).
+        internal void MoveTo(Transform t)
+        {
+            t.m_localPosition = m_localPosition; t.m_localRotation = m_localRotation; t.m_localScale = m_localScale;
+            t.m_parent = m_parent;
+            if (m_parent != null) m_parent.m_children[m_parent.m_children.IndexOf(this)] = t;
+            foreach (var c in m_children) { c.m_parent = t; t.m_children.Add(c); }
+            m_children.Clear(); m_parent = null;
+        }
+
         public IEnumerator GetEnumerator() => m_children.ToArray().GetEnumerator();
     }
 }
