@@ -138,18 +138,8 @@ namespace UnityEngine
         public float frameRate { get; set; } = 30f;
         public WrapMode wrapMode { get; set; }
         public bool legacy { get; set; } = true;
-        public void AddEvent(AnimationEvent evt) { }
         public void SampleAnimation(GameObject go, float time) { }
     }
-    public sealed class AnimationEvent
-    {
-        public string functionName { get; set; }
-        public float time { get; set; }
-        public float floatParameter { get; set; }
-        public int intParameter { get; set; }
-        public string stringParameter { get; set; }
-    }
-
     public sealed class AnimationState
     {
         public AnimationState(string name, AnimationClip clip) { this.name = name; this.clip = clip; }

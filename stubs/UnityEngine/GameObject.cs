@@ -46,6 +46,14 @@ namespace UnityEngine
         public int layer { get; set; }
         public bool isStatic { get; set; }
         public bool CompareTag(string t) => tag == t;
+        // Unity 4-era shortcuts to components.
+        public Animation animation => GetComponent<Animation>();
+        public Renderer renderer => GetComponent<Renderer>();
+        public Collider collider => GetComponent<Collider>();
+        public Rigidbody rigidbody => GetComponent<Rigidbody>();
+        public Camera camera => GetComponent<Camera>();
+        public AudioSource audio => GetComponent<AudioSource>();
+        public ParticleSystem particleSystem => GetComponent<ParticleSystem>();
         public bool activeSelf => m_activeSelf;
         public bool active { get => activeInHierarchy; set => SetActive(value); }
         public bool activeInHierarchy
@@ -258,8 +266,8 @@ namespace UnityEngine
 
         public GameObject gameObject => m_gameObject;
         public Transform transform => m_gameObject?.transform;
-        internal override string GetName() => m_gameObject != null ? m_gameObject.name : base.GetName();
-        internal override void SetName(string v) { if (m_gameObject != null) m_gameObject.name = v; else base.SetName(v); }
+        internal override string EngineGetName() => m_gameObject != null ? m_gameObject.name : base.EngineGetName();
+        internal override void EngineSetName(string v) { if (m_gameObject != null) m_gameObject.name = v; else base.EngineSetName(v); }
         public string tag { get => m_gameObject.tag; set => m_gameObject.tag = value; }
         public bool CompareTag(string t) => m_gameObject.tag == t;
 

@@ -17,9 +17,9 @@ namespace UnityEngine
         string m_name = "";
         internal bool m_destroyed;
 
-        public string name { get => GetName(); set => SetName(value); }
-        internal virtual string GetName() => m_name;
-        internal virtual void SetName(string v) => m_name = v;
+        public string name { get => EngineGetName(); set => EngineSetName(value); }
+        internal virtual string EngineGetName() => m_name;
+        internal virtual void EngineSetName(string v) => m_name = v;
         public HideFlags hideFlags { get; set; }
         public int GetInstanceID() => m_id;
         public override int GetHashCode() => m_id;

@@ -277,6 +277,7 @@ namespace UnityEngine
         public Vector3 desiredVelocity => hasPath && !isStopped ? (m_destination - transform.position).normalized * speed : Vector3.zero;
         public Vector3 nextPosition { get => transform.position; set => transform.position = value; }
         public Vector3 steeringTarget => m_destination;
+        public Vector3 pathEndPosition => hasPath ? m_destination : transform.position;
         public float remainingDistance => hasPath ? Vector3.Distance(transform.position, m_destination) : 0f;
         public Vector3 destination { get => m_destination; set => SetDestination(value); }
         public NavMeshPath path { get => m_path; set => SetPath(value); }
