@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using LitJson;
 
 /// <summary>
 /// Holds the server's connection state, market URL, notice, season and weather, event data, client
