@@ -6,6 +6,7 @@ using System.IO;
 
 using TerrainEditor;
 using Holoville.HOTween;
+using Holoville.HOTween.Plugins;
 
 /// <summary>
 /// Base controller for a character's legacy Animation component. Public methods with no callers in

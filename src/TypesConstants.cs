@@ -3718,10 +3718,6 @@ public class TypesConstants
 			return typeof(lerpdata);
 		case "MaterialControl":
 			return typeof(MaterialControl);
-		case "UniWebDemo":
-			return typeof(UniWebDemo);
-		case "UniWebViewCube":
-			return typeof(UniWebViewCube);
 		case "UniWebViewHelper":
 			return typeof(UniWebViewHelper);
 		case "UniWebView":

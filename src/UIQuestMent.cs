@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Holoville.HOTween;
+using Holoville.HOTween.Plugins.Core;
 
 /// <summary>
 /// Dialogue screen for one QuestDialogue: splits the localized ment into pages, advances on tap,

@@ -1,7 +1,10 @@
 // Stand-in for the ReplayKit plug-in (iOS screen recording): nothing is captured; it keeps the recording
 // state, so a stopped recording is there to preview or discard.
+// RecordManager.cs has `using ReplayKitPlugin;` while the game names the class without it: the namespace
+// holds an empty marker (a namespace exists in another assembly only through a public type).
 namespace ReplayKitPlugin
 {
+    public static class PluginNamespace { }
 }
 
 public static class ReplayKit
