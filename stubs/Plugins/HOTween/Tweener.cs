@@ -23,14 +23,11 @@ namespace Holoville.HOTween.Core
         internal bool inSequence;
 
         public bool isPaused { get; internal set; }
-        public bool isComplete => completed;
 
         public void Play()
         {
             if (!completed && !killed) isPaused = false;
         }
-
-        public void Pause() => isPaused = true;
 
         internal bool Infinite => loops < 0;
         internal float FullDuration => delay + duration * Math.Max(loops, 1);
@@ -50,9 +47,10 @@ namespace Holoville.HOTween.Core
             }
             if (!started)
             {
+                // OnStart runs first: the game sets start values there (UIModeRound's punches).
                 started = true;
-                Startup();
                 onStart?.Invoke();
+                Startup();
             }
             elapsed += dt;
             bool done = !Infinite && elapsed >= duration * loops;
