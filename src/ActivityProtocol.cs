@@ -94,20 +94,20 @@ public class ActivityProtocol : ProtocolBase
 	/// <summary> The reward goes to the post box, so nothing waits for the reply. </summary>
 	public void RequestFirstChargeReward()
 	{
-		ProtocolData sendData = new ProtocolData(true);
-		sendData.AddData(ProtocolKey.UserSeq, SingletonBase<GameInfo>.Instance._userInfo._Sequence);
-		sendData.AddData(ProtocolKey.ServerID, SingletonBase<GameInfo>.Instance._userInfo._ServerID);
-		sendData.AddData(ProtocolKey.CharacterSeq, SingletonGameObjectBase<CharacterManager>.Instance._HeroSeq);
-		NetworkManager.instance.SendRequest((int)Protocols.Activity.FirstChargeReward, sendData, true);
+		NetworkManager.instance.SendRequest((int)Protocols.Activity.FirstChargeReward, MakeRequest(0), true);
 	}
 
+	/// <summary> The hero's request for one activity tab (0: none). </summary>
 	private ProtocolData MakeRequest(int tabId)
 	{
 		ProtocolData sendData = new ProtocolData(true);
 		sendData.AddData(ProtocolKey.UserSeq, SingletonBase<GameInfo>.Instance._userInfo._Sequence);
 		sendData.AddData(ProtocolKey.ServerID, SingletonBase<GameInfo>.Instance._userInfo._ServerID);
 		sendData.AddData(ProtocolKey.CharacterSeq, SingletonGameObjectBase<CharacterManager>.Instance._HeroSeq);
-		sendData.AddData("tab_id", tabId);
+		if (tabId != 0)
+		{
+			sendData.AddData("tab_id", tabId);
+		}
 		return sendData;
 	}
 }

@@ -45,6 +45,7 @@ public class NetworkManager : SingletonGameObjectBase<NetworkManager>
 		{
 			// Made on first use rather than in Awake: WebCommunicator takes NetworkManager.instance
 			// as its coroutine runner.
+			ApplyTransmuterKeys();
 			if (_webCommunicator == null)
 			{
 				WebCommunicator.SetAddress(GetServerInfo());
@@ -87,8 +88,6 @@ public class NetworkManager : SingletonGameObjectBase<NetworkManager>
 
 	private int Send(int command, Dictionary<string, object> data, bool isShowErrorPopup)
 	{
-		ApplyTransmuterKeys();
-
 		int sequence = ++_lastSequence;
 		_sentRequests[sequence] = new SentRequest { _command = command, _isShowErrorPopup = isShowErrorPopup };
 		_web.Send(command, sequence, data);
@@ -186,8 +185,8 @@ public class NetworkManager : SingletonGameObjectBase<NetworkManager>
 	}
 
 	/// <summary>
-	/// The setting's keys replace the placeholders that IntroState sets; without the setting the
-	/// placeholders stay.
+	/// The setting's keys replace the placeholders that IntroState sets (again on every use, as a
+	/// new intro sets them again); without the setting the placeholders stay.
 	/// </summary>
 	private static void ApplyTransmuterKeys()
 	{
