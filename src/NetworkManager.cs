@@ -88,6 +88,14 @@ public class NetworkManager : SingletonGameObjectBase<NetworkManager>
 
 	private int Send(int command, Dictionary<string, object> data, bool isShowErrorPopup)
 	{
+		// A version request (below 100) starts the intro, whose IntroMain has just pointed
+		// WebCommunicator at the scripts' own address: the setting's server is put back; its reply
+		// then names the main and CDN addresses (VersionInfo.SetAccess).
+		if (command < 100)
+		{
+			WebCommunicator.SetAddress(GetServerInfo());
+		}
+
 		int sequence = ++_lastSequence;
 		_sentRequests[sequence] = new SentRequest { _command = command, _isShowErrorPopup = isShowErrorPopup };
 		_web.Send(command, sequence, data);
