@@ -299,7 +299,7 @@ public class ArcherRollSkill : ArcherSkillBase, IRollSkill
                                     {
                                         case "evasion":
                                             {
-                                                SimpleParticle tEvasion = SingletonGameObjectBase<ParticleManager>.Instance.CreateParticle(Constants.CommonActorEffectPath.EffectPath(Constants.CommonActorEffectPrefab.Evasion), AssetCategory.AssetBundleCacheNoDelete.ToString(), _ArcherRoot.transform);
+                                                SimpleParticle tEvasion = SingletonGameObjectBase<ParticleManager>.Instance.CreateParticle(Constants.CommonActorEffectPath.EffectPath(Constants.CommonActorEffectPrefab.Evasion), Constants.AssetCacheType.AssetBundleCacheNoDelete.ToString(), _ArcherRoot.transform);
 
                                                 if (tEvasion != null)
                                                 {
@@ -349,7 +349,7 @@ public class ArcherRollSkill : ArcherSkillBase, IRollSkill
                                                 {
                                                     SimpleEffect tEffect01
                                                         = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_ArcherRoot.GetEffectPathKey(tAniEvent._KeyName.ToLower()),
-                                                            AssetCategory.AssetBundleCacheNoDelete.ToString(),
+                                                            Constants.AssetCacheType.AssetBundleCacheNoDelete.ToString(),
                                                             _ArcherRoot.transform);
 
                                                     // After spawning at the archer, the effect is
@@ -364,7 +364,7 @@ public class ArcherRollSkill : ArcherSkillBase, IRollSkill
                                         case "dodge02":
                                             {
                                                 SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_ArcherRoot.GetEffectPathKey(tAniEvent._KeyName.ToLower()),
-                                                    AssetCategory.AssetBundleCacheNoDelete.ToString(),
+                                                    Constants.AssetCacheType.AssetBundleCacheNoDelete.ToString(),
                                                     _ArcherRoot.transform);
 
                                                 test = true;

@@ -162,7 +162,7 @@ public class ArrowRush : ArcherSkillBase
 
         _ownerRoot._AnimationController.Play(this._AnimationFileName + "_b",  _ownerRoot._AtkSpeed, WrapMode.Once, false);
 
-        _kickEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_ArcherRoot.GetEffectPathKey("kick_lv" + _effectLevel), AssetCategory.AssetBundleCacheNoDelete.ToString(),
+        _kickEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_ArcherRoot.GetEffectPathKey("kick_lv" + _effectLevel), Constants.AssetCacheType.AssetBundleCacheNoDelete.ToString(),
             _ArcherRoot.transform);
 
         _kickEffect.SelfDestroy(_kickEffect.GetClipLength());
@@ -252,7 +252,7 @@ public class ArrowRush : ArcherSkillBase
                                     {
                                         case "skill_005_e":
                                             {
-                                                _skillEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_ArcherRoot.GetEffectPathKey("skill_005_e_lv" + _effectLevel), AssetCategory.AssetBundleCacheNoDelete.ToString(), _ArcherRoot.transform);
+                                                _skillEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_ArcherRoot.GetEffectPathKey("skill_005_e_lv" + _effectLevel), Constants.AssetCacheType.AssetBundleCacheNoDelete.ToString(), _ArcherRoot.transform);
                                                 _skillEffect.SetOwner(_ArcherRoot);
 
                                                 enableEvent = true;

@@ -211,7 +211,7 @@ public class AutoBattlePlayerKnockBackState : AutoBattlePlayerDamagedState
             case CommonEventType.InputActionEvent:
                 {
                     InputActionEvnet actionEvent = (evt as InputActionEvnet);
-                    if (actionEvent._actionCode == (int)InputActionCode.Attack)
+                    if (actionEvent._actionCode == (int)OBTARIX.InputManager.Code.ActionControlCode.Attack_1)
                     {
                         // 공격 시키려는 시간..에 알맞게 걸려있으면
                         if (_curPlayTime >= _inputSaveStartTime && _curPlayTime <= _checkEndTime)

@@ -256,7 +256,7 @@ public class AutoBattlePlayerMoveToAttackState : AutoBattlePlayerMoveStateBase
                         return false;
 
                     InputActionEvnet actionEvent = evt as InputActionEvnet;
-                    if (actionEvent._actionCode == (int)InputActionCode.Attack)
+                    if (actionEvent._actionCode == (int)OBTARIX.InputManager.Code.ActionControlCode.Attack_1)
                     {
 						if (SingletonGameObjectBase<InputController>.Instance._IsInputAllow == true && _owner.IsEnabledNextCombo() == true)
 						{

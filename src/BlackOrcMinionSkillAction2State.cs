@@ -47,7 +47,7 @@ public class BlackOrcMinionSkillAction2State : MonsterSkillStateBase {
                     case "clack":
                     _clackParticle = SingletonGameObjectBase<ParticleManager>.Instance.CreateParticle(
                         _owner.GetEffectPathKey(aniEvent._KeyName.ToLower()),
-                        Constants.Path.AssetBundleCacheAutoDelete,
+                        Constants.AssetCacheType.AssetBundleCacheAutoDelete,
                         _owner.transform);
 
                     // The particle is moved under the particle manager so it stays in place and
@@ -60,7 +60,7 @@ public class BlackOrcMinionSkillAction2State : MonsterSkillStateBase {
                 case AnimationEventType.SpawnEffect:
                 switch (aniEvent._KeyName.ToLower()) {
                     case "power":
-                    _powerEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_owner.GetEffectPathKey(aniEvent._KeyName.ToLower()), Constants.Path.AssetBundleCacheAutoDelete, _owner.transform);
+                    _powerEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_owner.GetEffectPathKey(aniEvent._KeyName.ToLower()), Constants.AssetCacheType.AssetBundleCacheAutoDelete, _owner.transform);
                     // Raises the effect slightly above the spawn point on the owner.
                     _powerEffect.transform.localPosition += new Vector3(0f, 0.0015f, 0f);
                     ret = true;

@@ -21,7 +21,7 @@ public class BlackOrcMinionSkillAction3State : MonsterSkillStateBase {
         base.StartSkillAnimation();
 
         // Spawned when the animation starts, not on an animation event.
-        _attackEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_owner.GetEffectPathKey("atk03"), Constants.Path.AssetBundleCacheAutoDelete, _owner.transform);
+        _attackEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_owner.GetEffectPathKey("atk03"), Constants.AssetCacheType.AssetBundleCacheAutoDelete, _owner.transform);
     }
 
     public override void Leave() {

@@ -63,14 +63,14 @@ public class BlackOrcMinionSkillActionState : MonsterSkillStateBase {
                     // effect is deleted on Leave.
                     _melee_1_effect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(
                         _owner.GetEffectPathKey(aniEvent._KeyName.ToLower()),
-                        Constants.Path.AssetBundleCacheAutoDelete,
+                        Constants.AssetCacheType.AssetBundleCacheAutoDelete,
                         _owner.transform);
                     ret = true;
                     break;
                     case "melee_2":
                     _melee_2_effect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(
                         _owner.GetEffectPathKey(aniEvent._KeyName.ToLower()),
-                        Constants.Path.AssetBundleCacheAutoDelete,
+                        Constants.AssetCacheType.AssetBundleCacheAutoDelete,
                         _owner.transform);
                     ret = true;
                     break;

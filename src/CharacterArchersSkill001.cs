@@ -216,7 +216,7 @@ public class ArrowShowerSkill : ArcherSkillBase
                                         // The reach value is scaled by 0.01 and 1.75 to place the
                                         // spawn point that far ahead of the archer. For example, a
                                         // reach of 400 gives 7 units.
-                                        pos = _ArcherRoot.transform.position + _ArcherRoot.transform.forward * 0.01F * ((float)SingletonGameObjectBase<DataTable>.Instance.GetData(_MyCode, Constants.VAL_ATTACK_REACH) * 1.75F);
+                                        pos = _ArcherRoot.transform.position + _ArcherRoot.transform.forward * 0.01F * ((float)SingletonGameObjectBase<DataTable>.Instance.GetData(_MyCode, OBTARIX.DataTableKeyName.VAL_ATTACK_REACH) * 1.75F);
 
                                         Proj.EffectProjectileInfo evtProjInfo = GameUtil.GetDefaultEffectProjectileInfo(_ownerRoot, _BuffEvents);
                                         SetDamageValue(evtProjInfo._Buffs, 1.0F);

@@ -68,7 +68,7 @@ public class ComboManager {
     AddValueCheck();
 
     // 최대 콤보 갱신
-    FieldPlayManager.StagePlayingInfo stagePlayingInfo = SingletonGameObjectBase<FieldPlayManager>.Instance._StagePlayingInfo;
+    Constants.StagePlayingInfo stagePlayingInfo = SingletonGameObjectBase<FieldPlayManager>.Instance._StagePlayingInfo;
     stagePlayingInfo.UpdateMaximumCombo( _CurComboCount );
   }
 

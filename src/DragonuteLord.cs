@@ -112,33 +112,33 @@ public class DragonuteLord : MonsterRootBase
 		_StateMachine.AddState(Constants.ObjectState.ActorNextActionThink, nextActionThinkState);
 
 		// Skill states exist only for valid skill codes; the lord can have up to four.
-		if (IsVaildSkillCode(_ObjectCode, GameConstants.ObjectData_Field.monster_skill1_code))
+		if (IsVaildSkillCode(_ObjectCode, OBTARIX.DataTableKeyName.monster_skill1_code))
 		{
 			DragonuteLordSkillActionState skillAction = new DragonuteLordSkillActionState(this);
 			_StateMachine.AddState(Constants.ObjectState.ActorSkillAction, skillAction);
-			skillAction.SetActionValue(GetSkillInfo(GameConstants.ObjectData_Field.monster_skill1_code), 
-				GameUtil.GetBuffs((int)OBTARIX.DataTable.Instance.GetData(_ObjectCode, GameConstants.ObjectData_Field.monster_skill1_code), this));
+			skillAction.SetActionValue(GetSkillInfo(OBTARIX.DataTableKeyName.monster_skill1_code), 
+				GameUtil.GetBuffs((int)OBTARIX.DataTable.Instance.GetData(_ObjectCode, OBTARIX.DataTableKeyName.monster_skill1_code), this));
 		}
-		if (IsVaildSkillCode(_ObjectCode, GameConstants.ObjectData_Field.monster_skill2_code))
+		if (IsVaildSkillCode(_ObjectCode, OBTARIX.DataTableKeyName.monster_skill2_code))
 		{
 			DragonuteLordSkillAction2State skillAction2 = new DragonuteLordSkillAction2State(this);
 			_StateMachine.AddState(Constants.ObjectState.ActorSkillAction2, skillAction2);
-			skillAction2.SetActionValue(GetSkillInfo(GameConstants.ObjectData_Field.monster_skill2_code),
-				GameUtil.GetBuffs((int)OBTARIX.DataTable.Instance.GetData(_ObjectCode, GameConstants.ObjectData_Field.monster_skill2_code), this));
+			skillAction2.SetActionValue(GetSkillInfo(OBTARIX.DataTableKeyName.monster_skill2_code),
+				GameUtil.GetBuffs((int)OBTARIX.DataTable.Instance.GetData(_ObjectCode, OBTARIX.DataTableKeyName.monster_skill2_code), this));
 		}
-		if (IsVaildSkillCode(_ObjectCode, GameConstants.ObjectData_Field.monster_skill3_code))
+		if (IsVaildSkillCode(_ObjectCode, OBTARIX.DataTableKeyName.monster_skill3_code))
 		{
 			DragonuteLordSkillAction3State skillAction3 = new DragonuteLordSkillAction3State(this);
 			_StateMachine.AddState(Constants.ObjectState.ActorSkillAction3, skillAction3);
-			skillAction3.SetActionValue(GetSkillInfo(GameConstants.ObjectData_Field.monster_skill3_code),
-				GameUtil.GetBuffs((int)OBTARIX.DataTable.Instance.GetData(_ObjectCode, GameConstants.ObjectData_Field.monster_skill3_code), this));
+			skillAction3.SetActionValue(GetSkillInfo(OBTARIX.DataTableKeyName.monster_skill3_code),
+				GameUtil.GetBuffs((int)OBTARIX.DataTable.Instance.GetData(_ObjectCode, OBTARIX.DataTableKeyName.monster_skill3_code), this));
 		}
-		if (IsVaildSkillCode(_ObjectCode, GameConstants.ObjectData_Field.monster_skill4_code))
+		if (IsVaildSkillCode(_ObjectCode, OBTARIX.DataTableKeyName.monster_skill4_code))
 		{
 			DragonuteLordSkillAction4State skillAction4 = new DragonuteLordSkillAction4State(this);
 			_StateMachine.AddState(Constants.ObjectState.ActorSkillAction4, skillAction4);
-			skillAction4.SetActionValue(GetSkillInfo(GameConstants.ObjectData_Field.monster_skill4_code),
-				GameUtil.GetBuffs((int)OBTARIX.DataTable.Instance.GetData(_ObjectCode, GameConstants.ObjectData_Field.monster_skill4_code), this));
+			skillAction4.SetActionValue(GetSkillInfo(OBTARIX.DataTableKeyName.monster_skill4_code),
+				GameUtil.GetBuffs((int)OBTARIX.DataTable.Instance.GetData(_ObjectCode, OBTARIX.DataTableKeyName.monster_skill4_code), this));
 		}
 
 		// 공격딜레이

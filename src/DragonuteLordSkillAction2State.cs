@@ -31,7 +31,7 @@ public class DragonuteLordSkillAction2State : MonsterSkillStateBase
 		{
 			// The sub-hit buffs are read from the skill code plus 10; for skill code 5000 that is
 			// 5010.
-			int skillCode = (int)OBTARIX.DataTable.Instance.GetData(_owner._ObjectCode, GameConstants.ObjectData_Field.monster_skill2_code) + 10;
+			int skillCode = (int)OBTARIX.DataTable.Instance.GetData(_owner._ObjectCode, OBTARIX.DataTableKeyName.monster_skill2_code) + 10;
 			_subBuffEvents = GameUtil.GetBuffs(skillCode, _owner);
 		}
 

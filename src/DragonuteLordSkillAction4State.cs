@@ -43,10 +43,10 @@ public class DragonuteLordSkillAction4State : MonsterSkillStateBase
 			_owner.GetEffectPathKey("4"),
 			"AssetBundleCacheAutoDelete", _owner.transform);
 		// Hits 1 to 4 use the skill 4 code plus 0 to 3; for code 7000 that is 7000 to 7003.
-		if (_baseSkillCode[0] == 0) { _baseSkillCode[0] = (int)OBTARIX.DataTable.Instance.GetData(_owner._ObjectCode, GameConstants.ObjectData_Field.monster_skill4_code); }
-		if (_baseSkillCode[1] == 0) { _baseSkillCode[1] = (int)OBTARIX.DataTable.Instance.GetData(_owner._ObjectCode, GameConstants.ObjectData_Field.monster_skill4_code) + 1; }
-		if (_baseSkillCode[2] == 0) { _baseSkillCode[2] = (int)OBTARIX.DataTable.Instance.GetData(_owner._ObjectCode, GameConstants.ObjectData_Field.monster_skill4_code) + 2; }
-		if (_baseSkillCode[3] == 0) { _baseSkillCode[3] = (int)OBTARIX.DataTable.Instance.GetData(_owner._ObjectCode, GameConstants.ObjectData_Field.monster_skill4_code) + 3; }
+		if (_baseSkillCode[0] == 0) { _baseSkillCode[0] = (int)OBTARIX.DataTable.Instance.GetData(_owner._ObjectCode, OBTARIX.DataTableKeyName.monster_skill4_code); }
+		if (_baseSkillCode[1] == 0) { _baseSkillCode[1] = (int)OBTARIX.DataTable.Instance.GetData(_owner._ObjectCode, OBTARIX.DataTableKeyName.monster_skill4_code) + 1; }
+		if (_baseSkillCode[2] == 0) { _baseSkillCode[2] = (int)OBTARIX.DataTable.Instance.GetData(_owner._ObjectCode, OBTARIX.DataTableKeyName.monster_skill4_code) + 2; }
+		if (_baseSkillCode[3] == 0) { _baseSkillCode[3] = (int)OBTARIX.DataTable.Instance.GetData(_owner._ObjectCode, OBTARIX.DataTableKeyName.monster_skill4_code) + 3; }
 	}
 
 	public override void Update()

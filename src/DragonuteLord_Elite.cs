@@ -21,12 +21,12 @@ public class DragonuteLord_Elite : DragonuteLord
 		// switch.
 		base.InitStateMachine();
 
-		if (IsVaildSkillCode(_ObjectCode, GameConstants.ObjectData_Field.monster_skill0_code))
+		if (IsVaildSkillCode(_ObjectCode, OBTARIX.DataTableKeyName.monster_skill0_code))
 		{
 			DragonuteLordSkillAction0State skillAction0 = new DragonuteLordSkillAction0State(this);
 			_StateMachine.AddState(Constants.ObjectState.ActorSkillAction0, skillAction0);
 			// Skill 0 takes skill info only, with no buff list.
-			skillAction0.SetActionValue(GetSkillInfo(GameConstants.ObjectData_Field.monster_skill0_code));
+			skillAction0.SetActionValue(GetSkillInfo(OBTARIX.DataTableKeyName.monster_skill0_code));
 		}
 	}
 	#endregion

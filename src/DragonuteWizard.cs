@@ -76,7 +76,7 @@ public class DragonuteWizard : MonsterRootBase
         // 기본 이펙트
         Transform targetTransform = GameUtil.FindTransformByName( transform, "weapon_R" );
         if ( targetTransform != null ) {
-            _defaultEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect( GetEffectPathKey( "lwr" ), EffectManager.CreateMode.AssetBundleCacheAutoDelete, targetTransform );
+            _defaultEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect( GetEffectPathKey( "lwr" ), Constants.AssetCacheType.AssetBundleCacheAutoDelete, targetTransform );
         }
     }
 

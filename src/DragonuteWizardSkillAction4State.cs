@@ -86,7 +86,7 @@ public class DragonuteWizardSkillAction4State : MonsterSkillStateBase
 					
 					Projectile proj = SingletonGameObjectBase<ObjectManager>.Instance.CreateProjectile(_owner.GetEffectPathKey("1p"), "AssetBundleCacheAutoDelete", _owner.transform.position + (info._MoveDirection*deltaTime) + (Vector3.up*yPos), info, projectileStateMachine);
 					
-					GameObject shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(proj.gameObject, 1.0f, 0.0f, Constants.ShadowDrawOrder.Projectile);
+					GameObject shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(proj.gameObject, 1.0f, 0.0f, Constants.ShadowType.Projectile);
 					
 					proj.transform.localRotation = Quaternion.identity;
 					shadow.transform.localRotation = Quaternion.identity;

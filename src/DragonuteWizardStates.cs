@@ -140,7 +140,7 @@ public class DragonuteWizardSkillActionState : MonsterSkillStateBase
                             workPos += _owner.transform.forward.normalized * 0.005f; // 캐릭터보고 앞쪽으로
 
                             // 투사체 매직볼 오브젝트 생성
-                            Projectile projectile = SingletonGameObjectBase<ObjectManager>.Instance.CreateProjectile( _owner.GetEffectPathKey( "1p" ), EffectManager.CreateMode.AssetBundleCacheAutoDelete, workPos, projectileInfo, projectileStateMachine );
+                            Projectile projectile = SingletonGameObjectBase<ObjectManager>.Instance.CreateProjectile( _owner.GetEffectPathKey( "1p" ), Constants.AssetCacheType.AssetBundleCacheAutoDelete, workPos, projectileInfo, projectileStateMachine );
 
                             // 그림자 생성
                             GameObject shadow = SingletonBase<ShadowManager>.Instance.CreateShadow( projectile.gameObject, 1f, 0, 4002 );

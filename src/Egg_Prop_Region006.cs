@@ -80,7 +80,7 @@ public class EggDestroyState : EggStateBase
 
         // Effect 1303 uses the no-cache bundle type, unlike the auto-delete bundle type the barrel
         // uses.
-        _destroyEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(1303, Constants.AssetBundleType.AssetBundleNoCache.ToString(), _owner.transform);
+        _destroyEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(1303, Constants.AssetCacheType.AssetBundleNoCache.ToString(), _owner.transform);
 
         //파티클 실수명을 가져오는 코드
         ParticleSystem[] ParticleList = _destroyEffect.GetComponentsInChildren<ParticleSystem>();

@@ -66,11 +66,11 @@ public class FlameElemental_Elite : FlameElemental
         
         // The elite's extra skill 0 state is added only when its code is valid, after the base
         // states exist.
-        if(IsVaildSkillCode(_ObjectCode, Constants.TableColumn.monster_skill0_code))
+        if(IsVaildSkillCode(_ObjectCode, OBTARIX.DataTableKeyName.monster_skill0_code))
         {
             FlameElementalSkillAction0State skillActionState = new FlameElementalSkillAction0State(this);
             _StateMachine.AddState(Constants.ObjectState.ActorSkillAction0, skillActionState);
-            skillActionState.SetActionValue(GetSkillInfo(Constants.TableColumn.monster_skill0_code));
+            skillActionState.SetActionValue(GetSkillInfo(OBTARIX.DataTableKeyName.monster_skill0_code));
         }
 	}
 }
@@ -115,7 +115,7 @@ public class ObdeniaFlameElemental : ObdeniaMonsterRootBase
     
     public static int GetDamageSoundPathKey()
     {
-        return Constants.PrcudeSound_455403;
+        return 455403;
     }
 
 	public override void InitMeshObjectComponent()
@@ -163,36 +163,36 @@ public class ObdeniaFlameElemental : ObdeniaMonsterRootBase
 		FlameElementalNextActionThinkState nextActionThinkState = new FlameElementalNextActionThinkState(this);
         _StateMachine.AddState(Constants.ObjectState.ActorNextActionThink, nextActionThinkState);
 
-        if(IsVaildSkillCode(_ObjectCode, Constants.TableColumn.monster_skill1_code))
+        if(IsVaildSkillCode(_ObjectCode, OBTARIX.DataTableKeyName.monster_skill1_code))
         {
             FlameElementalSkillActionState skillActionState = new FlameElementalSkillActionState(this);
             _StateMachine.AddState(Constants.ObjectState.ActorSkillAction, skillActionState);
-            skillActionState.SetActionValue(GetSkillInfo(Constants.TableColumn.monster_skill1_code), 
-                                            GameUtil.GetBuffs((int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_ObjectCode, Constants.TableColumn.monster_skill1_code), this));
+            skillActionState.SetActionValue(GetSkillInfo(OBTARIX.DataTableKeyName.monster_skill1_code), 
+                                            GameUtil.GetBuffs((int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_ObjectCode, OBTARIX.DataTableKeyName.monster_skill1_code), this));
         }
 
-        if(IsVaildSkillCode(_ObjectCode, Constants.TableColumn.monster_skill2_code))
+        if(IsVaildSkillCode(_ObjectCode, OBTARIX.DataTableKeyName.monster_skill2_code))
         {
             FlameElementalSkillAction2State skillActionState2 = new FlameElementalSkillAction2State(this);
             _StateMachine.AddState(Constants.ObjectState.ActorSkillAction2, skillActionState2);
-            skillActionState2.SetActionValue(GetSkillInfo(Constants.TableColumn.monster_skill2_code), 
-                                            GameUtil.GetBuffs((int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_ObjectCode, Constants.TableColumn.monster_skill2_code), this));
+            skillActionState2.SetActionValue(GetSkillInfo(OBTARIX.DataTableKeyName.monster_skill2_code), 
+                                            GameUtil.GetBuffs((int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_ObjectCode, OBTARIX.DataTableKeyName.monster_skill2_code), this));
         }
         
-        if(IsVaildSkillCode(_ObjectCode, Constants.TableColumn.monster_skill3_code))
+        if(IsVaildSkillCode(_ObjectCode, OBTARIX.DataTableKeyName.monster_skill3_code))
         {
             FlameElementalSkillAction3State skillActionState3 = new FlameElementalSkillAction3State(this);
             _StateMachine.AddState(Constants.ObjectState.ActorSkillAction3, skillActionState3);
-            skillActionState3.SetActionValue(GetSkillInfo(Constants.TableColumn.monster_skill3_code), 
-                                            GameUtil.GetBuffs((int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_ObjectCode, Constants.TableColumn.monster_skill3_code), this));
+            skillActionState3.SetActionValue(GetSkillInfo(OBTARIX.DataTableKeyName.monster_skill3_code), 
+                                            GameUtil.GetBuffs((int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_ObjectCode, OBTARIX.DataTableKeyName.monster_skill3_code), this));
         }
         
-        if(IsVaildSkillCode(_ObjectCode, Constants.TableColumn.monster_skill4_code))
+        if(IsVaildSkillCode(_ObjectCode, OBTARIX.DataTableKeyName.monster_skill4_code))
         {
             FlameElementalSkillAction4State skillActionState4 = new FlameElementalSkillAction4State(this);
             _StateMachine.AddState(Constants.ObjectState.ActorSkillAction4, skillActionState4);
-            skillActionState4.SetActionValue(GetSkillInfo(Constants.TableColumn.monster_skill4_code), 
-                                            GameUtil.GetBuffs((int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_ObjectCode, Constants.TableColumn.monster_skill4_code), this));
+            skillActionState4.SetActionValue(GetSkillInfo(OBTARIX.DataTableKeyName.monster_skill4_code), 
+                                            GameUtil.GetBuffs((int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_ObjectCode, OBTARIX.DataTableKeyName.monster_skill4_code), this));
         }
 
 		FlameElementalAttackDelayState attackDelayState = new FlameElementalAttackDelayState(this);
@@ -288,13 +288,13 @@ public class ObdeniaFlameElemental_Elite : ObdeniaFlameElemental
 	{
         base.InitStateMachine();
         
-        if(IsVaildSkillCode(_ObjectCode, Constants.TableColumn.monster_skill0_code))
+        if(IsVaildSkillCode(_ObjectCode, OBTARIX.DataTableKeyName.monster_skill0_code))
         {
 		    // The networked elite uses the generic skill 5 base rather than a FlameElemental
 		    // subclass.
 		    ObdeniaMonsterSkillAction5Base skillActionState = new ObdeniaMonsterSkillAction5Base(this);
 		    _StateMachine.AddState(Constants.ObjectState.ActorSkillAction0, skillActionState);
-            skillActionState.SetActionValue(GetSkillInfo(Constants.TableColumn.monster_skill0_code));
+            skillActionState.SetActionValue(GetSkillInfo(OBTARIX.DataTableKeyName.monster_skill0_code));
         }
 
 		ObdeniaMonsterBossDirectionState directionState = new ObdeniaMonsterBossDirectionState(this);

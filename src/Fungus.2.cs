@@ -42,7 +42,7 @@ public class Fungus : MonsterRootBase
 
     public static int GetDamageSoundPathKey()
     {
-        return Constants.PrcudeSound_455400;
+        return 455400;
     }
     
 	public override void InitMeshObjectComponent()
@@ -93,28 +93,28 @@ public class Fungus : MonsterRootBase
         _StateMachine.AddState(Constants.ObjectState.ActorMoveToPosition, moveToPositionState);
 
         // A skill state is only added when its table code is valid; the others stay unregistered.
-        if(IsVaildSkillCode(_ObjectCode, Constants.TableColumn.monster_skill1_code))
+        if(IsVaildSkillCode(_ObjectCode, OBTARIX.DataTableKeyName.monster_skill1_code))
         {
             FungusSkillActionState skillActionState = new FungusSkillActionState(this);
             _StateMachine.AddState(Constants.ObjectState.ActorSkillAction, skillActionState);
-            skillActionState.SetActionValue(GetSkillInfo(Constants.TableColumn.monster_skill1_code), 
-                                            GameUtil.GetBuffs((int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_ObjectCode, Constants.TableColumn.monster_skill1_code), this));
+            skillActionState.SetActionValue(GetSkillInfo(OBTARIX.DataTableKeyName.monster_skill1_code), 
+                                            GameUtil.GetBuffs((int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_ObjectCode, OBTARIX.DataTableKeyName.monster_skill1_code), this));
         }
 
-        if(IsVaildSkillCode(_ObjectCode, Constants.TableColumn.monster_skill2_code))
+        if(IsVaildSkillCode(_ObjectCode, OBTARIX.DataTableKeyName.monster_skill2_code))
         {
             FungusSkillAction2State skillActionState2 = new FungusSkillAction2State(this);
             _StateMachine.AddState(Constants.ObjectState.ActorSkillAction2, skillActionState2);
-            skillActionState2.SetActionValue(GetSkillInfo(Constants.TableColumn.monster_skill2_code), 
-                                            GameUtil.GetBuffs((int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_ObjectCode, Constants.TableColumn.monster_skill2_code), this));
+            skillActionState2.SetActionValue(GetSkillInfo(OBTARIX.DataTableKeyName.monster_skill2_code), 
+                                            GameUtil.GetBuffs((int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_ObjectCode, OBTARIX.DataTableKeyName.monster_skill2_code), this));
         }
         
-        if(IsVaildSkillCode(_ObjectCode, Constants.TableColumn.monster_skill3_code))
+        if(IsVaildSkillCode(_ObjectCode, OBTARIX.DataTableKeyName.monster_skill3_code))
         {
             FungusSkillAction3State skillActionState3 = new FungusSkillAction3State(this);
             _StateMachine.AddState(Constants.ObjectState.ActorSkillAction3, skillActionState3);
-            skillActionState3.SetActionValue(GetSkillInfo(Constants.TableColumn.monster_skill3_code), 
-                                            GameUtil.GetBuffs((int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_ObjectCode, Constants.TableColumn.monster_skill3_code), this));
+            skillActionState3.SetActionValue(GetSkillInfo(OBTARIX.DataTableKeyName.monster_skill3_code), 
+                                            GameUtil.GetBuffs((int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_ObjectCode, OBTARIX.DataTableKeyName.monster_skill3_code), this));
         }
 
 		FungusAttackDelayState attackDelayState = new FungusAttackDelayState(this);

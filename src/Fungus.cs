@@ -10,12 +10,12 @@ public class FungusSound
     
     private static void SetSounds()
     {
-        const int SOUND_DIG_IN = Constants.PrcudeSound_450605;
-        const int SOUND_DIG_LAND= Constants.PrcudeSound_450603;
-        const int SOUND_SKILL_VINE = Constants.PrcudeSound_450604;
-        const int SOUND_SKILL_SPECIAL = Constants.PrcudeSound_450600;
-        const int SOUND_SKILL_WAIL = Constants.PrcudeSound_450601;
-        const int SOUND_DAMAGE = Constants.PrcudeSound_455400;
+        const int SOUND_DIG_IN = 450605;
+        const int SOUND_DIG_LAND= 450603;
+        const int SOUND_SKILL_VINE = 450604;
+        const int SOUND_SKILL_SPECIAL = 450600;
+        const int SOUND_SKILL_WAIL = 450601;
+        const int SOUND_DAMAGE = 455400;
 
         if(_soundPaths == null)
         {
@@ -52,9 +52,9 @@ public class FungusEffect
             {
                 _effectPathKeysBoss = new Dictionary<string, int>();
                 
-                const int ROOT_ATTACK = Constants.PrcudeEffect_553600;
-                const int ROOT_ATTACK_GROUND = Constants.PrcudeEffect_553601;
-                const int ATTACK3_HIT = Constants.PrcudeEffect_553602;
+                const int ROOT_ATTACK = 553600;
+                const int ROOT_ATTACK_GROUND = 553601;
+                const int ATTACK3_HIT = 553602;
                 
                 _effectPathKeysBoss.Add("atk02", ROOT_ATTACK);          // Root Attack
                 _effectPathKeysBoss.Add("atk02_ground", ROOT_ATTACK_GROUND); // Root Attack Ground
@@ -70,9 +70,9 @@ public class FungusEffect
             {
                 _effectPathKeys = new Dictionary<string, int>();
                 
-                const int ROOT_ATTACK = Constants.PrcudeEffect_553500;
-                const int ROOT_ATTACK_GROUND = Constants.PrcudeEffect_553501;
-                const int ATTACK3_HIT = Constants.PrcudeEffect_553502;
+                const int ROOT_ATTACK = 553500;
+                const int ROOT_ATTACK_GROUND = 553501;
+                const int ATTACK3_HIT = 553502;
                 
                 _effectPathKeys.Add("atk02", ROOT_ATTACK);          // Root Attack
                 _effectPathKeys.Add("atk02_ground", ROOT_ATTACK_GROUND); // Root Attack Ground

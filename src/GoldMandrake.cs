@@ -99,7 +99,7 @@ public class GoldMandrake : MonsterRootBase
 		// 액터가 가진 캐릭터 정보에 따라서 그림자의 크기를 조절하고 싶다면
 		// 그림자 매니저에서 만들어질 때의 파라미터를 전달할 수 있도록
 		// 파라미터 조절 부분 수정을 요합니다.
-		_Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 1f, 0f, (int)Constants.ShadowOrder.ShowOrder);
+		_Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 1f, 0f, (int)Constants.ShadowType.Default);
 		
 		// Animation
         _AnimationController = _PartsController._MeshObject.GetComponent<AnimationControllerBase>();
@@ -252,7 +252,7 @@ public class GoldMandrake : MonsterRootBase
 		// IngameScene InstantiatedEnemy 에서 fire 시키기 때문에 Start 에서 실행 X
 		SimpleParticle base_particle = SingletonGameObjectBase<ParticleManager>.Instance.CreateParticle(
 			GetEffectPathKey("base"),
-			Constants.ResourceBundle.AssetBundleCacheAutoDelete,
+			Constants.AssetCacheType.AssetBundleCacheAutoDelete,
 			_PartsController._MeshObject.transform
 		);
 
@@ -310,7 +310,7 @@ public class GoldMandrake : MonsterRootBase
 
 			particle = SingletonGameObjectBase<ParticleManager>.Instance.CreateParticle(
 				GetEffectPathKey("damage_die"),
-				Constants.ResourceBundle.AssetBundleCacheAutoDelete,
+				Constants.AssetCacheType.AssetBundleCacheAutoDelete,
 				_PartsController._MeshObject.transform
 			);
 		}
@@ -318,7 +318,7 @@ public class GoldMandrake : MonsterRootBase
 		{
 			particle = SingletonGameObjectBase<ParticleManager>.Instance.CreateParticle(
 				GetEffectPathKey("damage"),
-				Constants.ResourceBundle.AssetBundleCacheAutoDelete,
+				Constants.AssetCacheType.AssetBundleCacheAutoDelete,
 				_PartsController._MeshObject.transform
 			);
 		}

@@ -243,12 +243,12 @@ public class MagmaJellySkillAction3State : MonsterSkillStateBase
 
 			// The ground lifetime comes from the skill-3 data of the caster that shot the
 			// projectile.
-			int monsterSkill3Code = (int)DataTable.Instance.GetData(_owner._ShootingOwner._ObjectCode, Constants.OjbectCodeParamterNames.monster_skill3_code);
-			_groundLifeTime = (float)DataTable.Instance.GetData(monsterSkill3Code, Constants.OjbectCodeParamterNames.proj_lifevalue);
+			int monsterSkill3Code = (int)DataTable.Instance.GetData(_owner._ShootingOwner._ObjectCode, OBTARIX.DataTableKeyName.monster_skill3_code);
+			_groundLifeTime = (float)DataTable.Instance.GetData(monsterSkill3Code, OBTARIX.DataTableKeyName.proj_lifevalue);
 
 
             //Buff2의 틱타임
-            _buff2_tictime = (float)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(monsterSkill3Code, Constants.OjbectCodeParamterNames.buff2_tictime);
+            _buff2_tictime = (float)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(monsterSkill3Code, OBTARIX.DataTableKeyName.buff2_tictime);
             // A tick time of 0 in the data would make the slow tick every frame, so it falls back
             // to 0.5 seconds.
             if (_buff2_tictime == 0)

@@ -102,7 +102,7 @@ public class MagmaJellyDieState : MonsterDieState
         {
             _dieEff = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(
                 _owner.GetEffectPathKey("die"),
-                Cs.Constants.AssetCacheType.AssetBundleCacheAutoDelete,
+                Constants.AssetCacheType.AssetBundleCacheAutoDelete,
                 _owner.transform
                 );
         }

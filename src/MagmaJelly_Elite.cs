@@ -30,12 +30,12 @@ public class MagmaJelly_Elite : MagmaJelly
 
 		// The skill-0 state is registered only when the object data carries a valid skill-0 code,
 		// so an elite without one simply has no such state.
-		if (IsVaildSkillCode(_ObjectCode, Constants.OjbectCodeParamterNames.monster_skill0_code))
+		if (IsVaildSkillCode(_ObjectCode, OBTARIX.DataTableKeyName.monster_skill0_code))
 		{	// skill5 state
 			MagmaJellySkillAction0State skillAction5State;
 			skillAction5State = new MagmaJellySkillAction0State(this);
 			_StateMachine.AddState(Constants.ObjectState.ActorSkillAction0, skillAction5State);
-			skillAction5State.SetActionValue(GetSkillInfo(Constants.OjbectCodeParamterNames.monster_skill0_code));
+			skillAction5State.SetActionValue(GetSkillInfo(OBTARIX.DataTableKeyName.monster_skill0_code));
 		}
 	}
 }

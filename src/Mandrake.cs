@@ -54,7 +54,7 @@ public class Mandrake : MonsterRootBase
 		// 파라미터 조절 부분 수정을 요합니다.
 		if(_PartsController._MeshObject == null)
             return;
-        _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 1f, 0f, (int)Constants.ShadowOrder.ShowOrder);
+        _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 1f, 0f, (int)Constants.ShadowType.Default);
 		
 		// Animation
         _AnimationController = _PartsController._MeshObject.GetComponent<AnimationControllerBase>();
@@ -116,23 +116,23 @@ public class Mandrake : MonsterRootBase
 		// 2016.10.11 스킬로 변경
 		// 도 마구간 스킬 1 - 4에 들어갈액션 / 큰마구간에선 스킬 0 - 3에 해당
 		// 스킬없는 큰마구간 몬스터의 경우 Tid가 0인 스킬미삽입.
-		if (IsVaildSkillCode(_ObjectCode, TrainConstants.SKILL_TAG_MONSTER_SKILL1_CODE))
+		if (IsVaildSkillCode(_ObjectCode, OBTARIX.DataTableKeyName.monster_skill1_code))
 		{
 			MandrakeSkillActionState attackState = new MandrakeSkillActionState(this);
 			_StateMachine.AddState((int)Constants.ObjectState.ActorSkillAction, attackState);
 			// The action value is the skill info followed by the buffs built from the table entry
 			// for the same slot.
-			attackState.SetActionValue(new object[] { GetSkillInfo(TrainConstants.SKILL_TAG_MONSTER_SKILL1_CODE),
-				GameUtil.GetBuffs((int)OBTARIX.DataTable.Instance.GetData(_ObjectCode, TrainConstants.SKILL_TAG_MONSTER_SKILL1_CODE), this) });
+			attackState.SetActionValue(new object[] { GetSkillInfo(OBTARIX.DataTableKeyName.monster_skill1_code),
+				GameUtil.GetBuffs((int)OBTARIX.DataTable.Instance.GetData(_ObjectCode, OBTARIX.DataTableKeyName.monster_skill1_code), this) });
 		}
-		if (IsVaildSkillCode(_ObjectCode, TrainConstants.SKILL_TAG_MONSTER_SKILL2_CODE))
+		if (IsVaildSkillCode(_ObjectCode, OBTARIX.DataTableKeyName.monster_skill2_code))
 		{
 			MandrakeSkillAction2State attackState = new MandrakeSkillAction2State(this);
 			_StateMachine.AddState((int)Constants.ObjectState.ActorSkillAction2, attackState);
 			// Skill 2 is the charge attack in MandrakeSkillAction2State; it uses the atk3_smog
 			// effect.
-			attackState.SetActionValue(new object[] { GetSkillInfo(TrainConstants.SKILL_TAG_MONSTER_SKILL2_CODE),
-				GameUtil.GetBuffs((int)OBTARIX.DataTable.Instance.GetData(_ObjectCode, TrainConstants.SKILL_TAG_MONSTER_SKILL2_CODE), this) });
+			attackState.SetActionValue(new object[] { GetSkillInfo(OBTARIX.DataTableKeyName.monster_skill2_code),
+				GameUtil.GetBuffs((int)OBTARIX.DataTable.Instance.GetData(_ObjectCode, OBTARIX.DataTableKeyName.monster_skill2_code), this) });
 		}
 
 

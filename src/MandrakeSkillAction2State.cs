@@ -47,7 +47,7 @@ public class MandrakeSkillAction2State : MonsterSkillStateBase
 		// it appeared instead of trailing the moving monster.
 		_smogEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(
 																	 (int)_owner.GetEffectPathKey("atk3_smog"),
-																     Constants.ResourceBundle.AssetBundleCacheAutoDelete,
+																     Constants.AssetCacheType.AssetBundleCacheAutoDelete,
 				                                                     _owner.transform);
 		
 		// 부모관계로 묶으면, 구불렁~ 해질 수 있기 때문에 부모-자식 관계는 패스
@@ -110,7 +110,7 @@ public class MandrakeSkillAction2State : MonsterSkillStateBase
 				if (targets.Count > 0)
 				{
 					_hitEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect((int)Constants.CommonActorEffectPath.EffectPath(Constants.CommonActorEffectPrefab.Hit_HeadButt),
-							                                                                   Constants.ResourceBundle.AssetBundleCacheAutoDelete,
+							                                                                   Constants.AssetCacheType.AssetBundleCacheAutoDelete,
 					                                                                           _owner.transform);
 					// The hit effect is placed slightly in front of the target along the owner's
 					// facing, then detached from the owner.

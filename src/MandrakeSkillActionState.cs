@@ -49,7 +49,7 @@ public class MandrakeSkillActionState : MonsterSkillStateBase
 				{
 					case "tooth":
 						SimpleParticle particle = SingletonGameObjectBase<ParticleManager>.Instance.CreateParticle(_owner.GetEffectPathKey(animationEvent._KeyName.ToLower()),
-																												   Constants.ResourceBundle.AssetBundleCacheAutoDelete,
+																												   Constants.AssetCacheType.AssetBundleCacheAutoDelete,
 						                                                                                           _owner._PartsController._MeshObject.transform);
 						// Only the local z is replaced so the tooth particle sits just in front of
 						// the mesh origin.

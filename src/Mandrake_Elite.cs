@@ -29,12 +29,12 @@ public class Mandrake_Elite : Mandrake
 		// 2016.10.11 스킬로 변경 - 큰마구간 몬스터스킬을 1-3으로. / 0은 스킬이 없는 경우와 있는 경우 기호로 사용 (있는경우 해당하는 스킬추가)
 		// 스킬3없음.스킬2가 세번째 기술(레이저)
 		// 스킬없는 기술은 TID가 0이기 때문에 스킬 매니저에서 Tid 0으로 오는 스킬추가가 없음.
-		if (IsVaildSkillCode(_ObjectCode, TrainConstants.SKILL_TAG_MONSTER_SKILL0_CODE))
+		if (IsVaildSkillCode(_ObjectCode, OBTARIX.DataTableKeyName.monster_skill0_code))
 		{
 			MandrakeSkillAction0State attackState = new MandrakeSkillAction0State(this);
 			_StateMachine.AddState((int)Constants.ObjectState.ActorSkillAction0, attackState);
 			// Unlike skills 1 and 2, only the skill info is passed, with no buff list.
-			attackState.SetActionValue(new object[] { GetSkillInfo(TrainConstants.SKILL_TAG_MONSTER_SKILL0_CODE) });
+			attackState.SetActionValue(new object[] { GetSkillInfo(OBTARIX.DataTableKeyName.monster_skill0_code) });
 		}
 	}
 

@@ -85,7 +85,7 @@ public class MonsterMagicCircleBase : StageObjectBase, IShatteringObject
             return;
         }
 
-        SimpleParticle particle = SingletonGameObjectBase<ParticleManager>.Instance.CreateParticle(GetParticleKey(actionType), Constants.AssetBundleType.AssetBundleCacheAutoDelete.ToString(), pos);
+        SimpleParticle particle = SingletonGameObjectBase<ParticleManager>.Instance.CreateParticle(GetParticleKey(actionType), Constants.AssetCacheType.AssetBundleCacheAutoDelete.ToString(), pos);
         particle._IsAliveChildCheck = true;
     }
 
@@ -103,7 +103,7 @@ public class MonsterMagicCircleBase : StageObjectBase, IShatteringObject
             DestroyIdleParticle();
         }
 
-        _IdleParticle = SingletonGameObjectBase<ParticleManager>.Instance.CreateParticle(GetParticleKey(actionType), Constants.AssetBundleType.AssetBundleCacheAutoDelete.ToString(), pos);
+        _IdleParticle = SingletonGameObjectBase<ParticleManager>.Instance.CreateParticle(GetParticleKey(actionType), Constants.AssetCacheType.AssetBundleCacheAutoDelete.ToString(), pos);
         _IdleParticle._IsAliveChildCheck = true;
     }
 
@@ -499,7 +499,7 @@ public class Barrel_LargeDestroyState : Barrel_LargeStateBase
         _owner.Drop();
 
         int effect_path = _barrel_Large._CrashEffectFullPathKey;
-        _destroyEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(effect_path, Constants.AssetBundleType.AssetBundleCacheAutoDelete.ToString(), _owner.transform);
+        _destroyEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(effect_path, Constants.AssetCacheType.AssetBundleCacheAutoDelete.ToString(), _owner.transform);
 
         //파티클 실수명을 가져오는 코드
         ParticleSystem[] ParticleList = _destroyEffect.GetComponentsInChildren<ParticleSystem>();

@@ -253,7 +253,7 @@ public class MoonDrakeSkillAction3State : MonsterSkillStateBase
                                 {
                                     case "3_fire_start":
                                         _startParticle = SingletonGameObjectBase<ParticleManager>.Instance.CreateParticle(_owner.GetEffectPathKey(animEvent._KeyName.ToLower()),
-                                                                                                                PoolCacheType.AssetBundleNoCache, _headTrans);
+                                                                                                                Constants.AssetCacheType.AssetBundleNoCache, _headTrans);
                                         if (_startParticle != null)
                                         {
                                             Transform floor = GameUtil.FindTransformByName(_startParticle.transform, "plane_floor");
@@ -271,7 +271,7 @@ public class MoonDrakeSkillAction3State : MonsterSkillStateBase
                                         if (_loopParticle == null)
                                         {
                                             _loopParticle = SingletonGameObjectBase<ParticleManager>.Instance.CreateParticle(_owner.GetEffectPathKey(animEvent._KeyName.ToLower()),
-                                                                                                                    PoolCacheType.AssetBundleNoCache, _headTrans);
+                                                                                                                    Constants.AssetCacheType.AssetBundleNoCache, _headTrans);
                                             if(_loopParticle != null)
                                             {
                                                 Transform floor = GameUtil.FindTransformByName(_loopParticle.transform, "plane_floor");
@@ -286,7 +286,7 @@ public class MoonDrakeSkillAction3State : MonsterSkillStateBase
                                         break;
                                     case "3_fire_end":
                                         _endParticle = SingletonGameObjectBase<ParticleManager>.Instance.CreateParticle(_owner.GetEffectPathKey(animEvent._KeyName.ToLower()),
-                                                                                                                PoolCacheType.AssetBundleCacheAutoDelete, _headTrans);
+                                                                                                                Constants.AssetCacheType.AssetBundleCacheAutoDelete, _headTrans);
                                         isConsumed = true;
                                         break;
                                 }

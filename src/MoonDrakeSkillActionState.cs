@@ -53,7 +53,7 @@ public class MoonDrakeSkillActionState : MonsterSkillStateBase
                                         // Uses an auto-delete pool, so this state never removes
                                         // the particle itself.
                                         SingletonGameObjectBase<ParticleManager>.Instance.CreateParticle(_owner.GetEffectPathKey(animEvent._KeyName.ToLower()),
-                                                                                                        PoolCacheType.AssetBundleCacheAutoDelete, _headTrans);
+                                                                                                        Constants.AssetCacheType.AssetBundleCacheAutoDelete, _headTrans);
                                         isConsumed = true;
                                         break;
                                 }

@@ -235,7 +235,7 @@ public class MultiShot : ArcherSkillBase
                                     {
                                         case "skill_004_e":
                                             {
-                                                _skillEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_ArcherRoot.GetEffectPathKey("skill_004_e_lv" + _effectLevel), AssetCategory.AssetBundleCacheNoDelete.ToString(), _ArcherRoot.transform);
+                                                _skillEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_ArcherRoot.GetEffectPathKey("skill_004_e_lv" + _effectLevel), Constants.AssetCacheType.AssetBundleCacheNoDelete.ToString(), _ArcherRoot.transform);
                                                 _skillEffect.SetOwner(_ArcherRoot);
                                                 _skillEffect._ParticleController.Stop();
 
@@ -271,7 +271,7 @@ public class MultiShot : ArcherSkillBase
 
                                                 for (int i = 0; i < arrowCount; ++i)
                                                 {
-                                                    SimpleEffect currEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_ArcherRoot.GetEffectPathKey("arrow_shell_lv" + _effectLevel), AssetCategory.AssetBundleCacheNoDelete.ToString(), _ArcherRoot.transform);
+                                                    SimpleEffect currEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_ArcherRoot.GetEffectPathKey("arrow_shell_lv" + _effectLevel), Constants.AssetCacheType.AssetBundleCacheNoDelete.ToString(), _ArcherRoot.transform);
                                                     // The angle is applied relative to the archer's
                                                     // facing before the arrow is detached to the
                                                     // manager. Detaching afterwards means the arrow
@@ -333,7 +333,7 @@ public class MultiShot : ArcherSkillBase
                                                 if (playShooted)
                                                 {
                                                     SimpleParticle bombEffect = SingletonGameObjectBase<ParticleManager>.Instance.CreateParticle(_ArcherRoot.GetEffectPathKey("bomb_effect_lv" + _effectLevel),
-                                                                                                                                        AssetCategory.AssetBundleCacheNoDelete.ToString(), attackPoint.transform.position);
+                                                                                                                                        Constants.AssetCacheType.AssetBundleCacheNoDelete.ToString(), attackPoint.transform.position);
 
                                                     bombEffect.SetPlaySpeed(_ArcherRoot._AtkSpeed);
 

@@ -112,28 +112,28 @@ public class ObdeniaDragonuteLancer : ObdeniaMonsterRootBase
 
         // Each skill state is registered only when its skill code is valid, so a missing skill
         // leaves no state for that key.
-        if (IsVaildSkillCode(_ObjectCode, GameConstants.ObjectData_Field.monster_skill1_code))
+        if (IsVaildSkillCode(_ObjectCode, OBTARIX.DataTableKeyName.monster_skill1_code))
         {
             DragonuteLancerSkillActionState skillAction = new DragonuteLancerSkillActionState(this);
             _StateMachine.AddState(Constants.ObjectState.ActorSkillAction, skillAction);
             // Buffs are built from the same skill code that GetSkillInfo reads, keeping damage and
             // skill data in step.
-            skillAction.SetActionValue(GetSkillInfo(GameConstants.ObjectData_Field.monster_skill1_code),
-                GameUtil.GetBuffs((int)OBTARIX.DataTable.Instance.GetData(_ObjectCode, GameConstants.ObjectData_Field.monster_skill1_code), this));
+            skillAction.SetActionValue(GetSkillInfo(OBTARIX.DataTableKeyName.monster_skill1_code),
+                GameUtil.GetBuffs((int)OBTARIX.DataTable.Instance.GetData(_ObjectCode, OBTARIX.DataTableKeyName.monster_skill1_code), this));
         }
-        if (IsVaildSkillCode(_ObjectCode, GameConstants.ObjectData_Field.monster_skill2_code))
+        if (IsVaildSkillCode(_ObjectCode, OBTARIX.DataTableKeyName.monster_skill2_code))
         {
             DragonuteLancerSkillAction2State skillAction2 = new DragonuteLancerSkillAction2State(this);
             _StateMachine.AddState(Constants.ObjectState.ActorSkillAction2, skillAction2);
-            skillAction2.SetActionValue(GetSkillInfo(GameConstants.ObjectData_Field.monster_skill2_code),
-                GameUtil.GetBuffs((int)OBTARIX.DataTable.Instance.GetData(_ObjectCode, GameConstants.ObjectData_Field.monster_skill2_code), this));
+            skillAction2.SetActionValue(GetSkillInfo(OBTARIX.DataTableKeyName.monster_skill2_code),
+                GameUtil.GetBuffs((int)OBTARIX.DataTable.Instance.GetData(_ObjectCode, OBTARIX.DataTableKeyName.monster_skill2_code), this));
         }
-        if (IsVaildSkillCode(_ObjectCode, GameConstants.ObjectData_Field.monster_skill3_code))
+        if (IsVaildSkillCode(_ObjectCode, OBTARIX.DataTableKeyName.monster_skill3_code))
         {
             DragonuteLancerSkillAction3State skillAction3 = new DragonuteLancerSkillAction3State(this);
             _StateMachine.AddState(Constants.ObjectState.ActorSkillAction3, skillAction3);
-            skillAction3.SetActionValue(GetSkillInfo(GameConstants.ObjectData_Field.monster_skill3_code),
-                GameUtil.GetBuffs((int)OBTARIX.DataTable.Instance.GetData(_ObjectCode, GameConstants.ObjectData_Field.monster_skill3_code), this));
+            skillAction3.SetActionValue(GetSkillInfo(OBTARIX.DataTableKeyName.monster_skill3_code),
+                GameUtil.GetBuffs((int)OBTARIX.DataTable.Instance.GetData(_ObjectCode, OBTARIX.DataTableKeyName.monster_skill3_code), this));
         }
 
         // 공격딜레이

@@ -27,19 +27,19 @@ public class ObdeniaDragonuteLancer_Elite : ObdeniaDragonuteLancer
         // first state has been entered.
         base.InitStateMachine();
 
-        if (IsVaildSkillCode(_ObjectCode, GameConstants.ObjectData_Field.monster_skill4_code))
+        if (IsVaildSkillCode(_ObjectCode, OBTARIX.DataTableKeyName.monster_skill4_code))
         {
             DragonuteLancerSkillAction4State skillAction4 = new DragonuteLancerSkillAction4State(this);
             _StateMachine.AddState(Constants.ObjectState.ActorSkillAction4, skillAction4);
-            skillAction4.SetActionValue(GetSkillInfo(GameConstants.ObjectData_Field.monster_skill4_code),
-                GameUtil.GetBuffs((int)OBTARIX.DataTable.Instance.GetData(_ObjectCode, GameConstants.ObjectData_Field.monster_skill4_code), this));
+            skillAction4.SetActionValue(GetSkillInfo(OBTARIX.DataTableKeyName.monster_skill4_code),
+                GameUtil.GetBuffs((int)OBTARIX.DataTable.Instance.GetData(_ObjectCode, OBTARIX.DataTableKeyName.monster_skill4_code), this));
         }
-        if (IsVaildSkillCode(_ObjectCode, GameConstants.ObjectData_Field.monster_skill0_code))
+        if (IsVaildSkillCode(_ObjectCode, OBTARIX.DataTableKeyName.monster_skill0_code))
         {
             ObdeniaMonsterSkillAction5Base skillAction5 = new ObdeniaMonsterSkillAction5Base(this);
             _StateMachine.AddState(Constants.ObjectState.ActorSkillAction0, skillAction5);
             // The skill 0 state takes skill info only, with no buff list.
-            skillAction5.SetActionValue(GetSkillInfo(GameConstants.ObjectData_Field.monster_skill0_code));
+            skillAction5.SetActionValue(GetSkillInfo(OBTARIX.DataTableKeyName.monster_skill0_code));
         }
 
         // 보스 연출

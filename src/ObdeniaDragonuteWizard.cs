@@ -63,7 +63,7 @@ public class ObdeniaDragonuteWizard : ObdeniaMonsterRootBase
 		// stays unset.
 		if(_PartsController._MeshObject == null) return;
 		
-		_Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 1.3f, 0.0f, Constants.ShadowDrawOrder.Monster);
+		_Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 1.3f, 0.0f, Constants.ShadowType.Default);
 		
 		_AnimationController = _PartsController._MeshObject.GetComponent<AnimationControllerBase>();
 		

@@ -97,31 +97,31 @@ public class ObdeniaMagmaJelly : ObdeniaMonsterRootBase
 
 		// Each skill state is registered only when the object data has a valid code for that slot.
 		// A state that was never added cannot be entered.
-		if (IsVaildSkillCode(_ObjectCode, Constants.OjbectCodeParamterNames.monster_skill1_code))
+		if (IsVaildSkillCode(_ObjectCode, OBTARIX.DataTableKeyName.monster_skill1_code))
 		{	// skill1 state
 			MagmaJellySkillActionState skillActionState;
 			skillActionState = new MagmaJellySkillActionState(this);
 			_StateMachine.AddState(Constants.ObjectState.ActorSkillAction, skillActionState);
-			skillActionState.SetActionValue(GetSkillInfo(Constants.OjbectCodeParamterNames.monster_skill1_code),
-					GameUtil.GetBuffs((int)DataTable.Instance.GetData(_ObjectCode, Constants.OjbectCodeParamterNames.monster_skill1_code), this));
+			skillActionState.SetActionValue(GetSkillInfo(OBTARIX.DataTableKeyName.monster_skill1_code),
+					GameUtil.GetBuffs((int)DataTable.Instance.GetData(_ObjectCode, OBTARIX.DataTableKeyName.monster_skill1_code), this));
 		}
 
-		if (IsVaildSkillCode(_ObjectCode, Constants.OjbectCodeParamterNames.monster_skill2_code))
+		if (IsVaildSkillCode(_ObjectCode, OBTARIX.DataTableKeyName.monster_skill2_code))
 		{	// skill2 state
 			MagmaJellySkillAction2State skillAction2State;
 			skillAction2State = new MagmaJellySkillAction2State(this);
 			_StateMachine.AddState(Constants.ObjectState.ActorSkillAction2, skillAction2State);
-			skillAction2State.SetActionValue(GetSkillInfo(Constants.OjbectCodeParamterNames.monster_skill2_code),
-					GameUtil.GetBuffs((int)DataTable.Instance.GetData(_ObjectCode, Constants.OjbectCodeParamterNames.monster_skill2_code), this));
+			skillAction2State.SetActionValue(GetSkillInfo(OBTARIX.DataTableKeyName.monster_skill2_code),
+					GameUtil.GetBuffs((int)DataTable.Instance.GetData(_ObjectCode, OBTARIX.DataTableKeyName.monster_skill2_code), this));
 		}
 
-		if (IsVaildSkillCode(_ObjectCode, Constants.OjbectCodeParamterNames.monster_skill3_code))
+		if (IsVaildSkillCode(_ObjectCode, OBTARIX.DataTableKeyName.monster_skill3_code))
 		{	// skill3 state
 			MagmaJellySkillAction3State skillAction3State;
 			skillAction3State = new MagmaJellySkillAction3State(this);
 			_StateMachine.AddState(Constants.ObjectState.ActorSkillAction3, skillAction3State);
-			skillAction3State.SetActionValue(GetSkillInfo(Constants.OjbectCodeParamterNames.monster_skill3_code),
-					GameUtil.GetBuffs((int)DataTable.Instance.GetData(_ObjectCode, Constants.OjbectCodeParamterNames.monster_skill3_code), this));
+			skillAction3State.SetActionValue(GetSkillInfo(OBTARIX.DataTableKeyName.monster_skill3_code),
+					GameUtil.GetBuffs((int)DataTable.Instance.GetData(_ObjectCode, OBTARIX.DataTableKeyName.monster_skill3_code), this));
 		}
 
 		MagmaJellyAttackDelayState attackDelayState = new MagmaJellyAttackDelayState(this);

@@ -25,12 +25,12 @@ public class ObdeniaMagmaJelly_Elite : ObdeniaMagmaJelly
 		// become available after that initial transition.
 		base.InitStateMachine();
         
-		if (IsVaildSkillCode(_ObjectCode, Constants.OjbectCodeParamterNames.monster_skill0_code))
+		if (IsVaildSkillCode(_ObjectCode, OBTARIX.DataTableKeyName.monster_skill0_code))
 		{	// skill5 state
             ObdeniaMonsterSkillAction5Base skillAction5State;
 			skillAction5State = new ObdeniaMonsterSkillAction5Base(this);
 			_StateMachine.AddState(Constants.ObjectState.ActorSkillAction0, skillAction5State);
-			skillAction5State.SetActionValue(GetSkillInfo(Constants.OjbectCodeParamterNames.monster_skill0_code));
+			skillAction5State.SetActionValue(GetSkillInfo(OBTARIX.DataTableKeyName.monster_skill0_code));
 		}
 
         ObdeniaMonsterBossDirectionState bossDirectionState;

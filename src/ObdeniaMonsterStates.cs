@@ -19,7 +19,7 @@ public class ObdeniaMonsterMagnetState : ObdeniaBaseMonsterState
 
     public void SetStunEffect()
     {
-        _stunEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(Constants.CommonActorEffectPath.EffectPath(Constants.CommonActorEffectPrefab.StunEffect), ResourceCleanupRule.AssetBundleCacheAutoDelete, _meshObjTrans);
+        _stunEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(Constants.CommonActorEffectPath.EffectPath(Constants.CommonActorEffectPrefab.StunEffect), Constants.AssetCacheType.AssetBundleCacheAutoDelete, _meshObjTrans);
         // The stun effect is lifted to just above the actor's head. It uses the owner's height
         // plus a small fixed offset of 0.006.
         _stunEffect.transform.position += new Vector3(0.0f, _owner._Height + 0.006f, 0.0f);
@@ -732,7 +732,7 @@ public class DragonuteLancerSkillActionState : MonsterSkillStateBase
         base.StartSkillAnimation();
 
         // The effect is attached to the owner so it follows the attack.
-        _effect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_owner.GetEffectPathKey("attack_01"), ResourceCleanupRule.AssetBundleCacheAutoDelete, _owner.transform);
+        _effect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_owner.GetEffectPathKey("attack_01"), Constants.AssetCacheType.AssetBundleCacheAutoDelete, _owner.transform);
     }
 
     public override void Leave()
@@ -809,7 +809,7 @@ public class DragonuteLancerSkillAction2State : MonsterSkillStateBase
                                     // The effect is spawned only when the animation's SpawnEffect
                                     // key is "attack_02". For elites it is scaled up by 1.6.
                                     case "attack_02":
-                                        _effect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_owner.GetEffectPathKey(aniEvent._KeyName.ToLower()), ResourceCleanupRule.AssetBundleCacheAutoDelete, _owner.transform);
+                                        _effect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_owner.GetEffectPathKey(aniEvent._KeyName.ToLower()), Constants.AssetCacheType.AssetBundleCacheAutoDelete, _owner.transform);
                                         if (_isElite == true)
                                         {
                                             _effect.transform.localScale *= 1.6f;
@@ -857,7 +857,7 @@ public class DragonuteLancerSkillAction3State : MonsterSkillStateBase
     {
         base.StartSkillAnimation();
 
-        _effect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_owner.GetEffectPathKey("attack_03"), ResourceCleanupRule.AssetBundleCacheAutoDelete, _owner.transform);
+        _effect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_owner.GetEffectPathKey("attack_03"), Constants.AssetCacheType.AssetBundleCacheAutoDelete, _owner.transform);
 
         // Only elites get super armor and the extra link effect on "Dummy001". Super armor is
         // cleared again in Leave for every type.
@@ -869,7 +869,7 @@ public class DragonuteLancerSkillAction3State : MonsterSkillStateBase
             if (null != dummyTransform)
             {
                 // The link effect is parented to the dummy bone and its local scale is reset to 1.
-                _linkDummyEff = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_owner.GetEffectPathKey("attack_03_link"), ResourceCleanupRule.AssetBundleCacheAutoDelete, dummyTransform);
+                _linkDummyEff = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_owner.GetEffectPathKey("attack_03_link"), Constants.AssetCacheType.AssetBundleCacheAutoDelete, dummyTransform);
                 _linkDummyEff.transform.localScale = Vector3.one;
             }
         }
@@ -983,7 +983,7 @@ public class DragonuteLancerSkillAction4State : MonsterSkillStateBase
         base.StartSkillAnimation();
         // Super armor stays on for the whole spin charge and is turned off in Leave.
         _owner.SetSuperArmor(true);
-        _effect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_owner.GetEffectPathKey("attack_04"), ResourceCleanupRule.AssetBundleCacheAutoDelete, _owner.transform);
+        _effect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_owner.GetEffectPathKey("attack_04"), Constants.AssetCacheType.AssetBundleCacheAutoDelete, _owner.transform);
 
         _leftHandTrans = GameUtil.FindTransformByName(_owner.transform, "Bip001 L Hand");
         // The link effect is created only when the left-hand bone exists.
@@ -991,7 +991,7 @@ public class DragonuteLancerSkillAction4State : MonsterSkillStateBase
         {
             _linkEff = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(
                   _owner.GetEffectPathKey("attack_04_link")
-                , ResourceCleanupRule.AssetBundleCacheAutoDelete
+                , Constants.AssetCacheType.AssetBundleCacheAutoDelete
                 , _leftHandTrans
                 );
         }

@@ -69,32 +69,32 @@ public class ObdeniaPoison_Mandrake :	ObdeniaMonsterRootBase
 		PoisonMandrakeMoveToPositionState move_position_state = new PoisonMandrakeMoveToPositionState(this);
 		_StateMachine.AddState(Constants.ObjectState.ActorMoveToPosition, move_position_state);
 		
-		if (IsVaildSkillCode(_ObjectCode, Constants.ObjectTableField.Monster.MonsterSkill1Code) == true)
+		if (IsVaildSkillCode(_ObjectCode, OBTARIX.DataTableKeyName.monster_skill1_code) == true)
 		{
 			
 			PoisonMandrakeSkillActionState	skill_action_state = new PoisonMandrakeSkillActionState(this);
 			_StateMachine.AddState(Constants.ObjectState.ActorSkillAction, skill_action_state);
-			skill_action_state.SetActionValue(new object[]{GetSkillInfo(Constants.ObjectTableField.Monster.MonsterSkill1Code), 
+			skill_action_state.SetActionValue(new object[]{GetSkillInfo(OBTARIX.DataTableKeyName.monster_skill1_code), 
                 GameUtil.GetBuffs((int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(
-                _ObjectCode, Constants.ObjectTableField.Monster.MonsterSkill1Code), this) });
+                _ObjectCode, OBTARIX.DataTableKeyName.monster_skill1_code), this) });
 		}
-		if (IsVaildSkillCode(_ObjectCode, Constants.ObjectTableField.Monster.MonsterSkill2Code) == true)
+		if (IsVaildSkillCode(_ObjectCode, OBTARIX.DataTableKeyName.monster_skill2_code) == true)
 		{
 			PoisonMandrakeSkillAction2State skill_action_2_state = new PoisonMandrakeSkillAction2State(this);
 			_StateMachine.AddState(Constants.ObjectState.ActorSkillAction2, skill_action_2_state);
-			skill_action_2_state.SetActionValue(new object[]{GetSkillInfo(Constants.ObjectTableField.Monster.MonsterSkill2Code),
+			skill_action_2_state.SetActionValue(new object[]{GetSkillInfo(OBTARIX.DataTableKeyName.monster_skill2_code),
                                                        GameUtil.GetBuffs((int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(
-                                                      _ObjectCode, Constants.ObjectTableField.Monster.MonsterSkill2Code), this)});
+                                                      _ObjectCode, OBTARIX.DataTableKeyName.monster_skill2_code), this)});
 		}
 		// Skill 4 is registered here; skill 3 is not given a skill state but goes to the die
 		// state.
-		if (IsVaildSkillCode(_ObjectCode, Constants.ObjectTableField.Monster.MonsterSkill4Code) == true)
+		if (IsVaildSkillCode(_ObjectCode, OBTARIX.DataTableKeyName.monster_skill4_code) == true)
 		{
 			PoisonMandrakeSkillAction4State skill_action_4_state = new PoisonMandrakeSkillAction4State(this);
 			_StateMachine.AddState(Constants.ObjectState.ActorSkillAction4, skill_action_4_state);
-			skill_action_4_state.SetActionValue(new object[]{GetSkillInfo(Constants.ObjectTableField.Monster.MonsterSkill4Code),
+			skill_action_4_state.SetActionValue(new object[]{GetSkillInfo(OBTARIX.DataTableKeyName.monster_skill4_code),
                                                        GameUtil.GetBuffs((int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(
-                                                      _ObjectCode, Constants.ObjectTableField.Monster.MonsterSkill4Code), this)});
+                                                      _ObjectCode, OBTARIX.DataTableKeyName.monster_skill4_code), this)});
 		}
 		
 		PoisonMandrakeAttackDelayState attack_delay_state = new PoisonMandrakeAttackDelayState(this);
@@ -116,11 +116,11 @@ public class ObdeniaPoison_Mandrake :	ObdeniaMonsterRootBase
 		_StateMachine.AddState(Constants.ObjectState.ActorDie, die_state);
 		// Skill 3 data is attached to the die state only when that code is valid, so the die state
 		// receives skill info and buffs.
-		if (IsVaildSkillCode(_ObjectCode, Constants.ObjectTableField.Monster.MonsterSkill3Code) == true)
+		if (IsVaildSkillCode(_ObjectCode, OBTARIX.DataTableKeyName.monster_skill3_code) == true)
 		{
-			die_state.SetActionValue(new object[]{GetSkillInfo(Constants.ObjectTableField.Monster.MonsterSkill3Code),
+			die_state.SetActionValue(new object[]{GetSkillInfo(OBTARIX.DataTableKeyName.monster_skill3_code),
                                                        GameUtil.GetBuffs((int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(
-                                                      _ObjectCode, Constants.ObjectTableField.Monster.MonsterSkill3Code), this)});
+                                                      _ObjectCode, OBTARIX.DataTableKeyName.monster_skill3_code), this)});
 		}
 		PoisonMandrakeNextActionThinkState	next_action_think_state = new PoisonMandrakeNextActionThinkState(this);
 		_StateMachine.AddState(Constants.ObjectState.ActorNextActionThink, next_action_think_state);

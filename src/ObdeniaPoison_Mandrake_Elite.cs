@@ -16,11 +16,11 @@ public class ObdeniaPoison_Mandrake_Elite :	ObdeniaPoison_Mandrake
 	{
 		base.InitStateMachine();
 
-		if (IsVaildSkillCode(_ObjectCode, Constants.ObjectTableField.Monster.MonsterSkill0Code) == true)
+		if (IsVaildSkillCode(_ObjectCode, OBTARIX.DataTableKeyName.monster_skill0_code) == true)
 		{
 			ObdeniaPoisonMandrakeSkillAction0State		skill_action_0_state	= new ObdeniaPoisonMandrakeSkillAction0State(this);
 			_StateMachine.AddState(Constants.ObjectState.ActorSkillAction0, skill_action_0_state);
-			skill_action_0_state.SetActionValue(new object[]{GetSkillInfo(Constants.ObjectTableField.Monster.MonsterSkill0Code)});
+			skill_action_0_state.SetActionValue(new object[]{GetSkillInfo(OBTARIX.DataTableKeyName.monster_skill0_code)});
 		}
 
 		// The boss direction state is registered whether or not skill 0 exists.

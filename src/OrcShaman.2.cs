@@ -460,11 +460,11 @@ public class OrcShaman_Elite : OrcShaman
 		
 		// The extra skill-0 state exists only when the data gives this monster a valid skill-0
 		// code.
-		if (IsVaildSkillCode(_ObjectCode, MonsterString.monster_skill0_code))
+		if (IsVaildSkillCode(_ObjectCode, OBTARIX.DataTableKeyName.monster_skill0_code))
 		{
 			OrcShamanSkillAction0State skillAction0State = new OrcShamanSkillAction0State(this);
 			_StateMachine.AddState(ObjectState.ActorSkillAction0, skillAction0State);
-			skillAction0State.SetActionValue(GetSkillInfo(MonsterString.monster_skill0_code));
+			skillAction0State.SetActionValue(GetSkillInfo(OBTARIX.DataTableKeyName.monster_skill0_code));
 		}
 	}
 }

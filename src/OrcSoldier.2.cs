@@ -124,32 +124,32 @@ public class OrcSoldier :	MonsterRootBase
 		
 		// Skill states are registered only when the data table holds a valid code for that slot,
 		// so a missing skill leaves its state key unregistered.
-		if (IsVaildSkillCode(_ObjectCode, Constants.ObjectTableField.Monster.MonsterSkill1Code) == true)
+		if (IsVaildSkillCode(_ObjectCode, OBTARIX.DataTableKeyName.monster_skill1_code) == true)
 		{
 			OrcSoldierSkillActionState		skill_action_state		= new OrcSoldierSkillActionState(this);
 			_StateMachine.AddState(Constants.ObjectState.ActorSkillAction, skill_action_state);
 			// Action values are the skill info followed by the buff list read from the same skill
 			// code; the skill states expect this order.
-			skill_action_state.SetActionValue(new object[]{GetSkillInfo(Constants.ObjectTableField.Monster.MonsterSkill1Code),
+			skill_action_state.SetActionValue(new object[]{GetSkillInfo(OBTARIX.DataTableKeyName.monster_skill1_code),
                                                     GameUtil.GetBuffs((int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(
-                                                    _ObjectCode, Constants.ObjectTableField.Monster.MonsterSkill1Code), this)});
+                                                    _ObjectCode, OBTARIX.DataTableKeyName.monster_skill1_code), this)});
 		}
 		
-		if (IsVaildSkillCode(_ObjectCode, Constants.ObjectTableField.Monster.MonsterSkill2Code) == true)
+		if (IsVaildSkillCode(_ObjectCode, OBTARIX.DataTableKeyName.monster_skill2_code) == true)
 		{
 			OrcSoldierSkillAction2State		skill_action_2_state	= new OrcSoldierSkillAction2State(this);
 			_StateMachine.AddState(Constants.ObjectState.ActorSkillAction2, skill_action_2_state);
-			skill_action_2_state.SetActionValue(new object[]{GetSkillInfo(Constants.ObjectTableField.Monster.MonsterSkill2Code), 
+			skill_action_2_state.SetActionValue(new object[]{GetSkillInfo(OBTARIX.DataTableKeyName.monster_skill2_code), 
                                                        GameUtil.GetBuffs((int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(
-                                                      _ObjectCode, Constants.ObjectTableField.Monster.MonsterSkill2Code), this)});
+                                                      _ObjectCode, OBTARIX.DataTableKeyName.monster_skill2_code), this)});
 		}
-		if (IsVaildSkillCode(_ObjectCode, Constants.ObjectTableField.Monster.MonsterSkill3Code) == true)
+		if (IsVaildSkillCode(_ObjectCode, OBTARIX.DataTableKeyName.monster_skill3_code) == true)
 		{
 			OrcSoldierSkillAction3State		skill_action_3_state	= new OrcSoldierSkillAction3State(this);
 			_StateMachine.AddState(Constants.ObjectState.ActorSkillAction3, skill_action_3_state);
-			skill_action_3_state.SetActionValue(new object[]{GetSkillInfo(Constants.ObjectTableField.Monster.MonsterSkill3Code),
+			skill_action_3_state.SetActionValue(new object[]{GetSkillInfo(OBTARIX.DataTableKeyName.monster_skill3_code),
                                                        GameUtil.GetBuffs((int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(
-                                                      _ObjectCode, Constants.ObjectTableField.Monster.MonsterSkill3Code), this)});
+                                                      _ObjectCode, OBTARIX.DataTableKeyName.monster_skill3_code), this)});
 		}
 		
 		OrcSoldierAttackDelayState	attack_delay_state			= new OrcSoldierAttackDelayState(this);

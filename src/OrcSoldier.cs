@@ -110,25 +110,25 @@ public class ObdeniaOrcSoldier : ObdeniaMonsterRootBase
 
 		// Each skill state is registered only when its skill code is valid for this object code.
 		// Its buffs come from the data-table value for that code, cast to int.
-		if (IsVaildSkillCode(_ObjectCode, MonsterString.monster_skill1_code))
+		if (IsVaildSkillCode(_ObjectCode, OBTARIX.DataTableKeyName.monster_skill1_code))
 		{
 			OrcSoldierSkillActionState skillActionState = new OrcSoldierSkillActionState(this);
 			_StateMachine.AddState(ObjectState.ActorSkillAction, skillActionState);
-			skillActionState.SetActionValue(GetSkillInfo(MonsterString.monster_skill1_code), GameUtil.GetBuffs((int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_ObjectCode, MonsterString.monster_skill1_code), this, null));
+			skillActionState.SetActionValue(GetSkillInfo(OBTARIX.DataTableKeyName.monster_skill1_code), GameUtil.GetBuffs((int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_ObjectCode, OBTARIX.DataTableKeyName.monster_skill1_code), this, null));
 		}
 
-		if (IsVaildSkillCode(_ObjectCode, MonsterString.monster_skill2_code))
+		if (IsVaildSkillCode(_ObjectCode, OBTARIX.DataTableKeyName.monster_skill2_code))
 		{
 			OrcSoldierSkillAction2State skillAction2State = new OrcSoldierSkillAction2State(this);
 			_StateMachine.AddState(ObjectState.ActorSkillAction2, skillAction2State);
-			skillAction2State.SetActionValue(GetSkillInfo(MonsterString.monster_skill2_code), GameUtil.GetBuffs((int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_ObjectCode, MonsterString.monster_skill2_code), this, null));
+			skillAction2State.SetActionValue(GetSkillInfo(OBTARIX.DataTableKeyName.monster_skill2_code), GameUtil.GetBuffs((int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_ObjectCode, OBTARIX.DataTableKeyName.monster_skill2_code), this, null));
 		}
 
-		if (IsVaildSkillCode(_ObjectCode, MonsterString.monster_skill3_code))
+		if (IsVaildSkillCode(_ObjectCode, OBTARIX.DataTableKeyName.monster_skill3_code))
 		{
 			OrcSoldierSkillAction3State skillAction3State = new OrcSoldierSkillAction3State(this);
 			_StateMachine.AddState(ObjectState.ActorSkillAction3, skillAction3State);
-			skillAction3State.SetActionValue(GetSkillInfo(MonsterString.monster_skill3_code), GameUtil.GetBuffs((int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_ObjectCode, MonsterString.monster_skill3_code), this, null));
+			skillAction3State.SetActionValue(GetSkillInfo(OBTARIX.DataTableKeyName.monster_skill3_code), GameUtil.GetBuffs((int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_ObjectCode, OBTARIX.DataTableKeyName.monster_skill3_code), this, null));
 		}
 
 		OrcSoldierAttackDelayState orcSoldierAttackDelayState = new OrcSoldierAttackDelayState(this);
@@ -241,11 +241,11 @@ public class ObdeniaOrcSoldier_Elite : ObdeniaOrcSoldier
 
 		// Skill 0 is added only for a valid code. The elite soldier always gets the boss-direction
 		// state.
-		if (IsVaildSkillCode(_ObjectCode, MonsterString.monster_skill0_code))
+		if (IsVaildSkillCode(_ObjectCode, OBTARIX.DataTableKeyName.monster_skill0_code))
 		{
 			ObdeniaOrcSoldierSkillAction0State skillAction0State = new ObdeniaOrcSoldierSkillAction0State(this);
 			_StateMachine.AddState(ObjectState.ActorSkillAction0, skillAction0State);
-			skillAction0State.SetActionValue(GetSkillInfo(MonsterString.monster_skill0_code));
+			skillAction0State.SetActionValue(GetSkillInfo(OBTARIX.DataTableKeyName.monster_skill0_code));
 		}
 
 		ObdeniaMonsterBossDirectionState obdeniaMonsterBossDirectionState = new ObdeniaMonsterBossDirectionState(this);

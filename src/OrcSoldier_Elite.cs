@@ -18,11 +18,11 @@ public class OrcSoldier_Elite :	OrcSoldier
 		base.InitStateMachine();
 
 		// Skill 0 gets only its skill info, with no buff list.
-		if (IsVaildSkillCode(_ObjectCode, Constants.ObjectTableField.Monster.MonsterSkill0Code) == true)
+		if (IsVaildSkillCode(_ObjectCode, OBTARIX.DataTableKeyName.monster_skill0_code) == true)
 		{
 			OrcSoldierSkillAction0State		skill_action_0_state	= new OrcSoldierSkillAction0State(this);
 			_StateMachine.AddState(Constants.ObjectState.ActorSkillAction0, skill_action_0_state);
-			skill_action_0_state.SetActionValue(new object[]{GetSkillInfo(Constants.ObjectTableField.Monster.MonsterSkill0Code)});
+			skill_action_0_state.SetActionValue(new object[]{GetSkillInfo(OBTARIX.DataTableKeyName.monster_skill0_code)});
 		}
 	}
 }

@@ -18,7 +18,7 @@ public class PetActorPartsController : ObjectPartsControllerBase
     {
         // Loaded with NoDelete caching, so the asset stays in the cache after the pet is
         // destroyed.
-        _MeshObject = EquipItemCode(_pet.transform, _pet._ObjectCode, Constants.EffectManageType.AssetBundleCacheNoDelete);
+        _MeshObject = EquipItemCode(_pet.transform, _pet._ObjectCode, Constants.AssetCacheType.AssetBundleCacheNoDelete);
         if (_MeshObject != null)
         {
             // The mesh is scaled by the table value "scale_dungeon".
@@ -27,7 +27,7 @@ public class PetActorPartsController : ObjectPartsControllerBase
         // Only the hero's own pet is stored in the hero's mesh parts; other players' pets are not.
         if (SingletonGameObjectBase<PetManager>.Instance._HeroPet != null && SingletonGameObjectBase<PetManager>.Instance._HeroPet == _pet)
         {
-            SingletonGameObjectBase<CharacterManager>.Instance._Hero._HeroGameObjects[(int)Constants.enumHeroMeshParts.Pet] = _MeshObject;
+            SingletonGameObjectBase<CharacterManager>.Instance._Hero._HeroGameObjects[(int)Constants.HeroPartsModelType.SubObject] = _MeshObject;
         }
 
         CompleteCreateMesh();

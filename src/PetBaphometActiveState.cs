@@ -51,7 +51,7 @@ public class PetBaphometActiveState : PetActiveState
         // The projectile is owned by the summoner, so its hits count as the summoner's.
         projInfo._Owner = _owner._Summoner;
 
-        SimpleEffect effFake = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(effectPathKey, Constants.EffectManageType.AssetBundleNoCache, _owner.transform);
+        SimpleEffect effFake = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(effectPathKey, Constants.AssetCacheType.AssetBundleNoCache, _owner.transform);
         // The effect is stopped and removed from the manager, so from then on the projectile owns
         // its lifetime and starts it in the play state.
         effFake.Stop();
@@ -68,7 +68,7 @@ public class PetBaphometActiveState : PetActiveState
         stateMachine.AddState(Constants.ObjectState.CommonEnd, new PetBaphometWaveFinishState());
 
         Projectile projectile = SingletonGameObjectBase<ObjectManager>.Instance.CreateProjectile(
-            0, Constants.ResourceManageType.AssetBundleNoCache,
+            0, Constants.AssetCacheType.AssetBundleNoCache,
             _owner.transform.position, projInfo, stateMachine, _owner.transform
         );
         // The projectile is re-parented to the manager, so it does not follow the pet after
@@ -95,7 +95,7 @@ public class PetBaphometActiveState : PetActiveState
                             switch (key)
                             {
                                 case "effect":
-                                    _effect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_owner.GetEffectPathKey("effect"), Constants.EffectManageType.AssetBundleCacheNoDelete, _owner.transform);
+                                    _effect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_owner.GetEffectPathKey("effect"), Constants.AssetCacheType.AssetBundleCacheNoDelete, _owner.transform);
                                     if (_effect != null)
                                     {
                                         // The effect is detached from the pet and stays where it

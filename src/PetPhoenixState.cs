@@ -91,7 +91,7 @@ public class PetPhoenixActiveState : PetActiveState
         if (_isSpawnEffect)
         {
             int spawnEffectKey = _owner.GetEffectPathKey("spawn");
-            _spawnEffect = EffectManager.Instance.CreateEffect(spawnEffectKey, Constants.DBName.AssetBundleCacheNoDelete, _owner.transform);
+            _spawnEffect = EffectManager.Instance.CreateEffect(spawnEffectKey, Constants.AssetCacheType.AssetBundleCacheNoDelete, _owner.transform);
             _spawnEffect.SetOwner(_owner);
             _spawnEffect.SetParent(EffectManager.Instance.gameObject.transform);
         }
@@ -119,10 +119,10 @@ public class PetPhoenixActiveState : PetActiveState
 
         _owner._AnimationController.Play("skill1", WrapMode.Loop, true);
 
-        _bodyEffect = EffectManager.Instance.CreateEffect(_owner.GetEffectPathKey("atk01"), Constants.DBName.AssetBundleCacheNoDelete, _owner.transform);
+        _bodyEffect = EffectManager.Instance.CreateEffect(_owner.GetEffectPathKey("atk01"), Constants.AssetCacheType.AssetBundleCacheNoDelete, _owner.transform);
         _bodyEffect.SetParent(EffectManager.Instance.gameObject.transform);
 
-        _fieldEffect = EffectManager.Instance.CreateEffect(_owner.GetEffectPathKey("field"), Constants.DBName.AssetBundleCacheNoDelete, _owner.transform);
+        _fieldEffect = EffectManager.Instance.CreateEffect(_owner.GetEffectPathKey("field"), Constants.AssetCacheType.AssetBundleCacheNoDelete, _owner.transform);
         _fieldEffect.SetParent(EffectManager.Instance.gameObject.transform);
 
         AttatchEffectFilter();
@@ -132,7 +132,7 @@ public class PetPhoenixActiveState : PetActiveState
     {
         // The filter is parented to the main camera, so it follows the view, not the pet. The
         // small z offset puts it just in front of the camera.
-        _filter = EffectManager.Instance.CreateEffect(_owner.GetEffectPathKey("filter"), Constants.DBName.AssetBundleCacheAutoDelete, CameraManager.Instance._mainCamera.camera.transform);
+        _filter = EffectManager.Instance.CreateEffect(_owner.GetEffectPathKey("filter"), Constants.AssetCacheType.AssetBundleCacheAutoDelete, CameraManager.Instance._mainCamera.camera.transform);
         _filter.transform.localPosition = new Vector3(0.0f, 0.0f, 0.012f);
         _filter.transform.localScale *= 1.5f;
     }
@@ -397,7 +397,7 @@ public class PetPreviewModel : ObjectBase
 
             // A key of 0 or below means the pet has no idle effect.
             if (idleEffectKey > 0)
-                _idleEffect = EffectManager.Instance.CreateEffect(idleEffectKey, Constants.DBName.AssetBundleCacheNoDelete, transform);
+                _idleEffect = EffectManager.Instance.CreateEffect(idleEffectKey, Constants.AssetCacheType.AssetBundleCacheNoDelete, transform);
         });
     }
 
@@ -500,7 +500,7 @@ public class PetPreviewPartsController : ObjectPartsControllerBase
 
     protected override void CreateMeshObject()
     {
-        _MeshObject = EquipItemCode(_pet.transform, _pet._ObjectCode, Constants.DBName.AssetBundleCacheNoDelete);
+        _MeshObject = EquipItemCode(_pet.transform, _pet._ObjectCode, Constants.AssetCacheType.AssetBundleCacheNoDelete);
 
         if (_MeshObject != null)
         {
@@ -530,7 +530,7 @@ public class PetPreviewPartsController : ObjectPartsControllerBase
         }
 
         // The mesh is stored into the hero's pet slot even when it is null.
-        SingletonGameObjectBase<CharacterManager>.Instance._Hero._HeroGameObjects[(int)OBTARIX.Character.PartsType.Pet] = _MeshObject;
+        SingletonGameObjectBase<CharacterManager>.Instance._Hero._HeroGameObjects[(int)Constants.HeroPartsModelType.SubObject] = _MeshObject;
         CompleteCreateMesh(true);
     }
 }

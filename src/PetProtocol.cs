@@ -395,7 +395,7 @@ void ReceivePetEvolve(Dictionary<string, System.Object> receivedData)
     }
 
     //업적 진화 펫 레벨업.
-    SingletonGameObjectBase<AchievementManager>.Instance.UpdateAchieveInfo(Constants.Game.AchieveCheckType.Achieve_EvolveSummon, 1, false);
+    SingletonGameObjectBase<AchievementManager>.Instance.UpdateAchieveInfo(AchieveCheckType.Achieve_EvolveSummon, 1, false);
 }
 #endregion
 
@@ -439,7 +439,7 @@ void ReceivePetEnchant(Dictionary<string, System.Object> receivedData)
     }
 
     //업적 강화 증가.
-    SingletonGameObjectBase<AchievementManager>.Instance.UpdateAchieveInfo(Constants.Game.AchieveCheckType.Achieve_EnhantSummon, 1, false);
+    SingletonGameObjectBase<AchievementManager>.Instance.UpdateAchieveInfo(AchieveCheckType.Achieve_EnhantSummon, 1, false);
     
 }
 #endregion

@@ -83,7 +83,7 @@ public class PetPurpleWormActiveState : PetActiveState
         }
 
         // 애니메이션 sample에서 Enable과 Disable을 제어하기위해.
-        _stoneEffect = EffectManager.Instance.CreateEffect(_owner.GetEffectPathKey("stone"), Constants.DBName.AssetBundleCacheAutoDelete, _owner.transform);
+        _stoneEffect = EffectManager.Instance.CreateEffect(_owner.GetEffectPathKey("stone"), Constants.AssetCacheType.AssetBundleCacheAutoDelete, _owner.transform);
         _stoneEffect.SetParent(EffectManager.Instance.gameObject.transform);
 
         _DefaultRenderers = new System.Collections.Generic.Dictionary<Renderer, Color>();
@@ -91,12 +91,12 @@ public class PetPurpleWormActiveState : PetActiveState
         // kept.
         InitRenderers(_DefaultRenderers, _stoneEffect.gameObject);
 
-        _purplewormSpawnEffect = EffectManager.Instance.CreateEffect(_owner.GetEffectPathKey("spawn"), Constants.DBName.AssetBundleCacheNoDelete, _owner.transform);
+        _purplewormSpawnEffect = EffectManager.Instance.CreateEffect(_owner.GetEffectPathKey("spawn"), Constants.AssetCacheType.AssetBundleCacheNoDelete, _owner.transform);
         _purplewormSpawnEffect.SetParent(EffectManager.Instance.gameObject.transform);
 
-        _startEffect = EffectManager.Instance.CreateEffect(_owner.GetEffectPathKey("start_hole"), Constants.DBName.AssetBundleCacheNoDelete, _owner.transform);
+        _startEffect = EffectManager.Instance.CreateEffect(_owner.GetEffectPathKey("start_hole"), Constants.AssetCacheType.AssetBundleCacheNoDelete, _owner.transform);
 
-        _swingSubEffect = EffectManager.Instance.CreateEffect(_owner.GetEffectPathKey("swing"), Constants.DBName.AssetBundleCacheNoDelete, _owner.transform);
+        _swingSubEffect = EffectManager.Instance.CreateEffect(_owner.GetEffectPathKey("swing"), Constants.AssetCacheType.AssetBundleCacheNoDelete, _owner.transform);
 
         string motion = "skill1_002";
         _owner._AnimationController.Play(motion, WrapMode.Once, false);

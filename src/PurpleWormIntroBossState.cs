@@ -77,7 +77,7 @@ public class PurpleWormIntroBossState : BaseMonsterState
 			_owner._AnimationController.Play(EnumHelper.FastToString<Constants.ActorCommonAniName>(Constants.ActorCommonAniName.start_001), WrapMode.Once, false);
 		}
 		
-		_startEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_owner.GetEffectPathKey("intro"), IDManager.AssetBundle_Cache_AutoDelete, _owner.transform);
+		_startEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_owner.GetEffectPathKey("intro"), Constants.AssetCacheType.AssetBundleCacheAutoDelete, _owner.transform);
 		
 		_state = DirectionState.Play;
 	}

@@ -154,7 +154,7 @@ public class PurpleWormSkillAction5State : MonsterSkillStateBase
 		
 		Vector3 boneFirePos = _headBone.transform.position;
 		
-		_startEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_owner.GetEffectPathKey("5_start"), IDManager.AssetBundle_Cache_AutoDelete, _headBone.transform);
+		_startEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_owner.GetEffectPathKey("5_start"), Constants.AssetCacheType.AssetBundleCacheAutoDelete, _headBone.transform);
 		// Reparenting keeps the effect where it spawned when the head bone moves.
 		_startEffect.SetParent(SingletonGameObjectBase<EffectManager>.Instance.transform);
 		_startEffect.SetAnimationSpeed(_owner._AtkSpeed);
@@ -200,7 +200,7 @@ public class PurpleWormSkillAction5State : MonsterSkillStateBase
 		var st3 = new ProjectileFinishState();
 		stateMachine.AddState(Constants.ObjectState.CommonEnd, st3);
 		
-		Projectile newProjectile = SingletonGameObjectBase<ObjectManager>.Instance.CreateProjectile(_owner.GetEffectPathKey("5_launch"), IDManager.AssetBundle_Cache_AutoDelete, boneFirePos, info, stateMachine);
+		Projectile newProjectile = SingletonGameObjectBase<ObjectManager>.Instance.CreateProjectile(_owner.GetEffectPathKey("5_launch"), Constants.AssetCacheType.AssetBundleCacheAutoDelete, boneFirePos, info, stateMachine);
 		
 		// The projectile faces its move direction; the 0.01 step only gives LookAt a point ahead.
 		newProjectile.transform.LookAt(newProjectile.transform.position + info._MoveDirection * 0.01f);
@@ -359,7 +359,7 @@ public class PurpleWormSkillAction5State : MonsterSkillStateBase
 				SingletonGameObjectBase<ObjectManager>.Instance.AutoDistributionBuffs(buffs, null);
 			}
 			
-			SingletonGameObjectBase<EffectManager>.Instance.CreateEffect (_explosionEffectPathKey, IDManager.AssetBundle_Cache_AutoDelete, _owner.transform.position);
+			SingletonGameObjectBase<EffectManager>.Instance.CreateEffect (_explosionEffectPathKey, Constants.AssetCacheType.AssetBundleCacheAutoDelete, _owner.transform.position);
 			
             
             _isExplosion = true;
@@ -408,7 +408,7 @@ public class PurpleWormSkillAction5State : MonsterSkillStateBase
             _startGroundDamage = true;
 
             // _totalTime 갱신
-            _groundEff = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_groundEffectPathKey, IDManager.AssetBundle_Cache_AutoDelete, _owner.transform.position);
+            _groundEff = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_groundEffectPathKey, Constants.AssetCacheType.AssetBundleCacheAutoDelete, _owner.transform.position);
 
             List<BuffEvent> buffs = GameUtil.CloneBuffList(_owner._Buffs);
             _damageBuffs = new List<BuffEvent>();

@@ -106,7 +106,7 @@ public class Quest : QuestBase
 
         //Party가 가능하지 않은 Quest기 때문에, 필드라면 Stop
         if ( _IsAbleParty == false && SingletonGameObjectBase<SceneManager>.Instance._CurrentSceneType == SceneType.Field &&
-           SingletonGameObjectBase<FieldPlayManager>.Instance._StagePlayingInfo._StartRemoteType != Constants.RemoteType.INVALID )
+           SingletonGameObjectBase<FieldPlayManager>.Instance._StagePlayingInfo._StartRemoteType != Constants.StagePlayingInfo.StartRemoteType.None )
         {
             return false;
         }

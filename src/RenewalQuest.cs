@@ -448,7 +448,7 @@ public class RenewalQuest : MonoBehaviour
         if(SingletonGameObjectBase<SceneManager>.Instance._CurrentSceneType != SceneType.Field)
             return false;
 
-        if(SingletonGameObjectBase<FieldPlayManager>.Instance._StagePlayingInfo._StartRemoteType ==	Field.StartRemote.None)
+        if(SingletonGameObjectBase<FieldPlayManager>.Instance._StagePlayingInfo._StartRemoteType ==	Constants.StagePlayingInfo.StartRemoteType.None)
             return false;
 
         return true;

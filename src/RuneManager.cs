@@ -1218,7 +1218,7 @@ public class RuneManager : SingletonBase<RuneManager>
 		var optionValueType = type;
 		object optionValue = value;
 
-		if (optionValueType == (int)RuneConstant.RuneValueType.Default)
+		if (optionValueType == (int)BuffValueType.Constant)
 		{
 			var currentValue = (float)optionValue;
 			// The Default type truncates to an int, and the result is boxed as int. Percentage is
@@ -1226,7 +1226,7 @@ public class RuneManager : SingletonBase<RuneManager>
 			// unboxing cast throws.
 			optionValue = (int)currentValue;
 		}
-		else if (optionValueType == (int)RuneConstant.RuneValueType.Percentage)
+		else if (optionValueType == (int)BuffValueType.Percent)
 		{
 			optionValue = ((float)optionValue * 100);
 		}
@@ -1241,14 +1241,14 @@ public class RuneManager : SingletonBase<RuneManager>
 		var optionValueType = rune.GetTableInfo().GetOptionValueType();
 		object optionValue = rune.GetTableInfo().GetOptionValue();
 
-		if (optionValueType == (int)RuneConstant.RuneValueType.Default)
+		if (optionValueType == (int)BuffValueType.Constant)
 		{
 			// Same conversion as the overload above: T must be int for Default and float for the
 			// other types.
 			var value = (float)optionValue;
 			optionValue = (int)value;
 		}
-		else if (optionValueType == (int)RuneConstant.RuneValueType.Percentage)
+		else if (optionValueType == (int)BuffValueType.Percent)
 		{
 			optionValue = ((float)optionValue * 100);
 		}

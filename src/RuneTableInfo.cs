@@ -138,7 +138,7 @@ public class RuneTableInfo
     {
         float resultValue = buffValue1 + buffValue2 * Mathf.Pow(runeRank - 1, buffValue3);
 
-        if (bufftype == (int)buff_value_type.fixed_value)
+        if (bufftype == (int)BuffValueType.Constant)
         {
             // Adds 0.5 before truncating when the text form has three or more characters. For
             // example, 12.7 becomes 13, while 12 stays 12.
@@ -146,7 +146,7 @@ public class RuneTableInfo
                 resultValue += 0.5f;
             resultValue = (int)resultValue;
         }
-        else if (bufftype == (int)buff_value_type.percent)
+        else if (bufftype == (int)BuffValueType.Percent)
         {
             // Values whose text form has seven or more characters get 0.00005 added. For example,
             // 0.123456 does, 0.12 does not.
@@ -216,11 +216,11 @@ public class RuneTableInfo
 
         // Fixed values are shown as they are, and percent values times 100. Any other type gives
         // an empty string.
-        if (GetOptionValueType() == (int)buff_value_type.fixed_value)
+        if (GetOptionValueType() == (int)BuffValueType.Constant)
         {
             optionment = GameUtil.InsertName(LocalizationUtil.FindName(strCode), System.Convert.ToString(value));
         }
-        else if (GetOptionValueType() == (int)buff_value_type.percent)
+        else if (GetOptionValueType() == (int)BuffValueType.Percent)
         {
             optionment = GameUtil.InsertName(LocalizationUtil.FindName(strCode), System.Convert.ToString(value * 100.0f));
         }

@@ -415,7 +415,7 @@ public class Skill
                         InputActionEvnet actionEvt = evt as InputActionEvnet;
                         if (actionEvt != null)
                         {
-                            if (actionEvt._actionCode == (int)InputController.Action.Attack)
+                            if (actionEvt._actionCode == (int)OBTARIX.InputManager.Code.ActionControlCode.Attack_1)
                             {
                                 if (_isSkillInputAllow)
                                 {

@@ -246,7 +246,7 @@ public class StageController : MapControllerBase
 
         // A stage started remotely counts as party play for achievements even when _IsPartyPlay is
         // false.
-        if (FieldPlayManager.Instance._StagePlayingInfo._StartRemoteType != eQuestRemoteStartType.NONE)
+        if (FieldPlayManager.Instance._StagePlayingInfo._StartRemoteType != Constants.StagePlayingInfo.StartRemoteType.None)
             isPartyPlay = true;
 
         AchievementManager.Instance.UpdateAchieveInfoStageClear(StageCode, isPartyPlay);

@@ -201,12 +201,12 @@ public class StageProtocol : ProtocolBase
             {
                 if( list.Count <= 0 )
                     return;
-                Drop.DropOwner dropOwner = OBTARIX.Drop.DropOwner.Monster;
+                Drop.DropOwner dropOwner = Drop.DropOwner.Monster;
 
                 if( InfoKey == "subboss" )
-                    dropOwner = OBTARIX.Drop.DropOwner.SubBoss;
+                    dropOwner = Drop.DropOwner.SubBoss;
                 else if( InfoKey == "boss" )
-                    dropOwner = OBTARIX.Drop.DropOwner.Boss;
+                    dropOwner = Drop.DropOwner.Boss;
 
                 int itemCode = -1;
                 int itemCount = 0;

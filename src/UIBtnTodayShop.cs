@@ -93,7 +93,7 @@ public class UIBtnTodayShop : UIContainerRoot
 			// read from the data table under the slot's own item code.
 			if (_slotInfo._GetItemCode == 0)
 			{
-				Constants.Grade grade = (Constants.Grade)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_slotInfo._ItemCode, "grade");
+				Constants.ItemGrade grade = (Constants.ItemGrade)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_slotInfo._ItemCode, "grade");
 				_getHeroCoin = (int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_slotInfo._ItemCode, "get_herocoin");
 				// The same 150304 code is used for every hero-coin slot, paired with the table
 				// amount and grade.

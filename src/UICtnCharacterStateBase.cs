@@ -36,8 +36,8 @@ public class UICtnCharacterStateBase : UIContainerBase
 		_characterSeq = info._Sequence;
 		// _Levels is indexed by the Constants level enum, while RefreshLevel takes the separate
 		// LevelType. Both must stay in the same order.
-		RefreshLevel(info._Levels[(int)Constants.Code.LevelType.Normal]._Value, LevelType.Normal);
-		RefreshLevel(info._Levels[(int)Constants.Code.LevelType.Paragon]._Value, LevelType.Paragon);
+		RefreshLevel(info._Levels[(int)LevelType.Normal]._Value, LevelType.Normal);
+		RefreshLevel(info._Levels[(int)LevelType.Paragon]._Value, LevelType.Paragon);
 
 		// Bars start full until the first RefreshHealth or RefreshMana arrives.
 		_uiProgressBarHp.Value = 1.0f;

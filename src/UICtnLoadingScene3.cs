@@ -224,7 +224,7 @@ public class UICtnLoadingScene3 : UIContainerBase
         switch (sceneType)
         {
             case SceneType.MyVillage:
-                _loadingMent = LocalizationUtil.GetMent((int)StringConst.StringEnum.Game_UILoading_4);
+                _loadingMent = LocalizationUtil.GetMent((int)StringEnum.Game_UILoading_4);
                 break;
 
             case SceneType.Field:
@@ -233,15 +233,15 @@ public class UICtnLoadingScene3 : UIContainerBase
             case SceneType.ModeBossRelay:
             case SceneType.TutorialField:
             case SceneType.AsyncPvp:
-                _loadingMent = LocalizationUtil.GetMent((int)StringConst.StringEnum.Game_UILoading_3);
+                _loadingMent = LocalizationUtil.GetMent((int)StringEnum.Game_UILoading_3);
                 break;
 
             case SceneType.CharacterSelect:
-                _loadingMent = LocalizationUtil.GetMent((int)StringConst.StringEnum.Game_UILoading_5);
+                _loadingMent = LocalizationUtil.GetMent((int)StringEnum.Game_UILoading_5);
                 break;
 
             case SceneType.BossRaid:
-                _loadingMent = LocalizationUtil.GetMent((int)StringConst.StringEnum.Game_UILoading_3);
+                _loadingMent = LocalizationUtil.GetMent((int)StringEnum.Game_UILoading_3);
                 break;
 
             default:

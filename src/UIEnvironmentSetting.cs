@@ -688,24 +688,24 @@ public class UIEnvironmentSetting : UIContainerBase
 		//구글로그인 버튼 제어
 		switch(SingletonGameObjectBase<LoginManager>.Instance._PlatformType)
 		{		
-			case (int)LoginConstants.SocialType.None: //"Login";
+			case (int)LoginConstants.LoginType.None: //"Login";
 				_btnLogin.gameObject.SetActive(true);
 				_btnLogout.gameObject.SetActive(false);
 				_txtLogin.Text = LocalizationUtil.GetMent(920270306);
 				break;
-			case (int)LoginConstants.SocialType.Google: //"Logout";
+			case (int)LoginConstants.LoginType.Google: //"Logout";
 				_btnLogin.gameObject.SetActive(false);
 				_btnLogout.gameObject.SetActive(true);
 				_txtLogout.Text = LocalizationUtil.GetMent(920270305);
 				_imgSns.PlayAnim("google");
 				break;
-			case (int)LoginConstants.SocialType.GameCenter: //"Logout";
+			case (int)LoginConstants.LoginType.GameCenter: //"Logout";
 				_btnLogin.gameObject.SetActive(false);
 				_btnLogout.gameObject.SetActive(true);
 				_txtLogout.Text = LocalizationUtil.GetMent(920270305);
 				_imgSns.PlayAnim("gamecenter");
 				break;
-			case (int)LoginConstants.SocialType.Facebook: //"Logout";
+			case (int)LoginConstants.LoginType.Facebook: //"Logout";
 				_btnLogin.gameObject.SetActive(false);
 				_btnLogout.gameObject.SetActive(true);
 				_txtLogout.Text = LocalizationUtil.GetMent(920270305);

@@ -765,7 +765,7 @@ public class UIRuneEquipInfo : UIContainerBase, IRuneDragDropAction
 			string strName = equipValue._Name;
 			int valueType = equipValue._ValueType;
 
-			if( valueType == (int)RuneConstant.OptionValueType.Int )
+			if( valueType == (int)BuffValueType.Constant )
 			{
 				int value = SingletonBase<RuneManager>.Instance.GetDisplayOptionValue<int>( valueType , equipValue._value );
 				strValue = string.Format( "[#FFFFFF]+{0}" , value );
@@ -777,7 +777,7 @@ public class UIRuneEquipInfo : UIContainerBase, IRuneDragDropAction
 					strValue = string.Format( "{0} [#06FF00](+{1})" , strValue , ( value * resultBonusValue ).ToString() );
 				}
 			}
-			else if( valueType == (int)RuneConstant.OptionValueType.Float )
+			else if( valueType == (int)BuffValueType.Percent )
 			{
 				float value = SingletonBase<RuneManager>.Instance.GetDisplayOptionValue<float>( valueType , equipValue._value );
 				strValue = string.Format( "[#FFFFFF]+{0}%" , value.ToString("F2") );

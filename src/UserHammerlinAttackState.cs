@@ -229,7 +229,7 @@ public class UserHammerlinAttackState : UserPlayerAttackState
 			if( inputEvt == null )
 				break;
 			
-			if(inputEvt._actionCode == (int)OBJECTACTION.NORMALATTACK) {
+			if(inputEvt._actionCode == (int)OBTARIX.InputManager.Code.ActionControlCode.Attack_1) {
 				// Next-combo input counts only inside the input window and while the owner allows
 				// a next combo.
 				if(SingletonGameObjectBase<InputController>.Instance._IsInputAllow && _owner.IsEnabledNextCombo()) {

@@ -35,7 +35,7 @@ public class WayPoint : MonoBehaviour
             DestroyEffect();
         }
 
-        _ShowEffect = EffectManager.Instance.CreateEffect(550158, AssetBundlePreLoadType.AssetBundleCacheAutoDelete, transform.position);
+        _ShowEffect = EffectManager.Instance.CreateEffect(550158, Constants.AssetCacheType.AssetBundleCacheAutoDelete, transform.position);
     }
 
     public void DestroyEffect()

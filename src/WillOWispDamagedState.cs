@@ -13,7 +13,7 @@ public class WillOWispDamagedState : MonsterDamagedState
     public override void Enter()
     {
         base.Enter();
-        SimpleParticle particle = SingletonGameObjectBase<ParticleManager>.Instance.CreateParticle(_owner.GetEffectPathKey("dmg"), Constants.EffectManageType.AssetBundleCacheAutoDelete, _owner.transform.position);
+        SimpleParticle particle = SingletonGameObjectBase<ParticleManager>.Instance.CreateParticle(_owner.GetEffectPathKey("dmg"), Constants.AssetCacheType.AssetBundleCacheAutoDelete, _owner.transform.position);
         if (particle != null)
         {
             // The hit particle is deleted after 0.5 seconds so that repeated hits do not leave

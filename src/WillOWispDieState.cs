@@ -17,7 +17,7 @@ public class WillOWispDieState : MonsterDieState
     {
         base.Enter();
         _t = 0.75f;
-        _dieEff = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_owner.GetEffectPathKey("die"), Constants.EffectManageType.AssetBundleCacheAutoDelete, _owner.transform, null);
+        _dieEff = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_owner.GetEffectPathKey("die"), Constants.AssetCacheType.AssetBundleCacheAutoDelete, _owner.transform, null);
     }
 
     public override void Update()

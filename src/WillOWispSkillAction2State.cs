@@ -45,7 +45,7 @@ public class WillOWispSkillAction2State : MonsterSkillStateBase
         // The timers are reset on every start because this state object is reused between casts.
         _atkTime = 2f;
         _atkTick = 0.5f;
-        _castEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_owner.GetEffectPathKey("2_casting"), Constants.EffectManageType.AssetBundleCacheAutoDelete, _owner.transform, null);
+        _castEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_owner.GetEffectPathKey("2_casting"), Constants.AssetCacheType.AssetBundleCacheAutoDelete, _owner.transform, null);
         _state = State.Casting;
     }
 
@@ -66,7 +66,7 @@ public class WillOWispSkillAction2State : MonsterSkillStateBase
                 {
                     ClearEffect();
 
-                    _atkEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_owner.GetEffectPathKey("2"), Constants.EffectManageType.AssetBundleCacheAutoDelete, _owner.transform, null);
+                    _atkEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_owner.GetEffectPathKey("2"), Constants.AssetCacheType.AssetBundleCacheAutoDelete, _owner.transform, null);
                     _state = State.Attack;
                 }
                 break;

@@ -55,7 +55,7 @@ public class WillOWispSkillActionState : MonsterSkillStateBase
         _castingTime = 1.5f;
         // Length of the move phase, taken from the skill's "proj_lifevalue".
         _moveTime = (float)SingletonGameObjectBase<DataTable>.Instance.GetData(skillCode, "proj_lifevalue");
-        _effect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_owner.GetEffectPathKey("1"), Constants.EffectManageType.AssetBundleCacheAutoDelete, _owner.transform, null);
+        _effect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_owner.GetEffectPathKey("1"), Constants.AssetCacheType.AssetBundleCacheAutoDelete, _owner.transform, null);
         _state = State.Casting;
         _atKTickLim = (float)SingletonGameObjectBase<DataTable>.Instance.GetData(skillCode, "proj_tic");
     }
@@ -131,7 +131,7 @@ public class WillOWispSkillActionState : MonsterSkillStateBase
                     // is still null here.
                     ClearEffect();
 
-                    _loopEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_owner.GetEffectPathKey("1_loop"), Constants.EffectManageType.AssetBundleCacheAutoDelete, _owner.transform, null);
+                    _loopEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_owner.GetEffectPathKey("1_loop"), Constants.AssetCacheType.AssetBundleCacheAutoDelete, _owner.transform, null);
                     if (_owner._TargetObject != null)
                     {
                         // The chase only starts if a target exists when casting ends; otherwise

@@ -374,7 +374,7 @@ public class WizardRollSkill : WizardSkillBase, IRollSkill
                             InputActionEvnet ev = evt as InputActionEvnet;
                             if (ev != null)
                             {
-                                if (ev._actionCode == (int)Constants.InputState.Attack)
+                                if (ev._actionCode == (int)OBTARIX.InputManager.Code.ActionControlCode.Attack_1)
                                 {
                                     if (SingletonGameObjectBase<InputController>.Instance._IsInputAllow && _ownerRoot.IsEnabledNextCombo())
                                     {

@@ -79,7 +79,7 @@ namespace AutoInvoke
             stateMachine.AddState(Constants.ObjectState.CommonMove, new FreezeArrowPlayState(_collisionBuffs));
             stateMachine.AddState(Constants.ObjectState.CommonEnd, new FreezeArrowFinishState());
 
-            Projectile proj = SingletonGameObjectBase<ObjectManager>.Instance.CreateProjectile(ArrowAssetPathKey, Constants.AssetBundleCacheAutoDelete,
+            Projectile proj = SingletonGameObjectBase<ObjectManager>.Instance.CreateProjectile(ArrowAssetPathKey, Constants.AssetCacheType.AssetBundleCacheAutoDelete,
                 leftHandPos, projInfo, stateMachine);
             proj.transform.forward = moveDir;
 
@@ -127,7 +127,7 @@ namespace AutoInvoke
             }
                 
 
-            SimpleEffect expFx = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(ArcherFreezeArrow.ExplosionAssetPathKey, Constants.AssetBundleCacheAutoDelete, _owner.transform.position);
+            SimpleEffect expFx = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(ArcherFreezeArrow.ExplosionAssetPathKey, Constants.AssetCacheType.AssetBundleCacheAutoDelete, _owner.transform.position);
             SingletonGameObjectBase<EffectManager>.Instance.DeleteEffect(expFx.GetHashCode(), 2.0f);
             Crash(_explosionBuffs, expObjs);
             return true;

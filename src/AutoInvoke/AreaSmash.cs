@@ -87,7 +87,7 @@ namespace AutoInvoke
         {
             EffectProjectileInfo effectInfo = GameUtil.GetDefaultEffectProjectileInfo(_Owner, _buffEvents);
 
-            SimpleEffect fx = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_EffectPathKey, Constants.AssetBundleCacheAutoDelete, obj.transform);
+            SimpleEffect fx = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_EffectPathKey, Constants.AssetCacheType.AssetBundleCacheAutoDelete, obj.transform);
             SingletonGameObjectBase<AsyncCreateManager>.Instance.CachingOrSetTrasnformInfo(_EffectPathKey, fx.gameObject);
             // The effect is spawned stopped and removed from the manager's tracking, so the
             // projectile controls its playback and lifetime.

@@ -39,7 +39,7 @@ namespace AutoInvoke
             // uses a fresh clone of the buffs.
             for (int i = 0; i < objs.Count; i++)
             {
-                SimpleEffect effect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(feverEffectKey, Constants.AssetBundleCacheAutoDelete, objs[i].transform.position);
+                SimpleEffect effect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(feverEffectKey, Constants.AssetCacheType.AssetBundleCacheAutoDelete, objs[i].transform.position);
                 SingletonGameObjectBase<EffectManager>.Instance.DeleteEffect(effect.GetHashCode(), 1.2f);
 
                 List<BuffEvent> buffList = GameUtil.CloneBuffList(_buffEvents);

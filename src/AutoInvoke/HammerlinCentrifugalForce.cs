@@ -60,7 +60,7 @@ namespace AutoInvoke
             // The aura effect is created once and reused while the merged buff is active.
             if (_effect == null)
             {
-                _effect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(EffectAssetPathKey, Constants.AssetBundleCacheAutoDelete, _Owner.transform);
+                _effect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(EffectAssetPathKey, Constants.AssetCacheType.AssetBundleCacheAutoDelete, _Owner.transform);
             }
 
             SingletonGameObjectBase<ObjectManager>.Instance.AutoDistributionBuffs(buffList, null, null);

@@ -111,7 +111,7 @@ namespace AutoInvoke
             ownerKnightPos.y = 0.0f;
             Vector3 moveDir = (causeObjPos - ownerKnightPos).normalized;
             Quaternion dir = Quaternion.LookRotation(moveDir);
-            SimpleEffect shield = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_useShieldAssetPathKey, Constants.AssetBundleCacheAutoDelete, _ownerKnight.transform.position, dir);
+            SimpleEffect shield = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_useShieldAssetPathKey, Constants.AssetCacheType.AssetBundleCacheAutoDelete, _ownerKnight.transform.position, dir);
             SingletonGameObjectBase<EffectManager>.Instance.DeleteEffect(shield.GetHashCode(), 1.2f);
             
             List<BuffEvent> buffList = GameUtil.CloneBuffList(_buffEvents);

@@ -119,7 +119,7 @@ namespace AutoInvoke
             if (_shildEffect == null)
             {
                 _shildEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(ShieldAssetPathKey,
-                    Constants.AssetBundleCacheAutoDelete, _ownerWizard.transform.position);
+                    Constants.AssetCacheType.AssetBundleCacheAutoDelete, _ownerWizard.transform.position);
                 
                 Transform spineTrans = GameUtil.FindTransformByName(_ownerWizard._PartsController._MeshObject.transform, "Bip001 Spine");
                 TraceObject traceObject = _shildEffect._RootObject.AddComponent<TraceObject>();
@@ -141,7 +141,7 @@ namespace AutoInvoke
                 _shildEffect = null;
             }
 
-            SimpleEffect fx = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(ExplosionAssetPathKey, Constants.AssetBundleCacheAutoDelete, _Owner.transform);
+            SimpleEffect fx = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(ExplosionAssetPathKey, Constants.AssetCacheType.AssetBundleCacheAutoDelete, _Owner.transform);
             SingletonGameObjectBase<EffectManager>.Instance.DeleteEffect(fx.GetHashCode(), 1.2f);
         }
     }

@@ -74,7 +74,7 @@ namespace P2PAutoInvoke
             Vector3 dir = (targeterPos - ownerPos).normalized;
             Quaternion rot = Quaternion.LookRotation(dir);
 
-            SimpleEffect shield = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_useShieldAssetPathKey, EffectPath.AssetBundleCacheAutoDelete, player.transform.position, rot);
+            SimpleEffect shield = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_useShieldAssetPathKey, Constants.AssetCacheType.AssetBundleCacheAutoDelete, player.transform.position, rot);
             // The shield effect is removed after 1.2 seconds.
             SingletonGameObjectBase<EffectManager>.Instance.DeleteEffect(shield.GetHashCode(), /*life time*/1.2f);
         }
@@ -142,7 +142,7 @@ namespace P2PAutoInvoke
             FSMProj.AddState(Constants.ObjectState.CommonMove, new P2PFreezeArrowPlayState(_collisionBuffs));
             FSMProj.AddState(Constants.ObjectState.CommonEnd, new P2PFreezeArrowFinishState());
 
-            Projectile pj = SingletonGameObjectBase<ObjectManager>.Instance.CreateProjectile(567612, EffectPath.AssetBundleCacheAutoDelete, startPoint, projInfo,
+            Projectile pj = SingletonGameObjectBase<ObjectManager>.Instance.CreateProjectile(567612, Constants.AssetCacheType.AssetBundleCacheAutoDelete, startPoint, projInfo,
                 FSMProj, null, true, 0);
             pj.transform.forward = dir;
         }
@@ -188,7 +188,7 @@ namespace P2PAutoInvoke
             }
 
             const int explisionAssetPath = 567613;
-            SimpleEffect explosion = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(explisionAssetPath, EffectPath.AssetBundleCacheAutoDelete, _owner.transform.position, null);
+            SimpleEffect explosion = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(explisionAssetPath, Constants.AssetCacheType.AssetBundleCacheAutoDelete, _owner.transform.position, null);
             SingletonGameObjectBase<EffectManager>.Instance.DeleteEffect(explosion.GetHashCode(), /*life time*/2f);
 
             // After the explosion the projectile goes straight to its end state.
@@ -312,7 +312,7 @@ namespace P2PAutoInvoke
             // The looping effect is created only once, so later triggers do not spawn duplicates.
             if (_shildEffect == null)
             {
-                _shildEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(567614, EffectPath.AssetBundleCacheAutoDelete, _ownerWizard.transform.position, null);
+                _shildEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(567614, Constants.AssetCacheType.AssetBundleCacheAutoDelete, _ownerWizard.transform.position, null);
                 Transform attachPoint = GameUtil.FindTransformByName(_ownerWizard._PartsController._MeshObject.transform, "Bip001 Spine");
                 TraceObject tObject = _shildEffect._RootObject.AddComponent<TraceObject>();
 
@@ -336,7 +336,7 @@ namespace P2PAutoInvoke
                 _shildEffect = null;
             }
 
-            SimpleEffect shield = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(567615, EffectPath.AssetBundleCacheAutoDelete, _Owner.transform);
+            SimpleEffect shield = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(567615, Constants.AssetCacheType.AssetBundleCacheAutoDelete, _Owner.transform);
             SingletonGameObjectBase<EffectManager>.Instance.DeleteEffect(shield.GetHashCode(), /*life time*/1.2f);
         }
     }

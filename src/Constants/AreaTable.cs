@@ -1,0 +1,99 @@
+namespace Constants
+{
+	/// <summary>
+	/// Columns of the area (chapter) table (category 60) and readers for them. A value that is not
+	/// in the table reads as NotFoundData.
+	/// </summary>
+	public static class AreaTable
+	{
+		public const int NotFoundData = 0;
+
+		public const string StageCount = "stage_count";
+		public const string MissionRewardBoxCountFormat = "reward{0}_need_count";
+		public const string RewardItemCodeFormat = "reward{0}_item{1}_code";
+		public const string RewardItemCountFormat = "reward{0}_item{1}_count";
+		public const string ChapterIntroText = "chapter_intro_text_code";
+		public const string ChapterRewardGold = "chapter_reward_gold";
+		public const string ChapterRewardGem = "chapter_reward_gem";
+		public const string ChapterRewardHeroCoin = "chapter_reward_herocoin";
+		public const string ChapterRewardItemCodeFormat = "chapter_reward_item{0}_code";
+		public const string ChapterRewardItemCountFormat = "chapter_reward_item{0}_count";
+		public const string IconPathKey = "icon_img_key";
+		public const string IconLockPathKey = "icon_lock_img_key";
+		public const string CharacterLevelMin = "min_need_level";
+		public const string CharacterLevelMax = "max_need_level";
+
+		public static int GetStageCount(int areaCode)
+		{
+			return TableValue.GetInt(areaCode, StageCount);
+		}
+
+		/// <summary>
+		/// Missions to complete in the area to open reward box number boxNumber (from 1).
+		/// </summary>
+		public static int GetMissionRewardBoxCount(int areaCode, int boxNumber)
+		{
+			return TableValue.GetInt(areaCode, string.Format(MissionRewardBoxCountFormat, boxNumber));
+		}
+
+		public static int GetRewardItemCode(int areaCode, int boxNumber, int itemNumber)
+		{
+			return TableValue.GetInt(areaCode, string.Format(RewardItemCodeFormat, boxNumber, itemNumber));
+		}
+
+		public static int GetRewardItemCount(int areaCode, int boxNumber, int itemNumber)
+		{
+			return TableValue.GetInt(areaCode, string.Format(RewardItemCountFormat, boxNumber, itemNumber));
+		}
+
+		public static int GetChapterIntroText(int areaCode)
+		{
+			return TableValue.GetInt(areaCode, ChapterIntroText);
+		}
+
+		public static int GetChapterReward_Gold(int areaCode)
+		{
+			return TableValue.GetInt(areaCode, ChapterRewardGold);
+		}
+
+		public static int GetChapterReward_Gem(int areaCode)
+		{
+			return TableValue.GetInt(areaCode, ChapterRewardGem);
+		}
+
+		public static int GetChapterReward_HeroCoin(int areaCode)
+		{
+			return TableValue.GetInt(areaCode, ChapterRewardHeroCoin);
+		}
+
+		public static int GetChapterReward_ItemCode(int areaCode, int itemNumber)
+		{
+			return TableValue.GetInt(areaCode, string.Format(ChapterRewardItemCodeFormat, itemNumber));
+		}
+
+		public static int GetChapterReward_ItemCount(int areaCode, int itemNumber)
+		{
+			return TableValue.GetInt(areaCode, string.Format(ChapterRewardItemCountFormat, itemNumber));
+		}
+
+		public static int GetIconPathKey(int areaCode)
+		{
+			return TableValue.GetInt(areaCode, IconPathKey);
+		}
+
+		public static int GetItconLockPathKey(int areaCode)
+		{
+			return TableValue.GetInt(areaCode, IconLockPathKey);
+		}
+
+		public static int GetCharacterLevelMin(int areaCode)
+		{
+			return TableValue.GetInt(areaCode, CharacterLevelMin);
+		}
+
+		public static int GetCharacterLevelMax(int areaCode)
+		{
+			return TableValue.GetInt(areaCode, CharacterLevelMax);
+		}
+	}
+}

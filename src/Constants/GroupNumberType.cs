@@ -1,0 +1,10 @@
+namespace Constants
+{
+	/// <summary>
+	/// Spawn group numbers; IsNotGroup spawns outside any group.
+	/// </summary>
+	public enum GroupNumberType
+	{
+		IsNotGroup,
+	}
+}

@@ -1,0 +1,11 @@
+namespace Constants
+{
+	/// <summary>
+	/// Engine layers the game uses by number.
+	/// </summary>
+	public enum Layer
+	{
+		Default,
+		TransparentFX,
+	}
+}

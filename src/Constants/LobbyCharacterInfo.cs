@@ -1,0 +1,30 @@
+using System.Collections.Generic;
+
+namespace Constants
+{
+	/// <summary>
+	/// A character as the character select and party screens show it: sequence, class code, name,
+	/// levels (index 0 normal, 1 paragon) and the codes of the equipped items.
+	/// </summary>
+	public class LobbyCharacterInfo
+	{
+		public int _Sequence;
+		public int _HeroClassCode;
+		public string _Name;
+		public int[] _Levels;
+		public List<int> _EquipItemList;
+
+		public LobbyCharacterInfo()
+		{
+		}
+
+		public LobbyCharacterInfo(int sequence, int heroClassCode, string name, int[] levels, List<int> equipItemList)
+		{
+			_Sequence = sequence;
+			_HeroClassCode = heroClassCode;
+			_Name = name;
+			_Levels = levels;
+			_EquipItemList = equipItemList;
+		}
+	}
+}

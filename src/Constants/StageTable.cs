@@ -1,0 +1,107 @@
+namespace Constants
+{
+	/// <summary>
+	/// Columns of the stage table (category 61) and readers for them. Hard-mode stage codes are the
+	/// normal code plus WorldMap.Util.StageCodeGap, so their fourth digit is 1 (611201010).
+	/// </summary>
+	public static class StageTable
+	{
+		public const string AreaCode = "area_code";
+		public const string NextStageCode1 = "next_stage1_code";
+		public const string NextStageCode2 = "next_stage2_code";
+		public const string NeedCharacterLevel = "need_cha_level";
+		public const string DescriptionCode = "description_code";
+		public const string SkipAble = "skip_able";
+		public const string PartyAble = "party_able";
+		public const string RecommendHs = "recommend_hs";
+		public const string RecommendCharacterLevel = "recommend_cha_level";
+		public const string StageReplayRewardCode = "stage_replay_reward_code";
+		public const string StageMissionCodeFormat = "stage_mission{0}_code";
+		public const string StageMissionValueFormat = "stage_mission{0}_value";
+		public const string NeedStamina = "need_stamina";
+		public const string NeedEnterStamina = "need_enter_stamina";
+		public const string StageBuff1Code = "stage_buff1_code";
+		public const string StageBuff1PriceGem = "stage_buff1_price_gem";
+		public const string StageBuff2Code = "stage_buff2_code";
+		public const string StageBuff2PriceGem = "stage_buff2_price_gem";
+
+		public const int HardModeDigit = 1;
+		public const int ModeDigitCount = 10;
+
+		public static int GetAreaCode(int stageCode)
+		{
+			return TableValue.GetInt(stageCode, AreaCode);
+		}
+
+		/// <summary>
+		/// The area (chapter) the stage belongs to; the same as GetAreaCode.
+		/// </summary>
+		public static int GetArea(int stageCode)
+		{
+			return GetAreaCode(stageCode);
+		}
+
+		public static bool IsHardModeCode(int stageCode)
+		{
+			return (stageCode / WorldMap.Util.StageCodeGap) % ModeDigitCount == HardModeDigit;
+		}
+
+		public static int GetNextStageCode1(int stageCode)
+		{
+			return TableValue.GetInt(stageCode, NextStageCode1);
+		}
+
+		public static int GetNextStageCode2(int stageCode)
+		{
+			return TableValue.GetInt(stageCode, NextStageCode2);
+		}
+
+		public static int GetNeedCharacterLevel(int stageCode)
+		{
+			return TableValue.GetInt(stageCode, NeedCharacterLevel);
+		}
+
+		public static int GetDiscriptionCode(int stageCode)
+		{
+			return TableValue.GetInt(stageCode, DescriptionCode);
+		}
+
+		public static int GetSkipAble(int stageCode)
+		{
+			return TableValue.GetInt(stageCode, SkipAble);
+		}
+
+		public static int GetPartyAble(int stageCode)
+		{
+			return TableValue.GetInt(stageCode, PartyAble);
+		}
+
+		public static int GetStageRecommandHs(int stageCode)
+		{
+			return TableValue.GetInt(stageCode, RecommendHs);
+		}
+
+		public static int GetStageRecommandCharacterLevel(int stageCode)
+		{
+			return TableValue.GetInt(stageCode, RecommendCharacterLevel);
+		}
+
+		public static int GetStageReplayRewardCode(int stageCode)
+		{
+			return TableValue.GetInt(stageCode, StageReplayRewardCode);
+		}
+
+		/// <summary>
+		/// Mission code of the stage's mission number (from 1).
+		/// </summary>
+		public static int GetStageMissionCode(int stageCode, int number)
+		{
+			return TableValue.GetInt(stageCode, string.Format(StageMissionCodeFormat, number));
+		}
+
+		public static int GetStageMissionValue(int stageCode, int number)
+		{
+			return TableValue.GetInt(stageCode, string.Format(StageMissionValueFormat, number));
+		}
+	}
+}

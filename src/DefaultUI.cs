@@ -1,0 +1,9 @@
+/// <summary>
+/// Resource path keys of the large chat windows.
+/// </summary>
+public enum DefaultUI
+{
+	chat_large_roll = 351920,
+	chat_large_secret = 351921,
+	chat_large_squ = 351922,
+}

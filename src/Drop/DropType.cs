@@ -1,0 +1,16 @@
+namespace Drop
+{
+	/// <summary>
+	/// Kinds of thing dropped on the field.
+	/// </summary>
+	public enum DropType
+	{
+		Item,
+		Gold,
+		Gem,
+		HeroCoin,
+		Powder,
+		ManaBubble,
+		HpBubble,
+	}
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Resource path keys of the login, move controller and loading screen containers.
+/// </summary>
+public enum UIPrefabKeys
+{
+	UICTN_LOGIN = 351910,
+	UICTN_MOVECONTROLLER = 351911,
+	UICTN_LOADING_SCENE3 = 351912,
+}
