@@ -57,5 +57,22 @@ public enum CommonEventType
 	PlayBossRaid,
 	PlaySyncPvP,
 	PlayAsyncPvP,
-	PlayDailyDungeon
+	PlayDailyDungeon,
+
+	// Tags that only GameEvents.cs named (it held a second enum of this name); added at the end so
+	// that no member above moves.
+	DemoEvent,
+	PortalEvent,
+	ChangeHierarchyEvent,
+	DataManagerDataReady,
+	RootDataReady,
+	GUIEvent,
+	InputEvent,
+	Visual,
+	TerrainEvent,
+	TerrainSkillInput,
+	TerrainSkillInteract,
+	TerrainSealTrapSkillInput,
+	PortalResult,
+	CharacterEvent
 }

@@ -11,15 +11,6 @@ namespace StageMission
         Text,
     }
     //======================================================================================
-    public enum eState
-    {
-        None,
-        Process,
-        Complete,
-		Fail,
-		
-        Max,
-    }
     // 데이터 타입.
     public enum eType
     {
@@ -39,13 +30,6 @@ namespace StageMission
 
     namespace DataSet
     {
-        // 판정 패턴.
-        public enum eCheckPattern
-        {
-            Positive,
-            Negative,
-        }
-
         public class Parser
         {
             public Parser()

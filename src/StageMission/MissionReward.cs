@@ -1,15 +1,3 @@
-namespace StageMission
-{
-    namespace Reward
-    {
-        public enum eState
-        {
-            Lock,
-            UnLock,
-            Rewarded,
-        }
-    }
-}
 /// <summary>
 /// A reward slot starts Locked; its state is set from server chapter info.
 /// </summary>
