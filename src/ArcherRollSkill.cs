@@ -8,8 +8,7 @@ using OBTARIX;
 using HS.Input;
 using HS.Input.Controller;
 
-using ProudNetClient;
-using ProudNetClient.Threading;
+using static ProudNetClient;
 
 public class ArcherRollSkill : ArcherSkillBase, IRollSkill
 {

@@ -2,7 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Protocols;
+using static Constants.Networks.Protocols;
 
 /// <summary>
 /// Holds the monthly and consecutive attendance state parsed from the server and opens the matching

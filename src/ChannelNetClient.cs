@@ -6,6 +6,7 @@ using Nettention.Proud;
 using System.Collections;
 using System.Collections.Generic;
 using System;
+using System.Collections.Concurrent;
 using Constants;
 using Constants.Networks;
 

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System;
 using Constants.Networks;
-using Constants.Networks.Protocols;
+using static Constants.Networks.Protocols;
 
 /// <summary>
 /// <see cref="Protocols.Character"/>

@@ -1,7 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using System;
-using Protocols;
+using static Constants.Networks.Protocols;
 using UnityEngine;
 
 /// <summary>

@@ -700,7 +700,7 @@ public class IntroScene : SceneStateBase
 			{
 				// On first launch (_PrevSceneType NONE) there is nothing to release and step one
 				// completes without loading a level.
-				if((int)SingletonGameObjectBase<SceneManager>.Instance._PrevSceneType != (int)SceneType.NONE)
+				if((int)SingletonGameObjectBase<SceneManager>.Instance._PrevSceneType != (int)SceneType.None)
 				{
 					if(!SingletonGameObjectBase<ChannelNetClient>.IsRelease())
 						SingletonGameObjectBase<ChannelNetClient>.Instance.Clean();					
@@ -832,7 +832,7 @@ public class IntroScene : SceneStateBase
 			
 			step.UpdateAction = () => 
 			{
-				if((int)SingletonGameObjectBase<SceneManager>.Instance._PrevSceneType != (int)SceneType.NONE &&
+				if((int)SingletonGameObjectBase<SceneManager>.Instance._PrevSceneType != (int)SceneType.None &&
 				   asyc != null && asyc.isDone)
 				{
 					step._CurrentStep++;
@@ -845,7 +845,7 @@ public class IntroScene : SceneStateBase
 		
 		// Added only when coming from another scene, to match the bundle unload started in step
 		// one.
-		if((int)SingletonGameObjectBase<SceneManager>.Instance._PrevSceneType != (int)SceneType.NONE)
+		if((int)SingletonGameObjectBase<SceneManager>.Instance._PrevSceneType != (int)SceneType.None)
 		{
 			Step step = new Step();
 			

@@ -45,7 +45,7 @@ public class LoginScene : SceneStateBase
 				
 				// Only releases the managers tied to the game scene. On first launch nothing is
 				// released.
-				if((int)SingletonGameObjectBase<SceneManager>.Instance._PrevSceneType != (int)SceneType.NONE)
+				if((int)SingletonGameObjectBase<SceneManager>.Instance._PrevSceneType != (int)SceneType.None)
 				{
 					SingletonBase<CameraManager>.ReleaseInstance();
 					SingletonGameObjectBase<VipBenefitInfo>.ReleaseInstance();

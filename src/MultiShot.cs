@@ -9,8 +9,7 @@ using OBTARIX;
 using HS.Input;
 using HS.Input.Controller;
 
-using ProudNetClient;
-using ProudNetClient.Threading;
+using static ProudNetClient;
 
 public class MultiShot : ArcherSkillBase
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
-using ProudNetClient.Data;
-using ProudNetClient;
+using static ProudNetClient;
 
 /// <summary>
 /// Networked will-o'-wisp: same setup as WillOWisp, but with networked chase and ready-order

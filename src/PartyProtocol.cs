@@ -4,7 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using LifeGame.Base;
 using Constants.Networks;
-using Constants.Networks.Protocols;
+using static Constants.Networks.Protocols;
 
 /// <summary>
 /// Routes replies for party queues by command number; a command not listed is ignored.

@@ -7,7 +7,7 @@ using UnityEngine;
 /// <summary>
 /// Adds P2P group handling: peer info exchange, member leave, and error reporting to the server.
 /// </summary>
-public abstract class RealtimeGroupNetManager<T> : RealtimeNetManager<T> where T : ISingletonBase, Component
+public abstract class RealtimeGroupNetManager<T> : RealtimeNetManager<T> where T : Component, ISingletonBase
 {
     private P2PInfoTransfer _infoTransfer;
     

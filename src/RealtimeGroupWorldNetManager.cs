@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using Nettention.Proud;
 
-public abstract class RealtimeGroupWorldNetManager<T> : RealtimeGroupNetManager<T> where T : ISingletonBase, Component
+public abstract class RealtimeGroupWorldNetManager<T> : RealtimeGroupNetManager<T> where T : Component, ISingletonBase
 {	
 	/*!
 	 * P2P cached dict 

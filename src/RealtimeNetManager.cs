@@ -7,7 +7,7 @@ using UnityEngine;
 /// Base for realtime server connections: sets RMI contexts and handlers once, and pumps the client
 /// each frame.
 /// </summary>
-public abstract class RealtimeNetManager<T> : SingletonGameObjectBase<T> where T : ISingletonBase, Component
+public abstract class RealtimeNetManager<T> : SingletonGameObjectBase<T> where T : Component, ISingletonBase
 {
 	protected NetClient _netClient = new NetClient();
 	protected RmiContext _rmiReliable;

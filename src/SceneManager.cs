@@ -60,7 +60,7 @@ public class SceneManager : SingletonGameObjectBase<SceneManager>
         scene = new MyVillageScene();
         _stateMachine.AddState(SceneType.MyVillage, scene);
 
-        scene = new FieldScene();
+        scene = new OBTARIX.FieldScene();
         _stateMachine.AddState(SceneType.Field, scene);
 
 		scene = new RestartFieldScene();

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using ProudNetClient;
+using static ProudNetClient;
 using Global;
 using Network;
 

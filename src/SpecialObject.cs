@@ -7,7 +7,7 @@ using Vectrosity;
 
 using OBTARIX;
 using Drop;
-using Skill;
+using static Skill;
 
 using ClientCommon;
 

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using ProudNetClient;
+using static ProudNetClient;
 using OBTARIX;
 
 /// <summary>

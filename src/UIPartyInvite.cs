@@ -1,5 +1,5 @@
 using UnityEngine;
-using ProudNetClient;
+using static ProudNetClient;
 using System.Collections.Generic;
 
 /// <summary>

@@ -1,5 +1,5 @@
 using UnityEngine;
-using ProudNetClient;
+using static ProudNetClient;
 
 /// <summary>
 /// Popup for an incoming party invite; accepting or refusing replies to the sender and clears the

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Holoville.HOTween;
 using ProtocolEnum;
-using Protocols;
+using static Constants.Networks.Protocols;
 using GameMessage;
 using Constants;
 

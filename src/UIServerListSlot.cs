@@ -3,7 +3,7 @@ using UnityEngine;
 
 using GameMessage;
 using ProtocolEnum;
-using Protocols;
+using static Constants.Networks.Protocols;
 
 using BestHTTP;
 

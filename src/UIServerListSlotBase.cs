@@ -1,6 +1,6 @@
 using UnityEngine;
 using ProtocolEnum;
-using Protocols;
+using static Constants.Networks.Protocols;
 using Constants;
 
 public class UIServerListSlotBase : UILItemChildContainerBase 

@@ -1418,7 +1418,7 @@ public class UISkillBar : UIContainerBase
 				}
 
 				// In adventure mode the cooldown is reset here whether or not the spawn succeeded.
-				if (SceneType.ModeAdventure == SceneManager.Instance._CurrentSceneType)	// 어드벤쳐는 여기서 처리
+				if (SceneType.Field == SceneManager.Instance._CurrentSceneType)	// 어드벤쳐는 여기서 처리
 				{
 					PetManager.Instance.ResetCoolTime();
 				}

@@ -1,6 +1,5 @@
 using UnityEngine;
-using ProudNetClient.Data;
-using ProudNetClient;
+using static ProudNetClient;
 
 /// <summary>
 /// Offline will-o'-wisp monster: effects, sounds, animations and the behaviour state table.

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using ProudNetClient.Data;
-using ProudNetClient;
+using static ProudNetClient;
 
 public class WillOWispEffect
 {

@@ -1,5 +1,5 @@
 using Constants.Networks;
-using Constants.Networks.Protocols;
+using static Constants.Networks.Protocols;
 using System;
 using System.Collections;
 using System.Collections.Generic;
