@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using HS.Audio;
+using static OBTARIX.Audio;
 
 /// <summary>
 /// Base for every fighting character: targets and threat, skills, projectiles, buffs with their

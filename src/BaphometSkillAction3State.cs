@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Proj;
 using EvrovioHelperForEnumType;
 using Constants;
-using Key;
 using ClientCommon;
 
 /// <summary>

@@ -923,7 +923,7 @@ public class ChannelNetClient : SingletonGameObjectBase<ChannelNetClient> {
         // after a scene change.
         SingletonGameObjectBase<FishingManager>.Instance.AnglerListClear();
 
-        if( SingletonGameObjectBase<SceneManager>.Instance._CurrentSceneType != Constants.SceneType.MyVillage )
+        if( SingletonGameObjectBase<SceneManager>.Instance._CurrentSceneType != SceneType.MyVillage )
             return;
         
         _C2SProxy.RequestAnglerList( HostID.HostID_Server, _rmiReliable, _Channel );
@@ -1214,7 +1214,7 @@ public class ChannelNetClient : SingletonGameObjectBase<ChannelNetClient> {
 
         switch (SingletonGameObjectBase<SceneManager>.Instance._CurrentSceneType)
         {
-            case Constants.SceneType.MyVillage:
+            case SceneType.MyVillage:
                 break;
 
             default:

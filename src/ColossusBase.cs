@@ -1,6 +1,6 @@
 using UnityEngine;
 using Holoville.HOTween;
-using DataTable;
+using static OBTARIX.DataTable;
 using OBTARIX;
 using Global;
 

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-using _SoundPath = HS.Audio.SoundPath;
+using _SoundPath = OBTARIX.Audio.SoundPath;
 
 public class FrostAreaSound
 {

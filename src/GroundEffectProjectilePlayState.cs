@@ -66,7 +66,7 @@ public class GroundEffectProjectilePlayState : BaseProjectileState
         {
             _curTick = _atkTick;
 
-            _effectProjectile.OnMessage(_effectProjectile, new AutoInvoke.AnimationEvent(string.Empty, AnimationEventType.Attack));
+            _effectProjectile.OnMessage(_effectProjectile, new AnimationEvent(string.Empty, AnimationEventType.Attack));
         }
     }
 }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Proj;
 
 /// <summary>
 /// Skill 2: a projectile flies forward to a cast circle in front of the imp, vanishes, then

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Proj;
 
 /// <summary>
 /// Skill 3: a projectile is lobbed from above the imp toward the spot the target stood at aim time,

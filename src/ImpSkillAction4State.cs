@@ -1,4 +1,5 @@
 using UnityEngine;
+using Proj;
 
 /// <summary>
 /// Skill 4 uses attack animation 1 and fires three projectiles in a fan.

@@ -26,7 +26,7 @@ public class MagmaElementalGlobalState : MonsterGlobalState
                     AnimationEvent animationEvent = evt as AnimationEvent;
                     switch (animationEvent._AniEventType)
                     {
-                        case Constants.AnimationEventType.PlaySound:
+                        case AnimationEventType.PlaySound:
                             // A handled sound event returns true and is not passed on to the base
                             // state.
                             _owner._ObjectAudioController.PlaySound(animationEvent);

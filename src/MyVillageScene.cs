@@ -1,4 +1,5 @@
 using UnityEngine;
+using OBTARIX;
 using System.Collections;
 using System;
 using Protocol.Game;

@@ -118,7 +118,7 @@ public class ObdeniaMonsterMagnetState : ObdeniaBaseMonsterState
         {
             switch (evt._commonEventType)
             {
-                case Constants.CommonEventType.MoveEvent:
+                case CommonEventType.MoveEvent:
                     {
                         MoveEvent moveEvent = evt as MoveEvent;
 
@@ -127,7 +127,7 @@ public class ObdeniaMonsterMagnetState : ObdeniaBaseMonsterState
                             // When the pull reaches its target, the move is stopped and the mesh
                             // is shaken in place. Any running tween on the mesh is killed first so
                             // the two tweens do not stack.
-                            case Constants.MoveEventType.Complete:
+                            case MoveEventType.Complete:
                                 {
                                     _owner._MoveController.Stop();
                                     Holoville.HOTween.HOTween.Kill(_owner._PartsController._MeshObject.transform);
@@ -395,10 +395,10 @@ public class DragonuteLancerEffect
         SetEffects(isBoss);
         if (isBoss == true)
         {
-            return Constants.GenericHelper.DicToArray<int>(_effectPathKeysBoss.Values);
+            return GenericHelper.DicToArray<int>(_effectPathKeysBoss.Values);
         }
 
-        return Constants.GenericHelper.DicToArray<int>(_effectPathKeys.Values);
+        return GenericHelper.DicToArray<int>(_effectPathKeys.Values);
     }
 
     /// <summary>
@@ -639,13 +639,13 @@ public class DragonuteLancerGlobalState : MonsterGlobalState
         // base global state.
         switch (evt._commonEventType)
         {
-            case Constants.CommonEventType.AnimationEvent:
+            case CommonEventType.AnimationEvent:
                 {
                     AnimationEvent aniEvent = evt as AnimationEvent;
 
                     switch (aniEvent._AniEventType)
                     {
-                        case Constants.AnimationEventType.PlaySound:
+                        case AnimationEventType.PlaySound:
                             {
                                 bResult = true;
                                 _owner._ObjectAudioController.PlaySound(aniEvent);
@@ -796,13 +796,13 @@ public class DragonuteLancerSkillAction2State : MonsterSkillStateBase
         bool bResult = false;
         switch (evt._commonEventType)
         {
-            case Constants.CommonEventType.AnimationEvent:
+            case CommonEventType.AnimationEvent:
                 {
                     AnimationEvent aniEvent = evt as AnimationEvent;
 
                     switch (aniEvent._AniEventType)
                     {
-                        case Constants.AnimationEventType.SpawnEffect:
+                        case AnimationEventType.SpawnEffect:
                             {
                                 switch (aniEvent._KeyName)
                                 {
@@ -900,13 +900,13 @@ public class DragonuteLancerSkillAction3State : MonsterSkillStateBase
         bool bResult = false;
         switch (evt._commonEventType)
         {
-            case Constants.CommonEventType.AnimationEvent:
+            case CommonEventType.AnimationEvent:
                 {
                     AnimationEvent aniEvent = evt as AnimationEvent;
 
                     switch (aniEvent._AniEventType)
                     {
-                        case Constants.AnimationEventType.SpawnEffect:
+                        case AnimationEventType.SpawnEffect:
                             {
 
                             }
@@ -1036,23 +1036,23 @@ public class DragonuteLancerSkillAction4State : MonsterSkillStateBase
         bool bResult = false;
         switch (evt._commonEventType)
         {
-            case Constants.CommonEventType.AnimationEvent:
+            case CommonEventType.AnimationEvent:
                 {
                     AnimationEvent aniEvent = evt as AnimationEvent;
 
                     switch (aniEvent._AniEventType)
                     {
-                        case Constants.AnimationEventType.StartAni:
+                        case AnimationEventType.StartAni:
                             {
                                 _isAtk = true;
                             }
                             break;
-                        case Constants.AnimationEventType.EndAni:
+                        case AnimationEventType.EndAni:
                             {
                                 _isAtk = false;
                             }
                             break;
-                        case Constants.AnimationEventType.Attack:
+                        case AnimationEventType.Attack:
                             {
                                 // The buff list is cloned so that sending it does not change the
                                 // stored _BuffEvents.
@@ -1062,7 +1062,7 @@ public class DragonuteLancerSkillAction4State : MonsterSkillStateBase
                                 bResult = true;
                             }
                             break;
-                        case Constants.AnimationEventType.Other:
+                        case AnimationEventType.Other:
                             {
                                 if (aniEvent._KeyName == "move")
                                 {
@@ -1083,12 +1083,12 @@ public class DragonuteLancerSkillAction4State : MonsterSkillStateBase
                             }
                             break;
 
-                        case Constants.AnimationEventType.MovingStart:
+                        case AnimationEventType.MovingStart:
                             {
 
                             }
                             break;
-                        case Constants.AnimationEventType.MovingEnd:
+                        case AnimationEventType.MovingEnd:
                             {
                                 Vector3 targetPos = GetWarpPos();
                                 _owner._NavAgentController.Move(targetPos - _owner.transform.position);

@@ -48,7 +48,7 @@ public class ObjectMoveController : MonoBehaviour
     public virtual void Init(ObjectBase owner)
     {
         _owner     = owner;
-        _selfMove  = new ObjectMove.ObjectSelfMove(owner);
+        _selfMove  = new ObjectSelfMove(owner);
         _IsStiff   = false;
     }
 

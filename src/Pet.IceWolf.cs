@@ -1,5 +1,5 @@
 using OBTARIX;
-using HS.Audio;
+using static OBTARIX.Audio;
 using Holoville.HOTween;
 using UnityEngine;
 

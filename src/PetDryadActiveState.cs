@@ -94,7 +94,7 @@ public class PetDryadActiveState : PetActiveState
 								{
 									// Target-type buffs are pointed at the summoner so the skill
 									// acts on the summoner.
-									if(spawnBuffs[i]._TargetType == Constants.BuffTargrtType.Target)
+									if(spawnBuffs[i]._TargetType == BuffTargrtType.Target)
 									{
 										spawnBuffs[i]._Target = _owner._Summoner;
 									}

@@ -1,5 +1,5 @@
 using UnityEngine;
-using DataTable;
+using static OBTARIX.DataTable;
 using OBTARIX;
 
 public class PetMoonDrake : PetDrake

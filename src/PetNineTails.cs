@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using DataTable;
+using static OBTARIX.DataTable;
 using OBTARIX;
 
 public class PetNineTailsSound

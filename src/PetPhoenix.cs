@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using DataTable;
+using static OBTARIX.DataTable;
 using OBTARIX;
 
 public class PetPhoenixSound

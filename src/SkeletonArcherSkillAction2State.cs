@@ -156,9 +156,9 @@ public class SkeletonArcherSkillAction2State : MonsterSkillStateBase
 					case AnimationEventType.Attack:
 					{
 						StateMachine<Constants.ObjectState, object> projState = new StateMachine<ObjectState, object>();
-						projState.AddState(ObjectState.CommonStart, new Proj.ProjectileReadyState());
-						projState.AddState(ObjectState.CommonMove, new Proj.ProjectileMoveState());
-						projState.AddState(ObjectState.CommonEnd, new Proj.ProjectileFinish2State());
+						projState.AddState(ObjectState.CommonStart, new ProjectileReadyState());
+						projState.AddState(ObjectState.CommonMove, new ProjectileMoveState());
+						projState.AddState(ObjectState.CommonEnd, new ProjectileFinish2State());
 						ProjectileInfo projInfo = GameUtil.GetDefaultProjectileInfo(_owner, _BuffEvents);
 						// Takes off life equal to the horizontal gap from the body to the launch
 						// point, so total reach stays the same.

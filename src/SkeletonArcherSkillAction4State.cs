@@ -192,9 +192,9 @@ public class SkeletonArcherSkillAction4State : MonsterSkillStateBase
 						for( int i = -halfCount; i <= halfCount; ++i )
 						{
 							StateMachine<Constants.ObjectState, object> projState = new StateMachine<Constants.ObjectState, object>();
-							projState.AddState(ObjectState.CommonStart, new Proj.ProjectileReadyState());
-							projState.AddState(ObjectState.CommonMove, new Proj.ProjectileMoveState());
-							projState.AddState(ObjectState.CommonEnd, new Proj.ProjectileFinish2State());
+							projState.AddState(ObjectState.CommonStart, new ProjectileReadyState());
+							projState.AddState(ObjectState.CommonMove, new ProjectileMoveState());
+							projState.AddState(ObjectState.CommonEnd, new ProjectileFinish2State());
 							ProjectileInfo projInfo = GameUtil.GetDefaultProjectileInfo(_owner, _BuffEvents);
                             // Life is cut by the body-to-bow distance here and again below, so
                             // each spread arrow loses it twice.

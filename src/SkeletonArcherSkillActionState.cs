@@ -162,9 +162,9 @@ public class SkeletonArcherSkillActionState : MonsterSkillStateBase
 					case AnimationEventType.Attack:
 					{
 						StateMachine<Constants.ObjectState, object> projState = new StateMachine<ObjectState, object>();
-						projState.AddState(ObjectState.CommonStart, new Proj.ProjectileReadyState());
-						projState.AddState(ObjectState.CommonMove, new Proj.ProjectileMoveState());
-						projState.AddState(ObjectState.CommonEnd, new Proj.ProjectileFinish2State());
+						projState.AddState(ObjectState.CommonStart, new ProjectileReadyState());
+						projState.AddState(ObjectState.CommonMove, new ProjectileMoveState());
+						projState.AddState(ObjectState.CommonEnd, new ProjectileFinish2State());
 						ProjectileInfo projInfo = GameUtil.GetDefaultProjectileInfo(_owner, _BuffEvents);
 						// Life is shortened by the flat distance from the body to the bow, so the
 						// arrow's reach is still measured from the body. Bow 1.5 ahead takes 1.5

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using Rand = UnityEngine.Random;
 using Constants;
+using Proj;
 
 public class Spike : MonsterRootBase
 {

@@ -1,4 +1,4 @@
-using HS.Audio;
+using static OBTARIX.Audio;
 using UnityEngine;
 using OBTARIX;
 

@@ -1,4 +1,5 @@
 using UnityEngine;
+using OBTARIX;
 using Holoville.HOTween.Core;
 
 /// <summary>

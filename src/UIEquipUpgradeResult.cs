@@ -459,7 +459,7 @@ public class UIEquipUpgradeResult : UIContainerBase
                 // Reinforce successes at enchant level 18 or higher are sent to chat.
                 if(_target != null && _target._EnchantLevel >= 18)
                 {
-					SingletonGameObjectBase<OBTARIX.ChatManager>.Instance.SendIntensify(_target._EnchantLevel, _target);                	
+					SingletonGameObjectBase<ChatManager>.Instance.SendIntensify(_target._EnchantLevel, _target);                	
                 }
                 
                 PlayUISound(UIConstants.UISound.effect_success);

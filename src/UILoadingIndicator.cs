@@ -228,6 +228,6 @@ public class UILoadingIndicator : UIContainerBase
 			_closeAction = null;
 		}
 
-		SingletonGameObjectBase<OBTARIX.ResourceManager>.Instance.DestroyObject(this.gameObject, 0f);
+		SingletonGameObjectBase<ResourceManager>.Instance.DestroyObject(this.gameObject, 0f);
 	}
 }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using OBTARIX;
 using System.Collections.Generic;
 using System;
 using Holoville.HOTween;

@@ -28,7 +28,7 @@ public class UIStageInstantComplete : UIContainerBase
     // variable
 
     // sound
-    private HS.Audio _scoreSound = null;
+    private OBTARIX.Audio _scoreSound = null;
 
     // child component
     private BTButton _imgPopup = null;
@@ -340,9 +340,9 @@ public class UIStageInstantComplete : UIContainerBase
 
         if (_stageEvent != null)
         {
-            switch((StageEventType)_stageEvent.EventType)
+            switch((StageEvent.StageEventType)_stageEvent.EventType)
             {
-            case StageEventType.GoldIncrease:
+            case StageEvent.StageEventType.GoldUp:
                 if(_imgGoldUp != null)
                 {
                     _imgGoldUp.gameObject.SetActive(true);
@@ -350,7 +350,7 @@ public class UIStageInstantComplete : UIContainerBase
                 }
                 break;
 
-            case StageEventType.ExpIncrease:
+            case StageEvent.StageEventType.ExpUp:
                 if(_imgExpUp != null)
                 {
                     _imgExpUp.gameObject.SetActive(true);
@@ -358,7 +358,7 @@ public class UIStageInstantComplete : UIContainerBase
                 }
                 break; 
 
-            case StageEventType.StaminaDecrease:
+            case StageEvent.StageEventType.StaminaDecrease:
                 if(_imgStaminaDecrease != null)
                 {
                     _imgStaminaDecrease.gameObject.SetActive(true);
@@ -418,7 +418,7 @@ public class UIStageInstantComplete : UIContainerBase
     {
         if (_scoreSound != null)
         {
-            SingletonGameObjectBase<HS.SoundManager>.Instance.Stop(_scoreSound);
+            SingletonGameObjectBase<OBTARIX.SoundManager>.Instance.Stop(_scoreSound);
             _scoreSound = null;
         }
     }

@@ -45,7 +45,7 @@ public class UIStageMissionPopUp : UIContainerBase
             return null;
         }
 
-        int missionCode = (int)SingletonGameObjectBase<HS.DataTable>.Instance.GetData(StageCode, "main_mission_ment_code");
+        int missionCode = (int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(StageCode, "main_mission_ment_code");
         if (missionCode <= 0)
         {
             return null;

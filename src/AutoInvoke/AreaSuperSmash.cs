@@ -48,7 +48,7 @@ namespace AutoInvoke
             buffEvent._BuffScope = 0.1f;
             buffEvent._BuffAngle = 360.0f;
             Vector3 nearObjPos = nearObj.transform.position;
-            List<ObjectBase> buffTargets = SingletonGameObjectBase<OBTARIX.ObjectManager>.Instance.SearchBuffTargets(buffEvent, nearObjPos);
+            List<ObjectBase> buffTargets = SingletonGameObjectBase<ObjectManager>.Instance.SearchBuffTargets(buffEvent, nearObjPos);
             // Trap은 제외
             buffTargets.RemoveAll(obj => 
             {
@@ -205,7 +205,7 @@ namespace AutoInvoke
                         for (int i = 0, size = sendBuffs.Count; i < size; ++i)
                             sendBuffs[i]._SourceType = BuffSourceType.Invoke;
 
-                        OBTARIX.SingletonGameObjectBase<OBTARIX.ObjectManager>.Instance.AutoDistributionBuffs(sendBuffs);
+                        OBTARIX.SingletonGameObjectBase<ObjectManager>.Instance.AutoDistributionBuffs(sendBuffs);
                         _buffProcessed = true;
                     }
 

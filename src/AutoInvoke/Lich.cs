@@ -87,7 +87,7 @@ namespace AutoInvoke
                 {
                     // Every buff hits a rectangular area, matching the from/to sweep in
                     // LichPlayState.
-                    proj._Buffs[j]._BuffAreaType = Constants.BuffAreaType.Rectangle;
+                    proj._Buffs[j]._BuffAreaType = BuffAreaType.Rectangle;
                 }
 
                 StateMachine<ObjectState, System.Object> stateMachine = new StateMachine<Constants.ObjectState, System.Object>();

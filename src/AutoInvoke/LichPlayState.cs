@@ -77,7 +77,7 @@ namespace AutoInvoke
             {
                 _atkElapsedTime = 0.0f;
 
-                _owner.OnMessage(_owner, new AutoInvoke.AnimationEvent(string.Empty, AnimationEventType.Attack));
+                _owner.OnMessage(_owner, new AnimationEvent(string.Empty, AnimationEventType.Attack));
             }
 
             // Straight-line flight along the projectile's forward at _Velocity units per second.

@@ -83,7 +83,7 @@ namespace AutoInvoke
             SimpleEffect sede2 = OBTARIX.SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(567953, "AssetBundleCacheAutoDelete", _Owner.transform);
             OBTARIX.SingletonGameObjectBase<EffectManager>.Instance.DeleteEffect(sede2.GetHashCode(), 0.5f);
 
-            OBTARIX.SingletonGameObjectBase<OBTARIX.ObjectManager>.Instance.AutoDistributionBuffs(buffs);
+            OBTARIX.SingletonGameObjectBase<ObjectManager>.Instance.AutoDistributionBuffs(buffs);
 
             // Max aura needs both stacks at their cap; the normal aura is replaced by it.
             if (targetOwner.IsBuffOverlapMaxCount(BuffOverlapKey.Passive_PegasusAttackSpeedUp)

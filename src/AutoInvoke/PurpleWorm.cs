@@ -50,7 +50,7 @@ namespace AutoInvoke
             int debuffCode = (int)SingletonGameObjectBase<DataTable>.Instance.GetData(_Code, "buff1_code");
             float delayPerCount = (float)SingletonGameObjectBase<DataTable>.Instance.GetData(_Code, "proj_spd");
 
-            List<ObjectBase> buffTargets = SingletonGameObjectBase<OBTARIX.ObjectManager>.Instance.SearchBuffTargets(buffEvent, nearObjPos);
+            List<ObjectBase> buffTargets = SingletonGameObjectBase<ObjectManager>.Instance.SearchBuffTargets(buffEvent, nearObjPos);
 
             // Holds targets already hit; once buffTargets is empty they are returned so hits
             // repeat until _onceInvokeCount.

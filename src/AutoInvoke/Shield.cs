@@ -58,7 +58,7 @@ namespace AutoInvoke
 
             SetBuffEvents(buffs);
 
-            OBTARIX.SingletonGameObjectBase<OBTARIX.ObjectManager>.Instance.AutoDistributionBuffs(buffs);
+            OBTARIX.SingletonGameObjectBase<ObjectManager>.Instance.AutoDistributionBuffs(buffs);
 
             // Second batch is forced onto the owner itself, whatever target type the table gives.
             buffs = GameUtil.CloneBuffList(_shieldBuffEvents);
@@ -73,7 +73,7 @@ namespace AutoInvoke
 
             SetBuffEvents(buffs);
 
-            OBTARIX.SingletonGameObjectBase<OBTARIX.ObjectManager>.Instance.AutoDistributionBuffs(buffs);
+            OBTARIX.SingletonGameObjectBase<ObjectManager>.Instance.AutoDistributionBuffs(buffs);
 
 
             // Immunity count is set after distribution, once the shield buff exists on the owner;

@@ -199,7 +199,7 @@ namespace AutoInvoke
                                                         sendBuffs[i]._TargetType = BuffTargrtType.Enemy;
                                                     }
 
-                                                    OBTARIX.SingletonGameObjectBase<OBTARIX.ObjectManager>.Instance.AutoDistributionBuffs(sendBuffs, colEffect.position, _owner.transform.forward);
+                                                    OBTARIX.SingletonGameObjectBase<ObjectManager>.Instance.AutoDistributionBuffs(sendBuffs, colEffect.position, _owner.transform.forward);
 
                                                     OBTARIX.SingletonGameObjectBase<OBTARIX.SoundManager>.Instance.Play(450007, 1.0f);
                                                     isProcess = true;

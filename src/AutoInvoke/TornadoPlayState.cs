@@ -284,7 +284,7 @@ namespace AutoInvoke
                     if (_curTickTime <= 0.0f)
                     {
                         _curTickTime = _totalTickTime.Value;
-                        _owner.OnMessage(this, new AutoInvoke.AnimationEvent(string.Empty, AnimationEventType.Attack));
+                        _owner.OnMessage(this, new AnimationEvent(string.Empty, AnimationEventType.Attack));
                     }
                 }
             }
