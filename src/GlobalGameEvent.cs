@@ -12,7 +12,7 @@ public class AnimationEvent : BaseEvent
 	public string _KeyName;
 	public float _KeyValue;
 
-	public AnimationEvent( string aniName, AnimationEventType aniEventType, int keyIndex )
+	public AnimationEvent( string aniName, AnimationEventType aniEventType, int keyIndex = 0 )
 	{
 		this._commonEventType = CommonEventType.AnimationEvent;
 		this._AniName = aniName;

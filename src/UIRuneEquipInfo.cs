@@ -668,7 +668,7 @@ public class UIRuneEquipInfo : UIContainerBase, IRuneDragDropAction
 			if( isActive )
 			{
 				bool isEquipPossible = _slots[ i ].IsEquipPossible();
-				_slots[ i ].SetOutLineType( isEquipPossible ? (int)RuneSlotState.Enable : (int)RuneSlotState.Disable );
+				_slots[ i ].SetOutLineType( isEquipPossible ? (int)RuneConstant.RuneSlotState.Enable : (int)RuneConstant.RuneSlotState.Disable );
 			}
 		}
 	}
