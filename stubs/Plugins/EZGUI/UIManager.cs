@@ -1,0 +1,139 @@
+// Stand-in for the EZ GUI kit (absent): the manager that routes pointers to controls and holds the
+// keyboard focus. Nothing is read from a screen; a host feeds a press with UIManager.Tap.
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>A camera the kit casts its pointer rays from, with the layers it hits.</summary>
+public class EZCameraSettings
+{
+    public Camera camera;
+    public int mask = -1;
+}
+
+public class UIManager : MonoBehaviour
+{
+    static UIManager s_instance;
+
+    public Camera rayCamera;
+    public EZCameraSettings[] uiCameras = { new EZCameraSettings() };
+
+    /// <summary>Called by the game's tooltip while it is open; kept for the tooltip to clear.</summary>
+    public EZInputDelegate _tooltipClose;
+
+    // The control each pointer pressed and has not released yet, by pointer id.
+    readonly Dictionary<int, IUIObject> targets = new Dictionary<int, IUIObject>();
+    IKeyFocusable focusObject;
+    string language;
+
+    public static UIManager instance
+    {
+        get
+        {
+            if (s_instance == null)
+                s_instance = new GameObject("UIManager").AddComponent<UIManager>();
+            return s_instance;
+        }
+    }
+
+    public static bool Exists() => s_instance != null;
+
+    protected virtual void Awake()
+    {
+        if (s_instance == null)
+            s_instance = this;
+    }
+
+    protected virtual void OnDestroy()
+    {
+        if (s_instance == this)
+            s_instance = null;
+    }
+
+    /// <summary>The control that takes the keyboard; a change commits and unfocuses the old one.</summary>
+    public IKeyFocusable FocusObject
+    {
+        get { return focusObject; }
+        set
+        {
+            if (focusObject == value)
+                return;
+            IKeyFocusable old = focusObject;
+            focusObject = value;
+            old?.LostFocus();
+            value?.GotFocus();
+        }
+    }
+
+    /// <summary>The language the kit's texts are shown in (an id such as "us" or "kr").</summary>
+    public void ChangeLanguage(string lang)
+    {
+        language = lang;
+    }
+
+    /// <summary>Drops what every pointer but the given one is holding.</summary>
+    public void DetargetAllExcept(int pointerID)
+    {
+        List<int> others = new List<int>();
+        foreach (int id in targets.Keys)
+            if (id != pointerID)
+                others.Add(id);
+        foreach (int id in others)
+            targets.Remove(id);
+    }
+
+    /// <summary>Hands the pointers that hold obj to the first control found under newTarget.</summary>
+    public void Retarget(IUIObject obj, Transform newTarget)
+    {
+        IUIObject next = newTarget != null ? newTarget.GetComponentInChildren<AutoSpriteControlBase>() : null;
+        List<int> ids = new List<int>();
+        foreach (KeyValuePair<int, IUIObject> pair in targets)
+            if (pair.Value == obj)
+                ids.Add(pair.Key);
+        foreach (int id in ids)
+        {
+            if (next != null)
+                targets[id] = next;
+            else
+                targets.Remove(id);
+        }
+    }
+
+    public bool DidAnyPointerHitUI() => targets.Count > 0;
+
+    public bool DidPointerHitUI(int pointerID) => targets.ContainsKey(pointerID);
+
+    /// <summary>
+    /// Feeds one event of pointer pointerID to a control, as the kit does for a real touch: the
+    /// control gets it in OnInput and passes it to its input delegates.
+    /// </summary>
+    public void Feed(IUIObject control, POINTER_INFO.INPUT_EVENT evt, int pointerID = 0)
+    {
+        if (control == null)
+            return;
+        if (evt == POINTER_INFO.INPUT_EVENT.PRESS)
+            targets[pointerID] = control;
+        POINTER_INFO ptr = new POINTER_INFO
+        {
+            id = pointerID,
+            evt = evt,
+            targetObj = control,
+            devicePos = control.transform != null ? control.transform.position : Vector3.zero,
+        };
+        control.OnInput(ref ptr);
+        if (evt == POINTER_INFO.INPUT_EVENT.TAP_UP || evt == POINTER_INFO.INPUT_EVENT.RELEASE
+            || evt == POINTER_INFO.INPUT_EVENT.RELEASE_OUTSIDE || evt == POINTER_INFO.INPUT_EVENT.RELEASE_UPSIDE)
+            targets.Remove(pointerID);
+    }
+
+    /// <summary>
+    /// Taps a control as a finger would: PRESS, TAP, then TAP_UP. The one way for a host to press a
+    /// button, toggle, radio button or text field of a screen that nobody sees.
+    /// </summary>
+    public static void Tap(IUIObject control, int pointerID = 0)
+    {
+        UIManager manager = instance;
+        manager.Feed(control, POINTER_INFO.INPUT_EVENT.PRESS, pointerID);
+        manager.Feed(control, POINTER_INFO.INPUT_EVENT.TAP, pointerID);
+        manager.Feed(control, POINTER_INFO.INPUT_EVENT.TAP_UP, pointerID);
+    }
+}
