@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Constants;
+using Networks = Constants.Networks;
 using StatueUtil;
 
 public class StatueController 
