@@ -5,7 +5,8 @@ namespace Constants
 		/// <summary>
 		/// Command codes of the game server, sent with each request and matched against the Command
 		/// key of each reply. Codes below 100 go to the version URL, 999999 to the cheat URL, the
-		/// rest to the main URL (WebCommunicator.GetTransmitURL). Codes the scripts send as
+		/// rest to the main URL (WebCommunicator.GetTransmitURL); none is in 100-199 or 700-799,
+		/// whose failures WebCommunicator never reports to the player. Codes the scripts send as
 		/// numbers are kept here under their names; the others are chosen once, here, and are
 		/// distinct. The stand-in server uses these same enums.
 		/// </summary>
@@ -18,18 +19,18 @@ namespace Constants
 
 			public enum User
 			{
-				UserInfo = 101,
-				Login = 102,
-				IdLinkage = 103,
-				IdUnlinkage = 104,
-				TutorialList = 105,
-				TutorialClear = 106,
-				InformVIP = 107,
-				RewardSpecialVIP = 108,
-				PurchaseVIP = 109,
-				CashLog = 110,
-				DropoutRequest = 111,
-				DropoutCancel = 112,
+				UserInfo = 1001,
+				Login = 1002,
+				IdLinkage = 1003,
+				IdUnlinkage = 1004,
+				TutorialList = 1005,
+				TutorialClear = 1006,
+				InformVIP = 1007,
+				RewardSpecialVIP = 1008,
+				PurchaseVIP = 1009,
+				CashLog = 1010,
+				DropoutRequest = 1011,
+				DropoutCancel = 1012,
 			}
 
 			public enum Character
