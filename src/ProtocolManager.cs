@@ -75,7 +75,7 @@ public class ProtocolManager : SingletonGameObjectBase<ProtocolManager>
 			AddOwner(typeof(Protocols.Activity), activityProtocol);
 			AddOwner(typeof(Protocols.Buff), buffProtocol);
 			AddOwner(typeof(CheatKeyProtocol.CHEATKEY), cheatKeyProtocol);
-			_commandOwners[WebCommunicatorCheatCommand] = cheatKeyProtocol;
+			_commandOwners[CheatCommand] = cheatKeyProtocol;
 		}
 
 		ProtocolBase owner;
@@ -84,7 +84,7 @@ public class ProtocolManager : SingletonGameObjectBase<ProtocolManager>
 	}
 
 	/// <summary> Every cheat is sent under this code (CheatKeyProtocol) to the cheat URL. </summary>
-	private const int WebCommunicatorCheatCommand = 999999;
+	private const int CheatCommand = 999999;
 
 	private void AddOwner(Type commandEnum, ProtocolBase owner)
 	{
