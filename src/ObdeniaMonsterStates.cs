@@ -19,7 +19,7 @@ public class ObdeniaMonsterMagnetState : ObdeniaBaseMonsterState
 
     public void SetStunEffect()
     {
-        _stunEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(Constants.CommonActorEffectPath.EffectPath(Constants.CommonActorEffectPrefab.StunEffect), ResourceCleanupRule.AssetBundleCacheAutoDelete, _meshObjTrans);
+        _stunEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(Constants.CommonActorEffectPath.EffectPath(Constants.CommonActorEffectPrefab.StunEffect), Constants.AssetCacheType.AssetBundleCacheAutoDelete, _meshObjTrans);
         // The stun effect is lifted to just above the actor's head. It uses the owner's height
         // plus a small fixed offset of 0.006.
         _stunEffect.transform.position += new Vector3(0.0f, _owner._Height + 0.006f, 0.0f);
@@ -118,7 +118,7 @@ public class ObdeniaMonsterMagnetState : ObdeniaBaseMonsterState
         {
             switch (evt._commonEventType)
             {
-                case Constants.CommonEventType.MoveEvent:
+                case CommonEventType.MoveEvent:
                     {
                         MoveEvent moveEvent = evt as MoveEvent;
 
@@ -127,7 +127,7 @@ public class ObdeniaMonsterMagnetState : ObdeniaBaseMonsterState
                             // When the pull reaches its target, the move is stopped and the mesh
                             // is shaken in place. Any running tween on the mesh is killed first so
                             // the two tweens do not stack.
-                            case Constants.MoveEventType.Complete:
+                            case MoveEventType.Complete:
                                 {
                                     _owner._MoveController.Stop();
                                     Holoville.HOTween.HOTween.Kill(_owner._PartsController._MeshObject.transform);
@@ -395,10 +395,10 @@ public class DragonuteLancerEffect
         SetEffects(isBoss);
         if (isBoss == true)
         {
-            return Constants.GenericHelper.DicToArray<int>(_effectPathKeysBoss.Values);
+            return GenericHelper.DicToArray<int>(_effectPathKeysBoss.Values);
         }
 
-        return Constants.GenericHelper.DicToArray<int>(_effectPathKeys.Values);
+        return GenericHelper.DicToArray<int>(_effectPathKeys.Values);
     }
 
     /// <summary>
@@ -639,13 +639,13 @@ public class DragonuteLancerGlobalState : MonsterGlobalState
         // base global state.
         switch (evt._commonEventType)
         {
-            case Constants.CommonEventType.AnimationEvent:
+            case CommonEventType.AnimationEvent:
                 {
                     AnimationEvent aniEvent = evt as AnimationEvent;
 
                     switch (aniEvent._AniEventType)
                     {
-                        case Constants.AnimationEventType.PlaySound:
+                        case AnimationEventType.PlaySound:
                             {
                                 bResult = true;
                                 _owner._ObjectAudioController.PlaySound(aniEvent);
@@ -732,7 +732,7 @@ public class DragonuteLancerSkillActionState : MonsterSkillStateBase
         base.StartSkillAnimation();
 
         // The effect is attached to the owner so it follows the attack.
-        _effect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_owner.GetEffectPathKey("attack_01"), ResourceCleanupRule.AssetBundleCacheAutoDelete, _owner.transform);
+        _effect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_owner.GetEffectPathKey("attack_01"), Constants.AssetCacheType.AssetBundleCacheAutoDelete, _owner.transform);
     }
 
     public override void Leave()
@@ -796,20 +796,20 @@ public class DragonuteLancerSkillAction2State : MonsterSkillStateBase
         bool bResult = false;
         switch (evt._commonEventType)
         {
-            case Constants.CommonEventType.AnimationEvent:
+            case CommonEventType.AnimationEvent:
                 {
                     AnimationEvent aniEvent = evt as AnimationEvent;
 
                     switch (aniEvent._AniEventType)
                     {
-                        case Constants.AnimationEventType.SpawnEffect:
+                        case AnimationEventType.SpawnEffect:
                             {
                                 switch (aniEvent._KeyName)
                                 {
                                     // The effect is spawned only when the animation's SpawnEffect
                                     // key is "attack_02". For elites it is scaled up by 1.6.
                                     case "attack_02":
-                                        _effect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_owner.GetEffectPathKey(aniEvent._KeyName.ToLower()), ResourceCleanupRule.AssetBundleCacheAutoDelete, _owner.transform);
+                                        _effect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_owner.GetEffectPathKey(aniEvent._KeyName.ToLower()), Constants.AssetCacheType.AssetBundleCacheAutoDelete, _owner.transform);
                                         if (_isElite == true)
                                         {
                                             _effect.transform.localScale *= 1.6f;
@@ -857,7 +857,7 @@ public class DragonuteLancerSkillAction3State : MonsterSkillStateBase
     {
         base.StartSkillAnimation();
 
-        _effect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_owner.GetEffectPathKey("attack_03"), ResourceCleanupRule.AssetBundleCacheAutoDelete, _owner.transform);
+        _effect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_owner.GetEffectPathKey("attack_03"), Constants.AssetCacheType.AssetBundleCacheAutoDelete, _owner.transform);
 
         // Only elites get super armor and the extra link effect on "Dummy001". Super armor is
         // cleared again in Leave for every type.
@@ -869,7 +869,7 @@ public class DragonuteLancerSkillAction3State : MonsterSkillStateBase
             if (null != dummyTransform)
             {
                 // The link effect is parented to the dummy bone and its local scale is reset to 1.
-                _linkDummyEff = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_owner.GetEffectPathKey("attack_03_link"), ResourceCleanupRule.AssetBundleCacheAutoDelete, dummyTransform);
+                _linkDummyEff = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_owner.GetEffectPathKey("attack_03_link"), Constants.AssetCacheType.AssetBundleCacheAutoDelete, dummyTransform);
                 _linkDummyEff.transform.localScale = Vector3.one;
             }
         }
@@ -900,13 +900,13 @@ public class DragonuteLancerSkillAction3State : MonsterSkillStateBase
         bool bResult = false;
         switch (evt._commonEventType)
         {
-            case Constants.CommonEventType.AnimationEvent:
+            case CommonEventType.AnimationEvent:
                 {
                     AnimationEvent aniEvent = evt as AnimationEvent;
 
                     switch (aniEvent._AniEventType)
                     {
-                        case Constants.AnimationEventType.SpawnEffect:
+                        case AnimationEventType.SpawnEffect:
                             {
 
                             }
@@ -983,7 +983,7 @@ public class DragonuteLancerSkillAction4State : MonsterSkillStateBase
         base.StartSkillAnimation();
         // Super armor stays on for the whole spin charge and is turned off in Leave.
         _owner.SetSuperArmor(true);
-        _effect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_owner.GetEffectPathKey("attack_04"), ResourceCleanupRule.AssetBundleCacheAutoDelete, _owner.transform);
+        _effect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_owner.GetEffectPathKey("attack_04"), Constants.AssetCacheType.AssetBundleCacheAutoDelete, _owner.transform);
 
         _leftHandTrans = GameUtil.FindTransformByName(_owner.transform, "Bip001 L Hand");
         // The link effect is created only when the left-hand bone exists.
@@ -991,7 +991,7 @@ public class DragonuteLancerSkillAction4State : MonsterSkillStateBase
         {
             _linkEff = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(
                   _owner.GetEffectPathKey("attack_04_link")
-                , ResourceCleanupRule.AssetBundleCacheAutoDelete
+                , Constants.AssetCacheType.AssetBundleCacheAutoDelete
                 , _leftHandTrans
                 );
         }
@@ -1036,23 +1036,23 @@ public class DragonuteLancerSkillAction4State : MonsterSkillStateBase
         bool bResult = false;
         switch (evt._commonEventType)
         {
-            case Constants.CommonEventType.AnimationEvent:
+            case CommonEventType.AnimationEvent:
                 {
                     AnimationEvent aniEvent = evt as AnimationEvent;
 
                     switch (aniEvent._AniEventType)
                     {
-                        case Constants.AnimationEventType.StartAni:
+                        case AnimationEventType.StartAni:
                             {
                                 _isAtk = true;
                             }
                             break;
-                        case Constants.AnimationEventType.EndAni:
+                        case AnimationEventType.EndAni:
                             {
                                 _isAtk = false;
                             }
                             break;
-                        case Constants.AnimationEventType.Attack:
+                        case AnimationEventType.Attack:
                             {
                                 // The buff list is cloned so that sending it does not change the
                                 // stored _BuffEvents.
@@ -1062,7 +1062,7 @@ public class DragonuteLancerSkillAction4State : MonsterSkillStateBase
                                 bResult = true;
                             }
                             break;
-                        case Constants.AnimationEventType.Other:
+                        case AnimationEventType.Other:
                             {
                                 if (aniEvent._KeyName == "move")
                                 {
@@ -1083,12 +1083,12 @@ public class DragonuteLancerSkillAction4State : MonsterSkillStateBase
                             }
                             break;
 
-                        case Constants.AnimationEventType.MovingStart:
+                        case AnimationEventType.MovingStart:
                             {
 
                             }
                             break;
-                        case Constants.AnimationEventType.MovingEnd:
+                        case AnimationEventType.MovingEnd:
                             {
                                 Vector3 targetPos = GetWarpPos();
                                 _owner._NavAgentController.Move(targetPos - _owner.transform.position);
