@@ -8,7 +8,6 @@ using System.Text;
 namespace UnityEngine
 {
     public enum LogType { Error, Assert, Warning, Log, Exception }
-    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
     public enum SystemLanguage { Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese, Finnish, French, German, Greek, Hebrew, Hungarian, Icelandic, Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown }
 
@@ -18,21 +17,14 @@ namespace UnityEngine
         static readonly List<LogCallback> s_callbacks = new List<LogCallback>();
 
         public static bool isPlaying => true;
-        public static bool isEditor => false;
-        public static bool isMobilePlatform => false;
-        public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
         public static string dataPath => Dir(PlayerLoop.DataPath);
         public static string persistentDataPath => Dir(PlayerLoop.PersistentDataPath);
-        public static string temporaryCachePath => Dir(Path.Combine(PlayerLoop.PersistentDataPath, "Cache"));
         public static string streamingAssetsPath => Path.Combine(dataPath, "StreamingAssets");
         static string Dir(string p) { Directory.CreateDirectory(p); return p; }
         public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
         public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.Korean;
         public static int targetFrameRate { get; set; } = -1;
-        public static bool runInBackground { get; set; }
         public static string version => "1.0";
-        public static string bundleIdentifier => "com.game.client";
-        public static string unityVersion => "5.4.0f1";
 
         public static void Quit() => PlayerLoop.QuitRequested = true;
         public static void OpenURL(string url) => Debug.Log("Application.OpenURL: " + url);
@@ -41,18 +33,13 @@ namespace UnityEngine
 
         public static string loadedLevelName { get; private set; } = "";
         public static int loadedLevel { get; private set; } = -1;
-        public static int levelCount => PlayerLoop.LevelCount;
-        public static bool isLoadingLevel { get; private set; }
         internal static void SetLevel(string name, int index) { loadedLevelName = name; loadedLevel = index; }
         public static void LoadLevel(string name) => PlayerLoop.RequestLevel(name, false);
         public static void LoadLevel(int index) => LoadLevel(PlayerLoop.LevelName(index));
         public static AsyncOperation LoadLevelAsync(string name) => PlayerLoop.RequestLevel(name, false);
         public static AsyncOperation LoadLevelAsync(int index) => LoadLevelAsync(PlayerLoop.LevelName(index));
-        public static void LoadLevelAdditive(string name) => PlayerLoop.RequestLevel(name, true);
-        public static AsyncOperation LoadLevelAdditiveAsync(string name) => PlayerLoop.RequestLevel(name, true);
 
         public static void RegisterLogCallback(LogCallback handler) { s_callbacks.Clear(); if (handler != null) s_callbacks.Add(handler); }
-        public static void RegisterLogCallbackThreaded(LogCallback handler) => RegisterLogCallback(handler);
         public static event LogCallback logMessageReceived
         {
             add { s_callbacks.Add(value); }
@@ -86,22 +73,16 @@ namespace UnityEngine
         }
         public static void Log(object message) => Write(LogType.Log, message, null);
         public static void Log(object message, Object context) => Write(LogType.Log, message, context);
-        public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
-        public static void LogFormat(Object context, string format, params object[] args) => Log(string.Format(format, args), context);
         public static void LogWarning(object message) => Write(LogType.Warning, message, null);
         public static void LogWarning(object message, Object context) => Write(LogType.Warning, message, context);
-        public static void LogWarningFormat(string format, params object[] args) => LogWarning(string.Format(format, args));
         public static void LogError(object message) => Write(LogType.Error, message, null);
         public static void LogError(object message, Object context) => Write(LogType.Error, message, context);
-        public static void LogErrorFormat(string format, params object[] args) => LogError(string.Format(format, args));
         public static void LogException(Exception exception) => LogException(exception, null);
         public static void LogException(Exception exception, Object context)
             => Write(LogType.Exception, exception.GetType().Name + ": " + exception.Message, context, exception.StackTrace);
         public static void Assert(bool condition) { if (!condition) Write(LogType.Assert, "Assertion failed", null); }
         public static void Assert(bool condition, object message) { if (!condition) Write(LogType.Assert, message, null); }
         public static void DrawLine(Vector3 start, Vector3 end, Color color = default, float duration = 0f, bool depthTest = true) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color = default, float duration = 0f, bool depthTest = true) { }
-        public static void Break() { }
     }
 
     // Kept in a file "playerprefs.txt" in the folder named by UNITY_PLAYERPREFS_PATH, else persistentDataPath.
@@ -181,41 +162,25 @@ namespace UnityEngine
         }
     }
 
-    public struct Resolution { public int width, height, refreshRate; }
-    public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation, Landscape = 3 }
-    public sealed class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
 
     public static class Screen
     {
         public static int width { get; private set; } = 1280;
         public static int height { get; private set; } = 720;
         public static float dpi => 160f;
-        public static bool fullScreen { get; set; } = true;
-        public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
-        public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
-        public static Resolution currentResolution => new Resolution { width = width, height = height, refreshRate = 60 };
-        public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
+        public static int sleepTimeout { get; set; } = -2;
+        public static void SetResolution(int w, int h, bool full) { width = w; height = h; }
         public static void SetResolution(int w, int h, bool full, int preferredRefreshRate) => SetResolution(w, h, full);
     }
 
-    public enum DeviceType { Unknown, Handheld, Console, Desktop }
     public static class SystemInfo
     {
         public static string deviceModel => "Headless";
-        public static string deviceName => Environment.MachineName;
-        public static string deviceUniqueIdentifier => "headless-" + Environment.MachineName;
-        public static DeviceType deviceType => DeviceType.Desktop;
         public static string operatingSystem => Environment.OSVersion.ToString();
-        public static int systemMemorySize => 4096;
-        public static int graphicsMemorySize => 1024;
-        public static int processorCount => Environment.ProcessorCount;
-        public static string graphicsDeviceName => "Headless";
-        public static bool supportsVibration => false;
     }
 
     public static class Handheld
     {
         public static void Vibrate() { }
-        public static void PlayFullScreenMovie(string path) { }
     }
 }

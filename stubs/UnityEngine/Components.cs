@@ -22,53 +22,24 @@ namespace UnityEngine
         public bool isVisible => enabled && m_gameObject.activeInHierarchy;
         public bool castShadows { get; set; }
         public bool receiveShadows { get; set; }
-        public ShadowCastingMode shadowCastingMode { get; set; }
         public int sortingOrder { get; set; }
-        public string sortingLayerName { get; set; } = "Default";
-        public int sortingLayerID { get; set; }
-        public int lightmapIndex { get; set; } = -1;
         public Bounds bounds => new Bounds(transform.position, Vector3.zero);
         public Material material { get => m_materials.Length > 0 ? m_materials[0] : null; set { if (m_materials.Length == 0) m_materials = new Material[1]; m_materials[0] = value; } }
         public Material sharedMaterial { get => material; set => material = value; }
         public Material[] materials { get => m_materials; set => m_materials = value ?? new Material[0]; }
-        public Material[] sharedMaterials { get => m_materials; set => materials = value; }
     }
     public class MeshRenderer : Renderer { }
-    public class SkinnedMeshRenderer : Renderer
-    {
-        public Mesh sharedMesh { get; set; }
-        public Transform[] bones { get; set; } = new Transform[0];
-        public Transform rootBone { get; set; }
-    }
-    public class LineRenderer : Renderer
-    {
-        public void SetVertexCount(int count) { }
-        public void SetPosition(int index, Vector3 position) { }
-        public void SetWidth(float start, float end) { }
-        public void SetColors(Color start, Color end) { }
-        public bool useWorldSpace { get; set; } = true;
-    }
-    public class TrailRenderer : Renderer
-    {
-        public float time { get; set; } = 5f;
-        public float startWidth { get; set; } = 1f;
-        public float endWidth { get; set; }
-        public void Clear() { }
-    }
     public class MeshFilter : Component
     {
         public Mesh mesh { get; set; } = new Mesh();
-        public Mesh sharedMesh { get => mesh; set => mesh = value; }
     }
 
     public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4, Color = 2 }
     public class Camera : Behaviour
     {
         public static Camera main => allCameras.FirstOrDefault(c => c.CompareTag("MainCamera")) ;
-        public static Camera current => main;
         public static Camera[] allCameras => PlayerLoop.SceneObjects.Where(g => g.activeInHierarchy)
             .SelectMany(g => g.GetComponents<Camera>()).Where(c => c.enabled).ToArray();
-        public static int allCamerasCount => allCameras.Length;
         public float fieldOfView { get; set; } = 60f;
         public float nearClipPlane { get; set; } = 0.3f;
         public float farClipPlane { get; set; } = 1000f;
@@ -83,9 +54,6 @@ namespace UnityEngine
         public Rect pixelRect { get => new Rect(rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height); set => rect = new Rect(value.x / Screen.width, value.y / Screen.height, value.width / Screen.width, value.height / Screen.height); }
         public float pixelWidth => pixelRect.width;
         public float pixelHeight => pixelRect.height;
-        public RenderTexture targetTexture { get; set; }
-        public bool useOcclusionCulling { get; set; } = true;
-        public float[] layerCullDistances { get; set; } = new float[32];
 
         // Projection math (pinhole or orthographic), so screen/world conversions are consistent.
         float HalfHeightAt(float dist) => orthographic ? orthographicSize : Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad) * dist;
@@ -105,40 +73,23 @@ namespace UnityEngine
             return transform.TransformPoint(local);
         }
         public Vector3 WorldToViewportPoint(Vector3 p) { var s = WorldToScreenPoint(p); var r = pixelRect; return new Vector3((s.x - r.x) / r.width, (s.y - r.y) / r.height, s.z); }
-        public Vector3 ViewportToWorldPoint(Vector3 v) { var r = pixelRect; return ScreenToWorldPoint(new Vector3(r.x + v.x * r.width, r.y + v.y * r.height, v.z)); }
-        public Vector3 ScreenToViewportPoint(Vector3 s) { var r = pixelRect; return new Vector3((s.x - r.x) / r.width, (s.y - r.y) / r.height, s.z); }
-        public Vector3 ViewportToScreenPoint(Vector3 v) { var r = pixelRect; return new Vector3(r.x + v.x * r.width, r.y + v.y * r.height, v.z); }
         public Ray ScreenPointToRay(Vector3 s)
         {
             var near = ScreenToWorldPoint(new Vector3(s.x, s.y, nearClipPlane));
             var far = ScreenToWorldPoint(new Vector3(s.x, s.y, nearClipPlane + 1f));
             return new Ray(near, far - near);
         }
-        public Ray ViewportPointToRay(Vector3 v) { var r = pixelRect; return ScreenPointToRay(new Vector3(r.x + v.x * r.width, r.y + v.y * r.height, 0f)); }
         public void Render() { }
-        public void ResetAspect() => aspect = (float)Screen.width / Screen.height;
-    }
-    public class RenderTexture : Texture
-    {
-        public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
-        public bool Create() => true;
-        public void Release() { }
-        public static RenderTexture active { get; set; }
     }
 
     public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8, Clamp = 1 }
     public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
-    public enum QueueMode { CompleteOthers = 0, PlayNow = 2 }
-    public enum AnimationBlendMode { Blend, Additive }
     public enum AnimationCullingType { AlwaysAnimate, BasedOnRenderers, BasedOnClipBounds, BasedOnUserBounds }
 
     public sealed class AnimationClip : Object
     {
         public float length { get; set; }
-        public float frameRate { get; set; } = 30f;
         public WrapMode wrapMode { get; set; }
-        public bool legacy { get; set; } = true;
-        public void SampleAnimation(GameObject go, float time) { }
     }
     public sealed class AnimationState
     {
@@ -149,14 +100,11 @@ namespace UnityEngine
         public float time { get; set; }
         public float normalizedTime { get => length > 0f ? time / length : 0f; set => time = value * length; }
         public float speed { get; set; } = 1f;
-        public float normalizedSpeed { get => length > 0f ? speed / length : 0f; set => speed = value * length; }
         public float weight { get; set; }
         public float length => clip != null ? clip.length : 0f;
         public int layer { get; set; }
         public WrapMode wrapMode { get; set; }
-        public AnimationBlendMode blendMode { get; set; }
         internal bool Running => enabled && (wrapMode == WrapMode.Loop || wrapMode == WrapMode.PingPong || wrapMode == WrapMode.ClampForever || time < length);
-        public void AddMixingTransform(Transform mix, bool recursive = true) { }
     }
 
     public class Animation : Behaviour, IEnumerable, ITicking
@@ -166,10 +114,8 @@ namespace UnityEngine
         public AnimationClip clip { get => m_clip; set => m_clip = value; }
         public bool playAutomatically { get; set; } = true;
         public WrapMode wrapMode { get; set; }
-        public bool animatePhysics { get; set; }
         public AnimationCullingType cullingType { get; set; }
         public bool isPlaying => m_states.Any(s => s.Running);
-        public Bounds localBounds { get; set; }
 
         public AnimationState this[string name]
         {
@@ -182,13 +128,11 @@ namespace UnityEngine
         }
         public void AddClip(AnimationClip clip, string newName)
         {
-            RemoveClip(newName);
+            m_states.RemoveAll(s => s.name == newName);
             m_states.Add(new AnimationState(newName, clip) { wrapMode = clip != null ? clip.wrapMode : WrapMode.Default });
             if (m_clip == null) m_clip = clip;
         }
         public void AddClip(AnimationClip clip, string newName, int firstFrame, int lastFrame, bool addLoopFrame = false) => AddClip(clip, newName);
-        public void RemoveClip(string clipName) => m_states.RemoveAll(s => s.name == clipName);
-        public void RemoveClip(AnimationClip clip) => m_states.RemoveAll(s => s.clip == clip);
         public AnimationClip GetClip(string name) => this[name]?.clip;
         public int GetClipCount() => m_states.Count;
         public bool IsPlaying(string name) => this[name]?.Running ?? false;
@@ -207,15 +151,9 @@ namespace UnityEngine
         public void CrossFade(string animation) => Play(animation);
         public void CrossFade(string animation, float fadeLength) => Play(animation);
         public void CrossFade(string animation, float fadeLength, PlayMode mode) => Play(animation, mode);
-        public AnimationState CrossFadeQueued(string animation, float fadeLength = 0.3f, QueueMode queue = QueueMode.CompleteOthers, PlayMode mode = PlayMode.StopSameLayer) { Play(animation, mode); return this[animation]; }
-        public AnimationState PlayQueued(string animation, QueueMode queue = QueueMode.CompleteOthers, PlayMode mode = PlayMode.StopSameLayer) { Play(animation, mode); return this[animation]; }
-        public void Blend(string animation, float targetWeight = 1f, float fadeLength = 0.3f) { var s = this[animation]; if (s != null) { s.enabled = true; s.weight = targetWeight; } }
         static void Stop(AnimationState s) { s.enabled = false; s.time = 0f; }
         public void Stop() { foreach (var s in m_states) Stop(s); }
         public void Stop(string name) { var s = this[name]; if (s != null) Stop(s); }
-        public void Rewind() { foreach (var s in m_states) s.time = 0f; }
-        public void Rewind(string name) { var s = this[name]; if (s != null) s.time = 0f; }
-        public void Sample() { }
         public IEnumerator GetEnumerator() => m_states.ToArray().GetEnumerator();
 
         void ITicking.Tick(float dt) { foreach (var s in m_states) if (s.enabled) s.time += dt * s.speed; }
@@ -225,17 +163,10 @@ namespace UnityEngine
     {
         readonly Dictionary<string, object> m_params = new Dictionary<string, object>();
         public float speed { get; set; } = 1f;
-        public bool applyRootMotion { get; set; }
         public void Play(string stateName, int layer = -1, float normalizedTime = 0f) { }
         public void CrossFade(string stateName, float transitionDuration, int layer = -1, float normalizedTime = 0f) { }
-        public void SetTrigger(string name) => m_params[name] = true;
-        public void ResetTrigger(string name) => m_params[name] = false;
-        public void SetBool(string name, bool v) => m_params[name] = v;
-        public bool GetBool(string name) => m_params.TryGetValue(name, out var v) && v is bool b && b;
         public void SetFloat(string name, float v) => m_params[name] = v;
         public float GetFloat(string name) => m_params.TryGetValue(name, out var v) && v is float f ? f : 0f;
-        public void SetInteger(string name, int v) => m_params[name] = v;
-        public int GetInteger(string name) => m_params.TryGetValue(name, out var v) && v is int i ? i : 0;
     }
 
     public sealed class AnimationCurve
@@ -245,9 +176,6 @@ namespace UnityEngine
         public AnimationCurve() : this(new Keyframe[0]) { }
         public int length => keys.Length;
         public Keyframe this[int i] => keys[i];
-        public WrapMode preWrapMode { get; set; }
-        public WrapMode postWrapMode { get; set; }
-        public int AddKey(float time, float value) => AddKey(new Keyframe(time, value));
         public int AddKey(Keyframe key)
         {
             var l = keys.ToList(); l.Add(key); keys = l.OrderBy(k => k.time).ToArray();
@@ -267,7 +195,6 @@ namespace UnityEngine
             return keys[keys.Length - 1].value;
         }
         public static AnimationCurve Linear(float ts, float vs, float te, float ve) => new AnimationCurve(new Keyframe(ts, vs), new Keyframe(te, ve));
-        public static AnimationCurve EaseInOut(float ts, float vs, float te, float ve) => Linear(ts, vs, te, ve);
     }
     public struct Keyframe
     {
@@ -276,41 +203,27 @@ namespace UnityEngine
         public Keyframe(float time, float value, float inTangent, float outTangent) { this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent; }
     }
 
-    public enum ParticleSystemSimulationSpace { Local, World }
     public class ParticleSystem : Component
     {
         bool m_playing;
         public bool isPlaying => m_playing;
-        public bool isPaused { get; private set; }
-        public bool isStopped => !m_playing;
         public bool loop { get; set; } = true;
-        public bool playOnAwake { get; set; } = true;
         public float duration { get; set; } = 5f;
         public float time { get; set; }
         public float playbackSpeed { get; set; } = 1f;
         public float emissionRate { get; set; } = 10f;
-        public bool enableEmission { get; set; } = true;
         public float startDelay { get; set; }
         public float startLifetime { get; set; } = 5f;
-        public float startSpeed { get; set; } = 5f;
         public float startSize { get; set; } = 1f;
-        public float startRotation { get; set; }
-        public Color startColor { get; set; } = Color.white;
-        public float gravityModifier { get; set; }
-        public int maxParticles { get; set; } = 1000;
-        public int particleCount => 0;
-        public ParticleSystemSimulationSpace simulationSpace { get; set; }
         public uint randomSeed { get; set; }
         public void Play() => Play(true);
-        public void Play(bool withChildren) { m_playing = true; isPaused = false; if (withChildren) foreach (var p in Children()) p.Play(false); }
+        public void Play(bool withChildren) { m_playing = true; if (withChildren) foreach (var p in Children()) p.Play(false); }
         public void Stop() => Stop(true);
         public void Stop(bool withChildren) { m_playing = false; time = 0f; if (withChildren) foreach (var p in Children()) p.Stop(false); }
         public void Pause() => Pause(true);
-        public void Pause(bool withChildren) { isPaused = true; m_playing = false; if (withChildren) foreach (var p in Children()) p.Pause(false); }
+        public void Pause(bool withChildren) { m_playing = false; if (withChildren) foreach (var p in Children()) p.Pause(false); }
         public void Clear() => Clear(true);
         public void Clear(bool withChildren) { if (withChildren) foreach (var p in Children()) p.Clear(false); }
-        public void Simulate(float t, bool withChildren = true, bool restart = true) { time = t; }
-        public void Emit(int count) { }
         public bool IsAlive() => IsAlive(true);
         public bool IsAlive(bool withChildren) => m_playing || (withChildren && Children().Any(p => p.m_playing));
         IEnumerable<ParticleSystem> Children() => GetComponentsInChildren<ParticleSystem>(true).Where(p => p != this);
@@ -318,9 +231,6 @@ namespace UnityEngine
     public class ParticleSystemRenderer : Renderer
     {
         public Mesh mesh { get; set; }
-        public float lengthScale { get; set; } = 2f;
-        public float velocityScale { get; set; }
-        public float maxParticleSize { get; set; } = 0.5f;
     }
     public class ParticleEmitter : Component
     {
@@ -328,17 +238,9 @@ namespace UnityEngine
         public bool enabled { get; set; } = true;
         public float minSize { get; set; } = 0.1f;
         public float maxSize { get; set; } = 0.1f;
-        public float minEnergy { get; set; } = 3f;
-        public float maxEnergy { get; set; } = 3f;
-        public float minEmission { get; set; } = 50f;
-        public float maxEmission { get; set; } = 50f;
-        public int particleCount => 0;
-        public void Emit() { }
-        public void Emit(int count) { }
         public void ClearParticles() { }
     }
 
-    public enum AudioRolloffMode { Logarithmic, Linear, Custom }
     public class AudioSource : Behaviour, ITicking
     {
         bool m_playing;
@@ -346,30 +248,14 @@ namespace UnityEngine
         public float volume { get; set; } = 1f;
         public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
-        public bool mute { get; set; }
-        public bool playOnAwake { get; set; } = true;
         public float time { get; set; }
         public int priority { get; set; } = 128;
-        public float minDistance { get; set; } = 1f;
         public float maxDistance { get; set; } = 500f;
-        public float spatialBlend { get; set; }
-        public float panStereo { get; set; }
-        public AudioRolloffMode rolloffMode { get; set; }
-        public bool ignoreListenerVolume { get; set; }
-        public bool ignoreListenerPause { get; set; }
-        public bool bypassEffects { get; set; }
-        public float dopplerLevel { get; set; } = 1f;
         public bool isPlaying => m_playing && (loop || clip == null || time < clip.length);
         public void Play() { m_playing = true; time = 0f; }
         public void Play(ulong delay) => Play();
-        public void PlayDelayed(float delay) => Play();
         public void Stop() { m_playing = false; time = 0f; }
         public void Pause() => m_playing = false;
-        public void UnPause() => m_playing = true;
-        public void PlayOneShot(AudioClip clip) { }
-        public void PlayOneShot(AudioClip clip, float volumeScale) { }
-        public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { }
-        public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume) { }
         void ITicking.Tick(float dt) { if (m_playing) time += dt * pitch; }
     }
     public class AudioListener : Behaviour
@@ -378,24 +264,5 @@ namespace UnityEngine
         public static bool pause { get; set; }
     }
 
-    public enum LightType { Spot, Directional, Point, Area }
-    public enum LightShadows { None, Hard, Soft }
-    public class Light : Behaviour
-    {
-        public LightType type { get; set; } = LightType.Point;
-        public Color color { get; set; } = Color.white;
-        public float intensity { get; set; } = 1f;
-        public float range { get; set; } = 10f;
-        public float spotAngle { get; set; } = 30f;
-        public LightShadows shadows { get; set; }
-        public int cullingMask { get; set; } = -1;
-    }
 
-    public class Projector : Behaviour
-    {
-        public Material material { get; set; }
-        public float fieldOfView { get; set; } = 60f;
-        public float orthographicSize { get; set; } = 10f;
-        public bool orthographic { get; set; }
-    }
 }

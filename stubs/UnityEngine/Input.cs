@@ -11,10 +11,7 @@ namespace UnityEngine
     {
         public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 rawPosition { get; set; }
         public Vector2 deltaPosition { get; set; }
-        public float deltaTime { get; set; }
-        public int tapCount { get; set; }
         public TouchPhase phase { get; set; }
     }
 
@@ -39,7 +36,7 @@ namespace UnityEngine
 
         internal static void Queue(int fingerId, Vector2 position, TouchPhase phase)
         {
-            lock (s_queuedTouches) s_queuedTouches.Add(new Touch { fingerId = fingerId, position = position, rawPosition = position, phase = phase, tapCount = 1 });
+            lock (s_queuedTouches) s_queuedTouches.Add(new Touch { fingerId = fingerId, position = position, phase = phase });
         }
         internal static void Queue(KeyCode key) { lock (s_queuedKeys) s_queuedKeys.Add(key); }
 
@@ -56,7 +53,6 @@ namespace UnityEngine
                 s_touches = s_queuedTouches.Select(t =>
                 {
                     if (prev.TryGetValue(t.fingerId, out var p)) t.deltaPosition = t.position - p.position;
-                    t.deltaTime = Time.deltaTime;
                     return t;
                 }).ToArray();
                 s_queuedTouches.Clear();
@@ -64,32 +60,16 @@ namespace UnityEngine
             if (s_touches.Length > 0) s_mouse = s_touches[0].position;
         }
 
-        public static bool multiTouchEnabled { get; set; } = true;
-        public static bool touchSupported => true;
-        public static bool mousePresent => false;
-        public static bool anyKey => s_down.Count > 0 || s_touches.Length > 0;
-        public static bool anyKeyDown => s_down.Count > 0 || s_touches.Any(t => t.phase == TouchPhase.Began);
-        public static string inputString => "";
-        public static Vector3 acceleration => Vector3.zero;
         public static Vector3 mousePosition => s_mouse;
         public static int touchCount => s_touches.Length;
         public static Touch[] touches => (Touch[])s_touches.Clone();
-        public static Touch GetTouch(int index) => s_touches[index];
-        public static bool GetKey(KeyCode key) => s_down.Contains(key);
         public static bool GetKeyDown(KeyCode key) => s_down.Contains(key);
         public static bool GetKeyUp(KeyCode key) => s_up.Contains(key);
-        public static bool GetKey(string name) => false;
         public static bool GetKeyDown(string name) => false;
         public static bool GetKeyUp(string name) => false;
-        public static bool GetButton(string name) => false;
-        public static bool GetButtonDown(string name) => false;
-        public static bool GetButtonUp(string name) => false;
-        public static float GetAxis(string name) => 0f;
-        public static float GetAxisRaw(string name) => 0f;
         static bool Touch0(TouchPhase p) => s_touches.Length > 0 && s_touches[0].phase == p;
         public static bool GetMouseButton(int button) => button == 0 && s_touches.Length > 0 && !Touch0(TouchPhase.Ended) && !Touch0(TouchPhase.Canceled);
         public static bool GetMouseButtonDown(int button) => button == 0 && Touch0(TouchPhase.Began);
         public static bool GetMouseButtonUp(int button) => button == 0 && (Touch0(TouchPhase.Ended) || Touch0(TouchPhase.Canceled));
-        public static void ResetInputAxes() { s_down.Clear(); s_up.Clear(); }
     }
 }

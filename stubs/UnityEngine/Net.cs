@@ -14,7 +14,6 @@ namespace UnityEngine
         internal bool m_done;
         public bool isDone => m_done;
         public float progress => m_done ? 1f : allowSceneActivation ? 0f : 0.9f;
-        public int priority { get; set; }
         public bool allowSceneActivation { get; set; } = true;
         internal void Complete() => m_done = true;
     }
@@ -113,30 +112,17 @@ namespace UnityEngine
         public string url { get; }
         public bool isDone => m_done;
         public float progress => m_done ? 1f : 0f;
-        public float uploadProgress => m_done ? 1f : 0f;
-        public int bytesDownloaded => m_done ? m_bytes.Length : 0;
-        public int size => bytesDownloaded;
         public string error { get { Wait(); return m_error; } }
         public byte[] bytes { get { Wait(); return m_bytes; } }
         public string text { get { Wait(); return Encoding.UTF8.GetString(m_bytes); } }
-        public Dictionary<string, string> responseHeaders { get { Wait(); return m_responseHeaders; } }
         public Texture2D texture { get { Wait(); var t = new Texture2D(2, 2); t.LoadImage(m_bytes); return t; } }
-        public AudioClip audioClip => new AudioClip();
-        public AudioClip GetAudioClip(bool threeD, bool stream = false) => audioClip;
         public AssetBundle assetBundle { get { Wait(); return m_bundle ?? (m_bundle = AssetBundle.CreateFromMemoryImmediate(m_bytes)); } }
-        public ThreadPriority threadPriority { get; set; }
-        public void LoadImageIntoTexture(Texture2D tex) { Wait(); tex.LoadImage(m_bytes); }
         // Unity blocks on these members until the download is done.
         void Wait() { if (!m_done) m_task.Wait(); }
         public void Dispose() { }
 
-        public static string EscapeURL(string s) => Uri.EscapeDataString(s ?? "").Replace("%20", "+");
-        public static string EscapeURL(string s, Encoding e) => EscapeURL(s);
         public static string UnEscapeURL(string s) => Uri.UnescapeDataString((s ?? "").Replace('+', ' '));
         public static string UnEscapeURL(string s, Encoding e) => UnEscapeURL(s);
-        public static WWW LoadFromCacheOrDownload(string url, int version) => new WWW(url);
-        public static WWW LoadFromCacheOrDownload(string url, int version, uint crc) => new WWW(url);
     }
 
-    public enum ThreadPriority { Low, BelowNormal, Normal, High = 4 }
 }
