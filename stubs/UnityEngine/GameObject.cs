@@ -87,7 +87,8 @@ namespace UnityEngine
             foreach (var c in m_components.ToArray()) if (!c.m_destroyed) c.OnDeactivated(true);
         }
 
-        public Component AddComponent(Type type)
+        public Component AddComponent(Type type) => AddComponent(type, true);
+        internal Component AddComponent(Type type, bool withRequired)
         {
             if (typeof(Transform).IsAssignableFrom(type))
             {
@@ -99,9 +100,10 @@ namespace UnityEngine
                 m_transform.m_destroyed = true;
                 return m_transform = nt;
             }
-            foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (var req in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-                    if (req != null && !req.IsAbstract && GetComponentNoAdd(req) == null) AddComponent(req);
+            if (withRequired)
+                foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
+                    foreach (var req in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
+                        if (req != null && !req.IsAbstract && GetComponentNoAdd(req) == null) AddComponent(req);
             var c = (Component)Activator.CreateInstance(type, true);
             c.m_gameObject = this;
             m_components.Add(c);
@@ -121,13 +123,9 @@ namespace UnityEngine
             foreach (var c in m_components) if (!c.m_destroyed && type.IsInstanceOfType(c)) return c;
             return null;
         }
-        public Component GetComponent(Type type)
-        {
-            var c = GetComponentNoAdd(type);
-            if (c == null && m_placeholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !type.IsInterface)
-                c = AddComponent(type);
-            return c;
-        }
+        public Component GetComponent(Type type) => GetComponentNoAdd(type) ?? AddIfPlaceholder(type);
+        Component AddIfPlaceholder(Type type)
+            => m_placeholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !type.IsInterface ? AddComponent(type) : null;
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
         public Component GetComponent(string type)
         {
@@ -140,16 +138,18 @@ namespace UnityEngine
 
         public Component GetComponentInChildren(Type type) => GetComponentInChildren(type, false);
         public Component GetComponentInChildren(Type type, bool includeInactive)
+            => FindInChildren(type, includeInactive) ?? AddIfPlaceholder(type);
+        Component FindInChildren(Type type, bool includeInactive)
         {
             if (!includeInactive && !activeInHierarchy) return null;
             var c = GetComponentNoAdd(type);
             if (c != null) return c;
             foreach (var t in m_transform.m_children)
             {
-                c = t.m_gameObject.GetComponentInChildren(type, includeInactive);
+                c = t.m_gameObject.FindInChildren(type, includeInactive);
                 if (c != null) return c;
             }
-            return m_placeholder && m_transform.m_parent == null ? GetComponent(type) : null;
+            return null;
         }
         public T GetComponentInChildren<T>() => (T)(object)GetComponentInChildren(typeof(T), false);
         public T GetComponentInChildren<T>(bool includeInactive) => (T)(object)GetComponentInChildren(typeof(T), includeInactive);

@@ -80,7 +80,7 @@ namespace UnityEngine
                 if (!go.activeInHierarchy) continue;
                 if (type.IsInstanceOfType(go)) found.Add(go);
                 foreach (var c in go.m_components)
-                    if (type.IsInstanceOfType(c) && !(c is Behaviour b && !b.enabled)) found.Add(c);
+                    if (type.IsInstanceOfType(c)) found.Add(c);
             }
             return found.ToArray();
         }
@@ -127,7 +127,7 @@ namespace UnityEngine
             var st = src.transform; var dt = dst.transform;
             dt.localPosition = st.localPosition; dt.localRotation = st.localRotation; dt.localScale = st.localScale;
             foreach (var c in src.m_components)
-                if (!(c is Transform)) map[c] = dst.AddComponent(c.GetType());
+                if (!(c is Transform)) map[c] = dst.AddComponent(c.GetType(), false);
             foreach (var child in st.m_children.ToArray())
             {
                 var cc = CopyTree(child.gameObject, map, created);

@@ -6,6 +6,7 @@
 //   PlayerLoop.LoadFirstLevel(name)        - loads the first level at once.
 //   PlayerLoop.RunFrame(dt)                - runs one frame with a fixed time step of dt seconds.
 //   PlayerLoop.QuitRequested               - true once Application.Quit was called.
+//   PlayerLoop.SetPaused(paused)           - sends OnApplicationPause(paused) to the scripts.
 //   PlayerLoop.DataPath / PersistentDataPath / ResourcesPath - folders for Application and Resources
 //                                            (defaults from UNITY_DATA_PATH, UNITY_PERSISTENT_DATA_PATH,
 //                                            UNITY_RESOURCES_PATH, else folders under the current directory).
@@ -70,6 +71,11 @@ namespace UnityEngine
                 foreach (var mb in s_behaviours.ToArray()) Behaviour.Send(mb, "OnApplicationQuit");
                 PlayerPrefs.Flush();
             }
+        }
+
+        public static void SetPaused(bool paused)
+        {
+            foreach (var mb in s_behaviours.ToArray()) if (!mb.m_destroyed) Behaviour.Send(mb, "OnApplicationPause", paused);
         }
 
         // Feeds one touch (fingerId, screen position, phase) for the next frame.
