@@ -1,7 +1,7 @@
 // Stand-in for the EZ GUI kit (absent): sprites with named frame animations. The frame data lived
 // in the art, which is absent, so an animation is known once it is played; the sprite keeps which
 // one plays and on which frame it stands. Nothing is drawn.
-using System.Collections.Generic;
+using System;
 
 /// <summary>One frame animation of a sprite.</summary>
 public class UVAnimation
@@ -12,7 +12,7 @@ public class UVAnimation
 
 public abstract class AutoSpriteBase : SpriteRoot
 {
-    protected readonly List<UVAnimation> animations = new List<UVAnimation>();
+    public UVAnimation[] animations = new UVAnimation[0];
     protected UVAnimation curAnim;
     protected int curFrame;
     protected bool animating;
@@ -40,10 +40,11 @@ public abstract class AutoSpriteBase : SpriteRoot
         {
             index = 0;
             foreach (UVAnimation anim in animations)
-                index = System.Math.Max(index, anim.index + 1);
+                index = Math.Max(index, anim.index + 1);
         }
         UVAnimation added = new UVAnimation { index = index, name = name ?? index.ToString() };
-        animations.Add(added);
+        Array.Resize(ref animations, animations.Length + 1);
+        animations[animations.Length - 1] = added;
         return added;
     }
 
@@ -58,6 +59,9 @@ public abstract class AutoSpriteBase : SpriteRoot
         animating = true;
         UpdateUVs();
     }
+
+    /// <summary>Shows state s of the sprite: its animation of that index.</summary>
+    public virtual void SetState(int s) => PlayAnim(s);
 
     public void StopAnim()
     {
@@ -92,9 +96,7 @@ public abstract class AutoSpriteBase : SpriteRoot
         base.Copy(s);
         if (s is AutoSpriteBase a)
         {
-            animations.Clear();
-            foreach (UVAnimation anim in a.animations)
-                animations.Add(new UVAnimation { name = anim.name, index = anim.index });
+            animations = Array.ConvertAll(a.animations, anim => new UVAnimation { name = anim.name, index = anim.index });
             curAnim = a.curAnim != null ? GetAnim(a.curAnim.name) : null;
             curFrame = a.curFrame;
         }

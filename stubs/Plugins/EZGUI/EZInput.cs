@@ -61,6 +61,7 @@ public interface IUIListObject
 {
     GameObject gameObject { get; }
     Transform transform { get; }
+    string name { get; }
     int Index { get; set; }
     UIScrollList GetScrollList();
     void SetList(UIScrollList list);

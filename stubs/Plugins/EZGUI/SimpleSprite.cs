@@ -31,6 +31,14 @@ public class SimpleSprite : SpriteRoot
             r.sharedMaterial.mainTexture = tex;
     }
 
+    /// <summary>Takes the image off the sprite.</summary>
+    public void Clear()
+    {
+        lowerLeftPixel = Vector2.zero;
+        pixelDimensions = Vector2.zero;
+        SetTexture(null);
+    }
+
     public override void Copy(SpriteRoot s)
     {
         base.Copy(s);

@@ -63,6 +63,9 @@ public abstract class SpriteRoot : MonoBehaviour
             SetSize(pixelDimensions.x, pixelDimensions.y);
     }
 
+    /// <summary>Pixel size of the image shown (the sprite's size when that is unknown).</summary>
+    public Vector2 ImageSize => pixelDimensions.x > 0f || pixelDimensions.y > 0f ? pixelDimensions : new Vector2(width, height);
+
     public virtual void Hide(bool tf)
     {
         hidden = tf;

@@ -77,6 +77,12 @@ public class SpriteText : MonoBehaviour
         linesDirty = true;
     }
 
+    public Anchor_Pos Anchor
+    {
+        get { return anchor; }
+        set { SetAnchor(value); }
+    }
+
     public void SetAnchor(Anchor_Pos a)
     {
         anchor = a;

@@ -8,14 +8,14 @@ public class UIStateToggleBtn : AutoSpriteControlBase
 
     public int StateNum => curStateIndex;
 
-    public void SetState(int s)
+    public override void SetState(int s)
     {
         if (s < 0)
             return;
         if (s >= stateCount)
             stateCount = s + 1;
         curStateIndex = s;
-        PlayAnim(s);
+        base.SetState(s);
     }
 
     public void ToggleState() => SetState((curStateIndex + 1) % stateCount);
