@@ -156,6 +156,9 @@ public class SpriteText : MonoBehaviour
         clipped = false;
     }
 
+    /// <summary>Width the string would take at this text's size and spacing.</summary>
+    public float GetWidth(string s) => Measure(ColorTag.Replace(s ?? "", ""));
+
     float Measure(string s) => s.Length == 0 ? 0f : Font.GetWidth(s, characterSpacing) * UnitsPerPixel;
 
     /// <summary>The lines shown: the text without colour tags, split at new lines and wrapped at maxWidth.</summary>
