@@ -30,6 +30,8 @@ public class UIManager : MonoBehaviour
         get
         {
             if (s_instance == null)
+                s_instance = FindObjectOfType(typeof(UIManager)) as UIManager;
+            if (s_instance == null)
                 s_instance = new GameObject("UIManager").AddComponent<UIManager>();
             return s_instance;
         }
