@@ -68,8 +68,6 @@ public abstract class AutoSpriteBase : SpriteRoot
         animating = false;
     }
 
-    public bool IsAnimating() => animating;
-
     /// <summary>Shows a frame of the current animation (the first animation if none plays).</summary>
     public void SetCurFrame(int frame)
     {
@@ -88,8 +86,6 @@ public abstract class AutoSpriteBase : SpriteRoot
         animating = false;
         SetCurFrame(frame);
     }
-
-    public int GetCurFrame() => curFrame;
 
     public override void Copy(SpriteRoot s)
     {

@@ -53,8 +53,6 @@ public abstract class AutoSpriteControlBase : AutoSpriteBase, IUIObject
 
     public void AddValueChangedDelegate(EZValueChangedDelegate del) => changeDelegate += del;
 
-    public void RemoveValueChangedDelegate(EZValueChangedDelegate del) => changeDelegate -= del;
-
     /// <summary>
     /// Takes one input of a pointer: a disabled control ignores it; otherwise the control reacts
     /// (React) and then passes it to its input delegates. A pointer with no target targets this.

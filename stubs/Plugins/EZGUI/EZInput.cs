@@ -42,13 +42,7 @@ public interface IUIObject
     GameObject gameObject { get; }
     Transform transform { get; }
     string name { get; }
-    bool controlIsEnabled { get; set; }
     void OnInput(ref POINTER_INFO ptr);
-    void SetInputDelegate(EZInputDelegate del);
-    void AddInputDelegate(EZInputDelegate del);
-    void RemoveInputDelegate(EZInputDelegate del);
-    void SetValueChangedDelegate(EZValueChangedDelegate del);
-    void AddValueChangedDelegate(EZValueChangedDelegate del);
 }
 
 /// <summary>A control that can hold the keyboard focus (a text field).</summary>
@@ -63,7 +57,6 @@ public interface IUIListObject
     Transform transform { get; }
     string name { get; }
     int Index { get; set; }
-    UIScrollList GetScrollList();
     void SetList(UIScrollList list);
 }
 
@@ -74,7 +67,6 @@ namespace EZGUI
     // EZGUI.IKeyFocusable serves as an EZKeyboardCommitDelegate.
     public interface IKeyFocusable
     {
-        string Content { get; }
         string GetInputText(ref KEYBOARD_INFO info);
         void Commit();
         void GotFocus();

@@ -22,17 +22,10 @@ public abstract class SpriteRoot : MonoBehaviour
     public float height;
     public ANCHOR_METHOD anchor = ANCHOR_METHOD.MIDDLE_CENTER;
     public Color color = Color.white;
-    public bool hideAtStart;
 
     // Size in texture pixels of the image shown, when known (CalcSize takes it as the size).
     protected Vector2 pixelDimensions;
     protected bool hidden;
-
-    protected virtual void Awake()
-    {
-        if (hideAtStart)
-            Hide(true);
-    }
 
     public Color Color
     {
@@ -70,8 +63,6 @@ public abstract class SpriteRoot : MonoBehaviour
     {
         hidden = tf;
     }
-
-    public bool IsHidden() => hidden;
 
     /// <summary>Recomputes the texture coordinates of the frame shown; nothing is drawn here.</summary>
     public virtual void UpdateUVs()

@@ -149,8 +149,6 @@ public class SpriteText : MonoBehaviour
         }
     }
 
-    public bool Clipped => clipped;
-
     public void Unclip()
     {
         clipped = false;

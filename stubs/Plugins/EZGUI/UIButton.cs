@@ -19,8 +19,6 @@ public class UIButton : AutoSpriteControlBase
 
     protected CONTROL_STATE m_ctrlState = CONTROL_STATE.NORMAL;
 
-    public CONTROL_STATE controlState => m_ctrlState;
-
     public override bool controlIsEnabled
     {
         get { return base.controlIsEnabled; }

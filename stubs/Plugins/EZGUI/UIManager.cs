@@ -108,7 +108,7 @@ public class UIManager : MonoBehaviour
     /// Feeds one event of pointer pointerID to a control, as the kit does for a real touch: the
     /// control gets it in OnInput and passes it to its input delegates.
     /// </summary>
-    public void Feed(IUIObject control, POINTER_INFO.INPUT_EVENT evt, int pointerID = 0)
+    void Feed(IUIObject control, POINTER_INFO.INPUT_EVENT evt, int pointerID = 0)
     {
         if (control == null)
             return;

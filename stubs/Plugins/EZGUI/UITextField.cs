@@ -10,7 +10,6 @@ public class UITextField : AutoSpriteControlBase, IKeyFocusable
     public delegate void FocusDelegate(UITextField field);
 
     public string text = "";
-    public int maxLength;
     public bool alert;
     public bool commitOnLostFocus;
 
@@ -25,8 +24,6 @@ public class UITextField : AutoSpriteControlBase, IKeyFocusable
         set
         {
             string s = value ?? "";
-            if (maxLength > 0 && s.Length > maxLength)
-                s = s.Substring(0, maxLength);
             if (s == text)
                 return;
             text = s;
@@ -34,8 +31,6 @@ public class UITextField : AutoSpriteControlBase, IKeyFocusable
             ValueChanged();
         }
     }
-
-    public string Content => text;
 
     public string GetInputText(ref KEYBOARD_INFO info) => text;
 
