@@ -34,7 +34,6 @@ public abstract class AutoSpriteControlBase : AutoSpriteBase, IUIObject
             }
             return m_spriteText;
         }
-        set { m_spriteText = value; }
     }
 
     public virtual string Text

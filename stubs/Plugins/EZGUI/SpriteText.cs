@@ -40,8 +40,6 @@ public class SpriteText : MonoBehaviour
     float characterSpacing = 1f;
     Rect3D clippingRect;
     bool clipped;
-    readonly List<string> lines = new List<string>();
-    bool linesDirty = true;
 
     protected virtual void Awake()
     {
@@ -56,7 +54,6 @@ public class SpriteText : MonoBehaviour
         set
         {
             text = value ?? "";
-            linesDirty = true;
         }
     }
 
@@ -74,7 +71,6 @@ public class SpriteText : MonoBehaviour
     public void SetCharacterSize(float size)
     {
         characterSize = size;
-        linesDirty = true;
     }
 
     public Anchor_Pos Anchor
@@ -97,18 +93,13 @@ public class SpriteText : MonoBehaviour
     public void SetMaxWidth(float w)
     {
         maxWidth = w;
-        linesDirty = true;
     }
 
     /// <summary>Spacing between characters, as a factor of their advance.</summary>
     public float CharacterSpacing
     {
         get { return characterSpacing; }
-        set
-        {
-            characterSpacing = value;
-            linesDirty = true;
-        }
+        set { characterSpacing = value; }
     }
 
     // World units per font pixel.
@@ -164,17 +155,14 @@ public class SpriteText : MonoBehaviour
     {
         get
         {
-            if (!linesDirty)
-                return lines;
-            lines.Clear();
+            List<string> lines = new List<string>();
             foreach (string para in ColorTag.Replace(text, "").Split('\n'))
-                Wrap(para);
-            linesDirty = false;
+                Wrap(para, lines);
             return lines;
         }
     }
 
-    void Wrap(string para)
+    void Wrap(string para, List<string> lines)
     {
         if (maxWidth <= 0f || Measure(para) <= maxWidth)
         {

@@ -51,7 +51,7 @@ public class UIManager : MonoBehaviour
             s_instance = null;
     }
 
-    /// <summary>The control that takes the keyboard; a change commits and unfocuses the old one.</summary>
+    /// <summary>The control that takes the keyboard; the one that had it loses the focus.</summary>
     public IKeyFocusable FocusObject
     {
         get { return focusObject; }
