@@ -42,6 +42,7 @@ public interface IUIObject
     GameObject gameObject { get; }
     Transform transform { get; }
     string name { get; }
+    bool controlIsEnabled { get; }
     void OnInput(ref POINTER_INFO ptr);
 }
 
