@@ -110,7 +110,7 @@ public class UIManager : MonoBehaviour
     /// </summary>
     void Feed(IUIObject control, POINTER_INFO.INPUT_EVENT evt, int pointerID = 0)
     {
-        if (control == null)
+        if (control == null || (control is Object o && !o))
             return;
         if (evt == POINTER_INFO.INPUT_EVENT.PRESS)
             targets[pointerID] = control;
