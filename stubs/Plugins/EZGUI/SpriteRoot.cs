@@ -22,17 +22,10 @@ public abstract class SpriteRoot : MonoBehaviour
     public float height;
     public ANCHOR_METHOD anchor = ANCHOR_METHOD.MIDDLE_CENTER;
     public Color color = Color.white;
-    public bool hideAtStart;
 
     // Size in texture pixels of the image shown, when known (CalcSize takes it as the size).
     protected Vector2 pixelDimensions;
     protected bool hidden;
-
-    protected virtual void Awake()
-    {
-        if (hideAtStart)
-            Hide(true);
-    }
 
     public Color Color
     {
@@ -63,12 +56,13 @@ public abstract class SpriteRoot : MonoBehaviour
             SetSize(pixelDimensions.x, pixelDimensions.y);
     }
 
+    /// <summary>Pixel size of the image shown (the sprite's size when that is unknown).</summary>
+    public Vector2 ImageSize => pixelDimensions.x > 0f || pixelDimensions.y > 0f ? pixelDimensions : new Vector2(width, height);
+
     public virtual void Hide(bool tf)
     {
         hidden = tf;
     }
-
-    public bool IsHidden() => hidden;
 
     /// <summary>Recomputes the texture coordinates of the frame shown; nothing is drawn here.</summary>
     public virtual void UpdateUVs()
