@@ -106,7 +106,7 @@ public class UIEquipEnchant : UIContainerBase
 
   public static UIEquipEnchant Create(string serial, bool isBlackSmith = false)
   {
-    UIEquipEnchant childUiContainer = UIContainerBase.Create<UIEquipEnchant>(UIEquipEnchant.GetDefaultName(), 568307, false, (SafeDictionary<string, object>) null);
+    UIEquipEnchant childUiContainer = UIContainerBase.Create<UIEquipEnchant>(UIEquipEnchant.GetDefaultName(), 568307, false, (string) null);
     childUiContainer.Setup(serial, isBlackSmith);
     return childUiContainer;
   }
@@ -215,7 +215,7 @@ public class UIEquipEnchant : UIContainerBase
   {
     this.Open();
     if ((Object) this._commonTitle == (Object) null)
-      this._commonTitle = UICommonBase.Create(UIConstants.TitleUI.UIEquipEnchant, UIConstants.Property.Gold, UIConstants.Property.Gem, UIConstants.Property.None, UIConstants.Property.None, (SafeDictionary<string, object>) null);
+      this._commonTitle = UICommonBase.Create(UIConstants.TitleUI.UIEquipEnchant, UIConstants.Property.Gold, UIConstants.Property.Gem, UIConstants.Property.None, UIConstants.Property.None, (System.Action) null);
     this._uiInven = UIBag.Create(this.transform, UIBag.BagState.UIEquipEnchant, InventoryCategory.Equip);
     this._uiInven.ChangeTab(InventoryCategory.Equip, false);
     this._enchantItem[0]._uiItem.SetSlot(true);
