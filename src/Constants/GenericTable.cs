@@ -5,10 +5,15 @@ namespace Constants
 {
 	/// <summary>
 	/// Typed access to data table rows whose columns are named by an enum (SkillColum, QuestColum):
-	/// the enum member's name is the column name.
+	/// the enum member's name is the column name. Usable through its statics or an instance.
 	/// </summary>
-	public static class GenericTable<TColumn> where TColumn : struct
+	public class GenericTable<TColumn> where TColumn : struct
 	{
+		public T GetValue<T>(int code, TColumn column)
+		{
+			return GetTable<T>(code, column);
+		}
+
 		/// <summary>
 		/// The column's value converted to T; default(T) when the row or column is missing.
 		/// </summary>

@@ -9,7 +9,7 @@ namespace OBTARIX
 	/// </summary>
 	public class SingletonGameObjectBase<T> : MonoBehaviour, ISingletonBase where T : Component, ISingletonBase
 	{
-		private static T _instance;
+		protected static T _instance;
 
 		public static T Instance
 		{
