@@ -115,11 +115,12 @@ public static class GameUtil
 	}
 
 	/// <summary>
-	/// The table a code lives in: its first two digits (a nine-digit code).
+	/// The leading part of a code, cut off by ratio: with the default the table a nine-digit code
+	/// lives in (its first two digits), with 0.001 the code without its last three digits.
 	/// </summary>
-	public static int GetCategory(int code)
+	public static int GetCategory(int code, float ratio = 0.0000001f)
 	{
-		return code / 10000000;
+		return (int)(code * (double)ratio);
 	}
 
 	public static int GetCategoryCode(CodeTableCategory category)
@@ -774,7 +775,7 @@ public static class GameUtil
 	#endregion
 
 	#region Strings
-	public static string MakeString(params string[] parts)
+	public static string MakeString(params object[] parts)
 	{
 		return string.Concat(parts);
 	}
