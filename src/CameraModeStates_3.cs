@@ -28,7 +28,7 @@ public class ObjectInterectionMainCameraMode : NoneCameraModeBase
         Vector3 lookPosition = Vector3.zero;
         Vector3 lookAtPosition = Vector3.zero;
 
-        Constants.CodeTableCategory category = SingletonGameObjectBase<VillageManager>.Instance._InterectionObject._ObjectCode.GetCategory();
+        Constants.CodeTableCategory category = (Constants.CodeTableCategory)GameUtil.GetCategory(SingletonGameObjectBase<VillageManager>.Instance._InterectionObject._ObjectCode);
         // Only NPC and Building categories set trans; any other category leaves it null and the
         // position math below would throw.
         switch (category)
