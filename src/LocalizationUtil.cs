@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -9,7 +8,7 @@ using UnityEngine;
 /// "description_code" and "ment_code". A missing code or column gives an empty text instead of the
 /// table's missing-data popup.
 /// </summary>
-public static class LocalizationUtil
+public static partial class LocalizationUtil
 {
 	public enum e_Language
 	{
@@ -34,33 +33,6 @@ public static class LocalizationUtil
 	private const string SubTitleColumn = "sub_title";
 	private const string MentColumn = "description";
 	private const string ValueColumn = "value";
-
-	/// <summary>
-	/// Price templates per store currency; [NAME] takes the price.
-	/// </summary>
-	private static readonly Dictionary<string, string> _moneySymbols = new Dictionary<string, string>()
-	{
-		{ "usd", "$[NAME]" },
-		{ "eur", "€[NAME]" },
-		{ "gbp", "£[NAME]" },
-		{ "krw", "₩[NAME]" },
-		{ "jpy", "¥[NAME]" },
-		{ "cny", "¥[NAME]" },
-		{ "twd", "NT$[NAME]" },
-		{ "hkd", "HK$[NAME]" },
-		{ "thb", "฿[NAME]" },
-		{ "idr", "Rp [NAME]" },
-		{ "try", "₺[NAME]" },
-	};
-
-	/// <summary>
-	/// Currencies of the euro area before the euro, which stores may still report.
-	/// </summary>
-	private static readonly HashSet<string> _eurCurrencies = new HashSet<string>()
-	{
-		"eur", "ats", "bef", "cyp", "dem", "eek", "esp", "fim", "frf", "grd", "iep", "itl",
-		"ltl", "luf", "lvl", "mtl", "nlg", "pte", "sit", "skk"
-	};
 
 	private static string _language = string.Empty;
 
@@ -158,29 +130,6 @@ public static class LocalizationUtil
 	public static string FindMent(int code)
 	{
 		return GetMent(GetTextCode(code, "ment_code"));
-	}
-
-	/// <summary>
-	/// Price template of the store currency, with [NAME] for the price.
-	/// </summary>
-	public static string GetMoneySymbol()
-	{
-		string currency = SingletonGameObjectBase<BillingManager>.Instance._CurrencyCode;
-		string symbol;
-		if (currency != null && _moneySymbols.TryGetValue(currency.ToLower(), out symbol))
-			return symbol;
-
-		return "[NAME] " + (currency == null ? string.Empty : currency.ToUpper());
-	}
-
-	public static bool IsEURCurrency(string currencyCode)
-	{
-		return currencyCode != null && _eurCurrencies.Contains(currencyCode.ToLower());
-	}
-
-	public static bool IsValidCurrencyCode(string currencyCode)
-	{
-		return currencyCode != null && _moneySymbols.ContainsKey(currencyCode.ToLower());
 	}
 
 	private static int GetTextCode(int code, string column)
