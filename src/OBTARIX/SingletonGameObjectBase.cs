@@ -4,7 +4,7 @@ namespace OBTARIX
 {
 	/// <summary>
 	/// Singleton that lives on its own GameObject. The first read of Instance creates a GameObject
-	/// named after T with a T component; the object survives level loads until ReleaseInstance.
+	/// named after T with a T component; that object survives level loads until ReleaseInstance.
 	/// Subclasses hook in through _Awake, _Start and Release instead of Awake and Start.
 	/// </summary>
 	public class SingletonGameObjectBase<T> : MonoBehaviour, ISingletonBase where T : Component, ISingletonBase
@@ -18,6 +18,7 @@ namespace OBTARIX
 				if (_instance == null)
 				{
 					GameObject go = new GameObject(typeof(T).Name);
+					DontDestroyOnLoad(go);
 					// Awake runs inside AddComponent and already registers the component.
 					T component = go.AddComponent<T>();
 					if (_instance == null)
@@ -57,12 +58,10 @@ namespace OBTARIX
 
 		protected void Awake()
 		{
-			// An instance placed in a level registers itself unless one already exists.
+			// An instance placed in a level registers itself unless one already exists; it lives
+			// as long as its level.
 			if (_instance == null)
-			{
 				_instance = this as T;
-				DontDestroyOnLoad(gameObject);
-			}
 
 			_Awake();
 		}
