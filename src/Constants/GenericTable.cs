@@ -4,39 +4,46 @@ using UnityEngine;
 namespace Constants
 {
 	/// <summary>
-	/// Reads one column of a data-table row, the column named by a member of the column enum T
-	/// (QuestColum, SkillColum, ...): GetTable&lt;int&gt;(code, SkillColum.need_cha_level).
-	/// A missing row or column gives the default of the asked type.
+	/// Typed access to data table rows whose columns are named by an enum (SkillColum, QuestColum):
+	/// the enum member's name is the column name. Usable through its statics or an instance.
 	/// </summary>
-	public class GenericTable<T> where T : struct
+	public class GenericTable<TColumn> where TColumn : struct
 	{
-		public static V GetTable<V>(int code, T column)
+		public T GetValue<T>(int code, TColumn column)
 		{
-			object value = OBTARIX.DataTable.Instance.GetData(code, column.ToString());
-			if (value == null || value is DBNull)
-				return default(V);
-
-			if (value is V)
-				return (V)value;
-
-			return (V)Convert.ChangeType(value, typeof(V), System.Globalization.CultureInfo.InvariantCulture);
+			return GetTable<T>(code, column);
 		}
 
 		/// <summary>
-		/// Whether the tables hold the code; logs the message when they do not.
+		/// The column's value converted to T; default(T) when the row or column is missing.
 		/// </summary>
-		public static bool HasCode(int code, string notFoundMessage)
+		public static T GetTable<T>(int code, TColumn column)
+		{
+			string columnName = column.ToString();
+
+			if (OBTARIX.DataTable.Instance.HasData(code, columnName) == false)
+				return default(T);
+
+			object value = OBTARIX.DataTable.Instance.GetData(code, columnName);
+			if (value == null || value is DBNull)
+				return default(T);
+
+			if (value is T)
+				return (T)value;
+
+			return (T)Convert.ChangeType(value, typeof(T));
+		}
+
+		/// <summary>
+		/// Whether the table has the code; when it does not, errorLog is logged.
+		/// </summary>
+		public static bool HasCode(int code, string errorLog)
 		{
 			if (OBTARIX.DataTable.Instance.HasCode(code))
 				return true;
 
-			Debug.LogError(notFoundMessage);
+			Debug.LogError(errorLog);
 			return false;
-		}
-
-		public V GetValue<V>(int code, T column)
-		{
-			return GetTable<V>(code, column);
 		}
 	}
 }
