@@ -14,7 +14,7 @@ public class ObdeniaBeholder : ObdeniaMonsterRootBase
     {
         // Networked instances look up the boss effect table, others the normal one; a key of 0
         // means "not found here" and falls through to the base lookup.
-        int key = BeholderEffect.GetEffectPathKey(effectName, GameUtil.IsMarked((int)_ExistType, (int)ClientCommon.Constants.ActorExistType.Networked));
+        int key = BeholderEffect.GetEffectPathKey(effectName, GameUtil.IsMarked((int)_ExistType, (int)Constants.ExistType.Networked));
         if (0 < key)
             return key;
 

@@ -311,7 +311,7 @@ public class UIAchieve : UIContainerBase
 
 			// Tab i maps to category AchieveNormal + i, so the tab order must follow the category
 			// enum order.
-			int tabIndex = i + (int)GameDataEnum.AchieveCategoryType.AchieveNormal;
+			int tabIndex = i + (int)AchieveCategoryType.AchieveNormal;
 			AchieveCategoryType areaType = (AchieveCategoryType)tabIndex;
 			_uiTab[i]._achievementInfoList = SingletonGameObjectBase<AchievementManager>.Instance.GetAchieveList(areaType);
 			// This total is the denominator for the overall progress shown in SetAchieveState.
@@ -329,7 +329,7 @@ public class UIAchieve : UIContainerBase
 
 		for (int i = 0; i < _tabCount; i++)
 		{
-			tabIndex = i + (int)GameDataEnum.AchieveCategoryType.AchieveNormal;
+			tabIndex = i + (int)AchieveCategoryType.AchieveNormal;
 			AchieveCategoryType areaType = (AchieveCategoryType)tabIndex;
 			List<AchievementInfo> aList = SingletonGameObjectBase<AchievementManager>.Instance.GetAchieveList(areaType);
 
@@ -358,7 +358,7 @@ public class UIAchieve : UIContainerBase
 		for (int i = 0; i < _tabCount; i++)
 		{
 			isReady = false;
-			int tabIndex = i + (int)GameDataEnum.AchieveCategoryType.AchieveNormal;
+			int tabIndex = i + (int)AchieveCategoryType.AchieveNormal;
 			AchieveCategoryType areaType = (AchieveCategoryType)tabIndex;
 			List<AchievementInfo> aList = SingletonGameObjectBase<AchievementManager>.Instance.GetAchieveList(areaType);
 

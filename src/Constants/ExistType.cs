@@ -18,5 +18,6 @@ namespace Constants
 		IsExistByMonsterTime = 0x100000,
 		Challenger = 0x200000,
 		VolcanoQueen = 0x400000,
+		Networked = 0x800000,
 	}
 }
