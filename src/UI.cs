@@ -1,0 +1,11 @@
+/// <summary>
+/// Resource path keys of the containers shown over characters: speech balloons, the square's
+/// player and guild names, the square's user menu.
+/// </summary>
+public static class UI
+{
+	public const uint eBalloon = 351970;
+	public const uint eSquarePlayerName = 351971;
+	public const uint eSquarePlayerGuildName = 351972;
+	public const uint eSquareSelectUserMenu = 351973;
+}
