@@ -18,7 +18,7 @@ public class DotDamageBuff : Buff
 	
 	protected void ChangeDamage()
 	{
-		if ( _buffEvent._BuffEventType == EventType.DamageEvent )
+		if ( _buffEvent._BuffEventType == BuffEventType.Damage )
 		{
 			_dotDamage = new DamageEvent();
 			_dotDamage.SetData( _buffEvent );

@@ -1691,7 +1691,7 @@ public class PVPNetManager : RealtimeGroupWorldNetManager<PVPNetManager>
 
         target.BeatenEffect(netevt, critical);
 
-        if (Constants.AbnormalState.None == target._CurrentAbnormal && Constants.DotType.None == target._CurrentDotDamage)
+        if (Constants.AbnormalType.None == target._CurrentAbnormal && Constants.DotDamagelType.None == target._CurrentDotDamage)
         {
             BuffEvent buffEvent = owner.GetAbnormalPassive(critical);
             if (null != buffEvent)

@@ -1,14 +1,13 @@
 namespace Constants
 {
 	/// <summary>
-	/// Skill slots of an actor; the number is the slot index.
+	/// Skill numbers of an actor's skill slots, as GetSkillAnimationName(int) takes them.
 	/// </summary>
-	public enum ActorSkillSlot
+	public static class ActorSkillSlot
 	{
-		Skill0,
-		Skill1,
-		Skill2,
-		Skill3,
-		Skill4,
+		public const int Skill1 = 1;
+		public const int Skill2 = 2;
+		public const int Skill3 = 3;
+		public const int Skill4 = 4;
 	}
 }

@@ -1,13 +1,11 @@
 namespace Constants
 {
 	/// <summary>
-	/// Phases of a buff's event passed through the buff classes (aliased as EventType there).
+	/// Named by the buff classes' `using EventType = Constants.EventType;` lines. The buffs compare
+	/// their event's kind with BuffEventType.
 	/// </summary>
 	public enum EventType
 	{
 		None,
-		Start,
-		Update,
-		End,
 	}
 }
