@@ -1498,7 +1498,7 @@ public class Actor : ObjectBase
 		if( buffEvt == null )
 			return;
 
-		if( !GameUtil.IsMarked( ( int )this._ExistType, (int)( ObjectBaseExistType.Trap ) ) )
+		if( !GameUtil.IsMarked( ( int )this._ExistType, (int)( Constants.ActorExistType.Trap ) ) )
 		{
 			ObjectBase sender = buffEvt.GetRealOwner();
 			if( sender != null && sender != this && sender.IsPlayer() )
@@ -3205,7 +3205,7 @@ public class Actor : ObjectBase
 	{
 		// 프로젝타일이면 시전자 꼽기 
 		Constants.ObjectType objType = creatureObj._ObjectType & Constants.ObjectType.Projectile;
-		if( objType != Constants.ObjectType.None )
+		if( objType != Constants.ObjectType.Undefined )
 		{
 			Projectile proj = creatureObj as Projectile;
 			if( proj == null )
@@ -3217,7 +3217,7 @@ public class Actor : ObjectBase
 			{
 				objType = creatureObj._ObjectType & Constants.ObjectType.Actor;
 				// 	액터면 어그로 설정
-				if( objType == Constants.ObjectType.None )
+				if( objType == Constants.ObjectType.Undefined )
 					return -1;
 			}
 		}

@@ -13,7 +13,7 @@ public class BlackOrcJaveliner : MonsterRootBase
     {
         // Networked instances use the boss effect table; a result of 0 falls through to the base
         // lookup.
-        int key = BlackOrcJavelinerEffect.GetEffectPathKey(effectName, GameUtil.IsMarked((int)_ExistType, (int)Constants.ActorExistType.Networked));
+        int key = BlackOrcJavelinerEffect.GetEffectPathKey(effectName, GameUtil.IsMarked((int)_ExistType, (int)Constants.ExistType.Networked));
         if (0 < key)
             return key;
 

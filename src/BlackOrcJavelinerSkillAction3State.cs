@@ -61,7 +61,7 @@ public class BlackOrcJavelinerSkillAction3State : MonsterSkillStateBase
                             Pos = _owner.transform.position + _owner.transform.rotation * Quaternion.Euler(Vector3.up * 45.0f) * Vector3.forward * (_owner._Radius + 0.01f);
                             SpawnMinion(Pos);
 
-                            bool isBoss = GameUtil.IsMarked((int)_owner._ExistType, (int)Constants.ActorExistType.BossNetworked);
+                            bool isBoss = GameUtil.IsMarked((int)_owner._ExistType, (int)Constants.ExistType.BossNetworked);
                             if (isBoss)
                             {
                                 // The boss adds a second pair at the same angles, at radius minus

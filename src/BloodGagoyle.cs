@@ -69,7 +69,7 @@ public class BloodGagoyle : MonsterRootBase
         }
 
         // The shadow size is 2.5, larger than the shaman's 1.8.
-        _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 2.5f, 0f, (int)Constants.ActorExistType.ShadowObject);
+        _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 2.5f, 0f, Constants.ShadowType.Default);
 
         _AnimationController = _PartsController._MeshObject.GetComponent<AnimationControllerBase>();
         if (null == _AnimationController)

@@ -198,7 +198,7 @@ public class DalyShopProtocol : ProtocolBase
 			
 			RuneConstant.RuneRank rune_rank = rune.GetTableInfo().GetRankType();
 			// Only rank 5 and above count toward the rune acquisition achievement, one per rune.
-			if (rune_rank >= RuneConstant.RuneRank.RuneRank_5)
+			if (rune_rank >= RuneConstant.RuneRank.S)
 			{
 				SingletonGameObjectBase<AchievementManager>.Instance.UpdateAchieveInfo(AchieveCheckType.Achieve_Acquirement_Rune, 1, false);
 			}

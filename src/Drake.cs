@@ -18,7 +18,7 @@ public class Drake : MonsterRootBase
 	/// </summary>
 	public override int GetEffectPathKey(string effectName)
 	{
-		int key = DrakeEffect.GetEffectPathKey(effectName, GameUtil.IsMarked((int)_ExistType, (int)ActorExistType.DrakeHalloween));
+		int key = DrakeEffect.GetEffectPathKey(effectName, GameUtil.IsMarked((int)_ExistType, (int)Constants.ExistType.DrakeHalloween));
 		if (0 < key)
 			return key;
 		return base.GetEffectPathKey(effectName);

@@ -205,7 +205,7 @@ public class EquipComposeController
 
             Constants.ItemScriptType itemScriptType = itemBaseList[i]._ItemTableInfo.ScriptType;
 
-            if (itemScriptType != Constants.ItemScriptType.EquipItem)
+            if (itemScriptType != Constants.ItemScriptType.EquipmentItem)
             {
                 continue;
             }

@@ -5,7 +5,7 @@ public class GreatSeedShooter : MonsterRootBase {
 	public override int GetEffectPathKey(string effectName) {
 		// The boss table is chosen by the RaidBoss flag, not the Boss flag used for projectile
 		// shadow size.
-		int retVal = GreatSeedShooterEffect.GetEffectPathKey(effectName, GameUtil.IsMarked((int)_ExistType, (int)Constants.ActorExistType.RaidBoss));
+		int retVal = GreatSeedShooterEffect.GetEffectPathKey(effectName, GameUtil.IsMarked((int)_ExistType, (int)Constants.ExistType.RaidBoss));
 
 		// Names missing from both tables fall back to the base class lookup.
 		if (0 < retVal) {

@@ -87,7 +87,7 @@ public class GreatSeedShooterSkillAction4State : MonsterSkillStateBase {
                         _shootingPos = shootingPos.position;
 
                         int halfCount = _count >> 1;
-                        bool bChallenger = GameUtil.IsMarked((int)_owner._ExistType, (int)GameDefine.ExistType.Challenger);
+                        bool bChallenger = GameUtil.IsMarked((int)_owner._ExistType, (int)Constants.ExistType.Challenger);
 
                         for( int i=-halfCount;i<=halfCount;++i ) {
                             StateMachine<Constants.ObjectState, object> projState = new StateMachine<Constants.ObjectState, object>();

@@ -19,7 +19,7 @@ public class Imp : MonsterRootBase
     public override int GetEffectPathKey(string effectName)
     {
         int result = ImpEffect.GetEffectPathKey(effectName, GameUtil.IsMarked((int)_ExistType, (int)(Constants.ActorExistType.Boss | Constants.ActorExistType.Elite)));
-        if ((int)Constants.ObjectType.UnknownObject < result)
+        if ((int)Constants.ObjectType.Undefined < result)
             return result;
 
         return (base.GetEffectPathKey(effectName));

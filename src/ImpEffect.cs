@@ -70,7 +70,7 @@ public class ImpEffect
     {
         SetEffects(boss);
         if (boss == true)
-            return _effectPathKeysBoss.ContainsKey(effectName) ? _effectPathKeysBoss[effectName] : (int)Constants.ObjectType.UnknownObject;
-        return _effectPathKeys.ContainsKey(effectName) ? _effectPathKeys[effectName] : (int)Constants.ObjectType.UnknownObject;
+            return _effectPathKeysBoss.ContainsKey(effectName) ? _effectPathKeysBoss[effectName] : (int)Constants.ObjectType.Undefined;
+        return _effectPathKeys.ContainsKey(effectName) ? _effectPathKeys[effectName] : (int)Constants.ObjectType.Undefined;
     }
 }

@@ -282,7 +282,7 @@ public class ModeInfinityManager : SingletonGameObjectBase<ModeInfinityManager>
 		{
 			// Only AI actors or minions are cleared. Other actors, such as the hero, are left
 			// alone.
-			if (GameUtil.IsMarked((int)actors[i]._ExistType, (int)ActorExistType.Actor) == false)
+			if (GameUtil.IsMarked((int)actors[i]._ExistType, (int)Constants.ExistType.Actor) == false)
 				continue;
 			if (GameUtil.IsMarked((int)actors[i]._ExistType, (int)ActorExistType.AI) == false && actors[i]._IsMinion == false)
 				continue;

@@ -70,7 +70,7 @@ public class ObdeniaBeholder : ObdeniaMonsterRootBase
 
         // The boss-networked flag picks a larger shadow and the boss animation folder; both
         // branches share the "beholder_" clip prefix.
-        bool isBoss = GameUtil.IsMarked((int)_ExistType, (int)Constants.ActorExistType.BossNetworked);
+        bool isBoss = GameUtil.IsMarked((int)_ExistType, (int)Constants.ExistType.BossNetworked);
         if (!isBoss)
         {
             _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 1.0f, 0f, 4001);

@@ -65,7 +65,7 @@ public class ObdeniaBlackOrcShaman : ObdeniaMonsterRootBase
             return;
         }
 
-        _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 1.8f, 0f, (int)Constants.ActorExistType.ShadowObject);
+        _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 1.8f, 0f, Constants.ShadowType.Default);
 
         _AnimationController = _PartsController._MeshObject.GetComponent<AnimationControllerBase>();
         // An existing controller on the mesh is reused, and one is added only if none is present.

@@ -23,7 +23,7 @@ public class ObdeniaHobGoblin_Swordman : ObdeniaMonsterRootBase
     public override int GetEffectPathKey(string effectName)
     {
         int result = HobGoblin_SwordmanEffect.GetEffectPathKey(effectName, GameUtil.IsMarked((int)_ExistType, (int)(Constants.ActorExistType.Boss | Constants.ActorExistType.Elite)));
-        if ((int)Constants.ObjectType.UnknownObject < result)
+        if ((int)Constants.ObjectType.Undefined < result)
             return result;
 
         return (base.GetEffectPathKey(effectName));

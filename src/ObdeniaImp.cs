@@ -13,7 +13,7 @@ public class ObdeniaImp : ObdeniaMonsterRootBase
     {
         // Imp-specific keys win; zero or less falls back to the base lookup. The result depends on
         // the CorpEvent flag.
-        int effectPathKey = ImpEffect.GetEffectPathKey(effectName, GameUtil.IsMarked((int)_ExistType, (int)(Constants.ActorExistType.CorpEvent)));
+        int effectPathKey = ImpEffect.GetEffectPathKey(effectName, GameUtil.IsMarked((int)_ExistType, (int)(Constants.ExistType.CorpEvent)));
         if (0 < effectPathKey)
             return effectPathKey;
 

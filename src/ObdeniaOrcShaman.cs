@@ -13,7 +13,7 @@ public class ObdeniaOrcShaman : ObdeniaMonsterRootBase
 	{
 		// The AlliedBonus flag selects the boss effect table; names missing from it give 0 and
 		// fall through to the base lookup.
-		int key = OrcShamanEffect.GetEffectPathKey(effectName, GameUtil.IsMarked((int)_ExistType, (int)Constants.ActorExistType.AlliedBonus));
+		int key = OrcShamanEffect.GetEffectPathKey(effectName, GameUtil.IsMarked((int)_ExistType, (int)Constants.ExistType.AlliedBonus));
 		if (0 < key)
 		{
 			return key;

@@ -15,7 +15,7 @@ public class ObjectBase : MonoBehaviour
 	public object[] _AbsoluteArgs;
 	public Constants.ObjectState _CurrentStateKey = Constants.ObjectState.None;
 	public Constants.ObjectState _AbsoluteStatKey = Constants.ObjectState.None;
-	public Constants.ObjectType _ObjectType = Constants.ObjectType.None;
+	public Constants.ObjectType _ObjectType = Constants.ObjectType.Undefined;
 	////////////////////////////////////
 
 	// 위의 값은 이 기본값을 항상 참조.

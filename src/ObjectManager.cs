@@ -933,7 +933,7 @@ public class ObjectManager : SingletonGameObjectBase<ObjectManager>
 				continue;
 
 			ObjectType currObjType = obj._ObjectType & objType;
-			if(currObjType == ObjectType.None)
+			if(currObjType == ObjectType.Undefined)
 				continue;
 			
 			bool isIn = GameUtil.IsInthePlaneStart(obj.transform.position, point, fowardDir, findLength, radius, obj._Radius, findingHeight);
@@ -1059,7 +1059,7 @@ public class ObjectManager : SingletonGameObjectBase<ObjectManager>
 				continue;
 			
 			ObjectType currObjType = obj._ObjectType & findingObjectType;
-			if(currObjType == ObjectType.None)
+			if(currObjType == ObjectType.Undefined)
 				continue;
 			
 			bool isIn = GameUtil.IsInthePlaneStart(obj.transform.position, point, fowardDir, findLength, radius, obj._Radius, findingHeight);

@@ -11,7 +11,7 @@ public class OrcShaman : MonsterRootBase
 	public override int GetEffectPathKey(string effectName)
 	{
 		// The AlliedBonus flag selects the boss table; a key of 0 defers to the base lookup.
-		int key = OrcShamanEffect.GetEffectPathKey(effectName, GameUtil.IsMarked((int)_ExistType, (int)Constants.ActorExistType.AlliedBonus));
+		int key = OrcShamanEffect.GetEffectPathKey(effectName, GameUtil.IsMarked((int)_ExistType, (int)Constants.ExistType.AlliedBonus));
 		if (0 < key)
 		{
 			return key;

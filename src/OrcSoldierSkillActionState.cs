@@ -30,7 +30,7 @@ public class OrcSoldierSkillActionState :	MonsterSkillStateBase
 		base.StartSkillAnimation();
 
         // Super armor is switched on only for actors carrying the SuperArmor flag.
-        if (GameUtil.IsMarked((int)_owner._ExistType, (int)Constants.ActorExistType.SuperArmor) == true)
+        if (GameUtil.IsMarked((int)_owner._ExistType, (int)Constants.ExistType.SuperArmor) == true)
         {
             _owner.SetSuperArmor(true);
         }
@@ -78,7 +78,7 @@ public class OrcSoldierSkillActionState :	MonsterSkillStateBase
                     break;
                     case "melee_2":
 
-                        bool superArmor = GameUtil.IsMarked((int)_owner._ExistType, (int)Constants.ActorExistType.SuperArmor);
+                        bool superArmor = GameUtil.IsMarked((int)_owner._ExistType, (int)Constants.ExistType.SuperArmor);
         
                         // Super armor actors turn toward the target before the second swing;
                         // without a target the facing is left as it is.

@@ -175,7 +175,7 @@ public class P2PPuppetArcher : ArcherBase
                 {
                     isPlayerDamage = true;
                 }
-                else if ((damageEvt._Owner._ObjectType & Constants.ObjectType.Projectile) != Constants.ObjectType.None)
+                else if ((damageEvt._Owner._ObjectType & Constants.ObjectType.Projectile) != Constants.ObjectType.Undefined)
                 {
                     Projectile prj = damageEvt._Owner as Projectile;
                     if (prj != null)

@@ -81,7 +81,7 @@ public class UIAccountCheckList : UIContainerBase
 		}
 
 		// The background blocker is shown for every purpose except Normal.
-		if (SingletonGameObjectBase<LoginManager>.Instance._LoginPurpose == LoginConstants.SocialLoginPurpose.Normal)
+		if (SingletonGameObjectBase<LoginManager>.Instance._LoginPurpose == LoginConstants.SocialLoginPurpose.SignIn)
 		{
 			_bgBlock.gameObject.SetActive(false);
 		}

@@ -305,7 +305,7 @@ public class UIModeRound : UIContainerBase
 		sequence.Append(sequenceable);
 		this._hotweenList.Add(sequenceable);
 		
-		if (this._type == Constants.ModeUIType.ModeInfiniteDungeon)
+		if (this._type == Constants.ModeUIType.ModeInfinity)
 		{
 			PlayUISound(UIConstants.UISound.effect_start);
 		}

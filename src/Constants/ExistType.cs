@@ -1,8 +1,11 @@
 namespace Constants
 {
 	/// <summary>
-	/// More flags of an actor's _ExistType mask, above the bits ActorExistType uses (up to Npc,
-	/// 0x400); tested with GameUtil.IsMarked like those.
+	/// More flags of an actor's _ExistType mask (an ActorExistType), above the bits ActorExistType
+	/// names (up to Npc, 0x400); tested with GameUtil.IsMarked like those. The "boss" variants
+	/// (Networked, BossNetworked, AlliedBonus, RaidBoss, DrakeHalloween, CorpEvent) choose a
+	/// monster's second effect table. Actor marks every actor kind (all ActorExistType bits but
+	/// Trap).
 	/// </summary>
 	public enum ExistType
 	{
@@ -19,5 +22,14 @@ namespace Constants
 		Challenger = 0x200000,
 		VolcanoQueen = 0x400000,
 		Networked = 0x800000,
+		BossNetworked = 0x1000000,
+		AlliedBonus = 0x2000000,
+		DrakeHalloween = 0x4000000,
+		CorpEvent = 0x8000000,
+		SuperArmor = 0x10000000,
+
+		Actor = ActorExistType.Normal | ActorExistType.Elite | ActorExistType.MediumBoss | ActorExistType.Boss
+			| ActorExistType.AI | ActorExistType.Player | ActorExistType.Monster | ActorExistType.Puppet
+			| ActorExistType.Pet | ActorExistType.Npc,
 	}
 }
