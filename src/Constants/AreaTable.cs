@@ -8,20 +8,20 @@ namespace Constants
 	{
 		public const int NotFoundData = 0;
 
-		public const string StageCount = "stage_count";
-		public const string MissionRewardBoxCountFormat = "reward{0}_need_count";
-		public const string RewardItemCodeFormat = "reward{0}_item{1}_code";
-		public const string RewardItemCountFormat = "reward{0}_item{1}_count";
-		public const string ChapterIntroText = "chapter_intro_text_code";
-		public const string ChapterRewardGold = "chapter_reward_gold";
-		public const string ChapterRewardGem = "chapter_reward_gem";
-		public const string ChapterRewardHeroCoin = "chapter_reward_herocoin";
-		public const string ChapterRewardItemCodeFormat = "chapter_reward_item{0}_code";
-		public const string ChapterRewardItemCountFormat = "chapter_reward_item{0}_count";
-		public const string IconPathKey = "icon_img_key";
-		public const string IconLockPathKey = "icon_lock_img_key";
-		public const string CharacterLevelMin = "min_need_level";
-		public const string CharacterLevelMax = "max_need_level";
+		private const string StageCount = "stage_count";
+		private const string MissionRewardBoxCountFormat = "reward{0}_need_count";
+		private const string RewardItemCodeFormat = "reward{0}_item{1}_code";
+		private const string RewardItemCountFormat = "reward{0}_item{1}_count";
+		private const string ChapterIntroText = "chapter_intro_text_code";
+		private const string ChapterRewardGold = "chapter_reward_gold";
+		private const string ChapterRewardGem = "chapter_reward_gem";
+		private const string ChapterRewardHeroCoin = "chapter_reward_herocoin";
+		private const string ChapterRewardItemCodeFormat = "chapter_reward_item{0}_code";
+		private const string ChapterRewardItemCountFormat = "chapter_reward_item{0}_count";
+		private const string IconPathKey = "icon_img_key";
+		private const string IconLockPathKey = "icon_lock_img_key";
+		private const string CharacterLevelMin = "min_need_level";
+		private const string CharacterLevelMax = "max_need_level";
 
 		public static int GetStageCount(int areaCode)
 		{

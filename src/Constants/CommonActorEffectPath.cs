@@ -8,7 +8,7 @@ namespace Constants
 	/// </summary>
 	public static class CommonActorEffectPath
 	{
-		public const int FirstPathKey = 540000;
+		private const int FirstPathKey = 540000;
 
 		private static Dictionary<CommonActorEffectPrefab, int> _effectPaths;
 

@@ -6,9 +6,9 @@ namespace Constants
 	/// </summary>
 	public static class Constans
 	{
-		public const int CategoryDivisor = 10000000;
-		public const int Category2Divisor = 10000;
-		public const int Category2Count = 1000;
+		private const int CategoryDivisor = 10000000;
+		private const int Category2Divisor = 10000;
+		private const int Category2Count = 1000;
 
 		public static CodeTableCategory GetCategory(int code)
 		{

@@ -7,8 +7,8 @@ namespace Constants
 	/// </summary>
 	public class FontReplace
 	{
-		public const string DefaultColorTag = "[DECOLOR]";
-		public const string SizeTagStart = "[SIZE=";
+		private const string DefaultColorTag = "[DECOLOR]";
+		private const string SizeTagStart = "[SIZE=";
 
 		public string _NewText { get; private set; }
 		public int _fontSize { get; private set; }

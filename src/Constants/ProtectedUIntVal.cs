@@ -19,10 +19,5 @@ namespace Constants
 			get { return _masked ^ _key; }
 			set { _masked = value ^ _key; }
 		}
-
-		public override string ToString()
-		{
-			return _Value.ToString();
-		}
 	}
 }

@@ -19,10 +19,5 @@ namespace Constants
 			get { return System.BitConverter.ToSingle(System.BitConverter.GetBytes(_masked ^ _key), 0); }
 			set { _masked = System.BitConverter.ToInt32(System.BitConverter.GetBytes(value), 0) ^ _key; }
 		}
-
-		public override string ToString()
-		{
-			return _Value.ToString();
-		}
 	}
 }

@@ -8,9 +8,9 @@ namespace Constants
 	/// </summary>
 	public static class StageDropInfo
 	{
-		public const string DropItemCodeFormat = "drop_item{0}_code";
-		public const string NeedClassCode = "need_cha_class_code";
-		public const int AnyClass = 0;
+		private const string DropItemCodeFormat = "drop_item{0}_code";
+		private const string NeedClassCode = "need_cha_class_code";
+		private const int AnyClass = 0;
 
 		public static List<StageDropItemData> GetDropListAll(int classCode, int stageCode)
 		{

@@ -29,7 +29,7 @@ namespace Constants
 			Fail,
 		}
 
-		public const int FullHpPercent = 100;
+		private const int FullHpPercent = 100;
 
 		public int _stageCode { get; private set; }
 		public bool _IsParagon { get; private set; }
@@ -39,7 +39,7 @@ namespace Constants
 		public StartRemoteType _StartRemoteType { get; private set; }
 		public SubMissionState _SubMissionClear;
 
-		public float _PlayTime { get; private set; }
+		private float _PlayTime;
 		public float _ClearTime { get; private set; }
 		public bool _IsStageClear { get; private set; }
 
@@ -47,17 +47,15 @@ namespace Constants
 		public int _TotalGold { get; private set; }
 		public Dictionary<int, int> _AttackDamage = new Dictionary<int, int>();
 		public List<int> _killMonsterList = new List<int>();
-		public List<int> _killBossMonsterList = new List<int>();
-		public List<int> _destroyPropList = new List<int>();
 
-		public int _BossMonHp { get; private set; }
+		private int _BossMonHp;
 		public int _MonsterKillCount { get; private set; }
-		public int _BossMonKillCount { get; private set; }
+		private int _BossMonKillCount;
 		public int _PropDestroyCount { get; private set; }
 		public int _MaximumCombo { get; private set; }
 		public int _EscortNpcHpPer;
 		public int _DefenseObjectHpPer { get; private set; }
-		public bool _IsDefenseObjectHit { get; private set; }
+		private bool _IsDefenseObjectHit;
 
 		public int _UseHpPotionCount;
 		public int _UseMpPotionCount;
@@ -65,10 +63,10 @@ namespace Constants
 		public int _useSkillCount;
 		public int _useRollingCount;
 		public int _useFeverCount;
-		public int _useRageCount;
+		private int _useRageCount;
 		public int _usePetSkillCount;
 		public int _useBuffCount;
-		public int _useAutoBattleCount;
+		private int _useAutoBattleCount;
 		public int _ConditionChangeCount;
 		public int _MonsterHitCount;
 		public int _TrapHitCount;
@@ -90,8 +88,6 @@ namespace Constants
 			_TotalGold = 0;
 			_AttackDamage.Clear();
 			_killMonsterList.Clear();
-			_killBossMonsterList.Clear();
-			_destroyPropList.Clear();
 			_BossMonHp = 0;
 			_MonsterKillCount = 0;
 			_BossMonKillCount = 0;
@@ -206,13 +202,11 @@ namespace Constants
 
 		public void UpdateBossMonKillCount(int objectCode)
 		{
-			_killBossMonsterList.Add(objectCode);
 			_BossMonKillCount++;
 		}
 
 		public void UpdatePropDestroyCount(int objectCode)
 		{
-			_destroyPropList.Add(objectCode);
 			_PropDestroyCount++;
 		}
 

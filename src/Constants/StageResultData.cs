@@ -8,7 +8,7 @@ namespace Constants
 	/// </summary>
 	public class StageResultData
 	{
-		public const int ListCount = 2;
+		private const int ListCount = 2;
 
 		public List<ItemBase>[] _ItemList = new List<ItemBase>[ListCount];
 

@@ -6,18 +6,18 @@ namespace Constants
 	/// </summary>
 	public static class StageTable
 	{
-		public const string AreaCode = "area_code";
-		public const string NextStageCode1 = "next_stage1_code";
-		public const string NextStageCode2 = "next_stage2_code";
-		public const string NeedCharacterLevel = "need_cha_level";
-		public const string DescriptionCode = "description_code";
-		public const string SkipAble = "skip_able";
-		public const string PartyAble = "party_able";
-		public const string RecommendHs = "recommend_hs";
-		public const string RecommendCharacterLevel = "recommend_cha_level";
-		public const string StageReplayRewardCode = "stage_replay_reward_code";
-		public const string StageMissionCodeFormat = "stage_mission{0}_code";
-		public const string StageMissionValueFormat = "stage_mission{0}_value";
+		private const string AreaCode = "area_code";
+		private const string NextStageCode1 = "next_stage1_code";
+		private const string NextStageCode2 = "next_stage2_code";
+		private const string NeedCharacterLevel = "need_cha_level";
+		private const string DescriptionCode = "description_code";
+		private const string SkipAble = "skip_able";
+		private const string PartyAble = "party_able";
+		private const string RecommendHs = "recommend_hs";
+		private const string RecommendCharacterLevel = "recommend_cha_level";
+		private const string StageReplayRewardCode = "stage_replay_reward_code";
+		private const string StageMissionCodeFormat = "stage_mission{0}_code";
+		private const string StageMissionValueFormat = "stage_mission{0}_value";
 		public const string NeedStamina = "need_stamina";
 		public const string NeedEnterStamina = "need_enter_stamina";
 		public const string StageBuff1Code = "stage_buff1_code";
@@ -25,8 +25,8 @@ namespace Constants
 		public const string StageBuff2Code = "stage_buff2_code";
 		public const string StageBuff2PriceGem = "stage_buff2_price_gem";
 
-		public const int HardModeDigit = 1;
-		public const int ModeDigitCount = 10;
+		private const int HardModeDigit = 1;
+		private const int ModeDigitCount = 10;
 
 		public static int GetAreaCode(int stageCode)
 		{

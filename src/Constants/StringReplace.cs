@@ -8,7 +8,7 @@ namespace Constants
 	/// </summary>
 	public class StringReplace
 	{
-		public const string Placeholder = "[NAME]";
+		private const string Placeholder = "[NAME]";
 
 		public string _NewText { get; private set; }
 

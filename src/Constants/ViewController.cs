@@ -8,7 +8,7 @@ namespace Constants
 	/// </summary>
 	public class ViewController
 	{
-		public const float RotateDegreesPerPixel = 0.2f;
+		private const float RotateDegreesPerPixel = 0.2f;
 
 		private CameraControllerBase _owner;
 		private bool _isDragging;

@@ -10,8 +10,8 @@ namespace StringConstants
 	/// </summary>
 	public static class StringConst
 	{
-		public const int SubTitleIndex = 1;
-		public const int MentIndex = 0;
+		private const int SubTitleIndex = 1;
+		private const int MentIndex = 0;
 
 		public static class SystemPopup
 		{
