@@ -14,6 +14,7 @@ namespace Constants.DirectionAction { }
 namespace Constants.Game { }
 namespace Constants.Protocol { }
 namespace Constants.TableData { }
+namespace ConstantsID { }
 namespace ConstVariable { }
 namespace Cs { }
 namespace Data { }
