@@ -40,9 +40,9 @@ public class MagicCircleNumberStartState : MonsterMagicCircleStateBase
     /// </summary>
     public override void Enter()
     {
-        _AniTime = _magicCircle._AnimationController.Play(_magicCircle.GetAnimationKey((int)MobMagicCircleActionType.START), WrapMode.Once);
+        _AniTime = _magicCircle._AnimationController.Play(_magicCircle.GetAnimationKey((int)eMagicCircleEffectType.START), WrapMode.Once);
 
-        _magicCircle.CreateParticle((int)MobMagicCircleActionType.START, _owner.transform);
+        _magicCircle.CreateParticle((int)eMagicCircleEffectType.START, _owner.transform);
     }
 
     public override void Update()
@@ -62,9 +62,9 @@ public class MagicCircleNumberStartState : MonsterMagicCircleStateBase
     /// </summary>
     public override void Leave()
     {
-        _magicCircle._AnimationController.Play(_magicCircle.GetAnimationKey((int)MobMagicCircleActionType.IDLE), WrapMode.Loop);
+        _magicCircle._AnimationController.Play(_magicCircle.GetAnimationKey((int)eMagicCircleEffectType.IDLE), WrapMode.Loop);
 
-        _magicCircle.CreateParticle((int)MobMagicCircleActionType.IDLE, _owner.transform);
+        _magicCircle.CreateParticle((int)eMagicCircleEffectType.IDLE, _owner.transform);
     }
 }
 
@@ -167,7 +167,7 @@ public class MagicCircleNumberOpenState : MonsterMagicCircleStateBase
 
     private void CreateEffect(Transform pos)
     {
-        _magicCircle.CreateParticle((int)MobMagicCircleActionType.SUMMON, pos);
+        _magicCircle.CreateParticle((int)eMagicCircleEffectType.SPWAN, pos);
     }
 
     public override void Update()
@@ -283,7 +283,7 @@ public class MagicCircleNumberDestroyState : MonsterMagicCircleStateBase
         // Uses the animation slot at index 2 directly; its clip length sets the countdown to
         // removal.
         _AniTime = _magicCircle._AnimationController.Play(_magicCircle.GetAnimationKey(2), WrapMode.Once);
-        _magicCircle.CreateParticle((int)MobMagicCircleActionType.DESTROY, _owner.transform);
+        _magicCircle.CreateParticle((int)eMagicCircleEffectType.DESTROY, _owner.transform);
 
         PlayObjectSound(454202);
 

@@ -2746,12 +2746,12 @@ public class Player : Actor
             }
 
             // 엘리트 몬스터일 경우
-            if (GameUtil.IsMarked((int)actor._ExistType, (int)ActorExistenceType.Monster))
+            if (GameUtil.IsMarked((int)actor._ExistType, (int)Constants.ActorExistType.Monster))
             {
                 // The elite condition applies only when the Monster flag is set together with Boss
                 // or AIBoss.
-                if (GameUtil.IsMarked((int)actor._ExistType, (int)ActorExistenceType.Boss) ||
-                    GameUtil.IsMarked((int)actor._ExistType, (int)ActorExistenceType.AIBoss))
+                if (GameUtil.IsMarked((int)actor._ExistType, (int)Constants.ActorExistType.Boss) ||
+                    GameUtil.IsMarked((int)actor._ExistType, (int)Constants.ExistType.AIBoss))
                 {
                     SetPassiveData(damageEvt, Passive.ConditionType.EnemyEliteMonster);
                 }
@@ -2849,10 +2849,10 @@ public class Player : Actor
             }
 
             // 엘리트 몬스터일 경우
-            if (GameUtil.IsMarked((int)actor._ExistType, (int)ActorExistenceType.Monster))
+            if (GameUtil.IsMarked((int)actor._ExistType, (int)Constants.ActorExistType.Monster))
             {
-                if (GameUtil.IsMarked((int)actor._ExistType, (int)ActorExistenceType.Boss) ||
-                    GameUtil.IsMarked((int)actor._ExistType, (int)ActorExistenceType.AIBoss))
+                if (GameUtil.IsMarked((int)actor._ExistType, (int)Constants.ActorExistType.Boss) ||
+                    GameUtil.IsMarked((int)actor._ExistType, (int)Constants.ExistType.AIBoss))
                 {
                     conditionType = Passive.ConditionType.EnemyEliteMonster;
                 }
@@ -3011,7 +3011,7 @@ public class Player : Actor
                                 // In PvP fields only other local players count as targets.
                                 // Everywhere else only monsters count. Dead or null entries are
                                 // skipped.
-                                if (actor._UniqueCode != _UniqueCode && GameUtil.IsMarked((int)actor._ExistType, (int)ActorExistenceType.LocalPlayer))
+                                if (actor._UniqueCode != _UniqueCode && GameUtil.IsMarked((int)actor._ExistType, (int)Constants.ActorExistType.Player))
                                 {
                                     total.Add(objList[i]);
                                 }
@@ -3019,7 +3019,7 @@ public class Player : Actor
                             break;
                         default:
                             {
-                                if (GameUtil.IsMarked((int)actor._ExistType, (int)ActorExistenceType.Monster))
+                                if (GameUtil.IsMarked((int)actor._ExistType, (int)Constants.ActorExistType.Monster))
                                 {
                                     total.Add(objList[i]);
                                 }

@@ -39,9 +39,9 @@ public class StonegolemDieState : MonsterDieState
             Transform l_finger = GameUtil.FindTransformByName(_owner.transform, "Bip001 L Finger03");
             Transform r_finger = GameUtil.FindTransformByName(_owner.transform, "Bip001 R Finger03");
 
-            _link_NeckEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_owner.GetEffectPathKey("die_link"), EffectDeleteType.AutoDelete, neck);
-            _link_L_FingerEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_owner.GetEffectPathKey("die_link_l"), EffectDeleteType.AutoDelete, l_finger);
-            _link_R_FingerEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_owner.GetEffectPathKey("die_link_r"), EffectDeleteType.AutoDelete, r_finger);
+            _link_NeckEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_owner.GetEffectPathKey("die_link"), Constants.AssetCacheType.AssetBundleCacheAutoDelete, neck);
+            _link_L_FingerEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_owner.GetEffectPathKey("die_link_l"), Constants.AssetCacheType.AssetBundleCacheAutoDelete, l_finger);
+            _link_R_FingerEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_owner.GetEffectPathKey("die_link_r"), Constants.AssetCacheType.AssetBundleCacheAutoDelete, r_finger);
         }
         else
         {

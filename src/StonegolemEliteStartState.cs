@@ -66,15 +66,15 @@ public class StonegolemEliteStartState : BaseMonsterState
         // wake-up.
         if (_owner._IsAbleCombat || _owner._DirectionTrigger)
         {
-            _startEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_owner.GetEffectPathKey("start"), EffectDeleteType.AutoDelete, _owner.transform);
+            _startEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_owner.GetEffectPathKey("start"), Constants.AssetCacheType.AssetBundleCacheAutoDelete, _owner.transform);
 
             // 손에 붙을 이펙트
             Transform L_Hand = GameUtil.FindTransformByName(_owner.transform, "Bip001 L lowerarm");
             // The link effects are parented to the forearm bones so they follow the arms during
             // the animation.
             Transform R_Hand = GameUtil.FindTransformByName(_owner.transform, "Bip001 R lowerarm");
-            _startLink_L_Effect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_owner.GetEffectPathKey("start_link_l"), EffectDeleteType.AutoDelete, L_Hand);
-            _startLink_R_Effect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_owner.GetEffectPathKey("start_link_r"), EffectDeleteType.AutoDelete, R_Hand);
+            _startLink_L_Effect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_owner.GetEffectPathKey("start_link_l"), Constants.AssetCacheType.AssetBundleCacheAutoDelete, L_Hand);
+            _startLink_R_Effect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_owner.GetEffectPathKey("start_link_r"), Constants.AssetCacheType.AssetBundleCacheAutoDelete, R_Hand);
 
             _owner._AnimationController.Play(ActorCommonAniName.start_001.FastToString(), WrapMode.Once, false);
             _state = State.Play;

@@ -79,7 +79,7 @@ public class StonegolemSkillAction2State : MonsterSkillStateBase
         _owner._MoveController.Stop();
         _owner._NavAgentController.Stop(false);
 
-        _startEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_owner.GetEffectPathKey("attack_02_start"), EffectDeleteType.AutoDelete, _owner.transform);
+        _startEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_owner.GetEffectPathKey("attack_02_start"), Constants.AssetCacheType.AssetBundleCacheAutoDelete, _owner.transform);
         // 위치와 회전값을 때어낸다.
         _startEffect.transform.parent = SingletonGameObjectBase<EffectManager>.Instance.gameObject.transform;
 
@@ -133,7 +133,7 @@ public class StonegolemSkillAction2State : MonsterSkillStateBase
             // started.
             _startPos = _owner.transform.position;
 
-            _loopEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_owner.GetEffectPathKey("attack_02_loop"), EffectDeleteType.AutoDelete, _owner.transform);
+            _loopEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_owner.GetEffectPathKey("attack_02_loop"), Constants.AssetCacheType.AssetBundleCacheAutoDelete, _owner.transform);
             _owner._AnimationController.Play(GetSkillAnimationName() + "_loop", WrapMode.Loop);
         }
     }
@@ -183,7 +183,7 @@ public class StonegolemSkillAction2State : MonsterSkillStateBase
         _state = State.End;
 
         DeleteLoopEffect();
-        _endEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_owner.GetEffectPathKey("attack_02_end"), EffectDeleteType.AutoDelete, _owner.transform);
+        _endEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_owner.GetEffectPathKey("attack_02_end"), Constants.AssetCacheType.AssetBundleCacheAutoDelete, _owner.transform);
         _owner._AnimationController.Play(GetSkillAnimationName() + "_end", WrapMode.Once);
     }
 

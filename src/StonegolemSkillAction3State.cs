@@ -32,7 +32,7 @@ public class StonegolemSkillAction3State : MonsterSkillStateBase
     public override void StartSkillAnimation()
     {
         base.StartSkillAnimation();
-        _attackEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_owner.GetEffectPathKey("attack_03"), EffectDeleteType.AutoDelete, _owner.transform);
+        _attackEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_owner.GetEffectPathKey("attack_03"), Constants.AssetCacheType.AssetBundleCacheAutoDelete, _owner.transform);
     }
 
     // 종료

@@ -142,7 +142,7 @@ public class StonegolemSkillAction4State : MonsterSkillStateBase
         if(_owner._AnimationController._IsPlaying == false)
         {
             _state = State.Loop;
-            _loopEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_owner.GetEffectPathKey("attack_04_loop"), EffectDeleteType.AutoDelete, _owner.transform);
+            _loopEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_owner.GetEffectPathKey("attack_04_loop"), Constants.AssetCacheType.AssetBundleCacheAutoDelete, _owner.transform);
             _owner._AnimationController.Play(GetSkillAnimationName() + "_loop", WrapMode.Loop);
         }
     }
@@ -165,7 +165,7 @@ public class StonegolemSkillAction4State : MonsterSkillStateBase
         _state = State.End;
 
         DeleteLoopEffect();
-        _endEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_owner.GetEffectPathKey("attack_04_end"), EffectDeleteType.AutoDelete, _owner.transform);
+        _endEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_owner.GetEffectPathKey("attack_04_end"), Constants.AssetCacheType.AssetBundleCacheAutoDelete, _owner.transform);
         _owner._AnimationController.Play(GetSkillAnimationName() + "_end", WrapMode.Once);
     }
 

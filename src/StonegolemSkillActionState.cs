@@ -30,7 +30,7 @@ public class StonegolemSkillActionState : MonsterSkillStateBase
     public override void StartSkillAnimation()
     {
         base.StartSkillAnimation();
-        _attackEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_owner.GetEffectPathKey("attack_01"), EffectDeleteType.AutoDelete, _owner.transform);
+        _attackEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_owner.GetEffectPathKey("attack_01"), Constants.AssetCacheType.AssetBundleCacheAutoDelete, _owner.transform);
     }
 
     // 종료

@@ -3,7 +3,7 @@ namespace Constants
 	/// <summary>
 	/// More flags of an actor's _ExistType mask (an ActorExistType), above the bits ActorExistType
 	/// names (up to Npc, 0x400); tested with GameUtil.IsMarked like those. The "boss" variants
-	/// (Networked, BossNetworked, AlliedBonus, RaidBoss, DrakeHalloween, CorpEvent) choose a
+	/// (Networked, BossNetworked, AlliedBonus, RaidBoss, DrakeHalloween, CorpEvent, AIBoss) choose a
 	/// monster's second effect table. Actor marks every actor kind (all ActorExistType bits but
 	/// Trap).
 	/// </summary>
@@ -27,6 +27,7 @@ namespace Constants
 		DrakeHalloween = 0x4000000,
 		CorpEvent = 0x8000000,
 		SuperArmor = 0x10000000,
+		AIBoss = 0x20000000,
 
 		Actor = ActorExistType.Normal | ActorExistType.Elite | ActorExistType.MediumBoss | ActorExistType.Boss
 			| ActorExistType.AI | ActorExistType.Player | ActorExistType.Monster | ActorExistType.Puppet
