@@ -100,7 +100,7 @@ public class CharacterProtocol : ProtocolBase {
         if (dicData == null) {
             return;
         }
-        List<LobbyCharacterInfo> listHeros = new List<LobbyCharacterInfo>();
+        List<Constants.LobbyCharacterInfo> listHeros = new List<Constants.LobbyCharacterInfo>();
         // If the server sends no "char_data", the method returns before SetLobbyCharacter. The
         // lobby list then keeps its previous contents, even though the inventories were already
         // cleared.
@@ -121,7 +121,7 @@ public class CharacterProtocol : ProtocolBase {
                 if (tempForLevels == null) {
                     Debug.LogError("levels is null");
                 }
-                LobbyCharacterInfo desHero = new LobbyCharacterInfo(
+                Constants.LobbyCharacterInfo desHero = new Constants.LobbyCharacterInfo(
                     Convert.ToInt32(charData[ProtocolKey.CharacterSeq])
                     , Convert.ToInt32(charData["character_code"])
                     , Convert.ToString(charData["character_name"])
@@ -425,7 +425,7 @@ public class CharacterProtocol : ProtocolBase {
             if (dicData != null) {
                 // If "char_data" is missing, this default instance is never added to the lobby,
                 // and no scene change happens.
-                LobbyCharacterInfo createdLobbyCharacter = new LobbyCharacterInfo();
+                Constants.LobbyCharacterInfo createdLobbyCharacter = new Constants.LobbyCharacterInfo();
                 if (dicData.ContainsKey("char_data")) {
                     Dictionary<string, object> charData = dicData["char_data"] as Dictionary<string, object>;
                     if (charData == null) {
@@ -434,7 +434,7 @@ public class CharacterProtocol : ProtocolBase {
                     }
                     int tempForSeq = Convert.ToInt32(charData[ProtocolKey.CharacterSeq]);
                     int[] tempForLevels = GameUtil.Level.GetLevels(charData);
-                    createdLobbyCharacter = new LobbyCharacterInfo(
+                    createdLobbyCharacter = new Constants.LobbyCharacterInfo(
                         Convert.ToInt32(charData[ProtocolKey.CharacterSeq])
                         , Convert.ToInt32(charData["character_code"])
                         , Convert.ToString(charData["character_name"])
