@@ -3082,7 +3082,7 @@ public class Actor : ObjectBase
 	/// </summary>
 	public override bool IsHero() 
 	{
-		return GameUtil.IsMarked( (int)this._ObjectType, (int)Constants.ObjectType.Player ) && 
+		return GameUtil.IsMarked( (int)this._ObjectType, (int)Constants.ObjectType.Actor ) && 
 			   GameUtil.IsMarked( (int)this._ExistType, (int)Constants.ActorExistType.Player ) && 
 			   GameUtil.IsMarked( (int)this._ExistType, (int)Constants.ActorExistType.AI ) == false &&
 			   GameUtil.IsMarked( (int)this._ExistType, (int)Constants.ActorExistType.Puppet ) == false;
@@ -3090,14 +3090,14 @@ public class Actor : ObjectBase
 
 	public override bool IsAIHero() 
 	{
-		return GameUtil.IsMarked( (int)this._ObjectType, (int)Constants.ObjectType.Player ) && 
+		return GameUtil.IsMarked( (int)this._ObjectType, (int)Constants.ObjectType.Actor ) && 
 			GameUtil.IsMarked( (int)this._ExistType, (int)Constants.ActorExistType.Player ) && 
 			GameUtil.IsMarked( (int)this._ExistType, (int)Constants.ActorExistType.AI ) &&
 			GameUtil.IsMarked( (int)this._ExistType, (int)Constants.ActorExistType.Puppet ) == false;
 	}
 	public override bool IsPuppet() 
 	{
-		return GameUtil.IsMarked( (int)this._ObjectType, (int)Constants.ObjectType.Player ) && 
+		return GameUtil.IsMarked( (int)this._ObjectType, (int)Constants.ObjectType.Actor ) && 
 			GameUtil.IsMarked( (int)this._ExistType, (int)Constants.ActorExistType.Player ) && 
 			GameUtil.IsMarked( (int)this._ExistType, (int)Constants.ActorExistType.Puppet );
 	}
@@ -3122,7 +3122,7 @@ public class Actor : ObjectBase
 	public override bool IsStatue()
     {
         return GameUtil.IsMarked((int)this._ExistType, (int)Constants.ActorExistType.Player) 
-			&& GameUtil.IsMarked((int)this._ObjectType, (int)Constants.ObjectType.Structure);
+			&& GameUtil.IsMarked((int)this._ObjectType, (int)Constants.ObjectType.Building);
     }
 
     public override bool IsNpc()

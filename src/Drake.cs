@@ -228,7 +228,7 @@ public class Drake : MonsterRootBase
 		int stageCode = SingletonGameObjectBase<StageManager>.Instance._CurrentStageCode;
 
 		// _bFuryState is set before ChangeFury so the switch happens once.
-		if (!_bFuryState && (int)MonsterSortType.FinalBoss == sortType)
+		if (!_bFuryState && (int)MonsterSortType.Boss == sortType)
 		{
 			_bFuryState = true;
 			MonsterGlobalState globalState = new MonsterGlobalState(this);
@@ -238,7 +238,7 @@ public class Drake : MonsterRootBase
 		if (stageCode == (int)MoonDefine.StageCode.ML_4M0100M && !_bFuryState)
 		{
 			var parent = SingletonGameObjectBase<ObjectManager>.Instance.gameObject.transform.FindChild("MoonDrake_Elite");
-			if (null == parent && (int)MonsterSortType.MiddleBoss == sortType)
+			if (null == parent && (int)MonsterSortType.SubBoss == sortType)
 			{
 				_bFuryState = true;
 				MonsterGlobalState globalState = new MonsterGlobalState(this);

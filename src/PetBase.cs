@@ -47,8 +47,8 @@ public class PetBase : Actor
 
 	protected override void SetForceGroup()
 	{
-		_ForceGroup = Constants.ForceGroupType.Player | Constants.ForceGroupType.Ally;
-		_HostileForceGroup = Constants.ForceGroupType.Puppet | Constants.ForceGroupType.Enemy;
+		_ForceGroup = Constants.ForceGroupType.Player | Constants.ForceGroupType.Pet;
+		_HostileForceGroup = Constants.ForceGroupType.Puppet | Constants.ForceGroupType.Monster;
 	}
 
 	public override void Spawn()
@@ -145,8 +145,8 @@ public class PetBase : Actor
 				}
 				break;
 			default:
-				_ForceGroup	= Constants.ForceGroupType.Player | Constants.ForceGroupType.Ally;
-				_HostileForceGroup = Constants.ForceGroupType.Puppet | Constants.ForceGroupType.Enemy;
+				_ForceGroup	= Constants.ForceGroupType.Player | Constants.ForceGroupType.Pet;
+				_HostileForceGroup = Constants.ForceGroupType.Puppet | Constants.ForceGroupType.Monster;
 				break;
 		}
 	}

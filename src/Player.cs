@@ -379,7 +379,7 @@ public class Player : Actor
     {
         _ForceGroup = ForceGroupType.Player;
         AddForceGroup(ForceGroupType.DefenseObject);
-        _HostileForceGroup = ForceGroupType.Enermy | ForceGroupType.Monster;
+        _HostileForceGroup = ForceGroupType.Monster;
 
         // PVP인 경우 몬스터 적대->퍼펫
         if ((SingletonBase<GameInfo>.Instance._FieldPlayType == FieldPlayType.PVP) ||

@@ -19,7 +19,7 @@ public class QuestTriggerAction_EquipItemToHero : QuestTriggerActionBase
             {
                 // Only an item that is not already in a slot is equipped, so firing twice does not
                 // re-equip it.
-                if (item._EquipedParts == Constants.EquipmentParts.Unequip || item._EquipedParts == Constants.EquipmentParts.None)
+                if (item._EquipedParts == Constants.EquipmentParts.Unequip || item._EquipedParts == Constants.EquipmentParts.VillageStorage)
                 {
                     SingletonBase<ItemManager>.Instance.Equip(SingletonGameObjectBase<CharacterManager>.Instance._HeroSeq, item._ItemSerialCode);
                 }

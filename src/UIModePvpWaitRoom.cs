@@ -252,7 +252,7 @@ public class UIModePvpWaitRoom : UIContainerBase
                 while (em.MoveNext())
                 {
                     var equipment = em.Current.Value;
-                    if (equipment != null && (equipment._EquipedParts != Constants.EquipmentParts.Unequip && equipment._EquipedParts != Constants.EquipmentParts.None))
+                    if (equipment != null && (equipment._EquipedParts != Constants.EquipmentParts.Unequip && equipment._EquipedParts != Constants.EquipmentParts.VillageStorage))
                     {
                         if (!equips.ContainsKey(equipment._ItemCode))
                         {
@@ -736,7 +736,7 @@ public class UIModePvpWaitRoom : UIContainerBase
             while (em.MoveNext())
             {
                 var equipment = em.Current.Value;
-                if (equipment != null && (equipment._EquipedParts != Constants.EquipmentParts.Unequip && equipment._EquipedParts != Constants.EquipmentParts.None))
+                if (equipment != null && (equipment._EquipedParts != Constants.EquipmentParts.Unequip && equipment._EquipedParts != Constants.EquipmentParts.VillageStorage))
                 {
                     if (!equips.ContainsKey(equipment._ItemCode))
                     {
