@@ -55,34 +55,22 @@ public class TypesConstants
 		// "AreaTable" has no case and does not resolve.
 		case "Constants.REWARD_BY_CLASS":
 			return typeof(Constants.REWARD_BY_CLASS);
-		case "Constants.BillingReceipt":
-			return typeof(Constants.BillingReceipt);
 		case "Constants.ProtectedIntVal":
 			return typeof(Constants.ProtectedIntVal);
 		case "Constants.ProtectedUIntVal":
 			return typeof(Constants.ProtectedUIntVal);
-		case "Constants.TrapEffectPath":
-			return typeof(Constants.TrapEffectPath);
-		case "Constants.MonstersEffectPath":
-			return typeof(Constants.MonstersEffectPath);
-		case "Constants.PlayerEffectPath":
-			return typeof(Constants.PlayerEffectPath);
 		case "Constants.CommonActorEffectPath":
 			return typeof(Constants.CommonActorEffectPath);
 		case "Constants.StageTable":
 			return typeof(Constants.StageTable);
 		case "Constants.StageDropItemData":
 			return typeof(Constants.StageDropItemData);
-		case "Constants.StageDropItemDataSort":
-			return typeof(Constants.StageDropItemDataSort);
 		case "Constants.AreaTable":
 			return typeof(Constants.AreaTable);
 		case "CryptographyUtil":
 			return typeof(CryptographyUtil);
 		case "LocalizationUtil":
 			return typeof(LocalizationUtil);
-		case "Read_CSV":
-			return typeof(Read_CSV);
 		case "NpcTactic":
 			return typeof(NpcTactic);
 		case "Actor":
@@ -261,16 +249,8 @@ public class TypesConstants
 			return typeof(Projectile);
 		case "Rune":
 			return typeof(Rune);
-		case "InventoryRuneBase":
-			return typeof(InventoryRuneBase);
-		case "InventoryRune":
-			return typeof(InventoryRune);
-		case "EquipInventoryRune":
-			return typeof(EquipInventoryRune);
 		case "RuneInventory":
 			return typeof(RuneInventory);
-		case "RuneSockets":
-			return typeof(RuneSockets);
 		case "SelfBillBoard":
 			return typeof(SelfBillBoard);
 		case "ActorSelfMove":
@@ -291,103 +271,15 @@ public class TypesConstants
 			return typeof(ActorLink);
 		case "EscortNpc":
 			return typeof(EscortNpc);
-		case "EscortNpcAutoBase":
-			return typeof(EscortNpcAutoBase);
-		case "EscortNpcFollowLinkActor":
-			return typeof(EscortNpcFollowLinkActor);
-		case "EscortNpcAttackBase":
-			return typeof(EscortNpcAttackBase);
-		case "FieldNpcRootBase":
-			return typeof(FieldNpcRootBase);
-		case "FieldNpcMoveToTarget":
-			return typeof(FieldNpcMoveToTarget);
-		case "FieldNpc_Alice":
-			return typeof(FieldNpc_Alice);
-		case "FieldNpc_Heavyhammer":
-			return typeof(FieldNpc_Heavyhammer);
-		case "FieldNpc_Jackson":
-			return typeof(FieldNpc_Jackson);
-		case "FieldNpc_Karen":
-			return typeof(FieldNpc_Karen);
-		case "FieldNpc_Kyle":
-			return typeof(FieldNpc_Kyle);
-		case "FieldNpc_Luna":
-			return typeof(FieldNpc_Luna);
-		case "FieldNpc_Neris":
-			return typeof(FieldNpc_Neris);
-		case "FieldNpc_Pang":
-			return typeof(FieldNpc_Pang);
-		case "FieldNpc_PayEffect":
-			return typeof(FieldNpc_PayEffect);
-		case "FieldNpc_Pay":
-			return typeof(FieldNpc_Pay);
-		case "FieldNpc_RheaEffect":
-			return typeof(FieldNpc_RheaEffect);
-		case "FieldNpc_Rhea":
-			return typeof(FieldNpc_Rhea);
-		case "FieldNpc_Ringring":
-			return typeof(FieldNpc_Ringring);
-		case "FieldNpc_Troy":
-			return typeof(FieldNpc_Troy);
-		case "FieldNpc_Veronica":
-			return typeof(FieldNpc_Veronica);
-		case "FieldNpc_William":
-			return typeof(FieldNpc_William);
 		// Each Obdenia-prefixed name is its own key alongside the unprefixed one. For example,
-		// "FieldNpc_Alice" and "ObdeniaFieldNpc_Alice" resolve to different types, and neither
+		// "Fungus" and "ObdeniaFungus" resolve to different types, and neither
 		// falls back to the other.
 		case "ObdeniaEscortNpcRootBase":
 			return typeof(ObdeniaEscortNpcRootBase);
-		case "ObdeniaFieldNpc_Alice":
-			return typeof(ObdeniaFieldNpc_Alice);
-		case "ObdeniaFieldNpc_Heavyhammer":
-			return typeof(ObdeniaFieldNpc_Heavyhammer);
-		case "ObdeniaFieldNpc_Jackson":
-			return typeof(ObdeniaFieldNpc_Jackson);
-		case "ObdeniaFieldNpc_Karen":
-			return typeof(ObdeniaFieldNpc_Karen);
-		case "ObdeniaFieldNpc_Kyle":
-			return typeof(ObdeniaFieldNpc_Kyle);
-		case "ObdeniaFieldNpc_Luna":
-			return typeof(ObdeniaFieldNpc_Luna);
-		case "ObdeniaFieldNpc_Neris":
-			return typeof(ObdeniaFieldNpc_Neris);
-		case "ObdeniaFieldNpc_Pang":
-			return typeof(ObdeniaFieldNpc_Pang);
-		case "ObdeniaFieldNpc_PayEffect":
-			return typeof(ObdeniaFieldNpc_PayEffect);
-		case "ObdeniaFieldNpc_Pay":
-			return typeof(ObdeniaFieldNpc_Pay);
-		case "ObdeniaFieldNpc_RheaEffect":
-			return typeof(ObdeniaFieldNpc_RheaEffect);
-		case "ObdeniaFieldNpc_Rhea":
-			return typeof(ObdeniaFieldNpc_Rhea);
-		case "ObdeniaFieldNpc_Ringring":
-			return typeof(ObdeniaFieldNpc_Ringring);
-		case "ObdeniaFieldNpc_Troy":
-			return typeof(ObdeniaFieldNpc_Troy);
-		case "ObdeniaFieldNpc_Veronica":
-			return typeof(ObdeniaFieldNpc_Veronica);
-		case "ObdeniaFieldNpc_William":
-			return typeof(ObdeniaFieldNpc_William);
-		case "MentCondition_ObjectInterection":
-			return typeof(MentCondition_ObjectInterection);
 		case "Statue":
 			return typeof(Statue);
-		case "StatueHeartBeat":
-			return typeof(StatueHeartBeat);
 		case "StatuePlayer":
 			return typeof(StatuePlayer);
-		case "Alice":
-			return typeof(Alice);
-		case "Berious":
-			return typeof(Berious);
-		case "Gregory":
-			return typeof(Gregory);
-		case "Heavyhammer":
-			return typeof(Heavyhammer);
-		case "Jackson":
-			return typeof(Jackson);
 		case "Karen":
 			return typeof(Karen);
 		case "Kyle":
@@ -429,10 +321,6 @@ public class TypesConstants
 			return typeof(BasiliskSound);
 		case "BasiliskEffect":
 			return typeof(BasiliskEffect);
-		case "Basilisk":
-			return typeof(Basilisk);
-		case "Basilisk_Elite":
-			return typeof(Basilisk_Elite);
 		case "ObdeniaBasilisk":
 			return typeof(ObdeniaBasilisk);
 		case "ObdeniaBasilisk_Elite":
@@ -593,12 +481,8 @@ public class TypesConstants
 			return typeof(StoneHydraSound);
 		case "StoneHydraEffect":
 			return typeof(StoneHydraEffect);
-		case "StoneHydra":
-			return typeof(StoneHydra);
 		case "RaidMonsterBase":
 			return typeof(RaidMonsterBase);
-		case "BugbearSoldierSound":
-			return typeof(BugbearSoldierSound);
 		case "BugbearSoldierEffect":
 			return typeof(BugbearSoldierEffect);
 		case "BugbearSoldier":
@@ -869,18 +753,12 @@ public class TypesConstants
 			return typeof(ObdeniaImp);
 		case "ObdeniaImp_Elite":
 			return typeof(ObdeniaImp_Elite);
-		case "KaiusSound":
-			return typeof(KaiusSound);
-		case "KaiusEffect":
-			return typeof(KaiusEffect);
 		case "Kaius":
 			return typeof(Kaius);
 		case "ObdeniaKaius":
 			return typeof(ObdeniaKaius);
 		case "VolcanoGroupHandler":
 			return typeof(VolcanoGroupHandler);
-		case "KoboldArcherSound":
-			return typeof(KoboldArcherSound);
 		case "KoboldArcherEffect":
 			return typeof(KoboldArcherEffect);
 		case "KoboldArcher":
@@ -923,14 +801,8 @@ public class TypesConstants
 			return typeof(LandShark);
 		case "LandShark_Elite":
 			return typeof(LandShark_Elite);
-		case "ObdeniaLandShark":
-			return typeof(ObdeniaLandShark);
-		case "ObdeniaLandShark_Elite":
-			return typeof(ObdeniaLandShark_Elite);
 		case "LeechFog":
 			return typeof(LeechFog);
-		case "LichSound":
-			return typeof(LichSound);
 		case "LichEffect":
 			return typeof(LichEffect);
 		case "Lich":
@@ -1515,8 +1387,6 @@ public class TypesConstants
 			return typeof(P2PPuppetWildTornado);
 		case "P2PPuppetSwordSplit":
 			return typeof(P2PPuppetSwordSplit);
-		case "UserKnight":
-			return typeof(UserKnight);
 		case "Constants.KnightDefaultAttack":
 			return typeof(Constants.KnightDefaultAttack);
 		case "WizardBase":
@@ -1569,8 +1439,6 @@ public class TypesConstants
 			return typeof(AsyncPvpPeriodReward);
 		case "Constants.StageResultData":
 			return typeof(Constants.StageResultData);
-		case "Constants.ZoneNameSort":
-			return typeof(Constants.ZoneNameSort);
 		case "BuildingEntranceTrigger":
 			return typeof(BuildingEntranceTrigger);
 		case "BuildingShadow":
@@ -1635,34 +1503,8 @@ public class TypesConstants
 			return typeof(CharacterSkill);
 		case "SortEquipIndexCharacterSkill":
 			return typeof(SortEquipIndexCharacterSkill);
-		case "CheatKey":
-			return typeof(CheatKey);
-		case "CheatKeyBase":
-			return typeof(CheatKeyBase);
-		case "CheatParamBase":
-			return typeof(CheatParamBase);
-		case "IntCheatParam":
-			return typeof(IntCheatParam);
-		case "FloatCheatParam":
-			return typeof(FloatCheatParam);
-		case "StringCheatParam":
-			return typeof(StringCheatParam);
-		case "Vector3CheatParam":
-			return typeof(Vector3CheatParam);
-		case "BoolCheatParam":
-			return typeof(BoolCheatParam);
 		case "CommandPattern":
 			return typeof(CommandPattern);
-		case "ActionExistItem":
-			return typeof(ActionExistItem);
-		case "ActionShowDialogue":
-			return typeof(ActionShowDialogue);
-		case "ActionShowUI":
-			return typeof(ActionShowUI);
-		case "ActionExistSkill":
-			return typeof(ActionExistSkill);
-		case "ActionDelSkill":
-			return typeof(ActionDelSkill);
 		case "FakePartyHero":
 			return typeof(FakePartyHero);
 		case "FieldPlayStarter":
@@ -1864,32 +1706,6 @@ public class TypesConstants
 			return typeof(RecommendFriendList);
 		case "BluetoothFindList":
 			return typeof(BluetoothFindList);
-		case "ConsumableItem":
-			return typeof(ConsumableItem);
-		case "HpPotion":
-			return typeof(HpPotion);
-		case "MpPotion":
-			return typeof(MpPotion);
-		case "OpenBox":
-			return typeof(OpenBox);
-		case "RandomBoxBlackMarket":
-			return typeof(RandomBoxBlackMarket);
-		case "RandomBoxHeroCoin":
-			return typeof(RandomBoxHeroCoin);
-		case "StaminaPotion":
-			return typeof(StaminaPotion);
-		case "MegaPhone":
-			return typeof(MegaPhone);
-		case "ReName":
-			return typeof(ReName);
-		case "MaxHpPercentUp":
-			return typeof(MaxHpPercentUp);
-		case "MaxMpPercentUp":
-			return typeof(MaxMpPercentUp);
-		case "TodayShopToken":
-			return typeof(TodayShopToken);
-		case "ConsumableBuff":
-			return typeof(ConsumableBuff);
 		case "DropItemBase":
 			return typeof(DropItemBase);
 		case "FieldDropItem":
@@ -1926,46 +1742,8 @@ public class TypesConstants
 			return typeof(CustomNavMeshLayer);
 		case "SpecialRanker":
 			return typeof(SpecialRanker);
-		case "BarrelSound":
-			return typeof(BarrelSound);
-		case "BarrelEffect":
-			return typeof(BarrelEffect);
-		case "Barrel":
-			return typeof(Barrel);
-		case "Barrel02Sound":
-			return typeof(Barrel02Sound);
-		case "Barrel02Effect":
-			return typeof(Barrel02Effect);
-		case "Barrel02":
-			return typeof(Barrel02);
-		case "Barrel03Sound":
-			return typeof(Barrel03Sound);
-		case "Barrel03Effect":
-			return typeof(Barrel03Effect);
-		case "Barrel03":
-			return typeof(Barrel03);
-		case "Barrel04Sound":
-			return typeof(Barrel04Sound);
-		case "Barrel04Effect":
-			return typeof(Barrel04Effect);
-		case "Barrel04":
-			return typeof(Barrel04);
-		case "Barrel_Region006Sound":
-			return typeof(Barrel_Region006Sound);
-		case "Barrel_Region006Effect":
-			return typeof(Barrel_Region006Effect);
-		case "Barrel_Region006":
-			return typeof(Barrel_Region006);
-		case "WoodBarrierSound":
-			return typeof(WoodBarrierSound);
-		case "WoodBarrierEffect":
-			return typeof(WoodBarrierEffect);
 		case "WoodBarrier":
 			return typeof(WoodBarrier);
-		case "WoodBarrier002Sound":
-			return typeof(WoodBarrier002Sound);
-		case "WoodBarrier002Effect":
-			return typeof(WoodBarrier002Effect);
 		case "WoodBarrier002":
 			return typeof(WoodBarrier002);
 		case "WoodBarrier_Region006Sound":
@@ -2164,16 +1942,6 @@ public class TypesConstants
 			return typeof(DragonHeadEffect);
 		case "DragonHead":
 			return typeof(DragonHead);
-		case "Egg_Trap_Region006Sound":
-			return typeof(Egg_Trap_Region006Sound);
-		case "Egg_Trap_Region006Effect":
-			return typeof(Egg_Trap_Region006Effect);
-		case "Egg_Trap_Region006":
-			return typeof(Egg_Trap_Region006);
-		case "FallingMaceSound":
-			return typeof(FallingMaceSound);
-		case "FallingMaceEffect":
-			return typeof(FallingMaceEffect);
 		case "FallingMace":
 			return typeof(FallingMace);
 		case "FallingMaceLoop":
@@ -2404,46 +2172,6 @@ public class TypesConstants
 			return typeof(DirectionObject_Quest_8_HeavyHammer);
 		case "QeustTriggerAction_DestroyUI":
 			return typeof(QeustTriggerAction_DestroyUI);
-		case "CompleteFunctor":
-			return typeof(CompleteFunctor);
-		case "EmptyFunctor":
-			return typeof(EmptyFunctor);
-		case "StageClearFunc":
-			return typeof(StageClearFunc);
-		case "TalkNpcFunc":
-			return typeof(TalkNpcFunc);
-		case "MonsterKillFunc":
-			return typeof(MonsterKillFunc);
-		case "ItemLevelUpFunc":
-			return typeof(ItemLevelUpFunc);
-		case "ItemEvolveFunc":
-			return typeof(ItemEvolveFunc);
-		case "ItemEnchantFunc":
-			return typeof(ItemEnchantFunc);
-		case "SkillLevelUpFunc":
-			return typeof(SkillLevelUpFunc);
-		case "SkillEvolveFunc":
-			return typeof(SkillEvolveFunc);
-		case "PetLevelUpFunc":
-			return typeof(PetLevelUpFunc);
-		case "PetEvolveFunc":
-			return typeof(PetEvolveFunc);
-		case "PetEnchantFunc":
-			return typeof(PetEnchantFunc);
-		case "RuneComposeFunc":
-			return typeof(RuneComposeFunc);
-		case "PlayInfiniteBattleFunc":
-			return typeof(PlayInfiniteBattleFunc);
-		case "PlayBossRelayFunc":
-			return typeof(PlayBossRelayFunc);
-		case "PlaySyncPvPFunc":
-			return typeof(PlaySyncPvPFunc);
-		case "PlayAsyncPvPFunc":
-			return typeof(PlayAsyncPvPFunc);
-		case "PlayDailyDungeonFunc":
-			return typeof(PlayDailyDungeonFunc);
-		case "PlayBossRaidFunc":
-			return typeof(PlayBossRaidFunc);
 		case "CompleteCondition":
 			return typeof(CompleteCondition);
 		case "CompleteContainer":
@@ -2460,54 +2188,18 @@ public class TypesConstants
 			return typeof(ObjectSpawnPosition);
 		case "SpawnObject":
 			return typeof(SpawnObject);
-		case "SpawnObjectMesh":
-			return typeof(SpawnObjectMesh);
 		case "SpawnPositionBase":
 			return typeof(SpawnPositionBase);
-		case "StageCommandWaitLine":
-			return typeof(StageCommandWaitLine);
 		case "WayPoint":
 			return typeof(WayPoint);
 		case "VipRewardData":
 			return typeof(VipRewardData);
 		case "AlertBase":
 			return typeof(AlertBase);
-		case "AlertNewPet":
-			return typeof(AlertNewPet);
-		case "AlertPetLevelup":
-			return typeof(AlertPetLevelup);
-		case "AlertItemEvolution":
-			return typeof(AlertItemEvolution);
-		case "AlertLackPotion":
-			return typeof(AlertLackPotion);
-		case "AlertNewSkill":
-			return typeof(AlertNewSkill);
-		case "AlertSkillLevelUp":
-			return typeof(AlertSkillLevelUp);
-		case "AlertCompleteAchieve":
-			return typeof(AlertCompleteAchieve);
-		case "AlertFriendInvite":
-			return typeof(AlertFriendInvite);
-		case "AlertNewPost":
-			return typeof(AlertNewPost);
-		case "AlertFreeGachaBox":
-			return typeof(AlertFreeGachaBox);
-		case "AlertSyncPVP":
-			return typeof(AlertSyncPVP);
-		case "AlertInfinity":
-			return typeof(AlertInfinity);
-		case "AlertItemCraft":
-			return typeof(AlertItemCraft);
-		case "AlertClearDailyMission":
-			return typeof(AlertClearDailyMission);
-		case "AlertBossRelay":
-			return typeof(AlertBossRelay);
 		case "AlertPetEvolution":
 			return typeof(AlertPetEvolution);
 		case "AlertSkillEvolution":
 			return typeof(AlertSkillEvolution);
-		case "AlertAsyncPVP":
-			return typeof(AlertAsyncPVP);
 		case "AlertRuneComposite":
 			return typeof(AlertRuneComposite);
 		case "AlertRuneSlotUnlock":
@@ -2844,10 +2536,6 @@ public class TypesConstants
 			return typeof(UIChatLarge);
 		case "UIChatLargeBase":
 			return typeof(UIChatLargeBase);
-		case "UIChatLargeChannel":
-			return typeof(UIChatLargeChannel);
-		case "UIChatLargeGuild":
-			return typeof(UIChatLargeGuild);
 		case "UIChatLargeRoll":
 			return typeof(UIChatLargeRoll);
 		case "UIChatLargeSecret":
@@ -3300,8 +2988,6 @@ public class TypesConstants
 			return typeof(UISquareSelectUserMenu);
 		case "UIStageAchieve":
 			return typeof(UIStageAchieve);
-		case "AchieveItem":
-			return typeof(AchieveItem);
 		case "UIStageBossMent":
 			return typeof(UIStageBossMent);
 		case "UIStageClear":
@@ -3326,8 +3012,6 @@ public class TypesConstants
 			return typeof(UIStaminaPotionUsePopup);
 		case "UIStartGame":
 			return typeof(UIStartGame);
-		case "UIStatueName":
-			return typeof(UIStatueName);
 		case "UIStatueRankingInfo":
 			return typeof(UIStatueRankingInfo);
 		case "UIStorage":
@@ -3384,18 +3068,12 @@ public class TypesConstants
 			return typeof(UIControlManager);
 		case "UIParticleController":
 			return typeof(UIParticleController);
-		case "UIShadowDestroyer":
-			return typeof(UIShadowDestroyer);
 		case "UISortController":
 			return typeof(UISortController);
-		case "UIAchieveSlot":
-			return typeof(UIAchieveSlot);
 		case "UIAchieveSlotBase":
 			return typeof(UIAchieveSlotBase);
 		case "UIAchieveSlotRoot":
 			return typeof(UIAchieveSlotRoot);
-		case "UIActivityButtonSlot":
-			return typeof(UIActivityButtonSlot);
 		case "UIActivityButtonSlotBase":
 			return typeof(UIActivityButtonSlotBase);
 		case "UIActivityButtonSlotRoot":
@@ -3462,8 +3140,6 @@ public class TypesConstants
 			return typeof(UICashShopSlotRoot);
 		case "UICashShopSummonSlotBase":
 			return typeof(UICashShopSummonSlotBase);
-		case "UICharacterSlot":
-			return typeof(UICharacterSlot);
 		case "UICharacterSlotBase":
 			return typeof(UICharacterSlotBase);
 		case "UICharacterSlotRoot":
