@@ -15,7 +15,7 @@ public class EffectManager : SingletonGameObjectBase<EffectManager>
 
     static private int _Uid = 0;
 
-    public SimpleEffect CreateEffect(int prefabPathKey, string prefabTag = null, Transform parent = null, System.Action eventAction = null)
+    public SimpleEffect CreateEffect(int prefabPathKey, string prefabTag, Transform parent, System.Action eventAction = null)
     {
         return CreateEffect(prefabPathKey, prefabTag, null, null, parent, eventAction);
     }

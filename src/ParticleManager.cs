@@ -16,7 +16,7 @@ public class ParticleManager : SingletonGameObjectBase<ParticleManager>
 	/// </summary>
 	/// <param name="prefabTag"></param>
 	/// <returns></returns>
-	public SimpleParticle CreateParticle(int pathKey, string prefabTag = null, Transform parent = null, System.Action eventAction = null)
+	public SimpleParticle CreateParticle(int pathKey, string prefabTag, Transform parent, System.Action eventAction = null)
 	{
 		return CreateParticle(pathKey, prefabTag, null, null, parent, eventAction);
 	}

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Holoville.HOTween;
 using UnityEngine;
-using UI;
+using static UI;
 using ClientCommon;
 
 /// <summary>

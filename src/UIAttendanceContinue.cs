@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Holoville.HOTween;
-using UI;
+using static UI;
 using ClientCommon;
 
 /// <summary>

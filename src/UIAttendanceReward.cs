@@ -1,7 +1,7 @@
 using System;
 using Holoville.HOTween;
 using UnityEngine;
-using UI;
+using static UI;
 
 /// <summary>
 /// Claim popup for one attendance reward. It shows the day, icon and count, plays an effect, and

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using Constants.Networks;
 using System.Text;
 using StringConstants;
-using UI;
+using static UI;
 using OBTARIX;
 using Constants;
 

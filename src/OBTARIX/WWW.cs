@@ -1,6 +1,6 @@
 using UnityEngine;
 using Constants.Networks;
-using UI;
+using static UI;
 
 namespace OBTARIX
 {
