@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System;
+using Constants;
 using Constants.Networks;
 using static Constants.Networks.Protocols;
 

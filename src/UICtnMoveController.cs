@@ -76,7 +76,7 @@ public class UICtnMoveController : UIContainerBase
     {
         // When movement input is not allowed, any active drag is ended at once so that no old
         // movement delta stays in effect.
-        if (GameUtil.IsMarked((int)SingletonGameObjectBase<InputController>.Instance._allowInputType, (int)InputController.AllowInputType.MOVE) == false)
+        if (GameUtil.IsMarked((int)SingletonGameObjectBase<InputController>.Instance._allowInputType, (int)AllowInputType.Move) == false)
         {
             MoveEnd();
             return;

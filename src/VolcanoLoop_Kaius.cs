@@ -194,7 +194,7 @@ public class VolcanoLoop_Kaius : Volcano_Region006
 			// group handler takes this trap, later ones are ignored.
 			for (int i = 0, count = monsters.Count; i < count; ++i)
 			{
-				if (monsters[i].IsMonster() && GameUtil.IsMarked((int)monsters[i]._ExistType, (int)ExistType.VolcanoQueen))
+				if (monsters[i].IsMonster() && GameUtil.IsMarked((int)monsters[i]._ExistType, (int)Constants.ExistType.VolcanoQueen))
 				{
 					VolcanoGroupHandler handler = monsters[i].GetComponent<VolcanoGroupHandler>();
 					if (handler != null)
