@@ -5,7 +5,6 @@ using System.Collections;
 using System.Collections.Generic;
 
 using BasicFrame;
-using Util;
 using ConstVariable;
 using OBTARIX;
 using Holoville.HOTween;
