@@ -453,7 +453,7 @@ public class ZoneController : MonoBehaviour, IStageCommander
         List<Actor> _actors = SingletonGameObjectBase<ObjectManager>.Instance.GetActorsList();
         for (int i = _actors.Count - 1; i >= 0; --i)
         {
-            if (GameUtil.IsMarked((int)_actors[i]._ExistType, (int)ActorType.Npc))
+            if (GameUtil.IsMarked((int)_actors[i]._ExistType, (int)ActorExistType.Npc))
             {
                 EscortNpc npc = _actors[i] as EscortNpc;
 
