@@ -17,9 +17,9 @@ namespace UnityEngine
         string m_name = "";
         internal bool m_destroyed;
 
-        public string name { get => GetName(); set => SetName(value); }
-        internal virtual string GetName() => m_name;
-        internal virtual void SetName(string v) => m_name = v;
+        public string name { get => EngineGetName(); set => EngineSetName(value); }
+        internal virtual string EngineGetName() => m_name;
+        internal virtual void EngineSetName(string v) => m_name = v;
         public HideFlags hideFlags { get; set; }
         public int GetInstanceID() => m_id;
         public override int GetHashCode() => m_id;
@@ -146,7 +146,7 @@ namespace UnityEngine
                 engineAsm = t.Assembly == typeof(Object).Assembly;
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsInitOnly || f.IsNotSerialized) continue;
+                    if (f.IsInitOnly || (f.Attributes & FieldAttributes.NotSerialized) != 0) continue;
                     if (!engineAsm && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
                     f.SetValue(dst, Remap(f.GetValue(src), map));
                 }
