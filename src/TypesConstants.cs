@@ -2536,6 +2536,8 @@ public class TypesConstants
 			return typeof(UIChatLarge);
 		case "UIChatLargeBase":
 			return typeof(UIChatLargeBase);
+		case "UIChatLargeChannel":
+			return typeof(UIChatLargeChannel);
 		case "UIChatLargeRoll":
 			return typeof(UIChatLargeRoll);
 		case "UIChatLargeSecret":
