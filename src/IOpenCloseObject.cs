@@ -1,0 +1,6 @@
+/// <summary>
+/// Marks a stage object that opens and closes (treasure box, recovery pond).
+/// </summary>
+public interface IOpenCloseObject
+{
+}
