@@ -1,4 +1,5 @@
 using UnityEngine;
+using static UIContainerRoot;
 
 
 public class UICharacterStatus : UILItemChildContainerBaseEx

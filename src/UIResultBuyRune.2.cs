@@ -1,4 +1,5 @@
 using UnityEngine;
+using static UIContainerRoot;
 
 /// <summary>
 /// Scroll-list child that shows one bought rune: grade sprite, rank-coloured name, a UIRune icon, a

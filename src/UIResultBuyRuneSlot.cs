@@ -1,4 +1,5 @@
 using UnityEngine;
+using static UIContainerRoot;
 using OBTARIX;
 
 /// <summary>

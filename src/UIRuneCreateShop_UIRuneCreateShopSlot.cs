@@ -1,4 +1,5 @@
 using UnityEngine;
+using static UIContainerRoot;
 
 /// <summary>
 /// Pooled prefab root for the rune scroll crafting slot.

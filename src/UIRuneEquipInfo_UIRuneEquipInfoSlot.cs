@@ -1,4 +1,5 @@
 using UnityEngine;
+using static UIContainerRoot;
 
 /// <summary>
 /// Pooled prefab root for the equipped-rune stat row.
