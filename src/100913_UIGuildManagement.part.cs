@@ -1,4 +1,5 @@
 using UnityEngine;
+using m_UIContainerRoot = UIContainerRoot;
 using System.Collections.Generic;
 using System.Text;
 using Holoville.HOTween;

@@ -27,7 +27,7 @@ public class SystemPopupInfo : GamePopupInfoBase
     public int _timedout = 0;
     public bool _isDynamicFont = false;
 
-    public SystemPopupInfo(int mentCode, Action okEvent, UISystemPopUp.ButtonTextCode okTextCode)
+    public SystemPopupInfo(int mentCode, Action okEvent = null, UISystemPopUp.ButtonTextCode okTextCode = UISystemPopUp.ButtonTextCode.OK)
     {
         Init(mentCode, okEvent, null, okTextCode, UISystemPopUp.ButtonTextCode.None, null, null);
     }

@@ -74,6 +74,43 @@ public abstract class UIContainerBase : UIContainerRoot
         return container;
     }
 
+    /// <summary>
+    /// Where a container made by its type's prefab goes: with the windows, over them as a popup, or
+    /// over everything.
+    /// </summary>
+    public enum ContainerIndex
+    {
+        FrontUI,
+        PopupUI,
+        HighestUI,
+    }
+
+    /// <summary>
+    /// Creates a container from the prefab named after its type and puts it on the layer of its
+    /// index.
+    /// </summary>
+    static protected T Create<T>(string containerName, ContainerIndex containerIndex) where T : UIContainerBase
+    {
+        int pathKey = ResourcePathManager.Instance.FindKey("UI/Prefabs/Container/" + typeof(T).Name);
+        T container = Create<T>(containerName, pathKey);
+        if (container == null)
+            return null;
+
+        UIConstants.UILayer layer = UIConstants.UILayer.Win1;
+        switch (containerIndex)
+        {
+            case ContainerIndex.PopupUI:
+                layer = UIConstants.UILayer.Win9;
+                break;
+            case ContainerIndex.HighestUI:
+                layer = UIConstants.UILayer.Win10;
+                break;
+        }
+        if (container._UIConainerInfo != null)
+            container.SetUILayer(layer);
+        return container;
+    }
+
     static private T InstantateContainer<T>(int pathKey, string containerName, string tag = null) where T : UIContainerBase
     {
         GameObject resource = UIContainerRoot.GetResourcePrefab(pathKey, tag, false);

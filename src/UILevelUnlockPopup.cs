@@ -42,7 +42,7 @@ public class UILevelUnlockPopup : UIContainerBase
 		_txtLevel = UIContainerRoot.FindChildComponent<SpriteText>(_container, "_txtLevel");
 		_txtLevelUp = UIContainerRoot.FindChildComponent<SpriteText>(_container, "_txtLevelUp");
 		_txtNewFunsion = UIContainerRoot.FindChildComponent<SpriteText>(_container, "_txtNewFunsion");
-		_btnOk = this.UIContainerRoot.AddInputDelegate<UIButton>(_container, "_btnOk", ClickOkButton);
+		_btnOk = UIContainerRoot.AddInputDelegate<UIButton>(_container, "_btnOk", ClickOkButton);
 
 		if (_btnOk != null)
 		{

@@ -81,17 +81,17 @@ public class UILevelUpPackagePopup : UIContainerBase
 		base.SetChild();
 
 		_imgPopupBg =
-			this.UIContainerRoot.FindChildComponent<BTButton>(transform, "_imgPopupBg");
+			UIContainerRoot.FindChildComponent<BTButton>(transform, "_imgPopupBg");
 		_txtTitle =
-			this.UIContainerRoot.FindChildComponent<SpriteText>(_imgPopupBg.transform, "_txtTitle");
+			UIContainerRoot.FindChildComponent<SpriteText>(_imgPopupBg.transform, "_txtTitle");
 		_btnClose =
-			this.UIContainerRoot.AddInputDelegate<UIButton>(_imgPopupBg.transform, "_btnClose", OnClickClose);
+			UIContainerRoot.AddInputDelegate<UIButton>(_imgPopupBg.transform, "_btnClose", OnClickClose);
 		_btnBuy =
-			this.UIContainerRoot.AddInputDelegate<UIButton>(_imgPopupBg.transform, "_btnBuy", OnClickBuy);
+			UIContainerRoot.AddInputDelegate<UIButton>(_imgPopupBg.transform, "_btnBuy", OnClickBuy);
 		_txtSrcGem =
-			this.UIContainerRoot.FindChildComponent<SpriteText>(_btnBuy.transform, "_txtSrcGem");
+			UIContainerRoot.FindChildComponent<SpriteText>(_btnBuy.transform, "_txtSrcGem");
 		_txtDestGem =
-			this.UIContainerRoot.FindChildComponent<SpriteText>(_btnBuy.transform, "_txtDestGem");
+			UIContainerRoot.FindChildComponent<SpriteText>(_btnBuy.transform, "_txtDestGem");
 	}
 
 	public void Setup()

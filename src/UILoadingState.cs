@@ -61,19 +61,19 @@ public class UILoadingState : UIContainerBase
 		base.SetChild();
 
 		_imgLoadingBg =
-			this.UIContainerRoot.FindChildComponent<PackedSprite>(this.transform, "_imgLoadingBg");
+			UIContainerRoot.FindChildComponent<PackedSprite>(this.transform, "_imgLoadingBg");
 		_imgLoading =
-			this.UIContainerRoot.FindChildComponent<PackedSprite>(_imgLoadingBg.transform, "_imgLoading");
+			UIContainerRoot.FindChildComponent<PackedSprite>(_imgLoadingBg.transform, "_imgLoading");
 		_progressLoading =
-			this.UIContainerRoot.FindChildComponent<UIProgressBar>(_imgLoading.transform, "_progressLoading");
+			UIContainerRoot.FindChildComponent<UIProgressBar>(_imgLoading.transform, "_progressLoading");
 		_txtLoading =
-			this.UIContainerRoot.FindChildComponent<SpriteText>(_progressLoading.transform, "_txtLoading");
+			UIContainerRoot.FindChildComponent<SpriteText>(_progressLoading.transform, "_txtLoading");
 		_progressCurrDownload =
-			this.UIContainerRoot.FindChildComponent<UIProgressBar>(_imgLoadingBg.transform, "_progressCurrDownload");
+			UIContainerRoot.FindChildComponent<UIProgressBar>(_imgLoadingBg.transform, "_progressCurrDownload");
 		_imgTipBg =
-			this.UIContainerRoot.FindChildComponent<PackedSprite>(_imgLoadingBg.transform, "_imgTipBg");
+			UIContainerRoot.FindChildComponent<PackedSprite>(_imgLoadingBg.transform, "_imgTipBg");
 		_txtTip =
-			this.UIContainerRoot.FindChildComponent<SpriteText>(_imgTipBg.transform, "_txtTip");
+			UIContainerRoot.FindChildComponent<SpriteText>(_imgTipBg.transform, "_txtTip");
 	}
 
 	public void Setup()

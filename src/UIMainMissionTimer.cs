@@ -89,13 +89,13 @@ public class UIMainMissionTimer : UIContainerBase
 		base.SetChild();
 
 		_upperRightContainer =
-			this.UIContainerRoot.FindChildComponent<Transform>(this.transform, "_upperRightContainer");
+			UIContainerRoot.FindChildComponent<Transform>(this.transform, "_upperRightContainer");
 		_imgBg =
-			this.UIContainerRoot.FindChildComponent<PackedSprite>(this.transform, "_upperRightContainer/_imgBg");
+			UIContainerRoot.FindChildComponent<PackedSprite>(this.transform, "_upperRightContainer/_imgBg");
 		_txtMissionDesc =
-			this.UIContainerRoot.FindChildComponent<SpriteText>(this.transform, "_upperRightContainer/_imgBg/_txtMissionDesc");
+			UIContainerRoot.FindChildComponent<SpriteText>(this.transform, "_upperRightContainer/_imgBg/_txtMissionDesc");
 		_txtLeftTime =
-			this.UIContainerRoot.FindChildComponent<SpriteText>(this.transform, "_upperRightContainer/_imgBg/_txtLeftTime");
+			UIContainerRoot.FindChildComponent<SpriteText>(this.transform, "_upperRightContainer/_imgBg/_txtLeftTime");
 	}
 
 	void Update()
