@@ -343,7 +343,7 @@ public class ContentsExcuteManager : SingletonGameObjectBase<ContentsExcuteManag
 	/// only when the method returns true; disableAction is passed only to the Unavailable and
 	/// NotReady popups.
 	/// </summary>
-	public bool TryExcuteContents(ContentsType contentsType, Action excuteAction, Action disableAction, params object[] args)
+	public bool TryExcuteContents(ContentsType contentsType, Action excuteAction = null, Action disableAction = null, params object[] args)
 	{
 		ContentStatus status = this.GetContentsStatus(contentsType);
 		switch (status)

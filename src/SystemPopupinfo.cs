@@ -27,9 +27,9 @@ public class SystemPopupInfo : GamePopupInfoBase
     public int _timedout = 0;
     public bool _isDynamicFont = false;
 
-    public SystemPopupInfo(int mentCode, Action okEvent = null, UISystemPopUp.ButtonTextCode okTextCode = UISystemPopUp.ButtonTextCode.OK)
+    public SystemPopupInfo(int mentCode, Action okEvent = null, UISystemPopUp.ButtonTextCode okTextCode = UISystemPopUp.ButtonTextCode.OK, string[] texts = null)
     {
-        Init(mentCode, okEvent, null, okTextCode, UISystemPopUp.ButtonTextCode.None, null, null);
+        Init(mentCode, okEvent, null, okTextCode, UISystemPopUp.ButtonTextCode.None, null, texts);
     }
     public SystemPopupInfo(int mentCode, Action okEvent, UISystemPopUp.ButtonTextCode okTextCode, int timeOut)
     {
@@ -42,7 +42,7 @@ public class SystemPopupInfo : GamePopupInfoBase
     }
 
     public SystemPopupInfo(int mentCode, Action okEvent, Action cancelEvent,
-                           UISystemPopUp.ButtonTextCode okTextCode, UISystemPopUp.ButtonTextCode cancelTextCode = UISystemPopUp.ButtonTextCode.None,
+                           UISystemPopUp.ButtonTextCode okTextCode = UISystemPopUp.ButtonTextCode.OK, UISystemPopUp.ButtonTextCode cancelTextCode = UISystemPopUp.ButtonTextCode.None,
                            string[] titleTextReplace = null, string[] mentTextReplace = null)
     {
         Init(mentCode, okEvent, cancelEvent, okTextCode, cancelTextCode, titleTextReplace, mentTextReplace);

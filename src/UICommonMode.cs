@@ -959,6 +959,8 @@ public class UICommonMode : UIContainerBase
         Friend,
         Guild,
         Special,
+        /// <summary>The boss relay names its special tab Rank.</summary>
+        Rank = Special,
         Count
     }
 

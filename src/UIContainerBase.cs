@@ -86,13 +86,21 @@ public abstract class UIContainerBase : UIContainerRoot
     }
 
     /// <summary>
+    /// Creates a container from the prefab named after its type.
+    /// </summary>
+    static protected T Create<T>(string containerName) where T : UIContainerBase
+    {
+        int pathKey = ResourcePathManager.Instance.FindKey("UI/Prefabs/Container/" + typeof(T).Name);
+        return Create<T>(containerName, pathKey);
+    }
+
+    /// <summary>
     /// Creates a container from the prefab named after its type and puts it on the layer of its
     /// index.
     /// </summary>
     static protected T Create<T>(string containerName, ContainerIndex containerIndex) where T : UIContainerBase
     {
-        int pathKey = ResourcePathManager.Instance.FindKey("UI/Prefabs/Container/" + typeof(T).Name);
-        T container = Create<T>(containerName, pathKey);
+        T container = Create<T>(containerName);
         if (container == null)
             return null;
 

@@ -158,7 +158,7 @@ public class UIDebuff : UIContainerBase
 				int data2 = (int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(num, "icon_img_key");
 				if (data2 > 0)
 				{
-					UIContainerBase.ChangeSimpleSprite(this._imgDebuff, data2, 60, 60, false, null, false);
+					ChangeSimpleSprite(this._imgDebuff, data2, 60, 60, false, null, false);
 				}
 				this._setBuffCode = num;
 				return;

@@ -209,8 +209,8 @@ public class UIEventSlotSpecialPackage : UILItemChildContainerBaseEx
 		// Other touch targets are released so a second touch cannot press another control in the
 		// same gesture.
 		SingletonGameObjectBase<UIControlManager>.Instance._uiManager.DetargetAllExcept(ptr.id);
-		base.UIContainerRoot.PlayClickAction(ptr.targetObj.transform, null);
-		base.UIContainerRoot.PlayUISound(UIConstants.UISound.button_basic, 1f, false);
+		UIContainerRoot.PlayClickAction(ptr.targetObj.transform, null);
+		UIContainerRoot.PlayUISound(UIConstants.UISound.button_basic, 1f, false);
 		SingletonGameObjectBase<EventManager>.Instance.SendBuyEvent(this._productCode, delegate(bool res)
 		{
 			// On success the package list is requested again, which is how this slot gets its new

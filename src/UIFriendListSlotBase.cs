@@ -257,7 +257,7 @@ public class UIFriendListSlotBase : UILItemChildContainerBase
 				int num3 = (int)SingletonGameObjectBase<DataTable>.Instance.GetData(_curFriend._ClassCode, "thumbnail_key");
 				if (num3 > 0)
 				{
-					_uiRoot.ChangeSimpleSprite(_imgThumbnail, num3, 70, 70, setNativeSize: false, delegate(bool obj)
+					_uiRoot.ChangeSimpleSprite(_imgThumbnail, num3, 70, 70, false, delegate(bool obj)
 					{
 						if (obj)
 						{

@@ -164,7 +164,7 @@ public class UIFriendRecommendedSlotBase : UILItemChildContainerBase
 		}
 		if (num > 0)
 		{
-			_uiRoot.ChangeSimpleSprite(_imgReward, num, -1, 60, setNativeSize: false, delegate(bool obj)
+			_uiRoot.ChangeSimpleSprite(_imgReward, num, -1, 60, false, delegate(bool obj)
 			{
 				if (obj)
 				{

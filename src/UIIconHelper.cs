@@ -27,7 +27,7 @@ public class UIIconHelper : UIContainerRoot
 	/// 칸마다 Create UIIconHelper를 호출해 주어야 한다.
 	///
 	/// </summary>
-	public static UIIconHelper Create(Transform parent, Vector2 pos, float scale = 1f)
+	public static UIIconHelper Create(Transform parent, Vector2 pos = default(Vector2), float scale = 1f)
 	{
 		// new GameObject() never returns null, so this check never fires.
 		GameObject obj = new GameObject();

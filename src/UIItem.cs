@@ -56,7 +56,7 @@ public class UIItem : UIContainerRoot
     return "UIIcon";
   }
 
-  public static UIItem Create(Transform parent, Vector2 pos, float scale = 1f)
+  public static UIItem Create(Transform parent, Vector2 pos = default(Vector2), float scale = 1f)
   {
     GameObject makeIcon = SingletonGameObjectBase<ResourceManager>.Instance.LoadResource(568306, null, true) as GameObject;
     if (null == makeIcon)

@@ -262,7 +262,7 @@ public class UIPartyInviteSlotBase : UILItemChildContainerBase
                     // The sprite may finish loading later, so the clip rect is refreshed again
                     // once it is enabled.
                     _uiRoot.ChangeSimpleSprite(_imgPicture, thumbnail, 124, 124,
-                        fEnableAction:
+                        afterEvent:
                         (obj) =>
                         {
                             if (obj)

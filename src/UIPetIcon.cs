@@ -1,5 +1,6 @@
 using TorratixDataTable;
 using UnityEngine;
+using ExtensionMethod;
 
 /// <summary>
 /// Pet portrait with a rank frame, up to MAX_GRADE stars, a level, and equip, lock and piece marks.
@@ -45,7 +46,7 @@ public class UIPetIcon : UIContainerRoot
         return "UIPetIcon";
     }
 
-    public static UIPetIcon Create(Transform parent, Vector2 pos, float scale = 1.0f)
+    public static UIPetIcon Create(Transform parent, Vector2 pos = default(Vector2), float scale = 1.0f)
     {
         GameObject obj =
             SingletonGameObjectBase<ResourceManager>.Instance.LoadResource(568312, null, true) as GameObject;

@@ -1,6 +1,7 @@
 using OBTARIX;
 using System.Text;
 using UnityEngine;
+using ExtensionMethod;
 
 /// <summary>
 /// One row of the pet list. It shows the pet's type, name, icon and piece progress, and switches
