@@ -1,7 +1,7 @@
 using UnityEngine;
 using static UIContainerRoot;
 using ProtocolEnum;
-using Protocols;
+using static Constants.Networks.Protocols;
 using Constants;
 
 public class UIRuneScrollSlotBase : UILItemChildContainerBase

@@ -1,7 +1,6 @@
 /// <summary>
-/// Status of a day's reward of a monthly or level-up package (EventItemInfo._status): waiting for
-/// its day or condition, or ready to be received. A received reward has status 2, as in the other
-/// event screens.
+/// Status of a monthly or level-up package item as the server sends it: bought and waiting, then
+/// ready to collect (the growth event lists collected items as 2).
 /// </summary>
 public enum eMonthlyItem_Status
 {
