@@ -145,7 +145,7 @@ public class UIRuneInven : UIContainerBase
         }
     }
 
-    public static UIRuneInven Create(bool isCreateTitle)
+    public static UIRuneInven Create(bool isCreateTitle = true)
     {
         UIRuneInven instance = Create<UIRuneInven>(GetDefaultName(), 351174, false);
         instance.Setup(isCreateTitle);

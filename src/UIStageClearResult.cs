@@ -185,7 +185,7 @@ public class UIStageClearResult : UIContainerBase, IAutoPlayListener
 		return "UIStageClearResult";
 	}
 
-	public static UIStageClearResult Create( float waitTime, System.Action animationCompletedCallback )
+	public static UIStageClearResult Create( float waitTime, System.Action animationCompletedCallback = null )
 	{
 		UIStageClearResult root = UIContainerBase.Create<UIStageClearResult>(
 			GetDefaultName(),

@@ -978,7 +978,7 @@ public class UIStagePrepare : UIContainerBase
         }        
     }
 
-    public void SetWaitCountdown(UIWaitCountdownBase waitCountdown)
+    public void SetWaitCountdown(UIWaitCountdownBase waitCountdown = null)
     {
         // A countdown replaced by a new one is cancelled, which may run its cancel callback; one
         // cleared with null is only closed.
