@@ -1,4 +1,5 @@
 using UnityEngine;
+using static UIContainerRoot;
 using ProtocolEnum;
 using static Constants.Networks.Protocols;
 using Constants;
