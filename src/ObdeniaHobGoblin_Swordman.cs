@@ -23,7 +23,7 @@ public class ObdeniaHobGoblin_Swordman : ObdeniaMonsterRootBase
     public override int GetEffectPathKey(string effectName)
     {
         int result = HobGoblin_SwordmanEffect.GetEffectPathKey(effectName, GameUtil.IsMarked((int)_ExistType, (int)(Constants.ActorExistType.Boss | Constants.ActorExistType.Elite)));
-        if ((int)Constants.ObjectType.UnknownObject < result)
+        if ((int)Constants.ObjectType.Undefined < result)
             return result;
 
         return (base.GetEffectPathKey(effectName));
@@ -69,7 +69,7 @@ public class ObdeniaHobGoblin_Swordman : ObdeniaMonsterRootBase
         if (_PartsController._MeshObject == null)
             return;
 
-        _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 1.0f, 0.0f, (int)Constants.ShadowSortingOrder.Monster);
+        _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 1.0f, 0.0f, (int)Constants.ShadowType.Default);
 
         //애니메이션 컨트롤러 초기화
         _AnimationController = _PartsController._MeshObject.GetComponent<AnimationControllerBase>();
