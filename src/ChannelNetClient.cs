@@ -6,6 +6,7 @@ using Nettention.Proud;
 using System.Collections;
 using System.Collections.Generic;
 using System;
+using System.Collections.Concurrent;
 using Constants;
 using Constants.Networks;
 
@@ -922,7 +923,7 @@ public class ChannelNetClient : SingletonGameObjectBase<ChannelNetClient> {
         // after a scene change.
         SingletonGameObjectBase<FishingManager>.Instance.AnglerListClear();
 
-        if( SingletonGameObjectBase<SceneManager>.Instance._CurrentSceneType != Constants.SceneType.MyVillage )
+        if( SingletonGameObjectBase<SceneManager>.Instance._CurrentSceneType != SceneType.MyVillage )
             return;
         
         _C2SProxy.RequestAnglerList( HostID.HostID_Server, _rmiReliable, _Channel );
@@ -1213,7 +1214,7 @@ public class ChannelNetClient : SingletonGameObjectBase<ChannelNetClient> {
 
         switch (SingletonGameObjectBase<SceneManager>.Instance._CurrentSceneType)
         {
-            case Constants.SceneType.MyVillage:
+            case SceneType.MyVillage:
                 break;
 
             default:
