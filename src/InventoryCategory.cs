@@ -10,5 +10,6 @@ public enum InventoryCategory
 	Normal,
 	Consumable,
 	Max = 4,
+	MAX_COUNT = 4,
 	CharacterEquip
 }
