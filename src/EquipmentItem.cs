@@ -22,8 +22,20 @@ public class EquipmentItem : ItemBase, IEquipment
 
 	public EquipmentItem() { }
 
+	/// <summary>A client-only item of a code (no serial), level 1.</summary>
+	public EquipmentItem(int code, int amount = 1)
+		: this(0, 0, string.Empty, code, amount, 0, 1, 0)
+	{ }
+
+	public EquipmentItem(EquipmentItem rhs)
+		: this(rhs._ItemIdx, rhs._ItemSequence, rhs._ItemSerialCode, rhs._ItemCode, rhs._Amount, rhs._Exp, rhs._Level, rhs._EnchantLevel,
+			rhs._options, rhs._optionChangeCount, rhs._ofWearing)
+	{
+		_visible = rhs._visible;
+	}
+
 	public EquipmentItem(int idx, int seq, string serial, int code, int amount, int exp, int level, int enchantLevel,
-		int[] options, int optionChangeCount, int ofWearing)
+		int[] options = null, int optionChangeCount = 0, int ofWearing = 0)
 		: base(idx, seq, serial, code, amount)
 	{
 		_Exp = exp;
@@ -57,6 +69,11 @@ public class EquipmentItem : ItemBase, IEquipment
 	public void SetReinforceLv(int enchantLevel)
 	{
 		_EnchantLevel = enchantLevel;
+	}
+
+	public void SetLevel(int level)
+	{
+		_Level = Mathf.Max(level, 1);
 	}
 
 	public void SetComposeInfo(int level, int exp)
@@ -113,19 +130,33 @@ public class EquipmentItem : ItemBase, IEquipment
 			return info.GetBasicOptionValue(_Level, _EnchantLevel, Revision);
 		case ObjectStatusType.Weapon_AtkMax:
 			return info.ForgeValueByForgeLevel((int)(info.StatusValue2 * Revision + info.ComposeValueByComposeLevel(_Level, Revision)), _EnchantLevel);
+		case ObjectStatusType.Weapon_AtkBasic:
+			return info.ForgeValueByForgeLevel((int)(info.StatusValue3 * Revision + info.ComposeValueByComposeLevel(_Level, Revision)), _EnchantLevel);
 		}
 
 		return EquipItemOption.GetOptionData(optionCode).Value;
 	}
 
+	static bool IsBaseStat(int optionCode)
+	{
+		switch ((ObjectStatusType)optionCode) {
+		case ObjectStatusType.Weapon_AtkBasic:
+		case ObjectStatusType.Weapon_AtkMin:
+		case ObjectStatusType.Weapon_AtkMax:
+		case ObjectStatusType.Armor_Def:
+			return true;
+		}
+		return false;
+	}
+
 	/// <summary>
-	/// The stats the item gives, by status type (the options it holds).
+	/// The stats the item's options give, by status type (the base stats are _Offense.., _Defense).
 	/// </summary>
 	public Dictionary<ObjectStatusType, float> GetOptionList()
 	{
 		Dictionary<ObjectStatusType, float> list = new Dictionary<ObjectStatusType, float>();
 		for (int i = 0; i < _options.Length; ++i) {
-			if (_options[i] <= 0)
+			if (_options[i] <= 0 || IsBaseStat(_options[i]))
 				continue;
 
 			ObjectStatusType type = EquipItemOption.GetOptionData(_options[i]).StatusType;
@@ -134,6 +165,11 @@ public class EquipmentItem : ItemBase, IEquipment
 			list[type] = list.TryGetValue(type, out held) ? held + value : value;
 		}
 		return list;
+	}
+
+	public int _Offense
+	{
+		get { return _ItemTableInfo.IsWeapon() ? (int)GetOptionValue((int)ObjectStatusType.Weapon_AtkBasic) : 0; }
 	}
 
 	public int _OffenseMin

@@ -35,13 +35,13 @@ public class ReinforceEquipController
 	/// <summary>The held material of the enchant row.</summary>
 	public ItemBase _IngredientItem { get; protected set; }
 
+	/// <summary>Item code of the protection item (the enchant screen's protect material).</summary>
+	public const int ProtectItemCode = 100220001;
+
 	/// <summary>The held protection item (keeps the level on failure).</summary>
 	public ItemBase _DefItem
 	{
-		get {
-			int code = EnchantData("fail_aid_item_code");
-			return code > 0 ? SingletonBase<ItemManager>.Instance.FindItem(HeroSeq, code) : null;
-		}
+		get { return SingletonBase<ItemManager>.Instance.FindItem(HeroSeq, ProtectItemCode); }
 	}
 
 	public bool _IsEnableDef
@@ -83,10 +83,13 @@ public class ReinforceEquipController
 		return string.IsNullOrEmpty(_targetSerial) == false && SetTargetEquip(_targetSerial);
 	}
 
+	/// <summary>
+	/// The held upgrade stone of the target's enchant level.
+	/// </summary>
 	public void ResetIngredientItem()
 	{
-		int code = EnchantData("material_item_code");
-		_IngredientItem = code > 0 ? SingletonBase<ItemManager>.Instance.FindItem(HeroSeq, code) : null;
+		_IngredientItem = _TargetEquip == null ? null
+			: SingletonBase<ItemManager>.Instance.FindItem(HeroSeq, _TargetEquip._ItemTableInfo.UpgradeStoneIndex(_TargetEquip._EnchantLevel));
 	}
 
 	public void ReleaseIngredientItem()

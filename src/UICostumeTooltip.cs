@@ -217,7 +217,7 @@ public class UICostumeTooltip : UIContainerBase
 	{
 		// A costume the player does not own gets only Buy. An owned one gets Equip or Unequip,
 		// depending on its current state.
-		CostumeItem costumeItem = SingletonBase<CostumeManager>.Instance.GetItem(_item._ItemSerialCode);
+		EquipmentItem costumeItem = SingletonBase<CostumeManager>.Instance.GetItem(_item._ItemSerialCode);
 
 		if (costumeItem == null)
 		{
