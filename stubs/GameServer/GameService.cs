@@ -1,0 +1,112 @@
+// Stand-in for the game's server: hxh.php's commands. A request is the DATA field in the game's own
+// encoding (DataTransmuter), holding the command (Constants.Networks.Protocols) and its fields; the
+// reply is one line in the same encoding, {cmd, data} or, for a failure, {cmd, Request: error code}.
+// Each command is answered from what the client sent and from the state kept in memory.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using Constants.Networks;
+
+namespace GameServer
+{
+    /// <summary> Result codes of failed replies (the client reads them under "Request"). </summary>
+    public enum ServerError
+    {
+        UnknownCommand = 9001,
+        BadRequest = 9002,
+        NotLoggedIn = 9003,
+        NameRefused = 9004,
+        NoSuchCharacter = 9005,
+    }
+
+    public sealed class CommandError : Exception
+    {
+        public readonly ServerError Code;
+        public CommandError(ServerError code, string message) : base(message) { Code = code; }
+    }
+
+    /// <summary> One decoded request. </summary>
+    public sealed class Request
+    {
+        public int Command;
+        public Dictionary<string, object> Fields;
+        public Session Session;
+
+        public bool Has(string key) => Fields.ContainsKey(key);
+        public int Int(string key) => Has(key) ? Convert.ToInt32(Fields[key]) : throw new CommandError(ServerError.BadRequest, "no " + key);
+        public string Text(string key) => Has(key) ? Convert.ToString(Fields[key]) : throw new CommandError(ServerError.BadRequest, "no " + key);
+        public Session LoggedIn => Session ?? throw new CommandError(ServerError.NotLoggedIn, "not logged in");
+    }
+
+    public sealed partial class GameService
+    {
+        public const string ResultField = "Request"; // NetworkManager.ResultField
+        public const string LinkField = "c";         // ProtocolData.LinkField
+
+        readonly ServerSettings _settings;
+        readonly GameState _state;
+        readonly TextWriter _log;
+        readonly Dictionary<int, Func<Request, object>> _handlers = new Dictionary<int, Func<Request, object>>();
+
+        public GameService(ServerSettings settings, GameState state, TextWriter log)
+        {
+            _settings = settings;
+            _state = state;
+            _log = log;
+            AddStartCommands();
+            AddVillageCommands();
+        }
+
+        void On<TCommand>(TCommand command, Func<Request, object> handler) where TCommand : Enum
+            => _handlers[Convert.ToInt32(command)] = handler;
+
+        /// <summary> Answers one DATA field; cheat is true for the cheat URL, which is not served. </summary>
+        public string Handle(string encoded, bool cheat)
+        {
+            Dictionary<string, object> fields = DataTransmuter.Decrypt(encoded);
+            int command = fields.ContainsKey(ProtocolKey.Command) ? Convert.ToInt32(fields[ProtocolKey.Command]) : 0;
+            var reply = new Dictionary<string, object> { [ProtocolKey.Command] = command };
+            try
+            {
+                if (fields.Count == 0)
+                    throw new CommandError(ServerError.BadRequest, "unreadable DATA");
+                if (cheat || !_handlers.TryGetValue(command, out var handler))
+                    throw new CommandError(ServerError.UnknownCommand, "unknown command");
+                var request = new Request
+                {
+                    Command = command, Fields = fields,
+                    Session = fields.ContainsKey(LinkField) ? _state.SessionOf(Convert.ToInt32(fields[LinkField])) : null,
+                };
+                reply[ProtocolKey.DataField] = handler(request);
+                _log.WriteLine("game server: " + Name(command) + " " + DataTransmuter.GetLogString(fields) + " -> ok");
+            }
+            catch (CommandError e)
+            {
+                reply[ResultField] = (int)e.Code;
+                _log.WriteLine("game server: " + Name(command) + " " + DataTransmuter.GetLogString(fields) + " -> error " + e.Code + ": " + e.Message);
+            }
+            return DataTransmuter.Encrypt(reply);
+        }
+
+        /// <summary> The command's enum name, as the game's enums name it. </summary>
+        static string Name(int command)
+        {
+            foreach (Type type in typeof(Protocols).GetNestedTypes())
+                if (type.IsEnum && Enum.IsDefined(type, command))
+                    return type.Name + "." + Enum.GetName(type, command);
+            return command.ToString();
+        }
+
+        static Dictionary<string, object> Map(params object[] keyValues)
+        {
+            var map = new Dictionary<string, object>();
+            for (int i = 0; i + 1 < keyValues.Length; i += 2) map[(string)keyValues[i]] = keyValues[i + 1];
+            return map;
+        }
+
+        static ArrayList List(params object[] items) => new ArrayList(items);
+
+        string OwnUrl(string path) => "http://127.0.0.1:" + _settings.Port + "/" + path;
+    }
+}

@@ -1,0 +1,155 @@
+// Stand-in for the game's ProudNet servers (channel, world chat): a relay on 127.0.0.1 speaking the
+// ProudNet stand-in's frames (stubs/Plugins/ProudNet/Wire.cs). It gives each client a HostID, puts every
+// client in one P2P group (MemberJoin/MemberLeave to each member, the joiner included), and relays each
+// RMI frame to its targets. RMIs addressed to the server itself are logged and not answered.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using Nettention.Proud;
+
+namespace GameServer
+{
+    public sealed class ProudRelay : IDisposable
+    {
+        /// <summary> The protocol version the game's clients connect with. </summary>
+        public static readonly System.Guid ProtocolVersion = System.Guid.Parse("{0x3ab463e2,0xbf3,0x4d2f,{0xba,0x1c,0xff,0xf9,0x77,0x66,0x4b,0xf8}}");
+        /// <summary> The one group; client HostIDs count up from 2 and never reach it. </summary>
+        public const HostID Group = (HostID)1000000;
+
+        readonly TcpListener _listener;
+        readonly TextWriter _log;
+        readonly Dictionary<HostID, Stream> _clients = new Dictionary<HostID, Stream>();
+        readonly long _started = Environment.TickCount64;
+        int _nextHostID = 2;
+
+        public ProudRelay(int port, TextWriter log)
+        {
+            _log = log;
+            _listener = new TcpListener(IPAddress.Loopback, port);
+            _listener.Start();
+            new Thread(Accept) { IsBackground = true, Name = "proud relay" }.Start();
+        }
+
+        void Accept()
+        {
+            while (true)
+            {
+                TcpClient tcp;
+                try { tcp = _listener.AcceptTcpClient(); }
+                catch (Exception) { return; }
+                new Thread(() => Serve(tcp)) { IsBackground = true, Name = "proud relay client" }.Start();
+            }
+        }
+
+        void Serve(TcpClient tcp)
+        {
+            HostID me = HostID.HostID_None;
+            Stream stream = tcp.GetStream();
+            try
+            {
+                while (Wire.ReadFrame(stream, out FrameKind kind, out Message body))
+                {
+                    if (kind == FrameKind.Hello && me == HostID.HostID_None)
+                    {
+                        if (Wire.ReadHello(body) != ProtocolVersion)
+                        {
+                            Send(stream, FrameKind.JoinReply, Wire.JoinReply(ErrorType.ProtocolVersionMismatch, HostID.HostID_None, Now, new byte[0]));
+                            break;
+                        }
+                        me = Join(stream);
+                    }
+                    else if (kind == FrameKind.Rmi && me != HostID.HostID_None)
+                    {
+                        Relay(me, body);
+                    }
+                    else if (kind == FrameKind.Leave)
+                    {
+                        break;
+                    }
+                }
+            }
+            catch (Exception e) when (e is IOException || e is InvalidDataException || e is ObjectDisposedException)
+            {
+                _log.WriteLine("proud relay: host " + (int)me + ": " + e.Message);
+            }
+            if (me != HostID.HostID_None) Leave(me);
+            tcp.Dispose();
+        }
+
+        long Now => Environment.TickCount64 - _started;
+
+        HostID Join(Stream stream)
+        {
+            lock (_clients)
+            {
+                HostID me = (HostID)_nextHostID++;
+                Send(stream, FrameKind.JoinReply, Wire.JoinReply(ErrorType.Ok, me, Now, new byte[0]));
+                _clients[me] = stream;
+                int count = _clients.Count;
+                foreach (var member in _clients)
+                {
+                    Send(member.Value, FrameKind.MemberJoin, Wire.MemberJoin(me, Group, count, null));
+                    if (member.Key != me) Send(stream, FrameKind.MemberJoin, Wire.MemberJoin(member.Key, Group, count, null));
+                }
+                _log.WriteLine("proud relay: host " + (int)me + " joined (" + count + " in the group)");
+                return me;
+            }
+        }
+
+        void Leave(HostID me)
+        {
+            lock (_clients)
+            {
+                if (!_clients.Remove(me)) return;
+                foreach (var member in _clients.Values)
+                    TrySend(member, FrameKind.MemberLeave, Wire.MemberLeave(me, Group, _clients.Count));
+                _log.WriteLine("proud relay: host " + (int)me + " left");
+            }
+        }
+
+        void Relay(HostID from, Message body)
+        {
+            Wire.ReadRmi(body, out _, out HostID[] to, out EncryptMode encrypt, out CompressMode compress, out Message rmi);
+            lock (_clients)
+            {
+                foreach (HostID target in to)
+                {
+                    if (target == HostID.HostID_Server)
+                    {
+                        _log.WriteLine("proud relay: RMI " + RmiIDOf(rmi) + " from host " + (int)from + " to the server: not answered");
+                        continue;
+                    }
+                    IEnumerable<HostID> receivers = target == Group ? _clients.Keys.Where(k => k != from).ToList() : new List<HostID> { target };
+                    foreach (HostID receiver in receivers)
+                        if (_clients.TryGetValue(receiver, out Stream stream))
+                            TrySend(stream, FrameKind.Rmi, Wire.Rmi(from, new[] { receiver }, encrypt, compress, rmi));
+                }
+            }
+        }
+
+        static int RmiIDOf(Message rmi)
+        {
+            return new Message(rmi.ToArray()).Read(out RmiID id) ? (int)id : 0;
+        }
+
+        static void Send(Stream stream, FrameKind kind, Message body)
+        {
+            lock (stream) Wire.WriteFrame(stream, kind, body);
+        }
+
+        static void TrySend(Stream stream, FrameKind kind, Message body)
+        {
+            try { Send(stream, kind, body); }
+            catch (Exception e) when (e is IOException || e is ObjectDisposedException) { }
+        }
+
+        public void Dispose()
+        {
+            _listener.Stop();
+        }
+    }
+}

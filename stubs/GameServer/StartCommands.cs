@@ -1,0 +1,123 @@
+// Stand-in for the game's server: the commands of the start, from the version check to the login of
+// a character (IntroState's steps and the character select scene).
+using System;
+using System.Collections;
+using System.Linq;
+using Constants.Networks;
+
+namespace GameServer
+{
+    public sealed partial class GameService
+    {
+        public const int ConnectOk = 1;             // VersionInfo.SetConnect: [state, market URL, notice]
+        public const int ServerStateOpen = 1;       // IntroState's Maintenance step needs a server in state 1
+        public const int MaxNameLength = 12;
+
+        void AddStartCommands()
+        {
+            On(Protocols.Version.CheckVersion, r => Map(
+                // An empty market URL: no forced update.
+                "connect", List(ConnectOk, string.Empty, string.Empty),
+                "access", List(OwnUrl(string.Empty), OwnUrl(string.Empty), OwnUrl(HttpServer.CdnPath.TrimStart('/'))),
+                "environment", List(0, 0),
+                "version", r.Has("app_ver") ? r.Text("app_ver") : "1.0.0"));
+
+            On(Protocols.User.UserInfo, r =>
+            {
+                Account account = _state.AccountOf(r.Text("uid"));
+                return Map(
+                    ProtocolKey.ZenvalorID, account.ZenvalorID,
+                    "delete_time", 0,
+                    "server_list", List(Map(
+                        "server_config_idx", GameState.ServerID,
+                        "server_state", ServerStateOpen,
+                        "recommend", 1,
+                        "reg_date", "2026-01-01 00:00:00")),
+                    "last_login_server", account.LastServer == 0 ? GameState.ServerID : account.LastServer);
+            });
+
+            On(Protocols.User.Login, r =>
+            {
+                Account account = _state.AccountByZenvalorID(r.Text(ProtocolKey.ZenvalorID))
+                    ?? throw new CommandError(ServerError.NotLoggedIn, "no such account");
+                int serverID = r.Has(ProtocolKey.ServerID) ? r.Int(ProtocolKey.ServerID) : GameState.ServerID;
+                Session session = _state.Login(account, serverID);
+                return Map(
+                    "mac_address", session.MacAddress,
+                    "user", Map(
+                        ProtocolKey.ZenvalorID, account.ZenvalorID,
+                        ProtocolKey.UserSeq, account.UserSeq,
+                        LinkField, session.Link,
+                        "cash", 0,
+                        "vip_code", 0,
+                        "login_date", DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss")));
+            });
+
+            // No tutorial is open for anyone: a new character goes to the village.
+            On(Protocols.User.TutorialList, r => { _ = r.LoggedIn; return Map("tutorials", new ArrayList()); });
+
+            On(Protocols.Character.InformCharacters, r =>
+            {
+                Session session = r.LoggedIn;
+                var characters = _state.CharactersOf(session.Account.UserSeq, session.ServerID);
+                return Map(
+                    "char_data", new ArrayList(characters.Select(c => (object)CharacterData(c)).ToList()),
+                    "char_item", new ArrayList(characters.Select(c => (object)new ArrayList()).ToList()),
+                    "char_costume", new ArrayList(characters.Select(c => (object)new ArrayList()).ToList()));
+            });
+
+            On(Protocols.Character.CreateCharacter, r =>
+            {
+                Session session = r.LoggedIn;
+                string name = CheckedName(r.Text("character_name"));
+                GameCharacter character = _state.CreateCharacter(session.Account.UserSeq, session.ServerID, r.Int("character_code"), name);
+                _log.WriteLine("game server: created character " + character.Seq + " '" + character.Name + "' class " + character.ClassCode
+                               + " for user " + session.Account.UserSeq);
+                return Map("char_data", CharacterData(character), "char_item", new ArrayList());
+            });
+
+            On(Protocols.Character.InformLoginCharacter, r =>
+            {
+                Session session = r.LoggedIn;
+                GameCharacter character = OwnCharacter(session, r.Int(ProtocolKey.CharacterSeq));
+                session.CharacterSeq = character.Seq;
+                var data = CharacterData(character);
+                data["character_exp"] = 0;
+                data["character_paragonexp"] = 0;
+                data["character_gs"] = 0;
+                data["item_enchant_mileage"] = 0;
+                data["friend_ai_limit_count"] = 0;
+                data["create_date"] = character.Created.ToString("yyyy-MM-dd HH:mm:ss");
+                return Map("char_data", data, "char_skill", new ArrayList());
+            });
+
+            On(Protocols.Character.LogoutCharacter, r => { r.LoggedIn.CharacterSeq = 0; return Map(); });
+        }
+
+        static System.Collections.Generic.Dictionary<string, object> CharacterData(GameCharacter c) => Map(
+            ProtocolKey.CharacterSeq, c.Seq,
+            "character_code", c.ClassCode,
+            "character_name", c.Name,
+            "character_level_code", c.LevelCode,
+            "character_paragon_code", c.ParagonCode);
+
+        /// <summary> A name the server takes: not empty, not too long, not in use. </summary>
+        string CheckedName(string name)
+        {
+            name = (name ?? string.Empty).Trim();
+            if (name.Length == 0 || name.Length > MaxNameLength)
+                throw new CommandError(ServerError.NameRefused, "name '" + name + "' is empty or too long");
+            if (_state.NameTaken(name))
+                throw new CommandError(ServerError.NameRefused, "name '" + name + "' is taken");
+            return name;
+        }
+
+        GameCharacter OwnCharacter(Session session, int seq)
+        {
+            GameCharacter character = _state.Character(seq);
+            if (character == null || character.UserSeq != session.Account.UserSeq)
+                throw new CommandError(ServerError.NoSuchCharacter, "no character " + seq);
+            return character;
+        }
+    }
+}

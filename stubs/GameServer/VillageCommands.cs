@@ -1,0 +1,42 @@
+// Stand-in for the game's server: the requests the village sends on entering (MyVillageScene), for the
+// character logged in. The server keeps no items, stages, friends, skills, runes, posts or pets yet, so
+// each list is answered empty; the ProudNet servers are the relay of this server.
+using System.Collections;
+using Constants.Networks;
+
+namespace GameServer
+{
+    public sealed partial class GameService
+    {
+        void AddVillageCommands()
+        {
+            On(Protocols.Quest.QuestInforms, r => { Playing(r); return Map("quests", new ArrayList()); });
+            On(Protocols.Item.InformCharacterItems, r => { Playing(r); return Map(); });
+            On(Protocols.Character.InformStagesData, r =>
+            {
+                Playing(r);
+                return Map("area_info", new ArrayList(), "stage_info", new ArrayList(), "stage_event", new ArrayList());
+            });
+            On(Protocols.Character.SyncCharStat, r => { Playing(r); return Map(); });
+            // Only the sections the server keeps are answered; the client skips absent ones.
+            On(Protocols.Character.DisplayData, r => { Playing(r); return Map(); });
+            On(Protocols.Friend.GetFriendList, r => { Playing(r); return new ArrayList(); });
+            On(Protocols.Skill.InformSkills, r => { Playing(r); return new ArrayList(); });
+            On(Protocols.Rune.InformRunes, r => { Playing(r); return Map("runes", new ArrayList()); });
+            On(Protocols.Post.InformPosts, r => { Playing(r); return Map("post_data", new ArrayList()); });
+            On(Protocols.Pet.PetInven, r => { Playing(r); return Map("pets", new ArrayList()); });
+            On(Protocols.Achievement.DailyInform, r => { Playing(r); return Map("count", 0); });
+            On(Protocols.ChannelUrl.ChannelUrl, r => { Playing(r); return Map("ip", "127.0.0.1", "port", _settings.RelayPort); });
+            On(Protocols.ChannelUrl.WorldChatUrl, r => { Playing(r); return Map("ip", "127.0.0.1", "port", _settings.RelayPort); });
+        }
+
+        /// <summary> The session of a request made with a character logged in. </summary>
+        static Session Playing(Request r)
+        {
+            Session session = r.LoggedIn;
+            if (session.CharacterSeq == 0)
+                throw new CommandError(ServerError.NoSuchCharacter, "no character logged in");
+            return session;
+        }
+    }
+}
