@@ -77,6 +77,12 @@ public class SpriteText : MonoBehaviour
         linesDirty = true;
     }
 
+    public Anchor_Pos Anchor
+    {
+        get { return anchor; }
+        set { SetAnchor(value); }
+    }
+
     public void SetAnchor(Anchor_Pos a)
     {
         anchor = a;
@@ -149,6 +155,9 @@ public class SpriteText : MonoBehaviour
     {
         clipped = false;
     }
+
+    /// <summary>Width the string would take at this text's size and spacing.</summary>
+    public float GetWidth(string s) => Measure(ColorTag.Replace(s ?? "", ""));
 
     float Measure(string s) => s.Length == 0 ? 0f : Font.GetWidth(s, characterSpacing) * UnitsPerPixel;
 
