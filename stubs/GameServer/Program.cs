@@ -14,7 +14,8 @@ namespace GameServer
     public sealed class ServerSettings
     {
         public int Port = 8080;
-        public int RelayPort;
+        public int RelayPort;          // the channel server's relay; the world chat's is the next port
+        public int WorldChatRelayPort => RelayPort + 1;
         public string DataDirectory = Path.Combine(AppContext.BaseDirectory, "Data");
         public string AKey;
         public string BKey;
@@ -49,7 +50,7 @@ namespace GameServer
     public sealed class Server : IDisposable
     {
         readonly HttpServer _http;
-        readonly ProudRelay _relay;
+        readonly ProudRelay _channelRelay, _worldChatRelay;
 
         public Server(ServerSettings settings, TextWriter log)
         {
@@ -59,7 +60,8 @@ namespace GameServer
             DataTransmuter.SetAKey(settings.AKey);
             DataTransmuter.SetBKey(settings.BKey);
 
-            _relay = new ProudRelay(settings.RelayPort, log);
+            _channelRelay = new ProudRelay("channel", settings.RelayPort, log);
+            _worldChatRelay = new ProudRelay("world chat", settings.WorldChatRelayPort, log);
             var game = new GameService(settings, new GameState(), log);
             _http = new HttpServer(settings, game, new DataTablePack(settings.DataDirectory), log);
         }
@@ -67,7 +69,8 @@ namespace GameServer
         public void Dispose()
         {
             _http.Dispose();
-            _relay.Dispose();
+            _channelRelay.Dispose();
+            _worldChatRelay.Dispose();
         }
     }
 

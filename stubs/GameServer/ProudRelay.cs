@@ -22,12 +22,14 @@ namespace GameServer
 
         readonly TcpListener _listener;
         readonly TextWriter _log;
+        readonly string _name;
         readonly Dictionary<HostID, Stream> _clients = new Dictionary<HostID, Stream>();
         readonly long _started = Environment.TickCount64;
         int _nextHostID = 2;
 
-        public ProudRelay(int port, TextWriter log)
+        public ProudRelay(string name, int port, TextWriter log)
         {
+            _name = name;
             _log = log;
             _listener = new TcpListener(IPAddress.Loopback, port);
             _listener.Start();
@@ -74,7 +76,7 @@ namespace GameServer
             }
             catch (Exception e) when (e is IOException || e is InvalidDataException || e is ObjectDisposedException)
             {
-                _log.WriteLine("proud relay: host " + (int)me + ": " + e.Message);
+                _log.WriteLine("proud relay (" + _name + "): host " + (int)me + ": " + e.Message);
             }
             if (me != HostID.HostID_None) Leave(me);
             tcp.Dispose();
@@ -95,7 +97,7 @@ namespace GameServer
                     Send(member.Value, FrameKind.MemberJoin, Wire.MemberJoin(me, Group, count, null));
                     if (member.Key != me) Send(stream, FrameKind.MemberJoin, Wire.MemberJoin(member.Key, Group, count, null));
                 }
-                _log.WriteLine("proud relay: host " + (int)me + " joined (" + count + " in the group)");
+                _log.WriteLine("proud relay (" + _name + "): host " + (int)me + " joined (" + count + " in the group)");
                 return me;
             }
         }
@@ -107,7 +109,7 @@ namespace GameServer
                 if (!_clients.Remove(me)) return;
                 foreach (var member in _clients.Values)
                     TrySend(member, FrameKind.MemberLeave, Wire.MemberLeave(me, Group, _clients.Count));
-                _log.WriteLine("proud relay: host " + (int)me + " left");
+                _log.WriteLine("proud relay (" + _name + "): host " + (int)me + " left");
             }
         }
 
@@ -120,7 +122,7 @@ namespace GameServer
                 {
                     if (target == HostID.HostID_Server)
                     {
-                        _log.WriteLine("proud relay: RMI " + RmiIDOf(rmi) + " from host " + (int)from + " to the server: not answered");
+                        _log.WriteLine("proud relay (" + _name + "): RMI " + RmiIDOf(rmi) + " from host " + (int)from + " to the server: not answered");
                         continue;
                     }
                     IEnumerable<HostID> receivers = target == Group ? _clients.Keys.Where(k => k != from).ToList() : new List<HostID> { target };

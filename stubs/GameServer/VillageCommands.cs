@@ -1,6 +1,6 @@
 // Stand-in for the game's server: the requests the village sends on entering (MyVillageScene), for the
 // character logged in. The server keeps no items, stages, friends, skills, runes, posts or pets yet, so
-// each list is answered empty; the ProudNet servers are the relay of this server.
+// each list is answered empty; the ProudNet servers are the relays of this server.
 using System.Collections;
 using Constants.Networks;
 
@@ -27,7 +27,7 @@ namespace GameServer
             On(Protocols.Pet.PetInven, r => { Playing(r); return Map("pets", new ArrayList()); });
             On(Protocols.Achievement.DailyInform, r => { Playing(r); return Map("count", 0); });
             On(Protocols.ChannelUrl.ChannelUrl, r => { Playing(r); return Map("ip", "127.0.0.1", "port", _settings.RelayPort); });
-            On(Protocols.ChannelUrl.WorldChatUrl, r => { Playing(r); return Map("ip", "127.0.0.1", "port", _settings.RelayPort); });
+            On(Protocols.ChannelUrl.WorldChatUrl, r => { Playing(r); return Map("ip", "127.0.0.1", "port", _settings.WorldChatRelayPort); });
         }
 
         /// <summary> The session of a request made with a character logged in. </summary>
