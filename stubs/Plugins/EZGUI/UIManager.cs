@@ -30,6 +30,8 @@ public class UIManager : MonoBehaviour
         get
         {
             if (s_instance == null)
+                s_instance = FindObjectOfType(typeof(UIManager)) as UIManager;
+            if (s_instance == null)
                 s_instance = new GameObject("UIManager").AddComponent<UIManager>();
             return s_instance;
         }
@@ -106,7 +108,7 @@ public class UIManager : MonoBehaviour
     /// Feeds one event of pointer pointerID to a control, as the kit does for a real touch: the
     /// control gets it in OnInput and passes it to its input delegates.
     /// </summary>
-    public void Feed(IUIObject control, POINTER_INFO.INPUT_EVENT evt, int pointerID = 0)
+    void Feed(IUIObject control, POINTER_INFO.INPUT_EVENT evt, int pointerID = 0)
     {
         if (control == null)
             return;
