@@ -74,7 +74,7 @@ namespace Host
                     string text = (control as AutoSpriteControlBase)?.Text;
                     _output.WriteLine("  " + PathOf(control.transform) + "  [" + control.GetType().Name + "]"
                                       + (string.IsNullOrEmpty(text) ? "" : "  \"" + text + "\"")
-                                      + (control.controlIsEnabled ? "" : "  (disabled)"));
+                                      + (control is AutoSpriteControlBase c && !c.controlIsEnabled ? "  (disabled)" : ""));
                 }
             }
         }

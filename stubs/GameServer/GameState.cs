@@ -83,6 +83,12 @@ namespace GameServer
             lock (this) return _sessions.TryGetValue(link, out var s) ? s : null;
         }
 
+        /// <summary> The latest session of a user, for a request that names its user but not its link. </summary>
+        public Session SessionOfUser(int userSeq)
+        {
+            lock (this) return _sessions.Values.LastOrDefault(s => s.Account.UserSeq == userSeq);
+        }
+
         public List<GameCharacter> CharactersOf(int userSeq, int serverID)
         {
             lock (this) return _characters.Where(c => c.UserSeq == userSeq && c.ServerID == serverID).ToList();
