@@ -4,6 +4,7 @@
 //   press NAME        taps the control named NAME (its object's name, or the end of its path)
 //   type NAME TEXT    taps the text field NAME, types TEXT into it (may be empty) and ends the input
 //   wait N            lets N frames pass before the next command
+//   until NAME [N]    lets frames pass until a control named NAME is open (at most N frames, default 3000)
 //   quit              ends the run
 using System;
 using System.Collections.Concurrent;
@@ -19,6 +20,7 @@ namespace Host
         readonly BlockingCollection<string> _lines = new BlockingCollection<string>();
         readonly TextWriter _output;
         long _waitFrames;
+        string _waitFor;
 
         public Commands(TextReader input, TextWriter output)
         {
@@ -34,9 +36,18 @@ namespace Host
         /// <summary> Carries out the commands due before the next frame; false when the run should end. </summary>
         public bool BeforeFrame()
         {
+            if (_waitFor != null && Match(_waitFor).Length > 0)
+            {
+                _waitFor = null;
+                _waitFrames = 0;
+            }
             if (_waitFrames > 0)
             {
-                _waitFrames--;
+                if (--_waitFrames == 0 && _waitFor != null)
+                {
+                    _output.WriteLine("host: " + _waitFor + " did not open");
+                    _waitFor = null;
+                }
                 return true;
             }
             while (_waitFrames == 0 && _lines.TryTake(out string line))
@@ -49,10 +60,14 @@ namespace Host
                 {
                     case "quit": return false;
                     case "wait": _waitFrames = words.Length > 1 && long.TryParse(words[1], out long n) ? n : 1; break;
+                    case "until" when words.Length > 1:
+                        _waitFor = words[1];
+                        _waitFrames = words.Length > 2 && long.TryParse(words[2], out long most) ? most : 3000;
+                        break;
                     case "list": List(); break;
                     case "press" when words.Length > 1: Press(words[1]); break;
                     case "type" when words.Length > 1: Type(words[1], words.Length > 2 ? words[2] : string.Empty); break;
-                    default: _output.WriteLine("host: commands are list, press NAME, type NAME TEXT, wait N, quit"); break;
+                    default: _output.WriteLine("host: commands are list, press NAME, type NAME TEXT, wait N, until NAME [N], quit"); break;
                 }
             }
             return true;
@@ -79,9 +94,12 @@ namespace Host
             }
         }
 
+        static IUIObject[] Match(string name)
+            => Controls().Where(c => c.name == name || PathOf(c.transform) == name || PathOf(c.transform).EndsWith("/" + name)).ToArray();
+
         IUIObject Find(string name)
         {
-            var found = Controls().Where(c => c.name == name || PathOf(c.transform) == name || PathOf(c.transform).EndsWith("/" + name)).ToArray();
+            var found = Match(name);
             if (found.Length == 0) _output.WriteLine("host: no open control is named " + name);
             else if (found.Length > 1) _output.WriteLine("host: " + found.Length + " controls are named " + name + "; the first is used: " + PathOf(found[0].transform));
             return found.FirstOrDefault();

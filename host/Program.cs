@@ -80,8 +80,13 @@ namespace Host
                 PlayerLoop.LoadFirstLevel(Levels.First);
 
                 var clock = System.Diagnostics.Stopwatch.StartNew();
-                for (long frame = 1; settings.FrameLimit == 0 || frame <= settings.FrameLimit; frame++)
+                for (long frame = 1; ; frame++)
                 {
+                    if (settings.FrameLimit > 0 && frame > settings.FrameLimit)
+                    {
+                        output.WriteLine("host: the frame limit " + settings.FrameLimit + " passed");
+                        break;
+                    }
                     if (!commands.BeforeFrame()) break;
                     PlayerLoop.RunFrame(settings.FrameTime);
                     if (PlayerLoop.QuitRequested)
