@@ -18,6 +18,7 @@ namespace GameServer
         NotLoggedIn = 9003,
         NameRefused = 9004,
         NoSuchCharacter = 9005,
+        NoSuchClass = 9006,
     }
 
     public sealed class CommandError : Exception
@@ -46,13 +47,15 @@ namespace GameServer
 
         readonly ServerSettings _settings;
         readonly GameState _state;
+        readonly System.Data.DataSet _tables;
         readonly TextWriter _log;
         readonly Dictionary<int, Func<Request, object>> _handlers = new Dictionary<int, Func<Request, object>>();
 
-        public GameService(ServerSettings settings, GameState state, TextWriter log)
+        public GameService(ServerSettings settings, GameState state, System.Data.DataSet tables, TextWriter log)
         {
             _settings = settings;
             _state = state;
+            _tables = tables;
             _log = log;
             AddStartCommands();
             AddVillageCommands();

@@ -62,8 +62,9 @@ namespace GameServer
 
             _channelRelay = new ProudRelay("channel", settings.RelayPort, log);
             _worldChatRelay = new ProudRelay("world chat", settings.WorldChatRelayPort, log);
-            var game = new GameService(settings, new GameState(), log);
-            _http = new HttpServer(settings, game, new DataTablePack(settings.DataDirectory), log);
+            var tables = new DataTablePack(settings.DataDirectory);
+            var game = new GameService(settings, new GameState(), tables.Load(), log);
+            _http = new HttpServer(settings, game, tables, log);
         }
 
         public void Dispose()

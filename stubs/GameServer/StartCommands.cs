@@ -70,7 +70,7 @@ namespace GameServer
             {
                 Session session = r.LoggedIn;
                 string name = CheckedName(r.Text("character_name"));
-                GameCharacter character = _state.CreateCharacter(session.Account.UserSeq, session.ServerID, r.Int("character_code"), name);
+                GameCharacter character = _state.CreateCharacter(session.Account.UserSeq, session.ServerID, CheckedClass(r.Int("character_code")), name);
                 _log.WriteLine("game server: created character " + character.Seq + " '" + character.Name + "' class " + character.ClassCode
                                + " for user " + session.Account.UserSeq);
                 return Map("char_data", CharacterData(character), "char_item", new ArrayList());
@@ -110,6 +110,15 @@ namespace GameServer
             if (_state.NameTaken(name))
                 throw new CommandError(ServerError.NameRefused, "name '" + name + "' is taken");
             return name;
+        }
+
+        /// <summary> A class a new character can take: a row of the class table (30) with make_able 1. </summary>
+        int CheckedClass(int classCode)
+        {
+            System.Data.DataRow row = _tables.Tables["30"]?.Rows.Find(classCode);
+            if (row == null || Convert.ToInt32(row["make_able"]) != 1)
+                throw new CommandError(ServerError.NoSuchClass, "class " + classCode + " cannot be made");
+            return classCode;
         }
 
         GameCharacter OwnCharacter(Session session, int seq)
