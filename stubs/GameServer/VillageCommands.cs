@@ -2,6 +2,7 @@
 // character logged in. The server keeps no items, stages, friends, skills, runes, posts or pets yet, so
 // each list is answered empty; the ProudNet servers are the relays of this server.
 using System.Collections;
+using System.Collections.Generic;
 using Constants.Networks;
 
 namespace GameServer
@@ -18,8 +19,7 @@ namespace GameServer
                 return Map("area_info", new ArrayList(), "stage_info", new ArrayList(), "stage_event", new ArrayList());
             });
             On(Protocols.Character.SyncCharStat, r => { Playing(r); return Map(); });
-            // Only the sections the server keeps are answered; the client skips absent ones.
-            On(Protocols.Character.DisplayData, r => { Playing(r); return Map(); });
+            On(Protocols.Character.DisplayData, r => { Playing(r); return DisplayData(r.Has("func") ? r.Fields["func"] as ArrayList : null); });
             On(Protocols.Friend.GetFriendList, r => { Playing(r); return new ArrayList(); });
             On(Protocols.Skill.InformSkills, r => { Playing(r); return new ArrayList(); });
             On(Protocols.Rune.InformRunes, r => { Playing(r); return Map("runes", new ArrayList()); });
@@ -28,6 +28,27 @@ namespace GameServer
             On(Protocols.Achievement.DailyInform, r => { Playing(r); return Map("count", 0); });
             On(Protocols.ChannelUrl.ChannelUrl, r => { Playing(r); return Map("ip", "127.0.0.1", "port", _settings.RelayPort); });
             On(Protocols.ChannelUrl.WorldChatUrl, r => { Playing(r); return Map("ip", "127.0.0.1", "port", _settings.WorldChatRelayPort); });
+        }
+
+        /// <summary>
+        /// The counters of the sections asked for ("func") that the server keeps: no new quests,
+        /// achievement or mission rewards, events or packages. The client skips absent sections.
+        /// </summary>
+        static Dictionary<string, object> DisplayData(ArrayList sections)
+        {
+            var data = Map();
+            foreach (object section in sections ?? new ArrayList())
+            {
+                switch (section as string)
+                {
+                    case "quest": data["quest"] = Map("create", 0, "complate", 0); break;
+                    case "achieve": data["achieve"] = Map("count", 0); break;
+                    case "daily_mission": data["daily_mission"] = Map("count", 0); break;
+                    case "event": data["event"] = 0; break;
+                    case "package": data["package"] = 0; break;
+                }
+            }
+            return data;
         }
 
         /// <summary> The session of a request made with a character logged in. </summary>
