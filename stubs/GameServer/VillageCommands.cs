@@ -23,7 +23,7 @@ namespace GameServer
             On(Protocols.Friend.GetFriendList, r => { Playing(r); return new ArrayList(); });
             On(Protocols.Skill.InformSkills, r => { Playing(r); return new ArrayList(); });
             On(Protocols.Rune.InformRunes, r => { Playing(r); return Map("runes", new ArrayList()); });
-            On(Protocols.Post.InformPosts, r => { Playing(r); return Map("post_data", new ArrayList()); });
+            On(Protocols.Post.InformPosts, r => { Playing(r); return Map("post_data", new ArrayList(), "normal", 0, "gift", 0); });
             On(Protocols.Pet.PetInven, r => { Playing(r); return Map("pets", new ArrayList()); });
             On(Protocols.Achievement.DailyInform, r => { Playing(r); return Map("count", 0); });
             On(Protocols.ChannelUrl.ChannelUrl, r => { Playing(r); return Map("ip", "127.0.0.1", "port", _settings.RelayPort); });
