@@ -17,7 +17,7 @@ namespace Host
         public long FrameLimit;             // 0: no limit
         public bool Fast;                   // run frames back to back instead of in real time
         public string Script;               // commands from a file instead of the terminal
-        public string PersistentData = Path.Combine(Directory.GetCurrentDirectory(), "PersistentData");
+        public string PersistentData = Path.Combine(AppContext.BaseDirectory, "PersistentData"); // beside the build output
         public bool Fresh;                  // start as a new install: no saved prefs or downloads
         public SystemLanguage Language = SystemLanguage.English;
 
