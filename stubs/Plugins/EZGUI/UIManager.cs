@@ -51,7 +51,7 @@ public class UIManager : MonoBehaviour
             s_instance = null;
     }
 
-    /// <summary>The control that takes the keyboard; a change commits and unfocuses the old one.</summary>
+    /// <summary>The control that takes the keyboard; the one that had it loses the focus.</summary>
     public IKeyFocusable FocusObject
     {
         get { return focusObject; }
@@ -110,7 +110,7 @@ public class UIManager : MonoBehaviour
     /// </summary>
     void Feed(IUIObject control, POINTER_INFO.INPUT_EVENT evt, int pointerID = 0)
     {
-        if (control == null)
+        if (control == null || (control is Object o && !o))
             return;
         if (evt == POINTER_INFO.INPUT_EVENT.PRESS)
             targets[pointerID] = control;
