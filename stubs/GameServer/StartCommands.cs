@@ -9,15 +9,14 @@ namespace GameServer
 {
     public sealed partial class GameService
     {
-        public const int ConnectOk = 1;             // VersionInfo.SetConnect: [state, market URL, notice]
         public const int ServerStateOpen = 1;       // IntroState's Maintenance step needs a server in state 1
         public const int MaxNameLength = 12;
 
         void AddStartCommands()
         {
             On(Protocols.Version.CheckVersion, r => Map(
-                // An empty market URL: no forced update.
-                "connect", List(ConnectOk, string.Empty, string.Empty),
+                // VersionInfo.SetConnect: [state, market URL, notice]; an empty market URL: no forced update.
+                "connect", List((int)ConnectState.Connect, string.Empty, string.Empty),
                 "access", List(OwnUrl(string.Empty), OwnUrl(string.Empty), OwnUrl(HttpServer.CdnPath.TrimStart('/'))),
                 "environment", List(0, 0),
                 "version", r.Has("app_ver") ? r.Text("app_ver") : "1.0.0"));
