@@ -343,7 +343,7 @@ public class ContentsExcuteManager : SingletonGameObjectBase<ContentsExcuteManag
 	/// only when the method returns true; disableAction is passed only to the Unavailable and
 	/// NotReady popups.
 	/// </summary>
-	public bool TryExcuteContents(ContentsType contentsType, Action excuteAction, Action disableAction, params object[] args)
+	public bool TryExcuteContents(ContentsType contentsType, Action excuteAction = null, Action disableAction = null, params object[] args)
 	{
 		ContentStatus status = this.GetContentsStatus(contentsType);
 		switch (status)
@@ -1282,7 +1282,7 @@ public class ContentsExcuteManager : SingletonGameObjectBase<ContentsExcuteManag
 
 	void OpenHeroPackage()
 	{
-		SingletonGameObjectBase<EventManager>.Instance.SendEventList((int)EventType.Pkg, (res) =>
+		SingletonGameObjectBase<EventManager>.Instance.SendEventList((int)Constants.EventType.Pkg, (res) =>
 		{
 			if (!res) return;
             UIEventPackage.Create(null);
@@ -1291,7 +1291,7 @@ public class ContentsExcuteManager : SingletonGameObjectBase<ContentsExcuteManag
 
 	void  OpenHeroEvent()
     {
-        SingletonGameObjectBase<EventManager>.Instance.SendEventList((int)EventType.Hero, (res) =>
+        SingletonGameObjectBase<EventManager>.Instance.SendEventList((int)Constants.EventType.Hero, (res) =>
         {
             if (!res) return;
             UIHeroEvent.Create(null);

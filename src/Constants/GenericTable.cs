@@ -4,48 +4,53 @@ using UnityEngine;
 namespace Constants
 {
 	/// <summary>
-	/// Reads one column of a data-table row, the column named by a member of the column enum T
-	/// (QuestColum, SkillColum, ...): GetTable&lt;int&gt;(code, SkillColum.need_cha_level), or by
-	/// its name for numbered columns ("quest_term_code_" + index). A missing row or column gives
-	/// the default of the asked type.
+	/// Typed access to data table rows whose columns are named by an enum (SkillColum, QuestColum):
+	/// the enum member's name is the column name (or a column is named directly). Usable through its
+	/// statics or an instance.
 	/// </summary>
-	public class GenericTable<T> where T : struct
+	public class GenericTable<TColumn> where TColumn : struct
 	{
-		public static V GetTable<V>(int code, T column)
+		public T GetValue<T>(int code, TColumn column)
 		{
-			return GetTable<V>(code, column.ToString());
-		}
-
-		public static V GetTable<V>(int code, string columnName)
-		{
-			if (OBTARIX.DataTable.Instance.HasData(code, columnName) == false)
-				return default(V);
-
-			object value = OBTARIX.DataTable.Instance.GetData(code, columnName);
-			if (value == null || value is DBNull)
-				return default(V);
-
-			if (value is V)
-				return (V)value;
-
-			return (V)Convert.ChangeType(value, typeof(V), System.Globalization.CultureInfo.InvariantCulture);
+			return GetTable<T>(code, column);
 		}
 
 		/// <summary>
-		/// Whether the tables hold the code; logs the message when they do not.
+		/// The column's value converted to T; default(T) when the row or column is missing.
 		/// </summary>
-		public static bool HasCode(int code, string notFoundMessage)
+		public static T GetTable<T>(int code, TColumn column)
+		{
+			return GetTable<T>(code, column.ToString());
+		}
+
+		/// <summary>
+		/// The same for a column given by its name, for numbered columns ("quest_term_code_" + index).
+		/// </summary>
+		public static T GetTable<T>(int code, string columnName)
+		{
+			if (OBTARIX.DataTable.Instance.HasData(code, columnName) == false)
+				return default(T);
+
+			object value = OBTARIX.DataTable.Instance.GetData(code, columnName);
+			if (value == null || value is DBNull)
+				return default(T);
+
+			if (value is T)
+				return (T)value;
+
+			return (T)Convert.ChangeType(value, typeof(T));
+		}
+
+		/// <summary>
+		/// Whether the table has the code; when it does not, errorLog is logged.
+		/// </summary>
+		public static bool HasCode(int code, string errorLog)
 		{
 			if (OBTARIX.DataTable.Instance.HasCode(code))
 				return true;
 
-			Debug.LogError(notFoundMessage);
+			Debug.LogError(errorLog);
 			return false;
-		}
-
-		public V GetValue<V>(int code, T column)
-		{
-			return GetTable<V>(code, column);
 		}
 	}
 }

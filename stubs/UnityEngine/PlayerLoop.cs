@@ -6,6 +6,7 @@
 //   PlayerLoop.LoadFirstLevel(name)        - loads the first level at once.
 //   PlayerLoop.RunFrame(dt)                - runs one frame with a fixed time step of dt seconds.
 //   PlayerLoop.QuitRequested               - true once Application.Quit was called.
+//   PlayerLoop.SetPaused(paused)           - sends OnApplicationPause(paused) to the scripts.
 //   PlayerLoop.DataPath / PersistentDataPath / ResourcesPath - folders for Application and Resources
 //                                            (defaults from UNITY_DATA_PATH, UNITY_PERSISTENT_DATA_PATH,
 //                                            UNITY_RESOURCES_PATH, else folders under the current directory).
@@ -70,6 +71,11 @@ namespace UnityEngine
                 foreach (var mb in s_behaviours.ToArray()) Behaviour.Send(mb, "OnApplicationQuit");
                 PlayerPrefs.Flush();
             }
+        }
+
+        public static void SetPaused(bool paused)
+        {
+            foreach (var mb in s_behaviours.ToArray()) if (!mb.m_destroyed) Behaviour.Send(mb, "OnApplicationPause", paused);
         }
 
         // Feeds one touch (fingerId, screen position, phase) for the next frame.
@@ -259,24 +265,19 @@ namespace UnityEngine
     {
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
-        public static float unscaledTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
-        public static float smoothDeltaTime => deltaTime;
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float fixedTime => time;
         public static float maximumDeltaTime { get; set; } = 0.3333333f;
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; private set; }
         public static float realtimeSinceStartup { get; private set; }
-        public static float timeSinceLevelLoad => time - s_levelStart;
-        public static int captureFramerate { get; set; }
         static float s_levelStart;
 
         internal static void Advance(float dt)
         {
             frameCount++;
             unscaledDeltaTime = dt;
-            unscaledTime += dt;
             realtimeSinceStartup += dt;
             deltaTime = Mathf.Min(dt, maximumDeltaTime) * timeScale;
             time += deltaTime;

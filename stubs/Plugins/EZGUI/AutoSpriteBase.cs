@@ -1,7 +1,7 @@
 // Stand-in for the EZ GUI kit (absent): sprites with named frame animations. The frame data lived
 // in the art, which is absent, so an animation is known once it is played; the sprite keeps which
 // one plays and on which frame it stands. Nothing is drawn.
-using System.Collections.Generic;
+using System;
 
 /// <summary>One frame animation of a sprite.</summary>
 public class UVAnimation
@@ -12,7 +12,7 @@ public class UVAnimation
 
 public abstract class AutoSpriteBase : SpriteRoot
 {
-    protected readonly List<UVAnimation> animations = new List<UVAnimation>();
+    public UVAnimation[] animations = new UVAnimation[0];
     protected UVAnimation curAnim;
     protected int curFrame;
     protected bool animating;
@@ -40,10 +40,11 @@ public abstract class AutoSpriteBase : SpriteRoot
         {
             index = 0;
             foreach (UVAnimation anim in animations)
-                index = System.Math.Max(index, anim.index + 1);
+                index = Math.Max(index, anim.index + 1);
         }
         UVAnimation added = new UVAnimation { index = index, name = name ?? index.ToString() };
-        animations.Add(added);
+        Array.Resize(ref animations, animations.Length + 1);
+        animations[animations.Length - 1] = added;
         return added;
     }
 
@@ -59,12 +60,13 @@ public abstract class AutoSpriteBase : SpriteRoot
         UpdateUVs();
     }
 
+    /// <summary>Shows state s of the sprite: its animation of that index.</summary>
+    public virtual void SetState(int s) => PlayAnim(s);
+
     public void StopAnim()
     {
         animating = false;
     }
-
-    public bool IsAnimating() => animating;
 
     /// <summary>Shows a frame of the current animation (the first animation if none plays).</summary>
     public void SetCurFrame(int frame)
@@ -85,16 +87,12 @@ public abstract class AutoSpriteBase : SpriteRoot
         SetCurFrame(frame);
     }
 
-    public int GetCurFrame() => curFrame;
-
     public override void Copy(SpriteRoot s)
     {
         base.Copy(s);
         if (s is AutoSpriteBase a)
         {
-            animations.Clear();
-            foreach (UVAnimation anim in a.animations)
-                animations.Add(new UVAnimation { name = anim.name, index = anim.index });
+            animations = Array.ConvertAll(a.animations, anim => new UVAnimation { name = anim.name, index = anim.index });
             curAnim = a.curAnim != null ? GetAnim(a.curAnim.name) : null;
             curFrame = a.curFrame;
         }

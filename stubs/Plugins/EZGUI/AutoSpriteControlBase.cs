@@ -34,7 +34,6 @@ public abstract class AutoSpriteControlBase : AutoSpriteBase, IUIObject
             }
             return m_spriteText;
         }
-        set { m_spriteText = value; }
     }
 
     public virtual string Text
@@ -52,8 +51,6 @@ public abstract class AutoSpriteControlBase : AutoSpriteBase, IUIObject
     public void SetValueChangedDelegate(EZValueChangedDelegate del) => changeDelegate = del;
 
     public void AddValueChangedDelegate(EZValueChangedDelegate del) => changeDelegate += del;
-
-    public void RemoveValueChangedDelegate(EZValueChangedDelegate del) => changeDelegate -= del;
 
     /// <summary>
     /// Takes one input of a pointer: a disabled control ignores it; otherwise the control reacts
