@@ -40,7 +40,7 @@ public class HobGoblin_SwordmanSkillAction2State : MonsterSkillStateBase
 		_state = State.Start;
 		_owner._MoveController.Stop();
 
-		_startEffect = EffectManager.Instance.CreateEffect(_owner.GetEffectPathKey("atk02_start"), EffectManager.AssetBundleCacheType.AutoDelete, _owner.transform, null);
+		_startEffect = EffectManager.Instance.CreateEffect(_owner.GetEffectPathKey("atk02_start"), Constants.AssetCacheType.AssetBundleCacheAutoDelete, _owner.transform, null);
 		_owner._AnimationController.Play(GetSkillAnimationName() + "_start");
         // The loop duration is computed once and cached: the owner's default oust time plus the
         // skill's buff1_tictime, for example 1.0 + 2.5 gives 3.5 seconds.
@@ -63,7 +63,7 @@ public class HobGoblin_SwordmanSkillAction2State : MonsterSkillStateBase
 			_state = State.Loop;
 			ClearStartEffect();
 
-			_loopEffect = EffectManager.Instance.CreateEffect(_owner.GetEffectPathKey("atk02_loop"), EffectManager.AssetBundleCacheType.AutoDelete, _owner.transform, null);
+			_loopEffect = EffectManager.Instance.CreateEffect(_owner.GetEffectPathKey("atk02_loop"), Constants.AssetCacheType.AssetBundleCacheAutoDelete, _owner.transform, null);
 			_owner._AnimationController.Play(GetSkillAnimationName() + "_loop", WrapMode.Loop);
 		}
 	}
@@ -85,7 +85,7 @@ public class HobGoblin_SwordmanSkillAction2State : MonsterSkillStateBase
 		_state = State.End;													  
 		ClearLoopEffect();
 
-		_endEffect = EffectManager.Instance.CreateEffect(_owner.GetEffectPathKey("atk02_end"), EffectManager.AssetBundleCacheType.AutoDelete, _owner.transform, null);
+		_endEffect = EffectManager.Instance.CreateEffect(_owner.GetEffectPathKey("atk02_end"), Constants.AssetCacheType.AssetBundleCacheAutoDelete, _owner.transform, null);
 		_owner._AnimationController.Play(GetSkillAnimationName() + "_end");
 	}
 

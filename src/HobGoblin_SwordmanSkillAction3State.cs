@@ -27,7 +27,7 @@ public class HobGoblin_SwordmanSkillAction3State : MonsterSkillStateBase
     {
         base.StartSkillAnimation();
 		int effectPathKey = _owner.GetEffectPathKey("atk03");
-        _attackEffect = EffectManager.Instance.CreateEffect(effectPathKey, EffectManager.AssetBundleCacheType.AutoDelete, _owner.transform, null);
+        _attackEffect = EffectManager.Instance.CreateEffect(effectPathKey, Constants.AssetCacheType.AssetBundleCacheAutoDelete, _owner.transform, null);
     }
 
     public override void Leave()

@@ -25,7 +25,7 @@ public class HobGoblin_SwordmanSkillActionState : MonsterSkillStateBase
 	{
 		base.StartSkillAnimation();
         // The effect is parented to the owner's transform, so it follows the monster.
-        _swordEffect = EffectManager.Instance.CreateEffect(_owner.GetEffectPathKey("atk01"), EffectManager.AssetBundleCacheType.AutoDelete, _owner.transform, null);
+        _swordEffect = EffectManager.Instance.CreateEffect(_owner.GetEffectPathKey("atk01"), Constants.AssetCacheType.AssetBundleCacheAutoDelete, _owner.transform, null);
     }
 
     /// <summary>
