@@ -58,7 +58,7 @@ public class ObdeniaGreatSeedShooter : ObdeniaMonsterRootBase
 		if (_PartsController._MeshObject == null)
 			return;
 
-		_Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 1.95f, 0f, (int)ShadowTextureKey.Mash);
+		_Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 1.95f, 0f, Constants.ShadowType.Default);
 
 		_AnimationController = _PartsController._MeshObject.GetComponent<AnimationControllerBase>();
 		if (_AnimationController == null)

@@ -595,25 +595,25 @@ public class DragonuteLancer : MonsterRootBase
 
         switch (skillNum)
         {
-            case (int)MonsterSkillNum.Skill1:
+            case Constants.ActorSkillSlot.Skill1:
                 {
                     resultAni = MonsterRootBase._atk01;
                 }
                 break;
 
-            case (int)MonsterSkillNum.Skill2:
+            case Constants.ActorSkillSlot.Skill2:
                 {
                     resultAni = MonsterRootBase._atk02;
                 }
                 break;
 
-            case (int)MonsterSkillNum.Skill3:
+            case Constants.ActorSkillSlot.Skill3:
                 {
                     resultAni = MonsterRootBase._atk03;
                 }
                 break;
 
-            case (int)MonsterSkillNum.Skill4:
+            case Constants.ActorSkillSlot.Skill4:
                 {
                     resultAni = MonsterRootBase._atk04;
                 }
