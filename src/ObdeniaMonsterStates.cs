@@ -49,7 +49,7 @@ public class ObdeniaMonsterMagnetState : ObdeniaBaseMonsterState
         _owner._AnimationController.Play(ActorCommonAniName.stun_001.FastToString(), WrapMode.Loop);
 
         if (_owner._TempEvent != null &&
-            _owner._TempEvent._BuffCode == (int)BuffStatus.CrewPlay)
+            _owner._TempEvent._BuffCode == (int)BuffCodes.Magnet)
         {
             // Only a CrewPlay buff pulls the monster in. It moves at constant speed toward the
             // buff owner's position, stopping at the owner's radius, but never at less than 0.003.
@@ -223,7 +223,7 @@ public class ObdeniaMonsterDieState : ObdeniaBaseMonsterState
     {
         // Every PoisonNova and MallPoisonNova buff on the dying actor is marked finished. Movement
         // is stopped once for each such buff, so the actor is not dragged by them after death.
-        List<Buff> pBuffs = _owner.GetBuffs((int)BuffStatus.PoisonNova);
+        List<Buff> pBuffs = _owner.GetBuffs((int)BuffCodes.Oust);
         for (int indexBuff = 0, maxBuff = pBuffs.Count; indexBuff < maxBuff; ++indexBuff)
         {
             pBuffs[indexBuff]._IsFinished = true;
@@ -231,7 +231,7 @@ public class ObdeniaMonsterDieState : ObdeniaBaseMonsterState
             _owner._MoveController.StopOutsideForceMoveID();
         }
 
-        pBuffs = _owner.GetBuffs((int)BuffStatus.MallPoisonNova);
+        pBuffs = _owner.GetBuffs((int)BuffCodes.Oust2);
         for (int indexBuff = 0, maxBuff = pBuffs.Count; indexBuff < maxBuff; ++indexBuff)
         {
             pBuffs[indexBuff]._IsFinished = true;
@@ -254,7 +254,7 @@ public class ObdeniaMonsterDieState : ObdeniaBaseMonsterState
         _owner.DestroyHpBar();
 
         if (_owner._TempEvent != null &&
-            _owner._TempEvent._BuffCode == (int)BuffStatus.KnockBack)
+            _owner._TempEvent._BuffCode == (int)BuffCodes.KnockBack)
         {
             // 넉백회피값보다 높은 상태에서만 넉백처리
             if (1.0f < _owner._KnockBackResistance)
