@@ -1282,7 +1282,7 @@ public class ContentsExcuteManager : SingletonGameObjectBase<ContentsExcuteManag
 
 	void OpenHeroPackage()
 	{
-		SingletonGameObjectBase<EventManager>.Instance.SendEventList((int)Constants.EventType.Pkg, (res) =>
+		SingletonGameObjectBase<EventManager>.Instance.SendEventList((int)EventType.Pkg, (res) =>
 		{
 			if (!res) return;
             UIEventPackage.Create(null);
@@ -1291,7 +1291,7 @@ public class ContentsExcuteManager : SingletonGameObjectBase<ContentsExcuteManag
 
 	void  OpenHeroEvent()
     {
-        SingletonGameObjectBase<EventManager>.Instance.SendEventList((int)Constants.EventType.Hero, (res) =>
+        SingletonGameObjectBase<EventManager>.Instance.SendEventList((int)EventType.Hero, (res) =>
         {
             if (!res) return;
             UIHeroEvent.Create(null);
