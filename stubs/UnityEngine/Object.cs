@@ -80,7 +80,7 @@ namespace UnityEngine
                 if (!go.activeInHierarchy) continue;
                 if (type.IsInstanceOfType(go)) found.Add(go);
                 foreach (var c in go.m_components)
-                    if (type.IsInstanceOfType(c) && !(c is Behaviour b && !b.enabled)) found.Add(c);
+                    if (type.IsInstanceOfType(c)) found.Add(c);
             }
             return found.ToArray();
         }
@@ -127,7 +127,7 @@ namespace UnityEngine
             var st = src.transform; var dt = dst.transform;
             dt.localPosition = st.localPosition; dt.localRotation = st.localRotation; dt.localScale = st.localScale;
             foreach (var c in src.m_components)
-                if (!(c is Transform)) map[c] = dst.AddComponent(c.GetType());
+                if (!(c is Transform)) map[c] = dst.AddComponent(c.GetType(), false);
             foreach (var child in st.m_children.ToArray())
             {
                 var cc = CopyTree(child.gameObject, map, created);
@@ -146,7 +146,9 @@ namespace UnityEngine
                 engineAsm = t.Assembly == typeof(Object).Assembly;
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
+#pragma warning disable SYSLIB0050 // [NonSerialized] fields are not copied, as in Unity
                     if (f.IsInitOnly || (f.Attributes & FieldAttributes.NotSerialized) != 0) continue;
+#pragma warning restore SYSLIB0050
                     if (!engineAsm && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
                     f.SetValue(dst, Remap(f.GetValue(src), map));
                 }

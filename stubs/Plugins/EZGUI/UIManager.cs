@@ -30,6 +30,8 @@ public class UIManager : MonoBehaviour
         get
         {
             if (s_instance == null)
+                s_instance = FindObjectOfType(typeof(UIManager)) as UIManager;
+            if (s_instance == null)
                 s_instance = new GameObject("UIManager").AddComponent<UIManager>();
             return s_instance;
         }
@@ -49,7 +51,7 @@ public class UIManager : MonoBehaviour
             s_instance = null;
     }
 
-    /// <summary>The control that takes the keyboard; a change commits and unfocuses the old one.</summary>
+    /// <summary>The control that takes the keyboard; the one that had it loses the focus.</summary>
     public IKeyFocusable FocusObject
     {
         get { return focusObject; }
@@ -106,9 +108,9 @@ public class UIManager : MonoBehaviour
     /// Feeds one event of pointer pointerID to a control, as the kit does for a real touch: the
     /// control gets it in OnInput and passes it to its input delegates.
     /// </summary>
-    public void Feed(IUIObject control, POINTER_INFO.INPUT_EVENT evt, int pointerID = 0)
+    void Feed(IUIObject control, POINTER_INFO.INPUT_EVENT evt, int pointerID = 0)
     {
-        if (control == null)
+        if (control == null || (control is Object o && !o))
             return;
         if (evt == POINTER_INFO.INPUT_EVENT.PRESS)
             targets[pointerID] = control;
