@@ -110,7 +110,7 @@ public class UIChatLarge : UIContainerBase, IChat
 		switch (tab)
 		{
 			case ChatTab.WorldChat:
-				page = UIChatLargeSquare.Create(_pageContainer);
+				page = UIChatLargeChannel.Create(_pageContainer);
 				break;
 			case ChatTab.Secret:
 				page = UIChatLargeSecret.Create(_pageContainer);

@@ -25,7 +25,7 @@ public class UICommonBase : UIContainerRoot, IUIProperty
   protected UIBtnTitleSyncCoin _syncCoin;
   protected UnityEngine.GameObject _parentUIObj;
 
-  public static UICommonBase Create(UIConstants.TitleUI curUI, UIConstants.Property lastFirst, UIConstants.Property lastSecond, UIConstants.Property lastThird = UIConstants.Property.None, UIConstants.Property lastFourth = UIConstants.Property.None, System.Action closeAction = null)
+  public static UICommonBase Create(UIConstants.TitleUI curUI, UIConstants.Property lastFirst = UIConstants.Property.None, UIConstants.Property lastSecond = UIConstants.Property.None, UIConstants.Property lastThird = UIConstants.Property.None, UIConstants.Property lastFourth = UIConstants.Property.None, System.Action closeAction = null)
   {
     UnityEngine.GameObject gameObject = SingletonGameObjectBase<ResourceManager>.Instance.LoadResource(351038, null, true) as UnityEngine.GameObject;
     UICommonBase component = gameObject.GetComponent<UICommonBase>();

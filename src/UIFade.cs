@@ -33,7 +33,7 @@ public class UIFade : UIContainerBase
 			this.Setup(1f, 1f, 0f, 0f, null, inCompleteAction, null, outCompleteAction, new Color(0f, 0f, 0f, 0f));
 		}
 
-		public UIFadeInfo(float inDelay, float outDelay, Action inCompleteAction, Action outCompleteAction)
+		public UIFadeInfo(float inDelay, float outDelay, Action inCompleteAction, Action outCompleteAction = null)
 		{
 			this.Setup(1f, 1f, inDelay, outDelay, null, inCompleteAction, null, outCompleteAction, new Color(0f, 0f, 0f, 0f));
 		}

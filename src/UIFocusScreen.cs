@@ -129,7 +129,7 @@ public class UIFocusScreen : UIContainerBase
 	#endregion
 
 	#region 외부 함수
-	public void ReleaseFocus(float fadeTime, float endAlpha)
+	public void ReleaseFocus(float fadeTime = 0f, float endAlpha = 0f)
 	{
 		Close();
 		ReleaseOldTarget();

@@ -136,13 +136,13 @@ public class UISystemPopUp : UIContainerBase
         }
     }
 
-    public static void ShowNotEnoughGem(System.Action okAction)
+    public static void ShowNotEnoughGem(System.Action okAction = null)
     {
         SystemPopupInfo popupInfo = new SystemPopupInfo( 920801002, okAction, null, ButtonTextCode.OK, ButtonTextCode.Cancel, null, null );
         UISystemPopUp.Show(popupInfo, false);
     }
 
-    public static void ShowNotEnoughGold(System.Action okAction)
+    public static void ShowNotEnoughGold(System.Action okAction = null)
     {
         SystemPopupInfo popupInfo = new SystemPopupInfo( 920801001, okAction, null, ButtonTextCode.OK, ButtonTextCode.Cancel, null, null );
         UISystemPopUp.Show(popupInfo, false);
