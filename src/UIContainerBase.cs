@@ -86,6 +86,14 @@ public abstract class UIContainerBase : UIContainerRoot
     }
 
     /// <summary>
+    /// The same with a path key held as uint (the UI keys of the UI class).
+    /// </summary>
+    static protected T Create<T>(string containerName, uint pathKey, bool isNew = false, string tag = null) where T : UIContainerBase
+    {
+        return Create<T>(containerName, (int)pathKey, isNew, tag);
+    }
+
+    /// <summary>
     /// Creates a container from the prefab named after its type.
     /// </summary>
     static protected T Create<T>(string containerName) where T : UIContainerBase

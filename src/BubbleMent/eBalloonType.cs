@@ -12,6 +12,10 @@ namespace BubbleMent
 		/// <summary>
 		/// MAX counts the three balloon kinds and can size arrays by type.
 		/// </summary>
-		MAX
+		MAX,
+		/// <summary>
+		/// No kind yet: what a speech bubble holds before its first ment.
+		/// </summary>
+		End = MAX,
 	}
 }
