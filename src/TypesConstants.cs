@@ -3072,10 +3072,14 @@ public class TypesConstants
 			return typeof(UIParticleController);
 		case "UISortController":
 			return typeof(UISortController);
+		case "UIAchieveSlot":
+			return typeof(UIAchieveSlot);
 		case "UIAchieveSlotBase":
 			return typeof(UIAchieveSlotBase);
 		case "UIAchieveSlotRoot":
 			return typeof(UIAchieveSlotRoot);
+		case "UIActivityButtonSlot":
+			return typeof(UIActivityButtonSlot);
 		case "UIActivityButtonSlotBase":
 			return typeof(UIActivityButtonSlotBase);
 		case "UIActivityButtonSlotRoot":
@@ -3142,6 +3146,8 @@ public class TypesConstants
 			return typeof(UICashShopSlotRoot);
 		case "UICashShopSummonSlotBase":
 			return typeof(UICashShopSummonSlotBase);
+		case "UICharacterSlot":
+			return typeof(UICharacterSlot);
 		case "UICharacterSlotBase":
 			return typeof(UICharacterSlotBase);
 		case "UICharacterSlotRoot":
