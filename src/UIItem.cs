@@ -355,6 +355,9 @@ public class UIItem : UIContainerRoot
     NONE = -1,
     DEFAULT = 0,
     TEMP = 1,
+    // The marks of the equipment transfer screen: the material and the equipment that receives.
+    MATERIAL = 2,
+    EQUIP_TRANSFER = 3,
   }
 
   public void SetSelectIcon(bool isSelect, SELECT_IMG_TYPE t = SELECT_IMG_TYPE.DEFAULT)

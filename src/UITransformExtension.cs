@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The UIContainerRoot child lookups written on the parent transform:
-/// parent.FindChildComponent&lt;T&gt;("name"), parent.AddInputDelegate&lt;T&gt;("name", del).
+/// parent.FindChildComponent&lt;T&gt;("name"), parent.CreateChild&lt;T&gt;(key, "name", position),
+/// parent.AddInputDelegate&lt;T&gt;("name", del).
 /// </summary>
 public static class UITransformExtension
 {
@@ -10,6 +11,12 @@ public static class UITransformExtension
 		where T : Component
 	{
 		return UIContainerRoot.FindChildComponent<T>(parentTransform, childName);
+	}
+
+	public static T CreateChild<T>(this Transform parentTransform, int pathKey, string childName, Vector3 position)
+		where T : Component
+	{
+		return UIContainerRoot.CreateChild<T>(parentTransform, pathKey, childName, position);
 	}
 
 	public static T AddInputDelegate<T>(this Transform parentTransform, string childName, EZInputDelegate del)

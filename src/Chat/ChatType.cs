@@ -45,6 +45,10 @@ namespace Chat
 		SystemBroadcast = 5,
 		PlayerBroadcast = 6,
 		/// <summary>
+		/// First kind after the player lines: lines before it carry a player's name (UIChatLargeSlotBase).
+		/// </summary>
+		RankSpeaker = 7,
+		/// <summary>
 		/// Values below 7 are message kinds, while the large ones are text codes whose message is
 		/// shown as it is.
 		/// </summary>
