@@ -257,6 +257,11 @@ public class ItemManager : SingletonBase<ItemManager>
 		return GetInventory(charSeq).FindItem(itemCode);
 	}
 
+	public ItemBase FindItem(InventoryCategory cat, int charSeq, int itemCode)
+	{
+		return GetInventory(charSeq).FindItem(cat, itemCode);
+	}
+
 	public List<ItemBase> FindItems(int charSeq, int itemCode)
 	{
 		return GetInventory(charSeq).FindItems(itemCode);
@@ -677,13 +682,16 @@ public class ItemManager : SingletonBase<ItemManager>
 	/// Creates the item of a record and files it (in cat, or where it belongs when cat is None);
 	/// a serial already held is updated in place.
 	/// </summary>
-	public ItemBase CreateAndAddItem(int charSeq, Dictionary<string, object> itemData, InventoryCategory cat)
+	public ItemBase CreateAndAddItem(int charSeq, Dictionary<string, object> itemData, InventoryCategory cat, Action<ItemBase> afterAdd = null)
 	{
 		ItemBase item = CreateItem(itemData);
 		if (item == null)
 			return null;
 
-		return UpdateItem(charSeq, item, cat);
+		UpdateItem(charSeq, item, cat);
+		if (afterAdd != null)
+			afterAdd(item);
+		return item;
 	}
 
 	/// <summary>

@@ -1,5 +1,6 @@
 /// <summary>
-/// Count is 18, one past Option_7; keep it last so it stays the member total.
+/// Count is 18, one past Option_7; keep it after the members so it stays their total (the names
+/// after it only repeat values).
 /// </summary>
 public enum ProtocolItemStatus
 {
@@ -21,5 +22,19 @@ public enum ProtocolItemStatus
 	Option_5,
 	Option_6,
 	Option_7,
-	Count
+	Count,
+
+	// The names ProtocolItemInfo reads.
+	EquipmentItemSequence = ItemSequence,
+	EquipmentItemCode = ItemCode,
+	EqipmentItemSerialCode = SerialCode,
+	EquipmentItemExp = ComposeGrade,
+	EquipmentItemEquipedParts = PartsNum,
+	EquipmentItemLevel = Level,
+	EquipmentItemEnchantLevel = Forge,
+	EquipmentItemEnchantCode = EnchantCode,
+	ItemAmount = Amount,
+	EquipmentItemOptionCount = OptionCount,
+	EquipmentItemOptionstart = Option_1,
+	MAX = Count
 }
