@@ -1,13 +1,13 @@
 using UnityEngine;
 
 /// <summary>
-/// The open slots of one inventory category of the hero. Each row of the inventory table opens one
-/// bag page of slots; rows of a category follow one another from its first code, so the open row
-/// tells how many pages are open and whether a next one can be bought.
+/// The open slots of one inventory category of the hero. Each row of the inventory table opens a
+/// bag page of slots (its slot_count); rows of a category follow one another from its first code,
+/// so the open row tells how many slots are open and whether a next page can be bought.
 /// </summary>
 public class InventoryInfo
 {
-	/// <summary>Slots of one bag page (the bag shows 16 a page).</summary>
+	/// <summary>Slots of a row that names none (the bag shows 16 a page).</summary>
 	public const int SlotCountPerPage = 16;
 
 	int _baseCode;
@@ -15,7 +15,13 @@ public class InventoryInfo
 
 	public int _openSlot
 	{
-		get { return _openCode <= 0 ? 0 : (_openCode - _baseCode + 1) * SlotCountPerPage; }
+		get {
+			OBTARIX.DataTable table = SingletonGameObjectBase<OBTARIX.DataTable>.Instance;
+			int slots = 0;
+			for (int code = _baseCode; _baseCode > 0 && code <= _openCode; ++code)
+				slots += table.HasData(code, "slot_count") ? System.Convert.ToInt32(table.GetData(code, "slot_count")) : SlotCountPerPage;
+			return slots;
+		}
 	}
 
 	public bool _HasNextInven

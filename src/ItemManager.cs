@@ -167,11 +167,13 @@ public class ItemManager : SingletonBase<ItemManager>
 	/// </summary>
 	public Inventory GetInventory(int charSeq)
 	{
+		bool isHero = charSeq == HeroSeq && charSeq != (int)InventoryType.VillageStorage && charSeq != (int)InventoryType.TempRooting;
 		Inventory inven;
-		if (_inventorys.TryGetValue(charSeq, out inven))
+		if (_inventorys.TryGetValue(charSeq, out inven) && (isHero == false || inven is CharacterInventory))
 			return inven;
 
-		if (charSeq == HeroSeq && charSeq != (int)InventoryType.VillageStorage && charSeq != (int)InventoryType.TempRooting) {
+		Inventory held = inven;
+		if (isHero) {
 			CharacterInventory charInven = new CharacterInventory(charSeq);
 			charInven.SetInvenCode();
 			inven = charInven;
@@ -179,7 +181,13 @@ public class ItemManager : SingletonBase<ItemManager>
 			inven = new Inventory(charSeq);
 		}
 
-		_inventorys.Add(charSeq, inven);
+		// A character that has become the hero keeps what it held.
+		if (held != null) {
+			for (InventoryCategory cat = InventoryCategory.Equip; cat <= InventoryCategory.CharacterEquip; ++cat)
+				inven.AddItems(cat, held.GetItemList(cat));
+		}
+
+		_inventorys[charSeq] = inven;
 		return inven;
 	}
 
@@ -419,7 +427,7 @@ public class ItemManager : SingletonBase<ItemManager>
 			if (res == false)
 				return;
 			GetInventory(fromSeq).DelItem(serial);
-			GetInventory(toSeq).AddItem(CategoryOf(item, false), item);
+			GetInventory(toSeq).AddItem(CategoryOf(item), item);
 		});
 	}
 
@@ -599,15 +607,10 @@ public class ItemManager : SingletonBase<ItemManager>
 	#region parsing
 
 	/// <summary>
-	/// The category an item is filed under: worn equipment goes to CharacterEquip, the rest to
-	/// the category of its sort type.
+	/// The bag category of an item: that of its sort type.
 	/// </summary>
-	InventoryCategory CategoryOf(ItemBase item, bool allowWorn)
+	static InventoryCategory CategoryOf(ItemBase item)
 	{
-		EquipmentItem equip = item as EquipmentItem;
-		if (allowWorn && equip != null && equip.IsEquiped)
-			return InventoryCategory.CharacterEquip;
-
 		int sortType = item._ItemTableInfo.SortType;
 		if (sortType <= 0)
 			return InventoryCategory.Normal;
@@ -706,20 +709,37 @@ public class ItemManager : SingletonBase<ItemManager>
 		return item;
 	}
 
+	/// <summary>
+	/// Files an item: worn equipment (or any item filed as worn) goes to the worn gear, the rest to
+	/// cat or, when none is named, to the category of its sort type. A held item of the same serial
+	/// is replaced (keeping its new badge as it was); a count of 0 takes it out.
+	/// </summary>
 	ItemBase UpdateItem(int charSeq, ItemBase item, InventoryCategory cat)
 	{
 		Inventory inven = GetInventory(charSeq);
 		ItemBase old = inven.GetItem(item._ItemSerialCode);
-		InventoryCategory target = (cat == InventoryCategory.None || cat == InventoryCategory.Equip || cat == InventoryCategory.CharacterEquip)
-			? CategoryOf(item, cat != InventoryCategory.Equip || item is EquipmentItem) : cat;
-		if (cat == InventoryCategory.CharacterEquip)
-			target = InventoryCategory.CharacterEquip;
-
-		if (old != null) {
-			// Moved between the bag and the worn gear, or changed in place.
-			inven.DelItem(item._ItemSerialCode);
+		if (item._Amount <= 0) {
+			if (old != null)
+				DelItem(charSeq, item._ItemSerialCode);
+			return null;
 		}
+
+		EquipmentItem equip = item as EquipmentItem;
+		InventoryCategory target;
+		if (cat == InventoryCategory.CharacterEquip || (equip != null && equip.IsEquiped)) {
+			target = InventoryCategory.CharacterEquip;
+			if (equip != null)
+				equip._ofWearing = 1;
+		} else {
+			target = cat != InventoryCategory.None ? cat : CategoryOf(item);
+		}
+
+		bool wasNew = old != null && IsNewItem(old);
+		if (old != null)
+			inven.DelItem(item._ItemSerialCode);
 		inven.AddItem(target, item);
+		if (old != null && wasNew == false)
+			RemoveNewItem(item);
 		return item;
 	}
 
@@ -736,6 +756,12 @@ public class ItemManager : SingletonBase<ItemManager>
 		for (int i = 0; i < InvenNames.Length; ++i) {
 			if (invenData.ContainsKey(InvenNames[i]) == false)
 				continue;
+			// The whole inventory (first packet) replaces what the category held.
+			if (_isFirstInvenPacket) {
+				ClearTabItemList(HeroSeq, InvenCategories[i]);
+				if (InvenCategories[i] == InventoryCategory.Equip)
+					ClearTabItemList(HeroSeq, InventoryCategory.CharacterEquip);
+			}
 			ParseList(invenData[InvenNames[i]] as ArrayList, InvenCategories[i], result);
 		}
 
