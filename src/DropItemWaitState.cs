@@ -6,6 +6,8 @@ using UnityEngine;
 /// </summary>
 public class DropItemWaitState : State<DropItemBase>
 {
+	const float DefaultWaitTime = 10f;
+
 	DropItemBase _item;
 	float _delayTime;
 
@@ -17,7 +19,8 @@ public class DropItemWaitState : State<DropItemBase>
 	public override void Enter()
 	{
 		base.Enter();
-		_delayTime = System.Convert.ToSingle(SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(800192002, "value"));
+		OBTARIX.DataTable table = SingletonGameObjectBase<OBTARIX.DataTable>.Instance;
+		_delayTime = table.HasData(800192002, "value") ? System.Convert.ToSingle(table.GetData(800192002, "value")) : DefaultWaitTime;
 	}
 
 	public override void Update()

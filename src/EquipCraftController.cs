@@ -27,7 +27,7 @@ public class EquipCraftController
 			foreach (var recipe in classPair.Value) {
 				for (int i = 0; i < recipe.Value.Count; ++i) {
 					int equipCode = recipe.Value[i]._code;
-					ItemTableInfo info = ItemTableInfo.GetItemInfo(equipCode);
+					ItemTableInfo info = new ItemTableInfo(equipCode);
 					int count = info.CraftMaterialItemCount;
 					NeedItemInfo[] needs = new NeedItemInfo[count];
 					for (int k = 0; k < count; ++k) {
@@ -52,7 +52,7 @@ public class EquipCraftController
 		List<EquipCraftInfo> list = new List<EquipCraftInfo>();
 		OBTARIX.DataTable table = SingletonGameObjectBase<OBTARIX.DataTable>.Instance;
 		for (int i = 0; i < _craftList.Count; ++i) {
-			ItemTableInfo info = ItemTableInfo.GetItemInfo(_craftList[i]._EquipCode);
+			ItemTableInfo info = new ItemTableInfo(_craftList[i]._EquipCode);
 			int needClass = info.NeedClassInt;
 			if (needClass != 0 && needClass != classCode)
 				continue;
@@ -71,7 +71,7 @@ public class EquipCraftController
 	/// </summary>
 	public bool TryCraft(int equipCode)
 	{
-		ItemTableInfo info = ItemTableInfo.GetItemInfo(equipCode);
+		ItemTableInfo info = new ItemTableInfo(equipCode);
 		int count = info.CraftMaterialItemCount;
 		for (int k = 0; k < count; ++k) {
 			int code, amount;

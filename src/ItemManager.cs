@@ -469,7 +469,7 @@ public class ItemManager : SingletonBase<ItemManager>
 		if (inven == null || itemCode <= 0)
 			return true;
 
-		ItemTableInfo info = ItemTableInfo.GetItemInfo(itemCode);
+		ItemTableInfo info = new ItemTableInfo(itemCode);
 		InventoryCategory cat = (InventoryCategory)info.SortType;
 		if (cat <= InventoryCategory.None || cat > InventoryCategory.Max)
 			return true;
@@ -931,19 +931,25 @@ public class ItemManager : SingletonBase<ItemManager>
 	public TempItemInfo GetRandomItemInfo(string seed, int itemCode, int optionItemCode, int amount, bool isEquip)
 	{
 		System.Random random = string.IsNullOrEmpty(seed) ? new System.Random() : new System.Random(StableHash(seed));
-		ItemTableInfo info = ItemTableInfo.GetItemInfo(optionItemCode);
+		OBTARIX.DataTable table = SingletonGameObjectBase<OBTARIX.DataTable>.Instance;
 		int[] options = new int[EquipmentItem.MaxOptionCount];
 		int n = 0;
 		for (int i = 1; i <= 3 && n < options.Length; ++i) {
-			int code = info.GetDefaultOptionCode(i);
+			int code = RowInt(table, optionItemCode, "default_option" + i + "_code");
 			if (code > 0)
 				options[n++] = code;
 		}
 
-		int[] groups = info.OptionGroupCodes;
-		int[] rates = info.OptionGroupRates;
-		int total = info.TotalOptionGroupRate;
-		int count = Mathf.Min(info.OptionCount, options.Length);
+		int[] groups = new int[5];
+		int[] rates = new int[5];
+		int total = 0;
+		for (int i = 0; i < groups.Length; ++i) {
+			groups[i] = RowInt(table, optionItemCode, "option_group" + (i + 1) + "_code");
+			rates[i] = Mathf.Max(RowInt(table, optionItemCode, "option_group" + (i + 1) + "_rate"), 0);
+			total += rates[i];
+		}
+
+		int count = Mathf.Min(RowInt(table, optionItemCode, "option_count"), options.Length);
 		while (n < count && total > 0) {
 			int pick = random.Next(total);
 			for (int i = 0; i < rates.Length; ++i) {
@@ -958,6 +964,11 @@ public class ItemManager : SingletonBase<ItemManager>
 
 		return new TempItemInfo(0, 0, string.Empty, itemCode, amount, 0, 1, 0,
 			options[0], options[1], options[2], options[3], options[4], 0, isEquip ? 1 : 0);
+	}
+
+	static int RowInt(OBTARIX.DataTable table, int code, string column)
+	{
+		return table.HasData(code, column) ? Convert.ToInt32(table.GetData(code, column)) : 0;
 	}
 
 	/// <summary>
@@ -1077,7 +1088,7 @@ public class ItemManager : SingletonBase<ItemManager>
 
 	public void BuyItem(int itemCode, int count, Action<bool> afterEvent)
 	{
-		ItemTableInfo info = ItemTableInfo.GetItemInfo(itemCode);
+		ItemTableInfo info = new ItemTableInfo(itemCode);
 		ProtocolManager.Instance.itemProtocol.RequestBuyItem(string.Empty, itemCode, count, new int[EquipmentItem.MaxOptionCount],
 			info.PriceGold * count, info.PriceGem * count, 0, afterEvent);
 	}
@@ -1107,7 +1118,7 @@ public class ItemManager : SingletonBase<ItemManager>
 
 	public int GetNextRankCode(int itemCode)
 	{
-		ItemTableInfo info = ItemTableInfo.GetItemInfo(itemCode);
+		ItemTableInfo info = new ItemTableInfo(itemCode);
 		int next = info.EvolutionItemCode;
 		return next > 0 ? next : itemCode;
 	}
@@ -1122,7 +1133,7 @@ public class ItemManager : SingletonBase<ItemManager>
 		List<EquipmentItem> worn = GetCharacterEquipItemList(HeroSeq);
 		HashSet<int> done = new HashSet<int>();
 		for (int i = 0; i < worn.Count; ++i) {
-			List<int> codes = worn[i]._ItemTableInfo.PassivePieceOptionCodes;
+			List<int> codes = SetOptionCodes(worn[i]);
 			if (codes.Count == 0 || done.Add(codes[0]) == false)
 				continue;
 
@@ -1144,14 +1155,28 @@ public class ItemManager : SingletonBase<ItemManager>
 
 	static float PassiveValue(int code)
 	{
-		return Convert.ToSingle(SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(code, "buff_value"));
+		OBTARIX.DataTable table = SingletonGameObjectBase<OBTARIX.DataTable>.Instance;
+		return table.HasData(code, "buff_value") ? Convert.ToSingle(table.GetData(code, "buff_value")) : 0f;
+	}
+
+	/// <summary>
+	/// The set options of an item (none when its row has no set columns).
+	/// </summary>
+	static List<int> SetOptionCodes(ItemBase item)
+	{
+		return item._ItemTableInfo.HasData("set_option1_code") ? item._ItemTableInfo.PassivePieceOptionCodes : new List<int>();
+	}
+
+	static List<int> SetSkillCodes(ItemBase item)
+	{
+		return item._ItemTableInfo.HasData("set_skill1_code") ? item._ItemTableInfo.ActivePieceOptionCodes : new List<int>();
 	}
 
 	static int CountSetItems(List<EquipmentItem> worn, int firstSetCode)
 	{
 		int count = 0;
 		for (int i = 0; i < worn.Count; ++i) {
-			List<int> codes = worn[i]._ItemTableInfo.PassivePieceOptionCodes;
+			List<int> codes = SetOptionCodes(worn[i]);
 			if (codes.Count > 0 && codes[0] == firstSetCode)
 				++count;
 		}
@@ -1171,7 +1196,7 @@ public class ItemManager : SingletonBase<ItemManager>
 		if (item == null)
 			return null;
 
-		List<int> codes = item._ItemTableInfo.PassivePieceOptionCodes;
+		List<int> codes = SetOptionCodes(item);
 		if (codes.Count == 0)
 			return null;
 
@@ -1196,7 +1221,7 @@ public class ItemManager : SingletonBase<ItemManager>
 		if (item == null)
 			return null;
 
-		List<int> codes = item._ItemTableInfo.ActivePieceOptionCodes;
+		List<int> codes = SetSkillCodes(item);
 		if (codes.Count == 0)
 			return null;
 
@@ -1213,7 +1238,7 @@ public class ItemManager : SingletonBase<ItemManager>
 
 	static int FirstSetCode(ItemBase item)
 	{
-		List<int> codes = item._ItemTableInfo.PassivePieceOptionCodes;
+		List<int> codes = SetOptionCodes(item);
 		return codes.Count > 0 ? codes[0] : 0;
 	}
 
