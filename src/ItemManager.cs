@@ -181,10 +181,13 @@ public class ItemManager : SingletonBase<ItemManager>
 			inven = new Inventory(charSeq);
 		}
 
-		// A character that has become the hero keeps what it held.
+		// A character that has become the hero keeps what it held (nothing of it is new).
 		if (held != null) {
+			bool isFirst = _isFirstInvenPacket;
+			_isFirstInvenPacket = true;
 			for (InventoryCategory cat = InventoryCategory.Equip; cat <= InventoryCategory.CharacterEquip; ++cat)
 				inven.AddItems(cat, held.GetItemList(cat));
+			_isFirstInvenPacket = isFirst;
 		}
 
 		_inventorys[charSeq] = inven;
@@ -979,9 +982,7 @@ public class ItemManager : SingletonBase<ItemManager>
 		int[] options = new int[EquipmentItem.MaxOptionCount];
 		OBTARIX.DataTable table = SingletonGameObjectBase<OBTARIX.DataTable>.Instance;
 		for (int i = 0; i < options.Length; ++i) {
-			string column = "option" + (i + 1) + "_code";
-			if (table.HasData(infoCode, column))
-				options[i] = Convert.ToInt32(table.GetData(infoCode, column));
+			options[i] = RowInt(table, infoCode, "option" + (i + 1) + "_code");
 		}
 		return new TempItemInfo(0, 0, string.Empty, itemCode, amount, 0, 1, 0,
 			options[0], options[1], options[2], options[3], options[4], 0, isEquip ? 1 : 0);
@@ -1011,11 +1012,8 @@ public class ItemManager : SingletonBase<ItemManager>
 		List<int> rates = new List<int>();
 		int total = 0;
 		for (int i = 1; i <= 10; ++i) {
-			string codeColumn = "item" + i + "_code";
-			if (table.HasData(boxCode, codeColumn) == false)
-				continue;
-			int code = Convert.ToInt32(table.GetData(boxCode, codeColumn));
-			int rate = table.HasData(boxCode, "item" + i + "_rate") ? Convert.ToInt32(table.GetData(boxCode, "item" + i + "_rate")) : 1;
+			int code = RowInt(table, boxCode, "item" + i + "_code");
+			int rate = table.HasData(boxCode, "item" + i + "_rate") ? RowInt(table, boxCode, "item" + i + "_rate") : 1;
 			if (code <= 0 || rate <= 0)
 				continue;
 			codes.Add(code);
@@ -1074,13 +1072,10 @@ public class ItemManager : SingletonBase<ItemManager>
 		OBTARIX.DataTable table = SingletonGameObjectBase<OBTARIX.DataTable>.Instance;
 		List<RequestCreateItemInfo> list = new List<RequestCreateItemInfo>();
 		for (int i = 1; i <= 10; ++i) {
-			string codeColumn = "item" + i + "_code";
-			if (table.HasData(packCode, codeColumn) == false)
-				continue;
-			int code = Convert.ToInt32(table.GetData(packCode, codeColumn));
+			int code = RowInt(table, packCode, "item" + i + "_code");
 			if (code <= 0)
 				continue;
-			int amount = table.HasData(packCode, "item" + i + "_count") ? Convert.ToInt32(table.GetData(packCode, "item" + i + "_count")) : 1;
+			int amount = RowInt(table, packCode, "item" + i + "_count");
 			list.Add(new RequestCreateItemInfo(code, Mathf.Max(amount, 1), isEquip));
 		}
 		RequestCreateItem_Temp(list);
