@@ -1,20 +1,13 @@
-// Stand-in for Unity's engine (UnityEngine): rendering, camera, animation, particles, audio and light
+// Stand-in for Unity's engine (UnityEngine): rendering, camera, animation, particle and audio
 // components. Nothing is drawn, played or simulated: the members keep the values set on them. An
 // Animation plays a clip for its length as time passes (a blank clip has length 0).
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using UnityEngine.Rendering;
-
-namespace UnityEngine.Rendering
-{
-    public enum ShadowCastingMode { Off, On, TwoSided, ShadowsOnly }
-}
 
 namespace UnityEngine
 {
-
     public class Renderer : Component
     {
         Material[] m_materials = { new Material(Shader.Find("Default")) };
@@ -251,7 +244,7 @@ namespace UnityEngine
         public float time { get; set; }
         public int priority { get; set; } = 128;
         public float maxDistance { get; set; } = 500f;
-        public bool isPlaying => m_playing && (loop || clip == null || time < clip.length);
+        public bool isPlaying => m_playing && clip != null && (loop || time < clip.length);
         public void Play() { m_playing = true; time = 0f; }
         public void Play(ulong delay) => Play();
         public void Stop() { m_playing = false; time = 0f; }
@@ -263,6 +256,4 @@ namespace UnityEngine
         public static float volume { get; set; } = 1f;
         public static bool pause { get; set; }
     }
-
-
 }

@@ -100,3 +100,9 @@ namespace UnityEngine.AI
     // a namespace exists in an assembly only through a type, so it holds this one.
     public enum NavMeshBuildDebugFlags { None = 0 }
 }
+
+namespace UnityEngine.Rendering
+{
+    // As above: a file `using`s this namespace and uses nothing from it.
+    public enum ShadowCastingMode { Off, On, TwoSided, ShadowsOnly }
+}

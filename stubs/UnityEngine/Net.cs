@@ -18,37 +18,15 @@ namespace UnityEngine
         internal void Complete() => m_done = true;
     }
 
+    // Form fields, sent URL-encoded.
     public sealed class WWWForm
     {
-        internal readonly List<(string name, byte[] data, string fileName, string mime)> m_fields = new List<(string, byte[], string, string)>();
-        public void AddField(string fieldName, string value) => AddField(fieldName, value, Encoding.UTF8);
-        public void AddField(string fieldName, string value, Encoding e) => m_fields.Add((fieldName, e.GetBytes(value ?? ""), null, null));
+        readonly List<(string name, string value)> m_fields = new List<(string, string)>();
+        public void AddField(string fieldName, string value) => m_fields.Add((fieldName, value ?? ""));
         public void AddField(string fieldName, int i) => AddField(fieldName, i.ToString());
-        public void AddBinaryData(string fieldName, byte[] contents, string fileName = null, string mimeType = null)
-            => m_fields.Add((fieldName, contents, fileName ?? "file.dat", mimeType ?? "application/octet-stream"));
-        bool Multipart => m_fields.Any(f => f.fileName != null);
-        public Dictionary<string, string> headers => new Dictionary<string, string>
-            { ["Content-Type"] = Multipart ? "multipart/form-data; boundary=" + Boundary : "application/x-www-form-urlencoded" };
-        const string Boundary = "----UnityStandInFormBoundary";
-        public byte[] data
-        {
-            get
-            {
-                if (!Multipart)
-                    return Encoding.ASCII.GetBytes(string.Join("&", m_fields.Select(f =>
-                        Uri.EscapeDataString(f.name) + "=" + Uri.EscapeDataString(Encoding.UTF8.GetString(f.data)))));
-                var ms = new MemoryStream();
-                void W(string s) { var b = Encoding.UTF8.GetBytes(s); ms.Write(b, 0, b.Length); }
-                foreach (var f in m_fields)
-                {
-                    W("--" + Boundary + "\r\nContent-Disposition: form-data; name=\"" + f.name + "\"");
-                    if (f.fileName != null) W("; filename=\"" + f.fileName + "\"\r\nContent-Type: " + f.mime);
-                    W("\r\n\r\n"); ms.Write(f.data, 0, f.data.Length); W("\r\n");
-                }
-                W("--" + Boundary + "--\r\n");
-                return ms.ToArray();
-            }
-        }
+        public Dictionary<string, string> headers => new Dictionary<string, string> { ["Content-Type"] = "application/x-www-form-urlencoded" };
+        public byte[] data => Encoding.ASCII.GetBytes(string.Join("&",
+            m_fields.Select(f => Uri.EscapeDataString(f.name) + "=" + Uri.EscapeDataString(f.value))));
     }
 
     public class WWW : IDisposable
@@ -58,7 +36,6 @@ namespace UnityEngine
         volatile bool m_done;
         byte[] m_bytes = new byte[0];
         string m_error;
-        Dictionary<string, string> m_responseHeaders = new Dictionary<string, string>();
         AssetBundle m_bundle;
 
         public WWW(string url) : this(url, (byte[])null, null) { }
@@ -95,10 +72,6 @@ namespace UnityEngine
                 using (var resp = await s_http.SendAsync(req).ConfigureAwait(false))
                 {
                     m_bytes = await resp.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
-                    var rh = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
-                        { ["STATUS"] = "HTTP/" + resp.Version + " " + (int)resp.StatusCode + " " + resp.ReasonPhrase };
-                    foreach (var h in resp.Headers.Concat(resp.Content.Headers)) rh[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
-                    m_responseHeaders = rh;
                     if (!resp.IsSuccessStatusCode) m_error = (int)resp.StatusCode + " " + resp.ReasonPhrase;
                 }
             }
@@ -124,5 +97,4 @@ namespace UnityEngine
         public static string UnEscapeURL(string s) => Uri.UnescapeDataString((s ?? "").Replace('+', ' '));
         public static string UnEscapeURL(string s, Encoding e) => UnEscapeURL(s);
     }
-
 }

@@ -98,8 +98,8 @@ namespace UnityEngine
         public void MovePosition(Vector3 p) => transform.position = p;
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
         {
-            if (mode == ForceMode.Impulse) velocity += force; // a unit mass
-            else if (mode == ForceMode.VelocityChange) velocity += force;
+            // A unit mass; continuous forces are not simulated.
+            if (mode == ForceMode.Impulse || mode == ForceMode.VelocityChange) velocity += force;
         }
         public void AddForce(float x, float y, float z, ForceMode mode = ForceMode.Force) => AddForce(new Vector3(x, y, z), mode);
     }
