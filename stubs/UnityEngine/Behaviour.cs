@@ -21,6 +21,7 @@ namespace UnityEngine
                 { if (value) OnActivated(); else OnDeactivated(false); }
             }
         }
+        internal override void CopyFrom(Component src) => enabled = ((Behaviour)src).enabled;
         public bool isActiveAndEnabled => m_enabled && m_gameObject != null && m_gameObject.activeInHierarchy;
 
         static readonly Dictionary<(Type, string, int), MethodInfo> s_methods = new Dictionary<(Type, string, int), MethodInfo>();

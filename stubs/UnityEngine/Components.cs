@@ -148,6 +148,12 @@ namespace UnityEngine
         public void Stop() { foreach (var s in m_states) Stop(s); }
         public void Stop(string name) { var s = this[name]; if (s != null) Stop(s); }
         public IEnumerator GetEnumerator() => m_states.ToArray().GetEnumerator();
+        internal override void CopyFrom(Component src)
+        {
+            base.CopyFrom(src);
+            foreach (var s in ((Animation)src).m_states)
+                m_states.Add(new AnimationState(s.name, s.clip) { wrapMode = s.wrapMode, speed = s.speed, layer = s.layer });
+        }
 
         void ITicking.Tick(float dt) { foreach (var s in m_states) if (s.enabled) s.time += dt * s.speed; }
     }

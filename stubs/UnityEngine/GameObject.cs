@@ -303,6 +303,8 @@ namespace UnityEngine
         public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
             => m_gameObject.SendMessageUpwards(methodName, value, options);
 
+        // After Instantiate copied the serialized fields: state that is not a plain field.
+        internal virtual void CopyFrom(Component src) { }
         internal virtual void OnActivated() { }
         internal virtual void OnDeactivated(bool byHierarchy) { }
         internal override void DestroyNow()

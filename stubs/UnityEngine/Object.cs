@@ -108,7 +108,11 @@ namespace UnityEngine
             var root = CopyTree(srcGo, map, created);
             root.name = srcGo.name + "(Clone)";
             foreach (var pair in map)
-                if (pair.Key is Component c && !(c is Transform)) CopyFields(c, (Component)pair.Value, map);
+            {
+                if (!(pair.Key is Component c) || c is Transform) continue;
+                CopyFields(c, (Component)pair.Value, map);
+                ((Component)pair.Value).CopyFrom(c);
+            }
             if (pos.HasValue) root.transform.position = pos.Value;
             if (rot.HasValue) root.transform.rotation = rot.Value;
             foreach (var go in created) go.m_suspended = false;

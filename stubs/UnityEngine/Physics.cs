@@ -177,7 +177,7 @@ namespace UnityEngine
     public class NavMeshAgent : Behaviour, ITicking
     {
         Vector3 m_destination;
-        NavMeshPath m_path = new NavMeshPath();
+        [NonSerialized] NavMeshPath m_path = new NavMeshPath();
         public float speed { get; set; } = 3.5f;
         public float angularSpeed { get; set; } = 120f;
         public float acceleration { get; set; } = 8f;
