@@ -10,6 +10,8 @@ public class UITextField : AutoSpriteControlBase, IKeyFocusable
     public delegate void FocusDelegate(UITextField field);
 
     public string text = "";
+    // Most characters the field takes (0: no limit).
+    public int maxLength;
     public bool alert;
     public bool commitOnLostFocus;
 
@@ -24,6 +26,8 @@ public class UITextField : AutoSpriteControlBase, IKeyFocusable
         set
         {
             string s = value ?? "";
+            if (maxLength > 0 && s.Length > maxLength)
+                s = s.Substring(0, maxLength);
             if (s == text)
                 return;
             text = s;
@@ -31,6 +35,9 @@ public class UITextField : AutoSpriteControlBase, IKeyFocusable
             ValueChanged();
         }
     }
+
+    /// <summary>The text as the field shows it (its font shows every character here).</summary>
+    public string DisplayString => text;
 
     public string GetInputText(ref KEYBOARD_INFO info) => text;
 
