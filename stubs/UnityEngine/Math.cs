@@ -315,20 +315,22 @@ namespace UnityEngine
         {
             get
             {
+                // From the rotation matrix of Ry * Rx * Rz, in double precision.
                 var q = Normalize(this);
-                float m12 = 2f * (q.y * q.z - q.w * q.x);
-                float ex = Mathf.Asin(Mathf.Clamp(-m12, -1f, 1f)), ey, ez;
-                if (Mathf.Abs(m12) < 0.9999f)
+                double x = q.x, y = q.y, z = q.z, w = q.w;
+                double m12 = 2 * (y * z - w * x);
+                double ex = Math.Asin(Math.Clamp(-m12, -1.0, 1.0)), ey, ez;
+                if (Math.Abs(m12) < 1 - 1E-6)
                 {
-                    ey = Mathf.Atan2(2f * (q.x * q.z + q.w * q.y), 1f - 2f * (q.x * q.x + q.y * q.y));
-                    ez = Mathf.Atan2(2f * (q.x * q.y + q.w * q.z), 1f - 2f * (q.x * q.x + q.z * q.z));
+                    ey = Math.Atan2(2 * (x * z + w * y), 1 - 2 * (x * x + y * y));
+                    ez = Math.Atan2(2 * (x * y + w * z), 1 - 2 * (x * x + z * z));
                 }
                 else
                 {
-                    ey = Mathf.Atan2(-2f * (q.x * q.z - q.w * q.y), 1f - 2f * (q.y * q.y + q.z * q.z));
-                    ez = 0f;
+                    ey = Math.Atan2(-2 * (x * z - w * y), 1 - 2 * (y * y + z * z));
+                    ez = 0;
                 }
-                return new Vector3(Wrap(ex * Mathf.Rad2Deg), Wrap(ey * Mathf.Rad2Deg), Wrap(ez * Mathf.Rad2Deg));
+                return new Vector3(Wrap((float)(ex * 180 / Math.PI)), Wrap((float)(ey * 180 / Math.PI)), Wrap((float)(ez * 180 / Math.PI)));
             }
             set => this = Euler(value);
         }
