@@ -158,7 +158,7 @@ namespace UnityEngine
                 var val = kv.Value is float f ? f.ToString("R", inv) : Convert.ToString(kv.Value, inv);
                 sb.Append(Escape(kv.Key)).Append('\t').Append(type).Append('\t').Append(Escape(val)).Append('\n');
             }
-            File.WriteAllText(FilePath, sb.ToString(), Encoding.UTF8);
+            File.WriteAllText(FilePath, sb.ToString(), new UTF8Encoding(false));
         }
     }
 

@@ -52,7 +52,7 @@ namespace UnityEngine
             var t = o.GetType();
             var m = FindMethod(t, name, 0);
             object[] args = null;
-            if (m == null || arg != null)
+            if (arg != null)
             {
                 var m1 = FindMethod(t, name, 1);
                 if (m1 != null) { m = m1; args = new[] { arg }; }
