@@ -670,8 +670,8 @@ namespace UnityEngine
 
     public static class Random
     {
-        static System.Random rng = new System.Random();
         static int s_seed = Environment.TickCount;
+        static System.Random rng = new System.Random(s_seed);
         public static int seed { get => s_seed; set { s_seed = value; rng = new System.Random(value); } }
         public static float value => (float)rng.NextDouble();
         public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
