@@ -64,7 +64,8 @@ namespace UnityEngine
         {
             var text = message?.ToString() ?? "Null";
             var line = type == LogType.Log ? text : type + ": " + text;
-            if (type == LogType.Error || type == LogType.Exception || type == LogType.Assert) Console.Error.WriteLine(line);
+            if (type == LogType.Error || type == LogType.Exception || type == LogType.Assert)
+                Console.Error.WriteLine(string.IsNullOrEmpty(stack) ? line : line + Environment.NewLine + stack);
             else Console.WriteLine(line);
             if (t_inLog) return;
             t_inLog = true;
