@@ -5,6 +5,10 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.CompilerServices;
+
+// [Serializable] and [NonSerialized] are read as Unity reads them, to copy what it would serialize.
+#pragma warning disable SYSLIB0050
 
 namespace UnityEngine
 {
@@ -144,38 +148,66 @@ namespace UnityEngine
 
         static void CopyFields(Component src, Component dst, Dictionary<Object, Object> map)
         {
-            bool engineAsm = false;
             for (var t = src.GetType(); t != null && !s_engineBases.Contains(t); t = t.BaseType)
             {
-                engineAsm = t.Assembly == typeof(Object).Assembly;
+                // The engine's own components keep their state in plain fields: all are copied.
+                bool engineAsm = t.Assembly == typeof(Object).Assembly;
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                {
-#pragma warning disable SYSLIB0050 // [NonSerialized] fields are not copied, as in Unity
-                    if (f.IsInitOnly || (f.Attributes & FieldAttributes.NotSerialized) != 0) continue;
-#pragma warning restore SYSLIB0050
-                    if (!engineAsm && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
-                    f.SetValue(dst, Remap(f.GetValue(src), map));
-                }
+                    if (engineAsm ? !f.IsInitOnly && !f.IsNotSerializedField() : IsSerialized(f))
+                        f.SetValue(dst, Remap(f.GetValue(src), map, 0));
             }
         }
 
-        static object Remap(object v, Dictionary<Object, Object> map)
+        // Unity serializes public or [SerializeField] fields, not [NonSerialized] ones, of the types it can serialize.
+        static bool IsSerialized(FieldInfo f)
+            => !f.IsInitOnly && !f.IsNotSerializedField() && (f.IsPublic || f.GetCustomAttribute<SerializeField>() != null)
+               && IsSerializable(f.FieldType, 0);
+        static bool IsSerializable(Type t, int depth)
         {
-            if (v is Object o) return map.TryGetValue(o, out var m) ? m : o;
-            if (v is Array arr && typeof(Object).IsAssignableFrom(arr.GetType().GetElementType()))
+            if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)) return true;
+            if (t.IsValueType && t.Assembly == typeof(Object).Assembly) return true;
+            if (depth > 0 && (t.IsArray || IsList(t))) return false;
+            if (t.IsArray) return t.GetArrayRank() == 1 && IsSerializable(t.GetElementType(), 1);
+            if (IsList(t)) return IsSerializable(t.GetGenericArguments()[0], 1);
+            return (t.Attributes & TypeAttributes.Serializable) != 0 && !t.IsAbstract && !t.IsGenericType && !typeof(Delegate).IsAssignableFrom(t)
+                   && t.Assembly != typeof(object).Assembly;
+        }
+        static bool IsList(Type t) => t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>);
+
+        // A copy as Unity's serialization makes it: references to objects of the copied hierarchy point
+        // at their copies, arrays, lists and [Serializable] class values are copied (7 levels deep).
+        static object Remap(object v, Dictionary<Object, Object> map, int depth)
+        {
+            switch (v)
+            {
+                case null: return null;
+                case Object o: return map.TryGetValue(o, out var m) ? m : o;
+                case string _: return v;
+            }
+            var t = v.GetType();
+            if (t.IsPrimitive || t.IsEnum || depth > 7) return v;
+            if (v is Array arr)
             {
                 var copy = (Array)arr.Clone();
-                for (int i = 0; i < copy.Length; i++) copy.SetValue(Remap(copy.GetValue(i), map), i);
+                for (int i = 0; i < copy.Length; i++) copy.SetValue(Remap(copy.GetValue(i), map, depth + 1), i);
                 return copy;
             }
-            if (v is IList list && v.GetType().IsGenericType && v.GetType().GetGenericTypeDefinition() == typeof(List<>))
+            if (IsList(t))
             {
-                var copy = (IList)Activator.CreateInstance(v.GetType());
-                foreach (var e in list) copy.Add(Remap(e, map));
+                var copy = (IList)Activator.CreateInstance(t);
+                foreach (var e in (IList)v) copy.Add(Remap(e, map, depth + 1));
                 return copy;
             }
-            return v;
+            if (t.IsValueType || !IsSerializable(t, 0)) return v;
+            var obj = t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+                ? Activator.CreateInstance(t, true) : RuntimeHelpers.GetUninitializedObject(t);
+            for (var bt = t; bt != null && bt != typeof(object); bt = bt.BaseType)
+                foreach (var f in bt.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (IsSerialized(f)) f.SetValue(obj, Remap(f.GetValue(v), map, depth + 1));
+            return obj;
         }
+
+        static bool IsNotSerializedField(this FieldInfo f) => (f.Attributes & FieldAttributes.NotSerialized) != 0;
     }
 
     public class ScriptableObject : Object
