@@ -163,7 +163,6 @@ namespace UnityEngine
         }
     }
 
-
     public static class Screen
     {
         public static int width { get; private set; } = 1280;

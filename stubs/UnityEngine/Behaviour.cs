@@ -92,7 +92,6 @@ namespace UnityEngine
             PlayerLoop.Unregister(this);
         }
 
-
         public Coroutine StartCoroutine(IEnumerator routine) => StartCoroutine(routine, null);
         public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
         public Coroutine StartCoroutine(string methodName, object value)
@@ -105,7 +104,7 @@ namespace UnityEngine
             if (routine == null) return null;
             if (m_gameObject != null && !m_gameObject.activeInHierarchy)
             {
-                Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
+                Debug.LogError("Coroutine couldn't be started because the game object '" + name + "' is inactive!");
                 return null;
             }
             return PlayerLoop.StartCoroutine(this, routine, methodName);
@@ -143,6 +142,4 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { m_Seconds = seconds; }
     }
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-
-    // Unity 5.3: a yield value that waits while keepWaiting is true.
 }
