@@ -91,7 +91,6 @@ namespace UnityEngine
         public AnimationClip clip { get; }
         public bool enabled { get; set; }
         public float time { get; set; }
-        public float normalizedTime { get => length > 0f ? time / length : 0f; set => time = value * length; }
         public float speed { get; set; } = 1f;
         public float weight { get; set; }
         public float length => clip != null ? clip.length : 0f;
@@ -175,11 +174,6 @@ namespace UnityEngine
         public AnimationCurve() : this(new Keyframe[0]) { }
         public int length => keys.Length;
         public Keyframe this[int i] => keys[i];
-        public int AddKey(Keyframe key)
-        {
-            var l = keys.ToList(); l.Add(key); keys = l.OrderBy(k => k.time).ToArray();
-            return Array.IndexOf(keys, key);
-        }
         // Linear interpolation between keys (tangents are not modelled).
         public float Evaluate(float time)
         {

@@ -65,11 +65,6 @@ namespace UnityEngine
             m_activeSelf = value;
             if (was != activeInHierarchy) { if (value) ActivateTree(); else DeactivateTree(); }
         }
-        public void SetActiveRecursively(bool value)
-        {
-            foreach (var t in m_transform.m_children.ToArray()) t.m_gameObject.SetActiveRecursively(value);
-            SetActive(value);
-        }
 
         // Awake/OnEnable on this object and its active children (after it became active in the hierarchy).
         internal void ActivateTree()
@@ -180,14 +175,6 @@ namespace UnityEngine
             return null;
         }
         public T GetComponentInParent<T>() => (T)(object)GetComponentInParent(typeof(T));
-        public Component[] GetComponentsInParent(Type type, bool includeInactive = false)
-        {
-            var list = new List<Component>();
-            for (var t = m_transform; t != null; t = t.m_parent)
-                if (includeInactive || t.m_gameObject.activeInHierarchy) list.AddRange(t.m_gameObject.GetComponents(type));
-            return list.ToArray();
-        }
-        public T[] GetComponentsInParent<T>(bool includeInactive = false) => GetComponentsInParent(typeof(T), includeInactive).Cast<T>().ToArray();
 
         public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
         public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
@@ -209,10 +196,6 @@ namespace UnityEngine
             foreach (var t in m_transform.m_children.ToArray())
                 if (t.m_gameObject.activeInHierarchy) t.m_gameObject.BroadcastMessage(methodName, value, options);
         }
-        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            for (var t = m_transform; t != null; t = t.m_parent) t.m_gameObject.SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
-        }
 
         public static GameObject Find(string name)
         {
@@ -231,11 +214,8 @@ namespace UnityEngine
             }
             return PlayerLoop.SceneObjects.FirstOrDefault(go => go.name == name && go.activeInHierarchy);
         }
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
-        public static GameObject FindGameObjectWithTag(string tag)
+        public static GameObject FindWithTag(string tag)
             => PlayerLoop.SceneObjects.FirstOrDefault(go => go.tag == tag && go.activeInHierarchy);
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-            => PlayerLoop.SceneObjects.Where(go => go.tag == tag && go.activeInHierarchy).ToArray();
 
         internal override void DestroyNow()
         {
@@ -290,7 +270,6 @@ namespace UnityEngine
         public void GetComponentsInChildren<T>(bool includeInactive, List<T> results) => m_gameObject.GetComponentsInChildren(includeInactive, results);
         public Component GetComponentInParent(Type type) => m_gameObject.GetComponentInParent(type);
         public T GetComponentInParent<T>() => m_gameObject.GetComponentInParent<T>();
-        public T[] GetComponentsInParent<T>(bool includeInactive = false) => m_gameObject.GetComponentsInParent<T>(includeInactive);
 
         public void SendMessage(string methodName) => m_gameObject.SendMessage(methodName);
         public void SendMessage(string methodName, object value) => m_gameObject.SendMessage(methodName, value);
@@ -300,8 +279,6 @@ namespace UnityEngine
         public void BroadcastMessage(string methodName, object value) => m_gameObject.BroadcastMessage(methodName, value);
         public void BroadcastMessage(string methodName, SendMessageOptions options) => m_gameObject.BroadcastMessage(methodName, options);
         public void BroadcastMessage(string methodName, object value, SendMessageOptions options) => m_gameObject.BroadcastMessage(methodName, value, options);
-        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-            => m_gameObject.SendMessageUpwards(methodName, value, options);
 
         // After Instantiate copied the serialized fields: state that is not a plain field.
         internal virtual void CopyFrom(Component src) { }

@@ -83,21 +83,14 @@ namespace UnityEngine.SocialPlatforms.GameCenter
 
 namespace UnityEngine.Assertions
 {
-    public static class Assert
-    {
-        public static bool raiseExceptions { get; set; }
-        static void Fail(string message)
-        {
-            if (raiseExceptions) throw new Exception(message ?? "Assertion failed");
-            Debug.LogError(message ?? "Assertion failed");
-        }
-    }
+    // Files `using` this namespace call nothing from it; a namespace exists in an assembly only through
+    // a type, so it holds this one.
+    public static class Assert { }
 }
 
 namespace UnityEngine.AI
 {
-    // Files `using` this namespace use nothing from it here (NavMesh lives in UnityEngine in this API era);
-    // a namespace exists in an assembly only through a type, so it holds this one.
+    // As above (NavMesh lives in UnityEngine in this API era).
     public enum NavMeshBuildDebugFlags { None = 0 }
 }
 

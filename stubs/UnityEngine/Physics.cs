@@ -21,12 +21,6 @@ namespace UnityEngine
             lock (s_user) { if (!s_user.TryGetValue(name, out i)) s_user[name] = i = 8 + s_user.Count % 24; return i; }
         }
         static readonly Dictionary<string, int> s_user = new Dictionary<string, int>();
-        public static string LayerToName(int layer)
-        {
-            if (layer >= 0 && layer < s_names.Length) return s_names[layer];
-            lock (s_user) foreach (var kv in s_user) if (kv.Value == layer) return kv.Key;
-            return "";
-        }
     }
 
     public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }

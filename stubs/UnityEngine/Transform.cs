@@ -126,11 +126,6 @@ namespace UnityEngine
         public int childCount => m_children.Count;
         public int GetChildCount() => m_children.Count;
         public Transform GetChild(int index) => m_children[index];
-        public void SetSiblingIndex(int i)
-        {
-            if (m_parent == null) return;
-            var l = m_parent.m_children; l.Remove(this); l.Insert(Mathf.Clamp(i, 0, l.Count), this);
-        }
 
         public Transform Find(string name) => FindPath(name, m_gameObject.m_placeholder);
         public Transform FindChild(string name) => Find(name);
