@@ -1,36 +1,36 @@
 /// <summary>
-/// One kind of alert of the village alert bar. SetNewCondition reads the game's state (true when
-/// there is something to tell); IsAlertableCondition says whether the alert is shown now;
-/// clicking it or closing its content marks the state as seen.
+/// One kind of alert of the alert bar (Constants.AlertType): it works out from the game's state
+/// whether there is something new to tell (SetNewCondition, IsAlertableCondition), opens the content
+/// when its entry is tapped (OnClickAlert) and takes what is shown as seen once the content closes.
 /// </summary>
-public class AlertBase
+public abstract class AlertBase
 {
 	public Constants.AlertType _AlertType { get; private set; }
 
-	public AlertBase(Constants.AlertType alertType)
+	protected AlertBase(Constants.AlertType alertType)
 	{
 		_AlertType = alertType;
 	}
 
+	/// <summary>
+	/// Reads the current condition; true when there is one to alert about.
+	/// </summary>
+	public abstract bool SetNewCondition();
+
+	/// <summary>
+	/// True when the current condition is one the player has not seen yet.
+	/// </summary>
+	public abstract bool IsAlertableCondition();
+
+	public abstract void OnClickAlert();
+
+	public abstract void OnCloseContent();
+
+	/// <summary>
+	/// Run once at login (AlertManager.Initialize); a kind may take part of the state at login as
+	/// seen here.
+	/// </summary>
 	public virtual void OnInitialize()
-	{
-	}
-
-	public virtual bool SetNewCondition()
-	{
-		return false;
-	}
-
-	public virtual bool IsAlertableCondition()
-	{
-		return SetNewCondition();
-	}
-
-	public virtual void OnClickAlert()
-	{
-	}
-
-	public virtual void OnCloseContent()
 	{
 	}
 }

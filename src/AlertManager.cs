@@ -1,137 +1,132 @@
-using System;
 using System.Collections.Generic;
 
 /// <summary>
-/// Keeps the village alerts and shows the first three that hold in the alert bar (UICtnAlert).
-/// Besides the alerts with their own classes, the ones a manager answers directly are asked of
-/// it; a hidden alert stays out of the bar until its content is closed.
+/// Keeps the alerts of the alert bar, one per Constants.AlertType that has an alert class. It
+/// answers whether a kind has something new (the menu badges), and fills the village's alert bar
+/// (UICtnAlert) with up to three kinds that do; a tap on an entry runs its alert, and closing a
+/// content takes what it showed as seen.
 /// </summary>
 public class AlertManager : SingletonGameObjectBase<AlertManager>
 {
-	private const int AlertSlotCount = 3;
+	protected const int AlertBarCount = 3;
 
-	/// <summary>
-	/// An alert whose state a manager reports; it is shown while the report holds.
-	/// </summary>
-	private class ReportedAlert : AlertBase
+	protected Dictionary<Constants.AlertType, AlertBase> _alerts = new Dictionary<Constants.AlertType, AlertBase>();
+	protected bool _isInitialized;
+
+	protected override void _Awake()
 	{
-		private Func<bool> _isAlert;
-
-		public ReportedAlert(Constants.AlertType alertType, Func<bool> isAlert) : base(alertType)
-		{
-			_isAlert = isAlert;
-		}
-
-		public override bool SetNewCondition()
-		{
-			return _isAlert();
-		}
+		AddAlert(new AlertPetEvolution());
+		AddAlert(new AlertSkillEvolution());
+		AddAlert(new AlertRuneComposite());
+		AddAlert(new AlertRuneSlotUnlock());
+		AddAlert(new AlertRunePageUnlock());
 	}
 
-	private List<AlertBase> _alerts = new List<AlertBase>();
-	private HashSet<Constants.AlertType> _hiddenAlerts = new HashSet<Constants.AlertType>();
+	protected void AddAlert(AlertBase alert)
+	{
+		_alerts[alert._AlertType] = alert;
+	}
 
+	protected AlertBase GetAlert(Constants.AlertType alertType)
+	{
+		AlertBase alert;
+		_alerts.TryGetValue(alertType, out alert);
+		return alert;
+	}
+
+	/// <summary>
+	/// Run once the hero is known (the village's first load): each alert takes its state at login.
+	/// </summary>
 	public void Initialize()
 	{
-		_alerts.Clear();
-		_hiddenAlerts.Clear();
-
-		_alerts.Add(new AlertPetEvolution());
-		_alerts.Add(new AlertSkillEvolution());
-		_alerts.Add(new AlertRuneComposite());
-		_alerts.Add(new AlertRuneSlotUnlock());
-		_alerts.Add(new AlertRunePageUnlock());
-		_alerts.Add(new ReportedAlert(Constants.AlertType.PetLevelupAble, () => SingletonGameObjectBase<PetManager>.Instance.IsAlert(Constants.AlertType.PetLevelupAble) != 0));
-		_alerts.Add(new ReportedAlert(Constants.AlertType.ItemAlchemyAble, () =>
-		{
-			List<int> pieces = null;
-			return SingletonBase<ItemManager>.Instance.IsAlert(Constants.AlertType.ItemAlchemyAble, ref pieces);
-		}));
-		_alerts.Add(new ReportedAlert(Constants.AlertType.ClearArchievement, () => SingletonGameObjectBase<AchievementManager>.Instance.IsAlert(Constants.AlertType.ClearArchievement)));
-		_alerts.Add(new ReportedAlert(Constants.AlertType.ClearDailyMission, () => SingletonGameObjectBase<AchievementManager>.Instance.IsAlert(Constants.AlertType.ClearDailyMission)));
-		_alerts.Add(new ReportedAlert(Constants.AlertType.FriendInvite, () => SingletonGameObjectBase<FriendManager>.Instance.IsAlert(Constants.AlertType.FriendInvite)));
-		_alerts.Add(new ReportedAlert(Constants.AlertType.NewPost, () => SingletonBase<PostManager>.Instance._NewPostCount > 0));
-
-		for (int i = 0; i < _alerts.Count; i++)
-			_alerts[i].OnInitialize();
-	}
-
-	private AlertBase Find(Constants.AlertType alertType)
-	{
-		return _alerts.Find(x => x._AlertType == alertType);
+		foreach (AlertBase alert in _alerts.Values)
+			alert.OnInitialize();
+		_isInitialized = true;
 	}
 
 	/// <summary>
-	/// Reads the game's state for one alert; true when there is something to tell.
+	/// True when the kind has something the player has not seen yet.
 	/// </summary>
 	public bool SetNewCondition(Constants.AlertType alertType)
 	{
-		AlertBase alert = Find(alertType);
-		return alert != null && alert.SetNewCondition();
+		AlertBase alert = GetAlert(alertType);
+		if (alert == null || !_isInitialized)
+			return false;
+
+		return alert.IsAlertableCondition();
 	}
 
 	/// <summary>
-	/// The player clicked the alert: it opens its content and counts as seen.
+	/// The content of the kind was closed: what it showed is seen now.
+	/// </summary>
+	public void OnCloseContent(Constants.AlertType alertType)
+	{
+		AlertBase alert = GetAlert(alertType);
+		if (alert != null)
+			alert.OnCloseContent();
+		RefreshAll();
+	}
+
+	/// <summary>
+	/// Takes the kind off the alert bar until something new comes up for it.
+	/// </summary>
+	public void HideAlert(Constants.AlertType alertType)
+	{
+		OnCloseContent(alertType);
+	}
+
+	/// <summary>
+	/// An entry of the alert bar was tapped: its alert opens the content.
 	/// </summary>
 	public void Action(Constants.AlertType alertType)
 	{
-		AlertBase alert = Find(alertType);
-		if (alert != null)
-			alert.OnClickAlert();
+		AlertBase alert = GetAlert(alertType);
+		if (alert == null)
+			return;
 
-		RefreshAll();
-	}
-
-	public void HideAlert(Constants.AlertType alertType)
-	{
-		_hiddenAlerts.Add(alertType);
-		RefreshAll();
-	}
-
-	public void OnCloseContent(Constants.AlertType alertType)
-	{
-		_hiddenAlerts.Remove(alertType);
-		AlertBase alert = Find(alertType);
-		if (alert != null)
-			alert.OnCloseContent();
-
+		alert.OnClickAlert();
 		RefreshAll();
 	}
 
 	/// <summary>
-	/// Fills the alert bar with the first alerts that hold, the rest of its slots empty.
+	/// Shows the kinds with something new on the alert bar (the first three), or takes the bar down
+	/// when there are none.
 	/// </summary>
 	public void RefreshAll()
 	{
-		Constants.AlertType[] types = new Constants.AlertType[AlertSlotCount];
-		int count = 0;
-		for (int i = 0; i < _alerts.Count && count < AlertSlotCount; i++)
+		List<Constants.AlertType> alertables = new List<Constants.AlertType>();
+		if (_isInitialized)
 		{
-			if (!_hiddenAlerts.Contains(_alerts[i]._AlertType) && _alerts[i].IsAlertableCondition())
-				types[count++] = _alerts[i]._AlertType;
+			foreach (AlertBase alert in _alerts.Values)
+			{
+				if (alertables.Count < AlertBarCount && alert.IsAlertableCondition())
+					alertables.Add(alert._AlertType);
+			}
 		}
-		for (; count < AlertSlotCount; count++)
-			types[count] = Constants.AlertType.None;
 
-		SetAlertBar(types);
+		if (alertables.Count == 0)
+		{
+			Hide();
+			return;
+		}
+
+		Constants.AlertType[] types = new Constants.AlertType[AlertBarCount];
+		for (int i = 0; i < AlertBarCount; i++)
+			types[i] = i < alertables.Count ? alertables[i] : Constants.AlertType.None;
+
+		UICtnAlert container = SingletonGameObjectBase<UIControlManager>.Instance.GetUIContainerBase(UICtnAlert.GetDefaultName()) as UICtnAlert;
+		if (container == null)
+			container = UICtnAlert.Create();
+		if (container != null)
+			container.SetAlert(types);
 	}
 
 	/// <summary>
-	/// Empties the alert bar.
+	/// Takes the alert bar down.
 	/// </summary>
 	public void Hide()
 	{
-		SetAlertBar(new Constants.AlertType[] { Constants.AlertType.None, Constants.AlertType.None, Constants.AlertType.None });
-	}
-
-	private void SetAlertBar(Constants.AlertType[] types)
-	{
-		UIControlManager uiControlManager = SingletonGameObjectBase<UIControlManager>.Instance;
-		UICtnAlert alertBar = uiControlManager.IsExistUIContainer(UICtnAlert.GetDefaultName())
-			? uiControlManager.GetUIContainerBase(UICtnAlert.GetDefaultName()) as UICtnAlert
-			: UICtnAlert.Create();
-
-		if (alertBar != null)
-			alertBar.SetAlert(types);
+		if (SingletonGameObjectBase<UIControlManager>.Instance.IsExistUIContainer(UICtnAlert.GetDefaultName()))
+			SingletonGameObjectBase<UIControlManager>.Instance.DestroyUIContainer(UICtnAlert.GetDefaultName());
 	}
 }

@@ -1,18 +1,20 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// A value an alert watches: the newest value read and the one the player last saw. The alert
-/// is raised again only when they differ.
+/// Remembers the value a player has already seen and the current one, so an alert shows only while
+/// the current value differs from the one seen. ConditionEqualize marks the current value as seen;
+/// SetOldCondition sets the value seen (the state at login).
 /// </summary>
 public class ValueCondition<T>
 {
-	public T NewCondition { get; private set; }
-	public T OldCondition { get; private set; }
+	private T _seenCondition;
 
-	public ValueCondition(T initialValue)
+	public T NewCondition { get; private set; }
+
+	public ValueCondition(T initialCondition)
 	{
-		NewCondition = initialValue;
-		OldCondition = initialValue;
+		_seenCondition = initialCondition;
+		NewCondition = initialCondition;
 	}
 
 	public void SetNewCondition(T newCondition)
@@ -22,19 +24,16 @@ public class ValueCondition<T>
 
 	public void SetOldCondition(T oldCondition)
 	{
-		OldCondition = oldCondition;
+		_seenCondition = oldCondition;
 	}
 
 	public bool IsConditionChanged()
 	{
-		return !EqualityComparer<T>.Default.Equals(NewCondition, OldCondition);
+		return !EqualityComparer<T>.Default.Equals(NewCondition, _seenCondition);
 	}
 
-	/// <summary>
-	/// The newest value becomes the seen one.
-	/// </summary>
 	public void ConditionEqualize()
 	{
-		OldCondition = NewCondition;
+		_seenCondition = NewCondition;
 	}
 }

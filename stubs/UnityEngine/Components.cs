@@ -1,20 +1,13 @@
-// Stand-in for Unity's engine (UnityEngine): rendering, camera, animation, particles, audio and light
+// Stand-in for Unity's engine (UnityEngine): rendering, camera, animation, particle and audio
 // components. Nothing is drawn, played or simulated: the members keep the values set on them. An
 // Animation plays a clip for its length as time passes (a blank clip has length 0).
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using UnityEngine.Rendering;
-
-namespace UnityEngine.Rendering
-{
-    public enum ShadowCastingMode { Off, On, TwoSided, ShadowsOnly }
-}
 
 namespace UnityEngine
 {
-
     public class Renderer : Component
     {
         Material[] m_materials = { new Material(Shader.Find("Default")) };
@@ -98,7 +91,6 @@ namespace UnityEngine
         public AnimationClip clip { get; }
         public bool enabled { get; set; }
         public float time { get; set; }
-        public float normalizedTime { get => length > 0f ? time / length : 0f; set => time = value * length; }
         public float speed { get; set; } = 1f;
         public float weight { get; set; }
         public float length => clip != null ? clip.length : 0f;
@@ -155,6 +147,12 @@ namespace UnityEngine
         public void Stop() { foreach (var s in m_states) Stop(s); }
         public void Stop(string name) { var s = this[name]; if (s != null) Stop(s); }
         public IEnumerator GetEnumerator() => m_states.ToArray().GetEnumerator();
+        internal override void CopyFrom(Component src)
+        {
+            base.CopyFrom(src);
+            foreach (var s in ((Animation)src).m_states)
+                m_states.Add(new AnimationState(s.name, s.clip) { wrapMode = s.wrapMode, speed = s.speed, layer = s.layer });
+        }
 
         void ITicking.Tick(float dt) { foreach (var s in m_states) if (s.enabled) s.time += dt * s.speed; }
     }
@@ -176,11 +174,6 @@ namespace UnityEngine
         public AnimationCurve() : this(new Keyframe[0]) { }
         public int length => keys.Length;
         public Keyframe this[int i] => keys[i];
-        public int AddKey(Keyframe key)
-        {
-            var l = keys.ToList(); l.Add(key); keys = l.OrderBy(k => k.time).ToArray();
-            return Array.IndexOf(keys, key);
-        }
         // Linear interpolation between keys (tangents are not modelled).
         public float Evaluate(float time)
         {
@@ -251,7 +244,7 @@ namespace UnityEngine
         public float time { get; set; }
         public int priority { get; set; } = 128;
         public float maxDistance { get; set; } = 500f;
-        public bool isPlaying => m_playing && (loop || clip == null || time < clip.length);
+        public bool isPlaying => m_playing && clip != null && (loop || time < clip.length);
         public void Play() { m_playing = true; time = 0f; }
         public void Play(ulong delay) => Play();
         public void Stop() { m_playing = false; time = 0f; }
@@ -263,6 +256,4 @@ namespace UnityEngine
         public static float volume { get; set; } = 1f;
         public static bool pause { get; set; }
     }
-
-
 }

@@ -21,12 +21,6 @@ namespace UnityEngine
             lock (s_user) { if (!s_user.TryGetValue(name, out i)) s_user[name] = i = 8 + s_user.Count % 24; return i; }
         }
         static readonly Dictionary<string, int> s_user = new Dictionary<string, int>();
-        public static string LayerToName(int layer)
-        {
-            if (layer >= 0 && layer < s_names.Length) return s_names[layer];
-            lock (s_user) foreach (var kv in s_user) if (kv.Value == layer) return kv.Key;
-            return "";
-        }
     }
 
     public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
@@ -98,8 +92,8 @@ namespace UnityEngine
         public void MovePosition(Vector3 p) => transform.position = p;
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
         {
-            if (mode == ForceMode.Impulse) velocity += force; // a unit mass
-            else if (mode == ForceMode.VelocityChange) velocity += force;
+            // A unit mass; continuous forces are not simulated.
+            if (mode == ForceMode.Impulse || mode == ForceMode.VelocityChange) velocity += force;
         }
         public void AddForce(float x, float y, float z, ForceMode mode = ForceMode.Force) => AddForce(new Vector3(x, y, z), mode);
     }
@@ -177,7 +171,7 @@ namespace UnityEngine
     public class NavMeshAgent : Behaviour, ITicking
     {
         Vector3 m_destination;
-        NavMeshPath m_path = new NavMeshPath();
+        [NonSerialized] NavMeshPath m_path = new NavMeshPath();
         public float speed { get; set; } = 3.5f;
         public float angularSpeed { get; set; } = 120f;
         public float acceleration { get; set; } = 8f;
