@@ -118,6 +118,11 @@ public class AchievementManager : SingletonGameObjectBase<AchievementManager>
 		UpdateAchieveInfo(AchieveCheckType.Achieve_HaveSkillCount, skills != null ? skills.Count : 0, true);
 	}
 
+	public void UpdateAchieveInfoKillMonster(int stageCode, int killCount)
+	{
+		UpdateAchieveInfo(AchieveCheckType.Achieve_KillMonster, killCount);
+	}
+
 	public void UpdateAchieveInfoStageClear(int stageCode, bool isPartyPlay)
 	{
 		UpdateAchieveInfo(AchieveCheckType.Achieve_StageClear, 1);

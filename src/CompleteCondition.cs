@@ -13,6 +13,10 @@ public class CompleteCondition
 	public string								_GuideMent				{ get; private set; }
 	public bool									_IsCompleteCondition	{ get; private set; }
 	public int									_CurrentProgress;
+	/// <summary>
+	/// The object (the NPC to talk to) the quest found for this condition.
+	/// </summary>
+	public ObjectBase							_TargeObject;
 
 	/// <summary>
 	/// A count is shown only where the goal is more than doing it once.

@@ -36,6 +36,11 @@ public class ModeInfoManager : SingletonGameObjectBase<ModeInfoManager>
 
 	public Dictionary<ModeType, ModeInfo> _ModeInfoDic { get; private set; }
 
+	/// <summary>
+	/// The boss relay league the player was in before the last promotion.
+	/// </summary>
+	public LeagueType _LastBossRelayLeague { get; private set; }
+
 	protected override void _Awake()
 	{
 		_ModeInfoDic = new Dictionary<ModeType, ModeInfo>();
@@ -147,6 +152,11 @@ public class ModeInfoManager : SingletonGameObjectBase<ModeInfoManager>
 
 		for (int i = 0; i < rewardArray.Count; i++)
 			info._RankRewardList.Add(System.Convert.ToInt32(rewardArray[i]));
+	}
+
+	public void SetLastBossRelayLeague(LeagueType league)
+	{
+		_LastBossRelayLeague = league;
 	}
 
 	public void SetLastSeasonReward(ModeType modeType, bool isReward)
