@@ -14,8 +14,8 @@ public class ModeGuildRewardInfo
 	{
 		get
 		{
-			GuildUtil.GuildInfo myGuild = SingletonBase<GuildManager>.Instance._MyGuildInfo;
-			return (myGuild != null && myGuild._Seq == _Seq) ? myGuild._EmblemCode : 0;
+			GuildUtil.GuildInfo myGuild = SingletonBase<GuildManager>.Instance._guildManagement.GetGuildInfo();
+			return (myGuild != null && myGuild._idx == _Seq) ? myGuild._emblemCode : 0;
 		}
 	}
 

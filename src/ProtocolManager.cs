@@ -16,6 +16,7 @@ public class ProtocolManager : SingletonGameObjectBase<ProtocolManager>
 	public ItemProtocol itemProtocol = new ItemProtocol();
 	public ModeProtocol modeProtocol = new ModeProtocol();
 	public ShopProtocol shopProtocol = new ShopProtocol();
+	public GuildProtocol guildProtocol = new GuildProtocol();
 	public FriendProtocol friendProtocol = new FriendProtocol();
 	public QuestProtocol questProtocol = new QuestProtocol();
 	public SkillProtocol skillProtocol = new SkillProtocol();
@@ -74,6 +75,7 @@ public class ProtocolManager : SingletonGameObjectBase<ProtocolManager>
 			AddOwner(typeof(Protocols.Achievement), achievementProtocol);
 			AddOwner(typeof(Protocols.Activity), activityProtocol);
 			AddOwner(typeof(Protocols.Buff), buffProtocol);
+			AddOwner(typeof(Protocols.Guild), guildProtocol);
 			AddOwner(typeof(CheatKeyProtocol.CHEATKEY), cheatKeyProtocol);
 			_commandOwners[CheatCommand] = cheatKeyProtocol;
 		}

@@ -18,7 +18,7 @@ public class Statue : CharacterBase
 
 	public override void CreateActor(Vector3 respawnPos, Quaternion rotation, System.Action completeAction)
 	{
-		if (_ActorRoot != null || _Info == null)
+		if (_ActorRoot != null)
 			return;
 
 		GameObject figure = new GameObject(_Info._Name);
