@@ -11,13 +11,13 @@ public class NearbyUserData
 	public int		_ClassCode;
 	public int		_FriendCount;
 	public int		_HS;
-	public int		_Vip;
+	public uint		_Vip;
 
 	public NearbyUserData()
 	{
 	}
 
-	public NearbyUserData(int userSeq, int charSeq, int level, int paragonLevel, string name, int classCode, int friendCount, int hs, int vip)
+	public NearbyUserData(int userSeq, int charSeq, int level, int paragonLevel, string name, int classCode, int friendCount, int hs, uint vip)
 	{
 		_UserSeq		= userSeq;
 		_CharSeq		= charSeq;
