@@ -160,12 +160,12 @@ public class GuildManager : SingletonBase<GuildManager>
 		Protocol.Request(Protocols.Guild.News, afterEvent);
 	}
 
-	public void RequestGuildCreate(string name, int emblemCode, string description, string welcome, string notice, Action<bool> afterEvent)
+	public void RequestGuildCreate(string name, string emblemCode, string description, string welcome, string notice, Action<bool> afterEvent)
 	{
 		Protocol.Request(Protocols.Guild.Create, afterEvent, "guild_name", name, "emblem_code", emblemCode, "description", description, "welcome", welcome, "notice", notice);
 	}
 
-	public void RequestGuildManage(int emblemCode, string openState, string description, string welcome, string notice, Action<bool> afterEvent)
+	public void RequestGuildManage(string emblemCode, string openState, string description, string welcome, string notice, Action<bool> afterEvent)
 	{
 		Protocol.Request(Protocols.Guild.Manage, afterEvent, "emblem_code", emblemCode, "open", openState, "description", description, "welcome", welcome, "notice", notice);
 	}

@@ -10,7 +10,7 @@ using UnityEngine;
 public class PVPNetManager : RealtimeGroupWorldNetManager<PVPNetManager>
 {
     public enum PlayerType                     { Hero, Remote }
-    public enum PlayType                       { Random, Target }
+    public enum PlayType                       { Random, Target, SyncPvP = Random }
     public enum EndType                        { None, Disconnect, RemoteDisconnect, Timeover }
     public enum ResultType                     { Win, Lose, Draw }
     public enum ExceptionNetworkType           { None, MemberLeave, LeaveServer }
