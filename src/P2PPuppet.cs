@@ -7,8 +7,6 @@ using System;
 /// </summary>
 public class P2PPuppet : CharacterBase
 {
-	private Action<P2PPuppet>	_spawnCompleteAction;
-
 	public int			_UserSeq										{ get; protected set; }
 
 	private int			_vipLevel;
@@ -118,18 +116,10 @@ public class P2PPuppet : CharacterBase
 			});
 	}
 
-	public void CreateActor(int userSeq, Vector3 position, Vector3 look, Action<P2PPuppet> spawnCompleteAction)
+	public void CreateActor(int userSeq, Vector3 position, Vector3 look, Action completeAction)
 	{
-		_UserSeq				= userSeq;
-		_spawnCompleteAction	= spawnCompleteAction;
-
-		CreateActor(position, Quaternion.LookRotation(look), () =>
-		{
-			if (null != _spawnCompleteAction)
-			{
-				_spawnCompleteAction(this);
-			}
-		});
+		_UserSeq = userSeq;
+		CreateActor(position, Quaternion.LookRotation(look), completeAction);
 	}
 
 	/// <summary>

@@ -70,7 +70,7 @@ public class P2PPuppetElectricStorm : ElectricStorm
 
                 switch (p2pEvent._P2PEventType)
                 {
-                    case P2PEventType.SmoothMovement:
+                    case P2PEventType.SmoothMove:
 
                         if (p2pEvent != null)
                         {

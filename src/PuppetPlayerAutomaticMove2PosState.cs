@@ -1,0 +1,24 @@
+using UnityEngine;
+
+/// <summary>
+/// The other user dashes to a building: the puppet runs to the act position at the dash speed
+/// of the data table.
+/// </summary>
+public class PuppetPlayerAutomaticMove2PosState : PuppetPlayerRunState
+{
+	public PuppetPlayerAutomaticMove2PosState(PuppetStateHandler handler) : base(handler)
+	{
+	}
+
+	public override void Enter()
+	{
+		base.Enter();
+		_speedRatio = 1.0f + (float)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(800109008, "value") * 0.01f;
+	}
+
+	public override void Leave()
+	{
+		base.Leave();
+		_speedRatio = 1.0f;
+	}
+}
