@@ -167,11 +167,13 @@ public class ItemManager : SingletonBase<ItemManager>
 	/// </summary>
 	public Inventory GetInventory(int charSeq)
 	{
+		bool isHero = charSeq == HeroSeq && charSeq != (int)InventoryType.VillageStorage && charSeq != (int)InventoryType.TempRooting;
 		Inventory inven;
-		if (_inventorys.TryGetValue(charSeq, out inven))
+		if (_inventorys.TryGetValue(charSeq, out inven) && (isHero == false || inven is CharacterInventory))
 			return inven;
 
-		if (charSeq == HeroSeq && charSeq != (int)InventoryType.VillageStorage && charSeq != (int)InventoryType.TempRooting) {
+		Inventory held = inven;
+		if (isHero) {
 			CharacterInventory charInven = new CharacterInventory(charSeq);
 			charInven.SetInvenCode();
 			inven = charInven;
@@ -179,7 +181,16 @@ public class ItemManager : SingletonBase<ItemManager>
 			inven = new Inventory(charSeq);
 		}
 
-		_inventorys.Add(charSeq, inven);
+		// A character that has become the hero keeps what it held (nothing of it is new).
+		if (held != null) {
+			bool isFirst = _isFirstInvenPacket;
+			_isFirstInvenPacket = true;
+			for (InventoryCategory cat = InventoryCategory.Equip; cat <= InventoryCategory.CharacterEquip; ++cat)
+				inven.AddItems(cat, held.GetItemList(cat));
+			_isFirstInvenPacket = isFirst;
+		}
+
+		_inventorys[charSeq] = inven;
 		return inven;
 	}
 
@@ -255,6 +266,11 @@ public class ItemManager : SingletonBase<ItemManager>
 	public ItemBase FindItem(int charSeq, int itemCode)
 	{
 		return GetInventory(charSeq).FindItem(itemCode);
+	}
+
+	public ItemBase FindItem(InventoryCategory cat, int charSeq, int itemCode)
+	{
+		return GetInventory(charSeq).FindItem(cat, itemCode);
 	}
 
 	public List<ItemBase> FindItems(int charSeq, int itemCode)
@@ -414,7 +430,7 @@ public class ItemManager : SingletonBase<ItemManager>
 			if (res == false)
 				return;
 			GetInventory(fromSeq).DelItem(serial);
-			GetInventory(toSeq).AddItem(CategoryOf(item, false), item);
+			GetInventory(toSeq).AddItem(CategoryOf(item), item);
 		});
 	}
 
@@ -456,7 +472,7 @@ public class ItemManager : SingletonBase<ItemManager>
 		if (inven == null || itemCode <= 0)
 			return true;
 
-		ItemTableInfo info = ItemTableInfo.GetItemInfo(itemCode);
+		ItemTableInfo info = new ItemTableInfo(itemCode);
 		InventoryCategory cat = (InventoryCategory)info.SortType;
 		if (cat <= InventoryCategory.None || cat > InventoryCategory.Max)
 			return true;
@@ -594,15 +610,10 @@ public class ItemManager : SingletonBase<ItemManager>
 	#region parsing
 
 	/// <summary>
-	/// The category an item is filed under: worn equipment goes to CharacterEquip, the rest to
-	/// the category of its sort type.
+	/// The bag category of an item: that of its sort type.
 	/// </summary>
-	InventoryCategory CategoryOf(ItemBase item, bool allowWorn)
+	static InventoryCategory CategoryOf(ItemBase item)
 	{
-		EquipmentItem equip = item as EquipmentItem;
-		if (allowWorn && equip != null && equip.IsEquiped)
-			return InventoryCategory.CharacterEquip;
-
 		int sortType = item._ItemTableInfo.SortType;
 		if (sortType <= 0)
 			return InventoryCategory.Normal;
@@ -677,13 +688,16 @@ public class ItemManager : SingletonBase<ItemManager>
 	/// Creates the item of a record and files it (in cat, or where it belongs when cat is None);
 	/// a serial already held is updated in place.
 	/// </summary>
-	public ItemBase CreateAndAddItem(int charSeq, Dictionary<string, object> itemData, InventoryCategory cat)
+	public ItemBase CreateAndAddItem(int charSeq, Dictionary<string, object> itemData, InventoryCategory cat, Action<ItemBase> afterAdd = null)
 	{
 		ItemBase item = CreateItem(itemData);
 		if (item == null)
 			return null;
 
-		return UpdateItem(charSeq, item, cat);
+		UpdateItem(charSeq, item, cat);
+		if (afterAdd != null)
+			afterAdd(item);
+		return item;
 	}
 
 	/// <summary>
@@ -698,20 +712,37 @@ public class ItemManager : SingletonBase<ItemManager>
 		return item;
 	}
 
+	/// <summary>
+	/// Files an item: worn equipment (or any item filed as worn) goes to the worn gear, the rest to
+	/// cat or, when none is named, to the category of its sort type. A held item of the same serial
+	/// is replaced (keeping its new badge as it was); a count of 0 takes it out.
+	/// </summary>
 	ItemBase UpdateItem(int charSeq, ItemBase item, InventoryCategory cat)
 	{
 		Inventory inven = GetInventory(charSeq);
 		ItemBase old = inven.GetItem(item._ItemSerialCode);
-		InventoryCategory target = (cat == InventoryCategory.None || cat == InventoryCategory.Equip || cat == InventoryCategory.CharacterEquip)
-			? CategoryOf(item, cat != InventoryCategory.Equip || item is EquipmentItem) : cat;
-		if (cat == InventoryCategory.CharacterEquip)
-			target = InventoryCategory.CharacterEquip;
-
-		if (old != null) {
-			// Moved between the bag and the worn gear, or changed in place.
-			inven.DelItem(item._ItemSerialCode);
+		if (item._Amount <= 0) {
+			if (old != null)
+				DelItem(charSeq, item._ItemSerialCode);
+			return null;
 		}
+
+		EquipmentItem equip = item as EquipmentItem;
+		InventoryCategory target;
+		if (cat == InventoryCategory.CharacterEquip || (equip != null && equip.IsEquiped)) {
+			target = InventoryCategory.CharacterEquip;
+			if (equip != null)
+				equip._ofWearing = 1;
+		} else {
+			target = cat != InventoryCategory.None ? cat : CategoryOf(item);
+		}
+
+		bool wasNew = old != null && IsNewItem(old);
+		if (old != null)
+			inven.DelItem(item._ItemSerialCode);
 		inven.AddItem(target, item);
+		if (old != null && wasNew == false)
+			RemoveNewItem(item);
 		return item;
 	}
 
@@ -728,6 +759,12 @@ public class ItemManager : SingletonBase<ItemManager>
 		for (int i = 0; i < InvenNames.Length; ++i) {
 			if (invenData.ContainsKey(InvenNames[i]) == false)
 				continue;
+			// The whole inventory (first packet) replaces what the category held.
+			if (_isFirstInvenPacket) {
+				ClearTabItemList(HeroSeq, InvenCategories[i]);
+				if (InvenCategories[i] == InventoryCategory.Equip)
+					ClearTabItemList(HeroSeq, InventoryCategory.CharacterEquip);
+			}
 			ParseList(invenData[InvenNames[i]] as ArrayList, InvenCategories[i], result);
 		}
 
@@ -897,19 +934,25 @@ public class ItemManager : SingletonBase<ItemManager>
 	public TempItemInfo GetRandomItemInfo(string seed, int itemCode, int optionItemCode, int amount, bool isEquip)
 	{
 		System.Random random = string.IsNullOrEmpty(seed) ? new System.Random() : new System.Random(StableHash(seed));
-		ItemTableInfo info = ItemTableInfo.GetItemInfo(optionItemCode);
+		OBTARIX.DataTable table = SingletonGameObjectBase<OBTARIX.DataTable>.Instance;
 		int[] options = new int[EquipmentItem.MaxOptionCount];
 		int n = 0;
 		for (int i = 1; i <= 3 && n < options.Length; ++i) {
-			int code = info.GetDefaultOptionCode(i);
+			int code = RowInt(table, optionItemCode, "default_option" + i + "_code");
 			if (code > 0)
 				options[n++] = code;
 		}
 
-		int[] groups = info.OptionGroupCodes;
-		int[] rates = info.OptionGroupRates;
-		int total = info.TotalOptionGroupRate;
-		int count = Mathf.Min(info.OptionCount, options.Length);
+		int[] groups = new int[5];
+		int[] rates = new int[5];
+		int total = 0;
+		for (int i = 0; i < groups.Length; ++i) {
+			groups[i] = RowInt(table, optionItemCode, "option_group" + (i + 1) + "_code");
+			rates[i] = Mathf.Max(RowInt(table, optionItemCode, "option_group" + (i + 1) + "_rate"), 0);
+			total += rates[i];
+		}
+
+		int count = Mathf.Min(RowInt(table, optionItemCode, "option_count"), options.Length);
 		while (n < count && total > 0) {
 			int pick = random.Next(total);
 			for (int i = 0; i < rates.Length; ++i) {
@@ -926,6 +969,11 @@ public class ItemManager : SingletonBase<ItemManager>
 			options[0], options[1], options[2], options[3], options[4], 0, isEquip ? 1 : 0);
 	}
 
+	static int RowInt(OBTARIX.DataTable table, int code, string column)
+	{
+		return table.HasData(code, column) ? Convert.ToInt32(table.GetData(code, column)) : 0;
+	}
+
 	/// <summary>
 	/// An item of fixed options: the option columns of an equipment info row.
 	/// </summary>
@@ -934,9 +982,7 @@ public class ItemManager : SingletonBase<ItemManager>
 		int[] options = new int[EquipmentItem.MaxOptionCount];
 		OBTARIX.DataTable table = SingletonGameObjectBase<OBTARIX.DataTable>.Instance;
 		for (int i = 0; i < options.Length; ++i) {
-			string column = "option" + (i + 1) + "_code";
-			if (table.HasData(infoCode, column))
-				options[i] = Convert.ToInt32(table.GetData(infoCode, column));
+			options[i] = RowInt(table, infoCode, "option" + (i + 1) + "_code");
 		}
 		return new TempItemInfo(0, 0, string.Empty, itemCode, amount, 0, 1, 0,
 			options[0], options[1], options[2], options[3], options[4], 0, isEquip ? 1 : 0);
@@ -966,11 +1012,8 @@ public class ItemManager : SingletonBase<ItemManager>
 		List<int> rates = new List<int>();
 		int total = 0;
 		for (int i = 1; i <= 10; ++i) {
-			string codeColumn = "item" + i + "_code";
-			if (table.HasData(boxCode, codeColumn) == false)
-				continue;
-			int code = Convert.ToInt32(table.GetData(boxCode, codeColumn));
-			int rate = table.HasData(boxCode, "item" + i + "_rate") ? Convert.ToInt32(table.GetData(boxCode, "item" + i + "_rate")) : 1;
+			int code = RowInt(table, boxCode, "item" + i + "_code");
+			int rate = table.HasData(boxCode, "item" + i + "_rate") ? RowInt(table, boxCode, "item" + i + "_rate") : 1;
 			if (code <= 0 || rate <= 0)
 				continue;
 			codes.Add(code);
@@ -1029,13 +1072,10 @@ public class ItemManager : SingletonBase<ItemManager>
 		OBTARIX.DataTable table = SingletonGameObjectBase<OBTARIX.DataTable>.Instance;
 		List<RequestCreateItemInfo> list = new List<RequestCreateItemInfo>();
 		for (int i = 1; i <= 10; ++i) {
-			string codeColumn = "item" + i + "_code";
-			if (table.HasData(packCode, codeColumn) == false)
-				continue;
-			int code = Convert.ToInt32(table.GetData(packCode, codeColumn));
+			int code = RowInt(table, packCode, "item" + i + "_code");
 			if (code <= 0)
 				continue;
-			int amount = table.HasData(packCode, "item" + i + "_count") ? Convert.ToInt32(table.GetData(packCode, "item" + i + "_count")) : 1;
+			int amount = RowInt(table, packCode, "item" + i + "_count");
 			list.Add(new RequestCreateItemInfo(code, Mathf.Max(amount, 1), isEquip));
 		}
 		RequestCreateItem_Temp(list);
@@ -1043,7 +1083,7 @@ public class ItemManager : SingletonBase<ItemManager>
 
 	public void BuyItem(int itemCode, int count, Action<bool> afterEvent)
 	{
-		ItemTableInfo info = ItemTableInfo.GetItemInfo(itemCode);
+		ItemTableInfo info = new ItemTableInfo(itemCode);
 		ProtocolManager.Instance.itemProtocol.RequestBuyItem(string.Empty, itemCode, count, new int[EquipmentItem.MaxOptionCount],
 			info.PriceGold * count, info.PriceGem * count, 0, afterEvent);
 	}
@@ -1073,7 +1113,7 @@ public class ItemManager : SingletonBase<ItemManager>
 
 	public int GetNextRankCode(int itemCode)
 	{
-		ItemTableInfo info = ItemTableInfo.GetItemInfo(itemCode);
+		ItemTableInfo info = new ItemTableInfo(itemCode);
 		int next = info.EvolutionItemCode;
 		return next > 0 ? next : itemCode;
 	}
@@ -1088,7 +1128,7 @@ public class ItemManager : SingletonBase<ItemManager>
 		List<EquipmentItem> worn = GetCharacterEquipItemList(HeroSeq);
 		HashSet<int> done = new HashSet<int>();
 		for (int i = 0; i < worn.Count; ++i) {
-			List<int> codes = worn[i]._ItemTableInfo.PassivePieceOptionCodes;
+			List<int> codes = SetOptionCodes(worn[i]);
 			if (codes.Count == 0 || done.Add(codes[0]) == false)
 				continue;
 
@@ -1110,14 +1150,28 @@ public class ItemManager : SingletonBase<ItemManager>
 
 	static float PassiveValue(int code)
 	{
-		return Convert.ToSingle(SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(code, "buff_value"));
+		OBTARIX.DataTable table = SingletonGameObjectBase<OBTARIX.DataTable>.Instance;
+		return table.HasData(code, "buff_value") ? Convert.ToSingle(table.GetData(code, "buff_value")) : 0f;
+	}
+
+	/// <summary>
+	/// The set options of an item (none when its row has no set columns).
+	/// </summary>
+	static List<int> SetOptionCodes(ItemBase item)
+	{
+		return item._ItemTableInfo.HasData("set_option1_code") ? item._ItemTableInfo.PassivePieceOptionCodes : new List<int>();
+	}
+
+	static List<int> SetSkillCodes(ItemBase item)
+	{
+		return item._ItemTableInfo.HasData("set_skill1_code") ? item._ItemTableInfo.ActivePieceOptionCodes : new List<int>();
 	}
 
 	static int CountSetItems(List<EquipmentItem> worn, int firstSetCode)
 	{
 		int count = 0;
 		for (int i = 0; i < worn.Count; ++i) {
-			List<int> codes = worn[i]._ItemTableInfo.PassivePieceOptionCodes;
+			List<int> codes = SetOptionCodes(worn[i]);
 			if (codes.Count > 0 && codes[0] == firstSetCode)
 				++count;
 		}
@@ -1137,7 +1191,7 @@ public class ItemManager : SingletonBase<ItemManager>
 		if (item == null)
 			return null;
 
-		List<int> codes = item._ItemTableInfo.PassivePieceOptionCodes;
+		List<int> codes = SetOptionCodes(item);
 		if (codes.Count == 0)
 			return null;
 
@@ -1162,7 +1216,7 @@ public class ItemManager : SingletonBase<ItemManager>
 		if (item == null)
 			return null;
 
-		List<int> codes = item._ItemTableInfo.ActivePieceOptionCodes;
+		List<int> codes = SetSkillCodes(item);
 		if (codes.Count == 0)
 			return null;
 
@@ -1179,7 +1233,7 @@ public class ItemManager : SingletonBase<ItemManager>
 
 	static int FirstSetCode(ItemBase item)
 	{
-		List<int> codes = item._ItemTableInfo.PassivePieceOptionCodes;
+		List<int> codes = SetOptionCodes(item);
 		return codes.Count > 0 ? codes[0] : 0;
 	}
 
