@@ -1,0 +1,9 @@
+/// <summary>
+/// Basilisk: the common monster ReturnToSpawnPos state.
+/// </summary>
+public class BasiliskReturnToSpawnPosState : MonsterReturnToSpawnPosState
+{
+	public BasiliskReturnToSpawnPosState(MonsterRootBase owner) : base(owner)
+	{
+	}
+}

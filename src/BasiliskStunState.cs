@@ -1,0 +1,9 @@
+/// <summary>
+/// Basilisk: the common monster Stun state.
+/// </summary>
+public class BasiliskStunState : MonsterStunState
+{
+	public BasiliskStunState(MonsterRootBase owner) : base(owner)
+	{
+	}
+}
