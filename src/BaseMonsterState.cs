@@ -4,7 +4,7 @@ using Ralrerix;
 /// A state whose owner is always a monster; the owner is null when the given NPC is not a
 /// MonsterRootBase.
 /// </summary>
-public class BaseMonsterState : State<object>
+public class BaseMonsterState : ObjectStateBase
 {
     protected MonsterRootBase _owner;
 

@@ -128,7 +128,7 @@ public class EffectProjectile : Projectile
 
 //! @class EffectProjectileFinishState
 //! @brief Effect 끝 처리 상태
-public class EffectProjectileFinishState : BaseProjectileState
+public class EffectProjectileFinishState : CommonDestoryState
 {
     //! @fn EffectProjectileFinishState()
     //! @brief 생성자

@@ -1,4 +1,4 @@
-public class ObdeniaBaseMonsterState : State<object>
+public class ObdeniaBaseMonsterState : ObjectStateBase
 {
 	protected MonsterRootBase _owner;
 
