@@ -13,12 +13,6 @@ public class PuppetPlayerAutomaticMove2PosState : PuppetPlayerRunState
 	public override void Enter()
 	{
 		base.Enter();
-		_speedRatio = 1.0f + (float)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(800109008, "value") * 0.01f;
-	}
-
-	public override void Leave()
-	{
-		base.Leave();
-		_speedRatio = 1.0f;
+		SetDash();
 	}
 }

@@ -17,6 +17,14 @@ public class PuppetPlayerRunState : PuppetPlayerStateBase
 		_handler._Owner._AnimationController.Play(Constants.ActorCommonAniName.run_001.FastToString(), WrapMode.Loop, false);
 	}
 
+	/// <summary>
+	/// The other user dashed: the puppet runs at the dash speed of the data table until it stops.
+	/// </summary>
+	public void SetDash()
+	{
+		_speedRatio = 1.0f + (float)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(800109008, "value") * 0.01f;
+	}
+
 	public override void Update()
 	{
 		base.Update();
@@ -38,6 +46,7 @@ public class PuppetPlayerRunState : PuppetPlayerStateBase
 	public override void Leave()
 	{
 		base.Leave();
+		_speedRatio = 1.0f;
 		_handler._Owner._MoveController.Stop();
 	}
 }

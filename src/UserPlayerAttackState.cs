@@ -6,6 +6,24 @@ using UnityEngine;
 /// </summary>
 public class UserPlayerAttackState : UserPlayerStateBase
 {
+	/// <summary>
+	/// Action codes of the input buttons; the attack button sends 1.
+	/// </summary>
+	public enum InputActionCode
+	{
+		InputAttack = 1,
+	}
+
+	/// <summary>
+	/// Key indexes of the attack events in the combo clips.
+	/// </summary>
+	public enum AniKeyFrame
+	{
+		ATTACK_001 = 1,
+		ATTACK_002 = 2,
+		ATTACK_003 = 3,
+	}
+
 	protected ObjectBase _selectObject;
 	protected Constants.ShakeCameraMode _shakeCameraMode = Constants.ShakeCameraMode.None;
 
