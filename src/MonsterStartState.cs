@@ -4,6 +4,9 @@ using UnityEngine;
 public class MonsterStartState : BaseMonsterState
 {
     protected bool bbk;
+    // The raid start states keep the same first-Update flag under these names.
+    protected bool _bScaleComplate;
+    protected bool _isChangeScale;
     public MonsterStartState(MonsterRootBase owner) : base(owner)
     {
     }
