@@ -64,7 +64,8 @@ namespace UnityEngine
         {
             var text = message?.ToString() ?? "Null";
             var line = type == LogType.Log ? text : type + ": " + text;
-            if (type == LogType.Error || type == LogType.Exception || type == LogType.Assert) Console.Error.WriteLine(line);
+            if (type == LogType.Error || type == LogType.Exception || type == LogType.Assert)
+                Console.Error.WriteLine(string.IsNullOrEmpty(stack) ? line : line + Environment.NewLine + stack);
             else Console.WriteLine(line);
             if (t_inLog) return;
             t_inLog = true;
@@ -158,10 +159,9 @@ namespace UnityEngine
                 var val = kv.Value is float f ? f.ToString("R", inv) : Convert.ToString(kv.Value, inv);
                 sb.Append(Escape(kv.Key)).Append('\t').Append(type).Append('\t').Append(Escape(val)).Append('\n');
             }
-            File.WriteAllText(FilePath, sb.ToString(), Encoding.UTF8);
+            File.WriteAllText(FilePath, sb.ToString(), new UTF8Encoding(false));
         }
     }
-
 
     public static class Screen
     {
