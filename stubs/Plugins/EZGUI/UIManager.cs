@@ -17,7 +17,7 @@ public class UIManager : MonoBehaviour
     public Camera rayCamera;
     public EZCameraSettings[] uiCameras = { new EZCameraSettings() };
 
-    /// <summary>Called by the game's tooltip while it is open; kept for the tooltip to clear.</summary>
+    /// <summary>Set by the game's open tooltip: told of each input that lands outside it.</summary>
     public EZInputDelegate _tooltipClose;
 
     // The control each pointer pressed and has not released yet, by pointer id.
@@ -108,7 +108,7 @@ public class UIManager : MonoBehaviour
     /// Feeds one event of pointer pointerID to a control, as the kit does for a real touch: the
     /// control gets it in OnInput and passes it to its input delegates.
     /// </summary>
-    void Feed(IUIObject control, POINTER_INFO.INPUT_EVENT evt, int pointerID = 0)
+    void Feed(IUIObject control, POINTER_INFO.INPUT_EVENT evt, int pointerID)
     {
         if (control == null || (control is Object o && !o))
             return;
@@ -121,21 +121,42 @@ public class UIManager : MonoBehaviour
             targetObj = control,
             devicePos = control.transform != null ? control.transform.position : Vector3.zero,
         };
+        if (_tooltipClose != null && !IsUnder(control.transform, _tooltipClose.Target as Component))
+        {
+            POINTER_INFO outside = ptr;
+            _tooltipClose(ref outside);
+        }
         control.OnInput(ref ptr);
-        if (evt == POINTER_INFO.INPUT_EVENT.TAP_UP || evt == POINTER_INFO.INPUT_EVENT.RELEASE
-            || evt == POINTER_INFO.INPUT_EVENT.RELEASE_OUTSIDE || evt == POINTER_INFO.INPUT_EVENT.RELEASE_UPSIDE)
+        if (evt == POINTER_INFO.INPUT_EVENT.TAP_UP)
             targets.Remove(pointerID);
     }
 
+    static bool IsUnder(Transform t, Component root)
+    {
+        if (root == null)
+            return false;
+        for (; t != null; t = t.parent)
+            if (t == root.transform)
+                return true;
+        return false;
+    }
+
     /// <summary>
-    /// Taps a control as a finger would: PRESS, TAP, then TAP_UP. The one way for a host to press a
-    /// button, toggle, radio button or text field of a screen that nobody sees.
+    /// Taps a control as a finger would: it is pressed (PRESS), held still (NO_MOVE), tapped (TAP),
+    /// released over it (RELEASE) and let go (TAP_UP); each handler of the game acts on the one it
+    /// waits for. The one way for a host to press a button, toggle, radio button or text field of a
+    /// screen that nobody sees.
     /// </summary>
     public static void Tap(IUIObject control, int pointerID = 0)
     {
         UIManager manager = instance;
-        manager.Feed(control, POINTER_INFO.INPUT_EVENT.PRESS, pointerID);
-        manager.Feed(control, POINTER_INFO.INPUT_EVENT.TAP, pointerID);
-        manager.Feed(control, POINTER_INFO.INPUT_EVENT.TAP_UP, pointerID);
+        foreach (POINTER_INFO.INPUT_EVENT evt in TapEvents)
+            manager.Feed(control, evt, pointerID);
     }
+
+    static readonly POINTER_INFO.INPUT_EVENT[] TapEvents =
+    {
+        POINTER_INFO.INPUT_EVENT.PRESS, POINTER_INFO.INPUT_EVENT.NO_MOVE, POINTER_INFO.INPUT_EVENT.TAP,
+        POINTER_INFO.INPUT_EVENT.RELEASE, POINTER_INFO.INPUT_EVENT.TAP_UP,
+    };
 }
