@@ -11,6 +11,17 @@ namespace OBTARIX
             IgnoreMagnify = 2,
         }
 
+        /// <summary>
+        /// Path keys of the trap sounds played by name; the keys sit in the trap sound range
+        /// (4544xx) beside the keys the traps use directly.
+        /// </summary>
+        public enum SoundPath
+        {
+            FIELD_TRAP04_FROST01_SND = 454404,
+            FIELD_TRAP01_CRUSH01_SND = 454413,
+            FIELD_TRAP01_LEVER01_SND = 454414,
+        }
+
         public AudioSource _audioSource;
         public int _pathKey;
         public bool _isLoadingAssetBundle = false;
