@@ -246,7 +246,7 @@ public class UIPostBox : UIContainerBase
 
 	bool IsGachaCode(int code)
 	{
-		DataTable._Category ct = GameUtil.GetCategory(code);
+		DataTable._Category ct = (DataTable._Category)GameUtil.GetCategory(code);
 
 		switch (ct)
 		{

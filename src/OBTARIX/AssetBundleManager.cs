@@ -33,6 +33,10 @@ namespace OBTARIX
     /// </summary>
     public class AssetBundleManager : SingletonGameObjectBase<AssetBundleManager>
     {
+        // Keys of the shared bundles beside the character select (2), dungeon (5) and boss relay (11) ones.
+        public static class eBUNDLE_CODE { public const int FB = 3; }
+        public enum LobbyAssetBundle { IngameAssetBundle = 4, BossIngameAssetBundle = 6 }
+
         //-----------------------------------------------------------
         #region SingletonGameObject
         private AssetBundleManager()
@@ -493,7 +497,7 @@ namespace OBTARIX
         }
 
 
-        public void Unload(int pathKey, bool unloadAllLoadedObjects)
+        public void Unload(int pathKey, bool unloadAllLoadedObjects = false)
         {
             // Key 0 is never a bundle to unload.
             if (pathKey == 0)

@@ -12,6 +12,9 @@ namespace OBTARIX
 {
 	public class DataTable : SingletonGameObjectBase<DataTable>
 	{
+		// Code categories (first two digits) of the gacha tables, in the free numbers beside the shop's.
+		public enum _Category { EVENT_GACHA = 26, COIN_GACHA = 27 }
+
 		DataSet dataSet;
 		protected Dictionary<int, DataRow> cachedTableDataRows;
 		StringBuilder stringBuilder;
