@@ -72,7 +72,7 @@ public class ModeSpeicalBallManager : MonoBehaviour
 		List<Transform> freeTrans = new List<Transform>();
 		for (int i = 0; i < _spawnTrans.Count; ++i)
 		{
-			if (!_balls.Exists(ball => ball.transform.position == _spawnTrans[i].position))
+			if (!_balls.Exists(spawned => spawned.transform.position == _spawnTrans[i].position))
 				freeTrans.Add(_spawnTrans[i]);
 		}
 

@@ -130,7 +130,7 @@ public class ObjectManager : SingletonGameObjectBase<ObjectManager>
 		return objectRoot;
 	}
 	
-	public ObjectBase SpawnObject(int uniqueCode, int code, Vector3 position, Quaternion rotation, bool spawnByStageController, bool isPlaySpawnEffect = false, float delayTime = 0)
+	public ObjectBase SpawnObject(int uniqueCode, int code, Vector3 position, Quaternion rotation, bool spawnByStageController = false, bool isPlaySpawnEffect = false, float delayTime = 0)
 	{
 		// Codes below 1 never spawn. Code 400 is a request for any elite monster.
 		if( code < 1 ) {
