@@ -53,7 +53,7 @@ public class ActorSelfMove : ObjectSelfMove, ObjectMove.ISelfMove
 
 	protected void StartPath(Vector3 destination)
 	{
-		NavMeshAgent agent = _actor._NavAgentController;
+		NavAgentController agent = _actor._NavAgentController;
 		if (agent == null || !agent.enabled)
 		{
 			Stop();
@@ -61,7 +61,7 @@ public class ActorSelfMove : ObjectSelfMove, ObjectMove.ISelfMove
 		}
 
 		agent.speed = _actor._MoveSpeed;
-		agent.isStopped = false;
+		agent.Resume();
 		agent.SetDestination(destination);
 		_isPathMove = true;
 		_isMoving = true;

@@ -1,0 +1,9 @@
+/// <summary>
+/// The hpbar_type of a monster magic circle: the defense object bars (Constants.HpbarType) that a
+/// generating circle and a circle with only its HP bar show.
+/// </summary>
+public enum HpBarType
+{
+	MonsterGenerating = Constants.HpbarType.Common,
+	HP_BarOnly = Constants.HpbarType.Party,
+}
