@@ -4,6 +4,6 @@
 /// </summary>
 public enum HpBarType
 {
-	MonsterGenerating = Constants.HpbarType.Common,
-	HP_BarOnly = Constants.HpbarType.Party,
+	MonsterGenerating = (int)Constants.HpbarType.Common,
+	HP_BarOnly = (int)Constants.HpbarType.Party,
 }

@@ -4,9 +4,9 @@
 /// </summary>
 public enum MagicCircle
 {
-	Start = eMagicCircleEffectType.START,
-	Idle = eMagicCircleEffectType.IDLE,
-	Spawn = eMagicCircleEffectType.SPWAN,
-	Destroy = eMagicCircleEffectType.DESTROY,
-	Length = eMagicCircleEffectType.MAX,
+	Start = (int)eMagicCircleEffectType.START,
+	Idle = (int)eMagicCircleEffectType.IDLE,
+	Spawn = (int)eMagicCircleEffectType.SPWAN,
+	Destroy = (int)eMagicCircleEffectType.DESTROY,
+	Length = (int)eMagicCircleEffectType.MAX,
 }
