@@ -52,7 +52,7 @@ public class QuestTriggerAction_DirectionCamera : QuestTriggerActionBase
 
     protected override void TriggerActionProccess()
     {
-        FieldCamera camera = SingletonBase<CameraManager>.Instance._mainCamera;
+        MainCameraController camera = SingletonBase<CameraManager>.Instance._mainCamera;
         // The mode change comes before the events so they reach a camera already in direction
         // mode.
         camera.ChangeMode(Constants.CameraModeState.DirectionMode, new object[0]);
