@@ -6,6 +6,9 @@ using OBTARIX;
 
 public class ObjectManager : SingletonGameObjectBase<ObjectManager>
 {
+	// The unique code that spawns in the main group: 0, which lets the manager number the object.
+	public static class SpawnGroup { public const int Main = 0; }
+
 	private const float _deadlineTime = 100.0f;
 	private const float _deadlineLength = 1f;
 	
