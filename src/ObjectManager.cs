@@ -6,6 +6,9 @@ using OBTARIX;
 
 public class ObjectManager : SingletonGameObjectBase<ObjectManager>
 {
+	// The unique code that spawns in the main group: 0, which lets the manager number the object.
+	public static class SpawnGroup { public const int Main = 0; }
+
 	private const float _deadlineTime = 100.0f;
 	private const float _deadlineLength = 1f;
 	
@@ -130,7 +133,7 @@ public class ObjectManager : SingletonGameObjectBase<ObjectManager>
 		return objectRoot;
 	}
 	
-	public ObjectBase SpawnObject(int uniqueCode, int code, Vector3 position, Quaternion rotation, bool spawnByStageController, bool isPlaySpawnEffect = false, float delayTime = 0)
+	public ObjectBase SpawnObject(int uniqueCode, int code, Vector3 position, Quaternion rotation, bool spawnByStageController = false, bool isPlaySpawnEffect = false, float delayTime = 0)
 	{
 		// Codes below 1 never spawn. Code 400 is a request for any elite monster.
 		if( code < 1 ) {

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// A ranked player shown as a statue in the village: the character's info and the figure
-/// (StatuePlayer) made for it where the village keeps that class's statue.
+/// A ranked player's statue in the village: the player's character (its info set by
+/// SetCharacterInfo) built as a StatuePlayer at the statue's place.
 /// </summary>
 public class Statue : CharacterBase
 {
@@ -13,21 +13,23 @@ public class Statue : CharacterBase
 
 	public void CreateActor(Vector3 position, System.Action completeAction)
 	{
-		CreateActor(position, Quaternion.identity, completeAction);
-	}
-
-	public override void CreateActor(Vector3 respawnPos, Quaternion rotation, System.Action completeAction)
-	{
 		if (_ActorRoot != null)
 			return;
 
-		GameObject figure = new GameObject(_Info._Name);
-		figure.transform.position = respawnPos;
-		figure.transform.rotation = rotation;
+		GameObject statueObject = SingletonGameObjectBase<ResourceManager>.Instance.LoadResource(4004) as GameObject;
+		if (statueObject == null)
+			return;
 
-		StatuePlayer statuePlayer = figure.AddComponent<StatuePlayer>();
-		_ActorRoot = statuePlayer;
-		statuePlayer.Setup(this);
+		_ActorRoot = statueObject.GetComponent<StatuePlayer>();
+		if (_ActorRoot == null)
+			return;
+
+		SingletonGameObjectBase<ObjectManager>.Instance.AddObject(0, _ActorRoot, false);
+		statueObject.name = _info._Name;
+		_ActorRoot.SetSpawnTransform(position, Quaternion.identity);
+		_ActorRoot.PrepareAssets();
+		_ActorRoot.Setup(this);
+		_ActorRoot.Spawn();
 
 		if (completeAction != null)
 			completeAction();
@@ -38,7 +40,7 @@ public class Statue : CharacterBase
 		if (_ActorRoot == null)
 			return;
 
-		Object.Destroy(_ActorRoot.gameObject);
+		SingletonGameObjectBase<ObjectManager>.Instance.DestroyObject(_ActorRoot._UniqueCode);
 		_ActorRoot = null;
 	}
 }
