@@ -1,4 +1,3 @@
-using com.nucleus.knightsofwar.common;
 
 /// <summary>
 /// Elite variant of MagmaLava: same state set as the base creature, but tagged Elite instead of

@@ -1,5 +1,4 @@
 using UnityEngine;
-using com.nucleus.knightsofwar.common;
 using OBTARIX;
 
 /// <summary>
