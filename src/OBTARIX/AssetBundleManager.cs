@@ -338,7 +338,7 @@ namespace OBTARIX
         {
             AssetBundle AB = null;
 
-            WWW w = new WWW(path);
+            UnityEngine.WWW w = new UnityEngine.WWW(path);
 
             yield return w;
 
