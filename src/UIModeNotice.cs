@@ -18,7 +18,18 @@ public class UIModeNotice : UIContainerBase
 		Win,
 		Lose,
 		Draw,
-		TimeOver
+		TimeOver,
+
+		// The names the mode managers give the same notices: a result, and a buff or debuff
+		// taken by the player (or, E_, by the opponent).
+		ResultWin = Win,
+		ResultLose = Lose,
+		Buff = PlayerBuffGreen,
+		Debuff = PlayerBuffRed,
+		PVP_BUFF = PlayerBuffGreen,
+		PVP_DEBUFF = PlayerBuffRed,
+		PVP_E_BUFF = RemoteBuffGreen,
+		PVP_E_DEBUFF = RemoteBuffRed,
 	}
 
 	private	string	_checkAnimName	= string.Empty;
