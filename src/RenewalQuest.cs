@@ -456,7 +456,7 @@ public class RenewalQuest : MonoBehaviour
     public bool IsAbleQuestLevel()
     {
         // The hero's normal level is always used here, even during paragon play.
-        if(_QuestTableInfo._NeedLevel > SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Levels[(int)Character.LevelType.Normal]._Value)
+        if(_QuestTableInfo._NeedLevel > SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Levels[(int)LevelType.Normal]._Value)
             return false;
 
         return true;
@@ -584,9 +584,9 @@ public class RenewalQuest : MonoBehaviour
 
         // Experience goes to the paragon level during paragon stage play and to the normal level
         // otherwise. The exp is added, applied and then checked for a level-up, in that order.
-        Character.LevelType levelType = Character.LevelType.Normal;
+        LevelType levelType = LevelType.Normal;
         if(SingletonGameObjectBase<FieldPlayManager>.Instance._StagePlayingInfo._IsParagon)
-            levelType = Character.LevelType.Paragon;
+            levelType = LevelType.Paragon;
 
 		SingletonGameObjectBase<CharacterManager>.Instance._Hero.AddDelayUpdateExp(xp, levelType, true);
         SingletonGameObjectBase<CharacterManager>.Instance._Hero.ApplyDelayDeltaExp(levelType);
