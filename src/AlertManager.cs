@@ -20,6 +20,12 @@ public class AlertManager : SingletonGameObjectBase<AlertManager>
 		AddAlert(new AlertRuneComposite());
 		AddAlert(new AlertRuneSlotUnlock());
 		AddAlert(new AlertRunePageUnlock());
+		AddAlert(new AlertCompleteAchieve());
+		AddAlert(new AlertClearDailyMission());
+		AddAlert(new AlertFriendInvite());
+		AddAlert(new AlertNewPost());
+		AddAlert(new AlertPetLevelup());
+		AddAlert(new AlertItemCraft());
 	}
 
 	protected void AddAlert(AlertBase alert)
