@@ -23,4 +23,13 @@ public class Item
 	{
 		return ActivityProtocol.GetItemCode(type, code);
 	}
+
+	/// <summary>How many the player holds: the hero's bags and the shared village storage.</summary>
+	public int GetAllCount()
+	{
+		ItemManager itemManager = SingletonBase<ItemManager>.Instance;
+		int realCode = GetRealCode();
+		return itemManager.GetInvenItemCount(SingletonGameObjectBase<CharacterManager>.Instance._HeroSeq, realCode)
+			+ itemManager.GetInvenItemCount((int)InventoryType.VillageStorage, realCode);
+	}
 }
