@@ -12,7 +12,9 @@ public class QuestBase : MonoBehaviour
         Quest,
         Assignment,
         QuestEx,
-        None
+        None,
+        // The tutorial quests are the ones the Quest manager runs.
+        Tutorial = Quest,
     }
 
     public int _Code

@@ -35,6 +35,7 @@ public class QuestInteraction
 				dialogue._NpcCode			= _NpcCode;
 				dialogue._MentCode			= mentCode;
 				dialogue._questDialogueType	= isGive ? QuestDialogueType.Give : QuestDialogueType.Reward;
+				dialogue._managerType		= QuestBase.ManagerType.QuestEx;
 				dialogues.Add(dialogue);
 			}
 		}
