@@ -106,16 +106,18 @@ public class GuildManagement
 	/// </summary>
 	public void IssueAction()
 	{
-		GuildNetClient guildChat = SingletonGameObjectBase<GuildNetClient>.Instance;
 		if (IsJoinGuild())
 		{
+			GuildNetClient guildChat = SingletonGameObjectBase<GuildNetClient>.Instance;
 			guildChat.SetMyGuildInfo(_memberInfo._grade, _guildInfo._idx, SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Name);
 			if (guildChat._IsInit && !guildChat._IsConnected && !string.IsNullOrEmpty(guildChat._Ip))
 				guildChat.Connect(guildChat._Ip, guildChat._Port);
 		}
-		else if (guildChat._IsInit && guildChat._IsConnected)
+		else if (!SingletonGameObjectBase<GuildNetClient>.IsRelease())
 		{
-			guildChat.Disconnect();
+			GuildNetClient guildChat = SingletonGameObjectBase<GuildNetClient>.Instance;
+			if (guildChat._IsInit && guildChat._IsConnected)
+				guildChat.Disconnect();
 		}
 	}
 
