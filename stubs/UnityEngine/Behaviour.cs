@@ -21,6 +21,7 @@ namespace UnityEngine
                 { if (value) OnActivated(); else OnDeactivated(false); }
             }
         }
+        internal override void CopyFrom(Component src) => enabled = ((Behaviour)src).enabled;
         public bool isActiveAndEnabled => m_enabled && m_gameObject != null && m_gameObject.activeInHierarchy;
 
         static readonly Dictionary<(Type, string, int), MethodInfo> s_methods = new Dictionary<(Type, string, int), MethodInfo>();
@@ -51,7 +52,7 @@ namespace UnityEngine
             var t = o.GetType();
             var m = FindMethod(t, name, 0);
             object[] args = null;
-            if (m == null || arg != null)
+            if (arg != null)
             {
                 var m1 = FindMethod(t, name, 1);
                 if (m1 != null) { m = m1; args = new[] { arg }; }
@@ -91,7 +92,6 @@ namespace UnityEngine
             PlayerLoop.Unregister(this);
         }
 
-
         public Coroutine StartCoroutine(IEnumerator routine) => StartCoroutine(routine, null);
         public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
         public Coroutine StartCoroutine(string methodName, object value)
@@ -104,7 +104,7 @@ namespace UnityEngine
             if (routine == null) return null;
             if (m_gameObject != null && !m_gameObject.activeInHierarchy)
             {
-                Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
+                Debug.LogError("Coroutine couldn't be started because the game object '" + name + "' is inactive!");
                 return null;
             }
             return PlayerLoop.StartCoroutine(this, routine, methodName);
@@ -142,6 +142,4 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { m_Seconds = seconds; }
     }
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-
-    // Unity 5.3: a yield value that waits while keepWaiting is true.
 }
