@@ -3201,7 +3201,7 @@ public class Actor : ObjectBase
 	}
 
 	// Threat 관련 함수
-	public virtual int SetThreat( ObjectBase creatureObj, int threatPoint, bool add = true )
+	public virtual int SetThreat( ObjectBase creatureObj, int threatPoint = 0, bool add = true )
 	{
 		// 프로젝타일이면 시전자 꼽기 
 		Constants.ObjectType objType = creatureObj._ObjectType & Constants.ObjectType.Projectile;

@@ -234,7 +234,7 @@ public class AsyncCreateManager : SingletonGameObjectBase<AsyncCreateManager>
     /// <summary>
     /// Only moves and rewinds the effect; scale, looping and parent are left as they are.
     /// </summary>
-    public void ResetBeatenEffect(GameObject root, Nullable<Vector3> newPos)
+    public void ResetBeatenEffect(GameObject root, Nullable<Vector3> newPos = null)
     {
         if (root == null)
         {

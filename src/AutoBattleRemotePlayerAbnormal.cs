@@ -327,7 +327,7 @@ public class AutoBattlePlayerMagnetState : AutoBattlePlayerAbnormalState
 	{
 		base.Enter();
 
-		if (_owner._TempEvent != null && _owner._TempEvent._BuffCode == (int)BuffCodes.Stun_Magnet)
+		if (_owner._TempEvent != null && _owner._TempEvent._BuffCode == (int)BuffCodes.Magnet)
 		{
 			// Stop distance is the owner's radius, at least 0.003; speed is the buff value divided
 			// by 100, so 50 gives 0.5.

@@ -6,4 +6,5 @@ public enum BuffEventType : int
     None = 0,
     Damage = 1,
     ProjectileDamage = 2,
+    Instant = 3,
 }

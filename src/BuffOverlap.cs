@@ -13,7 +13,7 @@ public class BuffOverlap
 	public int _Count;					// 중첩 숫자
 	public Action _DestroyAction;		// 종료 구문
 
-	public BuffOverlap( BuffOverlapType type, BuffOverlapKey key, float maxValue, Action destroyAction )
+	public BuffOverlap( BuffOverlapType type, BuffOverlapKey key, float maxValue, Action destroyAction = null )
 	{
 		this._Type = type;
 		this._Key = key;

@@ -70,7 +70,7 @@ public class BashBuff : Buff
 			{
 			case AutoPlayType.None:
 				{
-					if ( SingletonBase<GameInfo>.Instance._ControlTtype == GameControlType.VirtualPad )
+					if ( SingletonBase<GameInfo>.Instance._ControlTtype == GameControlType.MoveController )
 					{
 						_Receiver.ChangeState ( Constants.ObjectState.ActorDamaged, true );
 					}
@@ -136,7 +136,7 @@ public class MagnetBuff : Buff
 				{
 				case AutoPlayType.None:
 					{
-						if ( SingletonBase<GameInfo>.Instance._ControlTtype == GameControlType.VirtualPad )
+						if ( SingletonBase<GameInfo>.Instance._ControlTtype == GameControlType.MoveController )
 						{
 							_ReceiveActor.ChangeState ( Constants.ObjectState.ActorMagnet, true );
 						}
@@ -206,7 +206,7 @@ public class KnockBackBuff : Buff
 				{
 					case AutoPlayType.None:
 						{
-							if ( SingletonBase<GameInfo>.Instance._ControlTtype == GameControlType.VirtualPad )
+							if ( SingletonBase<GameInfo>.Instance._ControlTtype == GameControlType.MoveController )
 							{
 								_ReceiveActor.ChangeState ( Constants.ObjectState.ActorKnockBack, true, ReverseForceOrigin, _BuffValue );
 							}
@@ -291,7 +291,7 @@ public class KnockBackWeakenBuff : Buff
 				{
 					case AutoPlayType.None:
 						{
-							if ( SingletonBase<GameInfo>.Instance._ControlTtype == GameControlType.VirtualPad )
+							if ( SingletonBase<GameInfo>.Instance._ControlTtype == GameControlType.MoveController )
 							{
 								_ReceiveActor.ChangeState ( Constants.ObjectState.ActorKnockBack, true, ReverseForceOrigin, _BuffValue );
 							}

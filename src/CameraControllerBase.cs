@@ -135,7 +135,7 @@ public class CameraControllerBase : MonoBehaviour
 		_AddedFollowOffset = offSet;
 	}
 
-	public void SetFollowObject(GameObject obj, bool isResetOffset)
+	public void SetFollowObject(GameObject obj, bool isResetOffset = false)
 	{
 		_followObject = obj;
 		if (isResetOffset)

@@ -7,7 +7,7 @@ using System.Collections.Generic;
 /// </summary>
 public struct CharacterInfo
 {
-    public CharacterInfo(int seq, int classCode, string name, int[] levels, int[] exps, int gs, int gold, int heroCoin)
+    public CharacterInfo(int seq, int classCode, string name, int[] levels, int[] exps, int gs, int gold = 0, int heroCoin = 0)
     {
         _Sequence                           = seq;
         _Name                               = name;

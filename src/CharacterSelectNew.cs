@@ -321,11 +321,11 @@ public class CharacterSelectNew : MonoBehaviour
         // 캐릭터 생성/선택 UI로 이동 & 전환
         if (SingletonGameObjectBase<UIControlManager>.Instance.IsExistUIContainer(UICharacterSelect.GetDefaultName()))
         {
-            UICharacterSelect.ChangeType(_isSelectMode ? UICharacterSelect.SelectType.CharacterReady : UICharacterSelect.SelectType.CharacterCreate);
+            UICharacterSelect.ChangeType(_isSelectMode ? UICharacterSelect.SelectType.Select : UICharacterSelect.SelectType.Create);
         }
         else
         {
-            UICharacterSelect.Create(_isSelectMode ? UICharacterSelect.SelectType.CharacterReady : UICharacterSelect.SelectType.CharacterCreate);
+            UICharacterSelect.Create(_isSelectMode ? UICharacterSelect.SelectType.Select : UICharacterSelect.SelectType.Create);
         }
     }
 

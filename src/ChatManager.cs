@@ -284,7 +284,7 @@ public class ChatManager : SingletonGameObjectBase<ChatManager>
     /// </summary>
     /// <param name="size"></param>
     /// <returns></returns>
-    public IChat CreateUI(ChatSize size, bool destroy)
+    public IChat CreateUI(ChatSize size = ChatSize.Small, bool destroy = true)
     {
         // When destroy is false the old _IChat is not destroyed, and its reference is overwritten
         // below.

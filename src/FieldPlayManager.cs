@@ -359,7 +359,7 @@ public class FieldPlayManager : SingletonGameObjectBase<FieldPlayManager>
 	/// neither paths nor collides. They are switched back on before the move-to-attack state, so
 	/// that state starts with an active agent.
 	/// </summary>
-	public void WaitFakeHero(bool on)
+	public void WaitFakeHero(bool on = true)
 	{
 		if (this._FakePartyHero != null && this._FakePartyHero._ActorRoot._StateMachine._CurrentKey != Constants.ObjectState.AutoPlayerDie)
 		{

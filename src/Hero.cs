@@ -38,7 +38,7 @@ public class Hero : CharacterBase
     public Dictionary<LevelType, LevelData> _LevelDatas { get; protected set; }
     public LevelType _RecentLevelType { get; protected set; }
 
-	public int GetAccumulateExp(int level, LevelType type)
+	public int GetAccumulateExp(int level, LevelType type = LevelType.Normal)
 	{
         // The Paragon track returns table data from level 0; the Normal track returns 0 below
         // level 1.

@@ -400,7 +400,7 @@ public class ModeBossRelayManager : SingletonGameObjectBase<ModeBossRelayManager
 		return defaultCode;
 	}
 
-	public void DieMonster(NpcRootBase monBase, float animTime)
+	public void DieMonster(NpcRootBase monBase, float animTime = 0f)
 	{
 		if (!IsExistMonster(monBase))
 		{
@@ -848,7 +848,7 @@ public class ModeBossRelayManager : SingletonGameObjectBase<ModeBossRelayManager
 			if (enumerator.Current.Key != null)
 			{
 				enumerator.Current.Key.LockCombat(isLock: true);
-				enumerator.Current.Key.SetSuperArmor(isUse: true);
+				enumerator.Current.Key.SetSuperArmor(bSet: true);
 				enumerator.Current.Key.ChangeState(Constants.ObjectState.ActorIdle);
 			}
 		}

@@ -1833,7 +1833,7 @@ public class ModeProtocol : ProtocolBase
     /// </summary>
     /// <param name="damage">공격으로 받은 데미지</param>
     /// <param name="afterEvent">요청 응답 처리</param>
-    public void RequestRaidResult(int damage, System.Action<bool> afterEvent)
+    public void RequestRaidResult(int damage, System.Action<bool> afterEvent = null)
     {
         ProtocolData sendData = new ProtocolData(true);
         sendData.AddData(Constants.Networks.ProtocolKey.ServerID, SingletonBase<GameInfo>.Instance._userInfo._ServerID);
@@ -2035,7 +2035,7 @@ public class ModeProtocol : ProtocolBase
     /// </summary>
     /// <param name="damage">공격으로 받은 데미지</param>
     /// <param name="afterEvent">요청 응답 처리</param>
-    public void RequestRaidAttack(int damage, System.Action<bool> afterEvent)
+    public void RequestRaidAttack(int damage, System.Action<bool> afterEvent = null)
     {
         ProtocolData sendData = new ProtocolData(true);
         sendData.AddData(Constants.Networks.ProtocolKey.ServerID, SingletonBase<GameInfo>.Instance._userInfo._ServerID);
@@ -2084,7 +2084,7 @@ public class ModeProtocol : ProtocolBase
     /// 서버에 부활 알림
     /// </summary>
     /// <param name="afterEvent">요청 응답 처리</param>
-    public void RequestRaidRevival(System.Action<bool> afterEvent)
+    public void RequestRaidRevival(System.Action<bool> afterEvent = null)
     {
         ProtocolData sendData = new ProtocolData(true);
         sendData.AddData(Constants.Networks.ProtocolKey.ServerID, SingletonBase<GameInfo>.Instance._userInfo._ServerID);

@@ -41,7 +41,7 @@ public class MonsterRootBase : NpcRootBase
     /// Hit point changes are ignored outright in boss raids, so raid monster health is never
     /// changed through this path.
     /// </summary>
-    public override void AddHp( int deltaHp, bool dontSendToNetwork )
+    public override void AddHp( int deltaHp, bool dontSendToNetwork = false )
     {
         if (SingletonGameObjectBase<SceneManager>.Instance._CurrentSceneType == SceneType.BossRaid)
         {

@@ -455,7 +455,7 @@ public class ObjectBase : MonoBehaviour
 	}
 	#endregion Controller
 
-	public virtual void AddHp(int deltaHp, bool dontSendToNetwork)
+	public virtual void AddHp(int deltaHp, bool dontSendToNetwork = false)
 	{
 		// server는 _IsDie를 검사하지 않고 AddHp를 한다. client는 _IsDie가 아닌 경우만 검사해서 AddHp를 하도록 되어 있어서 생기는 차이다.
 		NetProxy.ObjectProxy.AddHp(this, deltaHp, dontSendToNetwork);
@@ -591,7 +591,7 @@ public class ObjectBase : MonoBehaviour
 	protected GameObject[] _beatenEffects = null;
 	public GameObject _FullEnchantEffect;
 
-	public virtual void BeatenEffect(BuffEvent buffEvent, bool isCritical){}
+	public virtual void BeatenEffect(BuffEvent buffEvent, bool isCritical = false){}
 
 	public void RegistObject(int uniqueCode)
 	{

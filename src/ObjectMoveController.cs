@@ -103,7 +103,7 @@ public class ObjectMoveController : MonoBehaviour
         _selfMove.RotateToTargetPosition(targetPos, angularSpeed, completeAngle);
     }
 
-    public void RotateToTargetObject(ObjectBase targetObject, float angularSpeed, float completeAngle)
+    public void RotateToTargetObject(ObjectBase targetObject, float angularSpeed, float completeAngle = -1f)
     {
         _selfMove.RotateToTargetObject(targetObject, angularSpeed, completeAngle);
     }

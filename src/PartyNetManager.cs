@@ -152,7 +152,7 @@ public class PartyNetManager : RealtimeGroupWorldNetManager<PartyNetManager>
 	/// <summary>
 	/// 매칭을 위한 셋업 함수
 	/// </summary>
-	public void SetMatchingInfo(Constants.StagePlayingInfo.StartMatchingType matchingType, int selectedStageCode, int matchingTargetCharSeq, FriendInfo invitefriendInfo)
+	public void SetMatchingInfo(Constants.StagePlayingInfo.StartMatchingType matchingType, int selectedStageCode, int matchingTargetCharSeq = 0, FriendInfo invitefriendInfo = null)
 	{
 		this.MatchingType = matchingType;
 		this.SelectedStageCode = selectedStageCode;

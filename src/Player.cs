@@ -930,7 +930,7 @@ public class Player : Actor
         }
 
         // 자동 스킬 사용
-        if(IsHero() && SingletonBase<GameInfo>.Instance._autoPlayType == AutoPlayType.Manual)
+        if(IsHero() && SingletonBase<GameInfo>.Instance._autoPlayType == AutoPlayType.None)
         {
             if (_AnimationController != null)
             {
@@ -1568,7 +1568,7 @@ public class Player : Actor
     }
 
     // 체력 추가
-    public override void AddHp(int deltaHp, bool dontSendToNetwork)
+    public override void AddHp(int deltaHp, bool dontSendToNetwork = false)
     {
         base.AddHp(deltaHp, dontSendToNetwork);
 
@@ -1752,7 +1752,7 @@ public class Player : Actor
         // Otherwise it is applied at once.
         if (CheckChangeDirectionState())
         {
-            if (SingletonBase<GameInfo>.Instance._ControlTtype == GameControlType.Manual)
+            if (SingletonBase<GameInfo>.Instance._ControlTtype == GameControlType.MoveController)
             {
                 _AbsoluteStatKey = ObjectState.ActorIdle;
             }
@@ -1763,7 +1763,7 @@ public class Player : Actor
         }
         else
         {
-            if (SingletonBase<GameInfo>.Instance._ControlTtype == GameControlType.Manual)
+            if (SingletonBase<GameInfo>.Instance._ControlTtype == GameControlType.MoveController)
             {
                 ChangeState(ObjectState.ActorIdle);
             }
@@ -1886,7 +1886,7 @@ public class Player : Actor
     {
         if (!IsHero()) return;
 
-        if (touchMoveEvent._TouchMoveType == TouchMoveType.Pos)
+        if (touchMoveEvent._TouchMoveType == TouchMoveType.Position)
         {
             if (touchMoveEvent._TouchMoveValue.GetType() == typeof(Vector3))
             {
@@ -2927,7 +2927,7 @@ public class Player : Actor
                             invokePassiveBuff = new BuffEvent(new BuffEventInfo(0)
                             {
                                 _Owner = this,
-                                _BuffCode = (int)BuffCodes.Dot_Hp_Down,
+                                _BuffCode = (int)BuffCodes.Poison,
                                 _BuffTickTime = 0.2f,
                                 _BuffTotalTime = 2f,
                                 _BuffValue = 2,
@@ -2939,7 +2939,7 @@ public class Player : Actor
                             invokePassiveBuff = new BuffEvent(new BuffEventInfo(0)
                             {
                                 _Owner = this,
-                                _BuffCode = (int)BuffCodes.Dot_Random_Hp_Down,
+                                _BuffCode = (int)BuffCodes.Bleeding,
                                 _BuffTickTime = 0.2f,
                                 _BuffTotalTime = 2f,
                                 _BuffValue = 2,
@@ -2951,7 +2951,7 @@ public class Player : Actor
                             invokePassiveBuff = new BuffEvent(new BuffEventInfo(0)
                             {
                                 _Owner = this,
-                                _BuffCode = (int)BuffCodes.Dot_Speed_Down,
+                                _BuffCode = (int)BuffCodes.Slow,
                                 _BuffTotalTime = 5f,//감소시간초
                                 _BuffValue = 50f,//%
                                 _BuffValueType = BuffValueType.Percent
@@ -2963,7 +2963,7 @@ public class Player : Actor
                             invokePassiveBuff = new BuffEvent(new BuffEventInfo(0)
                             {
                                 _Owner = this,
-                                _BuffCode = (int)BuffCodes.Debuff_Stun,
+                                _BuffCode = (int)BuffCodes.Stun,
                                 _BuffTotalTime = 2f,//감소시간초
                                 _BuffValue = 50f,//%
                             });

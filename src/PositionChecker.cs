@@ -18,7 +18,7 @@ public class PositionChecker
 	/// The timers are created on first use and then reused; each call restarts both and clears
 	/// _IsStay.
 	/// </summary>
-	public void StartCheck(Vector3 pos, float maxTime)
+	public void StartCheck(Vector3 pos, float maxTime = 2f)
 	{
 		if (this._timeUpdaters == null)
 		{

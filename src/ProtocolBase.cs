@@ -113,9 +113,9 @@ public class ProtocolBase
     /// </summary>
     public static ArrayList MakeMoneyPaket(
         int gem,
-        int gold,
-        int heroCoin,
-        int powder)
+        int gold = 0,
+        int heroCoin = 0,
+        int powder = 0)
     {
         ArrayList ar = new ArrayList()
         {

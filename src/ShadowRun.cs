@@ -137,7 +137,7 @@ public class ShadowRun : WizardSkillBase
 		}
 
 		// 슈퍼아머 설정
-		_wizardRoot.SetSuperArmor();
+		_wizardRoot.SetSuperArmor(true);
 
 		_effect = EffectManager.Instance.CreateEffect(GetSkillEffectPath("skill02"), "AssetBundleCacheNoDelete", _wizardRoot.transform);
 		_floorPlayTime = (float)DataTable.Instance.GetData(_MyCode, "proj_lifevalue");

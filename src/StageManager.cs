@@ -184,7 +184,7 @@ public class StageManager : SingletonGameObjectBase<StageManager>
     
     public AreaInfo[] GetAreaClearInfoList()
     {
-        return _areaInfoList.Values.DicToArray<AreaInfo>();
+        return GenericHelper.DicToArray<AreaInfo>(_areaInfoList.Values);
     }
 
 	/// <summary>
@@ -495,7 +495,7 @@ public class StageManager : SingletonGameObjectBase<StageManager>
 	/// </summary>
 	public StageInfo[] GetStageClearInfoList() 
     {
-        return _stageClearInfoList.Values.DicToArray<StageInfo>();
+        return GenericHelper.DicToArray<StageInfo>(_stageClearInfoList.Values);
 	}
 
 	/// <summary>
@@ -643,7 +643,7 @@ public class StageManager : SingletonGameObjectBase<StageManager>
         SceneManager.Instance.ChangeState( SceneType.Field );
     }
     
-    public void SetAutoPlayer( PartyMatchedPlayerInfo? autoPlayer )
+    public void SetAutoPlayer( PartyMatchedPlayerInfo? autoPlayer = null )
     {
         if( autoPlayer != null )
         {
@@ -667,7 +667,7 @@ public class StageManager : SingletonGameObjectBase<StageManager>
     /// <summary>
     /// 스테이지 코드 설정.
     /// </summary>
-    public void SetStageCode( int stageCode ) 
+    public void SetStageCode( int stageCode = 0 ) 
     {
         // Keeps the previous code so that one earlier stage can still be read after switching.
         _PrevStageCode       = _CurrentStageCode;
@@ -1284,7 +1284,7 @@ public class StageManager : SingletonGameObjectBase<StageManager>
     public void StagePause()
     {
         // Only real single play pauses; party and fake-party play keep time running.
-        if( GameInfo.Instance._FieldPlayType == FieldPlayType.Single && 
+        if( GameInfo.Instance._FieldPlayType == FieldPlayType.Local && 
             FieldPlayManager.Instance._IsFakeParty == false )
         {
             // The scale is saved only while it is above zero, so calling pause twice still lets

@@ -250,7 +250,7 @@ public class StageObjectBase : ObjectBase
     }
 
     //------------------------------------------------------------------------------------------------------------------------
-    public override void BeatenEffect(BuffEvent buffEvent, bool isCritical)
+    public override void BeatenEffect(BuffEvent buffEvent, bool isCritical = false)
     {
         switch (buffEvent._BuffEventType)
         {

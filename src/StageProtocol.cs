@@ -1,4 +1,5 @@
 using System;
+using UnityEngine;
 using System.Collections.Generic;
 using System.Collections;
 using Constants;
@@ -388,7 +389,7 @@ public class StageProtocol : ProtocolBase
     /// <summary>
     /// 즉시전투 요청
     /// </summary>
-    public void RequestInstantStage( int stageCode, int buyADTicket, Action< bool > afterEvent = null )
+    public void RequestInstantStage( int stageCode, int buyADTicket = 0, Action< bool > afterEvent = null )
     {
         ProtocolData packet = new ProtocolData( true );
         packet.AddData( ProtocolKey.UserSeq, SingletonBase< GameInfo >.Instance._userInfo._Sequence );

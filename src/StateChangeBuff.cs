@@ -42,7 +42,7 @@ public class StateChangeBuff : Buff
                     switch (SingletonBase<GameInfo>.Instance._autoPlayType)
                     {
                         case AutoPlayType.None:
-                            if (SingletonBase<GameInfo>.Instance._ControlTtype == GameControlType.DigitalPad)
+                            if (SingletonBase<GameInfo>.Instance._ControlTtype == GameControlType.MoveController)
                             {
                                 _Receiver.ChangeState(_state, true, GetParams());
                             }

@@ -49,7 +49,7 @@ public class SystemPopupInfo : GamePopupInfoBase
     }
 
     public SystemPopupInfo(string title, string ment, Action okEvent, Action cancelEvent,
-                           UISystemPopUp.ButtonTextCode okTextCode, UISystemPopUp.ButtonTextCode cancelTextCode = UISystemPopUp.ButtonTextCode.None,
+                           UISystemPopUp.ButtonTextCode okTextCode = UISystemPopUp.ButtonTextCode.OK, UISystemPopUp.ButtonTextCode cancelTextCode = UISystemPopUp.ButtonTextCode.None,
                            string[] titleTextReplace = null, string[] mentTextReplace = null, 
                            int pictureSequence = -1, int timedout = 0, Action timedoutEvent = null)
     {

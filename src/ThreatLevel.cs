@@ -242,7 +242,7 @@ public class ThreatLevel
 		return orderLevel;
 	}
 	
-	public void SetRange( float? range )
+	public void SetRange( float? range = null )
 	{
 		_range = range;
 	}

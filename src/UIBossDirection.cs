@@ -114,7 +114,7 @@ public class UIBossDirection : UIContainerBase
 	/// Returns false without changes if a sequence is already playing. The completion callback
 	/// fires when the top bar finishes fading in.
 	/// </summary>
-	public bool Show(System.Action action)
+	public bool Show(System.Action action = null)
 	{
 		if(IsPlay == true)
 		{
@@ -183,7 +183,7 @@ public class UIBossDirection : UIContainerBase
 	/// Fades the patterns and name in 70% of the hide time, so they vanish before the bars; when
 	/// the top bar ends, OffComplete destroys the panel.
 	/// </summary>
-	public bool Hide(System.Action action)
+	public bool Hide(System.Action action = null)
 	{
 		if(IsPlay == true)
 		{
@@ -360,7 +360,7 @@ public class UIBossDirection : UIContainerBase
 	/// <summary>
 	/// Same as Show but the camera clip name comes from the caller instead of the boss script name.
 	/// </summary>
-	public bool BossRaidShow(string cameraName, System.Action action)
+	public bool BossRaidShow(string cameraName, System.Action action = null)
 	{
 		if(IsPlay == true)
 		{

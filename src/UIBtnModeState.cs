@@ -125,7 +125,7 @@ public class UIBtnModeState : UIContainerRoot
 
 		public bool _IsRaidWait;
 
-		public Ticket_Info( ModeInfoManager.ModeType modeType, int modeMentCode, int remainTicketCount, int maxTicketCount, float remainTicketRechargeSecond, float remainEnteringSecond )
+		public Ticket_Info( ModeInfoManager.ModeType modeType, int modeMentCode, int remainTicketCount, int maxTicketCount, float remainTicketRechargeSecond = 0f, float remainEnteringSecond = 0f )
 		{
 			_CurModeType = modeType;
 

@@ -650,7 +650,7 @@ public class UIContainerRoot : MonoBehaviour, IPrefabPoolObject, IUIObjectBase
         }
     }
 
-    public void ChangeSimpleSprite(SimpleSprite simpleSprite, int pathKey, int width, int height, bool isSelfDestroy = false, Action<bool> afterEvent = null, bool isTweenAlpha = false)
+    public void ChangeSimpleSprite(SimpleSprite simpleSprite, int pathKey, int width = -1, int height = -1, bool isSelfDestroy = false, Action<bool> afterEvent = null, bool isTweenAlpha = false)
     {
         Coroutine coroutine = SingletonGameObjectBase<UIControlManager>.Instance.ChangeSimpleSprite(simpleSprite, pathKey, width, height, isSelfDestroy, afterEvent, isTweenAlpha);
         // Self-destroying changes are not tracked, so this container never releases them.

@@ -89,7 +89,7 @@ public class UIItemTooltipRenewal : UIContainerBase
     {
         base.CloseProccess();
 
-        TooltipManager.instance.CloseItemTooltip();
+        TooltipManager.Instance.CloseItemTooltip();
 
         if (_cmdClose != null)
             _cmdClose(_item);
@@ -130,9 +130,9 @@ public class UIItemTooltipRenewal : UIContainerBase
     {
         UIItemTooltipRenewal item_ui = null;
 
-        if (UIControlManager.instance.IsExistUIContainer(uiname))
+        if (UIControlManager.Instance.IsExistUIContainer(uiname))
         {
-            item_ui = UIControlManager.instance.GetUIContainerBase(uiname) as UIItemTooltipRenewal;   
+            item_ui = UIControlManager.Instance.GetUIContainerBase(uiname) as UIItemTooltipRenewal;   
         }
         else
         {
@@ -234,7 +234,7 @@ public class UIItemTooltipRenewal : UIContainerBase
 
         // _item is already non-null here, so the ternary's false branch never runs. An item counts
         // as in the inventory only if the hero's ItemManager lookup by serial code finds it.
-        this._isInvenItem = item == null ? false : (ItemManager.instance.GetItem(CharacterManager.instance._HeroSeq, this._item._ItemSerialCode) != null);
+        this._isInvenItem = item == null ? false : (ItemManager.instance.GetItem(CharacterManager.Instance._HeroSeq, this._item._ItemSerialCode) != null);
 
         // Runes and pets enter through the (code, amount) overload with _item null, so every step
         // below must handle a null _item.
@@ -248,7 +248,7 @@ public class UIItemTooltipRenewal : UIContainerBase
 
         // The close lock is cleared on every open so a lock left by an earlier tooltip cannot
         // block this one's close button.
-        TooltipManager.instance.SetLockCloseEvent(false);
+        TooltipManager.Instance.SetLockCloseEvent(false);
         this.Open();
 
         // This must run before the Set* calls below, since they branch on _isEquipmentItem and
@@ -308,7 +308,7 @@ public class UIItemTooltipRenewal : UIContainerBase
     {
         // While the focus screen exists, outside taps must not close the tooltip, so the global
         // close hook is cleared.
-        if (UIControlManager.instance.IsExistUIContainer("UIFocusScreen"))
+        if (UIControlManager.Instance.IsExistUIContainer("UIFocusScreen"))
         {
             UIManager.instance._tooltipClose = null;
         }
@@ -474,7 +474,7 @@ public class UIItemTooltipRenewal : UIContainerBase
         {
             // With no item, the name comes from the data table by icon code. A code of 0 or less
             // leaves the name empty.
-            int nameCode = (int)OBTARIX.DataTable.instance.GetData(_iconCode, "name_code");
+            int nameCode = (int)OBTARIX.DataTable.Instance.GetData(_iconCode, "name_code");
             sb.Append(LocalizationUtil.GetName(nameCode));
         }
 
@@ -688,7 +688,7 @@ public class UIItemTooltipRenewal : UIContainerBase
 
         // The held count is looked up by item code, not serial, so it is 0 when the hero owns
         // none.
-        ItemBase item = ItemManager.instance.FindItem(CharacterManager.instance._HeroSeq, this._item._ItemCode);
+        ItemBase item = ItemManager.instance.FindItem(CharacterManager.Instance._HeroSeq, this._item._ItemCode);
 
         int cnt = 0;
 
@@ -741,7 +741,7 @@ public class UIItemTooltipRenewal : UIContainerBase
         }
         else if (this._iconCode > 0)
         {
-            int descCode = (int)OBTARIX.DataTable.instance.GetData(_iconCode, "description_code");
+            int descCode = (int)OBTARIX.DataTable.Instance.GetData(_iconCode, "description_code");
 
             if (_uiIcon.GetIconType() == eIconType.eRune)
             {
@@ -751,12 +751,12 @@ public class UIItemTooltipRenewal : UIContainerBase
                 // is a float with '%', for example "+2.5%".
                 if (value_type == 1)
                 {
-                    int value = RuneManager.instance.GetDisplayOptionValue<int>(_uiIcon._uiRune._Rune);
+                    int value = RuneManager.Instance.GetDisplayOptionValue<int>(_uiIcon._uiRune._Rune);
                     this._txtDescription.Text = LocalizationUtil.GetMent(descCode) + " +" + value;
                 }
                 else
                 {
-                    float value = RuneManager.instance.GetDisplayOptionValue<float>(_uiIcon._uiRune._Rune);
+                    float value = RuneManager.Instance.GetDisplayOptionValue<float>(_uiIcon._uiRune._Rune);
                     this._txtDescription.Text = LocalizationUtil.GetMent(descCode) + " +" + value + '%';
                 }
             }
@@ -802,7 +802,7 @@ public class UIItemTooltipRenewal : UIContainerBase
         StringBuilder sb = new StringBuilder();
         int setCount;
 
-        List<Constants.PassiveOptionInfo> passiveOptionInfo = ItemManager.instance.GetPassiveOptionInfo(CharacterManager.instance._HeroSeq, item);
+        List<Constants.PassiveOptionInfo> passiveOptionInfo = ItemManager.instance.GetPassiveOptionInfo(CharacterManager.Instance._HeroSeq, item);
         float option_value = 0;
 
         if (passiveOptionInfo == null)
@@ -962,7 +962,7 @@ public class UIItemTooltipRenewal : UIContainerBase
 
         container._txtEmptyMent.gameObject.SetActive(false);
 
-        var activeOptionInfo = ItemManager.instance.GetActiveOptionInfo(CharacterManager.instance._HeroSeq, item);
+        var activeOptionInfo = ItemManager.instance.GetActiveOptionInfo(CharacterManager.Instance._HeroSeq, item);
 
         if (activeOptionInfo == null)
         {
@@ -1038,13 +1038,13 @@ public class UIItemTooltipRenewal : UIContainerBase
 
         // The class text depends only on the data-table row for _iconCode. A missing column or a
         // code of 0 or less hides it.
-        if (!OBTARIX.DataTable.instance.HasData(_iconCode, "type_name_code"))
+        if (!OBTARIX.DataTable.Instance.HasData(_iconCode, "type_name_code"))
         {
             this._txtClass.gameObject.SetActive(false);
             return;
         }
 
-        int typeNameCode = (int)OBTARIX.DataTable.instance.GetData(_iconCode, "type_name_code");
+        int typeNameCode = (int)OBTARIX.DataTable.Instance.GetData(_iconCode, "type_name_code");
 
         if (typeNameCode <= 0)
             this._txtClass.gameObject.SetActive(false);
@@ -1082,24 +1082,24 @@ public class UIItemTooltipRenewal : UIContainerBase
         if (this._uiType != eUI_TYPE.DAILY_SHOP)
             return;
 
-        int shopType = DailyShopManager.instance._curShop;
-        int idx = DailyShopManager.instance._curIdx;
-        bool isBuy = DailyShopManager.instance.IsBuy((DailyShopManager.eSHOP_TYPE)shopType, idx);
+        int shopType = DailyShopManager.Instance._curShop;
+        int idx = DailyShopManager.Instance._curIdx;
+        bool isBuy = DailyShopManager.Instance.IsBuy((DailyShopManager.eSHOP_TYPE)shopType, idx);
         string btnText = string.Empty;
         // The daily shop reuses the Equip bottom slot for its buy button.
         ButtonType btnType = ButtonType.Equip;
-        int shopCode = DailyShopManager.instance._curCode;
+        int shopCode = DailyShopManager.Instance._curCode;
         int moneyType = ShopDataTable.GetData(shopCode).GetPriceMoneyType;
-        int money = DailyShopManager.instance.GetMyProperty((Constants.RewardType)moneyType);
+        int money = DailyShopManager.Instance.GetMyProperty((Constants.RewardType)moneyType);
 
         if (!isBuy)
         {
-            _bottomBtns[(int)btnType].SetInputCallback(DailyShopManager.instance._buyCmd);
-            btnText = DailyShopManager.instance._curPrice.ToString();
+            _bottomBtns[(int)btnType].SetInputCallback(DailyShopManager.Instance._buyCmd);
+            btnText = DailyShopManager.Instance._curPrice.ToString();
 
             // Red price text when the held amount of the price currency is short, white otherwise.
             // Only the colour changes; the callback is set either way.
-            if (DailyShopManager.instance._curPrice > money)
+            if (DailyShopManager.Instance._curPrice > money)
             {
                 _bottomBtns[(int)btnType]._txt.SetFontColor(255, 44, 44);
             }
@@ -1276,13 +1276,13 @@ public class UIItemTooltipRenewal : UIContainerBase
             isEnabled = false;
 
         // Equipment cannot be levelled up past the hero's normal level.
-        if (equip._Level >= CharacterManager.instance._Hero._Info.GetLevel(LevelType.Normal))
+        if (equip._Level >= CharacterManager.Instance._Hero._Info.GetLevel(LevelType.Normal))
             isEnabled = false;
 
         if (equip._Level >= this._item._ItemTableInfo.MaxLevel)
             isEnabled = false;
 
-        if (ContentsExcuteManager.instance.IsLevelLock(ContentsExcuteManager.ContentsType.LevelUpItem))
+        if (ContentsExcuteManager.Instance.IsLevelLock(ContentsExcuteManager.ContentsType.LevelUpItem))
             isEnabled = false;
 
         this._btnUpgrades[(int)eBTN_UPGRADE.LevelUp].controlIsEnabled = isEnabled;
@@ -1292,7 +1292,7 @@ public class UIItemTooltipRenewal : UIContainerBase
 
         // By here the level is already known to be below the hero level, so the badge always shows
         // when the button is enabled.
-        if (equip._Level < CharacterManager.instance._Hero._Info.GetLevel(LevelType.Normal))
+        if (equip._Level < CharacterManager.Instance._Hero._Info.GetLevel(LevelType.Normal))
             UIImgNewBadge.Create(this._btnUpgrades[(int)eBTN_UPGRADE.LevelUp].transform, new Vector3(30, 25, -10));
     }
 
@@ -1307,7 +1307,7 @@ public class UIItemTooltipRenewal : UIContainerBase
         if (equip._ItemTableInfo.GetEvolveItemCode <= 0)
             isEnabled = false;
 
-        if (ContentsExcuteManager.instance.IsLevelLock(ContentsExcuteManager.ContentsType.EvolutionItem))
+        if (ContentsExcuteManager.Instance.IsLevelLock(ContentsExcuteManager.ContentsType.EvolutionItem))
             isEnabled = false;
 
         this._btnUpgrades[(int)eBTN_UPGRADE.Evolution].controlIsEnabled = isEnabled;
@@ -1332,7 +1332,7 @@ public class UIItemTooltipRenewal : UIContainerBase
         if (equip._EnchantLevel >= equip._ItemTableInfo.MaxEnchant())
             isEnabled = false;
 
-        if (ContentsExcuteManager.instance.IsLevelLock(ContentsExcuteManager.ContentsType.EnchantItem))
+        if (ContentsExcuteManager.Instance.IsLevelLock(ContentsExcuteManager.ContentsType.EnchantItem))
             isEnabled = false;
 
         this._btnUpgrades[(int)eBTN_UPGRADE.Enchant].controlIsEnabled = isEnabled;
@@ -1346,7 +1346,7 @@ public class UIItemTooltipRenewal : UIContainerBase
         if (equip.GetOptionCount() <= 0)
             isEnabled = false;
 
-        if (ContentsExcuteManager.instance.IsLevelLock(ContentsExcuteManager.ContentsType.ChangeOptionItem))
+        if (ContentsExcuteManager.Instance.IsLevelLock(ContentsExcuteManager.ContentsType.ChangeOptionItem))
             isEnabled = false;
 
         this._btnUpgrades[(int)eBTN_UPGRADE.OptionChange].controlIsEnabled = isEnabled;
@@ -1361,7 +1361,7 @@ public class UIItemTooltipRenewal : UIContainerBase
 
         UIContainerRoot.PlayUISound(UIConstants.UISound.button_basic);
 
-        ContentsExcuteManager.instance.TryExcuteContents(ContentsExcuteManager.ContentsType.MakeShardeItem, null, null, new object[] { _item });
+        ContentsExcuteManager.Instance.TryExcuteContents(ContentsExcuteManager.ContentsType.MakeShardeItem, null, null, new object[] { _item });
     }
 
     private void OnClickClose(ref POINTER_INFO ptr)
@@ -1369,7 +1369,7 @@ public class UIItemTooltipRenewal : UIContainerBase
         if (ptr.evt != POINTER_INFO.INPUT_EVENT.NO_MOVE)
             return;
 
-        if (TooltipManager.instance.IsLock())
+        if (TooltipManager.Instance.IsLock())
             return;
 
         UIManager.instance.DetargetAllExcept(ptr.id);
@@ -1477,7 +1477,7 @@ public class UIItemTooltipRenewal : UIContainerBase
         UIContainerRoot.PlayClickAction(ptr.targetObj.transform);
         UIContainerRoot.PlayUISound(UIConstants.UISound.button_basic);
 
-        _item.UseItem(CharacterManager.instance._Hero._ActorRoot);
+        _item.UseItem(CharacterManager.Instance._Hero._ActorRoot);
     }
 
     private void OnClickSell(ref POINTER_INFO ptr)
@@ -1504,7 +1504,7 @@ public class UIItemTooltipRenewal : UIContainerBase
         UIContainerRoot.PlayClickAction(ptr.targetObj.transform);
         UIContainerRoot.PlayUISound(UIConstants.UISound.button_basic);
 
-        ContentsExcuteManager.instance.TryExcuteContents(ContentsExcuteManager.ContentsType.LevelUpItem, null, null, new object[] { (this._item as EquipmentItem)._ItemSerialCode});
+        ContentsExcuteManager.Instance.TryExcuteContents(ContentsExcuteManager.ContentsType.LevelUpItem, null, null, new object[] { (this._item as EquipmentItem)._ItemSerialCode});
     }
 
     //! 진화 시도
@@ -1518,7 +1518,7 @@ public class UIItemTooltipRenewal : UIContainerBase
         UIContainerRoot.PlayClickAction(ptr.targetObj.transform);
         UIContainerRoot.PlayUISound(UIConstants.UISound.button_basic);
 
-        ContentsExcuteManager.instance.TryExcuteContents(ContentsExcuteManager.ContentsType.EvolutionItem, null, null, new object[] { (this._item as EquipmentItem)._ItemSerialCode});
+        ContentsExcuteManager.Instance.TryExcuteContents(ContentsExcuteManager.ContentsType.EvolutionItem, null, null, new object[] { (this._item as EquipmentItem)._ItemSerialCode});
     }
 
     //! 강화 시도
@@ -1532,7 +1532,7 @@ public class UIItemTooltipRenewal : UIContainerBase
         UIContainerRoot.PlayClickAction(ptr.targetObj.transform);
         UIContainerRoot.PlayUISound(UIConstants.UISound.button_basic);
 
-        ContentsExcuteManager.instance.TryExcuteContents(ContentsExcuteManager.ContentsType.EnchantItem, null, null, new object[] { (this._item as EquipmentItem)._ItemSerialCode});
+        ContentsExcuteManager.Instance.TryExcuteContents(ContentsExcuteManager.ContentsType.EnchantItem, null, null, new object[] { (this._item as EquipmentItem)._ItemSerialCode});
     }
 
     //! 옵션 변경 시도
@@ -1546,7 +1546,7 @@ public class UIItemTooltipRenewal : UIContainerBase
         UIContainerRoot.PlayClickAction(ptr.targetObj.transform);
         UIContainerRoot.PlayUISound(UIConstants.UISound.button_basic);
 
-        ContentsExcuteManager.instance.TryExcuteContents(ContentsExcuteManager.ContentsType.ChangeOptionItem, null, null, new object[] { (this._item as EquipmentItem)._ItemSerialCode });
+        ContentsExcuteManager.Instance.TryExcuteContents(ContentsExcuteManager.ContentsType.ChangeOptionItem, null, null, new object[] { (this._item as EquipmentItem)._ItemSerialCode });
     }
 
     /// <summary>

@@ -44,7 +44,7 @@ public class UIMainMissionTimer : UIContainerBase
 		}
 	}
 
-	public static UIMainMissionTimer Create(TimerType timerType, int mentCode, float limitTimeSec, Action onTimeOver)
+	public static UIMainMissionTimer Create(TimerType timerType, int mentCode, float limitTimeSec, Action onTimeOver = null)
 	{
 		UIMainMissionTimer instance =
 			UIContainerBase.Create<UIMainMissionTimer>(

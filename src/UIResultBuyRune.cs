@@ -52,7 +52,7 @@ public class UIResultBuyRune : UIContainerBase
     /// <summary>
     /// Reuses the open container if one exists, so a new purchase refreshes it.
     /// </summary>
-    public static UIResultBuyRune Create(int tableCode, List<Rune> runes, int ticketIndex, bool isRetryEnable, Action<bool, List<Rune>> afterEvent = null)
+    public static UIResultBuyRune Create(int tableCode, List<Rune> runes, int ticketIndex = 0, bool isRetryEnable = false, Action<bool, List<Rune>> afterEvent = null)
     {
         UIResultBuyRune ui;
 

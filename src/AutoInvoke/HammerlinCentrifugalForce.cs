@@ -16,7 +16,7 @@ namespace AutoInvoke
 
         private HammerlinBase _ownerHammerlin;
 
-        public HammerlinCentrifugalForce(ObjectBase owner, int code, int id, ProcessType processType)
+        public HammerlinCentrifugalForce(ObjectBase owner, int code, int id, ProcessType processType = ProcessType.None)
             : base(owner, code, id, processType)
         {
             SingletonGameObjectBase<Assets>.Instance.AddSharingCombatAsset(EffectAssetPathKey);

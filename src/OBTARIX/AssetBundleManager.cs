@@ -493,7 +493,7 @@ namespace OBTARIX
         }
 
 
-        public void Unload(int pathKey, bool unloadAllLoadedObjects)
+        public void Unload(int pathKey, bool unloadAllLoadedObjects = false)
         {
             // Key 0 is never a bundle to unload.
             if (pathKey == 0)

@@ -708,7 +708,7 @@ namespace OBTARIX
 			UnloadAssets(_commonActorAssets, completeAction, clear: false);
 		}
 				
-		public void LoadCommonAssets(System.Action completeAction)
+		public void LoadCommonAssets(System.Action completeAction = null)
 		{
 			LoadCommonAssetsAsync(completeAction);
 		}
@@ -2349,7 +2349,7 @@ namespace OBTARIX
 		{
 			LoadDailyDungeonAssetsAsync(completeAction);
 		}
-		public void UnloadDailyDungeonAssets(System.Action completeAction)
+		public void UnloadDailyDungeonAssets(System.Action completeAction = null)
 		{			
 			// Same pattern as UnloadPetAssets: hero slot 7 is cleared, and only the first
 			// daily-dungeon key is unloaded. Its bundle stays if the key is also in the player

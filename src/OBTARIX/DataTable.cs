@@ -25,7 +25,7 @@ namespace OBTARIX
 
 		public bool IsLoadedData { get { return dataSet != null; } }
 
-		public void LoadDataTables(Action afterEvent)
+		public void LoadDataTables(Action afterEvent = null)
 		{
 			LoadDataTable(afterEvent);
 		}

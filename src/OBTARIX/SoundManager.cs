@@ -251,7 +251,7 @@ namespace OBTARIX
             }
         }
 
-        public void PlayBGM(int pathKey, float fadeTime, bool isLoop = true)
+        public void PlayBGM(int pathKey, float fadeTime = 4f, bool isLoop = true)
         {
             // Asking for the key already in _bgm1 does nothing, so the current track neither
             // restarts nor fades.
