@@ -210,9 +210,9 @@ public class AnimationControllerBase : MonoBehaviour
     /// Play a animation clip
     /// </summary>
     /// <param name="clipName"></param>
-    public virtual void Play(string clipName, bool forced = false)
+    public virtual float Play(string clipName, bool forced = false)
     {
-        Play(clipName, 1.0f, WrapMode.Loop, forced);
+        return Play(clipName, 1.0f, WrapMode.Loop, forced);
     }
 
     public virtual float Play(string clipName, WrapMode mode, bool forced = false)

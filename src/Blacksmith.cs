@@ -39,7 +39,7 @@ public class Blacksmith : BuildingBase
     protected override void BuildingAction2()
     {
         // The evolution call passes an empty string, and the level-up call passes three nulls.
-        SingletonGameObjectBase<ContentsExcuteManager>.Instance.TryExcuteContents(ContentsExcuteManager.ContentsType.EvolutionItem, string.Empty);
+        SingletonGameObjectBase<ContentsExcuteManager>.Instance.TryExcuteContents(ContentsExcuteManager.ContentsType.EvolutionItem, null, null, string.Empty);
     }
 
     protected override void BuildingAction3()

@@ -39,7 +39,7 @@ public class BronzeColossusEffect : ElementalBaseEffect
 	static public int[] GetEffectPaths()
 	{
 		SetEffects();
-		return _effectPathKeys.Values.DicToArray();
+		return GenericHelper.DicToArray(_effectPathKeys.Values);
 	}
 
 	static public int GetEffectPathKey(string effectName)

@@ -68,9 +68,9 @@ public class BugbearWizardEffect
 	{
 		SetEffects(isBoss);
 		if (isBoss == true)
-			return _effectPathKeysBoss.Values.DicToArray();
+			return GenericHelper.DicToArray(_effectPathKeysBoss.Values);
 		else
-			return _effectPathKeys.Values.DicToArray();
+			return GenericHelper.DicToArray(_effectPathKeys.Values);
 	}
 
 	/// <summary>

@@ -3,7 +3,7 @@ using UnityEngine;
 public class CharacterBase
 {
     #region Member Variable
-	protected CharacterInfo _info = null;
+	protected CharacterInfo _info;
 	#endregion
 
 	#region Get Property

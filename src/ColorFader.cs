@@ -167,7 +167,7 @@ public class ColorFader
     }
 
     // fadeInTime keepTime fadeOutTime Fade
-    public void Fade(float fadeInTime, float keepTime, float fadeOutTime, Color targetColor, int orderLevel, FadeColor fadeColor = FadeColor.R | FadeColor.G | FadeColor.B, bool isReturn = true)
+    public void Fade(float fadeInTime, float keepTime, float fadeOutTime, Color targetColor, int orderLevel = 0, FadeColor fadeColor = FadeColor.R | FadeColor.G | FadeColor.B, bool isReturn = true)
     {
         if (_materials.Count > 0)
         {

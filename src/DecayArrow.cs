@@ -163,7 +163,7 @@ public class DecayArrow : ArcherSkillBase, IHasLinkedSkill
     public void PlayExplosionEffect()
     {
         // 폭발 이펙트
-        SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_ownerRoot.GetEffectPathKey("bomb_poision_lv" + _effectLevel), position: _decayGround.transform.position);
+        SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_ownerRoot.GetEffectPathKey("bomb_poision_lv" + _effectLevel), spawnPos: _decayGround.transform.position);
     }
 
     public void PlayExplosionSound()
@@ -450,7 +450,7 @@ public class DecayArrow : ArcherSkillBase, IHasLinkedSkill
                                                     startPosition = hit.position - new Vector3(0, -0.001f, 0);
                                                 }
 
-                                                _decayGround = SingletonGameObjectBase<ObjectManager>.Instance.CreateProjectile(_ownerRoot.GetEffectPathKey("skill2_001b_lv" + _effectLevel), position: startPosition, projInfo: projInfo, stateMachine: stateMachine);
+                                                _decayGround = SingletonGameObjectBase<ObjectManager>.Instance.CreateProjectile(_ownerRoot.GetEffectPathKey("skill2_001b_lv" + _effectLevel), null, startPosition, projInfo, stateMachine);
                                                 _decayGround.transform.forward = _ownerRoot.transform.forward;
 
                                                 // The detonation timer starts at the projectile's

@@ -75,7 +75,7 @@ public class Direction_BossDefault : Direction_StageBossBase
                 else
                 {
                     _player._TargetPosition = PlayerWayPoint.transform.position;
-                    _player.ChangeState(Constants.ObjectState.ActorMoveToPosition, 0.05f);
+                    _player.ChangeState(Constants.ObjectState.ActorMoveToPosition, true, 0.05f);
                 }
                 _step++;
                 break;

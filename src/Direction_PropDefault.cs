@@ -210,7 +210,7 @@ public class Direction_PropDefault : Direction_ZoneBase
             // Solo play walks the hero to PlayerWayPoint; the next step waits for that walk to
             // end.
             _player._TargetPosition = PlayerWayPoint.transform.position;
-            _player.ChangeState(Constants.ObjectState.ActorMoveToPosition, 0.05f);
+            _player.ChangeState(Constants.ObjectState.ActorMoveToPosition, true, 0.05f);
         }
 
         SingletonGameObjectBase<InputController>.Instance.SetAllowedInput(AllowInputType.None);

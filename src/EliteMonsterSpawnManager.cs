@@ -44,7 +44,7 @@ public class EliteMonsterSpawnManager
     public void Init(int stageCode)
     {
         ResetInfo();
-        _spawnRate = SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(stageCode, "elite_monster_rate");
+        _spawnRate = (int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(stageCode, "elite_monster_rate");
         // The list is only filled when the rate is positive. With a zero rate it stays empty, and
         // CheckSpawnable and GetEliteMonsterInfo bail out.
         _spawnMonsterInfoList.Clear();
@@ -53,7 +53,7 @@ public class EliteMonsterSpawnManager
         {
             int eliteMonMaxNum = 3;
             int stage = SingletonGameObjectBase<StageManager>.Instance._CurrentStageCode;
-            int monLevel = SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(stage, "monster_level");
+            int monLevel = (int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(stage, "monster_level");
             // Columns elite_monster1_code to elite_monster3_code. A zero code from the table is
             // still added as an entry.
             for (int i = 1; i <= eliteMonMaxNum; i++)
@@ -62,7 +62,7 @@ public class EliteMonsterSpawnManager
                 sb.Append("elite_monster");
                 sb.Append(i);
                 sb.Append("_code");
-                int spawnCode = SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(stage, sb.ToString());
+                int spawnCode = (int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(stage, sb.ToString());
                 SpawnMonsterInfo spawnInfo = new SpawnMonsterInfo();
                 spawnInfo._code = spawnCode;
                 spawnInfo._level = monLevel;
@@ -187,7 +187,7 @@ public class EliteMonsterSpawnManager
             float[] rate = new float[buffCodeCount];
             for (i = 0; i < buffCodeCount; ++i)
             {
-                rate[i] = SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(buffCodeList[i], "rate");
+                rate[i] = (float)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(buffCodeList[i], "rate");
                 if (i != 0)
                     rate[i] += rate[i - 1];
             }

@@ -85,7 +85,7 @@ public class EventManager : SingletonGameObjectBase<EventManager>
         if (!SingletonGameObjectBase<OBTARIX.DataTable>.Instance.HasData(stageCode, Constants.StageTable.NeedStamina))
             return 0;
 
-        int needStamina = SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(stageCode, Constants.StageTable.NeedStamina);
+        int needStamina = (int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(stageCode, Constants.StageTable.NeedStamina);
 
         StageEvent sEvent = SingletonGameObjectBase<StageManager>.Instance.GetStageEventInfo(stageCode);
 
@@ -102,7 +102,7 @@ public class EventManager : SingletonGameObjectBase<EventManager>
         if (!SingletonGameObjectBase<OBTARIX.DataTable>.Instance.HasData(stageCode, Constants.StageTable.NeedEnterStamina))
             return 0;
 
-        int needStamina = SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(stageCode, Constants.StageTable.NeedEnterStamina);
+        int needStamina = (int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(stageCode, Constants.StageTable.NeedEnterStamina);
 
         StageEvent sEvent = SingletonGameObjectBase<StageManager>.Instance.GetStageEventInfo(stageCode);
 
@@ -185,9 +185,9 @@ public class EventManager : SingletonGameObjectBase<EventManager>
                     int selectedBoxCode = e.Current._ItemTableInfo.EvolutionMaterialCodes[0];
                     // The key item is found in two steps: the box's need_item1_code, then that
                     // row's get_item1_code.
-                    int groupInvenKey = SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(selectedBoxCode, "need_item1_code");
-                    groupInvenKey = SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(groupInvenKey, "get_item1_code");
-                    int keyConsumeCount = SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(selectedBoxCode, "need_item1_count");
+                    int groupInvenKey = (int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(selectedBoxCode, "need_item1_code");
+                    groupInvenKey = (int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(groupInvenKey, "get_item1_code");
+                    int keyConsumeCount = (int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(selectedBoxCode, "need_item1_count");
                     if (SingletonBase<BoxOpenManager>.Instance.GetInvenKeyCount(groupInvenKey) >= keyConsumeCount)
                     {
                         return true;

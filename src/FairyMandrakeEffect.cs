@@ -43,9 +43,9 @@ public class FairyMandrakeEffect
         SetEffects(isBoss);
         if (isBoss)
         {
-            return _effectPathKeysBoss.Values.DicToArray<int>();
+            return GenericHelper.DicToArray<int>(_effectPathKeysBoss.Values);
         }
-        return _effectPathKeys.Values.DicToArray<int>();
+        return GenericHelper.DicToArray<int>(_effectPathKeys.Values);
     }
 
     /// <summary>

@@ -53,8 +53,8 @@ public class FieldMissionManager
         int rate = 0;
         rate = Random.Range(0, 100);
 
-        int createRate = SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(stageCode, ColumnCreateRate);
-        int createType = SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(stageCode, ColumnCreateType);
+        int createRate = (int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(stageCode, ColumnCreateRate);
+        int createType = (int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(stageCode, ColumnCreateType);
 
         // A mission is created when the roll (0..99) is less than or equal to mission_rate. A rate
         // of zero or less never creates one.
@@ -80,7 +80,7 @@ public class FieldMissionManager
                 int useAble = (int)useAbleData;
                 if (useAble == 1)
                 {
-                    int missionRate = SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(codeList[i], "rate");
+                    int missionRate = (int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(codeList[i], "rate");
                     DungeonMissionRate rateData = new DungeonMissionRate();
                     rateData._code = codeList[i];
                     rateData._rate = missionRate;
@@ -106,9 +106,9 @@ public class FieldMissionManager
         }
 
         _MissionCode = missionCode;
-        _MissionNameCode = SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_MissionCode, "name_code");
+        _MissionNameCode = (int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_MissionCode, "name_code");
         _MissionValue = GetTypeValue(_MissionCode, createType);
-        _BonusValue = SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_MissionCode, "bonus_value");
+        _BonusValue = (int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_MissionCode, "bonus_value");
 
         // The mission code is cast straight to the enum, so SetMissionFunc only matches codes
         // equal to FieldMissionType values.

@@ -203,7 +203,7 @@ public static partial class GameUtil
 	/// <summary>
 	/// Depth-first search below parent (parent included) for a transform of that name.
 	/// </summary>
-	public static Transform FindTransformByName(Transform parent, string name)
+	public static Transform FindTransformByName(this Transform parent, string name)
 	{
 		if (parent == null)
 			return null;

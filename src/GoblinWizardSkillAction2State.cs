@@ -141,7 +141,7 @@ public class GoblinWizardSkillAction2State : MonsterSkillStateBase
                         {
                             case "casting" :
                             {
-                                string effectPathKey = _owner.GetEffectPathKey( animEvent._KeyName.ToLower() ) ;
+                                int effectPathKey = _owner.GetEffectPathKey( animEvent._KeyName.ToLower() ) ;
                                 _castingParticle = SingletonGameObjectBase<ParticleManager>.Instance.CreateParticle( effectPathKey , "AssetBundleCacheAutoDelete" , _owner.transform ) ;
                                 // The particle is reparented to the manager so it stays at the
                                 // target spot instead of following the caster.
@@ -159,7 +159,7 @@ public class GoblinWizardSkillAction2State : MonsterSkillStateBase
                                     _staffRoot = GameUtil.FindTransformByName( _owner.transform , "Dummy001" ) ;
                                 }
 
-                                string effectPathKey = _owner.GetEffectPathKey( animEvent._KeyName.ToLower() ) ;
+                                int effectPathKey = _owner.GetEffectPathKey( animEvent._KeyName.ToLower() ) ;
                                 _iceTailParticle = SingletonGameObjectBase<ParticleManager>.Instance.CreateParticle( effectPathKey , "AssetBundleCacheAutoDelete" , _staffRoot  ) ;
 
                                 isProcess = true ;
@@ -172,7 +172,7 @@ public class GoblinWizardSkillAction2State : MonsterSkillStateBase
                                     _staffRoot = GameUtil.FindTransformByName( _owner.transform , "Dummy001" ) ;
                                 }
 
-                                string effectPathKey = _owner.GetEffectPathKey( animEvent._KeyName.ToLower() ) ;
+                                int effectPathKey = _owner.GetEffectPathKey( animEvent._KeyName.ToLower() ) ;
                                 _flareParticle = SingletonGameObjectBase<ParticleManager>.Instance.CreateParticle( effectPathKey , "AssetBundleCacheAutoDelete" , _staffRoot ) ;
                                 // The flare starts at the staff and is then detached, so it does
                                 // not move with later staff animation.
@@ -185,7 +185,7 @@ public class GoblinWizardSkillAction2State : MonsterSkillStateBase
                             {
                                 // The return value of this call is not used.
                                 GameUtil.GetDefaultEffectProjectileInfo( _owner , _BuffEvents ) ;
-                                string effectPathKey = _owner.GetEffectPathKey( animEvent._KeyName.ToLower() ) ;
+                                int effectPathKey = _owner.GetEffectPathKey( animEvent._KeyName.ToLower() ) ;
                                 var simpleEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect( effectPathKey , "AssetBundleCacheAutoDelete" , _owner.transform ) ;
                                 simpleEffect.transform.position = _spawnPosition ;
                                 simpleEffect.transform.parent = SingletonGameObjectBase<EffectManager>.Instance.gameObject.transform ;
@@ -198,7 +198,7 @@ public class GoblinWizardSkillAction2State : MonsterSkillStateBase
                             }
                             case "ef_magic-circle" :
                             {
-                                string effectPathKey = _owner.GetEffectPathKey( animEvent._KeyName.ToLower() ) ;
+                                int effectPathKey = _owner.GetEffectPathKey( animEvent._KeyName.ToLower() ) ;
                                 _magicCircleParticle = SingletonGameObjectBase<ParticleManager>.Instance.CreateParticle( effectPathKey , "AssetBundleCacheAutoDelete" , _owner.transform ) ;
 
                                 isProcess = true ;
@@ -206,7 +206,7 @@ public class GoblinWizardSkillAction2State : MonsterSkillStateBase
                             }
                             case "ef_magic-circle_target" :
                             {
-                                string effectPathKey = _owner.GetEffectPathKey( animEvent._KeyName.ToLower() ) ;
+                                int effectPathKey = _owner.GetEffectPathKey( animEvent._KeyName.ToLower() ) ;
                                 _magicCircleTargetParticle = SingletonGameObjectBase<ParticleManager>.Instance.CreateParticle( effectPathKey , "AssetBundleCacheAutoDelete" , _owner.transform ) ;
                                 _magicCircleTargetParticle.transform.parent = SingletonGameObjectBase<ParticleManager>.Instance.gameObject.transform ;
                                 _magicCircleTargetParticle.transform.position = _spawnPosition ;

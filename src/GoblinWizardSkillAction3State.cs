@@ -96,7 +96,7 @@ public class GoblinWizardSkillAction3State : MonsterSkillStateBase
                                 // distribution on Attack and the iceball both use this position.
                                 _spawnPosition = simpleEffect2.transform.position ;
 
-                                string effectPathKey = _owner.GetEffectPathKey( animEvent._KeyName.ToLower() ) ;
+                                int effectPathKey = _owner.GetEffectPathKey( animEvent._KeyName.ToLower() ) ;
                                 var simpleEffect3 = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect( effectPathKey , "AssetBundleCacheAutoDelete" , _owner.transform ) ;
                                 simpleEffect3.transform.parent = SingletonGameObjectBase<EffectManager>.Instance.gameObject.transform ;
                                 simpleEffect3.transform.position = _spawnPosition ;
@@ -117,7 +117,7 @@ public class GoblinWizardSkillAction3State : MonsterSkillStateBase
                                 stateMachine.AddState( Constants.ObjectState.CommonMove , new ParticleEffectProjectilePlayState() ) ;
                                 stateMachine.AddState( Constants.ObjectState.CommonEnd , new ParticleEffectProjectileFinishState() ) ;
 
-                                string effectPathKey = _owner.GetEffectPathKey( animEvent._KeyName.ToLower() ) ;
+                                int effectPathKey = _owner.GetEffectPathKey( animEvent._KeyName.ToLower() ) ;
                                 var simpleEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect( effectPathKey , "AssetBundleCacheAutoDelete" , _owner.transform ) ;
                                 simpleEffect.transform.position = _spawnPosition ;
                                 simpleEffect.transform.parent = SingletonGameObjectBase<EffectManager>.Instance.gameObject.transform ;

@@ -122,7 +122,7 @@ public class GoblinWizardSkillAction4State : MonsterSkillStateBase
                                     _staffRoot = GameUtil.FindTransformByName( _owner.transform , "Dummy001" ) ;
                                 }
 
-                                string effectPathKey = _owner.GetEffectPathKey( animEvent._KeyName.ToLower() ) ;
+                                int effectPathKey = _owner.GetEffectPathKey( animEvent._KeyName.ToLower() ) ;
                                 _castingParticle = SingletonGameObjectBase<ParticleManager>.Instance.CreateParticle( effectPathKey , "AssetBundleCacheAutoDelete" , _staffRoot ) ;
                                 break ;
                             }

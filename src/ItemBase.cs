@@ -17,7 +17,7 @@ public class ItemBase
 
 	public ItemBase() { }
 
-	public ItemBase(int itemCode, int amount)
+	public ItemBase(int itemCode, int amount = 0)
 	{
 		InitBaseInfo(0, 0, string.Empty, itemCode, amount);
 	}

@@ -61,7 +61,7 @@ public class LichSkillAction2State : MonsterSkillStateBase
         // 타격 시간
         if (_tickAtkTime.HasValue == false)
         {
-            _tickAtkTime = (float)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_owner._ObjectCode, "monster_skill2_code"), "proj_tic");
+            _tickAtkTime = (float)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData((int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_owner._ObjectCode, "monster_skill2_code"), "proj_tic");
         }
         // Reset every cast so the first hit of a new beam waits a full tick.
         _elapsedAtkTime = 0f;
@@ -69,7 +69,7 @@ public class LichSkillAction2State : MonsterSkillStateBase
         // 회전 속도
         if (_angSpeed == 0f)
         {
-            _angSpeed = (float)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_owner._ObjectCode, "monster_skill2_code"), "proj_spd");
+            _angSpeed = (float)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData((int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_owner._ObjectCode, "monster_skill2_code"), "proj_spd");
         }
     }
 
@@ -114,7 +114,7 @@ public class LichSkillAction2State : MonsterSkillStateBase
 
             // Loop duration comes from the skill's lifetime value; for example 4 seconds with a
             // 0.5 tick gives about 8 hits.
-            _totalLoopTime = (float)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_owner._ObjectCode, "monster_skill2_code"), "proj_lifevalue");
+            _totalLoopTime = (float)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData((int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_owner._ObjectCode, "monster_skill2_code"), "proj_lifevalue");
             _elapsedTime = 0f;
         }
     }

@@ -743,7 +743,7 @@ public class ModeBossRelayManager : SingletonGameObjectBase<ModeBossRelayManager
 		SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(SpawnEffectPathKey, null, _bossSpawnPos.transform.localPosition);
 		SingletonGameObjectBase<OBTARIX.SoundManager>.Instance.Play(SpawnSoundPathKey);
 		yield return new WaitForSeconds(SpawnEffectTimeSec);
-		MonsterRootBase monBase = SingletonGameObjectBase<ObjectManager>.Instance.SpawnMonster(0, _monsterInfos[round]._MonCode, _bossSpawnPos.transform.localPosition, Quaternion.identity, isLock: false);
+		MonsterRootBase monBase = SingletonGameObjectBase<ObjectManager>.Instance.SpawnMonster(0, _monsterInfos[round]._MonCode, _bossSpawnPos.transform.localPosition, Quaternion.identity, false);
 		// On a failed spawn the round is still consumed and the timer stays paused, because
 		// _isTimeUpdate is not set back to true.
 		if (monBase == null)
@@ -847,7 +847,7 @@ public class ModeBossRelayManager : SingletonGameObjectBase<ModeBossRelayManager
 		{
 			if (enumerator.Current.Key != null)
 			{
-				enumerator.Current.Key.LockCombat(isLock: true);
+				enumerator.Current.Key.LockCombat(true);
 				enumerator.Current.Key.SetSuperArmor(bSet: true);
 				enumerator.Current.Key.ChangeState(Constants.ObjectState.ActorIdle);
 			}

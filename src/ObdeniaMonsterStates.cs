@@ -309,7 +309,7 @@ public class ObdeniaMonsterDieState : ObdeniaBaseMonsterState
     public virtual void DestroyActor()
     {
         ActorDestroy actorDestory = _owner.gameObject.AddComponent<ActorDestroy>();
-        actorDestory.ActorInit(_owner, AniLength: 0.5f);
+        actorDestory.ActorInit(_owner, 0.5f);
     }
 
     public override void Leave()

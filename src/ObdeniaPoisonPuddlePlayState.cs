@@ -30,7 +30,7 @@ public class ObdeniaPoisonPuddlePlayState : State<object>
 	public override void Enter()
 	{
 		// The looping puddle sound starts once on Enter.
-		_owner._ObjectAudioController.PlaySound(454409, isLoop: true);
+		_owner._ObjectAudioController.PlaySound(454409, isRepeat: true);
 		_particle = SingletonGameObjectBase<ParticleManager>.Instance.CreateParticle(563600, "AssetBundleCacheAutoDelete", _owner.transform);
 		SingletonGameObjectBase<ParticleManager>.Instance.RemoveParticle(_particle.GetHashCode());
 	}

@@ -76,7 +76,7 @@ public class ObjectManager : SingletonGameObjectBase<ObjectManager>
 	/// In party play, codes whose category is in this fixed set load a script class with the
 	/// "Obdenia" prefix instead of the plain one.
 	/// </summary>
-	public ObjectBase CreateObject(int uniqueCode, int code, Vector3 position, Quaternion rotation, bool stageManage, int defaultBuffCode = 0)
+	public ObjectBase CreateObject(int uniqueCode, int code, Vector3 position, Quaternion rotation, bool stageManage = false, int defaultBuffCode = 0)
 	{
 		string prefixName = string.Empty;
 		if(StageManager.Instance._IsPartyPlay)
@@ -130,7 +130,7 @@ public class ObjectManager : SingletonGameObjectBase<ObjectManager>
 		return objectRoot;
 	}
 	
-	public ObjectBase SpawnObject(int uniqueCode, int code, Vector3 position, Quaternion rotation, bool spawnByStageController, bool isPlaySpawnEffect = false, float delayTime = 0)
+	public ObjectBase SpawnObject(int uniqueCode, int code, Vector3 position, Quaternion rotation, bool spawnByStageController = false, bool isPlaySpawnEffect = false, float delayTime = 0)
 	{
 		// Codes below 1 never spawn. Code 400 is a request for any elite monster.
 		if( code < 1 ) {
@@ -1453,7 +1453,7 @@ public class ObjectManager : SingletonGameObjectBase<ObjectManager>
 	/// registers players, adds stage monsters to the hero's enemy tracker, and reparents the object
 	/// under this manager.
 	/// </summary>
-	public void AddObject(int uId, ObjectBase obj, bool spawnByStageController)
+	public void AddObject(int uId, ObjectBase obj, bool spawnByStageController = false)
 	{
 		if(uId == 0)
 		{

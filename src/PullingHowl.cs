@@ -91,7 +91,7 @@ public class PullingHowl : KnightSkillBase
 
     // [ 스킬 사용중 무적 ] ---------------------------------------------------------------
 
-        float invincibleTime = SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_MyCode, "unbeatable");
+        float invincibleTime = (float)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_MyCode, "unbeatable");
         // A zero or negative table value means the skill grants no invincibility.
         if (invincibleTime > 0.0f)
         {

@@ -423,12 +423,12 @@ public class PurpleWorm : MonsterRootBase {
                     // The default puddle is spawned first. Small and fury bosses then spawn a
                     // second, different puddle, and only that one is tagged. The as-cast yields
                     // null if the spawned object is not a GrowPoisonPuddle.
-                    var poison = SingletonGameObjectBase<ObjectManager>.Instance.SpawnMonster((int)Constants.GroupNumberType.IsNotGroup, 451030601, SingletonGameObjectBase<CharacterManager>.Instance._Hero._ActorRoot.transform.position) as GrowPoisonPuddle;
+                    var poison = SingletonGameObjectBase<ObjectManager>.Instance.SpawnMonster((int)Constants.GroupNumberType.IsNotGroup, 451030601, SingletonGameObjectBase<CharacterManager>.Instance._Hero._ActorRoot.transform.position, Quaternion.identity) as GrowPoisonPuddle;
                     int sort_type = (int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_ObjectCode, "sort_type");
                     switch (sort_type) {
                         case (int)Constants.MonSortType.Small_Boss:
                         case (int)Constants.MonSortType.Fury_Boss:
-                            poison = SingletonGameObjectBase<ObjectManager>.Instance.SpawnMonster((int)Constants.GroupNumberType.IsNotGroup, 451100601, SingletonGameObjectBase<CharacterManager>.Instance._Hero._ActorRoot.transform.position) as GrowPoisonPuddle;
+                            poison = SingletonGameObjectBase<ObjectManager>.Instance.SpawnMonster((int)Constants.GroupNumberType.IsNotGroup, 451100601, SingletonGameObjectBase<CharacterManager>.Instance._Hero._ActorRoot.transform.position, Quaternion.identity) as GrowPoisonPuddle;
                             break;
                     }
                     // The caster code links the puddle to this worm.

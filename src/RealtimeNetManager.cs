@@ -121,7 +121,7 @@ public abstract class RealtimeNetManager<T> : SingletonGameObjectBase<T> where T
 	{
         return Connect(_Ip, _Port, connectedCallback);
     } 
-    public bool Connect(string ip, ushort port, Action<bool> connectedCallback)
+    public bool Connect(string ip, ushort port, Action<bool> connectedCallback = null)
 	{
         // 맥주소 셋팅관련해서 에러나면, 접속 불가능하게...
 

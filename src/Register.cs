@@ -26,7 +26,7 @@ public class Register : MonoBehaviour
         }
         else
         {
-            PlayerPrefs.SetInt("selectServerId", ServerListManager.Instance.LastLoginInfo.server_id);
+            PlayerPrefs.SetInt("selectServerId", (int)ServerListManager.Instance.LastLoginInfo.server_id);
         }
         string path = @"Assets/Resources/name.txt";
         Load(path);

@@ -1158,7 +1158,7 @@ public class SkillInfoModeController
 			{
 				return;
 			}
-			uISkillInfo.ChangeSimpleSprite(_imgSkillIcon, table, 92, 92, isUI: false);
+			uISkillInfo.ChangeSimpleSprite(_imgSkillIcon, table, 92, 92);
 		}
 	}
 
@@ -1178,7 +1178,7 @@ public class SkillInfoModeController
 				{
 					return;
 				}
-				uISkillInfo.ChangeSimpleSprite(_imgCurrentSkillIcon, table, 92, 92, isUI: false);
+				uISkillInfo.ChangeSimpleSprite(_imgCurrentSkillIcon, table, 92, 92);
 			}
 		}
 		// The evolved icon falls back to the current skill's icon when there is no next skill
@@ -1203,7 +1203,7 @@ public class SkillInfoModeController
 			{
 				return;
 			}
-			uISkillInfo2.ChangeSimpleSprite(_imgEvolveSkillIcon, table, 92, 92, isUI: false);
+			uISkillInfo2.ChangeSimpleSprite(_imgEvolveSkillIcon, table, 92, 92);
 		}
 	}
 

@@ -70,7 +70,7 @@ public class SwordSplit : KnightSkillBase
 
     // [ 스킬 사용중 무적 ] ---------------------------------------------------------------
 
-        float invincibleTime = SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_MyCode, "unbeatable");
+        float invincibleTime = (float)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_MyCode, "unbeatable");
         if (invincibleTime > 0.0f)
         {
             float attackSpeed = _ownerRoot._AtkSpeed;

@@ -307,7 +307,7 @@ public class UIContentsGuide : UIContainerBase
                 // X depends on how many buttons already exist, not on the slot, so buttons pack
                 // leftward from -180 in steps of 200. With slots 0 and 2 named, they sit at -180
                 // and -380.
-                UIButton uiBtnAction = this._lowerRightContainer.CreateChild<UIButton>(351011,
+                UIButton uiBtnAction = CreateChild<UIButton>(this._lowerRightContainer, 351011,
                                                                                "_uiBtnAction" + i,
                                                                                new Vector3(-180f - 200f * this._uiBtnAction.Count, 80f, -60f));
                 uiBtnAction.Text = btnNames[i];

@@ -146,7 +146,7 @@ public class UIEquipEnchant : UIContainerBase
     base.CloseProccess();
     if ((Object) this._commonTitle != (Object) null)
       this._commonTitle.Close();
-    SingletonGameObjectBase<UIControlManager>.Instance.DestroyUIContainer(this._name, (System.Action<GameObject>) null);
+    SingletonGameObjectBase<UIControlManager>.Instance.DestroyUIContainer(this._name, null);
     SingletonGameObjectBase<UIControlManager>.Instance.RefreshUIContainer(UICharacterState.GetDefaultName());
   }
 
@@ -425,13 +425,13 @@ public class UIEquipEnchant : UIContainerBase
     // get more.
     if (this._needGold > SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Gold._Value)
     {
-      UISystemPopUp.ShowNotEnoughGold((System.Action) (() => SingletonGameObjectBase<ContentsExcuteManager>.Instance.TryExcuteContents(ContentsExcuteManager.ContentsType.GoldShop, (System.Action<bool>) null, (string) null)));
+      UISystemPopUp.ShowNotEnoughGold((System.Action) (() => SingletonGameObjectBase<ContentsExcuteManager>.Instance.TryExcuteContents(ContentsExcuteManager.ContentsType.GoldShop, null, null)));
     }
     else
     {
       if ((Object) this._material[0]._uiItem == (Object) null || this._material[0]._uiItem._item == null || this._material[0]._uiItem._item._Amount <= 0)
       {
-        UISystemPopUp.Show(new SystemPopupInfo(920844009, (System.Action) (() => SingletonGameObjectBase<ContentsExcuteManager>.Instance.TryExcuteContents(ContentsExcuteManager.ContentsType.BossRelay, (System.Action<bool>) null, (string) null)), (System.Action) null, UISystemPopUp.ButtonTextCode.OK, UISystemPopUp.ButtonTextCode.Cancel, (string[]) null, (string[]) null), false);
+        UISystemPopUp.Show(new SystemPopupInfo(920844009, (System.Action) (() => SingletonGameObjectBase<ContentsExcuteManager>.Instance.TryExcuteContents(ContentsExcuteManager.ContentsType.BossRelay, null, null)), (System.Action) null, UISystemPopUp.ButtonTextCode.OK, UISystemPopUp.ButtonTextCode.Cancel, (string[]) null, (string[]) null), false);
       }
       else
       {

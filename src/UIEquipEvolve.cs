@@ -697,7 +697,7 @@ public class UIEquipEvolve : UIContainerBase
 				if (targetEquip[i] == null)
 					continue;
 
-				_evolveItem[i]._uiItem.SetData();
+				_evolveItem[i]._uiItem.SetData(null);
 			}
 		}
 		else

@@ -270,7 +270,7 @@ public class UIEquipLevelUp : UIContainerBase {
             }
 
             float addExp = GetAddExp(beforeItem);
-            afterItem.AddExp(addExp);
+            afterItem.AddExp((int)addExp);
 
             SetName(beforeItem);
             SetIcon(beforeItem, afterItem);

@@ -352,7 +352,7 @@ public class UIFriendListSlotBase : UILItemChildContainerBase
 					{
 						if (obj)
 						{
-							UISystemFadeOutPopUp.ConfirmDynamicFont(920815014, isUseTime: true, null, _curFriend._Name);
+							UISystemFadeOutPopUp.ConfirmDynamicFont(920815014, true, null, _curFriend._Name);
 							UIContainerRoot.PlayUISound(UIConstants.UISound.effect_send, 1f, false);
 							_curFriend.SetGiftDate(86400);
 							SetCoinState();

@@ -70,7 +70,7 @@ public class UIIconHelper : UIContainerRoot
 	/// Sets the data.
 	/// </summary>
 	/// <param name="tableCode">Table code</param>
-    public void SetData(int tableCode, int Count)
+    public void SetData(int tableCode, int Count = 0)
     {
         // Codes whose category is not Item, Rune, Pet or CostumeSet map to eNone. All icons stay
         // hidden, and GetIcon then returns null.

@@ -1410,7 +1410,7 @@ public class UIItemTooltip : UIContainerBase
 								CloseTooltip();	
 							});
 						}
-					}, null, UISystemPopUp.ButtonTextCode.OK , UISystemPopUp.ButtonTextCode.Cancel , null , _powder.ToString("N0")),false);
+					}, null, UISystemPopUp.ButtonTextCode.OK , UISystemPopUp.ButtonTextCode.Cancel , null , new string[] { _powder.ToString("N0") }),false);
 				}
 			}
 		}

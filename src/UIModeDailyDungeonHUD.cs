@@ -124,11 +124,11 @@ public class UIModeDailyDungeonHUD : UIContainerBase
             _isShowPopup = true;
             UISystemPopUp.Show(
                 new SystemPopupInfo(
-                        descTableID: 920867003, // 메인으로 돌아 가시겠습니까?
-                        run: ReturnToVillage,
-                        nego: ReturnToGamePlay,
-                        runtext: UISystemPopUp.ButtonTextCode.OK,
-                        negotext: UISystemPopUp.ButtonTextCode.Cancel
+                        mentCode: 920867003, // 메인으로 돌아 가시겠습니까?
+                        okEvent: ReturnToVillage,
+                        cancelEvent: ReturnToGamePlay,
+                        okTextCode: UISystemPopUp.ButtonTextCode.OK,
+                        cancelTextCode: UISystemPopUp.ButtonTextCode.Cancel
                     ), false);
         }
     }

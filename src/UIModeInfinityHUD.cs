@@ -364,7 +364,7 @@ public class UIModeInfinityHUD : UIContainerBase
 
             _isShowPopup = true;
             UISystemPopUp.Show(new SystemPopupInfo(
-            		run : () => {_isShowPopup = false; SetTimeScale(true); SingletonGameObjectBase<ModeInfinityManager>.Instance.Release();
+            		okEvent: () => {_isShowPopup = false; SetTimeScale(true); SingletonGameObjectBase<ModeInfinityManager>.Instance.Release();
                                     SingletonGameObjectBase<SceneManager>.Instance.AddSceneLoadCompleteAction((SceneType obj) =>
                                     {
                                         if (obj == SceneType.MyVillage)
@@ -374,10 +374,10 @@ public class UIModeInfinityHUD : UIContainerBase
                                     });
                                     SingletonGameObjectBase<SceneManager>.Instance.ChangeState(SceneType.MyVillage);
             											},
-            nego : () => {_isShowPopup = false; SetTimeScale(true);},
-            runtext : UISystemPopUp.ButtonTextCode.OK,
-            negotext : UISystemPopUp.ButtonTextCode.Cancel,
-            descTableID : 920867003
+            cancelEvent: () => {_isShowPopup = false; SetTimeScale(true);},
+            okTextCode: UISystemPopUp.ButtonTextCode.OK,
+            cancelTextCode: UISystemPopUp.ButtonTextCode.Cancel,
+            mentCode: 920867003
             ), false);
         }
     }

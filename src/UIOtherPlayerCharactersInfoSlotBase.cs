@@ -19,7 +19,7 @@ public class UIOtherPlayerCharactersInfoSlotBase : UILItemChildContainerBase
 	protected SpriteText _txtLevelClass = null;					// 레벨, 직업
 	protected PackedSprite _imgRepresent = null;				// 대표 이미지			
 
-	private OtherCharacterInfo _info = null;
+	private OtherCharacterInfo _info;
 
 	/// <summary>
 	/// These flags outlive the pooled child, so Reset can reapply them when a new child is

@@ -100,7 +100,7 @@ public class UIPetIcon : UIContainerRoot
         SetData(petInfo, false, (count > 0));
     }
 
-    public void SetData(PetInfo petInfo, bool isLock, bool isPiece = false, int PieceCount = 0)
+    public void SetData(PetInfo petInfo, bool isLock = false, bool isPiece = false, int PieceCount = 0)
     {
         // petInfo is dereferenced before the null checks below, so a null argument throws here.
         _petSeq = petInfo._petSeq;

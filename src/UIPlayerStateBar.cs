@@ -839,7 +839,7 @@ public class UIPlayerStateBar : UIContainerBase
 			itemSlot = slot._itemSlot;
 		}
 	
-		itemSlot.InsertItem(modeBuffCode, SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(modeBuffCode, "buff1_time"));
+		itemSlot.InsertItem(modeBuffCode, (float)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(modeBuffCode, "buff1_time"));
 	}
 
 	public static void CallAddAndChangeModeBuff(int modeBuffCode)
@@ -860,7 +860,7 @@ public class UIPlayerStateBar : UIContainerBase
 		if (CheckExistBuff (modeBuffCode, out targetIndex) && targetIndex >= 0 && targetIndex < _scrListBuff.Count) {
 			UIBuffSlotRoot param = _scrListBuff.GetItem(targetIndex).gameObject.GetComponent<UIBuffSlotRoot>();
 			if (param != null && param._itemSlot != null && param._itemSlot._BuffCode == modeBuffCode) {
-				param._itemSlot.InsertItem(modeBuffCode, SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(modeBuffCode, "buff1_time"));
+				param._itemSlot.InsertItem(modeBuffCode, (float)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(modeBuffCode, "buff1_time"));
 			}
 		} else {
 			// 버프 추가
@@ -872,7 +872,7 @@ public class UIPlayerStateBar : UIContainerBase
 				itemSlot = slot._itemSlot;
 			}
 			
-			itemSlot.InsertItem(modeBuffCode, SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(modeBuffCode, "buff1_time"));
+			itemSlot.InsertItem(modeBuffCode, (float)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(modeBuffCode, "buff1_time"));
 		}
 	}
 

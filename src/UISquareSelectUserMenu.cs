@@ -27,7 +27,7 @@ public class UISquareSelectUserMenu : UIContainerBase
 	private MenuButton[] _btnMenu = null;
 	private UIButton _btnBg = null;
 
-	private CharacterInfo _info = null;
+	private CharacterInfo _info;
 	private int _userSeq = 0;
 	private bool _isClickedInfo = false;
 

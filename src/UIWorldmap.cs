@@ -527,7 +527,7 @@ public class UIWorldmap : UIContainerBase, IListener
     {
         _particleBox[index] = UIContainerRoot.CreateChild<UIParticleController>(obj.transform, 890004
            , "UIEffect_Stage_ChestOpen_01", new Vector3(-0.8f, -4.1f, -10f));
-        UIContainerBase._UnloadPathKeyParticle.Add(_particleBox[index], 890004);
+        _UnloadPathKeyParticle.Add(_particleBox[index], 890004);
 
         _particleBox[index].transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
         _particleBox[index].transform.localEulerAngles = new Vector3(0.0f, -90.0f, 0.0f);
@@ -1532,7 +1532,7 @@ public class UIWorldmap : UIContainerBase, IListener
                 {
                     SingletonGameObjectBase<UIControlManager>.Instance.CloseUIContainer(UIStagePrepare.GetDefaultName());
                 }
-                UIStagePrepare.Create(UIStagePrepare.StageType.Single, _selectedAreaCode, _selectedStageCode, _isHardMode);
+                UIStagePrepare.Create(UIStagePrepare.StageType.Single, _selectedAreaCode, _selectedStageCode, _isHardMode, true);
             }
         }
         else
@@ -1613,7 +1613,7 @@ public class UIWorldmap : UIContainerBase, IListener
                 {
                     SingletonGameObjectBase<UIControlManager>.Instance.CloseUIContainer(UIStagePrepare.GetDefaultName());
                 }
-                UIStagePrepare.Create(UIStagePrepare.StageType.Multi, _selectedAreaCode, _selectedStageCode, _isHardMode);
+                UIStagePrepare.Create(UIStagePrepare.StageType.Multi, _selectedAreaCode, _selectedStageCode, _isHardMode, true);
             }
         }
     }

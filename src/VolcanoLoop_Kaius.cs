@@ -40,7 +40,7 @@ public class VolcanoLoop_Kaius : Volcano_Region006
 		
 		// The delay is read through the skill code stored on this object, so it follows the data
 		// table rather than a constant.
-		timeset._TotalTime = SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData( SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_ObjectCode, "trap_skill1_code"), "delay");
+		timeset._TotalTime = (float)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData( (int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_ObjectCode, "trap_skill1_code"), "delay");
 		timeset._RemainTime = 0.0f;
 		timeset._State = Constants.ObjectState.CommonAttackDelay;
 		timeset._NextState = Constants.ObjectState.CommonAttack;

@@ -36,7 +36,7 @@ public class VolcanoLoop_Region006 : Volcano_Region006
 		TimeSet timeset = new TimeSet();
 		
 		// The delay phase length comes from the data table through the first trap skill code.
-		timeset._TotalTime = SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData( SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_ObjectCode, "trap_skill1_code"), "delay");
+		timeset._TotalTime = (float)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData( (int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_ObjectCode, "trap_skill1_code"), "delay");
 		timeset._RemainTime = 0.0f;
 		timeset._State = Constants.ObjectState.CommonAttackDelay;
 		timeset._NextState = Constants.ObjectState.CommonAttack;

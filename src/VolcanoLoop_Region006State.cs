@@ -79,7 +79,7 @@ public class VolcanoBeforeAttackState : VolcanoBaseState
 		_owner._AnimationController.Play("atk_ready", WrapMode.Loop, false);
 
 		// The delay is read from the table once per state instance, on first entry.
-		if( _attackDelay < 0f ) _attackDelay = SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData( SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_owner._ObjectCode, "trap_skill1_code"), "delay");
+		if( _attackDelay < 0f ) _attackDelay = (float)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData( (int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_owner._ObjectCode, "trap_skill1_code"), "delay");
 		// Zero or negative remaining time means a fresh delay; a positive value resumes the phase.
 		if( _remainTime <= 0f ) _remainTime = _attackDelay;
 	}
@@ -201,7 +201,7 @@ public class VolcanoAttackState : VolcanoBaseState
 							// The projectile first shows the indicator for the second skill's
 							// delay, then falls; its position is fixed where the target was when
 							// the trap fired.
-							factory.AddState(Constants.ObjectState.CommonStart, new VolcanoDelayState(position, indicatorPathKey, SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData( SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_owner._ObjectCode, "trap_skill2_code"), "delay")));
+							factory.AddState(Constants.ObjectState.CommonStart, new VolcanoDelayState(position, indicatorPathKey, (float)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData( (int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_owner._ObjectCode, "trap_skill2_code"), "delay")));
 							factory.AddState(Constants.ObjectState.CommonMove, new VolcanoFallingState(position, fallingPathKey));
 							factory.AddState(Constants.ObjectState.CommonEnd, new EffectProjectileFinishState());
 
