@@ -110,7 +110,7 @@ public class DragonuteWizardSkillActionState : MonsterSkillStateBase
                 switch ( animationEvent._AniEventType ) {
                     // The magic ball is spawned on the animation's attack event, not on entering
                     // the state, so it lines up with the cast frame.
-                    case AnimationEventType.RegularAttack: {
+                    case AnimationEventType.Attack: {
                             // 보는 방향 고정
                             _isLookAt = false;
 
@@ -302,7 +302,7 @@ public class DragonuteWizardWavePlayState : BaseProjectileState
                 {
                     var animationEvent = ( evt as AnimationEvent );
                     switch ( animationEvent._AniEventType ) {
-                        case AnimationEventType.RegularAttack:
+                        case AnimationEventType.Attack:
                             // 일반 공격
                             {
                                 var cloneBuffs = GameUtil.CloneBuffList( _owner._Buffs );
@@ -384,7 +384,7 @@ public class DragonuteWizardMoveWavePlayState : DragonuteWizardWavePlayState
                 {
                     var animationEvent = ( evt as AnimationEvent );
                     switch ( animationEvent._AniEventType ) {
-                        case AnimationEventType.RegularAttack: {
+                        case AnimationEventType.Attack: {
                                 var cloneBuffs = GameUtil.CloneBuffList( _owner._Buffs );
                                 // A boss wave hits at a fixed 0.03 ahead; a normal wave hits 2.5
                                 // times the half reach ahead, e.g. a reach of 0.02 gives 0.025.

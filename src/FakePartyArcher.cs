@@ -81,7 +81,7 @@ public class FakePartyArcher : ArcherBase
         {
             _uiCtnPartyStateBar.RefreshHealth(_CurrentHp, _MaxHp);
             _uiCtnPartyStateBar.SetUserState((_CurrentHp <= 0.0f) ?
-                UICtnPartyStateBar.PartyUserState.Dead : UICtnPartyStateBar.PartyUserState.Normal);
+                UICtnPartyStateBar.PartyUserState.Die : UICtnPartyStateBar.PartyUserState.Normal);
         }
     }
 

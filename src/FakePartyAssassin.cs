@@ -66,7 +66,7 @@ public class FakePartyAssassin : AssassinBase {
 		// out of the round.
 		if (_uiCtnPartyStateBar != null) {
 			_uiCtnPartyStateBar.RefreshHealth(_CurrentHp, _MaxHp);
-			_uiCtnPartyStateBar.SetUserState((_CurrentHp <= 0 ? UICtnPartyStateBar.PartyUserState.OUT_ROUND : UICtnPartyStateBar.PartyUserState.NORMAL));
+			_uiCtnPartyStateBar.SetUserState((_CurrentHp <= 0 ? UICtnPartyStateBar.PartyUserState.Die : UICtnPartyStateBar.PartyUserState.Normal));
 		}
 	}
 }

@@ -98,7 +98,7 @@ public class FakePartyHammerlin : HammerlinBase
 		{
 			_uiCtnPartyStateBar.RefreshHealth( _CurrentHp, _MaxHp );
 			// Zero or negative HP shows the member as dead; anything above shows it as prepared.
-			_uiCtnPartyStateBar.SetUserState( _CurrentHp <= 0 ? UICtnPartyStateBar.PartyUserState.Dead : UICtnPartyStateBar.PartyUserState.Prepared );
+			_uiCtnPartyStateBar.SetUserState( _CurrentHp <= 0 ? UICtnPartyStateBar.PartyUserState.Die : UICtnPartyStateBar.PartyUserState.Normal );
 		}
 	}
 }

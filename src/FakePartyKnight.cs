@@ -79,7 +79,7 @@ public class FakePartyKnight : KnightBase
         if(_uiCtnPartyStateBar != null )
         {
             _uiCtnPartyStateBar.RefreshHealth(_CurrentHp, _MaxHp);
-            _uiCtnPartyStateBar.SetUserState(_CurrentHp <= 0.0f ? UICtnPartyStateBar.PartyUserState.DEATH : UICtnPartyStateBar.PartyUserState.ALIVE);
+            _uiCtnPartyStateBar.SetUserState(_CurrentHp <= 0.0f ? UICtnPartyStateBar.PartyUserState.Die : UICtnPartyStateBar.PartyUserState.Normal);
         }
     }
 }

@@ -97,7 +97,7 @@ public class FakePartyWizard : WizardBase
 			_uiCtnPartyStateBar.RefreshHealth(_CurrentHp, _MaxHp);
 			
 			// HP of zero or below shows the Die state; any other value shows BattleReady.
-			_uiCtnPartyStateBar.SetUserState(_CurrentHp <= 0 ? UICtnPartyStateBar.PartyUserState.Die : UICtnPartyStateBar.PartyUserState.BattleReady);
+			_uiCtnPartyStateBar.SetUserState(_CurrentHp <= 0 ? UICtnPartyStateBar.PartyUserState.Die : UICtnPartyStateBar.PartyUserState.Normal);
 		}
 	}
 }

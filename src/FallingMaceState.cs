@@ -166,7 +166,7 @@ public class FallingMaceAttackState : FallingMaceBaseState {
             case CommonEventType.AnimationEvent: {
                     AnimationEvent ani = evt as AnimationEvent;
                     switch (ani._AniEventType) {
-                        case AnimationEventType.ATTACK_EVENT: {
+                        case AnimationEventType.Attack: {
                                 // A fresh copy of the buffs is sent each hit, so the cached list
                                 // is never handed out.
                                 List<BuffEvent> buffEvents = GameUtil.CloneBuffList(_buffEvents);
@@ -376,7 +376,7 @@ public class ObdeniaFallingMaceAttackState : ObdeniaFallingMaceBaseState {
             case CommonEventType.AnimationEvent: {
                     AnimationEvent ani = evt as AnimationEvent;
                     switch (ani._AniEventType) {
-                        case AnimationEventType.ATTACK_EVENT: {
+                        case AnimationEventType.Attack: {
                                 List<BuffEvent> buffEvents = GameUtil.CloneBuffList(_buffEvents);
                                 _owner.SetSendBuffEvents(buffEvents);
 

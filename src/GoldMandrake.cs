@@ -140,65 +140,65 @@ public class GoldMandrake : MonsterRootBase
 		_StateMachine.SetGlobalState(new MandrakeGlobalState(this));
 		
 		MandrakeIdleState idleState = new MandrakeIdleState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorIdle, idleState);
+		_StateMachine.AddState(Constants.ObjectState.ActorIdle, idleState);
 		
 		MandrakePatrolState patrolState = new MandrakePatrolState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorPatrol, patrolState);
+		_StateMachine.AddState(Constants.ObjectState.ActorPatrol, patrolState);
 		
 		MandrakePrepareCombatState prepareCombatState = new MandrakePrepareCombatState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorPrepareCombat, prepareCombatState);
+		_StateMachine.AddState(Constants.ObjectState.ActorPrepareCombat, prepareCombatState);
 		
 		MandrakeMoveToPositionState moveToPositionState = new MandrakeMoveToPositionState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorMoveToPosition, moveToPositionState);
+		_StateMachine.AddState(Constants.ObjectState.ActorMoveToPosition, moveToPositionState);
 		
 		MandrakeChaseState chaseState = new MandrakeChaseState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorChase, chaseState);
+		_StateMachine.AddState(Constants.ObjectState.ActorChase, chaseState);
 		
 		MonsterDetourChaseState detourChaseState = new MonsterDetourChaseState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorDetourChase, detourChaseState);
+		_StateMachine.AddState(Constants.ObjectState.ActorDetourChase, detourChaseState);
 
 		MandrakeRestState restState = new MandrakeRestState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorRest, restState);
+		_StateMachine.AddState(Constants.ObjectState.ActorRest, restState);
 		
 		MandrakeDamagedState damagedState = new MandrakeDamagedState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorDamaged, damagedState);
+		_StateMachine.AddState(Constants.ObjectState.ActorDamaged, damagedState);
 		
 		MandrakeKnockBackState knockBackState = new MandrakeKnockBackState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorKnockBack, knockBackState);
+		_StateMachine.AddState(Constants.ObjectState.ActorKnockBack, knockBackState);
 		
 		MandrakeStunState stunState = new MandrakeStunState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorStun, stunState);
+		_StateMachine.AddState(Constants.ObjectState.ActorStun, stunState);
 		
 		MandrakeReturnToSpawnPosState ReturnToSpawnPosState = new MandrakeReturnToSpawnPosState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorReturnPosition, ReturnToSpawnPosState);
+		_StateMachine.AddState(Constants.ObjectState.ActorReturnPosition, ReturnToSpawnPosState);
 		
 		MandrakeDieState dieState = new MandrakeDieState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorDie, dieState);
+		_StateMachine.AddState(Constants.ObjectState.ActorDie, dieState);
 		
 		MandrakeNextActionThinkState nextActionState = new MandrakeNextActionThinkState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorNextActionThink, nextActionState);
+		_StateMachine.AddState(Constants.ObjectState.ActorNextActionThink, nextActionState);
 
 		// 2014.03.27 상태 이상 상태 추가
 		MonsterMagnetState MagnetState = new MonsterMagnetState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorMagnet, MagnetState);
+		_StateMachine.AddState(Constants.ObjectState.ActorMagnet, MagnetState);
 		
 		MonsterStoneState StoneState = new MonsterStoneState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorStone, StoneState);
+		_StateMachine.AddState(Constants.ObjectState.ActorStone, StoneState);
 		
 		MonsterFrozenState frozenState = new MonsterFrozenState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorFrozen, frozenState);
+		_StateMachine.AddState(Constants.ObjectState.ActorFrozen, frozenState);
 		
 		MonsterFearState fearState = new MonsterFearState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorFear, fearState);
+		_StateMachine.AddState(Constants.ObjectState.ActorFear, fearState);
 		
 		MonsterSleepState sleepState = new MonsterSleepState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorSleep, sleepState);
+		_StateMachine.AddState(Constants.ObjectState.ActorSleep, sleepState);
 
 		MonsterArmorBreaked armorBreakState = new MonsterArmorBreaked(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorArmorBreak, armorBreakState);
+		_StateMachine.AddState(Constants.ObjectState.ActorArmorBreak, armorBreakState);
 
 		MonsterRunAwayState runAwayState = new MonsterRunAwayState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorRunAway, runAwayState);
+		_StateMachine.AddState(Constants.ObjectState.ActorRunAway, runAwayState);
 		
 		// 2014.03.30 생성되어지는 기본 상태로 변경(추간할때마다 바꿔주면됨.)
 		ChangeState(Constants.ObjectState.ActorIdle, true);

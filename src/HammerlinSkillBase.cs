@@ -220,7 +220,7 @@ public class LightningSmite : HammerlinSkillBase
                     AnimationEvent aniEvt = evt as AnimationEvent;
                     switch (aniEvt._AniEventType)
                     {
-                        case AnimationEventType.endAni:
+                        case AnimationEventType.EndAni:
                             _isAttack = true;
                             if (_projectile != null)
                             {
@@ -297,7 +297,7 @@ public class LightningSmite : HammerlinSkillBase
                     AnimationEvent aniEvt = evt as AnimationEvent;
                     switch (aniEvt._AniEventType)
                     {
-                        case AnimationEventType.endAni:
+                        case AnimationEventType.EndAni:
                             List<BuffEvent> sendBuffEvt = null;
                             // Key 1 sends the projectile's own buffs, key 2 the sub buffs; both
                             // are cloned so each hit gets fresh copies.

@@ -24,7 +24,7 @@ public class Hellhound_Elite: Hellhound
 		if(true == IsVaildSkillCode(_ObjectCode, "monster_skill0_code"))
 		{
 			HellhoundSkillAction0State state = new HellhoundSkillAction0State(this);
-			_StateMachine.AddState((int)Constants.ObjectState.ActorSkillAction0, state);
+			_StateMachine.AddState(Constants.ObjectState.ActorSkillAction0, state);
 			// Unlike skills 1 to 3, no buffs are passed for skill 0.
 			state.SetActionValue(GetSkillInfo("monster_skill0_code"));
 		}

@@ -201,84 +201,84 @@ public class HobGoblinMinion : MonsterRootBase
 		_StateMachine.SetGlobalState(new HobGoblinMinionGlobalState(this));
 
 		HobGoblinMinionIdleState idleState = new HobGoblinMinionIdleState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorIdle, idleState);
+		_StateMachine.AddState(Constants.ObjectState.ActorIdle, idleState);
 
 		HobGoblinMinionPatrolState patrolState = new HobGoblinMinionPatrolState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorPatrol, patrolState);
+		_StateMachine.AddState(Constants.ObjectState.ActorPatrol, patrolState);
 
 		HobGoblinMinionPrepareCombatState combatState = new HobGoblinMinionPrepareCombatState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorPrepareCombat, combatState);
+		_StateMachine.AddState(Constants.ObjectState.ActorPrepareCombat, combatState);
 
 		HobGoblinMinionMoveToPositionState move2PosState = new HobGoblinMinionMoveToPositionState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorMoveToPosition, move2PosState);
+		_StateMachine.AddState(Constants.ObjectState.ActorMoveToPosition, move2PosState);
 
 		HobGoblinMinionChaseState chaseState = new HobGoblinMinionChaseState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorChase, chaseState);
+		_StateMachine.AddState(Constants.ObjectState.ActorChase, chaseState);
 
 		// [AI 보강]
 		MonsterDetourChaseState detourChaseState = new MonsterDetourChaseState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorDetourChase, detourChaseState);
+		_StateMachine.AddState(Constants.ObjectState.ActorDetourChase, detourChaseState);
 
 		HobGoblinMinionNextActionThinkState nextActionThinkState = new HobGoblinMinionNextActionThinkState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorNextActionThink, nextActionThinkState);
+		_StateMachine.AddState(Constants.ObjectState.ActorNextActionThink, nextActionThinkState);
 
 		if(true == IsVaildSkillCode(_ObjectCode, "monster_skill1_code"))
 		{
 			HobGoblinMinionSkillActionState state = new HobGoblinMinionSkillActionState(this);
-			_StateMachine.AddState((int)Constants.ObjectState.ActorSkillAction, state);
+			_StateMachine.AddState(Constants.ObjectState.ActorSkillAction, state);
 			state.SetActionValue(GetSkillInfo("monster_skill1_code"), GameUtil.GetBuffs((int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_ObjectCode, "monster_skill1_code"), this, null));
 		} 
 
 		if(true == IsVaildSkillCode(_ObjectCode, "monster_skill2_code"))
 		{
 			HobGoblinMinionSkillAction2State state = new HobGoblinMinionSkillAction2State(this);
-			_StateMachine.AddState((int)Constants.ObjectState.ActorSkillAction2, state);
+			_StateMachine.AddState(Constants.ObjectState.ActorSkillAction2, state);
 			state.SetActionValue(GetSkillInfo("monster_skill2_code"), GameUtil.GetBuffs((int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_ObjectCode, "monster_skill2_code"), this, null));
 		} 
 		
 		if(true == IsVaildSkillCode(_ObjectCode, "monster_skill3_code"))
 		{
 			HobGoblinMinionSkillAction3State state = new HobGoblinMinionSkillAction3State(this);
-			_StateMachine.AddState((int)Constants.ObjectState.ActorSkillAction3, state);
+			_StateMachine.AddState(Constants.ObjectState.ActorSkillAction3, state);
 			state.SetActionValue(GetSkillInfo("monster_skill3_code"), GameUtil.GetBuffs((int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_ObjectCode, "monster_skill3_code"), this, null));
 		}
 
 		HobGoblinMinionAttackDelayState delayState = new HobGoblinMinionAttackDelayState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorAttackDelay, delayState);
+		_StateMachine.AddState(Constants.ObjectState.ActorAttackDelay, delayState);
 
 		HobGoblinMinionDamagedState damagedState = new HobGoblinMinionDamagedState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorDamaged, damagedState);
+		_StateMachine.AddState(Constants.ObjectState.ActorDamaged, damagedState);
 
 		HobGoblinMinionReturnToSpawnPosState returnState = new HobGoblinMinionReturnToSpawnPosState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorReturnPosition, returnState);
+		_StateMachine.AddState(Constants.ObjectState.ActorReturnPosition, returnState);
 
 		HobGoblinMinionStunState stunState = new HobGoblinMinionStunState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorStun, stunState);
+		_StateMachine.AddState(Constants.ObjectState.ActorStun, stunState);
 
 		HobGoblinMinionKnockBackState knockbackState = new HobGoblinMinionKnockBackState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorKnockBack, knockbackState);
+		_StateMachine.AddState(Constants.ObjectState.ActorKnockBack, knockbackState);
 
 		HobGoblinMinionDieState dieState = new HobGoblinMinionDieState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorDie, dieState);
+		_StateMachine.AddState(Constants.ObjectState.ActorDie, dieState);
 
 		MonsterMagnetState magnetState = new MonsterMagnetState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorMagnet, magnetState);
+		_StateMachine.AddState(Constants.ObjectState.ActorMagnet, magnetState);
 
 		MonsterStoneState stoneState = new MonsterStoneState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorStone, stoneState);
+		_StateMachine.AddState(Constants.ObjectState.ActorStone, stoneState);
 
 		MonsterFrozenState frozenState = new MonsterFrozenState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorFrozen, frozenState);
+		_StateMachine.AddState(Constants.ObjectState.ActorFrozen, frozenState);
 
 		MonsterFearState fearState = new MonsterFearState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorFear, fearState);
+		_StateMachine.AddState(Constants.ObjectState.ActorFear, fearState);
 
 		MonsterSleepState sleepState = new MonsterSleepState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorSleep, sleepState);
+		_StateMachine.AddState(Constants.ObjectState.ActorSleep, sleepState);
 
 		// 방어구 파괴 상태 [몬스터 방어구]
 		MonsterArmorBreaked armorBreakedState = new MonsterArmorBreaked(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorArmorBreak, armorBreakedState);
+		_StateMachine.AddState(Constants.ObjectState.ActorArmorBreak, armorBreakedState);
 
 		ChangeState((int)Constants.ObjectState.ActorIdle, true);
 	}

@@ -151,7 +151,7 @@ public class InGamePurchaseManager : SingletonBase<InGamePurchaseManager>
     {
         // Walks every tab from Gem up to Max; any tab with a usable free draw makes the whole shop
         // report true.
-        for( int i = (int)UICashShop.CashShopTabType.Gem; i < (int)UICashShop.CashShopTabType.Max; i++ )
+        for( int i = (int)UICashShop.CashShopTabType.Gem; i < (int)UICashShop.CashShopTabType.End; i++ )
         {
             if( IsUseAbleFreeTicket( (UICashShop.CashShopTabType)i ) == true )
             {

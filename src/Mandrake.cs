@@ -96,22 +96,22 @@ public class Mandrake : MonsterRootBase
 		_StateMachine.SetGlobalState(new MandrakeGlobalState(this));
 		
 		MandrakeIdleState idleState = new MandrakeIdleState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorIdle, idleState);
+		_StateMachine.AddState(Constants.ObjectState.ActorIdle, idleState);
 		
 		MandrakePatrolState patrolState = new MandrakePatrolState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorPatrol, patrolState);
+		_StateMachine.AddState(Constants.ObjectState.ActorPatrol, patrolState);
 		
 		MandrakePrepareCombatState prepareCombatState = new MandrakePrepareCombatState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorPrepareCombat, prepareCombatState);
+		_StateMachine.AddState(Constants.ObjectState.ActorPrepareCombat, prepareCombatState);
 		
 		MandrakeMoveToPositionState moveToPositionState = new MandrakeMoveToPositionState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorMoveToPosition, moveToPositionState);
+		_StateMachine.AddState(Constants.ObjectState.ActorMoveToPosition, moveToPositionState);
 		
 		MandrakeChaseState chaseState = new MandrakeChaseState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorChase, chaseState);
+		_StateMachine.AddState(Constants.ObjectState.ActorChase, chaseState);
 		
 		MonsterDetourChaseState detourChaseState = new MonsterDetourChaseState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorDetourChase, detourChaseState);
+		_StateMachine.AddState(Constants.ObjectState.ActorDetourChase, detourChaseState);
 
 		// 2016.10.11 스킬로 변경
 		// 도 마구간 스킬 1 - 4에 들어갈액션 / 큰마구간에선 스킬 0 - 3에 해당
@@ -119,7 +119,7 @@ public class Mandrake : MonsterRootBase
 		if (IsVaildSkillCode(_ObjectCode, OBTARIX.DataTableKeyName.monster_skill1_code))
 		{
 			MandrakeSkillActionState attackState = new MandrakeSkillActionState(this);
-			_StateMachine.AddState((int)Constants.ObjectState.ActorSkillAction, attackState);
+			_StateMachine.AddState(Constants.ObjectState.ActorSkillAction, attackState);
 			// The action value is the skill info followed by the buffs built from the table entry
 			// for the same slot.
 			attackState.SetActionValue(new object[] { GetSkillInfo(OBTARIX.DataTableKeyName.monster_skill1_code),
@@ -128,7 +128,7 @@ public class Mandrake : MonsterRootBase
 		if (IsVaildSkillCode(_ObjectCode, OBTARIX.DataTableKeyName.monster_skill2_code))
 		{
 			MandrakeSkillAction2State attackState = new MandrakeSkillAction2State(this);
-			_StateMachine.AddState((int)Constants.ObjectState.ActorSkillAction2, attackState);
+			_StateMachine.AddState(Constants.ObjectState.ActorSkillAction2, attackState);
 			// Skill 2 is the charge attack in MandrakeSkillAction2State; it uses the atk3_smog
 			// effect.
 			attackState.SetActionValue(new object[] { GetSkillInfo(OBTARIX.DataTableKeyName.monster_skill2_code),
@@ -137,50 +137,50 @@ public class Mandrake : MonsterRootBase
 
 
 		MandrakeAttackDelayState attackDelayState = new MandrakeAttackDelayState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorAttackDelay, attackDelayState);
+		_StateMachine.AddState(Constants.ObjectState.ActorAttackDelay, attackDelayState);
 		
 		MandrakeRestState restState = new MandrakeRestState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorRest, restState);
+		_StateMachine.AddState(Constants.ObjectState.ActorRest, restState);
 		
 		MandrakeDamagedState damagedState = new MandrakeDamagedState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorDamaged, damagedState);
+		_StateMachine.AddState(Constants.ObjectState.ActorDamaged, damagedState);
 		
 		MandrakeKnockBackState knockBackState = new MandrakeKnockBackState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorKnockBack, knockBackState);
+		_StateMachine.AddState(Constants.ObjectState.ActorKnockBack, knockBackState);
 		
 		MandrakeStunState stunState = new MandrakeStunState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorStun, stunState);
+		_StateMachine.AddState(Constants.ObjectState.ActorStun, stunState);
 		
 		MandrakeReturnToSpawnPosState ReturnToSpawnPosState = new MandrakeReturnToSpawnPosState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorReturnPosition, ReturnToSpawnPosState);
+		_StateMachine.AddState(Constants.ObjectState.ActorReturnPosition, ReturnToSpawnPosState);
 		
 		MandrakeDieState dieState = new MandrakeDieState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorDie, dieState);
+		_StateMachine.AddState(Constants.ObjectState.ActorDie, dieState);
 		
 		MandrakeNextActionThinkState nextActionState = new MandrakeNextActionThinkState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorNextActionThink, nextActionState);
+		_StateMachine.AddState(Constants.ObjectState.ActorNextActionThink, nextActionState);
 
 		// 2014.03.27 상태 이상 상태 추가
 		MonsterMagnetState MagnetState = new MonsterMagnetState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorMagnet, MagnetState);
+		_StateMachine.AddState(Constants.ObjectState.ActorMagnet, MagnetState);
 		
 		MonsterStoneState StoneState = new MonsterStoneState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorStone, StoneState);
+		_StateMachine.AddState(Constants.ObjectState.ActorStone, StoneState);
 		
 		MonsterFrozenState frozenState = new MonsterFrozenState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorFrozen, frozenState);
+		_StateMachine.AddState(Constants.ObjectState.ActorFrozen, frozenState);
 		
 		MonsterFearState fearState = new MonsterFearState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorFear, fearState);
+		_StateMachine.AddState(Constants.ObjectState.ActorFear, fearState);
 		
 		MonsterSleepState sleepState = new MonsterSleepState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorSleep, sleepState);
+		_StateMachine.AddState(Constants.ObjectState.ActorSleep, sleepState);
 
 		MonsterSkillDelayState skillDelayState = new MonsterSkillDelayState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorSkillDelay, skillDelayState);
+		_StateMachine.AddState(Constants.ObjectState.ActorSkillDelay, skillDelayState);
 
 		MonsterArmorBreaked armorBreakState = new MonsterArmorBreaked(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorArmorBreak, armorBreakState);
+		_StateMachine.AddState(Constants.ObjectState.ActorArmorBreak, armorBreakState);
 
 		// 2014.03.30 생성되어지는 기본 상태로 변경(추간할때마다 바꿔주면됨.)
 		ChangeState(Constants.ObjectState.ActorIdle, true);

@@ -32,7 +32,7 @@ public class Mandrake_Elite : Mandrake
 		if (IsVaildSkillCode(_ObjectCode, OBTARIX.DataTableKeyName.monster_skill0_code))
 		{
 			MandrakeSkillAction0State attackState = new MandrakeSkillAction0State(this);
-			_StateMachine.AddState((int)Constants.ObjectState.ActorSkillAction0, attackState);
+			_StateMachine.AddState(Constants.ObjectState.ActorSkillAction0, attackState);
 			// Unlike skills 1 and 2, only the skill info is passed, with no buff list.
 			attackState.SetActionValue(new object[] { GetSkillInfo(OBTARIX.DataTableKeyName.monster_skill0_code) });
 		}

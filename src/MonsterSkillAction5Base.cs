@@ -112,7 +112,7 @@ public class MonsterSkillAction5Base : MonsterSkillStateBase
                     switch (animEvt._AniEventType)
                     {
                         // 소환수 소환
-                        case AnimationEventType.AttackFrame:
+                        case AnimationEventType.Attack:
                             this.SpawnMinion();
                             bProcess = true;
                             break;

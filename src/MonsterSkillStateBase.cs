@@ -363,7 +363,7 @@ public class MonsterSkillStateBase : BaseMonsterState
                 {
                     // Buffs are cloned before sending, so each cast sends its own list and does
                     // not change the template.
-                    case AnimationEventType.AttackFrame:
+                    case AnimationEventType.Attack:
                         // 스킬 버프패킷을 생성해서 보내준다.
                         List<BuffEvent> buffEvents = GameUtil.CloneBuffList(this._BuffEvents);
 

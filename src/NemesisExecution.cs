@@ -491,7 +491,7 @@ public class NemesisExecution : HammerlinSkillBase
 			AnimationEvent ani_evt = evt as AnimationEvent;
 			switch(ani_evt._AniEventType)
 			{
-			case AnimationEventType.AttackEvent:
+			case AnimationEventType.Attack:
 			{
 				// 파워 차지에 따른 버프 이벤트 목록 적용.
 				List<BuffEvent> buffs = null;

@@ -701,7 +701,7 @@ public class NpcRootBase : Actor
                                     SingletonGameObjectBase<FieldPlayManager>.Instance._ColorFadeTime,
                                     new Color(lFlashRatio, lFlashRatio, lFlashRatio),
                                     1,
-                                    ColorFader.FadeColor.red);
+                                    ColorFader.FadeColor.R);
                     }
                     else
                     {
@@ -711,7 +711,7 @@ public class NpcRootBase : Actor
                                 SingletonGameObjectBase<FieldPlayManager>.Instance._ColorFadeTime,
                                 new Color(1 ,lFlashRatio ,lFlashRatio),
                                 1,
-                                ColorFader.FadeColor.red);
+                                ColorFader.FadeColor.R);
                     }
 				}
 

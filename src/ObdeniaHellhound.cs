@@ -85,23 +85,23 @@ public class ObdeniaHellhound: ObdeniaMonsterRootBase
 		_StateMachine.SetGlobalState(new HellhoundGlobalState(this));
 
 		HellhoundIdleState idleState = new HellhoundIdleState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorIdle, idleState);
+		_StateMachine.AddState(Constants.ObjectState.ActorIdle, idleState);
 
 		HellhoundPatrolState patrolState = new HellhoundPatrolState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorPatrol, patrolState);
+		_StateMachine.AddState(Constants.ObjectState.ActorPatrol, patrolState);
 
 		// 공격 준비 상태
 		HellhoundPrepareCombatState combatState = new HellhoundPrepareCombatState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorPrepareCombat, combatState);
+		_StateMachine.AddState(Constants.ObjectState.ActorPrepareCombat, combatState);
 
 		// 위치로 이동 상태
 		HellhoundMoveToPositionState move2PosState = new HellhoundMoveToPositionState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorMoveToPosition, move2PosState);
+		_StateMachine.AddState(Constants.ObjectState.ActorMoveToPosition, move2PosState);
 		
 		if(true == IsVaildSkillCode(_ObjectCode, "monster_skill1_code"))
 		{
 			HellhoundSkillActionState state = new HellhoundSkillActionState(this);
-			_StateMachine.AddState((int)Constants.ObjectState.ActorSkillAction, state);
+			_StateMachine.AddState(Constants.ObjectState.ActorSkillAction, state);
 			
 			// The buff list is read from the same table entry as the skill code, cast to int.
 			state.SetActionValue(GetSkillInfo("monster_skill1_code"), GameUtil.GetBuffs((int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_ObjectCode, "monster_skill1_code"), this, null));
@@ -110,75 +110,75 @@ public class ObdeniaHellhound: ObdeniaMonsterRootBase
 		if(true == IsVaildSkillCode(_ObjectCode, "monster_skill2_code"))
 		{
 			HellhoundSkillAction2State state = new HellhoundSkillAction2State(this);
-			_StateMachine.AddState((int)Constants.ObjectState.ActorSkillAction2, state);
+			_StateMachine.AddState(Constants.ObjectState.ActorSkillAction2, state);
 			state.SetActionValue(GetSkillInfo("monster_skill2_code"), GameUtil.GetBuffs((int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_ObjectCode, "monster_skill2_code"), this, null));
 		} 
 		
 		if(true == IsVaildSkillCode(_ObjectCode, "monster_skill3_code"))
 		{
 			HellhoundSkillAction3State state = new HellhoundSkillAction3State(this);
-			_StateMachine.AddState((int)Constants.ObjectState.ActorSkillAction3, state);
+			_StateMachine.AddState(Constants.ObjectState.ActorSkillAction3, state);
 			state.SetActionValue(GetSkillInfo("monster_skill3_code"), GameUtil.GetBuffs((int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_ObjectCode, "monster_skill3_code"), this, null));
 		}
 
 		// 공격 딜레이 상태
 		HellhoundAttackDelayState delayState = new HellhoundAttackDelayState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorAttackDelay, delayState);
+		_StateMachine.AddState(Constants.ObjectState.ActorAttackDelay, delayState);
 
 		// 피격 상태
 		HellhoundDamagedState damagedState = new HellhoundDamagedState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorDamaged, damagedState);
+		_StateMachine.AddState(Constants.ObjectState.ActorDamaged, damagedState);
 
 		// 넉백 상태
 		HellhoundKnockBackState knockbackState = new HellhoundKnockBackState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorKnockBack, knockbackState);
+		_StateMachine.AddState(Constants.ObjectState.ActorKnockBack, knockbackState);
 
 		// 스턴 상태
 		HellhoundStunState stunState = new HellhoundStunState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorStun, stunState);
+		_StateMachine.AddState(Constants.ObjectState.ActorStun, stunState);
 
 		// 제자리 복귀 상태
 		HellhoundReturnToSpawnPosState returnState = new HellhoundReturnToSpawnPosState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorReturnPosition, returnState);
+		_StateMachine.AddState(Constants.ObjectState.ActorReturnPosition, returnState);
 
 		// 사망 상태
 		HellhoundDieState dieState = new HellhoundDieState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorDie, dieState);
+		_StateMachine.AddState(Constants.ObjectState.ActorDie, dieState);
 
 		// 다음 행동 생각 상태
 		HellhoundNextActionThinkState nextActionThinkState = new HellhoundNextActionThinkState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorNextActionThink, nextActionThinkState);
+		_StateMachine.AddState(Constants.ObjectState.ActorNextActionThink, nextActionThinkState);
 
 		// 자기장에 잡혔을 때 상태
 		MonsterMagnetState magnetState = new MonsterMagnetState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorMagnet, magnetState);
+		_StateMachine.AddState(Constants.ObjectState.ActorMagnet, magnetState);
 
 		MonsterStoneState stoneState = new MonsterStoneState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorStone, stoneState);
+		_StateMachine.AddState(Constants.ObjectState.ActorStone, stoneState);
 
 		MonsterFrozenState frozenState = new MonsterFrozenState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorFrozen, frozenState);
+		_StateMachine.AddState(Constants.ObjectState.ActorFrozen, frozenState);
 
 		MonsterFearState fearState = new MonsterFearState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorFear, fearState);
+		_StateMachine.AddState(Constants.ObjectState.ActorFear, fearState);
 
 		MonsterSleepState sleepState = new MonsterSleepState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorSleep, sleepState);
+		_StateMachine.AddState(Constants.ObjectState.ActorSleep, sleepState);
 
 		// 몬스터의 추격 상태
 		ObdeniaHellhoundChaseState chaseState = new ObdeniaHellhoundChaseState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorChase, chaseState);
+		_StateMachine.AddState(Constants.ObjectState.ActorChase, chaseState);
 
 		// 우회 추격 상태 [AI 보강]
 		MonsterDetourChaseState detourChaseState = new MonsterDetourChaseState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorDetourChase, detourChaseState);
+		_StateMachine.AddState(Constants.ObjectState.ActorDetourChase, detourChaseState);
 
 		ObdeniaMonsterReadyOrderState readyOrderState = new ObdeniaMonsterReadyOrderState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorReadyOrder, readyOrderState);
+		_StateMachine.AddState(Constants.ObjectState.ActorReadyOrder, readyOrderState);
 
 		// 방어구 파괴 상태 [몬스터 방어구]
 		MonsterArmorBreaked armorBreakedState = new MonsterArmorBreaked(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorArmorBreak, armorBreakedState);
+		_StateMachine.AddState(Constants.ObjectState.ActorArmorBreak, armorBreakedState);
 
 		// Starts in ReadyOrder rather than Idle, so the actor waits for an order before acting.
 		ChangeState((int)Constants.ObjectState.ActorReadyOrder, true);

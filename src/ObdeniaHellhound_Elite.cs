@@ -24,12 +24,12 @@ public class ObdeniaHellhound_Elite: ObdeniaHellhound
 		if(true == IsVaildSkillCode(_ObjectCode, "monster_skill0_code"))
 		{
 			ObdeniaHellhoundSkillAction0State state = new ObdeniaHellhoundSkillAction0State(this);
-			_StateMachine.AddState((int)Constants.ObjectState.ActorSkillAction0, state);
+			_StateMachine.AddState(Constants.ObjectState.ActorSkillAction0, state);
 			state.SetActionValue(GetSkillInfo("monster_skill0_code"));
 		}
 
 		// Boss 연출 상태
 		ObdeniaMonsterBossDirectionState bossDirectionState = new ObdeniaMonsterBossDirectionState(this);
-		_StateMachine.AddState((int)Constants.ObjectState.ActorBossDirection, bossDirectionState);
+		_StateMachine.AddState(Constants.ObjectState.ActorBossDirection, bossDirectionState);
 	}
 } 

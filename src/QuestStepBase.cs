@@ -18,7 +18,7 @@ public class QuestStepBase : MonoBehaviour
     /// </summary>
     public void StartStep()
     {
-        if ( _StepState != QuestStepState.Ready )
+        if ( _StepState != QuestStepState.None )
         {
             return;
         }

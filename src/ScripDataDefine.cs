@@ -28,6 +28,25 @@ public class ScriptData
     public string data;
     public int fieldFileId;
 
+    /// <summary>
+    /// The type tag written after each value ("name:value:tag"); the tags are the ESerializeType
+    /// flags, so the masks below pick the kinds each loading pass restores. Null (0) is never restored.
+    /// </summary>
+    public enum DataType
+    {
+        Null = ESerializeType.None,
+        Other = ESerializeType.Normal,
+        MonoBehaviour = ESerializeType.Mono,
+        MonoBehaviourArray = ESerializeType.MonoArray,
+        Vector3 = ESerializeType.Vec3,
+        Vector2 = ESerializeType.Vec2,
+        Vector3Arr = ESerializeType.Vec3Arr,
+    }
+
+    public const int BASE_VALUE = ESerializeType.Normal | ESerializeType.Vec3 | ESerializeType.Vec2 | ESerializeType.Vec3Arr;
+    public const int MONO_VALUE = ESerializeType.Mono;
+    public const int MONOARR_VALUE = ESerializeType.MonoArray;
+
 
     public override string ToString()
     {

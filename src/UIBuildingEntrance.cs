@@ -10,6 +10,16 @@ using OBTARIX;
 public class UIBuildingEntrance : UIContainerBase
 {
 	private const int maxActionCount = 4;
+
+	/// <summary>
+	/// Indexes of the created action buttons for SetButtonControllEnable: the first action (normal
+	/// mode) and the second (the ranked mode beside it).
+	/// </summary>
+	public static class BtnName
+	{
+		public const int Nomal = 0;
+		public const int Top = 1;
+	}
 	private Transform _upperLeftContainer;
 	private Transform _lowerRightContainer;
 	private Transform _middleCenterContainer;

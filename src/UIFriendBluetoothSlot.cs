@@ -186,7 +186,7 @@ public class UIFriendBluetoothSlot : UILItemChildContainerBaseEx
 			_imgAlready.gameObject.SetActive (true);
 			break;
 		// Any state not listed falls back to offering the add button.
-		case FriendshipState.Unkown:
+		case FriendshipState.None:
 		default:
 			_btnAdd.gameObject.SetActive (true);
 			break;

@@ -1205,7 +1205,7 @@ public class UIItemTooltipRenewal : UIContainerBase
                         {
                             Constants.ConsumableType consumableType = _item._ItemTableInfo.UseType;
 
-                            if (consumableType == Constants.ConsumableType.None) //아무것도모르는탬이면할필요없지않을까
+                            if (consumableType == Constants.ConsumableType.NotUsed) //아무것도모르는탬이면할필요없지않을까
                                 return;
 
                             // Only consumable types up to CostumePack get a Use button.

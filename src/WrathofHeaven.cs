@@ -104,7 +104,7 @@ public class WrathofHeaven : HammerlinSkillBase
 			AnimationEvent ani_evt = evt as AnimationEvent;
 			switch(ani_evt._AniEventType)
 			{
-			case AnimationEventType.AttackEvent:
+			case AnimationEventType.Attack:
 			{
 				// 데미지 이벤트를 감지했을 때만 데미지 전송.
 				if(ani_evt._KeyIndex == 100)
@@ -424,7 +424,7 @@ public class WrathofHeaven : HammerlinSkillBase
 				AnimationEvent ani_evt = evt as AnimationEvent;
 				switch(ani_evt._AniEventType)
 				{
-				case AnimationEventType.AttackEvent:
+				case AnimationEventType.Attack:
 				{
 					if(_target != null && !_target._IsDie)
 					{
