@@ -71,7 +71,7 @@ public class AutomaticMovingManager : SingletonBase<AutomaticMovingManager>
     {
         // Registers execute as the arrival command on the scene's path list. If the scene has no
         // path list, no callback is set.
-        _automaticMovePathList = FindObjectOfType(typeof(AutomaticMovingPathList)) as AutomaticMovingPathList;
+        _automaticMovePathList = UnityEngine.Object.FindObjectOfType(typeof(AutomaticMovingPathList)) as AutomaticMovingPathList;
         if (null != _automaticMovePathList)
         {
             _automaticMovePathList.CmdMoveCompete(execute);

@@ -89,7 +89,7 @@ public class EventManager : SingletonGameObjectBase<EventManager>
 
         StageEvent sEvent = SingletonGameObjectBase<StageManager>.Instance.GetStageEventInfo(stageCode);
 
-        if (sEvent != null && sEvent.EventType == (int)StageManager.EVENT_TYPE.SPECIAL_DUNGEON)
+        if (sEvent != null && sEvent.EventType == (int)StageEvent.StageEventType.StaminaDecrease)
         {
             needStamina = Mathf.FloorToInt(needStamina * sEvent.EventValue);
         }
@@ -106,7 +106,7 @@ public class EventManager : SingletonGameObjectBase<EventManager>
 
         StageEvent sEvent = SingletonGameObjectBase<StageManager>.Instance.GetStageEventInfo(stageCode);
 
-        if (sEvent != null && sEvent.EventType == (int)StageManager.EVENT_TYPE.SPECIAL_DUNGEON)
+        if (sEvent != null && sEvent.EventType == (int)StageEvent.StageEventType.StaminaDecrease)
         {
             needStamina = Mathf.FloorToInt(needStamina * sEvent.EventValue);
         }

@@ -80,11 +80,11 @@ public class GoblinWizardSkillAction3State : MonsterSkillStateBase
                             {
                                 // These three short-lived effects delete themselves, so Leave does
                                 // not need to track them.
-                                string magicCirclePathKey = _owner.GetEffectPathKey( "ef_magic-circle" ) ;
+                                int magicCirclePathKey = _owner.GetEffectPathKey( "ef_magic-circle" ) ;
                                 var simpleEffect1 = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect( magicCirclePathKey , "AssetBundleCacheAutoDelete" , _owner.transform ) ;
                                 simpleEffect1.SelfDestroy( 0.5f ) ;
 
-                                string magicCircleTargetPathKey = _owner.GetEffectPathKey( "ef_magic-circle_target" ) ;
+                                int magicCircleTargetPathKey = _owner.GetEffectPathKey( "ef_magic-circle_target" ) ;
                                 var simpleEffect2 = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect( magicCircleTargetPathKey , "AssetBundleCacheAutoDelete" , _owner.transform ) ;
                                 simpleEffect2.transform.parent = SingletonGameObjectBase<EffectManager>.Instance.gameObject.transform ;
                                 // This reads the target directly, so it requires _TargetObject to

@@ -280,7 +280,7 @@ public class HobGoblinMinion : MonsterRootBase
 		MonsterArmorBreaked armorBreakedState = new MonsterArmorBreaked(this);
 		_StateMachine.AddState(Constants.ObjectState.ActorArmorBreak, armorBreakedState);
 
-		ChangeState((int)Constants.ObjectState.ActorIdle, true);
+		ChangeState(Constants.ObjectState.ActorIdle, true);
 	}
 
 	protected override float GetHpbarRatio()

@@ -491,7 +491,7 @@ public class MapControllerBase : MonoBehaviour, IStageCommander
 		{
 			_MapObjectControllerList[ i ].Init( this );
 
-			if ( _MapObjectControllerList[ i ]._LoadingTimeType == MapObjectController.LoadingType.PreLoad )
+			if ( _MapObjectControllerList[ i ]._LoadingTimeType == MapObject.LoadingTimeType.Already )
 				_MapObjectControllerList[ i ].WakeUp();
 		}
 	}

@@ -632,7 +632,7 @@ public class MapObjectController : MonoBehaviour {
         // sets it.
         if (_isLoadComplete == false)
         {
-            if (_LoadingTimeType == MapObject.LoadingTimeType.Immediate)
+            if (_LoadingTimeType == MapObject.LoadingTimeType.Already)
             {
                 _StageController._IsLoadingCompleteFistMapObject = true;
             }

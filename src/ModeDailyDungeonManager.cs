@@ -634,7 +634,7 @@ public class ModeDailyDungeonManager : SingletonGameObjectBase<ModeDailyDungeonM
 		CameraManager.Instance.Initialize();
 		CameraManager.Instance._mainCamera.camera.fieldOfView = 25.3f;
 
-		if (GameInfo.Instance._GamePlayType == GameInfo.GamePlayType.InGame)
+		if (GameInfo.Instance._GamePlayType == GamePlayType.Service)
 		{
 			int modePrefabKey = (int)DataTable.Instance.GetData(_currentDungeonCode, "prefab_key");
 			GameObject modeController = ResourceManager.Instance.LoadResource(modePrefabKey) as GameObject;

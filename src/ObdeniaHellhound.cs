@@ -181,7 +181,7 @@ public class ObdeniaHellhound: ObdeniaMonsterRootBase
 		_StateMachine.AddState(Constants.ObjectState.ActorArmorBreak, armorBreakedState);
 
 		// Starts in ReadyOrder rather than Idle, so the actor waits for an order before acting.
-		ChangeState((int)Constants.ObjectState.ActorReadyOrder, true);
+		ChangeState(Constants.ObjectState.ActorReadyOrder, true);
 	}
 
 	/**

@@ -96,7 +96,7 @@ public class QuestTriggerAction_DirectionCamera : QuestTriggerActionBase
 
         switch (directionInfo._TargetInfo._TargetType)
         {
-            case CameraDirectionEvent.TargetType.Object:
+            case CameraDirectionEvent.TargetType.TargetObject:
                 {
                     MonoBehaviour createTarget = directionInfo._TargetInfo._questTriggerPrameters.GetFirstParameter() as MonoBehaviour;
                     if (createTarget != null)

@@ -48,7 +48,7 @@ public class SystemPopupInfo : GamePopupInfoBase
         Init(mentCode, okEvent, cancelEvent, okTextCode, cancelTextCode, titleTextReplace, mentTextReplace);
     }
 
-    public SystemPopupInfo(string title, string ment, Action okEvent, Action cancelEvent,
+    public SystemPopupInfo(string title, string ment, Action okEvent, Action cancelEvent = null,
                            UISystemPopUp.ButtonTextCode okTextCode = UISystemPopUp.ButtonTextCode.OK, UISystemPopUp.ButtonTextCode cancelTextCode = UISystemPopUp.ButtonTextCode.None,
                            string[] titleTextReplace = null, string[] mentTextReplace = null, 
                            int pictureSequence = -1, int timedout = 0, Action timedoutEvent = null)

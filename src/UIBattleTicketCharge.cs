@@ -91,7 +91,7 @@ public class UIBattleTicketCharge : UIContainerRoot
         transform.localPosition = new Vector3(0, 0, 0);
         transform.localScale = new Vector3(1, 1, 1);
 
-        SetAnchorPosition(_middleRightContainer, UIConstants.Anchor.Middle_Right);
+        UIContainerBase.SetAnchorPosition(_middleRightContainer, UIConstants.Anchor.Middle_Right);
 
         _txtCharge.Text = LocalizationUtil.GetMent(920233003);
         _txtBattleCoin.Text = LocalizationUtil.GetMent(920233002);

@@ -225,7 +225,7 @@ public class UIPremiumShop : UIContainerBase
                         {
                             // A store failure is passed through without a message; only success
                             // and consume failure are handled.
-                            PurchaseCompletedCallback(isSuccess ? PurchaseManager.RESULT.SUCCESS : PurchaseManager.RESULT.STORE_FAILED);
+                            PurchaseCompletedCallback(isSuccess ? PurchaseManager.RESULT.SUCCESS : PurchaseManager.RESULT.LAUNCH_FAILED);
                         }
                 );
             }
