@@ -183,7 +183,7 @@ public class AIKnightAttackState : AIPlayerStateBase
 
                 switch (animationEvent._AniEventType)
                 {
-                    case AnimationEventType.AttackReady:
+                    case AnimationEventType.Attack:
                     {
                         // A swing can raise several AttackReady events, but the attack count rises
                         // only once per Enter.

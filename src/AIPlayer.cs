@@ -716,7 +716,7 @@ public class AIPlayerAbnormalState : AIPlayerStateBase
 
             // The fade holds for the effect time minus the fade-in, never less than zero: 5 s with
             // 0.3 s fade-in holds 4.7 s.
-            _owner._ColorFader.Fade(_fadeInTime, Mathf.Max(_abnormalTime - _fadeInTime, 0f), 0f, GetFadeColor(), 0, ColorFader.FadeColor.Normal_Origin_Origin, true);
+            _owner._ColorFader.Fade(_fadeInTime, Mathf.Max(_abnormalTime - _fadeInTime, 0f), 0f, GetFadeColor(), 0, ColorFader.FadeColor.R | ColorFader.FadeColor.G | ColorFader.FadeColor.B, true);
         }
 
         if (_IsAnimationStop)

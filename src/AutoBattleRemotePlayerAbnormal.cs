@@ -72,7 +72,7 @@ public class AutoBattlePlayerAbnormalState : AutoBattlePlayerStateBase
 			_owner._ColorFader.Stop();
 			// The fade holds for the duration minus the fade-in, never below zero; for example 5 s
 			// minus 0.3 s gives 4.7 s.
-			_owner._ColorFader.Fade(_fadeInTime, Mathf.Max(_abnormalTime - _fadeInTime, 0f), 0, GetFadeColor(), 0, ColorFader.FadeColor.Current);
+			_owner._ColorFader.Fade(_fadeInTime, Mathf.Max(_abnormalTime - _fadeInTime, 0f), 0, GetFadeColor(), 0, ColorFader.FadeColor.R | ColorFader.FadeColor.G | ColorFader.FadeColor.B);
 		}
 
 		if (_IsAnimationStop)

@@ -58,7 +58,7 @@ public class DragonuteWizardSkillAction3State : MonsterSkillStateBase
 			
 			switch (event3._AniEventType)
 			{
-			case AnimationEventType.Epicenter:
+			case AnimationEventType.Attack:
 			{
 				// Projectile
 				EffectProjectileInfo info = GameUtil.GetDefaultEffectProjectileInfo (_owner, _BuffEvents);

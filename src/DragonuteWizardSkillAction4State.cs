@@ -52,7 +52,7 @@ public class DragonuteWizardSkillAction4State : MonsterSkillStateBase
 			
 			switch (event3._AniEventType)
 			{
-			case AnimationEventType.Epicenter:				
+			case AnimationEventType.Attack:				
 				// Moved under the effect manager so the muzzle effect does not follow the owner
 				// after firing.
 				SimpleEffect effect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect (_owner.GetEffectPathKey ("1"), "AssetBundleCacheAutoDelete", _owner.transform);

@@ -61,7 +61,7 @@ public class ElementalSkill1State : ElementalBaseSkillState
 			{
 				switch (animationEvent._AniEventType)
 				{
-				case AnimationEventType.SpawnProjectile :
+				case AnimationEventType.Attack :
 				{
 					List<ObjectBase> allHitObjectList						= new List<ObjectBase>();
 					// The buff list is cloned so that target search and distribution never change

@@ -132,7 +132,7 @@ public class FallingLightning : HammerlinSkillBase
 
 					switch(animEvent._AniEventType)
 					{
-						case AnimationEventType.CastingComplate:
+						case AnimationEventType.Attack:
 						{
 							_isAttack = true;
 							handled = true;
@@ -210,7 +210,7 @@ public class FallingLightning : HammerlinSkillBase
 
 					switch(animEvent._AniEventType)
 					{
-						case AnimationEventType.CastingComplate:
+						case AnimationEventType.Attack:
 						{
 							switch(animEvent._KeyIndex)
 							{

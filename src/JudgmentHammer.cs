@@ -126,7 +126,7 @@ public class JudgmentHammer : HammerlinSkillBase
 
 					switch(animEvent._AniEventType)
 					{
-						case AnimationEventType.CastingComplate:
+						case AnimationEventType.Attack:
 						{
 							Proj.ProjectileInfo projinfo = GameUtil.GetDefaultProjectileInfo(_ownerRoot, _BuffEvents);
 							SetDamageValue(projinfo._Buffs, 1.0f);
@@ -232,7 +232,7 @@ public class JudgmentHammer : HammerlinSkillBase
 
 					switch(animEvent._AniEventType)
 					{
-						case AnimationEventType.CastingComplate:
+						case AnimationEventType.Attack:
 						{
 							List<BuffEvent> buffs = GameUtil.CloneBuffList(_owner._Buffs);
 							// Buffs are sent with no position or direction given, so the area

@@ -80,7 +80,7 @@ public class MagmaJellySkillAction3State : MonsterSkillStateBase
 
                     switch (aniEvt._AniEventType)
                     {
-                        case AnimationEventType.Skill:
+                        case AnimationEventType.Attack:
                             {
 								// Stops facing the target once the throw is released.
 								_lookTarget = false;
@@ -342,7 +342,7 @@ public class MagmaJellySkillAction3State : MonsterSkillStateBase
 						var aniEvt = evt as AnimationEvent;
 						switch (aniEvt._AniEventType)
 						{
-							case AnimationEventType.Skill:
+							case AnimationEventType.Attack:
 								{
                                     List<BuffEvent> copyBuffs = GameUtil.CloneBuffList(_owner._Buffs);
 

@@ -64,7 +64,7 @@ public class GagoyleSkillActionState : MonsterSkillStateBase
             AnimationEvent e = evt as AnimationEvent;
             switch (e._AniEventType)
             {
-                case AnimationEventType.CreateNextProjectileObject:
+                case AnimationEventType.Attack:
                 {
                     Proj.ProjectileInfo info = GameUtil.GetDefaultProjectileInfo(_owner, this._BuffEvents);
 					Vector3[] path = new Vector3[2];
@@ -366,7 +366,7 @@ public class GagoyleSkillAction4State : MonsterSkillStateBase
             AnimationEvent e = evt as AnimationEvent;
             switch (e._AniEventType)
             {
-                case AnimationEventType.CreateNextProjectileObject:
+                case AnimationEventType.Attack:
 				{
 					// Tornado 0 goes straight; 1 and 2 start 0.01 to the left or right and drift
 					// 0.1 further sideways over the 0.11 forward run.

@@ -60,7 +60,7 @@ public class MoonDrakeSkillAction4State : MonsterSkillStateBase
                 AnimationEvent aniEvent = evt as AnimationEvent;
                 switch (aniEvent._AniEventType)
                 {
-                    case AnimationEventType.CreateProjectile:
+                    case AnimationEventType.Attack:
                         {
                             // With no target the event is still consumed, so no projectile fires
                             // and the base handler never sees it.

@@ -123,7 +123,7 @@ public class ObdeniaMonsterSkillAction5Base : ObdeniaMonsterSkillStateBase
 
                     switch (aniEvent._AniEventType)
                     {
-                        case AnimationEventType.SpawnMinion:
+                        case AnimationEventType.Attack:
                             if (!_owner.IsPlayingByOrder())
                             {
                                 SpawnMinion();

@@ -114,7 +114,7 @@ public class ObdeniaMonsterSkillStateBase : ObdeniaBaseMonsterState
 		case CommonEventType.AnimationEvent:
 		{
 			AnimationEvent animationEvent = evt as AnimationEvent;
-			if (animationEvent._AniEventType == AnimationEventType.ActionPoint)
+			if (animationEvent._AniEventType == AnimationEventType.Attack)
 			{
 				// Delay is set only at the first action point of a use; reset in Leave.
 				SetDelayTime();

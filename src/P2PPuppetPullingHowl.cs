@@ -21,7 +21,7 @@ public class P2PPuppetPullingHowl : PullingHowl
 
                     switch (animationEvent._AniEventType)
                     {
-                        case AnimationEventType.AttackReady:
+                        case AnimationEventType.Attack:
                             return true;
                     }
                 }

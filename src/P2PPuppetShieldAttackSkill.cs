@@ -22,7 +22,7 @@ public class P2PPuppetShieldAttackSkill : ShieldAttackSkill
 
                         switch (animationEvent._AniEventType)
                         {
-                            case AnimationEventType.AttackReady:
+                            case AnimationEventType.Attack:
                                 return true;
                         }
                     }

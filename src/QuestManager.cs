@@ -602,7 +602,7 @@ public class QuestManager : SingletonGameObjectBase<QuestManager>
 		return completeRewardData;
 	}
 
-	public void RequestQuestList(bool isTutorial, Action<bool> afterEvent = null)
+	public void RequestQuestList(bool isTutorial = false, Action<bool> afterEvent = null)
 	{
 		if (isTutorial)
 		{

@@ -110,7 +110,7 @@ public class ThunderStrike : HammerlinSkillBase
 
 					switch(animEvent._AniEventType)
 					{
-						case AnimationEventType.CastingComplate:
+						case AnimationEventType.Attack:
 						{
 							List<BuffEvent> buffs = GameUtil.CloneBuffList(_BuffEvents);
 							SetDamageValue(buffs, 1.0f);

@@ -396,7 +396,7 @@ public class WebCommunicator
 					if (SceneManager.Instance._CurrentSceneType == SceneType.ModeInfinity ||
 					    ((SceneManager.Instance._CurrentSceneType == SceneType.Field || 
 					  	SceneManager.Instance._CurrentSceneType == SceneType.TutorialField) && 
-					 	GameInfo.Instance._FieldPlayType == FieldPlayType.Reward))
+					 	GameInfo.Instance._FieldPlayType == FieldPlayType.Local))
 					{
 						// 출력후 게임을 멈춘다. 멈춘 상태로 있는다.
 						prevTimeSacle = Time.timeScale;
