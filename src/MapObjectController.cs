@@ -628,7 +628,7 @@ public class MapObjectController : MonoBehaviour {
 
         ChangeState(_NextStateKey);
 
-        // The first-object flag is only set here for Immediate loading, whereas LoadProcess always
+        // The first-object flag is only set here for Already (preloaded) objects, whereas LoadProcess always
         // sets it.
         if (_isLoadComplete == false)
         {

@@ -323,10 +323,10 @@ public class PostProtocol : ProtocolBase
             var Rune = RuneManager.Instance.GetParseData(runeData);
 
             RuneManager.Instance._RuneInventory.Add(RuneConstant.RuneInventoryType.Inventory, Rune);
-            // Only runes at Superior rank or higher advance the rune acquisition achievement, by 1
+            // Only runes at S rank or higher advance the rune acquisition achievement, by 1
             // each.
             var rank = Rune.GetTableInfo().GetRankType();
-            if (rank >= RuneConstant.RuneRank.Superior)
+            if (rank >= RuneConstant.RuneRank.S)
             {
                 AchievementManager.Instance.UpdateAchieveInfo(AchieveCheckType.Achieve_Acquirement_Rune, 1);
             }

@@ -562,10 +562,10 @@ public class RuneProtocol : ProtocolBase
                             {
                                 SingletonBase<RuneManager>.Instance._RuneInventory.Add(RuneConstant.RuneInventoryType.Inventory, rune);
                                 RuneConstant.RuneRank newRank = rune.GetTableInfo().GetRankType();
-                                // Relies on RuneRank being ordered by rarity: RARE and every
+                                // Relies on RuneRank being ordered by rarity: S and every
                                 // higher rank count toward the acquisition achievement, one step
                                 // per rune.
-                                if (newRank >= RuneConstant.RuneRank.RARE)
+                                if (newRank >= RuneConstant.RuneRank.S)
                                 {
                                     SingletonGameObjectBase<AchievementManager>.Instance.UpdateAchieveInfo(AchieveCheckType.Achieve_Acquirement_Rune, 1);
                                 }
@@ -582,7 +582,7 @@ public class RuneProtocol : ProtocolBase
                 {
                     SingletonBase<RuneManager>.Instance._RuneInventory.Add(RuneConstant.RuneInventoryType.Inventory, rune);
                     RuneConstant.RuneRank newRank = rune.GetTableInfo().GetRankType();
-                    if (newRank >= RuneConstant.RuneRank.RARE)
+                    if (newRank >= RuneConstant.RuneRank.S)
                     {
                         SingletonGameObjectBase<AchievementManager>.Instance.UpdateAchieveInfo(AchieveCheckType.Achieve_Acquirement_Rune, 1);
                     }
@@ -666,7 +666,7 @@ public class RuneProtocol : ProtocolBase
             // acquisition.
             SingletonGameObjectBase<AchievementManager>.Instance.UpdateAchieveInfo(AchieveCheckType.Achieve_ComposeRune, 1);
             RuneConstant.RuneRank newRank = rune.GetTableInfo().GetRankType();
-            if(newRank >= RuneConstant.RuneRank.RARE)
+            if(newRank >= RuneConstant.RuneRank.S)
             {
                 SingletonGameObjectBase<AchievementManager>.Instance.UpdateAchieveInfo(AchieveCheckType.Achieve_Acquirement_Rune, 1);
             }
@@ -707,7 +707,7 @@ public class RuneProtocol : ProtocolBase
             SingletonBase<RuneManager>.Instance._RuneInventory.Add(RuneConstant.RuneInventoryType.Inventory, rune);
             SingletonGameObjectBase<AchievementManager>.Instance.UpdateAchieveInfo(AchieveCheckType.Achieve_ComposeRune, 1);
             RuneConstant.RuneRank newRank = rune.GetTableInfo().GetRankType();
-            if(newRank >= RuneConstant.RuneRank.RARE)
+            if(newRank >= RuneConstant.RuneRank.S)
             {
                 SingletonGameObjectBase<AchievementManager>.Instance.UpdateAchieveInfo(AchieveCheckType.Achieve_Acquirement_Rune, 1);
             }

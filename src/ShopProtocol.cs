@@ -200,7 +200,7 @@ public class ShopProtocol : ProtocolBase
                     {
                         SingletonBase<RuneManager>.Instance._RuneInventory.Add(RuneConstant.RuneInventoryType.Inventory, newRune);
                         RuneConstant.RuneRank rank = newRune.GetTableInfo().GetRankType();
-                        if (rank >= RuneConstant.RuneRank.A_plus)
+                        if (rank >= RuneConstant.RuneRank.S)
                         {
                             SingletonGameObjectBase<AchievementManager>.Instance.UpdateAchieveInfo(AchieveCheckType.Achieve_Acquirement_Rune, 1);
                         }
@@ -229,7 +229,7 @@ public class ShopProtocol : ProtocolBase
                         {
                             SingletonBase<RuneManager>.Instance._RuneInventory.Add(RuneConstant.RuneInventoryType.Inventory, newRune);
                             RuneConstant.RuneRank rank = newRune.GetTableInfo().GetRankType();
-                            if (rank >= RuneConstant.RuneRank.A_plus)
+                            if (rank >= RuneConstant.RuneRank.S)
                             {
                                 SingletonGameObjectBase<AchievementManager>.Instance.UpdateAchieveInfo(AchieveCheckType.Achieve_Acquirement_Rune, 1);
                             }

@@ -97,7 +97,7 @@ public class StageProtocol : ProtocolBase
             SingletonBase<RuneManager>.Instance._RuneInventory.Add(RuneConstant.RuneInventoryType.Inventory, rune);
 
             RuneConstant.RuneRank rank = rune.GetTableInfo().GetRankType();
-            if (rank >= RuneConstant.RuneRank.Legendary)
+            if (rank >= RuneConstant.RuneRank.S)
             {
                 SingletonGameObjectBase<AchievementManager>.Instance.UpdateAchieveInfo(AchieveCheckType.Achieve_Acquirement_Rune, 1, false);
             }

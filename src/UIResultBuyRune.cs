@@ -348,9 +348,9 @@ public class UIResultBuyRune : UIContainerBase
     private void PlayRuneSound(Rune rune, bool isPlayNormalSound)
     {
         RuneConstant.RuneRank rank = rune.GetTableInfo().GetRankType();
-        // Legend and higher always play the legend sound. Lower ranks play the normal sound only
+        // S and higher always play the legend sound. Lower ranks play the normal sound only
         // when flagged, which keeps a long reveal quieter.
-        if ((int)rank >= (int)RuneConstant.RuneRank.Legend)
+        if ((int)rank >= (int)RuneConstant.RuneRank.S)
         {
             if (_legendAudio != null) SingletonGameObjectBase<OBTARIX.SoundManager>.Instance.Stop(_legendAudio);
             UIContainerRoot.PlayUISound(UIConstants.UISound.effect_legend, 1f, false);

@@ -395,9 +395,9 @@ public class UIRuneComposeResult : UIContainerBase
 		case RuneConstant.RuneOpenUIType.Compose:
 		{
 			RuneConstant.RuneRank runeRank = _rune.GetTableInfo().GetRankType();
-			// Ranks below Hero play the normal sound, Hero and above the legend sound; crafted
+			// Ranks below S play the normal sound, S and above the legend sound; crafted
 			// scrolls always use the legend sound.
-			if(runeRank < RuneConstant.RuneRank.Hero)
+			if(runeRank < RuneConstant.RuneRank.S)
 			{
 				PlayUISound(UIConstants.UISound.effect_normal);
 			}
