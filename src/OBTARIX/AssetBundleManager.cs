@@ -33,23 +33,6 @@ namespace OBTARIX
     /// </summary>
     public class AssetBundleManager : SingletonGameObjectBase<AssetBundleManager>
     {
-        /// <summary>
-        /// Path keys of the bundles that scenes load by name (the village's FB bundle, the in-game
-        /// bundles of async PvP and the boss raid). The tree holds no entry for them, so the keys
-        /// are chosen here once, beside the tutorial scene's 929000; a key that is not a bundle
-        /// in ResourcePathManager completes its load at once.
-        /// </summary>
-        public static class eBUNDLE_CODE
-        {
-            public const int FB = 929100;
-        }
-
-        public enum LobbyAssetBundle
-        {
-            IngameAssetBundle = 929101,
-            BossIngameAssetBundle = 929102,
-        }
-
         //-----------------------------------------------------------
         #region SingletonGameObject
         private AssetBundleManager()
