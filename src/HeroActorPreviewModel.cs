@@ -95,9 +95,9 @@ public class HeroActorPreviewModel : ObjectBase
         {
             // idle_002 is used while the character-state UI is open, idle_001 otherwise.
             if(SingletonGameObjectBase<UIControlManager>.Instance.IsExistUIContainer(UICharacterState.GetDefaultName()))
-                _AnimationController.Play(Constants.HeroStateCommonAniName.idle_002.ToString(), WrapMode.Loop, blend: true);
+                _AnimationController.Play(Constants.HeroStateCommonAniName.idle_002.ToString(), WrapMode.Loop);
             else
-                _AnimationController.Play(Constants.HeroStateCommonAniName.idle_001.ToString(), WrapMode.Loop, blend: true);
+                _AnimationController.Play(Constants.HeroStateCommonAniName.idle_001.ToString(), WrapMode.Loop);
 
             // Setting this stops Update from calling Idle again every frame.
             _isSelectComplete = true;
@@ -157,7 +157,7 @@ public class HeroActorPreviewModel : ObjectBase
                 _selectEffect.SelfHide(time);
             }
 
-            _AnimationController.Play(Constants.HeroStateCommonAniName.start_001.ToString(), WrapMode.Once, blend: true);
+            _AnimationController.Play(Constants.HeroStateCommonAniName.start_001.ToString(), WrapMode.Once);
         }
 
     }

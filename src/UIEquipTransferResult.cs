@@ -283,14 +283,14 @@ public class UIEquipTransferResult : UIContainerBase
                     continue;
                 EquipItemOption option = new EquipItemOption(optionCode);
 
-                Color color;
+                string color;
                 // Slots below the item's current option count use their grade colour; slots below
                 // the table maximum get black; slots past it add an empty string to keep the slot
                 // in the list.
                 if (i < optionCount)
                     color = GameUtil.OptionGradeColor(option.Grade, true);
                 else if (i < maxOptionCount)
-                    color = new Color(0, 0, 0);
+                    color = "[#000000]";
                 else
                 {
                     list.Add(string.Empty);

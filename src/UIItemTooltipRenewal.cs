@@ -1208,8 +1208,8 @@ public class UIItemTooltipRenewal : UIContainerBase
                             if (consumableType == Constants.ConsumableType.NotUsed) //아무것도모르는탬이면할필요없지않을까
                                 return;
 
-                            // Only consumable types up to CostumePack get a Use button.
-                            if (consumableType > Constants.ConsumableType.CostumePack) //코스튬 팩 => 무조건 Constants.ConsumableType.CostumePack
+                            // Only consumable types up to OpenBox (the last usable one) get a Use button.
+                            if (consumableType > Constants.ConsumableType.OpenBox) //코스튬 팩 => 무조건 Constants.ConsumableType.CostumePack
                                 return;
 
                             SetButtonActive(ButtonType.Use, true, 0, OnClickUse);
@@ -1456,7 +1456,7 @@ public class UIItemTooltipRenewal : UIContainerBase
         // shown and the tooltip still closes.
         if ( uiEquipTransfer.IsSetMaterial() == false && item.IsEquiped == true )
         {
-            UISystemPopUp.Show(new SystemPopupInfo((int)Config.TEXT_920847006, null, UISystemPopUp.ButtonTextCode.OK), false);
+            UISystemPopUp.Show(new SystemPopupInfo(920847006, null, UISystemPopUp.ButtonTextCode.OK), false);
         }
         else
         {

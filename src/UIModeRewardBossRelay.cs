@@ -72,11 +72,11 @@ public class UIModeRewardBossRelay : UIContainerBase
 
 		_imgFrameEffect = UIContainerRoot.FindChildComponent<PackedSprite>(transform, "_imgFrameEffect");
 
-		// League decides which pouch art is shown; Specialist and below use the junior art, the
+		// League decides which pouch art is shown; Junior and below use the junior art, the
 		// other is hidden.
 		_leagueType = SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info.GetLeagueType();
 		PackedSprite pocket = UIContainerRoot.FindChildComponent<PackedSprite>(_imgFrameEffect.transform, "_imgPocketBg");
-		if (_leagueType <= LeagueType.Specialist)
+		if (_leagueType <= LeagueType.Junior)
 		{
 			_imgPocket = UIContainerRoot.FindChildComponent<PackedSprite>(pocket.transform, "_imgPocketJunior");
 			UIContainerRoot.FindChildComponent<PackedSprite>(pocket.transform, "_imgPocketVeteran").gameObject.SetActive(false);

@@ -61,7 +61,7 @@ public class UIRuneCompose : UIContainerBase, IRuneDragDropAction
     public static UIRuneCompose Create()
     {
         UIRuneCompose container = UIContainerBase.Create<UIRuneCompose>(GetDefaultName()
-                                                                        , UITable.SortGroup.UIWidgetSortGroup6
+                                                                        , 351171
                                                                         , false
                                                                         , null);
         container.Setup();
