@@ -185,7 +185,7 @@ public class AIKnightAttackState : AIPlayerStateBase
                 {
                     case AnimationEventType.Attack:
                     {
-                        // A swing can raise several AttackReady events, but the attack count rises
+                        // A swing can raise several attack events, but the attack count rises
                         // only once per Enter.
                         if ( false == _isAddCount )
                         {
@@ -280,7 +280,7 @@ public class AIKnightAttackState : AIPlayerStateBase
                                 break;
                         }
 
-                        // Only AttackReady is reported as handled; every other event returns
+                        // Only the attack event is reported as handled; every other event returns
                         // false.
                         isSuccessMsg = true;
                     }

@@ -88,7 +88,7 @@ public class BaphometSkillAction5State : BaphometSkillStateBase {
                     AnimationEvent aniEvt = evt as AnimationEvent;
                     switch (aniEvt._AniEventType)
                     {
-                        case AnimationEventType.EventTimeAnimation:
+                        case AnimationEventType.Attack:
                             {
                                 // This checks the weapon bone again because the throw needs its
                                 // position to spawn the projectile.

@@ -337,11 +337,11 @@ public class BaphometSkillAction2State : BaphometSkillStateBase
                     AnimationEvent animEvt = (AnimationEvent)evt;
                     switch (animEvt._AniEventType)
                     {
-                        case AnimationEventType.SpawnBuff:
+                        case AnimationEventType.Attack:
                             {
                                 List<BuffEvent> buffs = null;
 
-                                // The first SpawnBuff event sends the main buffs and the second
+                                // The first attack event sends the main buffs and the second
                                 // sends the sub buffs. Any later event in the same use sends null,
                                 // since only counts 1 and 2 are handled.
                                 switch (_atkCount)

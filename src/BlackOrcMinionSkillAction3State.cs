@@ -42,7 +42,7 @@ public class BlackOrcMinionSkillAction3State : MonsterSkillStateBase {
             case CommonEventType.AnimationEvent:
             AnimationEvent aniEvent = evt as AnimationEvent;
             switch (aniEvent._AniEventType) {
-                case AnimationEventType.ApplyBuff:
+                case AnimationEventType.Attack:
                 // A fresh copy of the buff list is sent each time, so the stored _BuffEvents stays
                 // unchanged.
                 var buffEvents = GameUtil.CloneBuffList(_BuffEvents);

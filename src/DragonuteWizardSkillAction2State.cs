@@ -3,7 +3,7 @@ using Proj;
 using MonsterStateManager;
 
 /// <summary>
-/// Wave skill: on the animation's Epicenter event it launches one projectile driven by its own
+/// Wave skill: on the animation's attack event it launches one projectile driven by its own
 /// small state machine (ready, wave play, finish).
 /// </summary>
 public class DragonuteWizardSkillAction2State : MonsterSkillStateBase 
@@ -123,7 +123,7 @@ public class DragonuteWizardSkillAction2State : MonsterSkillStateBase
 			break;
 		}
 		
-		// Only Epicenter is consumed here; every other event falls through to the base handler.
+		// Only the attack event is consumed here; every other event falls through to the base handler.
 		if( result ) {
 			return true;
 		}

@@ -104,7 +104,7 @@ public class DragonuteWizardSkillAction3State : MonsterSkillStateBase
 			break;
 		}
 		
-		// Only Epicenter is handled; anything else goes to the base class.
+		// Only the attack event is handled; anything else goes to the base class.
 		if( result ) {
 			return true;
 		}

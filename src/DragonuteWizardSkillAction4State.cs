@@ -3,7 +3,7 @@ using UnityEngine;
 using MonsterStateManager;
 
 /// <summary>
-/// Three-way spread: on Epicenter it fires _count-style projectiles at -_angle, 0 and +_angle
+/// Three-way spread: on the attack event it fires _count-style projectiles at -_angle, 0 and +_angle
 /// around the owner's facing.
 /// </summary>
 public class DragonuteWizardSkillAction4State : MonsterSkillStateBase 

@@ -169,7 +169,7 @@ public class ElementalSkill1State : ElementalBaseSkillState
                         {
                             switch (animationEvent._AniEventType)
                             {
-                                case AnimationEventType.DespawnProjectile:
+                                case AnimationEventType.EndAni:
                             		break;
                             }
                         }

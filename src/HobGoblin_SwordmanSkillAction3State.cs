@@ -4,7 +4,7 @@ using OBTARIX;
 using Constants;
 
 /// <summary>
-/// Skill 3: spawns the atk03 effect on the owner and sends buffs when a DurativeBuff animation
+/// Skill 3: spawns the atk03 effect on the owner and sends buffs when an attack animation
 /// event arrives.
 /// </summary>
 public class HobGoblin_SwordmanSkillAction3State : MonsterSkillStateBase
@@ -50,7 +50,7 @@ public class HobGoblin_SwordmanSkillAction3State : MonsterSkillStateBase
 			AnimationEvent aniEvent = evt as AnimationEvent;
 			switch (aniEvent._AniEventType)
 			{
-			case AnimationEventType.DurativeBuff:
+			case AnimationEventType.Attack:
 				// The buff list is cloned so that each event sends its own copy rather than the
 				// state's shared _BuffEvents.
 				List<BuffEvent> buffEventList = GameUtil.CloneBuffList(_BuffEvents);

@@ -66,7 +66,7 @@ public class ImpSkillActionState : MonsterSkillStateBase
                 AnimationEvent animationEvent = evt as AnimationEvent;
                 switch (animationEvent._AniEventType)
                 {
-                    case AnimationEventType.DefaultEffect:
+                    case AnimationEventType.Attack:
                         {
                             // Clears the look-at flag and the charge effect before the projectile
                             // is spawned.
@@ -127,7 +127,7 @@ public class ImpSkillActionState : MonsterSkillStateBase
         }
 
 
-        // A handled DefaultEffect event stops here; every other message goes to the base handler.
+        // A handled attack event stops here; every other message goes to the base handler.
         if (result == true)
             return true;
 

@@ -60,7 +60,7 @@ public class MagmaJellySkillAction2State : MonsterSkillStateBase
 				AnimationEvent aniEvt = evt as AnimationEvent;
 				switch( aniEvt._AniEventType )
 				{
-				    case AnimationEventType.Particle:
+				    case AnimationEventType.SpawnParticle:
 						// The charge effect is cleared before the explosion is created, so only
 						// one effect is tracked and deleted later.
 						ClearEffect();

@@ -8,7 +8,7 @@ using OBTARIX;
 
 /// <summary>
 /// Skill 1 state: shows a casting effect while the skill animation plays and fires one tornado
-/// projectile when the animation raises CreateNextProjectileObject.
+/// projectile when the animation raises its attack event.
 /// </summary>
 public class GagoyleSkillActionState : MonsterSkillStateBase
 {

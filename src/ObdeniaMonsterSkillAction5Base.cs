@@ -87,7 +87,7 @@ public class ObdeniaMonsterSkillAction5Base : ObdeniaMonsterSkillStateBase
     
     public override void Enter()
     {
-        // Custom skills skip this path and spawn only when the SpawnMinion animation event arrives
+        // Custom skills skip this path and spawn only when the attack animation event arrives
         // in OnMessage.
         if (!_isCustom)
         {

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Puppet mirror of ChargeShot that swallows Waiting animation cues and passes every other event to
+/// Puppet mirror of ChargeShot that swallows attack animation cues and passes every other event to
 /// the base skill.
 /// </summary>
 public class P2PPuppetChargeShot : ChargeShot
@@ -21,7 +21,7 @@ public class P2PPuppetChargeShot : ChargeShot
                     AnimationEvent aniEvt = evt as AnimationEvent;
                     switch (aniEvt._AniEventType)
                     {
-                        case AnimationEventType.Waiting:
+                        case AnimationEventType.Attack:
                             isDelegatedHandle = true;
                             break;
                     }
@@ -29,7 +29,7 @@ public class P2PPuppetChargeShot : ChargeShot
             }
         }
 
-        // Only a Waiting cue stops here; a null event or any other event goes to the base handler.
+        // Only an attack cue stops here; a null event or any other event goes to the base handler.
         if (false == isDelegatedHandle)
             return base.OnMessage(senderObj, evt);
 

@@ -80,7 +80,7 @@ public class P2PPuppetFallingLightning : FallingLightning
 	}
 	
 	/// <summary>
-	/// OverlapBuffCountCheck is absorbed as handled. A null event skips the switch and goes to the
+	/// The attack event is absorbed as handled. A null event skips the switch and goes to the
 	/// base.
 	/// </summary>
 	public override bool OnMessage (object senderObj, BaseEvent evt)
@@ -96,7 +96,7 @@ public class P2PPuppetFallingLightning : FallingLightning
 				
 				switch (aniEvent._AniEventType)
 				{
-				case AnimationEventType.OverlapBuffCountCheck://이벤트 호출 키값
+				case AnimationEventType.Attack://이벤트 호출 키값
 					isProcess = true;
 					break;
 				}

@@ -32,7 +32,7 @@ public class P2PPuppetJudgmentHammer : JudgmentHammer
 				
 				switch (aniEvent._AniEventType)
 				{
-				case AnimationEventType.OverlapBuffCountCheck://이벤트 호출 키값
+				case AnimationEventType.Attack://이벤트 호출 키값
 					isProcess = true;	//이벤트만 받고 처리 하지 않기 때문에 이후 처리는 생략.
 					break;
 				}
@@ -60,7 +60,7 @@ public class P2PPuppetJudgmentHammer : JudgmentHammer
 				
 				switch (aniEvent._AniEventType)
 				{
-				case AnimationEventType.OverlapBuffCountCheck://이벤트 호출 키값
+				case AnimationEventType.Attack://이벤트 호출 키값
 					{
 						// The damage value is set with a multiplier of 1.0 on the default info
 						// built from the owner's buff events.

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Remote copy of the smite skill; animation frame events are consumed so frame-driven logic does
+/// Remote copy of the smite skill; attack frame events are consumed so frame-driven logic does
 /// not run again on this client.
 /// </summary>
 public class P2PPuppetLightningSmite : LightningSmite
@@ -22,8 +22,8 @@ public class P2PPuppetLightningSmite : LightningSmite
                 AnimationEvent animEvt = evt as AnimationEvent;
                 switch( animEvt._AniEventType )
                 {
-                case AnimationEventType.AnimationFrame:
-                    // Every animation frame event stops here; the base handler never sees it.
+                case AnimationEventType.Attack:
+                    // Every attack frame event stops here; the base handler never sees it.
                     return true;
                 }
                 break;
@@ -78,7 +78,7 @@ public class P2PPuppetLightningSmite : LightningSmite
                         des = evt as AnimationEvent;
                         switch (des._AniEventType)
                         {
-                            case AnimationEventType.AnimationFrame:
+                            case AnimationEventType.Attack:
                                 {
                                     switch( des._KeyIndex )
                                     {

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Puppet mirror of MultiShot that ignores Waiting animation cues.
+/// Puppet mirror of MultiShot that ignores attack animation cues.
 /// </summary>
 public class P2PPuppetMultiShot : MultiShot
 {
@@ -25,7 +25,7 @@ public class P2PPuppetMultiShot : MultiShot
                     AnimationEvent aniEvt = evt as AnimationEvent;
                     switch (aniEvt._AniEventType)
                     {
-                        case AnimationEventType.Waiting:
+                        case AnimationEventType.Attack:
                             isDelegatedHandle = true;
                             break;
                     }
@@ -34,7 +34,7 @@ public class P2PPuppetMultiShot : MultiShot
             }
         }
 
-        // Only a Waiting cue stops here; a null event or any other event goes to the base handler.
+        // Only an attack cue stops here; a null event or any other event goes to the base handler.
         if (false == isDelegatedHandle)
             return base.OnMessage(senderObj, evt);
 

@@ -21,7 +21,7 @@ public class P2PPuppetNemesisExecution : NemesisExecution
 
 			switch (aniEvent._AniEventType)
 			{
-			case AnimationEventType.OverlapBuffCountCheck://이벤트 호출 키값
+			case AnimationEventType.Attack://이벤트 호출 키값
 				isProcess = true;
 				break;
 			}

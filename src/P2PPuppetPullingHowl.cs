@@ -9,7 +9,7 @@ public class P2PPuppetPullingHowl : PullingHowl
     //-------------------------------------------------------------------------------------------
     public override bool OnMessage(object senderObj, BaseEvent evt)
     {
-        // AttackReady is swallowed here and returns true, so the base skill does not run its
+        // The attack event is swallowed here and returns true, so the base skill does not run its
         // attack for this copy. A null event or any other event is passed on to the base.
         if (evt != null)
         {

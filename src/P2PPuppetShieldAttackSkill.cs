@@ -10,7 +10,7 @@ public class P2PPuppetShieldAttackSkill : ShieldAttackSkill
     //-------------------------------------------------------------------------------------------
     public override bool OnMessage(object senderObj, BaseEvent evt)
     {
-        // AttackReady is reported as handled without going to the base skill, so this copy never
+        // The attack event is reported as handled without going to the base skill, so this copy never
         // applies the attack itself. Every other event, including a null one, goes to the base.
         if (evt != null)
         {

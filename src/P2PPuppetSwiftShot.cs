@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Puppet mirror of SwiftShot that ignores Waiting animation cues.
+/// Puppet mirror of SwiftShot that ignores attack animation cues.
 /// </summary>
 public class P2PPuppetSwiftShot : SwiftShot
 {
@@ -20,7 +20,7 @@ public class P2PPuppetSwiftShot : SwiftShot
                     AnimationEvent aniEvt = evt as AnimationEvent;
                     switch (aniEvt._AniEventType)
                     {
-                        case AnimationEventType.Waiting:
+                        case AnimationEventType.Attack:
                             isDelegatedHandle = true;
                             break;
                     }
@@ -28,7 +28,7 @@ public class P2PPuppetSwiftShot : SwiftShot
             }
         }
 
-        // Only a Waiting cue stops here; a null event or any other event goes to the base handler.
+        // Only an attack cue stops here; a null event or any other event goes to the base handler.
         if (false == isDelegatedHandle)
             return base.OnMessage(senderObj, evt);
 

@@ -119,10 +119,10 @@ public class PetIceWolfActiveState : PetActiveState
         if (evt._commonEventType == CommonEventType.AnimationEvent)
         {
             AnimationEvent event2 = evt as AnimationEvent;
-            if (event2._AniEventType == AnimationEventType.Causality)
+            if (event2._AniEventType == AnimationEventType.Attack)
             {
                 // A missing or dead summoner still counts as handled, so the base state never sees
-                // this causality event.
+                // this attack event.
                 if ((this._owner._Summoner == null) || this._owner._Summoner._IsDie)
                 {
                     return true;

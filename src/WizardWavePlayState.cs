@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using TableInSampe;
 
 /// <summary>
-/// Projectile state that plays a wave effect, applies the owner's buffs on an ActiveBuff animation
+/// Projectile state that plays a wave effect, applies the owner's buffs on an attack animation
 /// event, and ends when the animation stops.
 /// </summary>
 public class WizardWavePlayState : BaseProjectileState
@@ -47,8 +47,8 @@ public class WizardWavePlayState : BaseProjectileState
 
                 switch (aniEvent._AniEventType)
                 {
-                    case AnimationEventType.ActiveBuff:
-                        // Buffs are cloned each time, so repeated ActiveBuff events never share or
+                    case AnimationEventType.Attack:
+                        // Buffs are cloned each time, so repeated attack events never share or
                         // change the owner's own list.
                         List<BuffEvent> buffEvts = GameUtil.CloneBuffList(_owner._Buffs);
                         SingletonGameObjectBase<ObjectManager>.Instance.AutoDistributionBuffs(buffEvts);

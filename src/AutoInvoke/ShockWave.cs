@@ -169,7 +169,7 @@ namespace AutoInvoke
 
                             switch (animEvent._AniEventType)
                             {
-                                case AnimationEventType.UserInvokeData:
+                                case AnimationEventType.Attack:
                                     {
                                         switch (animEvent._KeyIndex)
                                         {

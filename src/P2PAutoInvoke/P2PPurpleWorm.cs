@@ -290,9 +290,9 @@ namespace P2PAutoInvoke
 
 					switch (ti._AniEventType)
 					{
-						// AL_State animation events are consumed here and not passed to the base
+						// Attack animation events are consumed here and not passed to the base
 						// state.
-						case AnimationEventType.AL_State:
+						case AnimationEventType.Attack:
 						{
 							result = true;
 							break;

@@ -143,7 +143,7 @@ namespace P2PAutoInvoke
 
 						switch (ti._AniEventType)
 						{
-							case AnimationEventType.AL_State:
+							case AnimationEventType.Attack:
 							{
 								switch (ti._KeyIndex)
 								{
