@@ -169,7 +169,7 @@ public class UIQuestInfo : UIContainerRoot
 
         // The panel starts at HalfScreenWidth on x and moves to a fixed local position over 0.2
         // seconds.
-        transform.position = new Vector3(HalfScreenWidth, transform.position.y, transform.position.z);
+        transform.position = new Vector3(UIContainerBase.HalfScreenWidth, transform.position.y, transform.position.z);
 
         Holoville.HOTween.Tweener tweener = Holoville.HOTween.HOTween.To(
             transform,
