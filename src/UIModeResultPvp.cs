@@ -165,7 +165,7 @@ public class UIModeResultPvp : UIContainerBase
 		}
 
 		// 점수계산공식
-		_maxEloFormula = (PVPNetManager.PlayType.Random == playType) ? (float) SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(800305007, "value") : 0.0f;
+		_maxEloFormula = (PVPNetManager.PlayType.SyncPvP == playType) ? (float) SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(800305007, "value") : 0.0f;
 		
 		PVPNetManager.PVPUserInfo heroInfo  = GetHeroInfo();
 		PVPNetManager.PVPUserInfo remoteInfo = GetRemoteInfo();
@@ -211,7 +211,7 @@ public class UIModeResultPvp : UIContainerBase
 		_btnReturn.gameObject.SetActive(false);
 		_imgBattlePointState.gameObject.SetActive(false);
 
-		if ( PVPNetManager.PlayType.Random == playType )
+		if ( PVPNetManager.PlayType.SyncPvP == playType )
 		{
 			SingletonGameObjectBase<AchievementManager>.Instance.UpdateAchieveInfo( AchieveCheckType.Achieve_SyncPvp_Play, 1, false );
 			
