@@ -3,7 +3,7 @@ using UnityEngine;
 using MonsterStateManager;
 
 /// <summary>
-/// Three-way spread: on Epicenter it fires _count-style projectiles at -_angle, 0 and +_angle
+/// Three-way spread: on the attack event it fires _count-style projectiles at -_angle, 0 and +_angle
 /// around the owner's facing.
 /// </summary>
 public class DragonuteWizardSkillAction4State : MonsterSkillStateBase 
@@ -52,7 +52,7 @@ public class DragonuteWizardSkillAction4State : MonsterSkillStateBase
 			
 			switch (event3._AniEventType)
 			{
-			case AnimationEventType.Epicenter:				
+			case AnimationEventType.Attack:				
 				// Moved under the effect manager so the muzzle effect does not follow the owner
 				// after firing.
 				SimpleEffect effect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect (_owner.GetEffectPathKey ("1"), "AssetBundleCacheAutoDelete", _owner.transform);
