@@ -1280,6 +1280,16 @@ public class ContentsExcuteManager : SingletonGameObjectBase<ContentsExcuteManag
 		});
     }
 
+	/// <summary>
+	/// Event list groups that the hero package and hero event screens ask the server for
+	/// (the eEventGroup values EventManager sorts the list by).
+	/// </summary>
+	enum EventType
+	{
+		Pkg = (int)eEventGroup.Package,
+		Hero = (int)eEventGroup.Event,
+	}
+
 	void OpenHeroPackage()
 	{
 		SingletonGameObjectBase<EventManager>.Instance.SendEventList((int)EventType.Pkg, (res) =>

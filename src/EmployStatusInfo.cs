@@ -94,19 +94,20 @@ public class EmployStatusInfo
         // 장비 아이템 집어넣기.
         Dictionary<Constants.EquipmentParts, EquipmentItem> equipItems = SingletonBase<ItemManager>.Instance.GetCharacterEquipItems(charSeq);
         int equipItemCount = EquipItemCount;
-        // This order fixes the gear slot positions 30 to 39. Reordering it shifts every receiver's
+        // The ten gear parts in parts-table order (the wing is a costume, not gear). This order
+        // fixes the gear slot positions 30 to 39. Reordering it shifts every receiver's
         // parsing.
         int[] dicKeys = new int[] { 
-	                (int)Constants.EquipmentParts.Hat, 
-	                (int)Constants.EquipmentParts.Outer, 
-	                (int)Constants.EquipmentParts.Inner, 
-	                (int)Constants.EquipmentParts.Belt,
-	                (int)Constants.EquipmentParts.Pants,
+	                (int)Constants.EquipmentParts.Weapon, 
+	                (int)Constants.EquipmentParts.SubWeapon, 
+	                (int)Constants.EquipmentParts.Helmet, 
+	                (int)Constants.EquipmentParts.Armor,
+	                (int)Constants.EquipmentParts.Gloves,
 	                (int)Constants.EquipmentParts.Shoes,
-	                (int)Constants.EquipmentParts.Glove,
-	                (int)Constants.EquipmentParts.Cape,
-	                (int)Constants.EquipmentParts.Shoulder_Guard,
-	                (int)Constants.EquipmentParts.Amulet
+	                (int)Constants.EquipmentParts.Ring,
+	                (int)Constants.EquipmentParts.EarRing,
+	                (int)Constants.EquipmentParts.Necklace,
+	                (int)Constants.EquipmentParts.Medal
 	            };
         for (int i = 0; i < equipItemCount; ++i)
         {

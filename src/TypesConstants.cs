@@ -32,7 +32,7 @@ public class TypesConstants
 		case "MiniJSON.Json":
 			return typeof(MiniJSON.Json);
 		case "MonoPInvokeCallbackAttribute":
-			return typeof(MonoPInvokeCallbackAttribute);
+			return typeof(AOT.MonoPInvokeCallbackAttribute);
 		case "ReplayKit":
 			return typeof(ReplayKit);
 		case "BuffOverlap":

@@ -25,7 +25,7 @@ public class UIBossRelayController
 
 	public bool _IsStartBossRelay { 
 		get {
-			HeroInfo hero = SingletonGameObjectBase<CharacterManager>.Instance._Hero;
+			Hero hero = SingletonGameObjectBase<CharacterManager>.Instance._Hero;
 			ModeTicketInfo ticketInfo = hero._Info._ModeTickets[ModeTicketInfo.TicketType.BossRelay];
 			// A run may start only while the used ticket count is below the limit. Once it reaches
 			// the limit, StartBossRelay switches to the ticket purchase flow.
@@ -39,7 +39,7 @@ public class UIBossRelayController
 	/// </summary>
 	public bool _IsPurchaseTicket { 
 		get {
-			HeroInfo hero = SingletonGameObjectBase<CharacterManager>.Instance._Hero;
+			Hero hero = SingletonGameObjectBase<CharacterManager>.Instance._Hero;
 			ModeTicketInfo ticketInfo = hero._Info._ModeTickets[ModeTicketInfo.TicketType.BossRelay];
 			return ticketInfo._PurchaseCount < ticketInfo._PurchaseLimit;
 		}

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Message;
 using Fsm.Cond;
 using Fsm.Event;
 using EnumerateUtility;

@@ -43,7 +43,7 @@ public class UIInfinityController
 
 	#region logic
 	private ModeTicketInfo GetTicketInfo() {
-		HeroInfo hero = SingletonGameObjectBase<CharacterManager>.Instance._Hero;
+		Hero hero = SingletonGameObjectBase<CharacterManager>.Instance._Hero;
 		return hero._Info._ModeTickets[ModeTicketInfo.TicketType.Infinity];
 	}
 
