@@ -761,7 +761,7 @@ public class AnimationControllerBase : MonoBehaviour
 
         // Classes with no case here keep texture ID 0.
         int cutinTextureID = 0;
-        CharacterClassCode charClass = SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._CharacterClassCode;
+        CharacterClassCode charClass = (CharacterClassCode)SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._CharacterClassCode;
         switch(charClass)
         {
             case CharacterClassCode.CharacterClass1: cutinTextureID = 570001; break;

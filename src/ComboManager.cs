@@ -79,8 +79,8 @@ public class ComboManager {
       return;
     }
 
-    // 캐릭터에 붙어 있는 ActorDefine에 저장된 분노게이지 정보를 받아온다.
-    ActorDefine actorRoot = SingletonGameObjectBase<CharacterManager>.Instance._Hero._ActorRoot;
+    // 캐릭터에 붙어 있는 Player에 저장된 분노게이지 정보를 받아온다.
+    Player actorRoot = SingletonGameObjectBase<CharacterManager>.Instance._Hero._ActorRoot;
 
     if ( actorRoot != null ) {
       _feverTickPoint = actorRoot._FeverCharge;

@@ -201,7 +201,7 @@ public class KoboldSoldier : MonsterRootBase
 		{
 			KoboldSoldierSkillActionState skillActionState = new KoboldSoldierSkillActionState(this);
 			_StateMachine.AddState(Constants.ObjectState.ActorSkillAction, skillActionState);
-			List<BuffData> buffs = GameUtil.GetBuffs((int)SingletonGameObjectBase<DataTable>.Instance.GetData(_ObjectCode, "monster_skill1_code"), this);
+			List<BuffEvent> buffs = GameUtil.GetBuffs((int)SingletonGameObjectBase<DataTable>.Instance.GetData(_ObjectCode, "monster_skill1_code"), this);
 			skillActionState.SetActionValue(GetSkillInfo("monster_skill1_code"), buffs);
 		}
 
@@ -209,7 +209,7 @@ public class KoboldSoldier : MonsterRootBase
 		{
 			KoboldSoldierSkillAction2State skillActionState2 = new KoboldSoldierSkillAction2State(this);
 			_StateMachine.AddState(Constants.ObjectState.ActorSkillAction2, skillActionState2);
-			List<BuffData> buffs = GameUtil.GetBuffs((int)SingletonGameObjectBase<DataTable>.Instance.GetData(_ObjectCode, "monster_skill2_code"), this);
+			List<BuffEvent> buffs = GameUtil.GetBuffs((int)SingletonGameObjectBase<DataTable>.Instance.GetData(_ObjectCode, "monster_skill2_code"), this);
 			skillActionState2.SetActionValue(GetSkillInfo("monster_skill2_code"), buffs);
 		}
 
