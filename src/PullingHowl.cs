@@ -7,6 +7,17 @@ using UnityEngine;
 /// </summary>
 public class PullingHowl : KnightSkillBase
 {
+    /// <summary>
+    /// The buff slot (buff[n]_code) of this skill's row that GameUtil.GetBuff reads: the hit on the
+    /// marked targets, and the short self buff of attack key 0. No table row is at hand to confirm
+    /// the order: the hit on the targets is taken as the first slot and the self buff as the second.
+    /// </summary>
+    protected enum TargetType
+    {
+        TARGET = 1,
+        OWNER = 2,
+    }
+
     // 이펙트
     //------------------------------------------------------------------------------
 

@@ -381,8 +381,8 @@ public class ZoneController : MonoBehaviour, IStageCommander
                 if (SingletonGameObjectBase<CharacterManager>.Instance._Hero._ZoneGateNavigator != null)
                     SingletonGameObjectBase<CharacterManager>.Instance._Hero._ZoneGateNavigator.SetNextTarget();
 
-                // The hero buff is only given in Stage play type and never in a fake party.
-                if (SingletonGameObjectBase<CharacterManager>.Instance._Hero._ActorRoot != null && SingletonBase<GameInfo>.Instance._FieldPlayType == EFieldPlayType.Stage && SingletonGameObjectBase<FieldPlayManager>.Instance._IsFakeParty == false)
+                // The hero buff is only given in Local (stage) play type and never in a fake party.
+                if (SingletonGameObjectBase<CharacterManager>.Instance._Hero._ActorRoot != null && SingletonBase<GameInfo>.Instance._FieldPlayType == FieldPlayType.Local && SingletonGameObjectBase<FieldPlayManager>.Instance._IsFakeParty == false)
                 {
                     TakeZoneClearBuff(SingletonGameObjectBase<CharacterManager>.Instance._Hero._ActorRoot);
                     // 존 클리어 버프 사운드
