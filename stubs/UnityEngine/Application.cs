@@ -163,6 +163,12 @@ namespace UnityEngine
         }
     }
 
+    public static class SleepTimeout
+    {
+        public const int NeverSleep = -1;
+        public const int SystemSetting = -2;
+    }
+
     public static class Screen
     {
         public static int width { get; private set; } = 1280;

@@ -598,6 +598,22 @@ namespace UnityEngine
         }
     }
 
+    public static class GeometryUtility
+    {
+        /// <summary>True when the box is on the inner side of (or cut by) every plane.</summary>
+        public static bool TestPlanesAABB(Plane[] planes, Bounds bounds)
+        {
+            Vector3 c = bounds.center, e = bounds.extents;
+            foreach (Plane p in planes)
+            {
+                Vector3 n = p.normal;
+                float r = e.x * Mathf.Abs(n.x) + e.y * Mathf.Abs(n.y) + e.z * Mathf.Abs(n.z);
+                if (Vector3.Dot(n, c) + p.distance + r < 0f) return false;
+            }
+            return true;
+        }
+    }
+
     public static class Random
     {
         static int s_seed = Environment.TickCount;

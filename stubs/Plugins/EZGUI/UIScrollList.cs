@@ -77,7 +77,7 @@ public class UIScrollList : MonoBehaviour
     public void RemoveItem(IUIListObject item, bool destroy) => RemoveItem(items.IndexOf(item), destroy);
 
     /// <summary>Takes the item out of the list; destroy also destroys its object, else it is let go.</summary>
-    public void RemoveItem(int index, bool destroy)
+    public void RemoveItem(int index, bool destroy = true)
     {
         if (index < 0 || index >= items.Count)
             return;
