@@ -2,6 +2,7 @@
 // scene file: the root objects and the scripts on them, named by type. The host does the same for the
 // objects the game's code looks for by name or type in each level; everything else the game makes in code.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 
@@ -18,9 +19,17 @@ namespace Host
             ("Intro", "IntroEntry", new[] { "IntroEntry" }),
             // Loaded between scenes, to drop the old one.
             ("Empty", null, null),
-            // CharacterSelectScene finds CharacterSelectMain by name; CharacterSelectNew hands itself to CharacterSelector.
+            // CharacterSelectScene finds CharacterSelectMain by name; CharacterSelectNew hands itself to CharacterSelector
+            // and takes its five model slots (each with its effect root), selector root and camera from its children.
             ("CharacterSelect", "CharacterSelectMain", new[] { "CharacterSelectMain" }),
             ("CharacterSelect", "CharacterSelectNew", new[] { "CharacterSelectNew" }),
+            ("CharacterSelect", "CharacterSelectNew/PlayerRoot_1/EffectRoot", null),
+            ("CharacterSelect", "CharacterSelectNew/PlayerRoot_2/EffectRoot", null),
+            ("CharacterSelect", "CharacterSelectNew/PlayerRoot_3/EffectRoot", null),
+            ("CharacterSelect", "CharacterSelectNew/PlayerRoot_4/EffectRoot", null),
+            ("CharacterSelect", "CharacterSelectNew/PlayerRoot_5/EffectRoot", null),
+            ("CharacterSelect", "CharacterSelectNew/SelectorRoot", null),
+            ("CharacterSelect", "CharacterSelectNew/Main Camera", null),
             // VillageMain is found by VillageManager, which looks up these children of it.
             ("Village", "VillageMain", new[] { "VillageMain" }),
             ("Village", "VillageMain/village/village_gd_07", null),
@@ -29,7 +38,7 @@ namespace Host
 
         public static void Register(TextWriter log)
         {
-            var registered = new System.Collections.Generic.HashSet<string>();
+            var registered = new HashSet<string>();
             foreach (var entry in Objects)
             {
                 string name = entry.level;
@@ -37,12 +46,16 @@ namespace Host
             }
         }
 
+        /// <summary> As Unity does: every object of the level first, then the scripts (whose Awake may look at children). </summary>
         static void Build(string level, TextWriter log)
         {
+            var roots = new Dictionary<string, GameObject>();
+            foreach (var entry in Objects)
+                if (entry.level == level && entry.path != null) Place(roots, entry.path);
             foreach (var entry in Objects)
             {
                 if (entry.level != level || entry.path == null) continue;
-                GameObject go = Place(entry.path);
+                GameObject go = Place(roots, entry.path);
                 foreach (string script in entry.scripts ?? Array.Empty<string>())
                 {
                     Type type = Type.GetType(script + ", Assembly-CSharp");
@@ -54,18 +67,23 @@ namespace Host
             }
         }
 
-        /// <summary> The object at a path of names, made with its parents where missing. </summary>
-        static GameObject Place(string path)
+        /// <summary> The object at a path of names in the level being built, made with its parents where missing. </summary>
+        static GameObject Place(Dictionary<string, GameObject> roots, string path)
         {
-            GameObject parent = null;
-            foreach (string name in path.Split('/'))
+            string[] names = path.Split('/');
+            if (!roots.TryGetValue(names[0], out GameObject go))
+                roots[names[0]] = go = new GameObject(names[0]);
+            for (int i = 1; i < names.Length; i++)
             {
-                Transform found = parent == null ? GameObject.Find(name)?.transform : parent.transform.Find(name);
-                GameObject go = found != null ? found.gameObject : new GameObject(name);
-                if (found == null && parent != null) go.transform.parent = parent.transform;
-                parent = go;
+                Transform child = go.transform.Find(names[i]);
+                if (child == null)
+                {
+                    child = new GameObject(names[i]).transform;
+                    child.parent = go.transform;
+                }
+                go = child.gameObject;
             }
-            return parent;
+            return go;
         }
     }
 }
