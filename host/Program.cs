@@ -47,9 +47,6 @@ namespace Host
 
     public static class Program
     {
-        public const string DefaultAKey = "ABCDEFGHIJKLMNOPQRSTUVWXYZ";
-        public const string DefaultBKey = "NOPQRSTUVWXYZABCDEFGHIJKLM"; // a permutation of A: the encoding round-trips
-
         public static int Main(string[] args)
         {
             HostSettings settings = HostSettings.Read(args);
@@ -63,8 +60,8 @@ namespace Host
             Environment.SetEnvironmentVariable("GAME_SERVER_ADDRESS", "127.0.0.1:" + settings.Port);
             if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAME_TRANSMUTER_A_KEY")))
             {
-                Environment.SetEnvironmentVariable("GAME_TRANSMUTER_A_KEY", DefaultAKey);
-                Environment.SetEnvironmentVariable("GAME_TRANSMUTER_B_KEY", DefaultBKey);
+                Environment.SetEnvironmentVariable("GAME_TRANSMUTER_A_KEY", GameServer.ServerSettings.DefaultAKey);
+                Environment.SetEnvironmentVariable("GAME_TRANSMUTER_B_KEY", GameServer.ServerSettings.DefaultBKey);
             }
 
             if (settings.Fresh && Directory.Exists(settings.PersistentData))

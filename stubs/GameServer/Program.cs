@@ -9,10 +9,15 @@ namespace GameServer
     /// <summary>
     /// Settings, from the command line (--port N, --relay-port N, --data DIR, --a-key K, --b-key K) or
     /// else the environment (GAME_SERVER_PORT, GAME_RELAY_PORT, GAME_SERVER_DATA, and the game's own
-    /// GAME_TRANSMUTER_A_KEY / GAME_TRANSMUTER_B_KEY, see src/NetworkManager.cs).
+    /// GAME_TRANSMUTER_A_KEY / GAME_TRANSMUTER_B_KEY, see src/NetworkManager.cs; without them the defaults
+    /// below, which the host also gives the game).
     /// </summary>
     public sealed class ServerSettings
     {
+        /// <summary> Keys used when none are set; B is a permutation of A, so the encoding round-trips. </summary>
+        public const string DefaultAKey = "ABCDEFGHIJKLMNOPQRSTUVWXYZ";
+        public const string DefaultBKey = "NOPQRSTUVWXYZABCDEFGHIJKLM";
+
         public int Port = 8080;
         public int RelayPort;          // the channel server's relay; the world chat's is the next port
         public int WorldChatRelayPort => RelayPort + 1;
@@ -27,8 +32,8 @@ namespace GameServer
             if (int.TryParse(Env("GAME_SERVER_PORT"), out var port)) s.Port = port;
             if (int.TryParse(Env("GAME_RELAY_PORT"), out var relay)) s.RelayPort = relay;
             if (!string.IsNullOrEmpty(Env("GAME_SERVER_DATA"))) s.DataDirectory = Env("GAME_SERVER_DATA");
-            s.AKey = Env("GAME_TRANSMUTER_A_KEY");
-            s.BKey = Env("GAME_TRANSMUTER_B_KEY");
+            s.AKey = Env("GAME_TRANSMUTER_A_KEY") ?? DefaultAKey;
+            s.BKey = Env("GAME_TRANSMUTER_B_KEY") ?? DefaultBKey;
             for (int i = 0; i + 1 < args.Length; i += 2)
             {
                 switch (args[i])
@@ -54,8 +59,6 @@ namespace GameServer
 
         public Server(ServerSettings settings, TextWriter log)
         {
-            if (string.IsNullOrEmpty(settings.AKey) || string.IsNullOrEmpty(settings.BKey))
-                throw new ArgumentException("the DataTransmuter keys are not set (GAME_TRANSMUTER_A_KEY, GAME_TRANSMUTER_B_KEY)");
             // The game's own encoding of the DATA field, with the keys the client uses.
             DataTransmuter.SetAKey(settings.AKey);
             DataTransmuter.SetBKey(settings.BKey);
