@@ -85,7 +85,8 @@ namespace GameServer
             var settings = ServerSettings.Read(args);
             using (new Server(settings, Console.Out))
             {
-                Console.WriteLine("game server: http://127.0.0.1:" + settings.Port + "/ relay 127.0.0.1:" + settings.RelayPort);
+                Console.WriteLine("game server: http://127.0.0.1:" + settings.Port + "/, ProudNet relays 127.0.0.1:" + settings.RelayPort
+                                  + " (channel) and " + settings.WorldChatRelayPort + " (world chat)");
                 var stop = new ManualResetEventSlim();
                 Console.CancelKeyPress += (_, e) => { e.Cancel = true; stop.Set(); };
                 stop.Wait();
