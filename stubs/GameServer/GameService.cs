@@ -85,10 +85,11 @@ namespace GameServer
                 reply[ProtocolKey.DataField] = handler(request);
                 _log.WriteLine("game server: " + Name(command) + " " + DataTransmuter.GetLogString(fields) + " -> ok");
             }
-            catch (CommandError e)
+            catch (Exception e) when (e is CommandError || e is FormatException || e is InvalidCastException || e is OverflowException)
             {
-                reply[ResultField] = (int)e.Code;
-                _log.WriteLine("game server: " + Name(command) + " " + DataTransmuter.GetLogString(fields) + " -> error " + e.Code + ": " + e.Message);
+                ServerError code = e is CommandError error ? error.Code : ServerError.BadRequest;
+                reply[ResultField] = (int)code;
+                _log.WriteLine("game server: " + Name(command) + " " + DataTransmuter.GetLogString(fields) + " -> error " + code + ": " + e.Message);
             }
             return DataTransmuter.Encrypt(reply);
         }
