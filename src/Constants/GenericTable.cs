@@ -5,7 +5,8 @@ namespace Constants
 {
 	/// <summary>
 	/// Typed access to data table rows whose columns are named by an enum (SkillColum, QuestColum):
-	/// the enum member's name is the column name. Usable through its statics or an instance.
+	/// the enum member's name is the column name (or a column is named directly). Usable through its
+	/// statics or an instance.
 	/// </summary>
 	public class GenericTable<TColumn> where TColumn : struct
 	{
@@ -19,8 +20,14 @@ namespace Constants
 		/// </summary>
 		public static T GetTable<T>(int code, TColumn column)
 		{
-			string columnName = column.ToString();
+			return GetTable<T>(code, column.ToString());
+		}
 
+		/// <summary>
+		/// The same for a column given by its name, for numbered columns ("quest_term_code_" + index).
+		/// </summary>
+		public static T GetTable<T>(int code, string columnName)
+		{
 			if (OBTARIX.DataTable.Instance.HasData(code, columnName) == false)
 				return default(T);
 
