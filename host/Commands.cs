@@ -108,7 +108,14 @@ namespace Host
         void Press(string name)
         {
             IUIObject control = Find(name);
-            if (control != null) UIManager.Tap(control);
+            if (control != null) AsUnity(() => UIManager.Tap(control));
+        }
+
+        /// <summary> Input handled as Unity handles it: an exception in the game's handlers is logged, and play goes on. </summary>
+        static void AsUnity(Action input)
+        {
+            try { input(); }
+            catch (Exception e) { Debug.LogException(e); }
         }
 
         void Type(string name, string text)
@@ -118,9 +125,12 @@ namespace Host
                 _output.WriteLine("host: " + name + " is not an open text field");
                 return;
             }
-            UIManager.Tap(field);
-            field.Text = text;
-            field.Commit();
+            AsUnity(() =>
+            {
+                UIManager.Tap(field);
+                field.Text = text;
+                field.Commit();
+            });
         }
     }
 }
