@@ -1,6 +1,6 @@
 // Stand-in for the game's server: the requests the village sends on entering (MyVillageScene), for the
-// character logged in. The server keeps no items, stages, friends, skills, runes, posts or pets yet, so
-// each list is answered empty; the ProudNet servers are the relays of this server.
+// character logged in. The server keeps no items, stages, friends, skills, runes, posts, pets or guilds
+// yet, so each list is answered empty; the ProudNet servers are the relays of this server.
 using System.Collections;
 using System.Collections.Generic;
 using Constants.Networks;
@@ -26,6 +26,8 @@ namespace GameServer
             On(Protocols.Post.InformPosts, r => { Playing(r); return Map("post_data", new ArrayList(), "normal", 0, "gift", 0); });
             On(Protocols.Pet.PetInven, r => { Playing(r); return Map("pets", new ArrayList()); });
             On(Protocols.Achievement.DailyInform, r => { Playing(r); return Map("count", 0); });
+            // Asked on coming back to the village from anywhere but character select: no guild, no offers.
+            On(Protocols.Guild.Inform, r => { Playing(r); return Map("new_offer", 0); });
             On(Protocols.ChannelUrl.ChannelUrl, r => { Playing(r); return Map("ip", "127.0.0.1", "port", _settings.RelayPort); });
             On(Protocols.ChannelUrl.WorldChatUrl, r => { Playing(r); return Map("ip", "127.0.0.1", "port", _settings.WorldChatRelayPort); });
         }
