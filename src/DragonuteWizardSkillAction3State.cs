@@ -58,7 +58,7 @@ public class DragonuteWizardSkillAction3State : MonsterSkillStateBase
 			
 			switch (event3._AniEventType)
 			{
-			case AnimationEventType.Epicenter:
+			case AnimationEventType.Attack:
 			{
 				// Projectile
 				EffectProjectileInfo info = GameUtil.GetDefaultEffectProjectileInfo (_owner, _BuffEvents);
@@ -104,7 +104,7 @@ public class DragonuteWizardSkillAction3State : MonsterSkillStateBase
 			break;
 		}
 		
-		// Only Epicenter is handled; anything else goes to the base class.
+		// Only the attack event is handled; anything else goes to the base class.
 		if( result ) {
 			return true;
 		}

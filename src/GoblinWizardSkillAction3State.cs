@@ -80,11 +80,11 @@ public class GoblinWizardSkillAction3State : MonsterSkillStateBase
                             {
                                 // These three short-lived effects delete themselves, so Leave does
                                 // not need to track them.
-                                string magicCirclePathKey = _owner.GetEffectPathKey( "ef_magic-circle" ) ;
+                                int magicCirclePathKey = _owner.GetEffectPathKey( "ef_magic-circle" ) ;
                                 var simpleEffect1 = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect( magicCirclePathKey , "AssetBundleCacheAutoDelete" , _owner.transform ) ;
                                 simpleEffect1.SelfDestroy( 0.5f ) ;
 
-                                string magicCircleTargetPathKey = _owner.GetEffectPathKey( "ef_magic-circle_target" ) ;
+                                int magicCircleTargetPathKey = _owner.GetEffectPathKey( "ef_magic-circle_target" ) ;
                                 var simpleEffect2 = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect( magicCircleTargetPathKey , "AssetBundleCacheAutoDelete" , _owner.transform ) ;
                                 simpleEffect2.transform.parent = SingletonGameObjectBase<EffectManager>.Instance.gameObject.transform ;
                                 // This reads the target directly, so it requires _TargetObject to
@@ -96,7 +96,7 @@ public class GoblinWizardSkillAction3State : MonsterSkillStateBase
                                 // distribution on Attack and the iceball both use this position.
                                 _spawnPosition = simpleEffect2.transform.position ;
 
-                                string effectPathKey = _owner.GetEffectPathKey( animEvent._KeyName.ToLower() ) ;
+                                int effectPathKey = _owner.GetEffectPathKey( animEvent._KeyName.ToLower() ) ;
                                 var simpleEffect3 = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect( effectPathKey , "AssetBundleCacheAutoDelete" , _owner.transform ) ;
                                 simpleEffect3.transform.parent = SingletonGameObjectBase<EffectManager>.Instance.gameObject.transform ;
                                 simpleEffect3.transform.position = _spawnPosition ;
@@ -117,7 +117,7 @@ public class GoblinWizardSkillAction3State : MonsterSkillStateBase
                                 stateMachine.AddState( Constants.ObjectState.CommonMove , new ParticleEffectProjectilePlayState() ) ;
                                 stateMachine.AddState( Constants.ObjectState.CommonEnd , new ParticleEffectProjectileFinishState() ) ;
 
-                                string effectPathKey = _owner.GetEffectPathKey( animEvent._KeyName.ToLower() ) ;
+                                int effectPathKey = _owner.GetEffectPathKey( animEvent._KeyName.ToLower() ) ;
                                 var simpleEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect( effectPathKey , "AssetBundleCacheAutoDelete" , _owner.transform ) ;
                                 simpleEffect.transform.position = _spawnPosition ;
                                 simpleEffect.transform.parent = SingletonGameObjectBase<EffectManager>.Instance.gameObject.transform ;

@@ -87,7 +87,7 @@ public class ObdeniaMonsterSkillAction5Base : ObdeniaMonsterSkillStateBase
     
     public override void Enter()
     {
-        // Custom skills skip this path and spawn only when the SpawnMinion animation event arrives
+        // Custom skills skip this path and spawn only when the attack animation event arrives
         // in OnMessage.
         if (!_isCustom)
         {
@@ -123,7 +123,7 @@ public class ObdeniaMonsterSkillAction5Base : ObdeniaMonsterSkillStateBase
 
                     switch (aniEvent._AniEventType)
                     {
-                        case AnimationEventType.SpawnMinion:
+                        case AnimationEventType.Attack:
                             if (!_owner.IsPlayingByOrder())
                             {
                                 SpawnMinion();

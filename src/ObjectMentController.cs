@@ -1,21 +1,26 @@
-using System.Collections.Generic;
 using UnityEngine;
+using System.Collections.Generic;
 
 /// <summary>
-/// The lines an object says in speech bubbles (UISpeechBubble) over its head. Its lines are its
-/// default line (the ment_code of its own row) or the bubble ments added to it (AddMent, by the
-/// quests and their directions); while it has lines, it says the next one every MentInterval
-/// seconds, each for ShowTime seconds.
+/// Lines (ments) an object says in a speech bubble over its head. The lines are shown one after
+/// another, each for _ShowTime seconds, with _IntervalTime seconds between two bubbles.
+/// NPCs start with the bubble ment codes of their table row; quests add or clear lines.
 /// </summary>
 public class ObjectMentController
 {
-	protected const float ShowTime = 3f;
-	protected const float MentInterval = 8f;
+	//! 멘트 표시 시간.
+	protected const float _ShowTime = 3f;
+
+	//! 다음 멘트까지의 간격.
+	protected const float _IntervalTime = 5f;
 
 	protected ObjectBase _owner;
-	protected List<string> _ments = new List<string>();
-	protected int _nextIndex;
-	protected float _waitTime;
+
+	//! 말할 멘트 코드 목록.
+	protected List<int> _mentCodes = new List<int>();
+
+	protected int _mentIndex = 0;
+	protected float _remainTime = _IntervalTime;
 
 	public ObjectMentController(ObjectBase owner)
 	{
@@ -23,7 +28,7 @@ public class ObjectMentController
 	}
 
 	/// <summary>
-	/// Starts over with the default line.
+	/// Starts again from the default lines of the owner.
 	/// </summary>
 	public void Init()
 	{
@@ -31,56 +36,96 @@ public class ObjectMentController
 	}
 
 	/// <summary>
-	/// The object's own line only (none when its row has no ment).
+	/// Replaces the lines with the owner's table lines (none for objects without any).
 	/// </summary>
 	public void SetDefaultMent()
 	{
 		ClearMent();
-		if (_owner != null)
-			AddText(LocalizationUtil.FindMent(_owner._ObjectCode));
+
+		NpcRootBase npc = _owner as NpcRootBase;
+		if (npc != null && npc._ObjectCode != 0)
+		{
+			List<int> codes = npc.BubbleMentCodes;
+			if (codes != null)
+			{
+				_mentCodes.AddRange(codes);
+			}
+		}
 	}
 
 	public void ClearMent()
 	{
-		_ments.Clear();
-		_nextIndex = 0;
-		_waitTime = 0f;
+		_mentCodes.Clear();
+		_mentIndex = 0;
+		_remainTime = _IntervalTime;
 	}
 
-	/// <summary>
-	/// Adds the line of a bubble ment row (its ment_code).
-	/// </summary>
-	public void AddMent(int mentInfoCode)
+	public void AddMent(int mentCode)
 	{
-		AddText(LocalizationUtil.FindMent(mentInfoCode));
-	}
+		if (mentCode <= 0)
+		{
+			return;
+		}
 
-	protected void AddText(string ment)
-	{
-		if (!string.IsNullOrEmpty(ment))
-			_ments.Add(ment);
+		_mentCodes.Add(mentCode);
 	}
 
 	public void HandleUpdate()
 	{
-		if (_owner == null || _ments.Count == 0)
+		if (_mentCodes.Count == 0 || _owner == null)
+		{
 			return;
+		}
 
-		_waitTime -= Time.deltaTime;
-		if (_waitTime > 0f)
+		_remainTime -= Time.deltaTime;
+		if (_remainTime > 0)
+		{
 			return;
+		}
 
-		_waitTime = MentInterval;
-		if (_nextIndex >= _ments.Count)
-			_nextIndex = 0;
-		UISpeechBubble.Create(_owner, new Vector3(0f, _owner._Height, 0f), _ments[_nextIndex++], ShowTime);
+		_remainTime = _ShowTime + _IntervalTime;
+		ShowNextMent();
 	}
 
 	/// <summary>
-	/// The lines take no events; the object's state machine gets them.
+	/// A talk to the owner makes it say its next line at once.
 	/// </summary>
 	public bool OnMessage(object senderObj, BaseEvent evt)
 	{
-		return false;
+		if (evt == null || evt._commonEventType != CommonEventType.Talk || _mentCodes.Count == 0)
+		{
+			return false;
+		}
+
+		_remainTime = _ShowTime + _IntervalTime;
+		ShowNextMent();
+		return true;
+	}
+
+	protected void ShowNextMent()
+	{
+		if (_owner.gameObject.activeInHierarchy == false)
+		{
+			return;
+		}
+
+		if (_owner._IsDie)
+		{
+			return;
+		}
+
+		// 이전 말풍선이 떠 있으면 이번 멘트는 건너뛴다.
+		if (SingletonGameObjectBase<UIControlManager>.Instance.IsExistUIContainer(UISpeechBubble.GetDefaultName() + _owner._UniqueCode))
+		{
+			return;
+		}
+
+		if (_mentIndex >= _mentCodes.Count)
+		{
+			_mentIndex = 0;
+		}
+
+		UISpeechBubble.Create(_owner, new Vector3(0, _owner._Height, 0), _mentCodes[_mentIndex], _ShowTime);
+		_mentIndex++;
 	}
 }

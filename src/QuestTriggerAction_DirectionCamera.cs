@@ -52,7 +52,7 @@ public class QuestTriggerAction_DirectionCamera : QuestTriggerActionBase
 
     protected override void TriggerActionProccess()
     {
-        FieldCamera camera = SingletonBase<CameraManager>.Instance._mainCamera;
+        MainCameraController camera = SingletonBase<CameraManager>.Instance._mainCamera;
         // The mode change comes before the events so they reach a camera already in direction
         // mode.
         camera.ChangeMode(Constants.CameraModeState.DirectionMode, new object[0]);
@@ -96,7 +96,7 @@ public class QuestTriggerAction_DirectionCamera : QuestTriggerActionBase
 
         switch (directionInfo._TargetInfo._TargetType)
         {
-            case CameraDirectionEvent.TargetType.Object:
+            case CameraDirectionEvent.TargetType.TargetObject:
                 {
                     MonoBehaviour createTarget = directionInfo._TargetInfo._questTriggerPrameters.GetFirstParameter() as MonoBehaviour;
                     if (createTarget != null)

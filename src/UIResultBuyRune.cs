@@ -52,7 +52,7 @@ public class UIResultBuyRune : UIContainerBase
     /// <summary>
     /// Reuses the open container if one exists, so a new purchase refreshes it.
     /// </summary>
-    public static UIResultBuyRune Create(int tableCode, List<Rune> runes, int ticketIndex, bool isRetryEnable, Action<bool, List<Rune>> afterEvent = null)
+    public static UIResultBuyRune Create(int tableCode, List<Rune> runes, int ticketIndex = 0, bool isRetryEnable = false, Action<bool, List<Rune>> afterEvent = null)
     {
         UIResultBuyRune ui;
 
@@ -348,9 +348,9 @@ public class UIResultBuyRune : UIContainerBase
     private void PlayRuneSound(Rune rune, bool isPlayNormalSound)
     {
         RuneConstant.RuneRank rank = rune.GetTableInfo().GetRankType();
-        // Legend and higher always play the legend sound. Lower ranks play the normal sound only
+        // S and higher always play the legend sound. Lower ranks play the normal sound only
         // when flagged, which keeps a long reveal quieter.
-        if ((int)rank >= (int)RuneConstant.RuneRank.Legend)
+        if ((int)rank >= (int)RuneConstant.RuneRank.S)
         {
             if (_legendAudio != null) SingletonGameObjectBase<OBTARIX.SoundManager>.Instance.Stop(_legendAudio);
             UIContainerRoot.PlayUISound(UIConstants.UISound.effect_legend, 1f, false);
