@@ -4,6 +4,7 @@
 using System;
 
 /// <summary>One frame animation of a sprite.</summary>
+[Serializable]
 public class UVAnimation
 {
     public string name;

@@ -1,9 +1,11 @@
 // Stand-in for the EZ GUI kit (absent): the manager that routes pointers to controls and holds the
 // keyboard focus. Nothing is read from a screen; a host feeds a press with UIManager.Tap.
+using System;
 using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>A camera the kit casts its pointer rays from, with the layers it hits.</summary>
+[Serializable]
 public class EZCameraSettings
 {
     public Camera camera;
@@ -110,7 +112,7 @@ public class UIManager : MonoBehaviour
     /// </summary>
     void Feed(IUIObject control, POINTER_INFO.INPUT_EVENT evt, int pointerID)
     {
-        if (control == null || (control is Object o && !o))
+        if (control == null || (control is UnityEngine.Object o && !o))
             return;
         if (evt == POINTER_INFO.INPUT_EVENT.PRESS)
             targets[pointerID] = control;
