@@ -1,0 +1,52 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+// The engine and the game's singletons are static: the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary> Drives the stand-in engine's frames as the host does, with the game's data in a temp folder. </summary>
+static class GameLoop
+{
+    static GameLoop()
+    {
+        PlayerLoop.PersistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(PlayerLoop.PersistentDataPath);
+        AppDomain.CurrentDomain.ProcessExit += (_, __) => Directory.Delete(PlayerLoop.PersistentDataPath, true);
+    }
+
+    /// <summary> Runs frames until done() holds; fails after the time limit. </summary>
+    public static void RunUntil(Func<bool> done, double seconds = 10)
+    {
+        var clock = Stopwatch.StartNew();
+        while (!done())
+        {
+            Assert.True(clock.Elapsed.TotalSeconds < seconds, "timed out waiting for the game");
+            PlayerLoop.RunFrame(1f / 30);
+            Thread.Sleep(2);
+        }
+    }
+
+    public static int FreePort()
+    {
+        var l = new TcpListener(IPAddress.Loopback, 0);
+        l.Start();
+        int port = ((IPEndPoint)l.LocalEndpoint).Port;
+        l.Stop();
+        return port;
+    }
+
+    /// <summary> Points the game at 127.0.0.1:port with the given transmuter keys (README "Network settings"). </summary>
+    public static void PointGameAt(int port, string aKey, string bKey)
+    {
+        Environment.SetEnvironmentVariable(NetworkManager.ServerAddressSetting, "127.0.0.1:" + port);
+        Environment.SetEnvironmentVariable(NetworkManager.TransmuterAKeySetting, aKey);
+        Environment.SetEnvironmentVariable(NetworkManager.TransmuterBKeySetting, bKey);
+        WebCommunicator.SetAddress(new ServerInfo { ip = "127.0.0.1", port = (uint)port });
+    }
+}
