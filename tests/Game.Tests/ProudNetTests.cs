@@ -1,0 +1,48 @@
+using System.IO;
+using GameServer;
+using Nettention.Proud;
+using UnityEngine;
+using Xunit;
+
+// Issue 6: an RMI sent through the game's generated proxy over the stand-in NetClient and the stand-in
+// server's relay reaches the game's generated stub on a second client with its arguments intact.
+public class ProudNetTests
+{
+    static NetClient Join(int port, HostID[] groupOf, int index)
+    {
+        var client = new NetClient();
+        client.P2PMemberJoinHandler = (member, group, count, field) => groupOf[index] = group;
+        Assert.True(client.Connect(new NetConnectionParam { protocolVersion = new Nettention.Proud.Guid(ProudRelay.ProtocolVersion), serverIP = "127.0.0.1", serverPort = (ushort)port }));
+        return client;
+    }
+
+    [Fact]
+    public void HeroChangeState_FromProxy_ReachesStubOfOtherClient()
+    {
+        int port = GameLoop.FreePort();
+        using var relay = new ProudRelay("channel", port, TextWriter.Null);
+        var groups = new HostID[2];
+        using NetClient sender = Join(port, groups, 0), receiver = Join(port, groups, 1);
+        var proxy = new HSChannelC2C.Proxy();
+        var stub = new HSChannelC2C.Stub();
+        sender.AttachProxy(proxy);
+        receiver.AttachStub(stub);
+        object[] got = null;
+        stub.HeroChangeState = (remote, context, position, direction, state) =>
+        {
+            got = new object[] { context.sentFrom, position, direction, state };
+            return true;
+        };
+
+        GameLoop.RunUntil(() =>
+        {
+            sender.FrameMove();
+            receiver.FrameMove();
+            return groups[0] != HostID.HostID_None && groups[1] != HostID.HostID_None;
+        });
+        Assert.True(proxy.HeroChangeState(receiver.LocalHostID, RmiContext.ReliableSend, new Vector3(1.5f, 0, -2), Vector3.forward, 7));
+        GameLoop.RunUntil(() => { receiver.FrameMove(); return got != null; });
+
+        Assert.Equal(new object[] { sender.LocalHostID, new Vector3(1.5f, 0, -2), Vector3.forward, 7 }, got);
+    }
+}
