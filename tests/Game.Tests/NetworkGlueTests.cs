@@ -14,26 +14,26 @@ public class NetworkGlueTests
     const string AKey = "QWERTYUIOPASDFGHJKLZXCVBNM";
     const string BKey = "MNBVCXZLKJHGFDSAPOIUYTREWQ";
 
-    /// <summary> Answers one hxh.php post with reply(decoded request), returns the decoded request. </summary>
-    static async Task<Dictionary<string, object>> ServeOne(HttpListener listener, Func<Dictionary<string, object>, Dictionary<string, object>> reply)
+    /// <summary> Answers one hxh.php post with reply; returns the decoded request. </summary>
+    static async Task<Dictionary<string, object>> ServeOne(HttpListener listener, Dictionary<string, object> reply)
     {
         HttpListenerContext context = await listener.GetContextAsync();
         string body = new StreamReader(context.Request.InputStream).ReadToEnd();
         Assert.EndsWith("/hxh.php", context.Request.Url.AbsolutePath);
         string data = null;
         foreach (string pair in body.Split('&'))
-            if (pair.StartsWith(WebConstant.dataField + "=")) data = Uri.UnescapeDataString(pair.Substring(5).Replace('+', ' '));
+            if (pair.StartsWith(WebConstant.dataField + "=")) data = Uri.UnescapeDataString(pair.Substring(WebConstant.dataField.Length + 1).Replace('+', ' '));
         // Read with the setting's keys: a request encoded with any other keys decodes to nothing.
         DataTransmuter.SetAKey(AKey);
         DataTransmuter.SetBKey(BKey);
         Dictionary<string, object> request = DataTransmuter.Decrypt(data);
-        byte[] line = Encoding.ASCII.GetBytes(DataTransmuter.Encrypt(reply(request)) + "\n");
+        byte[] line = Encoding.ASCII.GetBytes(DataTransmuter.Encrypt(reply) + "\n");
         context.Response.OutputStream.Write(line, 0, line.Length);
         context.Response.Close();
         return request;
     }
 
-    static bool? RequestLoginInform(HttpListener listener, Func<Dictionary<string, object>, Dictionary<string, object>> reply, out Dictionary<string, object> request)
+    static bool? RequestLoginInform(HttpListener listener, Dictionary<string, object> reply, out Dictionary<string, object> request)
     {
         Task<Dictionary<string, object>> served = ServeOne(listener, reply);
         bool? result = null;
@@ -52,18 +52,18 @@ public class NetworkGlueTests
         listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
         listener.Start();
 
-        bool? ok = RequestLoginInform(listener, r => new Dictionary<string, object>
+        bool? ok = RequestLoginInform(listener, new Dictionary<string, object>
         {
-            [ProtocolKey.Command] = r[ProtocolKey.Command],
+            [ProtocolKey.Command] = (int)Protocols.User.UserInfo,
             [ProtocolKey.DataField] = new Dictionary<string, object> { [ProtocolKey.ZenvalorID] = "user1", ["server_list"] = new System.Collections.ArrayList() },
         }, out var request);
         Assert.Equal((int)Protocols.User.UserInfo, Convert.ToInt32(request[ProtocolKey.Command]));
         Assert.True(request.ContainsKey("uid"));
         Assert.True(ok);
 
-        bool? failed = RequestLoginInform(listener, r => new Dictionary<string, object>
+        bool? failed = RequestLoginInform(listener, new Dictionary<string, object>
         {
-            [ProtocolKey.Command] = r[ProtocolKey.Command],
+            [ProtocolKey.Command] = (int)Protocols.User.UserInfo,
             [NetworkManager.ResultField] = 9001,
         }, out _);
         Assert.False(failed);
