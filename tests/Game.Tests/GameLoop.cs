@@ -41,9 +41,14 @@ static class GameLoop
         return port;
     }
 
-    /// <summary> Points the game at 127.0.0.1:port with the given transmuter keys (README "Network settings"). </summary>
+    /// <summary>
+    /// Points the game at 127.0.0.1:port with the given transmuter keys (README "Network settings"), with
+    /// a new web client: a request an earlier test left waiting on its server holds the one send slot.
+    /// </summary>
     public static void PointGameAt(int port, string aKey, string bKey)
     {
+        OBTARIX.SingletonGameObjectBase<NetworkManager>.ReleaseInstance();
+        OBTARIX.SingletonGameObjectBase<OBTARIX.WWW>.ReleaseInstance();
         Environment.SetEnvironmentVariable(NetworkManager.ServerAddressSetting, "127.0.0.1:" + port);
         Environment.SetEnvironmentVariable(NetworkManager.TransmuterAKeySetting, aKey);
         Environment.SetEnvironmentVariable(NetworkManager.TransmuterBKeySetting, bKey);
