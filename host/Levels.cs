@@ -12,11 +12,14 @@ namespace Host
     {
         public const string First = "Intro";
 
-        /// <summary> Level, object path in the level, and the scripts on that object (type names of the game). </summary>
+        /// <summary> Level, object path in the level, and the scripts on that object (type names of the game, or of
+        /// the engine's components as "UnityEngine.Camera"); an object whose name is tagged in Tags gets that tag. </summary>
         static readonly (string level, string path, string[] scripts)[] Objects =
         {
-            // The first scene: IntroEntry starts the game (SceneManager, IntroScene, IntroMain).
+            // The first scene: IntroEntry starts the game (SceneManager, IntroScene, IntroMain); CameraManager
+            // takes Camera.main (the scene's "Main Camera", tagged MainCamera).
             ("Intro", "IntroEntry", new[] { "IntroEntry" }),
+            ("Intro", "Main Camera", new[] { "UnityEngine.Camera" }),
             // Loaded between scenes, to drop the old one.
             ("Empty", null, null),
             // CharacterSelectScene finds CharacterSelectMain by name; CharacterSelectNew hands itself to CharacterSelector
@@ -29,12 +32,15 @@ namespace Host
             ("CharacterSelect", "CharacterSelectNew/PlayerRoot_4/EffectRoot", null),
             ("CharacterSelect", "CharacterSelectNew/PlayerRoot_5/EffectRoot", null),
             ("CharacterSelect", "CharacterSelectNew/SelectorRoot", null),
-            ("CharacterSelect", "CharacterSelectNew/Main Camera", null),
+            ("CharacterSelect", "CharacterSelectNew/Main Camera", new[] { "UnityEngine.Camera" }),
             // VillageMain is found by VillageManager, which looks up these children of it.
             ("Village", "VillageMain", new[] { "VillageMain" }),
+            ("Village", "Main Camera", new[] { "UnityEngine.Camera" }),
             ("Village", "VillageMain/village/village_gd_07", null),
             ("Village", "VillageMain/TransParentObejcts", null),
         };
+
+        static readonly Dictionary<string, string> Tags = new Dictionary<string, string> { ["Main Camera"] = "MainCamera" };
 
         public static void Register(TextWriter log)
         {
@@ -56,9 +62,10 @@ namespace Host
             {
                 if (entry.level != level || entry.path == null) continue;
                 GameObject go = Place(roots, entry.path);
+                if (Tags.TryGetValue(go.name, out string tag)) go.tag = tag;
                 foreach (string script in entry.scripts ?? Array.Empty<string>())
                 {
-                    Type type = Type.GetType(script + ", Assembly-CSharp");
+                    Type type = Type.GetType(script + (script.StartsWith("UnityEngine.") ? ", UnityEngine" : ", Assembly-CSharp"));
                     if (type == null)
                         log.WriteLine("host: level " + level + ": the script " + script + " is not in the game's build");
                     else

@@ -68,6 +68,7 @@ namespace Host
                 Directory.Delete(settings.PersistentData, true);
             Directory.CreateDirectory(settings.PersistentData);
             PlayerLoop.PersistentDataPath = settings.PersistentData;
+            PlayerLoop.ResourcesPath ??= Path.Combine(AppContext.BaseDirectory, "Resources");
             Application.systemLanguage = settings.Language;
 
             using (settings.StartServer ? new GameServer.Server(GameServer.ServerSettings.Read(new[] { "--port", settings.Port.ToString() }), output) : null)
