@@ -17,10 +17,12 @@ namespace GameServer
         readonly HttpListener _listener = new HttpListener();
         readonly GameService _game;
         readonly DataTablePack _tables;
+        readonly AssetPack _assets;
         readonly TextWriter _log;
 
-        public HttpServer(ServerSettings settings, GameService game, DataTablePack tables, TextWriter log)
+        public HttpServer(ServerSettings settings, GameService game, DataTablePack tables, AssetPack assets, TextWriter log)
         {
+            _assets = assets;
             _game = game;
             _tables = tables;
             _log = log;
@@ -71,15 +73,15 @@ namespace GameServer
             }
         }
 
-        /// <summary> The CDN's files: the data tables of a language, and the list of packs (none). </summary>
+        /// <summary> The CDN's files: the data tables of a language, the list of packs and the packs. </summary>
         byte[] CdnFile(string name)
         {
             if (name == "AssetVersion.txt")
-                return Encoding.UTF8.GetBytes("{}");
+                return Encoding.UTF8.GetBytes(_assets.VersionList());
             // 1_<language>.dat (OBTARIX.AssetBundleManager.LoadDataTable)
             if (name.StartsWith("1_", StringComparison.Ordinal) && name.EndsWith(".dat", StringComparison.Ordinal))
                 return _tables.Bundle(name.Substring(2, name.Length - 6));
-            return null;
+            return _assets.File(name);
         }
 
         static Dictionary<string, string> ParseForm(string body)

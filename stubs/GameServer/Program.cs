@@ -67,7 +67,7 @@ namespace GameServer
             _worldChatRelay = new ProudRelay("world chat", settings.WorldChatRelayPort, log);
             var tables = new DataTablePack(settings.DataDirectory);
             var game = new GameService(settings, new GameState(), tables.Load(), log);
-            _http = new HttpServer(settings, game, tables, log);
+            _http = new HttpServer(settings, game, tables, new AssetPack(settings.DataDirectory), log);
         }
 
         public void Dispose()
