@@ -1,8 +1,9 @@
 // Stand-in for the game's server: the CDN's asset packs. The game downloads the packs that
 // AssetVersion.txt lists (PackDownLoadManager) and unpacks each into its data folder as <pathKey>.dat
 // asset bundles (OBTARIX.AssetBundleManager). The art is not here: Data/Bundles.txt names the bundles
-// the game loads on its way to the village, and each is a blank stand-in bundle (a zip whose one
-// entry is an empty prefab, which the stand-in engine loads as a blank placeholder object).
+// the game loads on its way to the village, and each is a blank stand-in bundle: a zip whose one entry
+// is an empty file named as in the list, whose extension gives the asset's type in the stand-in engine
+// (.prefab: a blank placeholder object; .ogg: an audio clip).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -64,7 +65,7 @@ namespace GameServer
         {
             var bundle = new MemoryStream();
             using (var zip = new ZipArchive(bundle, ZipArchiveMode.Create, true))
-                zip.CreateEntry(assetName + ".prefab").Open().Dispose();
+                zip.CreateEntry(assetName).Open().Dispose();
             return bundle.ToArray();
         }
     }
