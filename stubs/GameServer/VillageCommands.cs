@@ -34,7 +34,7 @@ namespace GameServer
 
         /// <summary>
         /// The counters of the sections asked for ("func") that the server keeps: no new quests,
-        /// achievement or mission rewards, events or packages. The client skips absent sections.
+        /// achievement or mission rewards, events, packages or attendance. The client skips absent sections.
         /// </summary>
         static Dictionary<string, object> DisplayData(ArrayList sections)
         {
@@ -48,6 +48,8 @@ namespace GameServer
                     case "daily_mission": data["daily_mission"] = Map("count", 0); break;
                     case "event": data["event"] = 0; break;
                     case "package": data["package"] = 0; break;
+                    // Attendance is not kept: no rewards due and no days counted (EventProtocol, AttendanceManager).
+                    case "attend": data["attend"] = Map("reward", new ArrayList(), "attend", new ArrayList()); break;
                 }
             }
             return data;
