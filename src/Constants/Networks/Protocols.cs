@@ -213,7 +213,9 @@ namespace Constants
 				InformEventList = 190000,
 				InformAttendance = 190001,
 				RewardEvent = 190002,
-				Attend = 190003,
+				// The display data's "attend" section is the attendance info, handed on under this name
+				// (CharacterProtocol.ReceiveDisplayData) and read as InformAttendance (EventProtocol).
+				Attend = InformAttendance,
 			}
 
 			public enum Pet
