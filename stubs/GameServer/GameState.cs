@@ -33,6 +33,7 @@ namespace GameServer
         public int LevelCode;
         public int ParagonCode;
         public DateTime Created;
+        public readonly List<int> WornItems = new List<int>(); // item codes (table 10) of the gear worn, from the class's start set
     }
 
     public sealed class GameState

@@ -1,6 +1,7 @@
 // Stand-in for the game's server: the commands of the start, from the version check to the login of
 // a character (IntroState's steps and the character select scene).
 using System;
+using System.Collections.Generic;
 using System.Collections;
 using System.Linq;
 using Constants.Networks;
@@ -70,6 +71,7 @@ namespace GameServer
                 Session session = r.LoggedIn;
                 string name = CheckedName(r.Text("character_name"));
                 GameCharacter character = _state.CreateCharacter(session.Account.UserSeq, session.ServerID, CheckedClass(r.Int("character_code")), name);
+                character.WornItems.AddRange(StartItems(character.ClassCode));
                 _log.WriteLine("game server: created character " + character.Seq + " '" + character.Name + "' class " + character.ClassCode
                                + " for user " + session.Account.UserSeq);
                 return Map("char_data", CharacterData(character), "char_item", new ArrayList());
@@ -118,6 +120,18 @@ namespace GameServer
             if (row == null || Convert.ToInt32(row["make_able"]) != 1)
                 throw new CommandError(ServerError.NoSuchClass, "class " + classCode + " cannot be made");
             return classCode;
+        }
+
+        /// <summary> The gear a new character of a class wears: the item codes of the class's start set
+        /// (table 30 start_item_group_code, a table 14 row of item1_code..item10_code). </summary>
+        List<int> StartItems(int classCode)
+        {
+            var items = new List<int>();
+            System.Data.DataRow set = _tables.Tables["14"]?.Rows.Find(Convert.ToInt32(_tables.Tables["30"].Rows.Find(classCode)["start_item_group_code"]));
+            for (int i = 1; set != null && i <= 10; i++)
+                if (set.Table.Columns.Contains("item" + i + "_code") && !(set["item" + i + "_code"] is DBNull) && Convert.ToInt32(set["item" + i + "_code"]) > 0)
+                    items.Add(Convert.ToInt32(set["item" + i + "_code"]));
+            return items;
         }
 
         GameCharacter OwnCharacter(Session session, int seq)

@@ -12,7 +12,7 @@ namespace GameServer
         void AddVillageCommands()
         {
             On(Protocols.Quest.QuestInforms, r => { Playing(r); return Map("quests", new ArrayList()); });
-            On(Protocols.Item.InformCharacterItems, r => { Playing(r); return Map(); });
+            On(Protocols.Item.InformCharacterItems, r => Map("character_inven", Map("item_inven", WornItems(_state.Character(Playing(r).CharacterSeq)))));
             On(Protocols.Character.InformStagesData, r =>
             {
                 Playing(r);
@@ -53,6 +53,16 @@ namespace GameServer
                 }
             }
             return data;
+        }
+
+        /// <summary> The gear a character wears, as ItemManager.CreateItem reads an item (one of each, level 1). </summary>
+        static ArrayList WornItems(GameCharacter c)
+        {
+            var items = new ArrayList();
+            for (int i = 0; i < c.WornItems.Count; i++)
+                items.Add(Map("item_code", c.WornItems[i], "serial_code", c.Seq + "-" + (i + 1), "item_idx", i + 1, "item_seq", i + 1,
+                              "item_count", 1, "item_level", 1, "item_exp", 0, "item_equip", 1));
+            return items;
         }
 
         /// <summary> The session of a request made with a character logged in. </summary>
