@@ -108,6 +108,7 @@ namespace Host
         void Press(string name)
         {
             IUIObject control = Find(name);
+            if (control is AutoSpriteControlBase c && !c.controlIsEnabled) _output.WriteLine("host: " + name + " is disabled");
             if (control != null) AsUnity(() => UIManager.Tap(control));
         }
 
