@@ -89,7 +89,10 @@ namespace GameServer
                 data["item_enchant_mileage"] = 0;
                 data["friend_ai_limit_count"] = 0;
                 data["create_date"] = character.Created.ToString("yyyy-MM-dd HH:mm:ss");
-                return Map("char_data", data, "char_skill", new ArrayList());
+                // No dungeon skip tickets are kept: none held, charged or bought (InstantStageTicket).
+                var skipInfo = Map("dungeon_skip_count", 0, "dungeon_skip_daily_chargy_count", 0,
+                                   "dungeon_skip_daily_buy_count", 0, "dungeon_skip_daily_buy_count_max", 0);
+                return Map("char_data", data, "char_skill", new ArrayList(), "skip_info", skipInfo);
             });
 
             On(Protocols.Character.LogoutCharacter, r => { r.LoggedIn.CharacterSeq = 0; return Map(); });
