@@ -1,0 +1,53 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Xunit;
+using Xunit.Abstractions;
+
+// The host plays the start on the engine as a new program finds it: its test runs before the others,
+// whose requests and screens would still be about.
+[assembly: TestCollectionOrderer("NewUserStartFirst", "Game.Tests")]
+
+public class NewUserStartFirst : ITestCollectionOrderer
+{
+    public IEnumerable<ITestCollection> OrderTestCollections(IEnumerable<ITestCollection> collections)
+        => collections.OrderBy(c => c.DisplayName.Contains(nameof(NewUserStartTests)) ? 0 : 1);
+}
+
+// The start as a new user plays it (host/new-user.txt): the host's player loop, IntroEntry and the
+// stand-in server, from the intro to the village.
+public class NewUserStartTests
+{
+    [Fact]
+    public void NewUser_GoesFromTheIntroToTheVillage()
+    {
+        string data = Path.Combine(Path.GetTempPath(), "game-tests-host-" + Guid.NewGuid().ToString("N"));
+        var settings = new Host.HostSettings { Port = GameLoop.FreePort(), Fast = true, FrameLimit = 20000, PersistentData = data, Fresh = true };
+        var log = new StringWriter();
+        try
+        {
+            using (TextReader script = File.OpenText(Path.Combine(AppContext.BaseDirectory, "new-user.txt")))
+                Host.Program.Run(settings, script, log);
+        }
+        finally
+        {
+            Directory.Delete(data, true);
+        }
+
+        string[] lines = log.ToString().Split('\n');
+        int At(string text)
+        {
+            int i = Array.FindIndex(lines, l => l.Contains(text));
+            Assert.True(i >= 0, "not in the log: " + text);
+            return i;
+        }
+        // The intro's steps in order (version, sign-in, login), then the character made and the village.
+        int[] order =
+        {
+            At("Version.CheckVersion"), At("User.UserInfo"), At("User.Login"), At("Character.InformCharacters"),
+            At("created character 1 'Hero'"), At("Character.InformLoginCharacter"), At("UIControlManager/UIVillageMenu/"),
+        };
+        Assert.Equal(order.OrderBy(i => i), order);
+    }
+}
