@@ -13,11 +13,14 @@ using Xunit;
 /// <summary> Drives the stand-in engine's frames as the host does, with the game's data in a temp folder. </summary>
 static class GameLoop
 {
+    /// <summary> The tests' persistent data and PlayerPrefs, deleted when the run ends. </summary>
+    public static readonly string DataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+
     static GameLoop()
     {
-        PlayerLoop.PersistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(PlayerLoop.PersistentDataPath);
-        AppDomain.CurrentDomain.ProcessExit += (_, __) => Directory.Delete(PlayerLoop.PersistentDataPath, true);
+        PlayerLoop.PersistentDataPath = DataPath;
+        Directory.CreateDirectory(DataPath);
+        AppDomain.CurrentDomain.ProcessExit += (_, __) => Directory.Delete(DataPath, true);
     }
 
     /// <summary> Runs frames until done() holds; fails after the time limit. </summary>

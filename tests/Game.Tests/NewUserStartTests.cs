@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using UnityEngine;
 using Xunit;
 using Xunit.Abstractions;
 
@@ -32,6 +33,7 @@ public class NewUserStartTests
         }
         finally
         {
+            PlayerLoop.PersistentDataPath = GameLoop.DataPath;
             Directory.Delete(data, true);
         }
 
