@@ -244,24 +244,7 @@ public static partial class GameUtil
 	/// </summary>
 	public static Transform FindChildByPath(Transform parent, string path)
 	{
-		if (parent == null)
-			return null;
-
-		if (string.IsNullOrEmpty(path))
-			return parent;
-
-		Transform current = parent;
-		string[] names = path.Split('/');
-
-		for (int i = 0; i < names.Length && current != null; ++i)
-		{
-			if (names[i].Length == 0)
-				continue;
-
-			current = current.FindChild(names[i]);
-		}
-
-		return current;
+		return parent != null ? parent.Find(path) : null;
 	}
 
 	public static T GetComponentByPath<T>(Transform parent, string path) where T : Component
