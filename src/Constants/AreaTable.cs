@@ -25,7 +25,7 @@ namespace Constants
 
 		public static int GetStageCount(int areaCode)
 		{
-			return TableValue.GetInt(areaCode, StageCount);
+			return GameUtil.GetTableDataToInt(areaCode, StageCount);
 		}
 
 		/// <summary>
@@ -33,67 +33,67 @@ namespace Constants
 		/// </summary>
 		public static int GetMissionRewardBoxCount(int areaCode, int boxNumber)
 		{
-			return TableValue.GetInt(areaCode, string.Format(MissionRewardBoxCountFormat, boxNumber));
+			return GameUtil.GetTableDataToInt(areaCode, string.Format(MissionRewardBoxCountFormat, boxNumber));
 		}
 
 		public static int GetRewardItemCode(int areaCode, int boxNumber, int itemNumber)
 		{
-			return TableValue.GetInt(areaCode, string.Format(RewardItemCodeFormat, boxNumber, itemNumber));
+			return GameUtil.GetTableDataToInt(areaCode, string.Format(RewardItemCodeFormat, boxNumber, itemNumber));
 		}
 
 		public static int GetRewardItemCount(int areaCode, int boxNumber, int itemNumber)
 		{
-			return TableValue.GetInt(areaCode, string.Format(RewardItemCountFormat, boxNumber, itemNumber));
+			return GameUtil.GetTableDataToInt(areaCode, string.Format(RewardItemCountFormat, boxNumber, itemNumber));
 		}
 
 		public static int GetChapterIntroText(int areaCode)
 		{
-			return TableValue.GetInt(areaCode, ChapterIntroText);
+			return GameUtil.GetTableDataToInt(areaCode, ChapterIntroText);
 		}
 
 		public static int GetChapterReward_Gold(int areaCode)
 		{
-			return TableValue.GetInt(areaCode, ChapterRewardGold);
+			return GameUtil.GetTableDataToInt(areaCode, ChapterRewardGold);
 		}
 
 		public static int GetChapterReward_Gem(int areaCode)
 		{
-			return TableValue.GetInt(areaCode, ChapterRewardGem);
+			return GameUtil.GetTableDataToInt(areaCode, ChapterRewardGem);
 		}
 
 		public static int GetChapterReward_HeroCoin(int areaCode)
 		{
-			return TableValue.GetInt(areaCode, ChapterRewardHeroCoin);
+			return GameUtil.GetTableDataToInt(areaCode, ChapterRewardHeroCoin);
 		}
 
 		public static int GetChapterReward_ItemCode(int areaCode, int itemNumber)
 		{
-			return TableValue.GetInt(areaCode, string.Format(ChapterRewardItemCodeFormat, itemNumber));
+			return GameUtil.GetTableDataToInt(areaCode, string.Format(ChapterRewardItemCodeFormat, itemNumber));
 		}
 
 		public static int GetChapterReward_ItemCount(int areaCode, int itemNumber)
 		{
-			return TableValue.GetInt(areaCode, string.Format(ChapterRewardItemCountFormat, itemNumber));
+			return GameUtil.GetTableDataToInt(areaCode, string.Format(ChapterRewardItemCountFormat, itemNumber));
 		}
 
 		public static int GetIconPathKey(int areaCode)
 		{
-			return TableValue.GetInt(areaCode, IconPathKey);
+			return GameUtil.GetTableDataToInt(areaCode, IconPathKey);
 		}
 
 		public static int GetItconLockPathKey(int areaCode)
 		{
-			return TableValue.GetInt(areaCode, IconLockPathKey);
+			return GameUtil.GetTableDataToInt(areaCode, IconLockPathKey);
 		}
 
 		public static int GetCharacterLevelMin(int areaCode)
 		{
-			return TableValue.GetInt(areaCode, CharacterLevelMin);
+			return GameUtil.GetTableDataToInt(areaCode, CharacterLevelMin);
 		}
 
 		public static int GetCharacterLevelMax(int areaCode)
 		{
-			return TableValue.GetInt(areaCode, CharacterLevelMax);
+			return GameUtil.GetTableDataToInt(areaCode, CharacterLevelMax);
 		}
 	}
 }

@@ -21,11 +21,11 @@ namespace Constants
 				if (!OBTARIX.DataTable.Instance.HasData(stageCode, column))
 					break;
 
-				int itemCode = TableValue.GetInt(stageCode, column);
+				int itemCode = GameUtil.GetTableDataToInt(stageCode, column);
 				if (itemCode <= 0)
 					continue;
 
-				int needClass = TableValue.GetInt(itemCode, NeedClassCode);
+				int needClass = GameUtil.GetTableDataToInt(itemCode, NeedClassCode);
 				if (needClass == AnyClass || needClass == classCode)
 					result.Add(new StageDropItemData(itemCode));
 			}

@@ -30,7 +30,7 @@ namespace Constants
 
 		public static int GetAreaCode(int stageCode)
 		{
-			return TableValue.GetInt(stageCode, AreaCode);
+			return GameUtil.GetTableDataToInt(stageCode, AreaCode);
 		}
 
 		/// <summary>
@@ -48,47 +48,47 @@ namespace Constants
 
 		public static int GetNextStageCode1(int stageCode)
 		{
-			return TableValue.GetInt(stageCode, NextStageCode1);
+			return GameUtil.GetTableDataToInt(stageCode, NextStageCode1);
 		}
 
 		public static int GetNextStageCode2(int stageCode)
 		{
-			return TableValue.GetInt(stageCode, NextStageCode2);
+			return GameUtil.GetTableDataToInt(stageCode, NextStageCode2);
 		}
 
 		public static int GetNeedCharacterLevel(int stageCode)
 		{
-			return TableValue.GetInt(stageCode, NeedCharacterLevel);
+			return GameUtil.GetTableDataToInt(stageCode, NeedCharacterLevel);
 		}
 
 		public static int GetDiscriptionCode(int stageCode)
 		{
-			return TableValue.GetInt(stageCode, DescriptionCode);
+			return GameUtil.GetTableDataToInt(stageCode, DescriptionCode);
 		}
 
 		public static int GetSkipAble(int stageCode)
 		{
-			return TableValue.GetInt(stageCode, SkipAble);
+			return GameUtil.GetTableDataToInt(stageCode, SkipAble);
 		}
 
 		public static int GetPartyAble(int stageCode)
 		{
-			return TableValue.GetInt(stageCode, PartyAble);
+			return GameUtil.GetTableDataToInt(stageCode, PartyAble);
 		}
 
 		public static int GetStageRecommandHs(int stageCode)
 		{
-			return TableValue.GetInt(stageCode, RecommendHs);
+			return GameUtil.GetTableDataToInt(stageCode, RecommendHs);
 		}
 
 		public static int GetStageRecommandCharacterLevel(int stageCode)
 		{
-			return TableValue.GetInt(stageCode, RecommendCharacterLevel);
+			return GameUtil.GetTableDataToInt(stageCode, RecommendCharacterLevel);
 		}
 
 		public static int GetStageReplayRewardCode(int stageCode)
 		{
-			return TableValue.GetInt(stageCode, StageReplayRewardCode);
+			return GameUtil.GetTableDataToInt(stageCode, StageReplayRewardCode);
 		}
 
 		/// <summary>
@@ -96,12 +96,12 @@ namespace Constants
 		/// </summary>
 		public static int GetStageMissionCode(int stageCode, int number)
 		{
-			return TableValue.GetInt(stageCode, string.Format(StageMissionCodeFormat, number));
+			return GameUtil.GetTableDataToInt(stageCode, string.Format(StageMissionCodeFormat, number));
 		}
 
 		public static int GetStageMissionValue(int stageCode, int number)
 		{
-			return TableValue.GetInt(stageCode, string.Format(StageMissionValueFormat, number));
+			return GameUtil.GetTableDataToInt(stageCode, string.Format(StageMissionValueFormat, number));
 		}
 	}
 }
