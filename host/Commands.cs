@@ -5,7 +5,7 @@
 //   type NAME TEXT    taps the text field NAME, types TEXT into it (may be empty) and ends the input
 //   wait N            lets N frames pass before the next command
 //   until NAME [N]    lets frames pass until a control named NAME is open (at most N frames, default 3000)
-//   quit              ends the run
+//   quit              ends the run (so does the end of the commands)
 using System;
 using System.Collections.Concurrent;
 using System.IO;
@@ -50,8 +50,9 @@ namespace Host
                 }
                 return true;
             }
-            while (_waitFrames == 0 && _lines.TryTake(out string line))
+            while (_waitFrames == 0)
             {
+                if (!_lines.TryTake(out string line)) return !_lines.IsCompleted;
                 line = line.Trim();
                 if (line.Length == 0 || line.StartsWith("#")) continue;
                 _output.WriteLine("host> " + line);

@@ -16,7 +16,7 @@ namespace Host
         public float FrameTime = 1f / 45f;  // IntroEntry asks for 45 frames a second
         public long FrameLimit;             // 0: no limit
         public bool Fast;                   // run frames back to back instead of in real time
-        public string Script;               // commands from a file instead of the terminal
+        public readonly System.Collections.Generic.List<string> Scripts = new System.Collections.Generic.List<string>(); // commands from files, in order, instead of the terminal
         public string PersistentData = Path.Combine(AppContext.BaseDirectory, "PersistentData"); // beside the build output
         public bool Fresh;                  // start as a new install: no saved prefs or downloads
         public SystemLanguage Language = SystemLanguage.English;
@@ -34,7 +34,7 @@ namespace Host
                     case "--fps": s.FrameTime = 1f / float.Parse(Next()); break;
                     case "--frames": s.FrameLimit = long.Parse(Next()); break;
                     case "--fast": s.Fast = true; break;
-                    case "--script": s.Script = Next(); break;
+                    case "--script": s.Scripts.Add(Next()); break;
                     case "--data": s.PersistentData = Next(); break;
                     case "--fresh": s.Fresh = true; break;
                     case "--language": s.Language = Enum.Parse<SystemLanguage>(Next(), true); break;
@@ -50,7 +50,9 @@ namespace Host
         public static int Main(string[] args)
         {
             HostSettings settings = HostSettings.Read(args);
-            TextReader input = settings.Script != null ? File.OpenText(settings.Script) : Console.In;
+            TextReader input = settings.Scripts.Count > 0
+                ? new StringReader(string.Concat(settings.Scripts.ConvertAll(f => File.ReadAllText(f) + "\n")))
+                : Console.In;
             return Run(settings, input, Console.Out);
         }
 

@@ -12,6 +12,7 @@ namespace GameServer
         public string ZenvalorID;
         public string Uid;
         public int LastServer;
+        public int Cash;          // gems: the user's, shared by the user's characters (UserInfo "cash")
     }
 
     public sealed class Session
@@ -33,7 +34,20 @@ namespace GameServer
         public int LevelCode;
         public int ParagonCode;
         public DateTime Created;
-        public readonly List<int> WornItems = new List<int>(); // item codes (table 10) of the gear worn, from the class's start set
+        public int Gold, HeroCoin, Powder, PremiumPowder; // the character's currencies (GameInfo.SetMoney's order after the gems)
+        public int Exp;
+        public readonly List<ServerItem> Items = new List<ServerItem>(); // the bag and the gear worn
+    }
+
+    /// <summary> One item a character holds (table 10 code), as ItemManager.CreateItem reads it. </summary>
+    public sealed class ServerItem
+    {
+        public int Seq;           // the server's item_seq, unique on the server
+        public int Code;
+        public int Count = 1;
+        public int Level = 1;
+        public int Exp;
+        public bool Equipped;
     }
 
     public sealed class GameState
@@ -45,7 +59,7 @@ namespace GameServer
         readonly Dictionary<int, Session> _sessions = new Dictionary<int, Session>();
         readonly List<GameCharacter> _characters = new List<GameCharacter>();
         readonly Random _random = new Random();
-        int _lastUserSeq, _lastCharacterSeq, _lastLink;
+        int _lastUserSeq, _lastCharacterSeq, _lastLink, _lastItemSeq;
 
         /// <summary> The account of a device/sign-in uid; a new one on first sight. </summary>
         public Account AccountOf(string uid)
@@ -103,6 +117,17 @@ namespace GameServer
         public bool NameTaken(string name)
         {
             lock (this) return _characters.Any(c => string.Equals(c.Name, name, StringComparison.OrdinalIgnoreCase));
+        }
+
+        /// <summary> A new item of a code, with a new item_seq, put in a character's items. </summary>
+        public ServerItem GiveItem(GameCharacter character, int code, int count = 1, bool equipped = false)
+        {
+            lock (this)
+            {
+                var item = new ServerItem { Seq = ++_lastItemSeq, Code = code, Count = count, Equipped = equipped };
+                character.Items.Add(item);
+                return item;
+            }
         }
 
         public GameCharacter CreateCharacter(int userSeq, int serverID, int classCode, string name)

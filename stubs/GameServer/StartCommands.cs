@@ -48,7 +48,7 @@ namespace GameServer
                         ProtocolKey.ZenvalorID, account.ZenvalorID,
                         ProtocolKey.UserSeq, account.UserSeq,
                         LinkField, session.Link,
-                        "cash", 0,
+                        "cash", account.Cash,
                         "vip_code", 0,
                         "login_date", DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss")));
             });
@@ -71,7 +71,7 @@ namespace GameServer
                 Session session = r.LoggedIn;
                 string name = CheckedName(r.Text("character_name"));
                 GameCharacter character = _state.CreateCharacter(session.Account.UserSeq, session.ServerID, CheckedClass(r.Int("character_code")), name);
-                character.WornItems.AddRange(StartItems(character.ClassCode));
+                foreach (int code in StartItems(character.ClassCode)) _state.GiveItem(character, code, 1, true);
                 _log.WriteLine("game server: created character " + character.Seq + " '" + character.Name + "' class " + character.ClassCode
                                + " for user " + session.Account.UserSeq);
                 return Map("char_data", CharacterData(character), "char_item", new ArrayList());
@@ -83,7 +83,11 @@ namespace GameServer
                 GameCharacter character = OwnCharacter(session, r.Int(ProtocolKey.CharacterSeq));
                 session.CharacterSeq = character.Seq;
                 var data = CharacterData(character);
-                data["character_exp"] = 0;
+                data["character_exp"] = character.Exp;
+                data["gold"] = character.Gold;
+                data["hero_coin"] = character.HeroCoin;
+                data["fairy_powder"] = character.Powder;
+                data["luxury_fairy_powder"] = character.PremiumPowder;
                 data["character_paragonexp"] = 0;
                 data["character_gs"] = 0;
                 data["item_enchant_mileage"] = 0;

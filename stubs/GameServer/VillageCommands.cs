@@ -12,7 +12,7 @@ namespace GameServer
         void AddVillageCommands()
         {
             On(Protocols.Quest.QuestInforms, r => { Playing(r); return Map("quests", new ArrayList()); });
-            On(Protocols.Item.InformCharacterItems, r => Map("character_inven", Map("item_inven", WornItems(_state.Character(Playing(r).CharacterSeq)))));
+            On(Protocols.Item.InformCharacterItems, r => Map("character_inven", Map("item_inven", ItemsData(_state.Character(Playing(r).CharacterSeq)))));
             On(Protocols.Character.InformStagesData, r =>
             {
                 Playing(r);
@@ -55,15 +55,22 @@ namespace GameServer
             return data;
         }
 
-        /// <summary> The gear a character wears, as ItemManager.CreateItem reads an item (one of each, level 1). </summary>
-        static ArrayList WornItems(GameCharacter c)
+        /// <summary> The items a character holds, as ItemManager.CreateItem reads an item. </summary>
+        static ArrayList ItemsData(GameCharacter c)
         {
             var items = new ArrayList();
-            for (int i = 0; i < c.WornItems.Count; i++)
-                items.Add(Map("item_code", c.WornItems[i], "serial_code", c.Seq + "-" + (i + 1), "item_idx", i + 1, "item_seq", i + 1,
-                              "item_count", 1, "item_level", 1, "item_exp", 0, "item_equip", 1));
+            foreach (ServerItem item in c.Items)
+                items.Add(ItemData(item));
             return items;
         }
+
+        static Dictionary<string, object> ItemData(ServerItem item) => Map(
+            "item_code", item.Code, "serial_code", item.Seq.ToString(), "item_idx", item.Seq, "item_seq", item.Seq,
+            "item_count", item.Count, "item_level", item.Level, "item_exp", item.Exp, "item_equip", item.Equipped ? 1 : 0);
+
+        /// <summary> The currencies, in GameInfo.SetMoney's "money" order: gems, gold, hero coins, powder, premium powder. </summary>
+        static ArrayList Money(Session session, GameCharacter c)
+            => List(session.Account.Cash, c.Gold, c.HeroCoin, c.Powder, c.PremiumPowder);
 
         /// <summary> The session of a request made with a character logged in. </summary>
         static Session Playing(Request r)
