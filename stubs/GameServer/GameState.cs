@@ -1,12 +1,13 @@
 // Stand-in for the game's server: what it keeps in memory while it runs (accounts, sessions,
-// characters). Nothing is stored on disk: a new server run starts with no accounts.
+// characters); each job's own state is a partial of these classes in that job's file. Nothing is stored on
+// disk: a new server run starts with no accounts.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 
 namespace GameServer
 {
-    public sealed class Account
+    public sealed partial class Account
     {
         public int UserSeq;
         public string ZenvalorID;
@@ -15,7 +16,7 @@ namespace GameServer
         public int Cash;          // gems: the user's, shared by the user's characters (UserInfo "cash")
     }
 
-    public sealed class Session
+    public sealed partial class Session
     {
         public int Link;          // "c": handed out at login, sent back with every later request
         public string MacAddress; // the session key the ProudNet servers are told
@@ -24,7 +25,7 @@ namespace GameServer
         public int CharacterSeq;
     }
 
-    public sealed class GameCharacter
+    public sealed partial class GameCharacter
     {
         public int Seq;
         public int UserSeq;
@@ -50,7 +51,7 @@ namespace GameServer
         public bool Equipped;
     }
 
-    public sealed class GameState
+    public sealed partial class GameState
     {
         public const int FirstLevelCode = 310110001; // table 31: level 1
         public const int ServerID = 1;                // the one server of the server list
