@@ -989,7 +989,7 @@ public class AsyncPvpManager : SingletonGameObjectBase<AsyncPvpManager> {
     public void ReceiveResult(string result, int prevPoint, int deltaPoint, int prevRank, int deltaRank, int coin, int exp)
     {
         // Any result other than Win, including Draw, shows the lose notice.
-        UIModeNotice.NoticeType noticeType = (_CurResultType == ResultType.Win ? UIModeNotice.NoticeType.Win : UIModeNotice.NoticeType.Lose);
+        UIModeNotice.NoticeType noticeType = (_CurResultType == ResultType.Win ? UIModeNotice.NoticeType.ResultWin : UIModeNotice.NoticeType.ResultLose);
 
         UIModeNotice.Create(noticeType, 3.0f, () =>
         {

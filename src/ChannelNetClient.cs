@@ -677,7 +677,7 @@ public class ChannelNetClient : SingletonGameObjectBase<ChannelNetClient> {
     {
         while ( _ChannelQueue.Count > 0 )
         {
-            _C2SProxy.RequestChangeChannel ( HostID.HostID_Server, _rmiReliable, _ChannelQueue.TryDequeue ( out int channel ) ? channel : 0 );
+            _C2SProxy.RequestChangeChannel ( HostID.HostID_Server, _rmiReliable, _ChannelQueue.Dequeue () );
 
             while ( _IsReceivedNotifyChangeChannel == false )
                 yield return null;

@@ -58,9 +58,6 @@ public enum CommonEventType
 	PlaySyncPvP,
 	PlayAsyncPvP,
 	PlayDailyDungeon,
-
-	// Tags that only GameEvents.cs named (it held a second enum of this name); added at the end so
-	// that no member above moves.
 	DemoEvent,
 	PortalEvent,
 	ChangeHierarchyEvent,

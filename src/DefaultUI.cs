@@ -3,7 +3,7 @@
 /// </summary>
 public enum DefaultUI
 {
-	chat_large_roll = 351920,
-	chat_large_secret = 351921,
+	chat_large_roll = 351378,
+	chat_large_secret = 351071,
 	chat_large_squ = 351922,
 }

@@ -1,11 +1,13 @@
 using System;
 using UnityEngine;
 using LoginConstants;
+using Facebook.Unity;
+using GooglePlayGames;
 
 /// <summary>
 /// Signs the player in (guest, or a social account) and logs in to the game server. The chosen
 /// login type is kept in PlayerPrefs, so a later start signs in again by itself (IsLoggedIn).
-/// There is no social sign-in service on this machine: only guest sign-in succeeds.
+/// Google and GameCenter sign in through GameCenterManager, Facebook through the Facebook SDK.
 /// </summary>
 public class LoginManager : SingletonGameObjectBase<LoginManager>
 {
@@ -56,17 +58,39 @@ public class LoginManager : SingletonGameObjectBase<LoginManager>
 	/// </summary>
 	public void RequestSocialLogin(LoginType loginType, Action<bool> afterEvent)
 	{
-		if (loginType != LoginType.Guest)
+		switch (loginType)
 		{
-			Debug.LogWarning("LoginManager: no " + loginType + " sign-in on this machine");
-			afterEvent(false);
-			return;
+			case LoginType.Guest:
+				RequestServerLogin(loginType, SingletonGameObjectBase<ClientInfo>.Instance.GetUUID(), string.Empty, afterEvent);
+				break;
+			case LoginType.Facebook:
+				FB.LogInWithReadPermissions(new[] { "public_profile" }, result =>
+				{
+					if (result.AccessToken == null)
+						afterEvent(false);
+					else
+						RequestServerLogin(loginType, result.AccessToken.UserId, result.AccessToken.TokenString, afterEvent);
+				});
+				break;
+			default:
+				SingletonGameObjectBase<GameCenterManager>.Instance.GameCenterLogin(isSuccess =>
+				{
+					if (!isSuccess)
+						afterEvent(false);
+					else
+						RequestServerLogin(loginType, PlayGamesPlatform.Instance.GetUserId(), PlayGamesPlatform.Instance.GetIdToken(), afterEvent);
+				});
+				break;
 		}
+	}
 
+	/// <summary> Tells the game server the account of a sign-in that went through. </summary>
+	private void RequestServerLogin(LoginType loginType, string userKey, string authToken, Action<bool> afterEvent)
+	{
 		_LoginType = loginType;
 		_PlatformType = (int)loginType;
-		_UserKey = SingletonGameObjectBase<ClientInfo>.Instance.GetUUID();
-		_AuthToken = string.Empty;
+		_UserKey = userKey;
+		_AuthToken = authToken;
 
 		Action<bool> onReply = isSuccess =>
 		{
@@ -120,7 +144,7 @@ public class LoginManager : SingletonGameObjectBase<LoginManager>
 	/// </summary>
 	public void ShowDropoutPopup()
 	{
-		SystemPopupInfo info = new SystemPopupInfo(string.Empty, "This account is waiting to be deleted. Cancel the deletion?",
+		SystemPopupInfo info = new SystemPopupInfo((int)SystemMentTextCode.NetworkError_WithdrawUser,
 			() => ProtocolManager.Instance.userProtocol.RequestCancelUserDropout(isSuccess =>
 			{
 				if (isSuccess)

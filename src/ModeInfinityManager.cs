@@ -698,7 +698,7 @@ public class ModeInfinityManager : SingletonGameObjectBase<ModeInfinityManager>
 							}
 						}
 						
-						UIModeNotice.NoticeType noticeType = isNegative ? UIModeNotice.NoticeType.PlayerBuffRed : UIModeNotice.NoticeType.PlayerBuffGreen;
+						UIModeNotice.NoticeType noticeType = isNegative ? UIModeNotice.NoticeType.Debuff : UIModeNotice.NoticeType.Buff;
 						UIModeNotice.Create(noticeType, 1f, null, applyObj._BuffCode);
 
 						UIPlayerStateBar.CallAddModeBuff( applyObj._BuffCode );

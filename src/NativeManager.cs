@@ -4,8 +4,8 @@ using UnityEngine;
 
 /// <summary>
 /// The game's bridge to the phone (notifications, billing, clipboard, progress dialogs, the GM
-/// center web view, country). On this machine there is no phone: device calls do nothing,
-/// progress dialogs only log, and billing answers that nothing was paid.
+/// center web view, country). A plain stand-in: there is no phone on this machine, so device
+/// calls do nothing, progress dialogs only log, and billing answers that nothing was paid.
 /// </summary>
 public class NativeManager : SingletonGameObjectBase<NativeManager>
 {

@@ -1150,7 +1150,7 @@ public class PVPNetManager : RealtimeGroupWorldNetManager<PVPNetManager>
 
                             RefreshHUD(PlayerType.Hero);
 
-                            UIModeNotice.NoticeType noticeType = isDebuff ? UIModeNotice.NoticeType.PlayerBuffRed : UIModeNotice.NoticeType.PlayerBuffGreen;
+                            UIModeNotice.NoticeType noticeType = isDebuff ? UIModeNotice.NoticeType.PVP_DEBUFF : UIModeNotice.NoticeType.PVP_BUFF;
                             UIModeNotice.Create( noticeType, 1f, (Action) null, obj._BuffCode );
 
                             if ( null != this._uiHUD )
@@ -1205,7 +1205,7 @@ public class PVPNetManager : RealtimeGroupWorldNetManager<PVPNetManager>
                 }
             }
 
-            UIModeNotice.NoticeType noticeType = isDebuff ? UIModeNotice.NoticeType.PlayerBuffRed : UIModeNotice.NoticeType.PlayerBuffGreen;
+            UIModeNotice.NoticeType noticeType = isDebuff ? UIModeNotice.NoticeType.PVP_DEBUFF : UIModeNotice.NoticeType.PVP_BUFF;
             UIModeNotice.Create( noticeType, 1f, (Action) null, obj._BuffCode );
 
             RefreshHUD(PlayerType.Hero);
@@ -1244,7 +1244,7 @@ public class PVPNetManager : RealtimeGroupWorldNetManager<PVPNetManager>
                     this.RemoteP2PPuppet._ActorRoot.OnMessage( _balls[i], events[j].Clone() );
                 }
 
-                UIModeNotice.NoticeType noticeType = isDebuff ? UIModeNotice.NoticeType.RemoteBuffRed : UIModeNotice.NoticeType.RemoteBuffGreen;
+                UIModeNotice.NoticeType noticeType = isDebuff ? UIModeNotice.NoticeType.PVP_E_DEBUFF : UIModeNotice.NoticeType.PVP_E_BUFF;
                 UIModeNotice.Create(noticeType, 2f, (Action) null, _balls[i]._BuffCode);
 
                 RefreshHUD(PlayerType.Remote);

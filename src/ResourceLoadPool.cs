@@ -5,9 +5,9 @@ public static class ResourceLoadPool
 {
 	public static class ResPath
 	{
-		public const int UIEquipEvolveResultPopup = 351950;
+		public const int UIEquipEvolveResultPopup = 568328;
 		public const int UIRuneComposeResultEffect = 351951;
-		public const int UIEquipExtract = 351952;
-		public const int UIEquipExtractResult = 351953;
+		public const int UIEquipExtract = 568316;
+		public const int UIEquipExtractResult = 568317;
 	}
 }

@@ -31,7 +31,7 @@ public class SpawnBuilding : MonoBehaviour
 		{
 			if (OBTARIX.DataTable.Instance.HasData(_ObjectCode, "script_name"))
 			{
-				_Object = ObjectManager.Instance.SpawnObject(Constants.FieldCode.MAIN, _ObjectCode, this.transform.position, this.transform.rotation, false, false);
+				_Object = ObjectManager.Instance.SpawnObject(ObjectManager.SpawnGroup.Main, _ObjectCode, this.transform.position, this.transform.rotation, false, false);
 			}
 		}
 	}

@@ -272,7 +272,7 @@ public class TypesConstants
 		case "EscortNpc":
 			return typeof(EscortNpc);
 		// Each Obdenia-prefixed name is its own key alongside the unprefixed one. For example,
-		// "Fungus" and "ObdeniaFungus" resolve to different types, and neither
+		// "FieldNpc_Alice" and "ObdeniaFieldNpc_Alice" resolve to different types, and neither
 		// falls back to the other.
 		case "ObdeniaEscortNpcRootBase":
 			return typeof(ObdeniaEscortNpcRootBase);
@@ -2196,6 +2196,18 @@ public class TypesConstants
 			return typeof(VipRewardData);
 		case "AlertBase":
 			return typeof(AlertBase);
+		case "AlertPetLevelup":
+			return typeof(AlertPetLevelup);
+		case "AlertCompleteAchieve":
+			return typeof(AlertCompleteAchieve);
+		case "AlertFriendInvite":
+			return typeof(AlertFriendInvite);
+		case "AlertNewPost":
+			return typeof(AlertNewPost);
+		case "AlertItemCraft":
+			return typeof(AlertItemCraft);
+		case "AlertClearDailyMission":
+			return typeof(AlertClearDailyMission);
 		case "AlertPetEvolution":
 			return typeof(AlertPetEvolution);
 		case "AlertSkillEvolution":

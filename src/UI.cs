@@ -5,7 +5,7 @@
 public static class UI
 {
 	public const uint eBalloon = 351970;
-	public const uint eSquarePlayerName = 351971;
+	public const uint eSquarePlayerName = 351182;
 	public const uint eSquarePlayerGuildName = 351972;
-	public const uint eSquareSelectUserMenu = 351973;
+	public const uint eSquareSelectUserMenu = 351183;
 }

@@ -4,7 +4,7 @@
 /// </summary>
 public enum UIContainerList
 {
-	UIImgContentsLock = 351930,
-	UIImgModeExplain = 351931,
-	UIImgNewBadge = 351932,
+	UIImgContentsLock = 351235,
+	UIImgModeExplain = 349996,
+	UIImgNewBadge = 351031,
 }

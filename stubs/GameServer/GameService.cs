@@ -79,8 +79,8 @@ namespace GameServer
                 var request = new Request
                 {
                     Command = command, Fields = fields,
-                    Session = fields.ContainsKey(LinkField) ? _state.SessionOf(Convert.ToInt32(fields[LinkField]))
-                            : fields.ContainsKey(ProtocolKey.UserSeq) ? _state.SessionOfUser(Convert.ToInt32(fields[ProtocolKey.UserSeq])) : null,
+                    // A request reaches a session only through the link the login handed out.
+                    Session = fields.ContainsKey(LinkField) ? _state.SessionOf(Convert.ToInt32(fields[LinkField])) : null,
                 };
                 reply[ProtocolKey.DataField] = handler(request);
                 _log.WriteLine("game server: " + Name(command) + " " + DataTransmuter.GetLogString(fields) + " -> ok");

@@ -60,7 +60,8 @@ namespace GameServer
         readonly Dictionary<int, Session> _sessions = new Dictionary<int, Session>();
         readonly List<GameCharacter> _characters = new List<GameCharacter>();
         readonly Random _random = new Random();
-        int _lastUserSeq, _lastCharacterSeq, _lastLink, _lastItemSeq;
+        public readonly DateTime Started = DateTime.Now; // the server's registration date in the server list
+        int _lastUserSeq, _lastCharacterSeq, _lastItemSeq;
 
         /// <summary> The account of a device/sign-in uid; a new one on first sight. </summary>
         public Account AccountOf(string uid)
@@ -69,8 +70,8 @@ namespace GameServer
             {
                 if (!_accountsByUid.TryGetValue(uid, out var account))
                 {
-                    int seq = ++_lastUserSeq;
-                    _accountsByUid[uid] = account = new Account { UserSeq = seq, ZenvalorID = "user" + seq, Uid = uid };
+                    // The account's id is handed out by this sign-in only, and is not guessed from its number.
+                    _accountsByUid[uid] = account = new Account { UserSeq = ++_lastUserSeq, ZenvalorID = NewKey(), Uid = uid };
                 }
                 return account;
             }
@@ -85,13 +86,20 @@ namespace GameServer
         {
             lock (this)
             {
-                var bytes = new byte[16];
-                _random.NextBytes(bytes);
-                var session = new Session { Link = ++_lastLink, MacAddress = Convert.ToHexString(bytes), Account = account, ServerID = serverID };
+                int link;
+                do link = _random.Next(1, int.MaxValue); while (_sessions.ContainsKey(link));
+                var session = new Session { Link = link, MacAddress = NewKey(), Account = account, ServerID = serverID };
                 _sessions[session.Link] = session;
                 account.LastServer = serverID;
                 return session;
             }
+        }
+
+        string NewKey()
+        {
+            var bytes = new byte[16];
+            _random.NextBytes(bytes);
+            return Convert.ToHexString(bytes);
         }
 
         public Session SessionOf(int link)
@@ -99,10 +107,10 @@ namespace GameServer
             lock (this) return _sessions.TryGetValue(link, out var s) ? s : null;
         }
 
-        /// <summary> The latest session of a user, for a request that names its user but not its link. </summary>
-        public Session SessionOfUser(int userSeq)
+        /// <summary> Whether a login handed out this session key (mac_address). </summary>
+        public bool IsSessionKey(string key)
         {
-            lock (this) return _sessions.Values.LastOrDefault(s => s.Account.UserSeq == userSeq);
+            lock (this) return _sessions.Values.Any(s => s.MacAddress == key);
         }
 
         public List<GameCharacter> CharactersOf(int userSeq, int serverID)

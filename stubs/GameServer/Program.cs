@@ -7,8 +7,9 @@ using System.Threading;
 namespace GameServer
 {
     /// <summary>
-    /// Settings, from the command line (--port N, --relay-port N, --data DIR, --a-key K, --b-key K) or
-    /// else the environment (GAME_SERVER_PORT, GAME_RELAY_PORT, GAME_SERVER_DATA, and the game's own
+    /// Settings, from the command line (--port N, --relay-port N, --data DIR, --a-key K, --b-key K,
+    /// --server-state N, --app-version V, --market-url URL) or else the environment (GAME_SERVER_PORT,
+    /// GAME_RELAY_PORT, GAME_SERVER_DATA, GAME_SERVER_STATE, GAME_APP_VERSION, GAME_MARKET_URL, and the game's own
     /// GAME_TRANSMUTER_A_KEY / GAME_TRANSMUTER_B_KEY, see src/NetworkManager.cs; without them the defaults
     /// below, which the host also gives the game).
     /// </summary>
@@ -24,6 +25,9 @@ namespace GameServer
         public string DataDirectory = Path.Combine(AppContext.BaseDirectory, "Data");
         public string AKey;
         public string BKey;
+        public int ServerState = 1;            // the one server's state: 1 open, any other under maintenance
+        public string AppVersion = "1.0.0";    // the game's version this server serves (ClientInfo._Version)
+        public string MarketUrl = string.Empty; // where a client of another version is sent to update; none by default
 
         public static ServerSettings Read(string[] args)
         {
@@ -32,6 +36,9 @@ namespace GameServer
             if (int.TryParse(Env("GAME_SERVER_PORT"), out var port)) s.Port = port;
             if (int.TryParse(Env("GAME_RELAY_PORT"), out var relay)) s.RelayPort = relay;
             if (!string.IsNullOrEmpty(Env("GAME_SERVER_DATA"))) s.DataDirectory = Env("GAME_SERVER_DATA");
+            if (int.TryParse(Env("GAME_SERVER_STATE"), out var state)) s.ServerState = state;
+            s.AppVersion = Env("GAME_APP_VERSION") ?? s.AppVersion;
+            s.MarketUrl = Env("GAME_MARKET_URL") ?? s.MarketUrl;
             s.AKey = Env("GAME_TRANSMUTER_A_KEY") ?? DefaultAKey;
             s.BKey = Env("GAME_TRANSMUTER_B_KEY") ?? DefaultBKey;
             for (int i = 0; i + 1 < args.Length; i += 2)
@@ -43,6 +50,9 @@ namespace GameServer
                     case "--data": s.DataDirectory = args[i + 1]; break;
                     case "--a-key": s.AKey = args[i + 1]; break;
                     case "--b-key": s.BKey = args[i + 1]; break;
+                    case "--server-state": s.ServerState = int.Parse(args[i + 1]); break;
+                    case "--app-version": s.AppVersion = args[i + 1]; break;
+                    case "--market-url": s.MarketUrl = args[i + 1]; break;
                     default: throw new ArgumentException("unknown setting " + args[i]);
                 }
             }
@@ -63,10 +73,11 @@ namespace GameServer
             DataTransmuter.SetAKey(settings.AKey);
             DataTransmuter.SetBKey(settings.BKey);
 
-            _channelRelay = new ProudRelay("channel", settings.RelayPort, log);
-            _worldChatRelay = new ProudRelay("world chat", settings.WorldChatRelayPort, log);
+            var state = new GameState();
+            _channelRelay = new ProudRelay("channel", settings.RelayPort, ProudRelay.Channel(settings.AppVersion), state.IsSessionKey, log);
+            _worldChatRelay = new ProudRelay("world chat", settings.WorldChatRelayPort, ProudRelay.WorldChat(settings.AppVersion), state.IsSessionKey, log);
             var tables = new DataTablePack(settings.DataDirectory);
-            var game = new GameService(settings, new GameState(), tables.Load(), log);
+            var game = new GameService(settings, state, tables.Load(), log);
             _http = new HttpServer(settings, game, tables, new AssetPack(settings.DataDirectory), log);
         }
 

@@ -1,7 +1,9 @@
 // Stand-in for the game's ProudNet servers (channel, world chat): a relay on 127.0.0.1 speaking the
 // ProudNet stand-in's frames (stubs/Plugins/ProudNet/Wire.cs). It gives each client a HostID, puts every
 // client in one P2P group (MemberJoin/MemberLeave to each member, the joiner included), and relays each
-// RMI frame to its targets. RMIs addressed to the server itself are logged and not answered.
+// RMI frame to its targets once the client has registered (RequestRegisterInfo) with the session key
+// (mac_address) a login handed out; a wrong key is answered with an error and the client is let go.
+// Other RMIs addressed to the server itself are logged and not answered.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -19,18 +21,57 @@ namespace GameServer
         public static readonly System.Guid ProtocolVersion = System.Guid.Parse("{0x3ab463e2,0xbf3,0x4d2f,{0xba,0x1c,0xff,0xf9,0x77,0x66,0x4b,0xf8}}");
         /// <summary> The one group; client HostIDs count up from 2 and never reach it. </summary>
         public const HostID Group = (HostID)1000000;
+        /// <summary> The registration each service's client sends first, and the server's answer to it. </summary>
+        public const RmiID RequestRegisterInfo = (RmiID)2001, NotifyRegisterInfo = (RmiID)3001;
+
+        /// <summary> How a service's registration reads: the session key out of its arguments, and its
+        /// answer (NotifyRegisterInfo to the client's HostID; error 0 for a key a login handed out, else 1). </summary>
+        public sealed class Registration
+        {
+            public Func<Message, string> ReadSessionKey;
+            public Func<HostID, int, Message> Answer;
+        }
+
+        /// <summary> The channel server's: BraveNor.Proxy.RequestRegisterInfo(characterSeq, characterName,
+        /// mac_address), answered by HSChannelS2C NotifyRegisterInfo(registerHostID, serverVersion, errType). </summary>
+        public static Registration Channel(string serverVersion) => new Registration
+        {
+            ReadSessionKey = m => { Marshaler.Read(m, out int _); Marshaler.Read(m, out string _); Marshaler.Read(m, out string key); return key; },
+            Answer = (host, error) => Answer(m => { Marshaler.Write(m, host); Marshaler.Write(m, serverVersion); Marshaler.Write(m, error); }),
+        };
+
+        /// <summary> The world chat server's: HSWorldChatC2S RequestRegisterInfo(mac_address), answered by
+        /// HSWorldChatS2C NotifyRegisterInfoComplete(serverVersion, errType). </summary>
+        public static Registration WorldChat(string serverVersion) => new Registration
+        {
+            ReadSessionKey = m => { Marshaler.Read(m, out string key); return key; },
+            Answer = (host, error) => Answer(m => { Marshaler.Write(m, serverVersion); Marshaler.Write(m, error); }),
+        };
+
+        static Message Answer(Action<Message> write)
+        {
+            var message = new Message();
+            message.Write(NotifyRegisterInfo);
+            write(message);
+            return message;
+        }
 
         readonly TcpListener _listener;
         readonly TextWriter _log;
         readonly string _name;
         readonly Dictionary<HostID, Stream> _clients = new Dictionary<HostID, Stream>();
+        readonly HashSet<HostID> _registered = new HashSet<HostID>();
+        readonly Registration _registration;
+        readonly Func<string, bool> _isSessionKey;
         readonly long _started = Environment.TickCount64;
         int _nextHostID = 2;
 
-        public ProudRelay(string name, int port, TextWriter log)
+        public ProudRelay(string name, int port, Registration registration, Func<string, bool> isSessionKey, TextWriter log)
         {
             _name = name;
             _log = log;
+            _registration = registration;
+            _isSessionKey = isSessionKey;
             _listener = new TcpListener(IPAddress.Loopback, port);
             _listener.Start();
             new Thread(Accept) { IsBackground = true, Name = "proud relay" }.Start();
@@ -66,7 +107,7 @@ namespace GameServer
                     }
                     else if (kind == FrameKind.Rmi && me != HostID.HostID_None)
                     {
-                        Relay(me, body);
+                        if (!Relay(me, body)) break;
                     }
                     else if (kind == FrameKind.Leave)
                     {
@@ -106,6 +147,7 @@ namespace GameServer
         {
             lock (_clients)
             {
+                _registered.Remove(me);
                 if (!_clients.Remove(me)) return;
                 foreach (var member in _clients.Values)
                     TrySend(member, FrameKind.MemberLeave, Wire.MemberLeave(me, Group, _clients.Count));
@@ -113,11 +155,19 @@ namespace GameServer
             }
         }
 
-        void Relay(HostID from, Message body)
+        /// <summary> Relays one RMI frame; false when the client is refused. </summary>
+        bool Relay(HostID from, Message body)
         {
             Wire.ReadRmi(body, out _, out HostID[] to, out EncryptMode encrypt, out CompressMode compress, out Message rmi);
             lock (_clients)
             {
+                if (to.Contains(HostID.HostID_Server) && RmiIDOf(rmi) == (int)RequestRegisterInfo)
+                    return Register(from, rmi);
+                if (!_registered.Contains(from))
+                {
+                    _log.WriteLine("proud relay (" + _name + "): RMI " + RmiIDOf(rmi) + " from host " + (int)from + " before it registered: not relayed");
+                    return true;
+                }
                 foreach (HostID target in to)
                 {
                     if (target == HostID.HostID_Server)
@@ -131,6 +181,23 @@ namespace GameServer
                             TrySend(stream, FrameKind.Rmi, Wire.Rmi(from, new[] { receiver }, encrypt, compress, rmi));
                 }
             }
+            return true;
+        }
+
+        /// <summary> Checks a registration's session key against the keys the logins handed out and
+        /// answers it; a wrong key is refused. </summary>
+        bool Register(HostID from, Message rmi)
+        {
+            var args = new Message(rmi.ToArray());
+            args.Read(out RmiID _);
+            string key = _registration.ReadSessionKey(args);
+            bool known = !string.IsNullOrEmpty(key) && _isSessionKey(key);
+            Message answer = _registration.Answer(from, known ? 0 : 1);
+            if (_clients.TryGetValue(from, out Stream stream))
+                TrySend(stream, FrameKind.Rmi, Wire.Rmi(HostID.HostID_Server, new[] { from }, EncryptMode.None, CompressMode.None, answer));
+            if (known) _registered.Add(from);
+            _log.WriteLine("proud relay (" + _name + "): host " + (int)from + (known ? " registered with its login's session key" : " refused: session key '" + key + "' was not handed out by a login"));
+            return known;
         }
 
         static int RmiIDOf(Message rmi)

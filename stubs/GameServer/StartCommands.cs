@@ -12,27 +12,32 @@ namespace GameServer
     {
         public const int ServerStateOpen = 1;       // IntroState's Maintenance step needs a server in state 1
         public const int MaxNameLength = 12;
+        public const int GuestPlatform = 99;        // LoginConstants.LoginType.Guest
 
         void AddStartCommands()
         {
             On(Protocols.Version.CheckVersion, r => Map(
-                // VersionInfo.SetConnect: [state, market URL, notice]; an empty market URL: no forced update.
-                "connect", List((int)ConnectState.Connect, string.Empty, string.Empty),
+                // VersionInfo.SetConnect: [state, market URL, notice]; the market URL (a forced update,
+                // LoadTableState) only for a client whose version is not the one this server serves.
+                "connect", List((int)ConnectState.Connect, r.Text("app_ver") == _settings.AppVersion ? string.Empty : _settings.MarketUrl, string.Empty),
                 "access", List(OwnUrl(string.Empty), OwnUrl(string.Empty), OwnUrl(HttpServer.CdnPath.TrimStart('/'))),
-                "environment", List(0, 0),
-                "version", r.Has("app_ver") ? r.Text("app_ver") : "1.0.0"));
+                "version", _settings.AppVersion));
 
             On(Protocols.User.UserInfo, r =>
             {
+                // A social platform would come with its sign-in's token; the sign-in stand-ins (Google
+                // Play Games, Facebook) sign no one in and issue none, so only a guest passes.
+                if (r.Int("platform_type") != GuestPlatform)
+                    throw new CommandError(ServerError.NotLoggedIn, "platform " + r.Int("platform_type") + " without a token a sign-in issued");
                 Account account = _state.AccountOf(r.Text("uid"));
                 return Map(
                     ProtocolKey.ZenvalorID, account.ZenvalorID,
                     "delete_time", 0,
                     "server_list", List(Map(
                         "server_config_idx", GameState.ServerID,
-                        "server_state", ServerStateOpen,
-                        "recommend", 1,
-                        "reg_date", "2026-01-01 00:00:00")),
+                        "server_state", _settings.ServerState,
+                        "recommend", _settings.ServerState == ServerStateOpen ? 1 : 0,
+                        "reg_date", _state.Started.ToString("yyyy-MM-dd HH:mm:ss"))),
                     "last_login_server", account.LastServer == 0 ? GameState.ServerID : account.LastServer);
             });
 

@@ -9,7 +9,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes { }      // Anti-Cheat Toolkit
 namespace Coffee.UIExtensions { }
 namespace ExitGames.Client.Photon.LoadBalancing { }  // Photon
 namespace Fabric { }
-namespace Facebook.Unity { }                         // Facebook SDK
 namespace IFacebook { }                              // Facebook SDK (older)
 namespace FlatBuffers { }
 namespace HutongGames.PlayMaker { }

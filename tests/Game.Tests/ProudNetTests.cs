@@ -20,9 +20,16 @@ public class ProudNetTests
     public void HeroChangeState_FromProxy_ReachesStubOfOtherClient()
     {
         int port = GameLoop.FreePort();
-        using var relay = new ProudRelay("channel", port, TextWriter.Null);
+        using var relay = new ProudRelay("channel", port, ProudRelay.Channel("1.0.0"), key => key == "KEY", TextWriter.Null);
         var groups = new HostID[2];
         using NetClient sender = Join(port, groups, 0), receiver = Join(port, groups, 1);
+        // Each client registers with its login's session key first, as ChannelNetClient does.
+        foreach (NetClient client in new[] { sender, receiver })
+        {
+            var register = new BraveNor.Proxy();
+            client.AttachProxy(register);
+            register.RequestRegisterInfo(HostID.HostID_Server, RmiContext.ReliableSend, 1, "Hero", "KEY");
+        }
         var proxy = new HSChannelC2C.Proxy();
         var stub = new HSChannelC2C.Stub();
         sender.AttachProxy(proxy);

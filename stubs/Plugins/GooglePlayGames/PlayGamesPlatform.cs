@@ -26,6 +26,11 @@ namespace GooglePlayGames
 
         public bool IsAuthenticated() => false;
 
+        /// <summary>No one is signed in: no player id and no token.</summary>
+        public string GetUserId() => string.Empty;
+
+        public string GetIdToken() => null;
+
         public void SignOut() { }
     }
 }
