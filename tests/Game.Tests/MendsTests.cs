@@ -51,10 +51,11 @@ public class MendsTests
     {
         string log = HostProcess.Run(new[] { "jobs/sign-in.txt" }, frames: 20000);
         HostProcess.NoQuit(log);
-        HostProcess.InOrder(log, "host> press _btnGoogle", "\"Could not sign in. Please try again.\"", "UIAccountCheckList/_btnInfoOutBg/_btnGuest",
+        HostProcess.InOrder(log, "host> press _btnGoogle", "\"Could not sign in. Please try again.\"",
             "host> press _btnFaceBook", "FB: no Facebook service, not signed in", "\"Could not sign in. Please try again.\"",
             "host> press _btnGuest", "User.UserInfo {\"platform_type\":99", "UIServerList/_serverListContainer/_btnCurServer/_btnStartGame");
         Assert.Single(log.Split('\n'), l => l.Contains("User.UserInfo"));
+        Assert.DoesNotContain("no open control", log);
     }
 
     // host/jobs/maintenance.txt: the one server under maintenance (a server setting) stops a guest's
@@ -84,6 +85,8 @@ public class MendsTests
     /// log and then the host's. </summary>
     static string WithServer(ServerSettings settings, string script)
     {
+        settings.AKey = ServerSettings.DefaultAKey;
+        settings.BKey = ServerSettings.DefaultBKey;
         settings.Port = GameLoop.FreePort();
         settings.RelayPort = GameLoop.FreePort();
         var log = new StringWriter();

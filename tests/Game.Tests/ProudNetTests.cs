@@ -23,14 +23,9 @@ public class ProudNetTests
         using var relay = new ProudRelay("channel", port, ProudRelay.Channel("1.0.0"), key => key == "KEY", TextWriter.Null);
         var groups = new HostID[2];
         using NetClient sender = Join(port, groups, 0), receiver = Join(port, groups, 1);
-        // Each client registers with its login's session key first, as ChannelNetClient does.
-        foreach (NetClient client in new[] { sender, receiver })
-        {
-            var register = new BraveNor.Proxy();
-            client.AttachProxy(register);
-            register.RequestRegisterInfo(HostID.HostID_Server, RmiContext.ReliableSend, 1, "Hero", "KEY");
-        }
+        var register = new BraveNor.Proxy();
         var proxy = new HSChannelC2C.Proxy();
+        sender.AttachProxy(register);
         var stub = new HSChannelC2C.Stub();
         sender.AttachProxy(proxy);
         receiver.AttachStub(stub);
@@ -47,6 +42,8 @@ public class ProudNetTests
             receiver.FrameMove();
             return groups[0] != HostID.HostID_None && groups[1] != HostID.HostID_None;
         });
+        // The sender registers with its login's session key first, as ChannelNetClient does.
+        Assert.True(register.RequestRegisterInfo(HostID.HostID_Server, RmiContext.ReliableSend, 1, "Hero", "KEY"));
         Assert.True(proxy.HeroChangeState(receiver.LocalHostID, RmiContext.ReliableSend, new Vector3(1.5f, 0, -2), Vector3.forward, 7));
         GameLoop.RunUntil(() => { receiver.FrameMove(); return got != null; });
 
