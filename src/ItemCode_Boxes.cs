@@ -1,7 +1,8 @@
 /// <summary>
 /// Table codes of the common piece boxes that event boxes open with (an event box names one of
-/// these as its first material). The first commit holds no value for them: they are chosen here,
-/// in the item code range, and the served data tables use the same codes.
+/// these as its first material; EventManager.IsExistAvailableBox). The first commit names them
+/// without values: these are codes of the item range that no served table holds, so no served box
+/// opens with one.
 /// </summary>
 public enum ItemCode_Boxes
 {

@@ -12,7 +12,7 @@ namespace GameServer
     {
         public const int ServerStateOpen = 1;       // IntroState's Maintenance step needs a server in state 1
         public const int MaxNameLength = 12;
-        public const int GuestPlatform = 99;        // LoginConstants.LoginType.Guest
+        public const int GooglePlatform = 1, GameCenterPlatform = 3; // LoginConstants.LoginType: the social sign-ins
 
         void AddStartCommands()
         {
@@ -25,10 +25,11 @@ namespace GameServer
 
             On(Protocols.User.UserInfo, r =>
             {
-                // A social platform would come with its sign-in's token; the sign-in stand-ins (Google
-                // Play Games, Facebook) sign no one in and issue none, so only a guest passes.
-                if (r.Int("platform_type") != GuestPlatform)
-                    throw new CommandError(ServerError.NotLoggedIn, "platform " + r.Int("platform_type") + " without a token a sign-in issued");
+                // A social platform (LoginConstants.LoginType Google, Facebook, GameCenter) would come with
+                // its sign-in's token; the sign-in stand-ins sign no one in and issue none, so none passes.
+                int platform = r.Int("platform_type");
+                if (platform >= GooglePlatform && platform <= GameCenterPlatform)
+                    throw new CommandError(ServerError.NotLoggedIn, "platform " + platform + " without a token a sign-in issued");
                 Account account = _state.AccountOf(r.Text("uid"));
                 return Map(
                     ProtocolKey.ZenvalorID, account.ZenvalorID,

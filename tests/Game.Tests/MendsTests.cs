@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using GameServer;
 using Nettention.Proud;
 using Xunit;
@@ -63,7 +64,7 @@ public class MendsTests
     [Fact]
     public void ServerUnderMaintenance_ShowsTheMaintenanceScreen()
     {
-        string log = WithServer(new ServerSettings { ServerState = 2 }, "jobs/maintenance.txt");
+        string log = WithServer("jobs/maintenance.txt", "--server-state", "2");
         HostProcess.NoQuit(log);
         HostProcess.InOrder(log, "User.UserInfo {\"platform_type\":99", "UIControlManager/UIMaintenance/_btnOutBG", "_btnStartGame did not open");
         Assert.DoesNotContain("User.Login", log);
@@ -74,21 +75,19 @@ public class MendsTests
     [Fact]
     public void ServerOfAnotherVersion_ShowsTheForcedUpdatePopup()
     {
-        string log = WithServer(new ServerSettings { AppVersion = "1.0.1", MarketUrl = "https://store.example/game" }, "jobs/forced-update.txt");
+        string log = WithServer("jobs/forced-update.txt", "--app-version", "1.0.1", "--market-url", "https://store.example/game");
         HostProcess.NoQuit(log);
         HostProcess.InOrder(log, "Version.CheckVersion", "\"A new version is available. Please update from the store.\"",
             "Application.OpenURL: https://store.example/game", "_btnAgree did not open");
         Assert.DoesNotContain("User.UserInfo", log);
     }
 
-    /// <summary> Plays a script against a stand-in server of these settings, started here; the server's
-    /// log and then the host's. </summary>
-    static string WithServer(ServerSettings settings, string script)
+    /// <summary> Plays a script against a stand-in server of these settings, started here as the script's
+    /// header says; the server's log and then the host's. </summary>
+    static string WithServer(string script, params string[] settingsArgs)
     {
-        settings.AKey = ServerSettings.DefaultAKey;
-        settings.BKey = ServerSettings.DefaultBKey;
-        settings.Port = GameLoop.FreePort();
-        settings.RelayPort = GameLoop.FreePort();
+        var settings = ServerSettings.Read(new[] { "--port", GameLoop.FreePort().ToString(), "--relay-port", GameLoop.FreePort().ToString() }
+            .Concat(settingsArgs).ToArray());
         var log = new StringWriter();
         string hostLog;
         using (new Server(settings, TextWriter.Synchronized(log)))
