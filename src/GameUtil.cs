@@ -596,14 +596,27 @@ public static partial class GameUtil
 	}
 
 	/// <summary>
-	/// The weapon effect for a forge effect code; 0 when there is none.
+	/// The path key of the forge glow of a weapon: the common effect of the weapon's kind (the sword
+	/// of the knight, the bow of the archer, the staff of the wizard) at the forge effect's step
+	/// (CommonActorEffectPrefab ForgeEffect_SWORD_LV1...); 0 when the weapon's kind has none.
 	/// </summary>
 	public static int GetStrengthenEffectPathKey(int itemCode, int effectCode, bool isPreview)
 	{
 		if (itemCode <= 0 || effectCode <= 0)
 			return 0;
 
-		return effectCode;
+		string weapon;
+		switch (ItemTableInfo.GetItemInfo(itemCode).NeedClass)
+		{
+			case Constants.HeroClassCode.Knight: weapon = "SWORD"; break;
+			case Constants.HeroClassCode.Archer: weapon = "BOW"; break;
+			case Constants.HeroClassCode.Wizard: weapon = "STAFF"; break;
+			default: return 0;
+		}
+		Constants.CommonActorEffectPrefab prefab;
+		if (!Enum.TryParse("ForgeEffect_" + weapon + "_LV" + effectCode, out prefab))
+			return 0;
+		return Constants.CommonActorEffectPath.EffectPath(prefab);
 	}
 
 	/// <summary>

@@ -19,8 +19,6 @@ public class PetManager : SingletonGameObjectBase<PetManager>
 
 	/// <summary>Experience from level L to L + 1 is ExpPerLevel * L.</summary>
 	const int ExpPerLevel = 100;
-	/// <summary>Cooldown of a pet whose active skill names none.</summary>
-	const float DefaultCoolTime = 60f;
 
 	/// <summary>
 	/// The experience item and count of the last level-up (for a repeated one-tap level-up).
@@ -508,7 +506,7 @@ public class PetManager : SingletonGameObjectBase<PetManager>
 			int slot = petInfo.PetEquipSlot;
 			if (slot >= 0 && slot < MaxEquipSlotCount) {
 				petInfo.ReSetActiveSkillCoolTime();
-				_coolTimeMax[slot] = petInfo._activeSkillCoolTime > 0 ? petInfo._activeSkillCoolTime : DefaultCoolTime;
+				_coolTimeMax[slot] = petInfo._activeSkillCoolTime;
 				_coolTimeRemain[slot] = _coolTimeMax[slot];
 				_isEnableSummon[slot] = false;
 			}

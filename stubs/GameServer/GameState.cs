@@ -36,7 +36,8 @@ namespace GameServer
         public int ParagonCode;
         public DateTime Created;
         public int Gold, HeroCoin, Powder, PremiumPowder; // the character's currencies (GameInfo.SetMoney's order after the gems)
-        public int Exp;
+        public int Exp, ParagonExp;
+        public int EnchantMileage;    // item_enchant_mileage: what enchanting has gathered (ReinforceEquipController._mileage)
         public readonly List<ServerItem> Items = new List<ServerItem>(); // the bag and the gear worn
     }
 
@@ -47,7 +48,8 @@ namespace GameServer
         public int Code;
         public int Count = 1;
         public int Level = 1;
-        public int Exp;
+        public int Exp, ParagonExp;
+        public int EnchantMileage;    // item_enchant_mileage: what enchanting has gathered (ReinforceEquipController._mileage)
         public bool Equipped;
     }
 

@@ -94,9 +94,9 @@ namespace GameServer
                 data["hero_coin"] = character.HeroCoin;
                 data["fairy_powder"] = character.Powder;
                 data["luxury_fairy_powder"] = character.PremiumPowder;
-                data["character_paragonexp"] = 0;
+                data["character_paragonexp"] = character.ParagonExp;
                 data["character_gs"] = 0;
-                data["item_enchant_mileage"] = 0;
+                data["item_enchant_mileage"] = character.EnchantMileage;
                 data["friend_ai_limit_count"] = 0;
                 data["create_date"] = character.Created.ToString("yyyy-MM-dd HH:mm:ss");
                 // No dungeon skip tickets are kept: none held, charged or bought (InstantStageTicket).
