@@ -94,4 +94,39 @@ public class MendsTests
             hostLog = HostProcess.Run(new[] { script }, port: settings.Port, frames: 20000);
         return log + hostLog;
     }
+
+    static bool Call(System.Action<System.Action<bool>> request)
+    {
+        bool? result = null;
+        request(ok => result = ok);
+        GameLoop.RunUntil(() => result.HasValue);
+        return result.Value;
+    }
+
+    // The server's sign-in rules as the game's own requests meet them: a social platform without a token
+    // a sign-in issued is refused, a guest passes; a request that names its user but carries no session
+    // link (as the game sends before its login) reaches no session, though the user is logged in.
+    [Fact]
+    public void SocialPlatformWithoutToken_AndRequestWithoutSessionLink_AreRefused()
+    {
+        int port = GameLoop.FreePort();
+        var settings = ServerSettings.Read(new[] { "--port", port.ToString(), "--relay-port", GameLoop.FreePort().ToString() });
+        GameLoop.PointGameAt(port, settings.AKey, settings.BKey);
+        var log = new StringWriter();
+        using var server = new Server(settings, TextWriter.Synchronized(log));
+        ProtocolManager protocols = ProtocolManager.Instance;
+        UserInfo user = SingletonBase<GameInfo>.Instance._userInfo;
+
+        Assert.False(Call(done => protocols.userProtocol.RequestLoginInform("player", (int)LoginConstants.LoginType.Facebook, done)));
+        Assert.True(Call(done => protocols.userProtocol.RequestLoginInform(null, (int)LoginConstants.LoginType.Guest, done)));
+        ServerListManager servers = SingletonBase<ServerListManager>.Instance;
+        servers._curSelectInfo = servers._lastLoginInfo;
+        user.SetServerID(servers._curSelectInfo._serverConfigIdx);
+        Assert.True(Call(done => protocols.userProtocol.RequestLogin(user._ZenvalorID, done)));
+
+        NetworkManager.instance.C = 0;
+        Assert.False(Call(done => protocols.characterProtocol.RequestInformCharacters(done)));
+        HostProcess.InOrder(log.ToString(), "-> error NotLoggedIn: platform 2 without a token a sign-in issued", "User.Login", "Character.InformCharacters {\"user_seq\":");
+        Assert.EndsWith("-> error NotLoggedIn: not logged in", log.ToString().TrimEnd());
+    }
 }
