@@ -1039,7 +1039,7 @@ public class CharacterProtocol : ProtocolBase {
 
         // training
         if(dicData.ContainsKey("training")) {
-            receivedData[ProtocolKey.Command] = (int)Protocols.Quest.CHECK_CLOSED_DUNGEON;
+            receivedData[ProtocolKey.Command] = (int)Protocols.Quest.TrainingDisplay;
             receivedData[ProtocolKey.DataField] = dicData["training"];
             ProtocolManager.Instance.questProtocol.Process(receivedData);
         }

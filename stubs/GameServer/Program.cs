@@ -7,8 +7,9 @@ using System.Threading;
 namespace GameServer
 {
     /// <summary>
-    /// Settings, from the command line (--port N, --relay-port N, --data DIR, --a-key K, --b-key K) or
-    /// else the environment (GAME_SERVER_PORT, GAME_RELAY_PORT, GAME_SERVER_DATA, and the game's own
+    /// Settings, from the command line (--port N, --relay-port N, --data DIR, --a-key K, --b-key K,
+    /// --training-day-seconds N) or else the environment (GAME_SERVER_PORT, GAME_RELAY_PORT, GAME_SERVER_DATA,
+    /// GAME_TRAINING_DAY_SECONDS, and the game's own
     /// GAME_TRANSMUTER_A_KEY / GAME_TRANSMUTER_B_KEY, see src/NetworkManager.cs; without them the defaults
     /// below, which the host also gives the game).
     /// </summary>
@@ -24,6 +25,7 @@ namespace GameServer
         public string DataDirectory = Path.Combine(AppContext.BaseDirectory, "Data");
         public string AKey;
         public string BKey;
+        public int TrainingDaySeconds = 86400; // a day of hero training by the server's clock (--training-day-seconds)
 
         public static ServerSettings Read(string[] args)
         {
@@ -34,6 +36,7 @@ namespace GameServer
             if (!string.IsNullOrEmpty(Env("GAME_SERVER_DATA"))) s.DataDirectory = Env("GAME_SERVER_DATA");
             s.AKey = Env("GAME_TRANSMUTER_A_KEY") ?? DefaultAKey;
             s.BKey = Env("GAME_TRANSMUTER_B_KEY") ?? DefaultBKey;
+            if (int.TryParse(Env("GAME_TRAINING_DAY_SECONDS"), out var day)) s.TrainingDaySeconds = day;
             for (int i = 0; i + 1 < args.Length; i += 2)
             {
                 switch (args[i])
@@ -43,6 +46,7 @@ namespace GameServer
                     case "--data": s.DataDirectory = args[i + 1]; break;
                     case "--a-key": s.AKey = args[i + 1]; break;
                     case "--b-key": s.BKey = args[i + 1]; break;
+                    case "--training-day-seconds": s.TrainingDaySeconds = int.Parse(args[i + 1]); break;
                     default: throw new ArgumentException("unknown setting " + args[i]);
                 }
             }

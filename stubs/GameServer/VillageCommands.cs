@@ -11,7 +11,6 @@ namespace GameServer
     {
         void AddVillageCommands()
         {
-            On(Protocols.Quest.QuestInforms, r => { Playing(r); return Map("quests", new ArrayList()); });
             On(Protocols.Item.InformCharacterItems, r => Map("character_inven", Map("item_inven", ItemsData(_state.Character(Playing(r).CharacterSeq)))));
             On(Protocols.Character.InformStagesData, r =>
             {
@@ -19,7 +18,7 @@ namespace GameServer
                 return Map("area_info", new ArrayList(), "stage_info", new ArrayList(), "stage_event", new ArrayList());
             });
             On(Protocols.Character.SyncCharStat, r => { Playing(r); return Map(); });
-            On(Protocols.Character.DisplayData, r => { Playing(r); return DisplayData(r.Has("func") ? r.Fields["func"] as ArrayList : null); });
+            On(Protocols.Character.DisplayData, r => DisplayData(PlayingCharacter(r), r.Has("func") ? r.Fields["func"] as ArrayList : null));
             On(Protocols.Friend.GetFriendList, r => { Playing(r); return new ArrayList(); });
             On(Protocols.Skill.InformSkills, r => { Playing(r); return new ArrayList(); });
             On(Protocols.Rune.InformRunes, r => { Playing(r); return Map("runes", new ArrayList()); });
@@ -33,17 +32,19 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The counters of the sections asked for ("func") that the server keeps: no new quests,
-        /// achievement or mission rewards, events, packages or attendance. The client skips absent sections.
+        /// The counters of the sections asked for ("func") that the server keeps: the quests given and
+        /// complete, the training shown; no achievement or mission rewards, events, packages or attendance.
+        /// The client skips absent sections.
         /// </summary>
-        static Dictionary<string, object> DisplayData(ArrayList sections)
+        Dictionary<string, object> DisplayData(GameCharacter c, ArrayList sections)
         {
             var data = Map();
             foreach (object section in sections ?? new ArrayList())
             {
                 switch (section as string)
                 {
-                    case "quest": data["quest"] = Map("create", 0, "complate", 0); break;
+                    case "quest": data["quest"] = QuestCounters(c); break;
+                    case "training": data["training"] = TrainingDisplay(); break;
                     case "achieve": data["achieve"] = Map("count", 0); break;
                     case "daily_mission": data["daily_mission"] = Map("count", 0); break;
                     case "event": data["event"] = 0; break;

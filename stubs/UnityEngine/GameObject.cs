@@ -101,6 +101,7 @@ namespace UnityEngine
                         if (req != null && !req.IsAbstract && GetComponentNoAdd(req) == null) AddComponent(req);
             var c = (Component)Activator.CreateInstance(type, true);
             c.m_gameObject = this;
+            if (m_placeholder) Cloner.EmptySerializedCollections(c);
             m_components.Add(c);
             if (m_inScene) PlayerLoop.Register(c);
             if (Live && activeInHierarchy) c.OnActivated();

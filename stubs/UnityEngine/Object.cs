@@ -158,6 +158,16 @@ namespace UnityEngine
             }
         }
 
+        // A component of a prefab comes out of Unity's deserialization: its serialized arrays and lists
+        // are empty, never null (a blank prefab's component, made on demand, holds none).
+        internal static void EmptySerializedCollections(Component c)
+        {
+            for (var t = c.GetType(); t != null && !s_engineBases.Contains(t); t = t.BaseType)
+                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (f.GetValue(c) == null && (f.FieldType.IsArray || IsList(f.FieldType)) && IsSerialized(f))
+                        f.SetValue(c, f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : Activator.CreateInstance(f.FieldType));
+        }
+
         // Unity serializes public or [SerializeField] fields, not [NonSerialized] ones, of the types it can serialize.
         static bool IsSerialized(FieldInfo f)
             => !f.IsInitOnly && !f.IsNotSerializedField() && (f.IsPublic || f.GetCustomAttribute<SerializeField>() != null)

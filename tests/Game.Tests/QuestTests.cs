@@ -1,0 +1,33 @@
+using System;
+using System.Linq;
+using Xunit;
+
+// The quests part's jobs as a player plays them: each job's script run through the host after
+// host/new-user.txt, its own process, and the server's lines and the screens' text checked in the log.
+public class QuestTests
+{
+    [Fact]
+    public void Quests_TheNewCharactersQuestsAreListedAndTheMainOneIsTheTask()
+    {
+        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/quests.txt" });
+        HostProcess.NoQuit(log);
+        int[] at = HostProcess.InOrder(log,
+            "host> press _btnQuest", "Quest.QuestInforms",
+            "_uiQuestInfo/_btnQuestConfirm  [UIButton]  \"Accept\"",
+            "host> press _btnQuestConfirm", "_heroTask/_taskInfo  [BTButton]  \"A Word with the Elder\"");
+        // The two quests open for a new character (table 50's first ones), one slot each.
+        string[] screen = log.Split('\n').Skip(at[2]).TakeWhile(l => !l.StartsWith("host>")).ToArray();
+        Assert.Equal(2, screen.Count(l => l.Contains("UIQuestSlotRoot/slot/_btnBackground")));
+    }
+
+    [Fact]
+    public void Training_StartsWhenTheVillageAsksAndItsScreenOpens()
+    {
+        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/training.txt" });
+        HostProcess.NoQuit(log);
+        HostProcess.InOrder(log,
+            "training started, a day is 86400 s", "Quest.TrainingInforms",
+            "host> press _btnTrainAssigment", "Quest.TrainingInforms",
+            "UITrainingAssignment/_imgBgBase  [BTButton]  \"Train every day");
+    }
+}
