@@ -138,6 +138,30 @@ public class AchievementManager : SingletonGameObjectBase<AchievementManager>
 		return new AchievementTableInfo(tableCode).GetRewardCount() > 0;
 	}
 
+	/// <summary>
+	/// The server's progress and state of achievements ({table_code, value, state} each).
+	/// </summary>
+	public void SetAchieveStates(System.Collections.ArrayList states)
+	{
+		if (states == null)
+			return;
+		foreach (object entry in states)
+		{
+			Dictionary<string, object> state = entry as Dictionary<string, object>;
+			if (state == null)
+				continue;
+			int tableCode = System.Convert.ToInt32(state["table_code"]);
+			foreach (KeyValuePair<AchieveCategoryType, List<AchievementInfo>> pair in AchieveLists)
+			{
+				AchievementInfo info = pair.Value.Find(x => x._tableCode == tableCode);
+				if (info == null)
+					continue;
+				info._RequireValue = System.Convert.ToInt32(state["value"]);
+				info._State = (AchieveState)System.Convert.ToInt32(state["state"]);
+			}
+		}
+	}
+
 	public void SetAchieveRewardCount(int count)
 	{
 		_AchieveRewardCount = count;

@@ -6,7 +6,9 @@ using Constants.Networks;
 
 /// <summary>
 /// Achievement and daily mission lists and their rewards. Each reply's data field may carry
-/// "count", the number of rewards still waiting, which goes to AchievementManager.
+/// "count", the number of rewards still waiting, which goes to AchievementManager, "achieve", the
+/// progress and state the server keeps of each achievement ({table_code, value, state}), and
+/// "property", the currencies after a reward.
 /// </summary>
 public class AchievementProtocol : ProtocolBase
 {
@@ -16,7 +18,19 @@ public class AchievementProtocol : ProtocolBase
 
 		Protocols.Achievement command = (Protocols.Achievement)Convert.ToInt32(receivedData[ProtocolKey.Command]);
 		Dictionary<string, object> dataField = receivedData.ContainsKey(ProtocolKey.DataField) ? receivedData[ProtocolKey.DataField] as Dictionary<string, object> : null;
-		if (dataField == null || !dataField.ContainsKey("count"))
+		if (dataField == null)
+		{
+			return;
+		}
+		if (dataField.ContainsKey("achieve"))
+		{
+			SingletonGameObjectBase<AchievementManager>.Instance.SetAchieveStates(dataField["achieve"] as ArrayList);
+		}
+		if (dataField.ContainsKey("property"))
+		{
+			SingletonBase<ItemManager>.Instance.ParseGoldData(dataField["property"] as Dictionary<string, object>);
+		}
+		if (!dataField.ContainsKey("count"))
 		{
 			return;
 		}
@@ -32,6 +46,11 @@ public class AchievementProtocol : ProtocolBase
 			case Protocols.Achievement.DailyInform:
 			case Protocols.Achievement.DailyReward:
 				SingletonGameObjectBase<AchievementManager>.Instance.SetDailyMissionRewardCount(rewardCount);
+				// A rewarded mission shows as taken (UIDailyMission.Refresh sets each mission up again).
+				if (command == Protocols.Achievement.DailyReward)
+				{
+					SingletonGameObjectBase<UIControlManager>.Instance.RefreshUIContainer(UIDailyMission.GetDefaultName());
+				}
 				break;
 		}
 	}

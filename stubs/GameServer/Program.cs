@@ -8,8 +8,8 @@ namespace GameServer
 {
     /// <summary>
     /// Settings, from the command line (--port N, --relay-port N, --data DIR, --a-key K, --b-key K,
-    /// --training-day-seconds N) or else the environment (GAME_SERVER_PORT, GAME_RELAY_PORT, GAME_SERVER_DATA,
-    /// GAME_TRAINING_DAY_SECONDS, and the game's own
+    /// --training-day-seconds N, --event CODE) or else the environment (GAME_SERVER_PORT, GAME_RELAY_PORT,
+    /// GAME_SERVER_DATA, GAME_TRAINING_DAY_SECONDS, GAME_SERVER_EVENTS, and the game's own
     /// GAME_TRANSMUTER_A_KEY / GAME_TRANSMUTER_B_KEY, see src/NetworkManager.cs; without them the defaults
     /// below, which the host also gives the game).
     /// </summary>
@@ -26,6 +26,7 @@ namespace GameServer
         public string AKey;
         public string BKey;
         public int TrainingDaySeconds = 86400; // a day of hero training by the server's clock (--training-day-seconds)
+        public readonly System.Collections.Generic.List<int> Events = new System.Collections.Generic.List<int>(); // events held (--event CODE, table 26)
 
         public static ServerSettings Read(string[] args)
         {
@@ -37,6 +38,7 @@ namespace GameServer
             s.AKey = Env("GAME_TRANSMUTER_A_KEY") ?? DefaultAKey;
             s.BKey = Env("GAME_TRANSMUTER_B_KEY") ?? DefaultBKey;
             if (int.TryParse(Env("GAME_TRAINING_DAY_SECONDS"), out var day)) s.TrainingDaySeconds = day;
+            foreach (string code in (Env("GAME_SERVER_EVENTS") ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries)) s.Events.Add(int.Parse(code));
             for (int i = 0; i + 1 < args.Length; i += 2)
             {
                 switch (args[i])
@@ -47,6 +49,7 @@ namespace GameServer
                     case "--a-key": s.AKey = args[i + 1]; break;
                     case "--b-key": s.BKey = args[i + 1]; break;
                     case "--training-day-seconds": s.TrainingDaySeconds = int.Parse(args[i + 1]); break;
+                    case "--event": s.Events.Add(int.Parse(args[i + 1])); break;
                     default: throw new ArgumentException("unknown setting " + args[i]);
                 }
             }

@@ -52,6 +52,8 @@ namespace GameServer
             On(Protocols.Quest.TrainingInforms, r => TrainingData(PlayingCharacter(r)));
             On(Protocols.Quest.TrainingDisplay, r => { PlayingCharacter(r); return TrainingDisplay(); });
             On(Protocols.Quest.TrainingReward, r => RewardTraining(r.LoggedIn, PlayingCharacter(r), r.Int("code")));
+            AddAchieveCommands();
+            AddEventCommands();
         }
 
         GameCharacter PlayingCharacter(Request r) => _state.Character(Playing(r).CharacterSeq);

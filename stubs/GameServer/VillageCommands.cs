@@ -18,13 +18,12 @@ namespace GameServer
                 return Map("area_info", new ArrayList(), "stage_info", new ArrayList(), "stage_event", new ArrayList());
             });
             On(Protocols.Character.SyncCharStat, r => { Playing(r); return Map(); });
-            On(Protocols.Character.DisplayData, r => DisplayData(PlayingCharacter(r), r.Has("func") ? r.Fields["func"] as ArrayList : null));
+            On(Protocols.Character.DisplayData, r => DisplayData(Playing(r), r.Has("func") ? r.Fields["func"] as ArrayList : null));
             On(Protocols.Friend.GetFriendList, r => { Playing(r); return new ArrayList(); });
             On(Protocols.Skill.InformSkills, r => { Playing(r); return new ArrayList(); });
             On(Protocols.Rune.InformRunes, r => { Playing(r); return Map("runes", new ArrayList()); });
             On(Protocols.Post.InformPosts, r => { Playing(r); return Map("post_data", new ArrayList(), "normal", 0, "gift", 0); });
             On(Protocols.Pet.PetInven, r => { Playing(r); return Map("pets", new ArrayList()); });
-            On(Protocols.Achievement.DailyInform, r => { Playing(r); return Map("count", 0); });
             // Asked on coming back to the village from anywhere but character select: no guild, no offers.
             On(Protocols.Guild.Inform, r => { Playing(r); return Map("new_offer", 0); });
             On(Protocols.ChannelUrl.ChannelUrl, r => { Playing(r); return Map("ip", "127.0.0.1", "port", _settings.RelayPort); });
@@ -33,11 +32,13 @@ namespace GameServer
 
         /// <summary>
         /// The counters of the sections asked for ("func") that the server keeps: the quests given and
-        /// complete, the training shown; no achievement or mission rewards, events, packages or attendance.
+        /// complete, the training shown, the achievement and daily mission rewards waiting; no events,
+        /// packages or attendance.
         /// The client skips absent sections.
         /// </summary>
-        Dictionary<string, object> DisplayData(GameCharacter c, ArrayList sections)
+        Dictionary<string, object> DisplayData(Session session, ArrayList sections)
         {
+            GameCharacter c = _state.Character(session.CharacterSeq);
             var data = Map();
             foreach (object section in sections ?? new ArrayList())
             {
@@ -45,8 +46,8 @@ namespace GameServer
                 {
                     case "quest": data["quest"] = QuestCounters(c); break;
                     case "training": data["training"] = TrainingDisplay(); break;
-                    case "achieve": data["achieve"] = Map("count", 0); break;
-                    case "daily_mission": data["daily_mission"] = Map("count", 0); break;
+                    case "achieve": data["achieve"] = AchieveCounters(c, false); break;
+                    case "daily_mission": data["daily_mission"] = AchieveCounters(Visited(c), true); break;
                     case "event": data["event"] = 0; break;
                     case "package": data["package"] = 0; break;
                     // Attendance is not kept: no rewards due and no days counted (EventProtocol, AttendanceManager).

@@ -30,4 +30,20 @@ public class QuestTests
             "host> press _btnTrainAssigment", "Quest.TrainingInforms",
             "UITrainingAssignment/_imgBgBase  [BTButton]  \"Train every day");
     }
+
+    [Fact]
+    public void DailyMissionAndAchievements_AreRewardedOnceFromTheServersCount()
+    {
+        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/achievements.txt" });
+        HostProcess.NoQuit(log);
+        HostProcess.InOrder(log,
+            "Achievement.DailyInform", "UIBtnDailyMission1/_btnBg/_btn  [UIButton]  \"Claim\"",
+            "daily mission 520000001 rewarded: gold x300", "Achievement.DailyReward",
+            "UIBtnDailyMission2/_btnBg  [BTButton]  \"Come to the village today.\"  (disabled)",
+            "host> press UIBtnDailyMission2/_btnBg/_btn", "host> press _btnAchieve", "Achievement.AchiveInform",
+            "achievement 520020001 rewarded: gem x20", "achievement 520020002 rewarded: gold x500",
+            "UIBtnTitleGold/_btnProperty  [UIButton]  \"800\"", "UIBtnTitleGem/_btnProperty  [UIButton]  \"20\"");
+        // The claimed mission's second tap sends nothing: one daily reward in all.
+        Assert.Single(log.Split('\n'), l => l.Contains("Achievement.DailyReward"));
+    }
 }
