@@ -46,4 +46,21 @@ public class QuestTests
         // The claimed mission's second tap sends nothing: one daily reward in all.
         Assert.Single(log.Split('\n'), l => l.Contains("Achievement.DailyReward"));
     }
+
+    [Fact]
+    public void FirstCharge_IsListedButItsRewardWaitsForAPaidCharge()
+    {
+        // The server holds the first-charge package only when its setting names it (the host's
+        // server reads the setting from the environment it inherits).
+        Environment.SetEnvironmentVariable("GAME_SERVER_EVENTS", "261400001");
+        string log;
+        try { log = HostProcess.Run(new[] { "new-user.txt", "jobs/attendance.txt" }); }
+        finally { Environment.SetEnvironmentVariable("GAME_SERVER_EVENTS", null); }
+        HostProcess.NoQuit(log);
+        HostProcess.InOrder(log,
+            "host> press _btnHeroEvent", "\"group\":3", "UIHeroEvent/UICommonBase/_upperLeftGroup/_btnPre",
+            "host> press _btnFirstCharge", "\"group\":2", "_btnTab  [UIButton]  \"First Charge Gift\"",
+            "UIEventFirstCharge/_imgBg/_btnBuy  [UIButton]  \"Receive\"  (disabled)", "host> press _btnBuy");
+        Assert.DoesNotContain("Event.RewardEvent", log);
+    }
 }
