@@ -50,6 +50,13 @@ namespace GameServer
                     "lists", new ArrayList(Products(e).Select(p => (object)Map("code", p, "status", ProductStatus(a, e, p), "count", 1, "remain", remain)).ToList()))).ToList());
         }
 
+        /// <summary> The display data's event and package flags: 1 when a held event of the group has a reward due. </summary>
+        int EventsDue(Account a, int group)
+        {
+            lock (a)
+                return HeldEvents().Any(e => Int(e, "event_group") == group && Products(e).Any(p => ProductStatus(a, e, p) == EventStatusDue)) ? 1 : 0;
+        }
+
         /// <summary> A held event's product reward (the product row's gems, gold, hero coins), once, when due. </summary>
         object RewardEvent(Session session, int code, int product)
         {

@@ -32,8 +32,8 @@ namespace GameServer
 
         /// <summary>
         /// The counters of the sections asked for ("func") that the server keeps: the quests given and
-        /// complete, the training shown, the achievement and daily mission rewards waiting; no events,
-        /// packages or attendance.
+        /// complete, the training shown, the achievement and daily mission rewards waiting, whether a held
+        /// event or package has a reward due; no attendance.
         /// The client skips absent sections.
         /// </summary>
         Dictionary<string, object> DisplayData(Session session, ArrayList sections)
@@ -48,8 +48,8 @@ namespace GameServer
                     case "training": data["training"] = TrainingDisplay(); break;
                     case "achieve": data["achieve"] = AchieveCounters(c, false); break;
                     case "daily_mission": data["daily_mission"] = AchieveCounters(Visited(c), true); break;
-                    case "event": data["event"] = 0; break;
-                    case "package": data["package"] = 0; break;
+                    case "event": data["event"] = EventsDue(session.Account, 3); break;     // eEventGroup.Event
+                    case "package": data["package"] = EventsDue(session.Account, 2); break; // eEventGroup.Package
                     // Attendance is not kept: no rewards due and no days counted (EventProtocol, AttendanceManager).
                     case "attend": data["attend"] = Map("reward", new ArrayList(), "attend", new ArrayList()); break;
                 }
