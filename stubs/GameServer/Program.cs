@@ -8,8 +8,9 @@ namespace GameServer
 {
     /// <summary>
     /// Settings, from the command line (--port N, --relay-port N, --data DIR, --a-key K, --b-key K,
-    /// --server-state N, --app-version V, --market-url URL) or else the environment (GAME_SERVER_PORT,
-    /// GAME_RELAY_PORT, GAME_SERVER_DATA, GAME_SERVER_STATE, GAME_APP_VERSION, GAME_MARKET_URL, and the game's own
+    /// --server-state N, --app-version V, --market-url URL, --training-day-seconds N, --event CODE) or else the
+    /// environment (GAME_SERVER_PORT, GAME_RELAY_PORT, GAME_SERVER_DATA, GAME_SERVER_STATE, GAME_APP_VERSION,
+    /// GAME_MARKET_URL, GAME_TRAINING_DAY_SECONDS, GAME_SERVER_EVENTS, and the game's own
     /// GAME_TRANSMUTER_A_KEY / GAME_TRANSMUTER_B_KEY, see src/NetworkManager.cs; without them the defaults
     /// below, which the host also gives the game).
     /// </summary>
@@ -28,6 +29,8 @@ namespace GameServer
         public int ServerState = 1;            // the one server's state: 1 open, any other under maintenance
         public string AppVersion = "1.0.0";    // the game's version this server serves (ClientInfo._Version)
         public string MarketUrl = string.Empty; // where a client of another version is sent to update; none by default
+        public int TrainingDaySeconds = 86400; // a day of hero training by the server's clock (--training-day-seconds)
+        public readonly System.Collections.Generic.List<int> Events = new System.Collections.Generic.List<int>(); // events held (--event CODE, table 26)
 
         public static ServerSettings Read(string[] args)
         {
@@ -41,6 +44,8 @@ namespace GameServer
             s.MarketUrl = Env("GAME_MARKET_URL") ?? s.MarketUrl;
             s.AKey = Env("GAME_TRANSMUTER_A_KEY") ?? DefaultAKey;
             s.BKey = Env("GAME_TRANSMUTER_B_KEY") ?? DefaultBKey;
+            if (int.TryParse(Env("GAME_TRAINING_DAY_SECONDS"), out var day)) s.TrainingDaySeconds = day;
+            foreach (string code in (Env("GAME_SERVER_EVENTS") ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries)) s.Events.Add(int.Parse(code));
             for (int i = 0; i + 1 < args.Length; i += 2)
             {
                 switch (args[i])
@@ -53,6 +58,8 @@ namespace GameServer
                     case "--server-state": s.ServerState = int.Parse(args[i + 1]); break;
                     case "--app-version": s.AppVersion = args[i + 1]; break;
                     case "--market-url": s.MarketUrl = args[i + 1]; break;
+                    case "--training-day-seconds": s.TrainingDaySeconds = int.Parse(args[i + 1]); break;
+                    case "--event": s.Events.Add(int.Parse(args[i + 1])); break;
                     default: throw new ArgumentException("unknown setting " + args[i]);
                 }
             }

@@ -11,7 +11,6 @@ namespace GameServer
     {
         void AddVillageCommands()
         {
-            On(Protocols.Quest.QuestInforms, r => { Playing(r); return Map("quests", new ArrayList()); });
             On(Protocols.Item.InformCharacterItems, r => Map("character_inven", Map("item_inven", ItemsData(_state.Character(Playing(r).CharacterSeq)))));
             On(Protocols.Character.InformStagesData, r =>
             {
@@ -19,13 +18,12 @@ namespace GameServer
                 return Map("area_info", new ArrayList(), "stage_info", new ArrayList(), "stage_event", new ArrayList());
             });
             On(Protocols.Character.SyncCharStat, r => { Playing(r); return Map(); });
-            On(Protocols.Character.DisplayData, r => { Playing(r); return DisplayData(r.Has("func") ? r.Fields["func"] as ArrayList : null); });
+            On(Protocols.Character.DisplayData, r => DisplayData(Playing(r), r.Has("func") ? r.Fields["func"] as ArrayList : null));
             On(Protocols.Friend.GetFriendList, r => { Playing(r); return new ArrayList(); });
             On(Protocols.Skill.InformSkills, r => { Playing(r); return new ArrayList(); });
             On(Protocols.Rune.InformRunes, r => { Playing(r); return Map("runes", new ArrayList()); });
             On(Protocols.Post.InformPosts, r => { Playing(r); return Map("post_data", new ArrayList(), "normal", 0, "gift", 0); });
             On(Protocols.Pet.PetInven, r => { Playing(r); return Map("pets", new ArrayList()); });
-            On(Protocols.Achievement.DailyInform, r => { Playing(r); return Map("count", 0); });
             // Asked on coming back to the village from anywhere but character select: no guild, no offers.
             On(Protocols.Guild.Inform, r => { Playing(r); return Map("new_offer", 0); });
             On(Protocols.ChannelUrl.ChannelUrl, r => { Playing(r); return Map("ip", "127.0.0.1", "port", _settings.RelayPort); });
@@ -33,21 +31,25 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The counters of the sections asked for ("func") that the server keeps: no new quests,
-        /// achievement or mission rewards, events, packages or attendance. The client skips absent sections.
+        /// The counters of the sections asked for ("func") that the server keeps: the quests given and
+        /// complete, the training shown, the achievement and daily mission rewards waiting, whether a held
+        /// event or package has a reward due; no attendance.
+        /// The client skips absent sections.
         /// </summary>
-        static Dictionary<string, object> DisplayData(ArrayList sections)
+        Dictionary<string, object> DisplayData(Session session, ArrayList sections)
         {
+            GameCharacter c = _state.Character(session.CharacterSeq);
             var data = Map();
             foreach (object section in sections ?? new ArrayList())
             {
                 switch (section as string)
                 {
-                    case "quest": data["quest"] = Map("create", 0, "complate", 0); break;
-                    case "achieve": data["achieve"] = Map("count", 0); break;
-                    case "daily_mission": data["daily_mission"] = Map("count", 0); break;
-                    case "event": data["event"] = 0; break;
-                    case "package": data["package"] = 0; break;
+                    case "quest": data["quest"] = QuestCounters(c); break;
+                    case "training": data["training"] = TrainingDisplay(); break;
+                    case "achieve": data["achieve"] = AchieveCounters(c, false); break;
+                    case "daily_mission": data["daily_mission"] = AchieveCounters(Visited(c), true); break;
+                    case "event": data["event"] = EventsDue(session.Account, 3); break;     // eEventGroup.Event
+                    case "package": data["package"] = EventsDue(session.Account, 2); break; // eEventGroup.Package
                     // Attendance is not kept: no rewards due and no days counted (EventProtocol, AttendanceManager).
                     case "attend": data["attend"] = Map("reward", new ArrayList(), "attend", new ArrayList()); break;
                 }
