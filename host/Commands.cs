@@ -5,6 +5,12 @@
 //   type NAME TEXT    taps the text field NAME, types TEXT into it (may be empty) and ends the input
 //   wait N            lets N frames pass before the next command
 //   until NAME [N]    lets frames pass until a control named NAME is open (at most N frames, default 3000)
+//   hold NAME DX DY N a finger on the control NAME, as EZ GUI hands it over (UIManager.Press/Drag/Release):
+//                     pressed at the control's place on the screen, dragged by (DX, DY) screen pixels and held
+//                     there for N frames (the control gets DRAG, then NO_CHANGE each frame), then let go
+//                     (RELEASE, TAP_UP); the next command follows (the move pad: hold UIBtnMove 0 100 90)
+//   pause             the player leaves the app and comes back (OnApplicationPause true, then false, as Unity
+//                     sends them); then the hero's place the game keeps on pausing (PlayerPrefs MyPosX/Y/Z) is printed
 //   quit              ends the run (so does the end of the commands)
 using System;
 using System.Collections.Concurrent;
@@ -21,6 +27,8 @@ namespace Host
         readonly TextWriter _output;
         long _waitFrames;
         string _waitFor;
+        IUIObject _held;
+        Vector3 _heldAt;
 
         public Commands(TextReader input, TextWriter output)
         {
@@ -36,6 +44,19 @@ namespace Host
         /// <summary> Carries out the commands due before the next frame; false when the run should end. </summary>
         public bool BeforeFrame()
         {
+            if (_held != null)
+            {
+                if (_waitFrames > 0)
+                {
+                    _waitFrames--;
+                    IUIObject held = _held;
+                    AsUnity(() => UIManager.Drag(held, _heldAt));
+                    return true;
+                }
+                IUIObject let = _held;
+                _held = null;
+                AsUnity(() => UIManager.Release(let));
+            }
             if (_waitFor != null && Match(_waitFor).Length > 0)
             {
                 _waitFor = null;
@@ -68,7 +89,9 @@ namespace Host
                     case "list": List(); break;
                     case "press" when words.Length > 1: Press(words[1]); break;
                     case "type" when words.Length > 1: Type(words[1], words.Length > 2 ? words[2] : string.Empty); break;
-                    default: _output.WriteLine("host: commands are list, press NAME, type NAME TEXT, wait N, until NAME [N], quit"); break;
+                    case "hold" when words.Length > 2: Hold(words[1], words[2]); break;
+                    case "pause": Pause(); break;
+                    default: _output.WriteLine("host: commands are list, press NAME, type NAME TEXT, hold NAME DX DY N, pause, wait N, until NAME [N], quit"); break;
                 }
             }
             return true;
@@ -118,6 +141,33 @@ namespace Host
         {
             try { input(); }
             catch (Exception e) { Debug.LogException(e); }
+        }
+
+        void Hold(string name, string rest)
+        {
+            string[] args = rest.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            if (args.Length < 3 || !float.TryParse(args[0], out float dx) || !float.TryParse(args[1], out float dy)
+                || !long.TryParse(args[2], out long frames) || frames < 1)
+            {
+                _output.WriteLine("host: hold NAME DX DY N (N frames, at least 1)");
+                return;
+            }
+            IUIObject control = Find(name);
+            if (control == null) return;
+            Vector3 from = UIManager.ScreenPosition(control);
+            _heldAt = from + new Vector3(dx, dy, 0f);
+            _output.WriteLine("host: " + name + " held at (" + from.x + ", " + from.y + "), dragged to (" + _heldAt.x + ", " + _heldAt.y + ")");
+            AsUnity(() => UIManager.Press(control));
+            _held = control;
+            _waitFrames = frames;
+        }
+
+        void Pause()
+        {
+            AsUnity(() => PlayerLoop.SetPaused(true));
+            AsUnity(() => PlayerLoop.SetPaused(false));
+            foreach (string key in new[] { "MyPosX", "MyPosY", "MyPosZ" })
+                if (PlayerPrefs.HasKey(key)) _output.WriteLine("host: PlayerPrefs " + key + " = " + PlayerPrefs.GetFloat(key));
         }
 
         void Type(string name, string text)

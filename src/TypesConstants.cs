@@ -1387,6 +1387,8 @@ public class TypesConstants
 			return typeof(P2PPuppetWildTornado);
 		case "P2PPuppetSwordSplit":
 			return typeof(P2PPuppetSwordSplit);
+		case "UserKnight":
+			return typeof(UserKnight);
 		case "Constants.KnightDefaultAttack":
 			return typeof(Constants.KnightDefaultAttack);
 		case "WizardBase":

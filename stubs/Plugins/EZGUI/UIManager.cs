@@ -110,7 +110,7 @@ public class UIManager : MonoBehaviour
     /// Feeds one event of pointer pointerID to a control, as the kit does for a real touch: the
     /// control gets it in OnInput and passes it to its input delegates.
     /// </summary>
-    void Feed(IUIObject control, POINTER_INFO.INPUT_EVENT evt, int pointerID)
+    void Feed(IUIObject control, POINTER_INFO.INPUT_EVENT evt, int pointerID, Vector3? screenPos = null)
     {
         if (control == null || (control is UnityEngine.Object o && !o))
             return;
@@ -121,8 +121,12 @@ public class UIManager : MonoBehaviour
             id = pointerID,
             evt = evt,
             targetObj = control,
-            devicePos = control.transform != null ? control.transform.position : Vector3.zero,
+            devicePos = screenPos ?? (control.transform != null ? control.transform.position : Vector3.zero),
         };
+        if (screenPos.HasValue && lastPos.TryGetValue(pointerID, out Vector3 last))
+            ptr.inputDelta = screenPos.Value - last;
+        if (screenPos.HasValue)
+            lastPos[pointerID] = screenPos.Value;
         if (_tooltipClose != null && !IsUnder(control.transform, _tooltipClose.Target as Component))
         {
             POINTER_INFO outside = ptr;
@@ -130,8 +134,14 @@ public class UIManager : MonoBehaviour
         }
         control.OnInput(ref ptr);
         if (evt == POINTER_INFO.INPUT_EVENT.TAP_UP)
+        {
             targets.Remove(pointerID);
+            lastPos.Remove(pointerID);
+        }
     }
+
+    // The screen position each held pointer was last fed at, by pointer id.
+    readonly Dictionary<int, Vector3> lastPos = new Dictionary<int, Vector3>();
 
     static bool IsUnder(Transform t, Component root)
     {
@@ -161,4 +171,36 @@ public class UIManager : MonoBehaviour
         POINTER_INFO.INPUT_EVENT.PRESS, POINTER_INFO.INPUT_EVENT.NO_MOVE, POINTER_INFO.INPUT_EVENT.TAP,
         POINTER_INFO.INPUT_EVENT.RELEASE, POINTER_INFO.INPUT_EVENT.TAP_UP,
     };
+
+    /// <summary>Where a control is on the screen, in pixels, seen through the kit's ray camera.</summary>
+    public static Vector3 ScreenPosition(IUIObject control)
+    {
+        Camera cam = instance.rayCamera;
+        Vector3 world = control.transform.position;
+        return cam != null ? cam.WorldToScreenPoint(world) : world;
+    }
+
+    /// <summary>
+    /// A finger put down on a control (PRESS) at its place on the screen, in pixels. While it is held,
+    /// Drag moves it: the control gets DRAG where the pointer moved and NO_CHANGE where it stayed;
+    /// Release lifts it (RELEASE, TAP_UP). Each event carries devicePos in screen pixels and
+    /// inputDelta, the move since the last event of that pointer.
+    /// </summary>
+    public static void Press(IUIObject control, int pointerID = 0)
+        => instance.Feed(control, POINTER_INFO.INPUT_EVENT.PRESS, pointerID, ScreenPosition(control));
+
+    public static void Drag(IUIObject control, Vector3 screenPos, int pointerID = 0)
+    {
+        UIManager manager = instance;
+        bool moved = !manager.lastPos.TryGetValue(pointerID, out Vector3 last) || last != screenPos;
+        manager.Feed(control, moved ? POINTER_INFO.INPUT_EVENT.DRAG : POINTER_INFO.INPUT_EVENT.NO_CHANGE, pointerID, screenPos);
+    }
+
+    public static void Release(IUIObject control, int pointerID = 0)
+    {
+        UIManager manager = instance;
+        Vector3 at = manager.lastPos.TryGetValue(pointerID, out Vector3 last) ? last : ScreenPosition(control);
+        manager.Feed(control, POINTER_INFO.INPUT_EVENT.RELEASE, pointerID, at);
+        manager.Feed(control, POINTER_INFO.INPUT_EVENT.TAP_UP, pointerID, at);
+    }
 }
