@@ -104,12 +104,22 @@ namespace Host
         void List()
         {
             var controls = Controls();
+            // Labels that belong to no control (a name tag, a message): what a player reads beside the controls.
+            var labels = UnityEngine.Object.FindObjectsOfType(typeof(SpriteText)).Cast<SpriteText>()
+                .Where(l => l.gameObject.activeInHierarchy && !string.IsNullOrEmpty(l.Text) && l.GetComponentInParent(typeof(IUIObject)) == null)
+                .ToArray();
             if (controls.Length == 0) _output.WriteLine("host: no control is open");
-            foreach (var group in controls.GroupBy(c => c.transform.root.name))
+            foreach (var group in controls.Cast<Component>().Concat(labels).GroupBy(c => c.transform.root.name))
             {
                 _output.WriteLine("screen " + group.Key);
-                foreach (IUIObject control in group)
+                foreach (Component item in group)
                 {
+                    if (item is SpriteText label)
+                    {
+                        _output.WriteLine("  " + PathOf(label.transform) + "  [SpriteText]  \"" + label.Text + "\"");
+                        continue;
+                    }
+                    IUIObject control = (IUIObject)item;
                     string text = (control as AutoSpriteControlBase)?.Text;
                     _output.WriteLine("  " + PathOf(control.transform) + "  [" + control.GetType().Name + "]"
                                       + (string.IsNullOrEmpty(text) ? "" : "  \"" + text + "\"")

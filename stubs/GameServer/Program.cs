@@ -64,6 +64,7 @@ namespace GameServer
             DataTransmuter.SetBKey(settings.BKey);
 
             _channelRelay = new ProudRelay("channel", settings.RelayPort, log);
+            _channelRelay.Answer = new ChannelServer(log).Answer;
             _worldChatRelay = new ProudRelay("world chat", settings.WorldChatRelayPort, log);
             var tables = new DataTablePack(settings.DataDirectory);
             var game = new GameService(settings, new GameState(), tables.Load(), log);

@@ -27,6 +27,10 @@ namespace GameServer
         readonly long _started = Environment.TickCount64;
         int _nextHostID = 2;
 
+        /// <summary> The server's own answers to an RMI sent to it by a client (ChannelServer.Answer);
+        /// without it such an RMI is logged and not answered. </summary>
+        public Func<HostID, Message, IEnumerable<Message>> Answer;
+
         public ProudRelay(string name, int port, TextWriter log)
         {
             _name = name;
@@ -120,6 +124,12 @@ namespace GameServer
             {
                 foreach (HostID target in to)
                 {
+                    if (target == HostID.HostID_Server && Answer != null)
+                    {
+                        foreach (Message reply in Answer(from, rmi))
+                            TrySend(_clients[from], FrameKind.Rmi, Wire.Rmi(HostID.HostID_Server, new[] { from }, encrypt, compress, reply));
+                        continue;
+                    }
                     if (target == HostID.HostID_Server)
                     {
                         _log.WriteLine("proud relay (" + _name + "): RMI " + RmiIDOf(rmi) + " from host " + (int)from + " to the server: not answered");
