@@ -33,6 +33,15 @@ namespace GameServer
             // The village's clock check (FriendManager, each minute): the client reads only that it succeeded.
             // The cash shop's free gacha tickets and their timers (ShopProtocol.parseGachaInfo): the server keeps none.
             On(Protocols.Shop.ShopItemStatusList, r => { Playing(r); return new ArrayList(); });
+            // The goods of one cash shop tab (ProductListManager.AddProducts): table 25's rows on sale (buy_able 1).
+            On(Protocols.Shop.ShopItemList, r =>
+            {
+                Playing(r);
+                var onSale = new ArrayList();
+                foreach (System.Data.DataRow row in _tables.Tables["25"].Rows)
+                    if (row["buy_able"] is int able && able == 1) onSale.Add(Map("code", row["code"]));
+                return Map("product_type", r.Fields["product_type"], "lists", onSale);
+            });
             On(Protocols.Coupon.SysServerTime, r => { Playing(r); return Map(); });
             // The village menu asks for the hero's training missions on entering and asks again until it has
             // them (UIVillageMenu.RefreshTraining): the server keeps none, so one category with no mission.

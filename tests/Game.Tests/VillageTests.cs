@@ -1,0 +1,62 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Threading.Tasks;
+using Xunit;
+
+// The village (job 5): walking with the move pad, quick move, the menu's buttons (host/jobs/village.txt),
+// and two players who see each other over the channel relay (host/jobs/village-pair.txt).
+public class VillageTests
+{
+    [Fact]
+    public void Village_WalksQuickMovesAndOpensTheMenusScreens()
+    {
+        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/village.txt" });
+        HostProcess.NoQuit(log);
+        Assert.DoesNotContain("No Has table data at GameDefines", log);
+        Assert.DoesNotContain("Send Log", log);
+
+        // The hero's place the game keeps (PlayerPrefs MyPosX/Y/Z): it changes with each hold of the pad.
+        var places = Regex.Matches(log, @"host: PlayerPrefs MyPos([XZ]) = (\S+)").Select(m => m.Groups[1].Value + m.Groups[2].Value).ToArray();
+        Assert.Equal(6, places.Length);
+        Assert.NotEqual(places[1], places[3]);
+        Assert.NotEqual(places[2], places[4]);
+
+        HostProcess.InOrder(log,
+            "channel server: host 2 joined channel 1",
+            "host> hold UIBtnMove 0 100 90", "host> hold UIBtnMove 100 0 45",
+            "host> press _btnQuick", "UIQuickMoveModeEnd/_btnPre",
+            "host> press _btnModList", "UIModList/",
+            "host> press _btnShop", "Shop.ShopItemList", "UICashShop/",
+            "host> press _btnTodayShop", "UIDailyShop/",
+            "host> press _btnVip", "User.InformVIP", "\"Error Code : 9001\"",
+            "host> press UIBtnTitleGold/_btnProperty/_btnCharge", "\"product_type\":3", "UICashShop/",
+            "host> press UIBtnTitleStamina/_btnProperty/_barStamina/_btnCharge", "UIStaminaCharge/",
+            "host> press _btnChat", "UIChatLarge/");
+    }
+
+    [Fact]
+    public void TwoPlayers_SeeEachOtherInTheVillage()
+    {
+        int port = GameLoop.FreePort();
+        var serverLog = new StringWriter();
+        string[] logs;
+        using (new GameServer.Server(GameServer.ServerSettings.Read(new[] { "--port", port.ToString() }), TextWriter.Synchronized(serverLog)))
+        {
+            string[] scripts = { "new-user.txt", "jobs/village-pair.txt" };
+            logs = Task.WhenAll(Task.Run(() => HostProcess.Run(scripts, port)), Task.Run(() => HostProcess.Run(scripts, port))).Result;
+        }
+        foreach (string log in logs)
+            HostProcess.NoQuit(log);
+        // One "Hero" is refused to the second player (the name is taken), who is then "Rival".
+        Assert.Contains("error NameRefused: name 'Hero' is taken", serverLog.ToString());
+        Assert.Equal(2, Regex.Matches(serverLog.ToString(), @"channel server: host \d+ joined channel 1").Count);
+        // Each village shows the other's name tag over its puppet.
+        foreach (string log in logs)
+        {
+            Assert.Contains("UISquarePlayerNameHero/", log);
+            Assert.Contains("UISquarePlayerNameRival/", log);
+        }
+    }
+}
