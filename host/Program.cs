@@ -88,6 +88,10 @@ namespace Host
                         break;
                     }
                     if (!commands.BeforeFrame()) break;
+                    // Fast frames wait for the server's answers, which real-time frames would see arrive
+                    // within their time: otherwise a slow answer looks like a long wait to the game.
+                    for (var asked = System.Diagnostics.Stopwatch.StartNew(); settings.Fast && PlayerLoop.RequestsInFlight > 0 && asked.Elapsed.TotalSeconds < 30; )
+                        Thread.Sleep(1);
                     PlayerLoop.RunFrame(settings.FrameTime);
                     if (PlayerLoop.QuitRequested)
                     {

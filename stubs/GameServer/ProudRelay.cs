@@ -3,7 +3,8 @@
 // client in one P2P group (MemberJoin/MemberLeave to each member, the joiner included), and relays each
 // RMI frame to its targets once the client has registered (RequestRegisterInfo) with the session key
 // (mac_address) a login handed out; a wrong key is answered with an error and the client is let go.
-// Other RMIs addressed to the server itself are logged and not answered.
+// Other RMIs addressed to the server itself are answered by the service's Answer (the channel's is
+// ChannelServer), or else logged and not answered.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -37,7 +38,7 @@ namespace GameServer
         public static Registration Channel(string serverVersion) => new Registration
         {
             ReadSessionKey = m => { Marshaler.Read(m, out int _); Marshaler.Read(m, out string _); Marshaler.Read(m, out string key); return key; },
-            Answer = (host, error) => Answer(m => { Marshaler.Write(m, host); Marshaler.Write(m, serverVersion); Marshaler.Write(m, error); }),
+            Answer = (host, error) => NotifyMessage(m => { Marshaler.Write(m, host); Marshaler.Write(m, serverVersion); Marshaler.Write(m, error); }),
         };
 
         /// <summary> The world chat server's: HSWorldChatC2S RequestRegisterInfo(mac_address), answered by
@@ -45,10 +46,10 @@ namespace GameServer
         public static Registration WorldChat(string serverVersion) => new Registration
         {
             ReadSessionKey = m => { Marshaler.Read(m, out string key); return key; },
-            Answer = (host, error) => Answer(m => { Marshaler.Write(m, serverVersion); Marshaler.Write(m, error); }),
+            Answer = (host, error) => NotifyMessage(m => { Marshaler.Write(m, serverVersion); Marshaler.Write(m, error); }),
         };
 
-        static Message Answer(Action<Message> write)
+        static Message NotifyMessage(Action<Message> write)
         {
             var message = new Message();
             message.Write(NotifyRegisterInfo);
@@ -65,6 +66,10 @@ namespace GameServer
         readonly Func<string, bool> _isSessionKey;
         readonly long _started = Environment.TickCount64;
         int _nextHostID = 2;
+
+        /// <summary> The server's own answers to an RMI sent to it by a client (ChannelServer.Answer);
+        /// without it such an RMI is logged and not answered. </summary>
+        public Func<HostID, Message, IEnumerable<Message>> Answer;
 
         public ProudRelay(string name, int port, Registration registration, Func<string, bool> isSessionKey, TextWriter log)
         {
@@ -170,6 +175,12 @@ namespace GameServer
                 }
                 foreach (HostID target in to)
                 {
+                    if (target == HostID.HostID_Server && Answer != null)
+                    {
+                        foreach (Message reply in Answer(from, rmi))
+                            TrySend(_clients[from], FrameKind.Rmi, Wire.Rmi(HostID.HostID_Server, new[] { from }, encrypt, compress, reply));
+                        continue;
+                    }
                     if (target == HostID.HostID_Server)
                     {
                         _log.WriteLine("proud relay (" + _name + "): RMI " + RmiIDOf(rmi) + " from host " + (int)from + " to the server: not answered");

@@ -32,6 +32,8 @@ namespace UnityEngine
     public class WWW : IDisposable
     {
         static readonly HttpClient s_http = new HttpClient { Timeout = TimeSpan.FromSeconds(60) };
+        static int s_inFlight;
+        internal static int InFlight => s_inFlight;
         readonly Task m_task;
         volatile bool m_done;
         byte[] m_bytes = new byte[0];
@@ -44,6 +46,7 @@ namespace UnityEngine
         public WWW(string url, byte[] postData, Dictionary<string, string> headers)
         {
             this.url = url;
+            System.Threading.Interlocked.Increment(ref s_inFlight);
             m_task = Task.Run(() => Fetch(url, postData, headers));
         }
 
@@ -79,7 +82,7 @@ namespace UnityEngine
             {
                 m_error = e is TaskCanceledException ? "Request timeout" : (e.InnerException ?? e).Message;
             }
-            finally { m_done = true; }
+            finally { m_done = true; System.Threading.Interlocked.Decrement(ref s_inFlight); }
         }
 
         public string url { get; }

@@ -40,6 +40,10 @@ namespace UnityEngine
 
         public static bool QuitRequested { get; internal set; }
 
+        /// <summary> Web requests (WWW) sent and not yet answered; a host that runs frames faster than real
+        /// time waits for them, as the frames a real player would see pass while they travel. </summary>
+        public static int RequestsInFlight => WWW.InFlight;
+
         public static void RegisterLevel(string name, Action build) => s_levels.Add((name, build));
 
         public static void LoadFirstLevel(string name)
