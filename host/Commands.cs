@@ -1,7 +1,8 @@
 // The host: typed commands that stand for a player's touches, read from the terminal (or a script)
 // and carried out between frames:
 //   list              the open screens' controls (EZ GUI), with their text and whether they take input
-//   press NAME        taps the control named NAME (its object's name, or the end of its path)
+//   press NAME        taps the control named NAME (its object's name, or the end of its path; NAME#N:
+//                     the N-th control of that name)
 //   type NAME TEXT    taps the text field NAME, types TEXT into it (may be empty) and ends the input
 //   wait N            lets N frames pass before the next command
 //   until NAME [N]    lets frames pass until a control named NAME is open (at most N frames, default 3000)
@@ -100,10 +101,20 @@ namespace Host
 
         IUIObject Find(string name)
         {
+            // NAME#N: the N-th of the controls of one name (the bag's slots), in the order list shows them.
+            string[] nth = name.Split('#');
+            if (nth.Length == 2 && int.TryParse(nth[1], out int n))
+                return Match(nth[0]).Skip(n - 1).FirstOrDefault() ?? Missing(name);
             var found = Match(name);
             if (found.Length == 0) _output.WriteLine("host: no open control is named " + name);
             else if (found.Length > 1) _output.WriteLine("host: " + found.Length + " controls are named " + name + "; the first is used: " + PathOf(found[0].transform));
             return found.FirstOrDefault();
+        }
+
+        IUIObject Missing(string name)
+        {
+            _output.WriteLine("host: no open control is named " + name);
+            return null;
         }
 
         void Press(string name)

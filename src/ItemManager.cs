@@ -374,10 +374,7 @@ public class ItemManager : SingletonBase<ItemManager>
 		if (item == null || item._Amount <= 0)
 			return;
 
-		ProtocolManager.Instance.itemProtocol.RequestUseItem(item._ItemIdx, item._ItemCode, 1, (bool res) => {
-			if (res)
-				GetInventory(charSeq).UseItem(serial, actor);
-		});
+		ProtocolManager.Instance.itemProtocol.RequestUseItem(item._ItemIdx, item._ItemCode, 1);
 	}
 
 	/// <summary>
@@ -644,8 +641,11 @@ public class ItemManager : SingletonBase<ItemManager>
 		int seq = GetInt(itemData, "item_seq");
 		int amount = GetInt(itemData, "item_count", 1);
 
-		if (ItemTableInfo.GetItemInfo(code).IsEquipmentItem == false)
-			return new ItemBase(idx, seq, serial, code, amount);
+		if (ItemTableInfo.GetItemInfo(code).IsEquipmentItem == false) {
+			ItemBase item = new ItemBase(idx, seq, serial, code, amount);
+			item.SetCmdUseItem(UseCommand(item._ItemTableInfo.UseType));
+			return item;
+		}
 
 		int[] options = new int[EquipmentItem.MaxOptionCount];
 		for (int i = 0; i < options.Length; ++i)
@@ -655,6 +655,18 @@ public class ItemManager : SingletonBase<ItemManager>
 			options, GetInt(itemData, "option_change_count"), GetInt(itemData, "item_equip"));
 		equip.SetEnchantCode(GetInt(itemData, "item_enchant_code"));
 		return equip;
+	}
+
+	/// <summary>
+	/// What the bag's Use button does with a consumable of a use type (null: nothing).
+	/// </summary>
+	static UseableItemBase UseCommand(ConsumableType useType)
+	{
+		switch (useType) {
+		case ConsumableType.StaminaCharge: return new StaminaPotion();
+		case ConsumableType.OpenBox: return new OpenBox();
+		}
+		return null;
 	}
 
 	public ItemBase CreateItem(TempItemInfo info)

@@ -219,7 +219,9 @@ public class WebCommunicator
 		data.MakeProtocolField ();
 		Dictionary<string, object> target = data.DataContainer;
 		string encryptedString = DataTransmuter.Encrypt (target);
-		OBTARIX.WWW.Instance.Post (_MainURL, WebConstant.dataField, encryptedString);
+		// The report's reply is not read: the gate is let go at once, or no later request is ever sent.
+		if (OBTARIX.WWW.Instance.Post (_MainURL, WebConstant.dataField, encryptedString) != null)
+			OBTARIX.WWW.Instance.ReleaseLock ();
 	}
 
 	// 데이터 전송

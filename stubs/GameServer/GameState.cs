@@ -41,7 +41,7 @@ namespace GameServer
     }
 
     /// <summary> One item a character holds (table 10 code), as ItemManager.CreateItem reads it. </summary>
-    public sealed class ServerItem
+    public sealed partial class ServerItem
     {
         public int Seq;           // the server's item_seq, unique on the server
         public int Code;

@@ -1,16 +1,19 @@
 // Stand-in for the game's server: starts the HTTP server (hxh.php and the CDN files) and the ProudNet
 // relay on 127.0.0.1, with the ports and keys from the command line or the environment.
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Threading;
 
 namespace GameServer
 {
     /// <summary>
-    /// Settings, from the command line (--port N, --relay-port N, --data DIR, --a-key K, --b-key K) or
-    /// else the environment (GAME_SERVER_PORT, GAME_RELAY_PORT, GAME_SERVER_DATA, and the game's own
-    /// GAME_TRANSMUTER_A_KEY / GAME_TRANSMUTER_B_KEY, see src/NetworkManager.cs; without them the defaults
-    /// below, which the host also gives the game).
+    /// Settings, from the command line (--port N, --relay-port N, --data DIR, --a-key K, --b-key K,
+    /// --start-gold N, --start-gems N, --start-items CODE[xCOUNT],...) or else the environment
+    /// (GAME_SERVER_PORT, GAME_RELAY_PORT, GAME_SERVER_DATA, GAME_START_GOLD, GAME_START_GEMS,
+    /// GAME_START_ITEMS, and the game's own GAME_TRANSMUTER_A_KEY / GAME_TRANSMUTER_B_KEY, see
+    /// src/NetworkManager.cs; without them the defaults below, which the host also gives the game).
     /// </summary>
     public sealed class ServerSettings
     {
@@ -24,6 +27,9 @@ namespace GameServer
         public string DataDirectory = Path.Combine(AppContext.BaseDirectory, "Data");
         public string AKey;
         public string BKey;
+        // What each new character is given besides its class's start set: none by default.
+        public int StartGold, StartGems;
+        public List<(int Code, int Count)> StartItems = new List<(int Code, int Count)>();
 
         public static ServerSettings Read(string[] args)
         {
@@ -34,6 +40,9 @@ namespace GameServer
             if (!string.IsNullOrEmpty(Env("GAME_SERVER_DATA"))) s.DataDirectory = Env("GAME_SERVER_DATA");
             s.AKey = Env("GAME_TRANSMUTER_A_KEY") ?? DefaultAKey;
             s.BKey = Env("GAME_TRANSMUTER_B_KEY") ?? DefaultBKey;
+            if (int.TryParse(Env("GAME_START_GOLD"), out var gold)) s.StartGold = gold;
+            if (int.TryParse(Env("GAME_START_GEMS"), out var gems)) s.StartGems = gems;
+            if (!string.IsNullOrEmpty(Env("GAME_START_ITEMS"))) s.StartItems = Items(Env("GAME_START_ITEMS"));
             for (int i = 0; i + 1 < args.Length; i += 2)
             {
                 switch (args[i])
@@ -43,12 +52,19 @@ namespace GameServer
                     case "--data": s.DataDirectory = args[i + 1]; break;
                     case "--a-key": s.AKey = args[i + 1]; break;
                     case "--b-key": s.BKey = args[i + 1]; break;
+                    case "--start-gold": s.StartGold = int.Parse(args[i + 1]); break;
+                    case "--start-gems": s.StartGems = int.Parse(args[i + 1]); break;
+                    case "--start-items": s.StartItems = Items(args[i + 1]); break;
                     default: throw new ArgumentException("unknown setting " + args[i]);
                 }
             }
             if (s.RelayPort == 0) s.RelayPort = s.Port + 1;
             return s;
         }
+
+        /// <summary> "100220003x5,140610003": item codes, each with a count (1 when none is given). </summary>
+        static List<(int Code, int Count)> Items(string list) => list.Split(',', StringSplitOptions.RemoveEmptyEntries)
+            .Select(i => i.Split('x')).Select(p => (int.Parse(p[0]), p.Length > 1 ? int.Parse(p[1]) : 1)).ToList();
     }
 
     /// <summary> The whole server: HTTP plus relay, started and stopped together. </summary>

@@ -72,6 +72,7 @@ namespace GameServer
                 string name = CheckedName(r.Text("character_name"));
                 GameCharacter character = _state.CreateCharacter(session.Account.UserSeq, session.ServerID, CheckedClass(r.Int("character_code")), name);
                 foreach (int code in StartItems(character.ClassCode)) _state.GiveItem(character, code, 1, true);
+                GiveStartSet(session, character);
                 _log.WriteLine("game server: created character " + character.Seq + " '" + character.Name + "' class " + character.ClassCode
                                + " for user " + session.Account.UserSeq);
                 return Map("char_data", CharacterData(character), "char_item", new ArrayList());
@@ -93,6 +94,7 @@ namespace GameServer
                 data["item_enchant_mileage"] = 0;
                 data["friend_ai_limit_count"] = 0;
                 data["create_date"] = character.Created.ToString("yyyy-MM-dd HH:mm:ss");
+                AddInventoryPages(character, data);
                 // No dungeon skip tickets are kept: none held, charged or bought (InstantStageTicket).
                 var skipInfo = Map("dungeon_skip_count", 0, "dungeon_skip_daily_chargy_count", 0,
                                    "dungeon_skip_daily_buy_count", 0, "dungeon_skip_daily_buy_count_max", 0);

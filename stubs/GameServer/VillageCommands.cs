@@ -12,7 +12,7 @@ namespace GameServer
         void AddVillageCommands()
         {
             On(Protocols.Quest.QuestInforms, r => { Playing(r); return Map("quests", new ArrayList()); });
-            On(Protocols.Item.InformCharacterItems, r => Map("character_inven", Map("item_inven", ItemsData(_state.Character(Playing(r).CharacterSeq)))));
+            On(Protocols.Item.InformCharacterItems, r => Map("character_inven", InventoryData(_state.Character(Playing(r).CharacterSeq))));
             On(Protocols.Character.InformStagesData, r =>
             {
                 Playing(r);
@@ -66,7 +66,8 @@ namespace GameServer
 
         static Dictionary<string, object> ItemData(ServerItem item) => Map(
             "item_code", item.Code, "serial_code", item.Seq.ToString(), "item_idx", item.Seq, "item_seq", item.Seq,
-            "item_count", item.Count, "item_level", item.Level, "item_exp", item.Exp, "item_equip", item.Equipped ? 1 : 0);
+            "item_count", item.Count, "item_level", item.Level, "item_exp", item.Exp, "item_equip", item.Equipped ? 1 : 0,
+            "item_enchant_code", item.EnchantCode);
 
         /// <summary> The currencies, in GameInfo.SetMoney's "money" order: gems, gold, hero coins, powder, premium powder. </summary>
         static ArrayList Money(Session session, GameCharacter c)

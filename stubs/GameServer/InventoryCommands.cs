@@ -1,0 +1,264 @@
+// Stand-in for the game's server: the bag and the character window (ItemProtocol): equip, sell, use,
+// box opening, growing the bag, and the crafting at the blacksmith (enchant). Each command checks that
+// the items are the character's and that the price can be paid, from the data tables (10 items,
+// 22 inventory pages, 81 enchant levels), changes the character's state and answers as ItemProtocol
+// reads it: the items changed ("item_add" by inventory block, "item_remove" serials) and the currencies.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using Constants.Networks;
+
+namespace GameServer
+{
+    public sealed partial class ServerItem
+    {
+        public int EnchantCode = GameService.FirstEnchantCode; // table 81: the item's enchant level row
+    }
+
+    public sealed partial class GameCharacter
+    {
+        public readonly Dictionary<int, int> InventoryPages = new Dictionary<int, int>(); // bag kind (2201..2204) -> last open page (table 22 code)
+        public int BonusStamina;  // stamina given by potions, on top of the regular stamina
+    }
+
+    public sealed partial class GameService
+    {
+        public const int FirstEnchantCode = 810110001; // ItemTableInfo.BeginEnchantTableCode: enchant level 0
+        const int EquipSortType = 1;
+        const int UseStaminaCharge = 1, UseOpenBox = 8; // Constants.ConsumableType
+        // Refusals of this part (the client shows any nonzero result as a failed request).
+        const ServerError ItemRefused = (ServerError)9101, NotEnoughMoney = (ServerError)9102;
+
+        readonly Random _itemRandom = new Random();
+
+        /// <summary> The first page of each bag category (CharacterInventory.SetInvenCode) and the login field naming its open page. </summary>
+        static readonly (int Kind, string Field)[] InventoryKinds =
+        {
+            (220110001, "euqip_inven_value"), (220410001, "equip_piece_inven_value"),
+            (220210001, "resource_inven_value"), (220310001, "consumable_inven_value"),
+        };
+
+        /// <summary> The item blocks of a reply by sort type (ItemManager.InvenNames: categories 1 to 4). </summary>
+        static readonly string[] InventoryBlocks = { "item_inven", "piece_inven", "material_inven", "consumable_inven" };
+
+        void AddInventoryCommands()
+        {
+            // Equips a bag item; the item worn on the same part goes back to the bag.
+            On(Protocols.Item.CharacterEquipChange, r =>
+            {
+                GameCharacter c = PlayingCharacter(r);
+                ServerItem item = OwnItem(c, r.Int("item_idx"));
+                DataRow row = ItemRow(item.Code);
+                if (Int(row, "sort_type") != EquipSortType || item.Equipped)
+                    throw new CommandError(ServerError.BadRequest, "item " + item.Seq + " is not equipment in the bag");
+                if (Int(row, "need_cha_class_code") != c.ClassCode)
+                    throw new CommandError(ServerError.BadRequest, "item " + item.Seq + " is not for class " + c.ClassCode);
+                ServerItem worn = c.Items.FirstOrDefault(i => i.Equipped && Int(ItemRow(i.Code), "item_parts_code") == Int(row, "item_parts_code"));
+                if (worn != null) worn.Equipped = false;
+                item.Equipped = true;
+                _log.WriteLine("game server: character " + c.Seq + " wears item " + item.Seq + " (" + item.Code + ")" + (worn == null ? "" : ", item " + worn.Seq + " back in the bag"));
+                return Map("item_equip", worn == null ? string.Empty : worn.Seq.ToString(), "item_wearing", item.Seq.ToString());
+            });
+
+            // Sells a count of a bag item for its table price (sell_price_gold each); worn gear is not sold.
+            On(Protocols.Item.Sell, r =>
+            {
+                GameCharacter c = PlayingCharacter(r);
+                ServerItem item = OwnItem(c, r.Int("item_idx"));
+                int count = r.Int("item_count");
+                DataRow row = ItemRow(item.Code);
+                if (item.Equipped || Int(row, "sell_able") != 1)
+                    throw new CommandError(ItemRefused, "item " + item.Seq + " cannot be sold");
+                if (count <= 0 || count > item.Count)
+                    throw new CommandError(ServerError.BadRequest, "count " + count + " of item " + item.Seq);
+                int gold = Int(row, "sell_price_gold") * count;
+                c.Gold += gold;
+                var reply = TakeItem(c, item, count);
+                reply["gold"] = c.Gold;
+                _log.WriteLine("game server: character " + c.Seq + " sold " + count + " of item " + item.Seq + " (" + item.Code + ") for " + gold + " gold; gold " + c.Gold);
+                return reply;
+            });
+
+            // Uses one consumable: a stamina potion gives its use_value of stamina.
+            On(Protocols.Item.Used, r =>
+            {
+                GameCharacter c = PlayingCharacter(r);
+                ServerItem item = OwnItem(c, r.Int("item_idx"));
+                DataRow row = ItemRow(item.Code);
+                if (Int(row, "use_type") != UseStaminaCharge)
+                    throw new CommandError(ItemRefused, "item " + item.Seq + " is not used this way");
+                int stamina = (int)Convert.ToSingle(row["use_value"]);
+                c.BonusStamina += stamina;
+                var reply = TakeItem(c, item, 1);
+                reply["bonus_stamina"] = stamina;
+                _log.WriteLine("game server: character " + c.Seq + " used item " + item.Seq + " (" + item.Code + "): " + stamina + " stamina");
+                return reply;
+            });
+
+            // Opens a box: spends the keys its recipe names (evolve_material_item1_code: need_item1_code
+            // -> get_item1_code, need_item1_count) and the box, and gives one item drawn from its contents.
+            On(Protocols.Item.BoxOpenUse, r =>
+            {
+                GameCharacter c = PlayingCharacter(r);
+                int boxCode = r.Int("item_code");
+                ServerItem box = c.Items.FirstOrDefault(i => i.Code == boxCode && !i.Equipped)
+                    ?? throw new CommandError(ItemRefused, "no box " + boxCode);
+                DataRow boxRow = ItemRow(boxCode);
+                if (Int(boxRow, "use_type") != UseOpenBox)
+                    throw new CommandError(ItemRefused, "item " + boxCode + " is not a box");
+                DataRow recipe = Row(Int(boxRow, "evolve_material_item1_code"));
+                int keyCode = Int(Row(Int(recipe, "need_item1_code")), "get_item1_code");
+                int keys = Int(recipe, "need_item1_count");
+                ServerItem key = c.Items.FirstOrDefault(i => i.Code == keyCode);
+                if (key == null || key.Count < keys)
+                    throw new CommandError(ItemRefused, "not enough keys " + keyCode);
+                var reply = TakeItem(c, key, keys);
+                Merge(reply, TakeItem(c, box, 1));
+                var contents = Enumerable.Range(1, 10).Select(i => "get_item" + i + "_code")
+                    .Where(col => boxRow.Table.Columns.Contains(col) && Int(boxRow, col) > 0).Select(col => Int(boxRow, col)).ToList();
+                int code = contents[_itemRandom.Next(contents.Count)];
+                int count = Int(boxRow, "get_item_count");
+                ServerItem got = Give(c, code, count);
+                Merge(reply, Changed(got));
+                _log.WriteLine("game server: character " + c.Seq + " opened box " + boxCode + " with " + keys + " key(s): " + count + " of " + code);
+                return Map("property", Map("gold", c.Gold), "reward", Map("item", reply),
+                           "display", Map("items", List(Map("item_code", code, "item_count", count))));
+            });
+
+            // Opens the next page of a bag category for its gem price (table 22 price_gem).
+            On(Protocols.Item.AddInven, r =>
+            {
+                Session session = Playing(r);
+                GameCharacter c = _state.Character(session.CharacterSeq);
+                int next = r.Int("inven_kind");
+                int kind = InventoryKinds.Select(k => k.Kind).FirstOrDefault(k => next > k && next / 10000 == k / 10000);
+                DataRow row = _tables.Tables["22"]?.Rows.Find(next);
+                if (kind == 0 || row == null || next != OpenPage(c, kind) + 1)
+                    throw new CommandError(ServerError.BadRequest, "no next page " + next);
+                int price = Int(row, "price_gem");
+                if (session.Account.Cash < price)
+                    throw new CommandError(NotEnoughMoney, "page " + next + " costs " + price + " gems");
+                session.Account.Cash -= price;
+                c.InventoryPages[kind] = next;
+                _log.WriteLine("game server: character " + c.Seq + " opened bag page " + next + " for " + price + " gems; gems " + session.Account.Cash);
+                return Map("inven_kind", next / 100000 % 10 * 10 + 1, "inven_code", next, "cash", session.Account.Cash);
+            });
+
+            // Enchants a piece of gear one level: spends the level's gold and enchant stones (table 81
+            // price_gold, material_item_count; the stone of ItemTableInfo.UpgradeStoneIndex) and draws
+            // success against the level's success_rate (per 10000).
+            On(Protocols.Item.Enchant, r =>
+            {
+                GameCharacter c = PlayingCharacter(r);
+                ServerItem item = OwnItem(c, r.Int("item_idx"));
+                DataRow row = ItemRow(item.Code);
+                DataRow level = Row(item.EnchantCode);
+                int next = item.EnchantCode + 1;
+                if (Int(row, "sort_type") != EquipSortType || Int(row, "enchant_able") != 1 || _tables.Tables["81"].Rows.Find(next) == null)
+                    throw new CommandError(ItemRefused, "item " + item.Seq + " cannot be enchanted further");
+                int gold = Int(level, "price_gold");
+                if (c.Gold < gold)
+                    throw new CommandError(NotEnoughMoney, "enchant costs " + gold + " gold");
+                int stoneCode = (item.EnchantCode - FirstEnchantCode) / 5 + 100220003;
+                ServerItem stone = c.Items.FirstOrDefault(i => i.Code == stoneCode);
+                int stones = Int(level, "material_item_count");
+                if (stone == null || stone.Count < stones)
+                    throw new CommandError(ItemRefused, "enchant needs " + stones + " of " + stoneCode);
+                c.Gold -= gold;
+                var reply = TakeItem(c, stone, stones);
+                bool success = _itemRandom.Next(10000) < Int(level, "success_rate");
+                if (success) item.EnchantCode = next;
+                Merge(reply, Changed(item));
+                reply["enchant_result"] = success ? 1 : 0;
+                reply["serial_code"] = item.Seq.ToString();
+                reply["gold"] = c.Gold;
+                _log.WriteLine("game server: character " + c.Seq + " enchant of item " + item.Seq + " (" + item.Code + ") " + (success ? "succeeded: +" : "failed: stays +")
+                               + (item.EnchantCode - FirstEnchantCode) + "; spent " + gold + " gold and " + stones + " stone(s); gold " + c.Gold);
+                return reply;
+            });
+        }
+
+        /// <summary> The open page of each bag category, as InformLoginCharacter tells it. </summary>
+        void AddInventoryPages(GameCharacter c, Dictionary<string, object> data)
+        {
+            foreach (var (kind, field) in InventoryKinds) data[field] = OpenPage(c, kind);
+        }
+
+        static int OpenPage(GameCharacter c, int kind) => c.InventoryPages.TryGetValue(kind, out int page) ? page : kind;
+
+        /// <summary> A new character's start money and items, when the server is set to give them (off by default). </summary>
+        void GiveStartSet(Session session, GameCharacter c)
+        {
+            c.Gold += _settings.StartGold;
+            session.Account.Cash += _settings.StartGems;
+            foreach (var (code, count) in _settings.StartItems) Give(c, code, count);
+        }
+
+        /// <summary> Items of a code put in the bag: added to a held stack unless it is equipment. </summary>
+        ServerItem Give(GameCharacter c, int code, int count)
+        {
+            ServerItem held = Int(ItemRow(code), "sort_type") == EquipSortType ? null : c.Items.FirstOrDefault(i => i.Code == code);
+            if (held == null) return _state.GiveItem(c, code, count);
+            held.Count += count;
+            return held;
+        }
+
+        GameCharacter PlayingCharacter(Request r) => _state.Character(Playing(r).CharacterSeq);
+
+        static ServerItem OwnItem(GameCharacter c, int seq)
+            => c.Items.FirstOrDefault(i => i.Seq == seq) ?? throw new CommandError(ItemRefused, "character " + c.Seq + " holds no item " + seq);
+
+        /// <summary> Takes a count of an item: the reply's change, the item removed when none is left. </summary>
+        Dictionary<string, object> TakeItem(GameCharacter c, ServerItem item, int count)
+        {
+            item.Count -= count;
+            if (item.Count > 0) return Changed(item);
+            c.Items.Remove(item);
+            return Map("item_remove", List(item.Seq.ToString()));
+        }
+
+        /// <summary> The items a character holds (ItemsData), each in the inventory block of its sort type. </summary>
+        Dictionary<string, object> InventoryData(GameCharacter c)
+        {
+            var blocks = Map("item_inven", new ArrayList());
+            foreach (var items in ItemsData(c).Cast<Dictionary<string, object>>().GroupBy(i => InventoryBlock((int)i["item_code"])))
+                blocks[items.Key] = new ArrayList(items.ToList());
+            return blocks;
+        }
+
+        /// <summary> An item's new state, in the inventory block of its sort type. </summary>
+        Dictionary<string, object> Changed(ServerItem item)
+            => Map("item_add", Map(InventoryBlock(item.Code), List(ItemData(item))));
+
+        string InventoryBlock(int code)
+        {
+            int sortType = Int(ItemRow(code), "sort_type");
+            return InventoryBlocks[sortType >= 1 && sortType <= InventoryBlocks.Length ? sortType - 1 : 2];
+        }
+
+        /// <summary> Joins two replies' item changes. </summary>
+        static void Merge(Dictionary<string, object> into, Dictionary<string, object> from)
+        {
+            foreach (var kv in from)
+            {
+                if (!into.TryGetValue(kv.Key, out object have)) into[kv.Key] = kv.Value;
+                else if (have is ArrayList list) list.AddRange((ArrayList)kv.Value);
+                else foreach (var block in (Dictionary<string, object>)kv.Value)
+                {
+                    var blocks = (Dictionary<string, object>)have;
+                    if (blocks.TryGetValue(block.Key, out object items)) ((ArrayList)items).AddRange((ArrayList)block.Value);
+                    else blocks[block.Key] = block.Value;
+                }
+            }
+        }
+
+        DataRow ItemRow(int code) => _tables.Tables["10"]?.Rows.Find(code) ?? throw new CommandError(ServerError.BadRequest, "no item " + code);
+
+        /// <summary> The row of a code in its table (the code's first two digits, as OBTARIX.DataTable finds it). </summary>
+        DataRow Row(int code) => _tables.Tables[code.ToString().Substring(0, 2)]?.Rows.Find(code) ?? throw new CommandError(ServerError.BadRequest, "no row " + code);
+
+        static int Int(DataRow row, string column) => row.Table.Columns.Contains(column) && !(row[column] is DBNull) ? Convert.ToInt32(row[column]) : 0;
+    }
+}
