@@ -98,7 +98,8 @@ public class ReinforceEquipController
 	}
 
 	/// <summary>
-	/// The server's answer to a try: the target is set again with its new level.
+	/// The server's answer to a try: the target is set again with its new level, the result is
+	/// shown and the enchant screen shows the next try.
 	/// </summary>
 	public void CompleteEnchant(string serial, bool isSuccess)
 	{
@@ -106,5 +107,9 @@ public class ReinforceEquipController
 			Debug.Log("enchant failed: " + serial);
 		SetTargetEquip(serial);
 		SingletonBase<ItemManager>.Instance.RefreshHeroEquipment(HeroSeq);
+		if (_TargetEquip != null)
+			UIEquipUpgradeResult.Create(isSuccess ? UIEquipUpgradeResult.ResultType.ReinforceSuccess : UIEquipUpgradeResult.ResultType.ReinforceFail,
+				_TargetEquip, _TargetEquip._EnchantLevel, _IsProtectItem);
+		SingletonGameObjectBase<UIControlManager>.Instance.RefreshUIContainer(UIEquipEnchant.GetDefaultName());
 	}
 }

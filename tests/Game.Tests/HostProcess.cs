@@ -8,11 +8,13 @@ using Xunit;
 /// Runs the host as its own process (a fresh engine and fresh singletons), as the README's commands do:
 /// the scripts in order (host/new-user.txt, host/jobs/*.txt, copied beside the tests), fast, with a frame
 /// limit, and returns everything it printed. Without a server port of the test's own, the host starts its
-/// own stand-in server; with one, it plays against that server (--no-server), as a second player does.
+/// own stand-in server, with the environment given (its settings, e.g. GAME_START_ITEMS); with one, it plays
+/// against that server (--no-server), as a second player does.
 /// </summary>
 static class HostProcess
 {
-    public static string Run(string[] scripts, int port = 0, string data = null, bool fresh = true, long frames = 40000)
+    public static string Run(string[] scripts, int port = 0, string data = null, bool fresh = true, long frames = 40000,
+                             params (string Name, string Value)[] environment)
     {
         bool ownServer = port == 0;
         if (ownServer) port = GameLoop.FreePort();
@@ -27,6 +29,7 @@ static class HostProcess
         foreach (string a in new[] { "--fast", "--port", port.ToString(), "--data", data, "--frames", frames.ToString() })
             info.ArgumentList.Add(a);
         if (fresh) info.ArgumentList.Add("--fresh");
+        foreach (var (name, value) in environment) info.Environment[name] = value; // settings of the host's own server
         if (!ownServer) info.ArgumentList.Add("--no-server");
         foreach (string script in scripts)
         {

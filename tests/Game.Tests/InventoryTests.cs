@@ -1,0 +1,46 @@
+using Xunit;
+
+// The bag and the crafting jobs (host/jobs/inventory.txt, crafting.txt), each played by the host as its
+// own process after a new user's start, with the server set to give the new character more items.
+public class InventoryTests
+{
+    static readonly (string, string)[] StartSet =
+    {
+        ("GAME_START_GOLD", "300"),
+        ("GAME_START_ITEMS", "100010002,100050001,100220003x5,100230001x2,100240001,100250001"),
+    };
+
+    [Fact]
+    public void Bag_EquipsSellsUsesAndOpensABox()
+    {
+        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/inventory.txt" }, environment: StartSet);
+
+        HostProcess.NoQuit(log);
+        HostProcess.InOrder(log,
+            "host> press _btnBag",
+            "game server: character 1 wears item 4 (100010002), item 1 back in the bag",
+            "game server: character 1 wears item 1 (100010001), item 4 back in the bag",
+            "game server: character 1 sold 1 of item 5 (100050001) for 30 gold; gold 330",
+            "game server: character 1 used item 7 (100230001): 10 stamina",
+            "game server: character 1 opened box 100240001 with 1 key(s): 2 of 1002",
+            "UIOpenBox/_btnBg  [BTButton]");
+    }
+
+    [Fact]
+    public void Blacksmith_EnchantsTwoItemsAndRefusesWithTooLittleGold()
+    {
+        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/crafting.txt" }, environment: StartSet);
+
+        HostProcess.NoQuit(log);
+        int[] at = HostProcess.InOrder(log,
+            "UIEquipEnchant/_imgBG  [BTButton]  \"Squire Sword+0\"",
+            "game server: character 1 enchant of item 4 (100010002) succeeded: +1; spent 100 gold and 1 stone(s); gold 200",
+            "UIEquipEnchant/_imgBG  [BTButton]  \"Squire Sword+1\"",
+            "host> press _btnEnchant",
+            "host> press UIEquipEnchant/UICommonBase/_upperLeftGroup/_btnPre",
+            "game server: character 1 enchant of item 1 (100010001) succeeded: +1; spent 100 gold and 1 stone(s); gold 100",
+            "UIEquipEnchant/_imgBG  [BTButton]  \"Recruit Sword+1\"");
+        // The second try on the Squire Sword (300 gold, 200 held) is refused by the game: nothing is sent.
+        Assert.DoesNotContain("Item.Enchant", string.Join("\n", log.Split('\n')[at[3]..at[4]]));
+    }
+}
