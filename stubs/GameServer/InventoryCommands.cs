@@ -17,6 +17,11 @@ namespace GameServer
         public int EnchantCode = GameService.FirstEnchantCode; // table 81: the item's enchant level row
     }
 
+    public sealed partial class Account
+    {
+        public bool StartGemsGiven; // the server's start gems are given once, at the account's first login
+    }
+
     public sealed partial class GameCharacter
     {
         public readonly Dictionary<int, int> InventoryPages = new Dictionary<int, int>(); // bag kind (2201..2204) -> last open page (table 22 code)
@@ -188,12 +193,19 @@ namespace GameServer
 
         static int OpenPage(GameCharacter c, int kind) => c.InventoryPages.TryGetValue(kind, out int page) ? page : kind;
 
-        /// <summary> A new character's start money and items, when the server is set to give them (off by default). </summary>
-        void GiveStartSet(Session session, GameCharacter c)
+        /// <summary> A new character's start gold and items, when the server is set to give them (off by default). </summary>
+        void GiveStartSet(GameCharacter c)
         {
             c.Gold += _settings.StartGold;
-            session.Account.Cash += _settings.StartGems;
             foreach (var (code, count) in _settings.StartItems) Give(c, code, count);
+        }
+
+        /// <summary> An account's start gems, at its first login, when the server is set to give them (off by default). </summary>
+        void GiveStartGems(Account account)
+        {
+            if (account.StartGemsGiven) return;
+            account.StartGemsGiven = true;
+            account.Cash += _settings.StartGems;
         }
 
         /// <summary> Items of a code put in the bag: added to a held stack unless it is equipment. </summary>

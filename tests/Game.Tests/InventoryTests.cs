@@ -7,11 +7,12 @@ public class InventoryTests
     static readonly (string, string)[] StartSet =
     {
         ("GAME_START_GOLD", "300"),
+        ("GAME_START_GEMS", "50"),
         ("GAME_START_ITEMS", "100010002,100050001,100220003x5,100230001x2,100240001,100250001"),
     };
 
     [Fact]
-    public void Bag_EquipsSellsUsesAndOpensABox()
+    public void Bag_EquipsSellsGrowsUsesAndOpensABox()
     {
         string log = HostProcess.Run(new[] { "new-user.txt", "jobs/inventory.txt" }, environment: StartSet);
 
@@ -21,6 +22,8 @@ public class InventoryTests
             "game server: character 1 wears item 4 (100010002), item 1 back in the bag",
             "game server: character 1 wears item 1 (100010001), item 4 back in the bag",
             "game server: character 1 sold 1 of item 5 (100050001) for 30 gold; gold 330",
+            "-> error 9101: item 1 cannot be sold",
+            "game server: character 1 opened bag page 220110002 for 50 gems; gems 0",
             "game server: character 1 used item 7 (100230001): 10 stamina",
             "game server: character 1 opened box 100240001 with 1 key(s): 2 of 1002",
             "UIOpenBox/_btnBg  [BTButton]");
