@@ -116,10 +116,18 @@ namespace GameServer
                 DataRow recipe = Row(Int(boxRow, "evolve_material_item1_code"));
                 int keyCode = Int(Row(Int(recipe, "need_item1_code")), "get_item1_code");
                 int keys = Int(recipe, "need_item1_count");
-                ServerItem key = c.Items.FirstOrDefault(i => i.Code == keyCode);
-                if (key == null || key.Count < keys)
-                    throw new CommandError(ItemRefused, "not enough keys " + keyCode);
-                var reply = TakeItem(c, key, keys);
+                // Keys too few are bought first, for the key's gold price (UIOpenBoxKeyBuyPopup sends the box alone).
+                int shortfall = keys - c.Items.Where(i => i.Code == keyCode).Sum(i => i.Count);
+                int price = shortfall * KeyPrice(keyCode);
+                if (shortfall > 0 && (price <= 0 || c.Gold <= price))
+                    throw new CommandError(NotEnoughMoney, shortfall + " key(s) " + keyCode + " cost " + price + " gold");
+                if (shortfall > 0)
+                {
+                    c.Gold -= price;
+                    Give(c, keyCode, shortfall);
+                    _log.WriteLine("game server: character " + c.Seq + " bought " + shortfall + " key(s) " + keyCode + " for " + price + " gold; gold " + c.Gold);
+                }
+                var reply = TakeItem(c, c.Items.First(i => i.Code == keyCode), keys);
                 Merge(reply, TakeItem(c, box, 1));
                 var contents = Enumerable.Range(1, 10).Select(i => "get_item" + i + "_code")
                     .Where(col => boxRow.Table.Columns.Contains(col) && Int(boxRow, col) > 0).Select(col => Int(boxRow, col)).ToList();
@@ -215,6 +223,16 @@ namespace GameServer
             if (held == null) return _state.GiveItem(c, code, count);
             held.Count += count;
             return held;
+        }
+
+        /// <summary> A box key's gold price, as ItemTableInfo.PriceGold reads it: the price of its first material's
+        /// need_item1_code row, or of the material itself. </summary>
+        int KeyPrice(int keyCode)
+        {
+            int material = Int(ItemRow(keyCode), "evolve_material_item1_code");
+            if (material <= 0) return 0;
+            int need = Int(Row(material), "need_item1_code");
+            return Int(Row(need > 0 ? need : material), "price_gold");
         }
 
         GameCharacter PlayingCharacter(Request r) => _state.Character(Playing(r).CharacterSeq);

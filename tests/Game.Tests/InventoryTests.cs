@@ -8,11 +8,11 @@ public class InventoryTests
     {
         ("GAME_START_GOLD", "300"),
         ("GAME_START_GEMS", "50"),
-        ("GAME_START_ITEMS", "100010002,100050001,100220003x5,100230001x2,100240001,100250001"),
+        ("GAME_START_ITEMS", "100010002,100050001,100220003x5,100230001x2,100240001x2,100250001"),
     };
 
     [Fact]
-    public void Bag_EquipsSellsGrowsUsesAndOpensABox()
+    public void Bag_EquipsSellsGrowsUsesAndOpensBoxes()
     {
         string log = HostProcess.Run(new[] { "new-user.txt", "jobs/inventory.txt" }, environment: StartSet);
 
@@ -26,7 +26,10 @@ public class InventoryTests
             "game server: character 1 opened bag page 220110002 for 50 gems; gems 0",
             "game server: character 1 used item 7 (100230001): 10 stamina",
             "game server: character 1 opened box 100240001 with 1 key(s): 2 of 1002",
-            "UIOpenBox/_btnBg  [BTButton]");
+            "UIOpenBox/_btnBg  [BTButton]",
+            "UIOpenBoxKeyBuyPopup/_btnPopUpBg  [BTButton]  \"40\"",
+            "game server: character 1 bought 1 key(s) 100250001 for 40 gold; gold 290",
+            "game server: character 1 opened box 100240001 with 1 key(s): 2 of 1002");
     }
 
     [Fact]
