@@ -191,6 +191,38 @@ namespace GameServer
                                + (item.EnchantCode - FirstEnchantCode) + "; spent " + gold + " gold and " + stones + " stone(s); gold " + c.Gold);
                 return reply;
             });
+
+            // Evolves a piece of gear into its evolve_item_code: spends the table's gold and hero coins
+            // (evolve_price_gold, evolve_price_herocoin) and materials (evolve_material_itemN_code/_count);
+            // the item keeps its serial, level and enchant.
+            On(Protocols.Item.EquipEvolve, r =>
+            {
+                GameCharacter c = PlayingCharacter(r);
+                ServerItem item = OwnItem(c, r.Int("item_idx"));
+                DataRow row = ItemRow(item.Code);
+                int next = Int(row, "evolve_item_code");
+                if (Int(row, "sort_type") != EquipSortType || Int(row, "levelup_able") != 1 || next <= 0)
+                    throw new CommandError(ItemRefused, "item " + item.Seq + " does not evolve");
+                int gold = Int(row, "evolve_price_gold"), coins = Int(row, "evolve_price_herocoin");
+                if (c.Gold < gold || c.HeroCoin < coins)
+                    throw new CommandError(NotEnoughMoney, "evolve costs " + gold + " gold and " + coins + " hero coins");
+                var materials = Enumerable.Range(1, 5).Select(i => (Code: Int(row, "evolve_material_item" + i + "_code"), Count: Int(row, "evolve_material_item" + i + "_count")))
+                    .Where(m => m.Code > 0).ToList();
+                if (materials.Any(m => c.Items.Where(i => i.Code == m.Code && !i.Equipped).Sum(i => i.Count) < m.Count))
+                    throw new CommandError(ItemRefused, "evolve materials missing");
+                c.Gold -= gold;
+                c.HeroCoin -= coins;
+                var reply = Map();
+                foreach (var (code, count) in materials) Merge(reply, TakeItem(c, c.Items.First(i => i.Code == code && !i.Equipped), count));
+                int before = item.Code;
+                item.Code = next;
+                Merge(reply, Changed(item));
+                reply["serial_code"] = item.Seq.ToString();
+                reply["gold"] = c.Gold;
+                reply["hero_coin"] = c.HeroCoin;
+                _log.WriteLine("game server: character " + c.Seq + " evolved item " + item.Seq + " from " + before + " to " + next + "; spent " + gold + " gold; gold " + c.Gold);
+                return reply;
+            });
         }
 
         /// <summary> The open page of each bag category, as InformLoginCharacter tells it. </summary>

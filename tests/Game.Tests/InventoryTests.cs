@@ -8,7 +8,7 @@ public class InventoryTests
     {
         ("GAME_START_GOLD", "300"),
         ("GAME_START_GEMS", "50"),
-        ("GAME_START_ITEMS", "100010002,100050001,100220003x5,100230001x2,100240001x2,100250001"),
+        ("GAME_START_ITEMS", "100010002,100050001,100220003x5,100230001x2,100240001x2,100250001,100270001"),
     };
 
     [Fact]
@@ -33,7 +33,7 @@ public class InventoryTests
     }
 
     [Fact]
-    public void Blacksmith_EnchantsTwoItemsAndRefusesWithTooLittleGold()
+    public void Blacksmith_EnchantsTwoItemsRefusesWithTooLittleGoldAndEvolves()
     {
         string log = HostProcess.Run(new[] { "new-user.txt", "jobs/crafting.txt" }, environment: StartSet);
 
@@ -45,7 +45,9 @@ public class InventoryTests
             "host> press _btnEnchant",
             "host> press UIEquipEnchant/UICommonBase/_upperLeftGroup/_btnPre",
             "game server: character 1 enchant of item 1 (100010001) succeeded: +1; spent 100 gold and 1 stone(s); gold 100",
-            "UIEquipEnchant/_imgBG  [BTButton]  \"Recruit Sword+1\"");
+            "UIEquipEnchant/_imgBG  [BTButton]  \"Recruit Sword+1\"",
+            "UIEquipEvolve/_btnOutBg  [BTButton]  \"Knight Sword +1\"",
+            "game server: character 1 evolved item 4 from 100010002 to 100010003; spent 100 gold; gold 0");
         // The second try on the Squire Sword (300 gold, 200 held) is refused by the game: nothing is sent.
         Assert.DoesNotContain("Item.Enchant", string.Join("\n", log.Split('\n')[at[3]..at[4]]));
     }
