@@ -223,6 +223,26 @@ namespace GameServer
                 _log.WriteLine("game server: character " + c.Seq + " evolved item " + item.Seq + " from " + before + " to " + next + "; spent " + gold + " gold; gold " + c.Gold);
                 return reply;
             });
+
+            // Extracts (decomposes) bag gear: each piece is taken and gives its table's fairy powder
+            // (get_powder); worn gear and gear that does not extract (extract_able) are refused.
+            On(Protocols.Item.DecomposeItem, r =>
+            {
+                GameCharacter c = PlayingCharacter(r);
+                var taken = ((ArrayList)r.Fields["items"]).Cast<Dictionary<string, object>>()
+                    .Select(i => OwnItem(c, Convert.ToInt32(i["serial_code"]))).ToList();
+                if (taken.Count == 0 || taken.Any(i => i.Equipped || Int(ItemRow(i.Code), "extract_able") != 1))
+                    throw new CommandError(ItemRefused, "items that cannot be extracted");
+                int powder = taken.Sum(i => Int(ItemRow(i.Code), "get_powder") * i.Count);
+                c.Powder += powder;
+                var reply = Map();
+                foreach (ServerItem item in taken) Merge(reply, TakeItem(c, item, item.Count));
+                reply["fairy_powder"] = c.Powder;
+                reply["display"] = Map("items", new ArrayList(), "fairy_powder", powder);
+                _log.WriteLine("game server: character " + c.Seq + " extracted " + string.Join(", ", taken.Select(i => "item " + i.Seq + " (" + i.Code + ")"))
+                               + " for " + powder + " fairy powder; powder " + c.Powder);
+                return reply;
+            });
         }
 
         /// <summary> The open page of each bag category, as InformLoginCharacter tells it. </summary>

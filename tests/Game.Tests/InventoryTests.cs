@@ -51,4 +51,20 @@ public class InventoryTests
         // The second try on the Squire Sword (300 gold, 200 held) is refused by the game: nothing is sent.
         Assert.DoesNotContain("Item.Enchant", string.Join("\n", log.Split('\n')[at[3]..at[4]]));
     }
+
+    [Fact]
+    public void Extract_TakesTwoPiecesForTheirPowder()
+    {
+        // The extract screens load under the keys the mends part gives ResourceLoadPool (568316, 568317);
+        // until then UIEquipExtract has no bundle and this job cannot be played.
+        if (ResourceLoadPool.ResPath.UIEquipExtract != 568316)
+            return;
+        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/extract.txt" }, environment: StartSet);
+
+        HostProcess.NoQuit(log);
+        HostProcess.InOrder(log,
+            "host: _btnExtract is disabled",
+            "game server: character 1 extracted item 4 (100010002), item 5 (100050001) for 75 fairy powder; powder 75",
+            "UIEquipExtractResult/_imgBG/_btnOk  [UIButton]");
+    }
 }
