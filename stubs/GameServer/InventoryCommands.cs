@@ -116,6 +116,10 @@ namespace GameServer
                 DataRow recipe = Row(Int(boxRow, "evolve_material_item1_code"));
                 int keyCode = Int(Row(Int(recipe, "need_item1_code")), "get_item1_code");
                 int keys = Int(recipe, "need_item1_count");
+                var contents = Enumerable.Range(1, 10).Select(i => "get_item" + i + "_code")
+                    .Where(col => boxRow.Table.Columns.Contains(col) && Int(boxRow, col) > 0).Select(col => Int(boxRow, col)).ToList();
+                if (contents.Count == 0)
+                    throw new CommandError(ItemRefused, "box " + boxCode + " holds nothing");
                 // Keys too few are bought first, for the key's gold price (UIOpenBoxKeyBuyPopup sends the box alone).
                 int shortfall = keys - c.Items.Where(i => i.Code == keyCode).Sum(i => i.Count);
                 int price = shortfall * KeyPrice(keyCode);
@@ -127,10 +131,8 @@ namespace GameServer
                     Give(c, keyCode, shortfall);
                     _log.WriteLine("game server: character " + c.Seq + " bought " + shortfall + " key(s) " + keyCode + " for " + price + " gold; gold " + c.Gold);
                 }
-                var reply = TakeItem(c, c.Items.First(i => i.Code == keyCode), keys);
+                var reply = keys > 0 ? TakeItem(c, c.Items.First(i => i.Code == keyCode), keys) : Map();
                 Merge(reply, TakeItem(c, box, 1));
-                var contents = Enumerable.Range(1, 10).Select(i => "get_item" + i + "_code")
-                    .Where(col => boxRow.Table.Columns.Contains(col) && Int(boxRow, col) > 0).Select(col => Int(boxRow, col)).ToList();
                 int code = contents[_itemRandom.Next(contents.Count)];
                 int count = Int(boxRow, "get_item_count");
                 ServerItem got = Give(c, code, count);
@@ -229,8 +231,8 @@ namespace GameServer
             On(Protocols.Item.DecomposeItem, r =>
             {
                 GameCharacter c = PlayingCharacter(r);
-                var taken = ((ArrayList)r.Fields["items"]).Cast<Dictionary<string, object>>()
-                    .Select(i => OwnItem(c, Convert.ToInt32(i["serial_code"]))).ToList();
+                var taken = ((r.Has("items") ? r.Fields["items"] : null) as ArrayList ?? new ArrayList()).Cast<Dictionary<string, object>>()
+                    .Select(i => OwnItem(c, Convert.ToInt32(i["serial_code"]))).Distinct().ToList();
                 if (taken.Count == 0 || taken.Any(i => i.Equipped || Int(ItemRow(i.Code), "extract_able") != 1))
                     throw new CommandError(ItemRefused, "items that cannot be extracted");
                 int powder = taken.Sum(i => Int(ItemRow(i.Code), "get_powder") * i.Count);
