@@ -1,8 +1,9 @@
 // Stand-in for the game's server: the bag and the character window (ItemProtocol): equip, sell, use,
-// box opening, growing the bag, and the crafting at the blacksmith (enchant). Each command checks that
-// the items are the character's and that the price can be paid, from the data tables (10 items,
-// 22 inventory pages, 81 enchant levels), changes the character's state and answers as ItemProtocol
-// reads it: the items changed ("item_add" by inventory block, "item_remove" serials) and the currencies.
+// box opening (and its keys bought), growing the bag, and the crafting at the blacksmith (enchant,
+// evolve, extract). Each command checks that the items are the character's and that the price can be
+// paid, from the data tables (10 items, 22 inventory pages, 81 enchant levels), changes the
+// character's state and answers as ItemProtocol reads it: the items changed ("item_add" by inventory
+// block, "item_remove" serials) and the currencies.
 using System;
 using System.Collections;
 using System.Collections.Generic;
