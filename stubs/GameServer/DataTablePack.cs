@@ -1,5 +1,6 @@
 // Stand-in for the game's server: packs the data tables shipped in plain text (Data/*.xml, DataSet
-// XML with its schema, one table per file named after the table) into the file the game downloads,
+// XML with its schema; one table per file named after the table, or a table's further rows in files named
+// <table>.<part>.xml) into the file the game downloads,
 // 1_<language>.dat: a stand-in asset bundle (zip) whose main asset holds the DataSet serialised with
 // BinaryFormatter, as OBTARIX.DataTable reads it.
 using System.Collections.Generic;
@@ -46,6 +47,14 @@ namespace GameServer
                 part.ReadXml(file, XmlReadMode.ReadSchema);
                 set.Merge(part, false, MissingSchemaAction.AddWithKey);
             }
+            // A table's rows may come from several files, each naming only the columns its jobs read: a cell a
+            // row's file leaves out is 0, or empty text, as a full table's cell would be filled.
+            foreach (DataTable table in set.Tables)
+                foreach (DataRow row in table.Rows)
+                    foreach (DataColumn column in table.Columns)
+                        if (row.IsNull(column))
+                            row[column] = column.DataType == typeof(string) ? string.Empty : System.Convert.ChangeType(0, column.DataType);
+            set.AcceptChanges();
             return set;
         }
 

@@ -60,6 +60,7 @@ namespace GameServer
             AddStartCommands();
             AddVillageCommands();
             AddQuestCommands();
+            AddInventoryCommands();
         }
 
         void On<TCommand>(TCommand command, Func<Request, object> handler) where TCommand : Enum
@@ -112,6 +113,13 @@ namespace GameServer
         }
 
         static ArrayList List(params object[] items) => new ArrayList(items);
+
+        /// <summary> The character logged in with the request's session. </summary>
+        GameCharacter PlayingCharacter(Request r) => _state.Character(Playing(r).CharacterSeq);
+
+        /// <summary> A table cell as a number; 0 where the column or the value is absent. </summary>
+        static int Int(System.Data.DataRow row, string column)
+            => row.Table.Columns.Contains(column) && !(row[column] is DBNull) ? Convert.ToInt32(row[column]) : 0;
 
         string OwnUrl(string path) => "http://127.0.0.1:" + _settings.Port + "/" + path;
     }

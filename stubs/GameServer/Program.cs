@@ -1,16 +1,17 @@
 // Stand-in for the game's server: starts the HTTP server (hxh.php and the CDN files) and the ProudNet
 // relay on 127.0.0.1, with the ports and keys from the command line or the environment.
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Threading;
 
 namespace GameServer
 {
     /// <summary>
-    /// Settings, from the command line (--port N, --relay-port N, --data DIR, --a-key K, --b-key K,
-    /// --server-state N, --app-version V, --market-url URL, --training-day-seconds N, --event CODE) or else the
-    /// environment (GAME_SERVER_PORT, GAME_RELAY_PORT, GAME_SERVER_DATA, GAME_SERVER_STATE, GAME_APP_VERSION,
-    /// GAME_MARKET_URL, GAME_TRAINING_DAY_SECONDS, GAME_SERVER_EVENTS, and the game's own
+    /// Settings, from the command line (--port N, --relay-port N, --data DIR, --a-key K, --b-key K, and the
+    /// job settings below, each --name as read in Read) or else the environment (GAME_SERVER_PORT,
+    /// GAME_RELAY_PORT, GAME_SERVER_DATA, the job settings' GAME_* variables, and the game's own
     /// GAME_TRANSMUTER_A_KEY / GAME_TRANSMUTER_B_KEY, see src/NetworkManager.cs; without them the defaults
     /// below, which the host also gives the game).
     /// </summary>
@@ -31,6 +32,9 @@ namespace GameServer
         public string MarketUrl = string.Empty; // where a client of another version is sent to update; none by default
         public int TrainingDaySeconds = 86400; // a day of hero training by the server's clock (--training-day-seconds)
         public readonly System.Collections.Generic.List<int> Events = new System.Collections.Generic.List<int>(); // events held (--event CODE, table 26)
+        // What each new character is given besides its class's start set: none by default.
+        public int StartGold, StartGems;
+        public List<(int Code, int Count)> StartItems = new List<(int Code, int Count)>();
 
         public static ServerSettings Read(string[] args)
         {
@@ -46,6 +50,9 @@ namespace GameServer
             s.BKey = Env("GAME_TRANSMUTER_B_KEY") ?? DefaultBKey;
             if (int.TryParse(Env("GAME_TRAINING_DAY_SECONDS"), out var day)) s.TrainingDaySeconds = day;
             foreach (string code in (Env("GAME_SERVER_EVENTS") ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries)) s.Events.Add(int.Parse(code));
+            if (int.TryParse(Env("GAME_START_GOLD"), out var gold)) s.StartGold = gold;
+            if (int.TryParse(Env("GAME_START_GEMS"), out var gems)) s.StartGems = gems;
+            if (!string.IsNullOrEmpty(Env("GAME_START_ITEMS"))) s.StartItems = Items(Env("GAME_START_ITEMS"));
             for (int i = 0; i + 1 < args.Length; i += 2)
             {
                 switch (args[i])
@@ -60,12 +67,19 @@ namespace GameServer
                     case "--market-url": s.MarketUrl = args[i + 1]; break;
                     case "--training-day-seconds": s.TrainingDaySeconds = int.Parse(args[i + 1]); break;
                     case "--event": s.Events.Add(int.Parse(args[i + 1])); break;
+                    case "--start-gold": s.StartGold = int.Parse(args[i + 1]); break;
+                    case "--start-gems": s.StartGems = int.Parse(args[i + 1]); break;
+                    case "--start-items": s.StartItems = Items(args[i + 1]); break;
                     default: throw new ArgumentException("unknown setting " + args[i]);
                 }
             }
             if (s.RelayPort == 0) s.RelayPort = s.Port + 1;
             return s;
         }
+
+        /// <summary> "100220003x5,140610003": item codes, each with a count (1 when none is given). </summary>
+        static List<(int Code, int Count)> Items(string list) => list.Split(',', StringSplitOptions.RemoveEmptyEntries)
+            .Select(i => i.Split('x')).Select(p => (int.Parse(p[0]), p.Length > 1 ? int.Parse(p[1]) : 1)).ToList();
     }
 
     /// <summary> The whole server: HTTP plus relay, started and stopped together. </summary>

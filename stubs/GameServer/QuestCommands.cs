@@ -56,12 +56,7 @@ namespace GameServer
             AddEventCommands();
         }
 
-        GameCharacter PlayingCharacter(Request r) => _state.Character(Playing(r).CharacterSeq);
-
         IEnumerable<DataRow> Rows(string table) => _tables.Tables[table]?.Rows.Cast<DataRow>() ?? Enumerable.Empty<DataRow>();
-
-        static int Int(DataRow row, string column)
-            => row.Table.Columns.Contains(column) && !(row[column] is DBNull) ? Convert.ToInt32(row[column]) : 0;
 
         // ---- quests ----
 

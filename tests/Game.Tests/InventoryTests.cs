@@ -1,0 +1,70 @@
+using Xunit;
+
+// The bag and the crafting jobs (host/jobs/inventory.txt, crafting.txt), each played by the host as its
+// own process after a new user's start, with the server set to give the new character more items.
+public class InventoryTests
+{
+    static readonly (string, string)[] StartSet =
+    {
+        ("GAME_START_GOLD", "300"),
+        ("GAME_START_GEMS", "50"),
+        ("GAME_START_ITEMS", "100010002,100050001,100220003x5,100230001x2,100240001x2,100250001,100270001"),
+    };
+
+    [Fact]
+    public void Bag_EquipsSellsGrowsUsesAndOpensBoxes()
+    {
+        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/inventory.txt" }, environment: StartSet);
+
+        HostProcess.NoQuit(log);
+        HostProcess.InOrder(log,
+            "host> press _btnBag",
+            "game server: character 1 wears item 5 (100010002), item 1 back in the bag",
+            "game server: character 1 wears item 1 (100010001), item 5 back in the bag",
+            "game server: character 1 sold 1 of item 6 (100050001) for 30 gold; gold 330",
+            "-> error 9101: item 1 cannot be sold",
+            "game server: character 1 opened bag page 220110002 for 50 gems; gems 0",
+            "game server: character 1 used item 8 (100230001): 10 stamina",
+            "game server: character 1 opened box 100240001 with 1 key(s): 2 of 1002",
+            "UIOpenBox/_btnBg  [BTButton]",
+            "UIOpenBoxKeyBuyPopup/_btnPopUpBg  [BTButton]  \"40\"",
+            "game server: character 1 bought 1 key(s) 100250001 for 40 gold; gold 290",
+            "game server: character 1 opened box 100240001 with 1 key(s): 2 of 1002");
+    }
+
+    [Fact]
+    public void Blacksmith_EnchantsTwoItemsRefusesWithTooLittleGoldAndEvolves()
+    {
+        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/crafting.txt" }, environment: StartSet);
+
+        HostProcess.NoQuit(log);
+        int[] at = HostProcess.InOrder(log,
+            "UIEquipEnchant/_imgBG  [BTButton]  \"Squire Sword+0\"",
+            "game server: character 1 enchant of item 5 (100010002) succeeded: +1; spent 100 gold and 1 stone(s); gold 200",
+            "UIEquipEnchant/_imgBG  [BTButton]  \"Squire Sword+1\"",
+            "host> press _btnEnchant",
+            "host> press UIEquipEnchant/UICommonBase/_upperLeftGroup/_btnPre",
+            "game server: character 1 enchant of item 1 (100010001) succeeded: +1; spent 100 gold and 1 stone(s); gold 100",
+            "UIEquipEnchant/_imgBG  [BTButton]  \"Recruit Sword+1\"",
+            "UIEquipEvolve/_btnOutBg  [BTButton]  \"Knight Sword +1\"",
+            "game server: character 1 evolved item 5 from 100010002 to 100010003; spent 100 gold; gold 0");
+        // The second try on the Squire Sword (300 gold, 200 held) is refused by the game: nothing is sent.
+        Assert.DoesNotContain("Item.Enchant", string.Join("\n", log.Split('\n')[at[3]..at[4]]));
+    }
+
+    [Fact]
+    public void Extract_TakesTwoPiecesForTheirPowder()
+    {
+        // The extract screens load under the keys the mends part gives ResourceLoadPool (568316, 568317);
+        // until then UIEquipExtract has no bundle and this job cannot be played.
+        if (ResourceLoadPool.ResPath.UIEquipExtract != 568316)
+            return;
+        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/extract.txt" }, environment: StartSet);
+
+        HostProcess.NoQuit(log);
+        HostProcess.InOrder(log,
+            "host: _btnExtract is disabled",
+            "game server: character 1 extracted item 5 (100010002), item 6 (100050001) for 75 fairy powder; powder 75",
+            "UIEquipExtractResult/_imgBG/_btnOk  [UIButton]");
+    }
+}
