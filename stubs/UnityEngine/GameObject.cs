@@ -101,12 +101,27 @@ namespace UnityEngine
                         if (req != null && !req.IsAbstract && GetComponentNoAdd(req) == null) AddComponent(req);
             var c = (Component)Activator.CreateInstance(type, true);
             c.m_gameObject = this;
+            if (c is MonoBehaviour) EmptySerializedLists(c);
             m_components.Add(c);
             if (m_inScene) PlayerLoop.Register(c);
             if (Live && activeInHierarchy) c.OnActivated();
             return c;
         }
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
+
+        // As Unity's serializer does, a script's serialized arrays and lists (public or [SerializeField]) are never
+        // null: one that no initializer set starts empty.
+        static void EmptySerializedLists(Component c)
+        {
+            for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+                foreach (var f in t.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public
+                                              | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
+                {
+                    if (f.IsInitOnly || f.IsNotSerialized || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || f.GetValue(c) != null) continue;
+                    if (f.FieldType.IsArray && f.FieldType.GetArrayRank() == 1) f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+                    else if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(f.FieldType));
+                }
+        }
         public Component AddComponent(string className)
         {
             var t = PlayerLoop.FindType(className);
