@@ -1,0 +1,204 @@
+// Stand-in for the game's server: the character's skills (SkillProtocol), runes (RuneProtocol), pets
+// and costumes, kept in memory per character and answered from the data tables (32 skills, 34 rune
+// slots, 35 runes) and the character's currencies.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using Constants.Networks;
+
+namespace GameServer
+{
+    /// <summary> One skill a character has learned (table 32 code), as CharacterSkill reads it. </summary>
+    public sealed class ServerSkill
+    {
+        public int Seq;           // skill_idx, unique on the server
+        public int Code;
+        public int Level = 1;
+        public bool Equipped;
+        public int Slot;          // equip_slot: 1..5, the slots of the skill screen and the field HUD
+    }
+
+    public sealed partial class GameCharacter
+    {
+        public readonly List<ServerSkill> Skills = new List<ServerSkill>();
+    }
+
+    public sealed partial class GameState
+    {
+        int _lastSkillSeq;
+
+        public ServerSkill LearnSkill(GameCharacter character, int code)
+        {
+            lock (this)
+            {
+                var skill = new ServerSkill { Seq = ++_lastSkillSeq, Code = code };
+                character.Skills.Add(skill);
+                return skill;
+            }
+        }
+    }
+
+    public sealed partial class GameService
+    {
+        // Result codes of this part's refusals (the client shows a failed reply's code).
+        const ServerError SkillLocked = (ServerError)9801;   // the character's level is below the skill's
+        const ServerError NotEnough = (ServerError)9802;     // too little currency or too few materials
+        const ServerError NoSuchSkill = (ServerError)9803;
+
+        public const int SkillSlots = 5;
+
+        void AddRunesCommands()
+        {
+            On(Protocols.Skill.InformSkills, r => SkillsData(PlayingCharacter(r)));
+
+            On(Protocols.Skill.LearnSkill, r =>
+            {
+                GameCharacter c = PlayingCharacter(r);
+                int code = r.Int("skill_code");
+                DataRow row = SkillRow(code);
+                if (code / 1000000 % 10 != c.ClassCode % 10)
+                    throw new CommandError(NoSuchSkill, "skill " + code + " is not of class " + c.ClassCode);
+                if (c.Skills.Any(s => Chain(s.Code).Contains(code) || Chain(code).Contains(s.Code)))
+                    throw new CommandError(ServerError.BadRequest, "skill " + code + " is already learned");
+                int need = Int(row, "need_cha_level");
+                if (need <= 0 || need > Level(c))
+                    throw new CommandError(SkillLocked, "skill " + code + " needs level " + need + ", the character is " + Level(c));
+                Pay(c, Int(row, "price_gold"));
+                ServerSkill skill = _state.LearnSkill(c, code);
+                _log.WriteLine("game server: character " + c.Seq + " learned skill " + code + " (skill_idx " + skill.Seq + "), gold " + c.Gold);
+                return SkillReply(c, skill);
+            });
+
+            On(Protocols.Skill.LevelUpSkill, r =>
+            {
+                GameCharacter c = PlayingCharacter(r);
+                ServerSkill skill = OwnSkill(c, r.Int("skill_code"));
+                // One level (SkillPractice.Single) or as many as the gold and the character's level allow.
+                bool all = r.Has("levelup_type") && r.Int("levelup_type") != 0;
+                int levels = 0, price = 0;
+                while (skill.Level + levels < Level(c) && (levels == 0 || all))
+                {
+                    int next = PracticePrice(skill.Code, skill.Level + levels);
+                    if (price + next > c.Gold) break;
+                    price += next;
+                    levels++;
+                }
+                if (levels == 0)
+                    throw new CommandError(skill.Level >= Level(c) ? SkillLocked : NotEnough,
+                        "skill " + skill.Code + " at level " + skill.Level + " cannot be levelled (character level " + Level(c) + ", gold " + c.Gold + ")");
+                Pay(c, price);
+                skill.Level += levels;
+                _log.WriteLine("game server: character " + c.Seq + " skill " + skill.Code + " to level " + skill.Level + ", gold " + c.Gold);
+                return SkillReply(c, skill);
+            });
+
+            On(Protocols.Skill.EvolveSkill, r =>
+            {
+                GameCharacter c = PlayingCharacter(r);
+                ServerSkill skill = OwnSkill(c, r.Int("skill_code"));
+                DataRow row = SkillRow(skill.Code);
+                int next = Int(row, "next_skill_code");
+                if (next <= 0 || Int(row, "need_skill_level") > skill.Level)
+                    throw new CommandError(SkillLocked, "skill " + skill.Code + " cannot evolve at level " + skill.Level);
+                var materials = new List<(ServerItem item, int count)>();
+                for (int i = 1; row.Table.Columns.Contains("evolve_material_item" + i + "_code"); i++)
+                {
+                    int item = Int(row, "evolve_material_item" + i + "_code"), count = Int(row, "evolve_material_item" + i + "_count");
+                    if (item <= 0) continue;
+                    ServerItem held = c.Items.FirstOrDefault(x => x.Code == item && x.Count >= count)
+                        ?? throw new CommandError(NotEnough, "evolving " + skill.Code + " needs " + count + " of item " + item);
+                    materials.Add((held, count));
+                }
+                Pay(c, Int(row, "evolve_price_gold"));
+                var changed = new ArrayList();
+                foreach (var (item, count) in materials)
+                {
+                    item.Count -= count;
+                    if (item.Count == 0) c.Items.Remove(item);
+                    changed.Add(ItemData(item));
+                }
+                skill.Code = next;
+                _log.WriteLine("game server: character " + c.Seq + " skill " + skill.Seq + " evolved to " + next + ", gold " + c.Gold);
+                var reply = SkillReply(c, skill);
+                reply["items"] = changed;
+                return reply;
+            });
+
+            On(Protocols.Skill.EquipSkill, r =>
+            {
+                GameCharacter c = PlayingCharacter(r);
+                var changes = r.Fields.TryGetValue("skill", out object list) ? list as ArrayList : null;
+                foreach (Dictionary<string, object> change in (changes ?? new ArrayList()).OfType<Dictionary<string, object>>())
+                {
+                    int seq = Convert.ToInt32(change["skill_idx"]);
+                    ServerSkill skill = c.Skills.FirstOrDefault(s => s.Seq == seq)
+                        ?? throw new CommandError(NoSuchSkill, "no skill_idx " + seq + " for character " + c.Seq);
+                    bool equip = Convert.ToBoolean(change["equip"]);
+                    int slot = Convert.ToInt32(change["equip_slot"]);
+                    if (equip && (slot < 1 || slot > SkillSlots))
+                        throw new CommandError(ServerError.BadRequest, "no skill slot " + slot);
+                    if (equip)
+                        foreach (ServerSkill other in c.Skills.Where(s => s != skill && s.Equipped && s.Slot == slot))
+                            other.Equipped = false;
+                    skill.Equipped = equip;
+                    skill.Slot = slot;
+                }
+                _log.WriteLine("game server: character " + c.Seq + " skills equipped: "
+                               + string.Join(", ", c.Skills.Where(s => s.Equipped).OrderBy(s => s.Slot).Select(s => s.Code + " in slot " + s.Slot)));
+                return SkillsData(c);
+            });
+        }
+
+        GameCharacter PlayingCharacter(Request r) => _state.Character(Playing(r).CharacterSeq);
+
+        /// <summary> The character's level: table 31 cha_level of its level code. </summary>
+        int Level(GameCharacter c) => Int(_tables.Tables["31"].Rows.Find(c.LevelCode), "cha_level");
+
+        static int Int(DataRow row, string column)
+            => row != null && row.Table.Columns.Contains(column) && !(row[column] is DBNull) ? Convert.ToInt32(row[column]) : 0;
+
+        /// <summary> Takes gold from the character, or refuses when it has too little. </summary>
+        static void Pay(GameCharacter c, int gold)
+        {
+            if (gold > c.Gold)
+                throw new CommandError(NotEnough, "costs " + gold + " gold, the character has " + c.Gold);
+            c.Gold -= gold;
+        }
+
+        DataRow SkillRow(int code)
+            => _tables.Tables["32"]?.Rows.Find(code) ?? throw new CommandError(NoSuchSkill, "no skill " + code);
+
+        /// <summary> A skill code and the codes it evolves into (next_skill_code). </summary>
+        List<int> Chain(int code)
+        {
+            var codes = new List<int>();
+            for (DataRow row = _tables.Tables["32"]?.Rows.Find(code); row != null && !codes.Contains(code); row = _tables.Tables["32"].Rows.Find(code = Int(row, "next_skill_code")))
+                codes.Add(code);
+            return codes;
+        }
+
+        static ServerSkill OwnSkill(GameCharacter c, int code)
+            => c.Skills.FirstOrDefault(s => s.Code == code) ?? throw new CommandError(NoSuchSkill, "character " + c.Seq + " has not learned skill " + code);
+
+        /// <summary> The gold one practice level costs from a level, priced as SkillInfoModeController.CalPracticeSkillPriceGold
+        /// prices it from the settings 800207001-003 (table 80). </summary>
+        int PracticePrice(int code, int level)
+            => Convert.ToInt32(Setting(800207001) + Setting(800207002) * Math.Pow(level - 1, Setting(800207003)));
+
+        float Setting(int code) => _tables.Tables["80"]?.Rows.Find(code) is DataRow row && !(row["value"] is DBNull) ? Convert.ToSingle(row["value"]) : 0f;
+
+        static Dictionary<string, object> SkillData(ServerSkill s) => Map(
+            "skill_idx", s.Seq, "skill_code", s.Code, "skill_level", s.Level, "equip", s.Equipped ? 1 : 0, "equip_slot", s.Slot);
+
+        static Dictionary<string, object> SkillReply(GameCharacter c, ServerSkill s)
+        {
+            var reply = SkillData(s);
+            reply["gold"] = c.Gold;
+            return reply;
+        }
+
+        static ArrayList SkillsData(GameCharacter c) => new ArrayList(c.Skills.Select(s => (object)SkillData(s)).ToList());
+    }
+}
