@@ -2,6 +2,7 @@
 // relay on 127.0.0.1, with the ports and keys from the command line or the environment.
 using System;
 using System.IO;
+using System.Linq;
 using System.Threading;
 
 namespace GameServer
@@ -24,6 +25,8 @@ namespace GameServer
         public string DataDirectory = Path.Combine(AppContext.BaseDirectory, "Data");
         public string AKey;
         public string BKey;
+        public int[] StartRunes = new int[0]; // the runes (table 35 codes) and gold each new character starts with
+        public int StartGold;
 
         public static ServerSettings Read(string[] args)
         {
@@ -34,6 +37,9 @@ namespace GameServer
             if (!string.IsNullOrEmpty(Env("GAME_SERVER_DATA"))) s.DataDirectory = Env("GAME_SERVER_DATA");
             s.AKey = Env("GAME_TRANSMUTER_A_KEY") ?? DefaultAKey;
             s.BKey = Env("GAME_TRANSMUTER_B_KEY") ?? DefaultBKey;
+            int[] Codes(string list) => (list ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToArray();
+            s.StartRunes = Codes(Env("GAME_START_RUNES"));
+            if (int.TryParse(Env("GAME_START_GOLD"), out var gold)) s.StartGold = gold;
             for (int i = 0; i + 1 < args.Length; i += 2)
             {
                 switch (args[i])
@@ -43,6 +49,8 @@ namespace GameServer
                     case "--data": s.DataDirectory = args[i + 1]; break;
                     case "--a-key": s.AKey = args[i + 1]; break;
                     case "--b-key": s.BKey = args[i + 1]; break;
+                    case "--start-runes": s.StartRunes = Codes(args[i + 1]); break;
+                    case "--start-gold": s.StartGold = int.Parse(args[i + 1]); break;
                     default: throw new ArgumentException("unknown setting " + args[i]);
                 }
             }

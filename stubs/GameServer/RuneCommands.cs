@@ -20,14 +20,35 @@ namespace GameServer
         public int Slot;          // equip_slot: 1..5, the slots of the skill screen and the field HUD
     }
 
+    /// <summary> One rune a character holds (table 35 code), as RuneManager.GetParseData reads it. </summary>
+    public sealed class ServerRune
+    {
+        public int Seq;           // idx, unique on the server
+        public int Code;
+        public bool Equipped;
+        public int Place;         // rune_equip_place: the socket, 0-based over all pages (12 a page)
+    }
+
     public sealed partial class GameCharacter
     {
         public readonly List<ServerSkill> Skills = new List<ServerSkill>();
+        public readonly List<ServerRune> Runes = new List<ServerRune>();
+        public readonly List<int> RunePages = new List<int>(); // the bought pages' first socket codes (table 34)
     }
 
     public sealed partial class GameState
     {
-        int _lastSkillSeq;
+        int _lastSkillSeq, _lastRuneSeq;
+
+        public ServerRune GiveRune(GameCharacter character, int code)
+        {
+            lock (this)
+            {
+                var rune = new ServerRune { Seq = ++_lastRuneSeq, Code = code };
+                character.Runes.Add(rune);
+                return rune;
+            }
+        }
 
         public ServerSkill LearnSkill(GameCharacter character, int code)
         {
@@ -46,6 +67,10 @@ namespace GameServer
         const ServerError SkillLocked = (ServerError)9801;   // the character's level is below the skill's
         const ServerError NotEnough = (ServerError)9802;     // too little currency or too few materials
         const ServerError NoSuchSkill = (ServerError)9803;
+        const ServerError NoSuchRune = (ServerError)9804;
+
+        const int SocketsPerPage = 12;  // RuneConstant.RuneCommonInfo._RuneMaxSlotCount
+        const int MinCombine = 2;       // the fewest runes UIRuneCompose combines (its rate counts from the second)
 
         public const int SkillSlots = 5;
 
@@ -149,9 +174,134 @@ namespace GameServer
                                + string.Join(", ", c.Skills.Where(s => s.Equipped).OrderBy(s => s.Slot).Select(s => s.Code + " in slot " + s.Slot)));
                 return SkillsData(c);
             });
+
+            On(Protocols.Rune.InformRunes, r => Map("runes", RunesData(PlayingCharacter(r))));
+
+            On(Protocols.Rune.EquipOrUnEquipOrBuy, r =>
+            {
+                GameCharacter c = PlayingCharacter(r);
+                int seq = r.Int("idx");
+                if (seq == 0)
+                {
+                    // A purchase: the rune's out_price_herocoin.
+                    int code = r.Int("rune_code");
+                    DataRow row = RuneRow(code);
+                    PayHeroCoins(c, Int(row, "out_price_herocoin"));
+                    ServerRune bought = _state.GiveRune(c, code);
+                    _log.WriteLine("game server: character " + c.Seq + " bought rune " + code + " (idx " + bought.Seq + "), hero coins " + c.HeroCoin);
+                    return Map("rune", List(RuneData(c, bought)), "hero_coin", c.HeroCoin, "money", Money(r.LoggedIn, c));
+                }
+                ServerRune rune = c.Runes.FirstOrDefault(x => x.Seq == seq) ?? throw new CommandError(NoSuchRune, "character " + c.Seq + " has no rune " + seq);
+                if (r.Int("rune_equip") == 1)
+                {
+                    int place = r.Int("rune_equip_place");
+                    DataRow socket = Socket(place) ?? throw new CommandError(ServerError.BadRequest, "no rune socket " + place);
+                    if (place / SocketsPerPage > 0 && !c.RunePages.Contains(PageRows(place / SocketsPerPage + 1)[0].Field<int>("code")))
+                        throw new CommandError(SkillLocked, "rune page " + (place / SocketsPerPage + 1) + " is not bought");
+                    if (Int(socket, "need_lv") > Level(c))
+                        throw new CommandError(SkillLocked, "socket " + place + " opens at level " + Int(socket, "need_lv"));
+                    if (c.Runes.Any(x => x != rune && x.Equipped && x.Place == place))
+                        throw new CommandError(ServerError.BadRequest, "socket " + place + " holds a rune");
+                    rune.Equipped = true;
+                    rune.Place = place;
+                }
+                else
+                {
+                    rune.Equipped = false;
+                    rune.Place = 0;
+                }
+                _log.WriteLine("game server: character " + c.Seq + " rune " + rune.Seq + (rune.Equipped ? " put in socket " + rune.Place : " taken out"));
+                return Map("rune", List(RuneData(c, rune)), "hero_coin", c.HeroCoin);
+            });
+
+            On(Protocols.Rune.RunePageBuy, r =>
+            {
+                GameCharacter c = PlayingCharacter(r);
+                int page = r.Int("page");
+                List<DataRow> rows = PageRows(page);
+                if (page <= 1 || rows.Count == 0)
+                    throw new CommandError(ServerError.BadRequest, "rune page " + page + " is not for sale");
+                int first = rows[0].Field<int>("code");
+                if (c.RunePages.Contains(first))
+                    throw new CommandError(ServerError.BadRequest, "rune page " + page + " is bought");
+                if (Int(rows[0], "need_lv") > Level(c))
+                    throw new CommandError(SkillLocked, "rune page " + page + " opens at level " + Int(rows[0], "need_lv"));
+                PayHeroCoins(c, rows.Select(x => Int(x, "unlock_price_herocoin")).FirstOrDefault(x => x > 0));
+                c.RunePages.Add(first);
+                _log.WriteLine("game server: character " + c.Seq + " bought rune page " + page + ", hero coins " + c.HeroCoin);
+                return Map("hero_coin", c.HeroCoin, "rune_inven_unlocked", RunePagesUnlocked(c));
+            });
+
+            On(Protocols.Rune.Combine, r =>
+            {
+                GameCharacter c = PlayingCharacter(r);
+                if (r.Has("design_by") && r.Int("design_by") != 0)
+                    throw new CommandError(ServerError.UnknownCommand, "rune designs are not served");
+                var runes = new List<ServerRune>();
+                for (int i = 1; r.Has("idx_" + i); i++)
+                {
+                    int seq = r.Int("idx_" + i);
+                    ServerRune rune = c.Runes.FirstOrDefault(x => x.Seq == seq && !x.Equipped)
+                        ?? throw new CommandError(NoSuchRune, "character " + c.Seq + " has no rune " + seq + " in the bag");
+                    if (!runes.Contains(rune)) runes.Add(rune);
+                }
+                if (runes.Count < MinCombine)
+                    throw new CommandError(NotEnough, "combining needs " + MinCombine + " runes of a rank, " + runes.Count + " given");
+                int rank = Int(RuneRow(runes[0].Code), "rank_type");
+                if (runes.Any(x => Int(RuneRow(x.Code), "rank_type") != rank))
+                    throw new CommandError(ServerError.BadRequest, "the runes are not of one rank");
+                DataRow result = CombineResult(RuneRow(runes[0].Code), rank + 1)
+                    ?? throw new CommandError(ServerError.BadRequest, "no rune ranks above " + rank);
+                Pay(c, (int)Setting(800209000 + rank));
+                foreach (ServerRune used in runes) c.Runes.Remove(used);
+                ServerRune made = _state.GiveRune(c, result.Field<int>("code"));
+                _log.WriteLine("game server: character " + c.Seq + " combined runes " + string.Join(", ", runes.Select(x => x.Code)) + " into " + made.Code
+                               + " (idx " + made.Seq + "), gold " + c.Gold + ", " + c.Runes.Count + " runes");
+                return Map("rune", RuneData(c, made), "gold", c.Gold);
+            });
+        }
+
+        /// <summary> The runes and gold the server's settings give a new character (--start-runes, --start-gold). </summary>
+        void GiveStartRunes(GameCharacter c)
+        {
+            foreach (int code in _settings.StartRunes) _state.GiveRune(c, RuneRow(code).Field<int>("code"));
+            c.Gold += _settings.StartGold;
         }
 
         GameCharacter PlayingCharacter(Request r) => _state.Character(Playing(r).CharacterSeq);
+
+        DataRow RuneRow(int code)
+            => _tables.Tables["35"]?.Rows.Find(code) ?? throw new CommandError(NoSuchRune, "no rune " + code);
+
+        /// <summary> The socket rows of a page (table 34, 12 a page in code order, as RuneManager reads them). </summary>
+        List<DataRow> PageRows(int page)
+            => (_tables.Tables["34"]?.Rows.Cast<DataRow>() ?? Enumerable.Empty<DataRow>()).OrderBy(x => x.Field<int>("code"))
+                   .Skip((page - 1) * SocketsPerPage).Take(SocketsPerPage).ToList();
+
+        DataRow Socket(int place) => place < 0 ? null : PageRows(place / SocketsPerPage + 1).ElementAtOrDefault(place % SocketsPerPage);
+
+        /// <summary> The rune of the next rank that combining gives: the same shape and option if the table has it, else its first. </summary>
+        DataRow CombineResult(DataRow from, int rank)
+        {
+            var ranked = (_tables.Tables["35"]?.Rows.Cast<DataRow>() ?? Enumerable.Empty<DataRow>()).Where(x => Int(x, "rank_type") == rank).OrderBy(x => x.Field<int>("code")).ToList();
+            return ranked.FirstOrDefault(x => Int(x, "shape_type") == Int(from, "shape_type") && Int(x, "option_code") == Int(from, "option_code")) ?? ranked.FirstOrDefault();
+        }
+
+        static void PayHeroCoins(GameCharacter c, int coins)
+        {
+            if (coins > c.HeroCoin)
+                throw new CommandError(NotEnough, "costs " + coins + " hero coins, the character has " + c.HeroCoin);
+            c.HeroCoin -= coins;
+        }
+
+        /// <summary> The bought pages, as RuneManager.SetRunePageUnLocked reads them: first socket codes, comma-separated. </summary>
+        static string RunePagesUnlocked(GameCharacter c) => string.Join(",", c.RunePages);
+
+        static Dictionary<string, object> RuneData(GameCharacter c, ServerRune rune) => Map(
+            "idx", rune.Seq, ProtocolKey.CharacterSeq, c.Seq, "rune_code", rune.Code, "rune_equip", rune.Equipped ? 1 : 0, "rune_equip_place", rune.Place);
+
+        static ArrayList RunesData(GameCharacter c) => new ArrayList(c.Runes.Select(x => (object)RuneData(c, x)).ToList());
+
 
         /// <summary> The character's level: table 31 cha_level of its level code. </summary>
         int Level(GameCharacter c) => Int(_tables.Tables["31"].Rows.Find(c.LevelCode), "cha_level");

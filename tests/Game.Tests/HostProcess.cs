@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -7,12 +8,14 @@ using Xunit;
 /// <summary>
 /// Runs the host as its own process (a fresh engine and fresh singletons), as the README's commands do:
 /// the scripts in order (host/new-user.txt, host/jobs/*.txt, copied beside the tests), fast, with a frame
-/// limit, and returns everything it printed. Without a server port of the test's own, the host starts its
-/// own stand-in server; with one, it plays against that server (--no-server), as a second player does.
+/// limit, with the environment settings given (the stand-in server's, for one), and returns everything it
+/// printed. Without a server port of the test's own, the host starts its own stand-in server; with one, it
+/// plays against that server (--no-server), as a second player does.
 /// </summary>
 static class HostProcess
 {
-    public static string Run(string[] scripts, int port = 0, string data = null, bool fresh = true, long frames = 40000)
+    public static string Run(string[] scripts, int port = 0, string data = null, bool fresh = true, long frames = 40000,
+                             IDictionary<string, string> environment = null)
     {
         bool ownServer = port == 0;
         if (ownServer) port = GameLoop.FreePort();
@@ -27,6 +30,7 @@ static class HostProcess
         foreach (string a in new[] { "--fast", "--port", port.ToString(), "--data", data, "--frames", frames.ToString() })
             info.ArgumentList.Add(a);
         if (fresh) info.ArgumentList.Add("--fresh");
+        foreach (var setting in environment ?? new Dictionary<string, string>()) info.Environment[setting.Key] = setting.Value;
         if (!ownServer) info.ArgumentList.Add("--no-server");
         foreach (string script in scripts)
         {

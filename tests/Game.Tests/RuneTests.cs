@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Xunit;
 
 // Job 14 (runes, pets, skills, costumes), each played by its script after a new user's way to the
@@ -18,5 +19,23 @@ public class RuneTests
             "skills equipped: 321101001 in slot 2, 321102001 in slot 3", "Skill.EquipSkill",
             "Skill.InformSkills");
         Assert.DoesNotContain("learned skill 321103001", log);
+    }
+
+    [Fact]
+    public void Runes_TwoCombinesOfTheServersRunes_OneRuneAloneIsNotCombined()
+    {
+        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/runes.txt" }, environment: new Dictionary<string, string>
+        {
+            ["GAME_START_RUNES"] = "351010001,351010001,351010002,351010002,351020001,351020001,351020002,351020002",
+            ["GAME_START_GOLD"] = "1000",
+        });
+        HostProcess.NoQuit(log);
+        HostProcess.InOrder(log,
+            "Rune.InformRunes", "UIItemRune07/_imgBg/_btnSlot",
+            "gold 900, 5 runes", "Rune.Combine",
+            "no open control is named UIRuneCompose/_btnCompose",
+            "gold 800, 2 runes", "Rune.Combine",
+            "UIBtnTitleGold/_btnProperty  [UIButton]  \"800\"", "UIItemRune01/_imgBg/_btnSlot");
+        Assert.DoesNotContain("UIItemRune02/_imgBg/_btnSlot", log.Substring(log.LastIndexOf("host> list")));
     }
 }
