@@ -25,8 +25,9 @@ namespace GameServer
         public string DataDirectory = Path.Combine(AppContext.BaseDirectory, "Data");
         public string AKey;
         public string BKey;
-        public int[] StartRunes = new int[0]; // the runes (table 35 codes) and gold each new character starts with
-        public int StartGold;
+        public int[] StartRunes = new int[0]; // the runes (table 35 codes), pet pieces (table 47 code: count) and gold
+        public System.Collections.Generic.Dictionary<int, int> StartPetPieces = new System.Collections.Generic.Dictionary<int, int>();
+        public int StartGold;                 // each new character starts with
 
         public static ServerSettings Read(string[] args)
         {
@@ -38,7 +39,10 @@ namespace GameServer
             s.AKey = Env("GAME_TRANSMUTER_A_KEY") ?? DefaultAKey;
             s.BKey = Env("GAME_TRANSMUTER_B_KEY") ?? DefaultBKey;
             int[] Codes(string list) => (list ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToArray();
+            System.Collections.Generic.Dictionary<int, int> Counts(string list) => (list ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries)
+                .Select(p => p.Split(':')).ToDictionary(p => int.Parse(p[0]), p => int.Parse(p[1]));
             s.StartRunes = Codes(Env("GAME_START_RUNES"));
+            s.StartPetPieces = Counts(Env("GAME_START_PET_PIECES"));
             if (int.TryParse(Env("GAME_START_GOLD"), out var gold)) s.StartGold = gold;
             for (int i = 0; i + 1 < args.Length; i += 2)
             {
@@ -50,6 +54,7 @@ namespace GameServer
                     case "--a-key": s.AKey = args[i + 1]; break;
                     case "--b-key": s.BKey = args[i + 1]; break;
                     case "--start-runes": s.StartRunes = Codes(args[i + 1]); break;
+                    case "--start-pet-pieces": s.StartPetPieces = Counts(args[i + 1]); break;
                     case "--start-gold": s.StartGold = int.Parse(args[i + 1]); break;
                     default: throw new ArgumentException("unknown setting " + args[i]);
                 }

@@ -29,8 +29,20 @@ namespace GameServer
         public int Place;         // rune_equip_place: the socket, 0-based over all pages (12 a page)
     }
 
+    /// <summary> One pet a character has pieces of or has summoned (table 47 code), as PetInfo.CreatePetInfo reads it. </summary>
+    public sealed class ServerPet
+    {
+        public int Seq;           // idx, unique on the server
+        public int Code;
+        public int Exp;
+        public int Grade;         // enchant: 0 until summoned, then the grade (start_grade up to 5)
+        public int Pieces;
+        public int Slot;          // 1..2 while it follows the hero, 0 when not
+    }
+
     public sealed partial class GameCharacter
     {
+        public readonly List<ServerPet> Pets = new List<ServerPet>();
         public readonly List<ServerSkill> Skills = new List<ServerSkill>();
         public readonly List<ServerRune> Runes = new List<ServerRune>();
         public readonly List<int> RunePages = new List<int>(); // the bought pages' first socket codes (table 34)
@@ -38,7 +50,18 @@ namespace GameServer
 
     public sealed partial class GameState
     {
-        int _lastSkillSeq, _lastRuneSeq;
+        int _lastSkillSeq, _lastRuneSeq, _lastPetSeq;
+
+        public ServerPet GivePetPieces(GameCharacter character, int code, int pieces)
+        {
+            lock (this)
+            {
+                ServerPet pet = character.Pets.FirstOrDefault(p => p.Code == code);
+                if (pet == null) character.Pets.Add(pet = new ServerPet { Seq = ++_lastPetSeq, Code = code });
+                pet.Pieces += pieces;
+                return pet;
+            }
+        }
 
         public ServerRune GiveRune(GameCharacter character, int code)
         {
@@ -68,6 +91,9 @@ namespace GameServer
         const ServerError NotEnough = (ServerError)9802;     // too little currency or too few materials
         const ServerError NoSuchSkill = (ServerError)9803;
         const ServerError NoSuchRune = (ServerError)9804;
+        const ServerError NoSuchPet = (ServerError)9805;
+        const int PetSlots = 2;         // PetManager.MaxEquipSlotCount
+        const int TopPetGrade = 5;      // PetInfo.IsReinforceEnable
 
         const int SocketsPerPage = 12;  // RuneConstant.RuneCommonInfo._RuneMaxSlotCount
         const int MinCombine = 2;       // the fewest runes UIRuneCompose combines (its rate counts from the second)
@@ -259,16 +285,75 @@ namespace GameServer
                                + " (idx " + made.Seq + "), gold " + c.Gold + ", " + c.Runes.Count + " runes");
                 return Map("rune", RuneData(c, made), "gold", c.Gold);
             });
+
+            On(Protocols.Pet.PetInven, r => Map("pets", new ArrayList(PlayingCharacter(r).Pets.Select(p => (object)PetData(p)).ToList())));
+
+            // Summoned for the pieces of the pet's start grade; enchanted a grade up for the next grade's pieces.
+            On(Protocols.Pet.PetSummon, r => GradeUp(PlayingCharacter(r), r.Int("pet_code"), true));
+            On(Protocols.Pet.PetEnchant, r => GradeUp(PlayingCharacter(r), r.Int("pet_code"), false));
+
+            On(Protocols.Pet.PetEquip, r =>
+            {
+                GameCharacter c = PlayingCharacter(r);
+                var codes = (r.Fields.TryGetValue("pet_equips", out object list) ? list as ArrayList : null) ?? new ArrayList();
+                var pets = new List<ServerPet>();
+                for (int slot = 1; slot <= codes.Count && slot <= PetSlots; slot++)
+                {
+                    int code = Convert.ToInt32(codes[slot - 1]);
+                    if (code <= 0) continue;
+                    ServerPet pet = c.Pets.FirstOrDefault(p => p.Code == code && p.Grade > 0)
+                        ?? throw new CommandError(NoSuchPet, "character " + c.Seq + " has not summoned pet " + code);
+                    if ((int)Setting(800204021 + slot) > Level(c))
+                        throw new CommandError(SkillLocked, "pet slot " + slot + " opens at level " + (int)Setting(800204021 + slot));
+                    pets.Add(pet);
+                }
+                foreach (ServerPet pet in c.Pets) pet.Slot = pets.Contains(pet) ? pets.IndexOf(pet) + 1 : 0;
+                _log.WriteLine("game server: character " + c.Seq + " pets following: " + string.Join(", ", pets.Select(p => p.Code + " in slot " + p.Slot)));
+                return new ArrayList(pets.Select(p => (object)PetData(p)).ToList());
+            });
+
+            On(Protocols.Pet.PetUnEquip, r =>
+            {
+                GameCharacter c = PlayingCharacter(r);
+                ServerPet pet = c.Pets.FirstOrDefault(p => p.Code == r.Int("pet_code") && p.Slot > 0)
+                    ?? throw new CommandError(NoSuchPet, "pet " + r.Int("pet_code") + " does not follow character " + c.Seq);
+                pet.Slot = 0;
+                _log.WriteLine("game server: character " + c.Seq + " pet " + pet.Code + " no longer follows");
+                return PetData(pet);
+            });
         }
 
-        /// <summary> The runes and gold the server's settings give a new character (--start-runes, --start-gold). </summary>
+        /// <summary> The runes, pet pieces and gold the server's settings give a new character (--start-runes,
+        /// --start-pet-pieces, --start-gold). </summary>
         void GiveStartRunes(GameCharacter c)
         {
             foreach (int code in _settings.StartRunes) _state.GiveRune(c, RuneRow(code).Field<int>("code"));
+            foreach (var pieces in _settings.StartPetPieces) _state.GivePetPieces(c, pieces.Key, pieces.Value);
             c.Gold += _settings.StartGold;
         }
 
         GameCharacter PlayingCharacter(Request r) => _state.Character(Playing(r).CharacterSeq);
+
+
+        /// <summary> A summon (grade 0 to the start grade) or an enchant (a grade up), paid in the pet's pieces (need_piece<grade>_count). </summary>
+        Dictionary<string, object> GradeUp(GameCharacter c, int code, bool summon)
+        {
+            DataRow row = _tables.Tables["47"]?.Rows.Find(code) ?? throw new CommandError(NoSuchPet, "no pet " + code);
+            ServerPet pet = c.Pets.FirstOrDefault(p => p.Code == code);
+            if (summon ? pet != null && pet.Grade > 0 : pet == null || pet.Grade == 0 || pet.Grade >= TopPetGrade)
+                throw new CommandError(ServerError.BadRequest, "pet " + code + (summon ? " is summoned" : " cannot be enchanted"));
+            int grade = summon ? Math.Max(1, Int(row, "start_grade")) : pet.Grade + 1;
+            int need = Int(row, "need_piece" + grade + "_count");
+            if (pet == null || pet.Pieces < need)
+                throw new CommandError(NotEnough, "pet " + code + " grade " + grade + " needs " + need + " pieces, the character has " + (pet?.Pieces ?? 0));
+            pet.Pieces -= need;
+            pet.Grade = grade;
+            _log.WriteLine("game server: character " + c.Seq + (summon ? " summoned pet " : " enchanted pet ") + code + " (idx " + pet.Seq + ") to grade " + grade + ", " + pet.Pieces + " pieces left");
+            return PetData(pet);
+        }
+
+        static Dictionary<string, object> PetData(ServerPet p) => Map(
+            "idx", p.Seq, "code", p.Code, "exp", p.Exp, "enchant", p.Grade, "piece", p.Pieces, "slot", p.Slot);
 
         DataRow RuneRow(int code)
             => _tables.Tables["35"]?.Rows.Find(code) ?? throw new CommandError(NoSuchRune, "no rune " + code);

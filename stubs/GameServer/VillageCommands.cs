@@ -1,5 +1,5 @@
 // Stand-in for the game's server: the requests the village sends on entering (MyVillageScene), for the
-// character logged in. The server keeps no items, stages, friends, posts, pets or guilds
+// character logged in. The server keeps no items, stages, friends, posts or guilds
 // yet, so each list is answered empty; the ProudNet servers are the relays of this server.
 using System.Collections;
 using System.Collections.Generic;
@@ -22,7 +22,6 @@ namespace GameServer
             On(Protocols.Character.DisplayData, r => { Playing(r); return DisplayData(r.Has("func") ? r.Fields["func"] as ArrayList : null); });
             On(Protocols.Friend.GetFriendList, r => { Playing(r); return new ArrayList(); });
             On(Protocols.Post.InformPosts, r => { Playing(r); return Map("post_data", new ArrayList(), "normal", 0, "gift", 0); });
-            On(Protocols.Pet.PetInven, r => { Playing(r); return Map("pets", new ArrayList()); });
             On(Protocols.Achievement.DailyInform, r => { Playing(r); return Map("count", 0); });
             // Asked on coming back to the village from anywhere but character select: no guild, no offers.
             On(Protocols.Guild.Inform, r => { Playing(r); return Map("new_offer", 0); });

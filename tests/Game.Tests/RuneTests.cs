@@ -38,4 +38,23 @@ public class RuneTests
             "UIBtnTitleGold/_btnProperty  [UIButton]  \"800\"", "UIItemRune01/_imgBg/_btnSlot");
         Assert.DoesNotContain("UIItemRune02/_imgBg/_btnSlot", log.Substring(log.LastIndexOf("host> list")));
     }
+
+    [Fact]
+    public void Pets_TwoSummonedOneFollowsAndIsEnchanted_NoPiecesNoEnchant()
+    {
+        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/pets.txt" }, environment: new Dictionary<string, string>
+        {
+            ["GAME_START_PET_PIECES"] = "471010001:30,471020001:10",
+        });
+        HostProcess.NoQuit(log);
+        HostProcess.InOrder(log,
+            "Pet.PetInven", "_btnBg  [UIButton]  \"30/10\"", "_btnBg  [UIButton]  \"10/10\"",
+            "summoned pet 471010001 (idx 1) to grade 1, 20 pieces left", "Pet.PetSummon",
+            "summoned pet 471020001 (idx 2) to grade 1, 0 pieces left", "Pet.PetSummon",
+            "_btnBg  [UIButton]  \"0/20\"", "_btnReinforce  [UIButton]  (disabled)",
+            "pets following: 471010001 in slot 1", "Pet.PetEquip",
+            "enchanted pet 471010001 (idx 1) to grade 2, 0 pieces left", "Pet.PetEnchant",
+            "_btnBg  [UIButton]  \"0/40\"");
+        Assert.DoesNotContain("enchanted pet 471020001", log);
+    }
 }
