@@ -61,6 +61,7 @@ namespace GameServer
             AddVillageCommands();
             AddQuestCommands();
             AddInventoryCommands();
+            AddRunesCommands();
         }
 
         void On<TCommand>(TCommand command, Func<Request, object> handler) where TCommand : Enum

@@ -35,6 +35,8 @@ namespace GameServer
         // What each new character is given besides its class's start set: none by default.
         public int StartGold, StartGems;
         public List<(int Code, int Count)> StartItems = new List<(int Code, int Count)>();
+        public int[] StartRunes = new int[0]; // the runes (table 35 codes) and pet pieces (table 47 code: count)
+        public System.Collections.Generic.Dictionary<int, int> StartPetPieces = new System.Collections.Generic.Dictionary<int, int>(); // each new character starts with
 
         public static ServerSettings Read(string[] args)
         {
@@ -53,6 +55,11 @@ namespace GameServer
             if (int.TryParse(Env("GAME_START_GOLD"), out var gold)) s.StartGold = gold;
             if (int.TryParse(Env("GAME_START_GEMS"), out var gems)) s.StartGems = gems;
             if (!string.IsNullOrEmpty(Env("GAME_START_ITEMS"))) s.StartItems = Items(Env("GAME_START_ITEMS"));
+            int[] Codes(string list) => (list ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToArray();
+            System.Collections.Generic.Dictionary<int, int> Counts(string list) => (list ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries)
+                .Select(p => p.Split(':')).ToDictionary(p => int.Parse(p[0]), p => int.Parse(p[1]));
+            s.StartRunes = Codes(Env("GAME_START_RUNES"));
+            s.StartPetPieces = Counts(Env("GAME_START_PET_PIECES"));
             for (int i = 0; i + 1 < args.Length; i += 2)
             {
                 switch (args[i])
@@ -70,6 +77,8 @@ namespace GameServer
                     case "--start-gold": s.StartGold = int.Parse(args[i + 1]); break;
                     case "--start-gems": s.StartGems = int.Parse(args[i + 1]); break;
                     case "--start-items": s.StartItems = Items(args[i + 1]); break;
+                    case "--start-runes": s.StartRunes = Codes(args[i + 1]); break;
+                    case "--start-pet-pieces": s.StartPetPieces = Counts(args[i + 1]); break;
                     default: throw new ArgumentException("unknown setting " + args[i]);
                 }
             }

@@ -1,0 +1,60 @@
+using System.Collections.Generic;
+using Xunit;
+
+// Job 14 (runes, pets, skills, costumes), each played by its script after a new user's way to the
+// village (host/jobs/*.txt), the host as its own process against its own stand-in server.
+public class RuneTests
+{
+    [Fact]
+    public void Skills_TwoLearnedAndEquipped_TheOneAboveTheLevelIsNotOffered()
+    {
+        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/skills.txt" });
+        HostProcess.NoQuit(log);
+        HostProcess.InOrder(log,
+            "Skill.InformSkills",
+            "learned skill 321101001 (skill_idx 1)", "Skill.LearnSkill",
+            "learned skill 321102001 (skill_idx 2)", "Skill.LearnSkill",
+            "UISkillInfoSlotRoot02/slot/_btnInvenSkillSlotBg  [BTButton]  \"Lv.5\"",
+            "no open control is named _btnLearnSkill",
+            "skills equipped: 321101001 in slot 2, 321102001 in slot 3", "Skill.EquipSkill",
+            "Skill.InformSkills");
+        Assert.DoesNotContain("learned skill 321103001", log);
+    }
+
+    [Fact]
+    public void Runes_TwoCombinesOfTheServersRunes_OneRuneAloneIsNotCombined()
+    {
+        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/runes.txt" }, environment: new[]
+        {
+            ("GAME_START_RUNES", "351010001,351010001,351010002,351010002,351020001,351020001,351020002,351020002"),
+            ("GAME_START_GOLD", "1000"),
+        });
+        HostProcess.NoQuit(log);
+        HostProcess.InOrder(log,
+            "Rune.InformRunes", "UIItemRune07/_imgBg/_btnSlot",
+            "gold 900, 5 runes", "Rune.Combine",
+            "no open control is named UIRuneCompose/_btnCompose",
+            "gold 800, 2 runes", "Rune.Combine",
+            "UIBtnTitleGold/_btnProperty  [UIButton]  \"800\"", "UIItemRune01/_imgBg/_btnSlot");
+        Assert.DoesNotContain("UIItemRune02/_imgBg/_btnSlot", log.Substring(log.LastIndexOf("host> list")));
+    }
+
+    [Fact]
+    public void Pets_TwoSummonedOneFollowsAndIsEnchanted_NoPiecesNoEnchant()
+    {
+        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/pets.txt" }, environment: new[]
+        {
+            ("GAME_START_PET_PIECES", "471010001:30,471020001:10"),
+        });
+        HostProcess.NoQuit(log);
+        HostProcess.InOrder(log,
+            "Pet.PetInven", "_btnBg  [UIButton]  \"30/10\"", "_btnBg  [UIButton]  \"10/10\"",
+            "summoned pet 471010001 (idx 1) to grade 1, 20 pieces left", "Pet.PetSummon",
+            "summoned pet 471020001 (idx 2) to grade 1, 0 pieces left", "Pet.PetSummon",
+            "_btnBg  [UIButton]  \"0/20\"", "_btnReinforce  [UIButton]  (disabled)",
+            "pets following: 471010001 in slot 1", "Pet.PetEquip",
+            "enchanted pet 471010001 (idx 1) to grade 2, 0 pieces left", "Pet.PetEnchant",
+            "_btnBg  [UIButton]  \"0/40\"");
+        Assert.DoesNotContain("enchanted pet 471020001", log);
+    }
+}
