@@ -7,7 +7,7 @@ public enum DefaultResourceSeq
 	UIPotionSlot_Path = 351900,
 	UIPotionSlotEffectHp = 351901,
 	UIPotionSlotEffectMp = 351902,
-	UIPostBox_Path = 351903,
+	UIPostBox_Path = 351156,
 
 	Use_HpPotion = Constants.ConsumableItemCode.Hp,
 	Use_MpPotion = Constants.ConsumableItemCode.Mp,

@@ -219,7 +219,10 @@ public class WebCommunicator
 		data.MakeProtocolField ();
 		Dictionary<string, object> target = data.DataContainer;
 		string encryptedString = DataTransmuter.Encrypt (target);
-		OBTARIX.WWW.Instance.Post (_MainURL, WebConstant.dataField, encryptedString);
+		// No reply is read for a report: the gate it took is handed back at once, or every later
+		// request would wait on it.
+		if (OBTARIX.WWW.Instance.Post (_MainURL, WebConstant.dataField, encryptedString) != null)
+			OBTARIX.WWW.Instance.ReleaseLock ();
 	}
 
 	// 데이터 전송
