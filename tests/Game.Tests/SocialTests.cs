@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
 using Xunit;
 
 // Mail, friends and the guild, played through the host from the village (host/jobs/mail.txt,
@@ -17,5 +20,56 @@ public class SocialTests
             "took mail 3", "took mail 4", "Post.AcceptAllPosts {",
             "_btnAllGet  [UIButton]  \"Take all\"  (disabled)", "UIBtnTitleHeroCoin/_btnProperty  [UIButton]  \"5\"",
             "host: _btnAllGet is disabled");
+    }
+
+    [Fact]
+    public void Friends_ThreePlayers_AskAcceptRefuseGiveStaminaDelete()
+    {
+        var (server, hosts) = Players(
+            ("ally", true, new[] { "jobs/friends-ally.txt" }),
+            ("bard", true, new[] { "jobs/friends-bard.txt" }),
+            ("hero", true, new[] { "new-user.txt", "jobs/friends.txt" }),
+            ("ally", false, new[] { "jobs/login.txt", "jobs/friends-accept.txt" }),
+            ("bard", false, new[] { "jobs/login.txt", "jobs/friends-refuse.txt" }),
+            ("hero", false, new[] { "jobs/login.txt", "jobs/friends-hero.txt" }));
+        HostProcess.InOrder(server,
+            "'Hero' looked for 'Nobody': nobody has that name",
+            "'Hero' asked 'Ally' to be friends", "'Hero' asked 'Bard' to be friends",
+            "'Ally' and 'Hero' are friends", "'Ally' gave 'Hero' 1 stamina", "to character 3 'Hero': kind 6 x1",
+            "'Bard' refused 'Hero'", "'Bard' asked 'Hero' to be friends",
+            "'Hero' and 'Bard' are friends; 'Hero' has [Ally, Bard]",
+            "character 3 took mail 13 (kind 6 x1): gold 0, gems 0, items 3, stamina tickets 1",
+            "'Hero' deleted 'Ally'; 'Hero' has [Bard]");
+        Assert.Contains("\"Nobody has that name.\"", hosts[2]);
+        Assert.Contains("_btnStamina  [UIButton]  \"23:5", hosts[3]);  // given: the button waits a day
+        // The second tap on the given friend's stamina button sends nothing: the game waits a day.
+        Assert.Single(Array.FindAll(server.Split('\n'), l => l.Contains("Friend.GiveStamina {")));
+    }
+
+    /// <summary>
+    /// Players one after another (each host its own process and --data, fresh or logging in again)
+    /// against one stand-in server run in this process; the server's log and each host's output.
+    /// </summary>
+    static (string server, string[] hosts) Players(params (string player, bool fresh, string[] scripts)[] runs)
+    {
+        int port = GameLoop.FreePort();
+        var log = new StringWriter();
+        var hosts = new List<string>();
+        string root = Path.Combine(Path.GetTempPath(), "game-tests-social-" + Guid.NewGuid().ToString("N"));
+        try
+        {
+            using (new GameServer.Server(GameServer.ServerSettings.Read(new[] { "--port", port.ToString() }), TextWriter.Synchronized(log)))
+                foreach (var run in runs)
+                {
+                    string output = HostProcess.Run(run.scripts, port, Path.Combine(root, run.player), run.fresh);
+                    HostProcess.NoQuit(output);
+                    hosts.Add(output);
+                }
+        }
+        finally
+        {
+            if (Directory.Exists(root)) Directory.Delete(root, true);
+        }
+        return (log.ToString(), hosts.ToArray());
     }
 }
