@@ -44,6 +44,7 @@ namespace GameServer
         {
             AddPostCommands();
             AddFriendCommands();
+            AddGuildCommands();
             // Asked on the social screens' way and served here only until the part that owns them does
             // (whichever registers first keeps them): the server's time, which the friend screen asks
             // before it shows the time left to give stamina; and no training assignments, whose

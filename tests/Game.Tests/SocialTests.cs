@@ -46,6 +46,18 @@ public class SocialTests
         Assert.Single(Array.FindAll(server.Split('\n'), l => l.Contains("Friend.GiveStamina {")));
     }
 
+    [Fact]
+    public void Guild_TheScreenAsTheVillageReachesIt_RankingSearchRecommendOwnGuild()
+    {
+        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/guild.txt" });
+        HostProcess.NoQuit(log);
+        HostProcess.InOrder(log, "host> press _btnGuild", "Guild.Inform {", "Guild.Ranks {", "host> type _tefSearch",
+            "Guild.Search {\"user_seq\":1, \"server_id\":1, \"character_seq\":1, \"guild_name\":\"Knights\"", "Guild.Recommend {",
+            "host> press _btnTab3", "Guild.Inform {");
+        // The empty name is the game's own refusal: only the named search reaches the server.
+        Assert.Single(Array.FindAll(log.Split('\n'), l => l.Contains("Guild.Search {")));
+    }
+
     /// <summary>
     /// Players one after another (each host its own process and --data, fresh or logging in again)
     /// against one stand-in server run in this process; the server's log and each host's output.
