@@ -38,7 +38,7 @@ namespace GameServer
         // PostInfo.KindType values the server hands out
         public const int GiftGold = 2, GiftGem = 3, GiftHeroCoin = 4, GiftStamina = 6, GiftPowder = 7, GiftItemEquip = 14;
         const ServerError NoSuchPost = (ServerError)9601;
-        static int _lastPostSeq;
+        int _lastPostSeq;
 
         void AddSocialCommands()
         {

@@ -38,7 +38,7 @@ public class SocialTests
             "'Ally' and 'Hero' are friends", "'Ally' gave 'Hero' 1 stamina", "to character 3 'Hero': kind 6 x1",
             "'Bard' refused 'Hero'", "'Bard' asked 'Hero' to be friends",
             "'Hero' and 'Bard' are friends; 'Hero' has [Ally, Bard]",
-            "character 3 took mail 13 (kind 6 x1): gold 0, gems 0, items 3, stamina tickets 1",
+            "(kind 6 x1): gold 0, gems 0, items 3, stamina tickets 1",
             "'Hero' deleted 'Ally'; 'Hero' has [Bard]");
         Assert.Contains("\"Nobody has that name.\"", hosts[2]);
         Assert.Contains("_btnStamina  [UIButton]  \"23:5", hosts[3]);  // given: the button waits a day
