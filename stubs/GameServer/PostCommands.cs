@@ -40,20 +40,6 @@ namespace GameServer
         const ServerError NoSuchPost = (ServerError)9601;
         int _lastPostSeq;
 
-        void AddSocialCommands()
-        {
-            AddPostCommands();
-            AddFriendCommands();
-            AddGuildCommands();
-            // Asked on the social screens' way and served here only until the part that owns them does
-            // (whichever registers first keeps them): the server's time, which the friend screen asks
-            // before it shows the time left to give stamina; and no training assignments, whose
-            // unanswered request the village menu repeats without end, each failure queueing an error
-            // popup in front of the screens' own.
-            _handlers.TryAdd((int)Protocols.Coupon.SysServerTime, r => { _ = r.LoggedIn; return Map("time", (long)(DateTime.UtcNow - DateTime.UnixEpoch).TotalSeconds); });
-            _handlers.TryAdd((int)Protocols.Quest.TrainingInforms, r => { Playing(r); return Map("training", List(new ArrayList()), "remain", 0, "daily", 0); });
-        }
-
         void AddPostCommands()
         {
             On(Protocols.Post.InformPosts, r =>
