@@ -39,7 +39,7 @@ namespace GameServer
         {
             On(Protocols.Friend.GetFriendList, r =>
             {
-                GameCharacter me = PlayingCharacter(r);
+                GameCharacter me = WelcomedCharacter(r);
                 me.LastSeen = DateTime.UtcNow;
                 var list = new ArrayList();
                 lock (_state)
@@ -54,7 +54,7 @@ namespace GameServer
             // A name nobody has is answered with no character (the client says none was found).
             On(Protocols.Friend.FindFriend, r =>
             {
-                GameCharacter me = PlayingCharacter(r);
+                GameCharacter me = WelcomedCharacter(r);
                 GameCharacter found = _state.CharactersWhere(c => c.ServerID == me.ServerID
                     && string.Equals(c.Name, r.Text("target_name").Trim(), StringComparison.OrdinalIgnoreCase)).FirstOrDefault();
                 _log.WriteLine("game server: '" + me.Name + "' looked for '" + r.Text("target_name") + "': "
@@ -63,16 +63,16 @@ namespace GameServer
             });
             On(Protocols.Friend.reccomendFriendList, r =>
             {
-                GameCharacter me = PlayingCharacter(r);
+                GameCharacter me = WelcomedCharacter(r);
                 lock (_state)
                     return new ArrayList(_state.CharactersWhere(c => c.ServerID == me.ServerID && c.Seq != me.Seq && !me.Friends.Contains(c.Seq)
                                                                      && !me.FriendRequests.Contains(c.Seq) && !c.FriendRequests.Contains(me.Seq))
                         .Take(10).Select(c => (object)FriendData(c, 0, me)).ToList());
             });
-            On(Protocols.Friend.FriendNearestCount, r => { PlayingCharacter(r); return Map("count", 0); });
+            On(Protocols.Friend.FriendNearestCount, r => { WelcomedCharacter(r); return Map("count", 0); });
             On(Protocols.Friend.Invite, r =>
             {
-                GameCharacter me = PlayingCharacter(r);
+                GameCharacter me = WelcomedCharacter(r);
                 lock (_state)
                 {
                     GameCharacter other = OtherCharacter(me, r.Int("target_seq"));
@@ -87,7 +87,7 @@ namespace GameServer
             });
             On(Protocols.Friend.Accept, r =>
             {
-                GameCharacter me = PlayingCharacter(r);
+                GameCharacter me = WelcomedCharacter(r);
                 lock (_state)
                 {
                     GameCharacter other = AskingCharacter(me, r.Int("target_seq"));
@@ -104,7 +104,7 @@ namespace GameServer
             });
             On(Protocols.Friend.Refuse, r =>
             {
-                GameCharacter me = PlayingCharacter(r);
+                GameCharacter me = WelcomedCharacter(r);
                 lock (_state)
                 {
                     GameCharacter other = AskingCharacter(me, r.Int("target_seq"));
@@ -115,7 +115,7 @@ namespace GameServer
             });
             On(Protocols.Friend.Delete, r =>
             {
-                GameCharacter me = PlayingCharacter(r);
+                GameCharacter me = WelcomedCharacter(r);
                 lock (_state)
                 {
                     GameCharacter other = OtherCharacter(me, r.Int("target_seq"));
@@ -128,7 +128,7 @@ namespace GameServer
             });
             On(Protocols.Friend.GiveStamina, r =>
             {
-                GameCharacter me = PlayingCharacter(r);
+                GameCharacter me = WelcomedCharacter(r);
                 lock (_state)
                 {
                     GameCharacter other = OtherCharacter(me, r.Int("target_seq"));

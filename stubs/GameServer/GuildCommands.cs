@@ -157,7 +157,7 @@ namespace GameServer
         /// <summary> Runs a guild command for the character playing, with the guild it is in or asking to join. </summary>
         object Guild(Request r, Func<GameCharacter, ServerGuild, object> command)
         {
-            GameCharacter me = PlayingCharacter(r);
+            GameCharacter me = WelcomedCharacter(r);
             lock (_state)
                 return command(me, _guilds.FirstOrDefault(g => g.Members.Any(m => m.Character == me)));
         }

@@ -1,5 +1,5 @@
 // Stand-in for the game's server: the mail box (PostProtocol). The server keeps each character's mails,
-// sent by its own rules: the welcome mails of its setting (--welcome-mail) on a character's first look, and
+// sent by its own rules: the welcome mails of its setting (GAME_WELCOME_MAIL) on a character's first look, and
 // the stamina a friend gives (FriendCommands.cs). Taking a mail gives its attachment to the character
 // once; the mail is then gone.
 using System;
@@ -44,20 +44,20 @@ namespace GameServer
         {
             On(Protocols.Post.InformPosts, r =>
             {
-                GameCharacter c = PlayingCharacter(r);
+                GameCharacter c = WelcomedCharacter(r);
                 lock (_state)
                     return Map("post_data", new ArrayList(c.Posts.Where(p => p.ListType == r.Int("type")).Select(p => (object)PostData(c, p)).ToList()),
                                "normal", Unread(c, PostGame), "gift", Unread(c, PostStamina));
             });
             On(Protocols.Post.UnReadPost, r =>
             {
-                GameCharacter c = PlayingCharacter(r);
+                GameCharacter c = WelcomedCharacter(r);
                 lock (_state) return Map("normal", Unread(c, PostGame), "gift", Unread(c, PostStamina));
             });
             On(Protocols.Post.AcceptPost, r =>
             {
                 Session session = Playing(r);
-                GameCharacter c = PlayingCharacter(r);
+                GameCharacter c = WelcomedCharacter(r);
                 lock (_state)
                 {
                     ServerPost post = c.Posts.FirstOrDefault(p => p.Seq == r.Int("post_idx") && p.ListType == r.Int("type"))
@@ -68,7 +68,7 @@ namespace GameServer
             On(Protocols.Post.AcceptAllPosts, r =>
             {
                 Session session = Playing(r);
-                GameCharacter c = PlayingCharacter(r);
+                GameCharacter c = WelcomedCharacter(r);
                 lock (_state)
                 {
                     var posts = c.Posts.Where(p => p.ListType == r.Int("type")).ToArray();
@@ -79,7 +79,7 @@ namespace GameServer
         }
 
         /// <summary> The character of a request, with the welcome mails of the server's setting sent on its first look. </summary>
-        GameCharacter PlayingCharacter(Request r)
+        GameCharacter WelcomedCharacter(Request r)
         {
             GameCharacter c = _state.Character(Playing(r).CharacterSeq);
             lock (_state)
@@ -115,10 +115,14 @@ namespace GameServer
             }
         }
 
-        /// <summary> The welcome mails of the server's setting (kind:item code:count, comma-separated). </summary>
+        /// <summary>
+        /// The welcome mails of the server's setting GAME_WELCOME_MAIL (kind:item code:count, comma-separated;
+        /// by default 1000 gold, 30 gems, 5 hero coins and 100 fairy powder; empty: none).
+        /// </summary>
         void SendWelcomeMails(GameCharacter c)
         {
-            foreach (string gift in (_settings.WelcomeMail ?? string.Empty).Split(',', StringSplitOptions.RemoveEmptyEntries))
+            string setting = Environment.GetEnvironmentVariable("GAME_WELCOME_MAIL") ?? "2:0:1000,3:0:30,4:0:5,7:0:100";
+            foreach (string gift in setting.Split(',', StringSplitOptions.RemoveEmptyEntries))
             {
                 int[] f = gift.Split(':').Select(int.Parse).ToArray(); // kind:code:count
                 SendPost(c, PostGame, WelcomeMentCode, List(c.Name), f[0], f[1], f[2]);

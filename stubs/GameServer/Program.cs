@@ -7,7 +7,7 @@ using System.Threading;
 namespace GameServer
 {
     /// <summary>
-    /// Settings, from the command line (--port N, --relay-port N, --data DIR, --a-key K, --b-key K, --welcome-mail MAILS) or
+    /// Settings, from the command line (--port N, --relay-port N, --data DIR, --a-key K, --b-key K) or
     /// else the environment (GAME_SERVER_PORT, GAME_RELAY_PORT, GAME_SERVER_DATA, and the game's own
     /// GAME_TRANSMUTER_A_KEY / GAME_TRANSMUTER_B_KEY, see src/NetworkManager.cs; without them the defaults
     /// below, which the host also gives the game).
@@ -24,7 +24,6 @@ namespace GameServer
         public string DataDirectory = Path.Combine(AppContext.BaseDirectory, "Data");
         public string AKey;
         public string BKey;
-        public string WelcomeMail = "2:0:1000,3:0:30,4:0:5,7:0:100"; // mails a new character finds: kind:item code:count (PostCommands.cs)
 
         public static ServerSettings Read(string[] args)
         {
@@ -44,7 +43,6 @@ namespace GameServer
                     case "--data": s.DataDirectory = args[i + 1]; break;
                     case "--a-key": s.AKey = args[i + 1]; break;
                     case "--b-key": s.BKey = args[i + 1]; break;
-                    case "--welcome-mail": s.WelcomeMail = args[i + 1]; break;
                     default: throw new ArgumentException("unknown setting " + args[i]);
                 }
             }
