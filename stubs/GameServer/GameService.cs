@@ -62,6 +62,7 @@ namespace GameServer
             AddQuestCommands();
             AddInventoryCommands();
             AddRunesCommands();
+            AddSocialCommands();
         }
 
         void On<TCommand>(TCommand command, Func<Request, object> handler) where TCommand : Enum

@@ -1,6 +1,6 @@
 // Stand-in for the game's server: the requests the village sends on entering (MyVillageScene), for the
-// character logged in. The server keeps no items, stages, friends, posts or guilds
-// yet, so each list is answered empty; the ProudNet servers are the relays of this server.
+// character logged in, that no job's own file serves (each job's file serves its lists from the state it
+// keeps); the ProudNet servers are the relays of this server.
 using System.Collections;
 using System.Collections.Generic;
 using Constants.Networks;
@@ -19,14 +19,10 @@ namespace GameServer
             });
             On(Protocols.Character.SyncCharStat, r => { Playing(r); return Map(); });
             On(Protocols.Character.DisplayData, r => DisplayData(Playing(r), r.Has("func") ? r.Fields["func"] as ArrayList : null));
-            On(Protocols.Friend.GetFriendList, r => { Playing(r); return new ArrayList(); });
-            On(Protocols.Post.InformPosts, r => { Playing(r); return Map("post_data", new ArrayList(), "normal", 0, "gift", 0); });
-            On(Protocols.Pet.PetInven, r => { Playing(r); return Map("pets", new ArrayList()); });
-            // Asked on coming back to the village from anywhere but character select: no guild, no offers.
-            On(Protocols.Guild.Inform, r => { Playing(r); return Map("new_offer", 0); });
             On(Protocols.ChannelUrl.ChannelUrl, r => { Playing(r); return Map("ip", "127.0.0.1", "port", _settings.RelayPort); });
             On(Protocols.ChannelUrl.WorldChatUrl, r => { Playing(r); return Map("ip", "127.0.0.1", "port", _settings.WorldChatRelayPort); });
             // The village's clock check (FriendManager, each minute): the client reads only that it succeeded.
+            On(Protocols.Coupon.SysServerTime, r => { Playing(r); return Map("time", (long)(System.DateTime.UtcNow - System.DateTime.UnixEpoch).TotalSeconds); });
             // The cash shop's free gacha tickets and their timers (ShopProtocol.parseGachaInfo): the server keeps none.
             On(Protocols.Shop.ShopItemStatusList, r => { Playing(r); return new ArrayList(); });
             // The goods of one cash shop tab (ProductListManager.AddProducts): table 25's rows on sale (buy_able 1).
@@ -38,10 +34,6 @@ namespace GameServer
                     if (row["buy_able"] is int able && able == 1) onSale.Add(Map("code", row["code"]));
                 return Map("product_type", r.Fields["product_type"], "lists", onSale);
             });
-            On(Protocols.Coupon.SysServerTime, r => { Playing(r); return Map(); });
-            // The village menu asks for the hero's training missions on entering and asks again until it has
-            // them (UIVillageMenu.RefreshTraining): the server keeps none, so one category with no mission.
-            On(Protocols.Quest.TrainingInforms, r => { Playing(r); return Map("training", List(new ArrayList())); });
         }
 
         /// <summary>
