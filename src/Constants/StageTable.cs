@@ -2,7 +2,8 @@ namespace Constants
 {
 	/// <summary>
 	/// Columns of the stage table (category 61) and readers for them. Hard-mode stage codes are the
-	/// normal code plus WorldMap.Util.StageCodeGap, so their fourth digit is 1 (611201010).
+	/// normal code plus WorldMap.Util.StageCodeGap, so their third digit is 2 where a normal one's is 1
+	/// (611010001, hard 612010001; UIArea, UIBtnStage).
 	/// </summary>
 	public static class StageTable
 	{
@@ -25,7 +26,7 @@ namespace Constants
 		public const string StageBuff2Code = "stage_buff2_code";
 		public const string StageBuff2PriceGem = "stage_buff2_price_gem";
 
-		private const int HardModeDigit = 1;
+		private const int HardModeDigit = 2;
 		private const int ModeDigitCount = 10;
 
 		public static int GetAreaCode(int stageCode)
