@@ -1,0 +1,116 @@
+// Stand-in for the game's server: the story stages (StageProtocol, CharacterProtocol's stage data): the
+// stages each character has cleared, stamina (spent on entering and on clearing, as the stage table
+// names it), the start of a stage, its clear and reward, and reviving for gems.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Data;
+using Constants.Networks;
+
+namespace GameServer
+{
+    public sealed partial class GameCharacter
+    {
+        public int Stamina = -1;                  // -1: not yet counted, full for the character's level
+        public readonly Dictionary<int, ClearedStage> Stages = new Dictionary<int, ClearedStage>();
+        public int PlayingStage, StageEnterIndex; // the stage started and not yet cleared or left
+    }
+
+    /// <summary> A stage a character has cleared (StageInfo): its three missions and how often it was played. </summary>
+    public sealed class ClearedStage
+    {
+        public int Code, AreaCode, PlayCount;
+        public readonly int[] Achieves = new int[3];
+    }
+
+    public sealed partial class GameService
+    {
+        public const int FirstStage = 611010001;  // StageManager: open from the start
+        public const int NotEnoughStamina = 9101, StageLocked = 9102, NotPlaying = 9103, NotEnoughGems = 9104;
+
+        void AddStageCommands()
+        {
+            On(Protocols.Character.InformStagesData, r => StagesData(Hero(r)));
+            // The village asks for the stamina with its other counters (MyVillageScene): answered here.
+            Func<Request, object> display = _handlers[(int)Protocols.Character.DisplayData];
+            On(Protocols.Character.DisplayData, r =>
+            {
+                var data = (Dictionary<string, object>)display(r);
+                if (r.Fields["func"] is ArrayList asked && asked.Contains("stamina")) data["stamina"] = StaminaData(Hero(r));
+                return data;
+            });
+
+            On(Protocols.Stage.StartStage, r =>
+            {
+                GameCharacter c = Hero(r);
+                int stage = r.Int("stage_code");
+                DataRow row = StageRow(stage);
+                if (!IsOpen(c, stage) || Level(c) < Column(row, "need_cha_level"))
+                    throw new CommandError((ServerError)StageLocked, "stage " + stage + " is not open");
+                int enter = Column(row, "need_enter_stamina");
+                if (StaminaOf(c) < Column(row, "need_stamina"))
+                    throw new CommandError((ServerError)NotEnoughStamina, "stamina " + c.Stamina + " < " + Column(row, "need_stamina"));
+                c.Stamina -= enter;
+                c.PlayingStage = stage;
+                c.StageEnterIndex++;
+                _log.WriteLine("game server: character " + c.Seq + " started stage " + stage + ", stamina " + (c.Stamina + enter) + " -> " + c.Stamina);
+                return Map("stage_enter_idx", c.StageEnterIndex, "clear_gold", Column(row, "clear_gold"),
+                           "clear_xp", Map(Constants.StageTable.IsHardModeCode(stage) ? "paragon" : "normal", Column(row, "clear_xp")),
+                           "gold", c.Gold, "cash", r.LoggedIn.Account.Cash);
+            });
+        }
+
+        GameCharacter Hero(Request r) => _state.Character(Playing(r).CharacterSeq);
+
+        DataRow StageRow(int stage)
+            => _tables.Tables["61"]?.Rows.Find(stage) ?? throw new CommandError(ServerError.BadRequest, "no stage " + stage);
+
+        static int Column(DataRow row, string column)
+            => row.Table.Columns.Contains(column) && !(row[column] is DBNull) ? Convert.ToInt32(row[column]) : 0;
+
+        /// <summary> Open: the first stage, one cleared, or a next stage (next_stage1/2_code) of one cleared. </summary>
+        bool IsOpen(GameCharacter c, int stage)
+        {
+            if (stage == FirstStage || c.Stages.ContainsKey(stage)) return true;
+            foreach (int cleared in c.Stages.Keys)
+            {
+                DataRow row = StageRow(cleared);
+                if (Column(row, "next_stage1_code") == stage || Column(row, "next_stage2_code") == stage) return true;
+            }
+            return false;
+        }
+
+        int Level(GameCharacter c) => Column(_tables.Tables["31"].Rows.Find(c.LevelCode), "cha_level");
+
+        int StaminaMax(GameCharacter c) => Column(_tables.Tables["31"].Rows.Find(c.LevelCode), "stamina_max");
+
+        int StaminaOf(GameCharacter c)
+        {
+            if (c.Stamina < 0) c.Stamina = StaminaMax(c);
+            return c.Stamina;
+        }
+
+        /// <summary> The stamina as StaminaInfo.SetParseData reads it (no points are recharged over time here). </summary>
+        Dictionary<string, object> StaminaData(GameCharacter c)
+            => Map("bonus_stamina", 0, "current_stamina", StaminaOf(c), "recharge_remain_stamina", 0);
+
+        /// <summary> The areas and stages cleared, as CharacterProtocol.ReceiveInformStagesData reads them. </summary>
+        static Dictionary<string, object> StagesData(GameCharacter c)
+        {
+            var areas = new SortedDictionary<int, int>();
+            var stages = new ArrayList();
+            foreach (ClearedStage s in c.Stages.Values)
+            {
+                areas[s.AreaCode] = (areas.TryGetValue(s.AreaCode, out int n) ? n : 0) + s.Achieves[0] + s.Achieves[1] + s.Achieves[2];
+                stages.Add(StageData(s));
+            }
+            var areaInfo = new ArrayList();
+            foreach (var area in areas) areaInfo.Add(Map("clear_area_code", area.Key, "area_achieve_count", area.Value));
+            return Map("area_info", areaInfo, "stage_info", stages, "stage_event", new ArrayList());
+        }
+
+        static Dictionary<string, object> StageData(ClearedStage s) => Map(
+            "stage_code", s.Code, "area_code", s.AreaCode, "stage_play_count", s.PlayCount,
+            "stage_achieve1", s.Achieves[0], "stage_achieve2", s.Achieves[1], "stage_achieve3", s.Achieves[2]);
+    }
+}
