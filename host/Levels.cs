@@ -38,6 +38,9 @@ namespace Host
             ("Village", "Main Camera", new[] { "UnityEngine.Camera" }),
             ("Village", "VillageMain/village/village_gd_07", null),
             ("Village", "VillageMain/TransParentObejcts", null),
+            // The first area's story field (table 61 scene_name, OBTARIX.FieldScene): its camera. The stage's
+            // StageController comes with the stage prefab (prefab_key), not with the level.
+            ("Field_Area1", "Main Camera", new[] { "UnityEngine.Camera" }),
         };
 
         static readonly Dictionary<string, string> Tags = new Dictionary<string, string> { ["Main Camera"] = "MainCamera" };

@@ -120,15 +120,7 @@ namespace UnityEngine
         }
         public Component GetComponent(Type type) => GetComponentNoAdd(type) ?? AddIfPlaceholder(type);
         Component AddIfPlaceholder(Type type)
-            => m_placeholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !type.IsInterface ? Blank(AddComponent(type)) : null;
-        // A blank prefab's script holds what Unity reads from no data: its serialized arrays are empty, not null.
-        static Component Blank(Component c)
-        {
-            for (var t = c.GetType(); t != null && t.Assembly != typeof(Object).Assembly; t = t.BaseType)
-                foreach (var f in t.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
-                    if (f.FieldType.IsArray && f.GetValue(c) == null && Cloner.IsSerialized(f)) f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
-            return c;
-        }
+            => m_placeholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !type.IsInterface ? AddComponent(type) : null;
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
         public Component GetComponent(string type)
         {

@@ -159,7 +159,7 @@ namespace UnityEngine
         }
 
         // Unity serializes public or [SerializeField] fields, not [NonSerialized] ones, of the types it can serialize.
-        internal static bool IsSerialized(FieldInfo f)
+        static bool IsSerialized(FieldInfo f)
             => !f.IsInitOnly && !f.IsNotSerializedField() && (f.IsPublic || f.GetCustomAttribute<SerializeField>() != null)
                && IsSerializable(f.FieldType, 0);
         static bool IsSerializable(Type t, int depth)
