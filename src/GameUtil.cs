@@ -211,6 +211,12 @@ public static partial class GameUtil
 		if (parent.name == name)
 			return parent;
 
+		// A direct child first, by Transform.Find (which a blank stand-in prefab answers with the child
+		// its art would hold), then the children's children.
+		Transform child = parent.Find(name);
+		if (child != null)
+			return child;
+
 		for (int i = 0; i < parent.childCount; ++i)
 		{
 			Transform found = FindTransformByName(parent.GetChild(i), name);

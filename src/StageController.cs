@@ -350,6 +350,9 @@ public class StageController : MapControllerBase
         
         UIControlManager.Instance.DestroyUIContainer(UIStageAchieve.GetDefaultName());
 
+        // The server records the clear and answers its reward, which the result screen shows.
+        FieldPlayManager.Instance.RequestClearedStageInfo(null);
+
         // The callback runs once the clear screen has finished; the result screen, win-pose camera
         // and victory music start only then.
         UIStageClear.Create(() =>

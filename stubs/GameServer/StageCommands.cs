@@ -58,6 +58,58 @@ namespace GameServer
                            "clear_xp", Map(Constants.StageTable.IsHardModeCode(stage) ? "paragon" : "normal", Column(row, "clear_xp")),
                            "gold", c.Gold, "cash", r.LoggedIn.Account.Cash);
             });
+            On(Protocols.Stage.ClearStage, ClearStage);
+            // The level-up sync asks for the stamina (Hero: CharacterProtocol.RequestSyncCharacterInfo).
+            On(Protocols.Character.SyncCharacter, r => StaminaData(Hero(r)));
+        }
+
+        /// <summary> The clear of the stage started (StageProtocol.RequestStageClear): the rest of the stamina the stage
+        /// needs is spent, the clear and its missions recorded, and the stage row's gold, exp and drops given. </summary>
+        object ClearStage(Request r)
+        {
+            GameCharacter c = Hero(r);
+            int stage = r.Int("stage_code");
+            if (stage != c.PlayingStage || r.Int("stage_idx") != c.StageEnterIndex)
+                throw new CommandError((ServerError)NotPlaying, "stage " + stage + " was not started (playing " + c.PlayingStage + ")");
+            DataRow row = StageRow(stage);
+            c.PlayingStage = 0;
+            c.Stamina = Math.Max(0, StaminaOf(c) - (Column(row, "need_stamina") - Column(row, "need_enter_stamina")));
+            bool first = !c.Stages.TryGetValue(stage, out ClearedStage cleared);
+            if (first) c.Stages[stage] = cleared = new ClearedStage { Code = stage, AreaCode = Column(row, "area_code") };
+            cleared.PlayCount++;
+            for (int i = 0; i < 3; i++) cleared.Achieves[i] |= r.Has("stage_achieve" + (i + 1)) ? r.Int("stage_achieve" + (i + 1)) : 0;
+            int gold = Column(row, "clear_gold"), exp = Column(row, "clear_xp");
+            c.Gold += gold;
+            GainExp(c, exp);
+            // Each drop in the list of its kind (item table sort_type 1-4), as StageProtocol.SetRewardItems files them.
+            string[] kinds = { "item_inven", "piece_inven", "material_inven", "consumable_inven" };
+            var dropLists = new Dictionary<string, object>();
+            int count = 0;
+            for (int n = 1; row.Table.Columns.Contains("drop_item" + n + "_code"); n++)
+            {
+                int code = Column(row, "drop_item" + n + "_code");
+                if (code <= 0) continue;
+                string kind = kinds[Column(_tables.Tables["10"].Rows.Find(code), "sort_type") - 1];
+                if (!dropLists.ContainsKey(kind)) dropLists[kind] = new ArrayList();
+                ((ArrayList)dropLists[kind]).Add(ItemData(_state.GiveItem(c, code)));
+                count++;
+            }
+            _log.WriteLine("game server: character " + c.Seq + " cleared stage " + stage + (first ? " (first clear)" : "") + ": gold +" + gold
+                           + ", exp +" + exp + " (level " + Level(c) + "), " + count + " item(s), stamina " + c.Stamina);
+            var data = StageData(cleared);
+            foreach (var pair in StaminaData(c)) data[pair.Key] = pair.Value;
+            data["clear_gold"] = gold;
+            data["drop_item"] = Map("item", dropLists);
+            return data;
+        }
+
+        /// <summary> Exp gained, and the level it reaches in the level table (31 accumulate_xp). </summary>
+        void GainExp(GameCharacter c, int exp)
+        {
+            c.Exp += exp;
+            for (DataRow next = _tables.Tables["31"].Rows.Find(c.LevelCode + 1); next != null && c.Exp >= Column(next, "accumulate_xp");
+                 next = _tables.Tables["31"].Rows.Find(c.LevelCode + 1))
+                c.LevelCode++;
         }
 
         GameCharacter Hero(Request r) => _state.Character(Playing(r).CharacterSeq);
