@@ -103,12 +103,12 @@ namespace GameServer
             return data;
         }
 
-        /// <summary> Exp gained, and the level it reaches in the level table (31 accumulate_xp). </summary>
+        /// <summary> Exp gained, and the level it reaches: a level's accumulate_xp (table 31) is the exp that passes it,
+        /// as Hero.LevelData reads it. </summary>
         void GainExp(GameCharacter c, int exp)
         {
             c.Exp += exp;
-            for (DataRow next = _tables.Tables["31"].Rows.Find(c.LevelCode + 1); next != null && c.Exp >= Column(next, "accumulate_xp");
-                 next = _tables.Tables["31"].Rows.Find(c.LevelCode + 1))
+            while (_tables.Tables["31"].Rows.Find(c.LevelCode + 1) != null && c.Exp >= Column(_tables.Tables["31"].Rows.Find(c.LevelCode), "accumulate_xp"))
                 c.LevelCode++;
         }
 
