@@ -1,0 +1,25 @@
+using Xunit;
+
+// The world map and story stages as a player plays them (host/jobs/stage.txt after host/new-user.txt): the
+// host as its own process against its own stand-in server, checked by the server's lines and the screens' text.
+public class StageTests
+{
+    [Fact]
+    public void Stage_TwoStagesStartedWithStaminaSpentClearedAndTheNextOneOpened()
+    {
+        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/stage.txt" });
+
+        HostProcess.NoQuit(log);
+        HostProcess.InOrder(log,
+            // The world map and the first stage's prepare screen, with its stamina cost.
+            "UIWorldmap/_LCCtn/_btnStageInfoBg/_btnSingle",
+            "UIStagePrepare/_imgCharacterBg/_btnStart  [UIButton]  \"6\"",
+            // Started: the entry stamina spent on the server; cleared: the rest of it, gold, exp and the drop.
+            "started stage 611010001, stamina 61 -> 59",
+            "cleared stage 611010001 (first clear): gold +100, exp +60",
+            "UIStageClearResult/_imgFrameBg/_group/_btnReturn",
+            // Back in the village, the world map selects the next stage, now open.
+            "started stage 611010002, stamina 55 -> 53",
+            "cleared stage 611010002 (first clear): gold +200, exp +120");
+    }
+}
