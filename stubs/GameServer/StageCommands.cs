@@ -12,8 +12,10 @@ namespace GameServer
     public sealed partial class GameCharacter
     {
         public int Stamina = -1;                  // -1: not yet counted, full for the character's level
+        public DateTime StaminaSince;             // when the point being recharged started
         public readonly Dictionary<int, ClearedStage> Stages = new Dictionary<int, ClearedStage>();
         public int PlayingStage, StageEnterIndex; // the stage started and not yet cleared or left
+        public int Revives, FreeRevives;          // revives in the stage being played, and those of them free
     }
 
     /// <summary> A stage a character has cleared (StageInfo): its three missions and how often it was played. </summary>
@@ -26,6 +28,7 @@ namespace GameServer
     public sealed partial class GameService
     {
         public const int FirstStage = 611010001;  // StageManager: open from the start
+        public const int VipCode = 390010000;     // VipBenefitInfo: the VIP table's row of no VIP level
         public const int NotEnoughStamina = 9101, StageLocked = 9102, NotPlaying = 9103, NotEnoughGems = 9104;
 
         void AddStageCommands()
@@ -53,12 +56,14 @@ namespace GameServer
                 c.Stamina -= enter;
                 c.PlayingStage = stage;
                 c.StageEnterIndex++;
+                c.Revives = c.FreeRevives = 0;
                 _log.WriteLine("game server: character " + c.Seq + " started stage " + stage + ", stamina " + (c.Stamina + enter) + " -> " + c.Stamina);
                 return Map("stage_enter_idx", c.StageEnterIndex, "clear_gold", Column(row, "clear_gold"),
                            "clear_xp", Map(Constants.StageTable.IsHardModeCode(stage) ? "paragon" : "normal", Column(row, "clear_xp")),
                            "gold", c.Gold, "cash", r.LoggedIn.Account.Cash);
             });
             On(Protocols.Stage.ClearStage, ClearStage);
+            On(Protocols.Stage.Revive, Revive);
             // The level-up sync asks for the stamina (Hero: CharacterProtocol.RequestSyncCharacterInfo).
             On(Protocols.Character.SyncCharacter, r => StaminaData(Hero(r)));
         }
@@ -103,6 +108,30 @@ namespace GameServer
             return data;
         }
 
+        /// <summary> A revive in the stage being played (UIRevivePopup): free while the VIP row's free_revival lasts, else
+        /// for the gems of the stage row's rebirth{n}_price_gem (the third price for every later one), which the user
+        /// must hold. </summary>
+        object Revive(Request r)
+        {
+            GameCharacter c = Hero(r);
+            Account account = r.LoggedIn.Account;
+            int stage = r.Int("stage_code");
+            if (stage != c.PlayingStage) throw new CommandError((ServerError)NotPlaying, "stage " + stage + " is not being played");
+            DataRow vip = _tables.Tables["39"]?.Rows.Find(VipCode);
+            if (vip != null && c.FreeRevives < Column(vip, "free_revival"))
+                c.FreeRevives++;
+            else
+            {
+                int price = Column(StageRow(stage), "rebirth" + Math.Min(c.Revives - c.FreeRevives + 1, 3) + "_price_gem");
+                if (account.Cash < price)
+                    throw new CommandError((ServerError)NotEnoughGems, "revive costs " + price + " gems, the user has " + account.Cash);
+                account.Cash -= price;
+            }
+            c.Revives++;
+            _log.WriteLine("game server: character " + c.Seq + " revived in stage " + stage + ", gems " + account.Cash);
+            return Map("dungeon_revival_count", c.Revives - c.FreeRevives, "free_revival_count", c.FreeRevives, "cash", account.Cash);
+        }
+
         /// <summary> Exp gained, and the level it reaches: a level's accumulate_xp (table 31) is the exp that passes it,
         /// as Hero.LevelData reads it. </summary>
         void GainExp(GameCharacter c, int exp)
@@ -136,15 +165,31 @@ namespace GameServer
 
         int StaminaMax(GameCharacter c) => Column(_tables.Tables["31"].Rows.Find(c.LevelCode), "stamina_max");
 
+        /// <summary> Seconds a stamina point takes to recharge (table 80, as the game reads it at login). </summary>
+        int RechargeSeconds => Math.Max(1, Convert.ToInt32(_tables.Tables["80"].Rows.Find(800401006)["value"]));
+
+        /// <summary> The stamina now: a point recharged every RechargeSeconds while below the level's limit. </summary>
         int StaminaOf(GameCharacter c)
         {
+            DateTime now = DateTime.UtcNow;
             if (c.Stamina < 0) c.Stamina = StaminaMax(c);
+            if (c.Stamina >= StaminaMax(c)) c.StaminaSince = now;
+            int points = (int)((now - c.StaminaSince).TotalSeconds / RechargeSeconds);
+            if (points > 0)
+            {
+                c.Stamina = Math.Min(StaminaMax(c), c.Stamina + points);
+                c.StaminaSince = c.StaminaSince.AddSeconds(points * RechargeSeconds);
+            }
             return c.Stamina;
         }
 
-        /// <summary> The stamina as StaminaInfo.SetParseData reads it (no points are recharged over time here). </summary>
+        /// <summary> The stamina as StaminaInfo.SetParseData reads it: the count and the seconds to the next point. </summary>
         Dictionary<string, object> StaminaData(GameCharacter c)
-            => Map("bonus_stamina", 0, "current_stamina", StaminaOf(c), "recharge_remain_stamina", 0);
+        {
+            int stamina = StaminaOf(c);
+            int remain = RechargeSeconds - (int)(DateTime.UtcNow - c.StaminaSince).TotalSeconds;
+            return Map("bonus_stamina", 0, "current_stamina", stamina, "recharge_remain_stamina", remain);
+        }
 
         /// <summary> The areas and stages cleared, as CharacterProtocol.ReceiveInformStagesData reads them. </summary>
         static Dictionary<string, object> StagesData(GameCharacter c)

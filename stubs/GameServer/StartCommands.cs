@@ -49,7 +49,7 @@ namespace GameServer
                         ProtocolKey.UserSeq, account.UserSeq,
                         LinkField, session.Link,
                         "cash", account.Cash,
-                        "vip_code", 390010000, // VipBenefitInfo: DEF_VIP_CODE + the VIP level (none)
+                        "vip_code", VipCode,
                         "login_date", DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss")));
             });
 

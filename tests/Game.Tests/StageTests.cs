@@ -5,7 +5,7 @@ using Xunit;
 public class StageTests
 {
     [Fact]
-    public void Stage_TwoStagesStartedWithStaminaSpentClearedAndTheNextOneOpened()
+    public void Stage_TwoStagesStartedWithStaminaSpentClearedAndTheNextOneOpened_TheThirdRefusedForStamina()
     {
         string log = HostProcess.Run(new[] { "new-user.txt", "jobs/stage.txt" });
 
@@ -20,6 +20,10 @@ public class StageTests
             "UIStageClearResult/_imgFrameBg/_group/_btnReturn",
             // Back in the village, the world map selects the next stage, now open.
             "started stage 611010002, stamina 55 -> 53",
-            "cleared stage 611010002 (first clear): gold +200, exp +120");
+            "cleared stage 611010002 (first clear): gold +200, exp +120",
+            // The third stage needs more stamina than is left: the game keeps its start button disabled.
+            "host: _btnStart is disabled",
+            "UIStagePrepare/_imgCharacterBg/_btnStart  [UIButton]  \"50\"  (disabled)");
+        Assert.DoesNotContain("started stage 611010003", log);
     }
 }
