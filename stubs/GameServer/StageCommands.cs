@@ -53,14 +53,29 @@ namespace GameServer
                 int enter = Column(row, "need_enter_stamina");
                 if (StaminaOf(c) < Column(row, "need_stamina"))
                     throw new CommandError((ServerError)NotEnoughStamina, "stamina " + c.Stamina + " < " + Column(row, "need_stamina"));
+                // The blessings chosen are paid in gems (stage_buff1/2_price_gem), which the user must hold.
+                int price = 0;
+                var blessings = new List<object>();
+                for (int n = 1; n <= 2; n++)
+                    if (r.Has("buff" + n + "_use") && r.Int("buff" + n + "_use") == 1)
+                    {
+                        price += Column(row, "stage_buff" + n + "_price_gem");
+                        blessings.Add("buff" + n + "_code");
+                        blessings.Add(Column(row, "stage_buff" + n + "_code"));
+                    }
+                Account account = r.LoggedIn.Account;
+                if (account.Cash < price)
+                    throw new CommandError((ServerError)NotEnoughGems, "blessings cost " + price + " gems, the user has " + account.Cash);
+                account.Cash -= price;
                 c.Stamina -= enter;
                 c.PlayingStage = stage;
                 c.StageEnterIndex++;
                 c.Revives = c.FreeRevives = 0;
                 _log.WriteLine("game server: character " + c.Seq + " started stage " + stage + ", stamina " + (c.Stamina + enter) + " -> " + c.Stamina);
-                return Map("stage_enter_idx", c.StageEnterIndex, "clear_gold", Column(row, "clear_gold"),
-                           "clear_xp", Map(Constants.StageTable.IsHardModeCode(stage) ? "paragon" : "normal", Column(row, "clear_xp")),
-                           "gold", c.Gold, "cash", r.LoggedIn.Account.Cash);
+                Dictionary<string, object> data = Map("stage_enter_idx", c.StageEnterIndex, "clear_gold", Column(row, "clear_gold"),
+                           "clear_xp", Map("normal", Column(row, "clear_xp")), "gold", c.Gold, "cash", account.Cash);
+                for (int i = 0; i < blessings.Count; i += 2) data[(string)blessings[i]] = blessings[i + 1];
+                return data;
             });
             On(Protocols.Stage.ClearStage, ClearStage);
             On(Protocols.Stage.Revive, Revive);
