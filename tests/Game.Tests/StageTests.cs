@@ -17,7 +17,10 @@ public class StageTests
             // Started: the entry stamina spent on the server; cleared: the rest of it, gold, exp and the drop.
             "started stage 611010001, stamina 61 -> 59",
             "cleared stage 611010001 (first clear): gold +100, exp +60",
+            // The result screen: the exp gained (60 of the level's 100) and the dropped item.
+            "UIStageClearResult/_imgFrameBg/_btSecondBg/_imgExpBg/_progressExp  [UIProgressBar]  \"60%\"",
             "UIStageClearResult/_imgFrameBg/_group/_btnReturn",
+            "_scrList/Mover/UIGetItemInStageRoot/slot/_btnBackground",
             // Back in the village, the world map selects the next stage, now open.
             "started stage 611010002, stamina 55 -> 53",
             "cleared stage 611010002 (first clear): gold +200, exp +120",
