@@ -63,6 +63,7 @@ namespace GameServer
             AddInventoryCommands();
             AddRunesCommands();
             AddSocialCommands();
+            AddStageCommands();
         }
 
         void On<TCommand>(TCommand command, Func<Request, object> handler) where TCommand : Enum
@@ -118,6 +119,9 @@ namespace GameServer
 
         /// <summary> The character logged in with the request's session. </summary>
         GameCharacter PlayingCharacter(Request r) => _state.Character(Playing(r).CharacterSeq);
+
+        /// <summary> The character's level: table 31 cha_level of its level code. </summary>
+        int Level(GameCharacter c) => Int(_tables.Tables["31"].Rows.Find(c.LevelCode), "cha_level");
 
         /// <summary> A table cell as a number; 0 where the column or the value is absent. </summary>
         static int Int(System.Data.DataRow row, string column)

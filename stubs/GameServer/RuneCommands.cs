@@ -385,8 +385,6 @@ namespace GameServer
         static ArrayList RunesData(GameCharacter c) => new ArrayList(c.Runes.Select(x => (object)RuneData(c, x)).ToList());
 
 
-        /// <summary> The character's level: table 31 cha_level of its level code. </summary>
-        int Level(GameCharacter c) => Int(_tables.Tables["31"].Rows.Find(c.LevelCode), "cha_level");
 
 
         /// <summary> Takes gold from the character, or refuses when it has too little. </summary>

@@ -56,7 +56,7 @@ namespace GameServer
                         ProtocolKey.UserSeq, account.UserSeq,
                         LinkField, session.Link,
                         "cash", account.Cash,
-                        "vip_code", 0,
+                        "vip_code", VipCode,
                         "login_date", DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss")));
             });
 
