@@ -149,9 +149,16 @@ public class LobbyCharacterManager : SingletonBase<LobbyCharacterManager>
 		return true;
 	}
 
+	/// <summary>
+	/// The deletion is confirmed first: the player types the phrase the confirm popup asks for.
+	/// </summary>
 	public void TryDeleteCharacter(int characterSeq)
 	{
 		if (IsExistLobbyCharacter(characterSeq))
-			ProtocolManager.Instance.characterProtocol.RequestDelCharacter(characterSeq);
+			UIDropOut.Create(UIDropOut.UIState.CharacterDelete, isConfirmed =>
+			{
+				if (isConfirmed)
+					ProtocolManager.Instance.characterProtocol.RequestDelCharacter(characterSeq);
+			});
 	}
 }

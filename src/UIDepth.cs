@@ -3,5 +3,5 @@
 /// </summary>
 public enum UIDepth
 {
-	NORMAL = 351980,
+	NORMAL = 351105,
 }

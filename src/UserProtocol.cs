@@ -607,6 +607,9 @@ public class UserProtocol : ProtocolBase
         option.Add(kakaoProfile);
 
         data.Add("Option", option);
+
+        int id = NetworkManager.instance.SendRequest((int)Protocols.User.ChangeOption, data);
+        SetProcessAfterEvent(id, afterEvent);
     }
     #region VIP
 
@@ -864,8 +867,9 @@ public class UserProtocol : ProtocolBase
     /// </summary>
     public void RequestCancelUserDropout(Action<bool> afterEvent = null)
     {
-        // The cancel request sends no user fields.
+        // Asked before any login: the account is named by the sign-in's ID.
         var requestData = new ProtocolData(true);
+        requestData.AddData(ProtocolKey.ZenvalorID, SingletonBase<GameInfo>.Instance._userInfo._ZenvalorID);
 
         int protocolID = NetworkManager.instance.SendRequest((int)Protocols.User.DropoutCancel, requestData, true);
         SetProcessAfterEvent(protocolID, afterEvent);

@@ -219,7 +219,10 @@ public class WebCommunicator
 		data.MakeProtocolField ();
 		Dictionary<string, object> target = data.DataContainer;
 		string encryptedString = DataTransmuter.Encrypt (target);
-		OBTARIX.WWW.Instance.Post (_MainURL, WebConstant.dataField, encryptedString);
+		// Nothing reads the report's answer: the gate is handed back at once, or it stays held and
+		// every later request waits for it.
+		if (OBTARIX.WWW.Instance.Post (_MainURL, WebConstant.dataField, encryptedString) != null)
+			OBTARIX.WWW.Instance.ReleaseLock();
 	}
 
 	// 데이터 전송

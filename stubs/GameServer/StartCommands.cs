@@ -27,7 +27,7 @@ namespace GameServer
                 Account account = _state.AccountOf(r.Text("uid"));
                 return Map(
                     ProtocolKey.ZenvalorID, account.ZenvalorID,
-                    "delete_time", 0,
+                    "delete_time", account.DeleteTime,
                     "server_list", List(Map(
                         "server_config_idx", GameState.ServerID,
                         "server_state", ServerStateOpen,
@@ -50,6 +50,7 @@ namespace GameServer
                         LinkField, session.Link,
                         "cash", account.Cash,
                         "vip_code", 0,
+                        "represent_character", account.RepresentCharacterSeq,
                         "login_date", DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss")));
             });
 
@@ -59,10 +60,10 @@ namespace GameServer
             On(Protocols.Character.InformCharacters, r =>
             {
                 Session session = r.LoggedIn;
-                var characters = _state.CharactersOf(session.Account.UserSeq, session.ServerID);
+                var characters = ListedCharacters(session.Account, session.ServerID);
                 return Map(
                     "char_data", new ArrayList(characters.Select(c => (object)CharacterData(c)).ToList()),
-                    "char_item", new ArrayList(characters.Select(c => (object)new ArrayList()).ToList()),
+                    "char_item", new ArrayList(characters.Select(c => (object)WornItems(c)).ToList()),
                     "char_costume", new ArrayList(characters.Select(c => (object)new ArrayList()).ToList()));
             });
 
@@ -74,7 +75,7 @@ namespace GameServer
                 foreach (int code in StartItems(character.ClassCode)) _state.GiveItem(character, code, 1, true);
                 _log.WriteLine("game server: created character " + character.Seq + " '" + character.Name + "' class " + character.ClassCode
                                + " for user " + session.Account.UserSeq);
-                return Map("char_data", CharacterData(character), "char_item", new ArrayList());
+                return Map("char_data", CharacterData(character), "char_item", WornItems(character));
             });
 
             On(Protocols.Character.InformLoginCharacter, r =>
@@ -108,6 +109,9 @@ namespace GameServer
             "character_name", c.Name,
             "character_level_code", c.LevelCode,
             "character_paragon_code", c.ParagonCode);
+
+        /// <summary> The gear a character wears, as character select shows it on the character. </summary>
+        static ArrayList WornItems(GameCharacter c) => new ArrayList(c.Items.Where(i => i.Equipped).Select(i => (object)ItemData(i)).ToList());
 
         /// <summary> A name the server takes: not empty, not too long, not in use. </summary>
         string CheckedName(string name)

@@ -31,6 +31,7 @@ namespace Constants
 				CashLog = 1010,
 				DropoutRequest = 1011,
 				DropoutCancel = 1012,
+				ChangeOption = 1013,
 			}
 
 			public enum Character

@@ -1,0 +1,104 @@
+// Stand-in for the game's server: the account's own commands (character select's delete and
+// representative, the settings' options, the cash log, the dropout and its cancel), from the state kept
+// per account and character.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using Constants.Networks;
+
+namespace GameServer
+{
+    public sealed partial class Account
+    {
+        public int RepresentCharacterSeq;  // UserInfo "represent_character"; 0: none chosen
+        public int PvpEnable = 1, PartyEnable = 1; // the options the settings screen sends (User.ChangeOption)
+        public long DeleteTime;            // unix time of a dropout request; 0: none pending
+        public readonly List<CashBought> CashLog = new List<CashBought>(); // the gems bought or given
+    }
+
+    /// <summary> Gems the account got: bought with money, or given free. </summary>
+    public sealed class CashBought
+    {
+        public DateTime When;
+        public int Cash;
+        public bool Free;
+    }
+
+    public sealed partial class GameState
+    {
+        public void DeleteCharacter(GameCharacter character)
+        {
+            lock (this) _characters.Remove(character);
+        }
+    }
+
+    public sealed partial class GameService
+    {
+        void AddAccountCommands()
+        {
+            On(Protocols.Character.DeleteCharacter, r =>
+            {
+                Session session = r.LoggedIn;
+                GameCharacter character = OwnCharacter(session, r.Int(ProtocolKey.CharacterSeq));
+                _state.DeleteCharacter(character);
+                if (session.Account.RepresentCharacterSeq == character.Seq) session.Account.RepresentCharacterSeq = 0;
+                _log.WriteLine("game server: deleted character " + character.Seq + " '" + character.Name + "'; user " + session.Account.UserSeq + " has "
+                               + string.Join(", ", _state.CharactersOf(session.Account.UserSeq, session.ServerID).Select(c => c.Seq + " '" + c.Name + "'")));
+                return Map(ProtocolKey.CharacterSeq, character.Seq);
+            });
+
+            On(Protocols.Character.RepresentCharacter, r =>
+            {
+                Session session = r.LoggedIn;
+                GameCharacter character = OwnCharacter(session, r.Int(ProtocolKey.CharacterSeq));
+                session.Account.RepresentCharacterSeq = character.Seq;
+                _log.WriteLine("game server: user " + session.Account.UserSeq + " represented by character " + character.Seq + " '" + character.Name + "'");
+                return Map();
+            });
+
+            On(Protocols.User.ChangeOption, r =>
+            {
+                Account account = r.LoggedIn.Account;
+                var option = r.Fields["Option"] as ArrayList ?? throw new CommandError(ServerError.BadRequest, "no Option");
+                account.PvpEnable = Convert.ToInt32(option[0]);
+                account.PartyEnable = Convert.ToInt32(option[1]);
+                _log.WriteLine("game server: user " + account.UserSeq + " options: pvp " + account.PvpEnable + ", party " + account.PartyEnable);
+                return Map();
+            });
+
+            // The gems the account got: in all, today, and free (UserProtocol.RecvCashLog).
+            On(Protocols.User.CashLog, r =>
+            {
+                Account account = r.LoggedIn.Account;
+                return Map("total", account.CashLog.Where(b => !b.Free).Sum(b => b.Cash),
+                           "cash", account.CashLog.Where(b => !b.Free && b.When.Date == DateTime.UtcNow.Date).Sum(b => b.Cash),
+                           "freecash", account.CashLog.Where(b => b.Free).Sum(b => b.Cash));
+            });
+
+            On(Protocols.User.DropoutRequest, r =>
+            {
+                Account account = r.LoggedIn.Account;
+                account.DeleteTime = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+                _log.WriteLine("game server: user " + account.UserSeq + " asked to drop out; delete_time " + account.DeleteTime);
+                return Map();
+            });
+
+            // Asked at the intro, before any login: the account is the one the sign-in named.
+            On(Protocols.User.DropoutCancel, r =>
+            {
+                Account account = _state.AccountByZenvalorID(r.Text(ProtocolKey.ZenvalorID))
+                    ?? throw new CommandError(ServerError.NotLoggedIn, "no such account");
+                if (account.DeleteTime == 0)
+                    throw new CommandError(ServerError.BadRequest, "no dropout pending");
+                account.DeleteTime = 0;
+                _log.WriteLine("game server: user " + account.UserSeq + " cancelled the dropout");
+                return Map();
+            });
+        }
+
+        /// <summary> An account's characters on a server, the representative first (the intro logs in the first). </summary>
+        List<GameCharacter> ListedCharacters(Account account, int serverID)
+            => _state.CharactersOf(account.UserSeq, serverID).OrderBy(c => c.Seq == account.RepresentCharacterSeq ? 0 : 1).ToList();
+    }
+}
