@@ -37,6 +37,11 @@ namespace GameServer
     {
         void AddAccountCommands()
         {
+            // The server's clock, asked every minute in the village (FriendManager); the reply carries nothing the client reads.
+            On(Protocols.Coupon.SysServerTime, r => { Playing(r); return Map(); });
+            // No hero training is kept: none assigned (the quests part serves training itself).
+            On(Protocols.Quest.TrainingInforms, r => { Playing(r); return Map("training", new ArrayList()); });
+
             On(Protocols.Character.DeleteCharacter, r =>
             {
                 Session session = r.LoggedIn;

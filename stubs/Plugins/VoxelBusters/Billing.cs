@@ -61,7 +61,7 @@ namespace VoxelBusters.NativePlugins
         {
             var found = new List<BillingProduct>();
             foreach (var product in products)
-                if (product != null && TestStore.TryGetValue(product.ProductIdentifier, out var stocked)) found.Add(stocked);
+                if (product?.ProductIdentifier != null && TestStore.TryGetValue(product.ProductIdentifier, out var stocked)) found.Add(stocked);
             if (found.Count == 0) DidFinishRequestForBillingProductsEvent?.Invoke(null, "The store is not available.");
             else DidFinishRequestForBillingProductsEvent?.Invoke(found.ToArray(), null);
         }
