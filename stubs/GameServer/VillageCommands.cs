@@ -1,6 +1,7 @@
 // Stand-in for the game's server: the requests the village sends on entering (MyVillageScene), for the
 // character logged in. The server keeps no items, stages, friends, skills, runes, posts, pets or guilds
 // yet, so each list is answered empty; the ProudNet servers are the relays of this server.
+using System;
 using System.Collections;
 using System.Collections.Generic;
 using Constants.Networks;
@@ -19,7 +20,7 @@ namespace GameServer
                 return Map("area_info", new ArrayList(), "stage_info", new ArrayList(), "stage_event", new ArrayList());
             });
             On(Protocols.Character.SyncCharStat, r => { Playing(r); return Map(); });
-            On(Protocols.Character.DisplayData, r => { Playing(r); return DisplayData(r.Has("func") ? r.Fields["func"] as ArrayList : null); });
+            On(Protocols.Character.DisplayData, r => DisplayData(r.Has("func") ? r.Fields["func"] as ArrayList : null, _state.Character(Playing(r).CharacterSeq)));
             On(Protocols.Friend.GetFriendList, r => { Playing(r); return new ArrayList(); });
             On(Protocols.Skill.InformSkills, r => { Playing(r); return new ArrayList(); });
             On(Protocols.Rune.InformRunes, r => { Playing(r); return Map("runes", new ArrayList()); });
@@ -36,7 +37,7 @@ namespace GameServer
         /// The counters of the sections asked for ("func") that the server keeps: no new quests,
         /// achievement or mission rewards, events, packages or attendance. The client skips absent sections.
         /// </summary>
-        static Dictionary<string, object> DisplayData(ArrayList sections)
+        Dictionary<string, object> DisplayData(ArrayList sections, GameCharacter character)
         {
             var data = Map();
             foreach (object section in sections ?? new ArrayList())
@@ -50,6 +51,9 @@ namespace GameServer
                     case "package": data["package"] = 0; break;
                     // Attendance is not kept: no rewards due and no days counted (EventProtocol, AttendanceManager).
                     case "attend": data["attend"] = Map("reward", new ArrayList(), "attend", new ArrayList()); break;
+                    // No stamina is spent yet: full, the level's stamina_max (table 31), none recharging (StaminaInfo.SetParseData).
+                    case "stamina": data["stamina"] = Map("current_stamina", Convert.ToInt32(_tables.Tables["31"].Rows.Find(character.LevelCode)["stamina_max"]),
+                                                          "recharge_remain_stamina", 0, "bonus_stamina", 0); break;
                 }
             }
             return data;
