@@ -23,7 +23,11 @@ public abstract class AutoSpriteControlBase : AutoSpriteBase, IUIObject
         {
             if (m_spriteText == null)
             {
-                m_spriteText = GetComponentInChildren<SpriteText>();
+                // A control's own text is a direct child that is no control itself (a child control carries its own).
+                foreach (Transform child in transform)
+                    if (m_spriteText == null && child.GetComponents<AutoSpriteControlBase>().Length == 0 && child.GetComponents<SpriteText>().Length > 0)
+                        m_spriteText = child.GetComponents<SpriteText>()[0];
+                if (m_spriteText == null) m_spriteText = GetComponentInChildren<SpriteText>();
                 if (m_spriteText == null)
                 {
                     GameObject go = new GameObject(name + " - Text");
