@@ -37,10 +37,13 @@ namespace GameServer
     {
         void AddAccountCommands()
         {
-            // The server's clock, asked every minute in the village (FriendManager); the reply carries nothing the client reads.
-            On(Protocols.Coupon.SysServerTime, r => { Playing(r); return Map(); });
-            // No hero training is kept: none assigned (the quests part serves training itself).
-            On(Protocols.Quest.TrainingInforms, r => { Playing(r); return Map("training", new ArrayList()); });
+            // Asked in the village by other parts' screens, whose error popups would stand in front of the account's
+            // popups; answered here only where no other part serves them: the server's clock, asked every minute
+            // (FriendManager; the reply carries nothing the client reads), and hero training (none assigned).
+            if (!_handlers.ContainsKey((int)Protocols.Coupon.SysServerTime))
+                On(Protocols.Coupon.SysServerTime, r => { Playing(r); return Map(); });
+            if (!_handlers.ContainsKey((int)Protocols.Quest.TrainingInforms))
+                On(Protocols.Quest.TrainingInforms, r => { Playing(r); return Map("training", new ArrayList()); });
 
             On(Protocols.Character.DeleteCharacter, r =>
             {
