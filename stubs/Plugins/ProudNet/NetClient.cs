@@ -223,6 +223,11 @@ namespace Nettention.Proud
                 {
                     RaiseError(new ErrorInfo(ErrorType.InvalidPacketFormat, e.Message));
                 }
+                catch (Exception e) when (ExceptionHandler != null)
+                {
+                    // An exception of the game's own handlers goes to its exception handler, as for an RMI.
+                    ExceptionHandler(HostID.HostID_Server, e);
+                }
             }
         }
 
