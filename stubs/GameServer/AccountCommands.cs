@@ -39,11 +39,12 @@ namespace GameServer
         {
             // Asked in the village by other parts' screens, whose error popups would stand in front of the account's
             // popups; answered here only where no other part serves them: the server's clock, asked every minute
-            // (FriendManager; the reply carries nothing the client reads), and hero training (none assigned).
+            // (FriendManager; the reply carries nothing the client reads), and hero training: its one category, with
+            // none assigned (an empty list is taken as not yet known, and asked again at once).
             if (!_handlers.ContainsKey((int)Protocols.Coupon.SysServerTime))
                 On(Protocols.Coupon.SysServerTime, r => { Playing(r); return Map(); });
             if (!_handlers.ContainsKey((int)Protocols.Quest.TrainingInforms))
-                On(Protocols.Quest.TrainingInforms, r => { Playing(r); return Map("training", new ArrayList()); });
+                On(Protocols.Quest.TrainingInforms, r => { Playing(r); return Map("training", List(new ArrayList())); });
 
             On(Protocols.Character.DeleteCharacter, r =>
             {
