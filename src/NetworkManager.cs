@@ -83,6 +83,9 @@ public class NetworkManager : SingletonGameObjectBase<NetworkManager>
 	public int SendRequest(int command, Dictionary<string, object> data, bool isShowErrorPopup = false)
 	{
 		data[ProtocolKey.Command] = command;
+		// A request built as a plain dictionary carries the link as a ProtocolData does.
+		if (C != 0 && !data.ContainsKey(ProtocolData.LinkField))
+			data[ProtocolData.LinkField] = C;
 		return Send(command, data, isShowErrorPopup);
 	}
 

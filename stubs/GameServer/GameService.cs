@@ -64,6 +64,7 @@ namespace GameServer
             AddRunesCommands();
             AddSocialCommands();
             AddStageCommands();
+            AddAccountCommands();
         }
 
         void On<TCommand>(TCommand command, Func<Request, object> handler) where TCommand : Enum

@@ -33,7 +33,7 @@ namespace GameServer
                 Account account = _state.AccountOf(r.Text("uid"));
                 return Map(
                     ProtocolKey.ZenvalorID, account.ZenvalorID,
-                    "delete_time", 0,
+                    "delete_time", account.DeleteTime,
                     "server_list", List(Map(
                         "server_config_idx", GameState.ServerID,
                         "server_state", _settings.ServerState,
@@ -57,6 +57,7 @@ namespace GameServer
                         LinkField, session.Link,
                         "cash", account.Cash,
                         "vip_code", VipCode,
+                        "represent_character", account.RepresentCharacterSeq,
                         "login_date", DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss")));
             });
 
@@ -66,10 +67,10 @@ namespace GameServer
             On(Protocols.Character.InformCharacters, r =>
             {
                 Session session = r.LoggedIn;
-                var characters = _state.CharactersOf(session.Account.UserSeq, session.ServerID);
+                var characters = ListedCharacters(session.Account, session.ServerID);
                 return Map(
                     "char_data", new ArrayList(characters.Select(c => (object)CharacterData(c)).ToList()),
-                    "char_item", new ArrayList(characters.Select(c => (object)new ArrayList()).ToList()),
+                    "char_item", new ArrayList(characters.Select(c => (object)WornItems(c)).ToList()),
                     "char_costume", new ArrayList(characters.Select(c => (object)new ArrayList()).ToList()));
             });
 
@@ -83,7 +84,7 @@ namespace GameServer
                 GiveStartRunes(character);
                 _log.WriteLine("game server: created character " + character.Seq + " '" + character.Name + "' class " + character.ClassCode
                                + " for user " + session.Account.UserSeq);
-                return Map("char_data", CharacterData(character), "char_item", new ArrayList());
+                return Map("char_data", CharacterData(character), "char_item", WornItems(character));
             });
 
             On(Protocols.Character.InformLoginCharacter, r =>
@@ -118,6 +119,9 @@ namespace GameServer
             "character_name", c.Name,
             "character_level_code", c.LevelCode,
             "character_paragon_code", c.ParagonCode);
+
+        /// <summary> The gear a character wears, as character select shows it on the character. </summary>
+        static ArrayList WornItems(GameCharacter c) => new ArrayList(c.Items.Where(i => i.Equipped).Select(i => (object)ItemData(i)).ToList());
 
         /// <summary> A name the server takes: not empty, not too long, not in use. </summary>
         string CheckedName(string name)

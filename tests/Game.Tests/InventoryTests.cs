@@ -39,13 +39,13 @@ public class InventoryTests
 
         HostProcess.NoQuit(log);
         int[] at = HostProcess.InOrder(log,
-            "UIEquipEnchant/_imgBG  [BTButton]  \"Squire Sword+0\"",
+            "UIEquipEnchant/_imgBG/_groupTargetItem/_imgBG  [BTButton]  \"Squire Sword+0\"",
             "game server: character 1 enchant of item 5 (100010002) succeeded: +1; spent 100 gold and 1 stone(s); gold 200",
-            "UIEquipEnchant/_imgBG  [BTButton]  \"Squire Sword+1\"",
+            "UIEquipEnchant/_imgBG/_groupTargetItem/_imgBG  [BTButton]  \"Squire Sword+1\"",
             "host> press _btnEnchant",
             "host> press UIEquipEnchant/UICommonBase/_upperLeftGroup/_btnPre",
             "game server: character 1 enchant of item 1 (100010001) succeeded: +1; spent 100 gold and 1 stone(s); gold 100",
-            "UIEquipEnchant/_imgBG  [BTButton]  \"Recruit Sword+1\"",
+            "UIEquipEnchant/_imgBG/_groupTargetItem/_imgBG  [BTButton]  \"Recruit Sword+1\"",
             "UIEquipEvolve/_btnOutBg  [BTButton]  \"Knight Sword +1\"",
             "game server: character 1 evolved item 5 from 100010002 to 100010003; spent 100 gold; gold 0");
         // The second try on the Squire Sword (300 gold, 200 held) is refused by the game: nothing is sent.

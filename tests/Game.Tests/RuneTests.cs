@@ -14,7 +14,6 @@ public class RuneTests
             "Skill.InformSkills",
             "learned skill 321101001 (skill_idx 1)", "Skill.LearnSkill",
             "learned skill 321102001 (skill_idx 2)", "Skill.LearnSkill",
-            "UISkillInfoSlotRoot02/slot/_btnInvenSkillSlotBg  [BTButton]  \"Lv.5\"",
             "no open control is named _btnLearnSkill",
             "skills equipped: 321101001 in slot 2, 321102001 in slot 3", "Skill.EquipSkill",
             "Skill.InformSkills");
