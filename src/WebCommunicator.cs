@@ -219,7 +219,9 @@ public class WebCommunicator
 		data.MakeProtocolField ();
 		Dictionary<string, object> target = data.DataContainer;
 		string encryptedString = DataTransmuter.Encrypt (target);
-		OBTARIX.WWW.Instance.Post (_MainURL, WebConstant.dataField, encryptedString);
+		// Nothing waits on this reply, so the gate is given back at once (WWW.Update clears it).
+		if (OBTARIX.WWW.Instance.Post (_MainURL, WebConstant.dataField, encryptedString) != null)
+			OBTARIX.WWW.Instance.ReleaseLock();
 	}
 
 	// 데이터 전송

@@ -59,6 +59,7 @@ namespace GameServer
             _log = log;
             AddStartCommands();
             AddVillageCommands();
+            AddShopCommands();
         }
 
         void On<TCommand>(TCommand command, Func<Request, object> handler) where TCommand : Enum

@@ -8,8 +8,8 @@ namespace GameServer
 {
     /// <summary>
     /// Settings, from the command line (--port N, --relay-port N, --data DIR, --a-key K, --b-key K,
-    /// --server-state N, --app-version V, --market-url URL) or else the environment (GAME_SERVER_PORT,
-    /// GAME_RELAY_PORT, GAME_SERVER_DATA, GAME_SERVER_STATE, GAME_APP_VERSION, GAME_MARKET_URL, and the game's own
+    /// --server-state N, --app-version V, --market-url URL, --start-gems N) or else the environment (GAME_SERVER_PORT,
+    /// GAME_RELAY_PORT, GAME_SERVER_DATA, GAME_SERVER_STATE, GAME_APP_VERSION, GAME_MARKET_URL, GAME_START_GEMS, and the game's own
     /// GAME_TRANSMUTER_A_KEY / GAME_TRANSMUTER_B_KEY, see src/NetworkManager.cs; without them the defaults
     /// below, which the host also gives the game).
     /// </summary>
@@ -28,6 +28,7 @@ namespace GameServer
         public int ServerState = 1;            // the one server's state: 1 open, any other under maintenance
         public string AppVersion = "1.0.0";    // the game's version this server serves (ClientInfo._Version)
         public string MarketUrl = string.Empty; // where a client of another version is sent to update; none by default
+        public int StartGems;                  // gems a new character's account is given for the run; none by default
 
         public static ServerSettings Read(string[] args)
         {
@@ -39,6 +40,7 @@ namespace GameServer
             if (int.TryParse(Env("GAME_SERVER_STATE"), out var state)) s.ServerState = state;
             s.AppVersion = Env("GAME_APP_VERSION") ?? s.AppVersion;
             s.MarketUrl = Env("GAME_MARKET_URL") ?? s.MarketUrl;
+            if (int.TryParse(Env("GAME_START_GEMS"), out var gems)) s.StartGems = gems;
             s.AKey = Env("GAME_TRANSMUTER_A_KEY") ?? DefaultAKey;
             s.BKey = Env("GAME_TRANSMUTER_B_KEY") ?? DefaultBKey;
             for (int i = 0; i + 1 < args.Length; i += 2)
@@ -53,6 +55,7 @@ namespace GameServer
                     case "--server-state": s.ServerState = int.Parse(args[i + 1]); break;
                     case "--app-version": s.AppVersion = args[i + 1]; break;
                     case "--market-url": s.MarketUrl = args[i + 1]; break;
+                    case "--start-gems": s.StartGems = int.Parse(args[i + 1]); break;
                     default: throw new ArgumentException("unknown setting " + args[i]);
                 }
             }

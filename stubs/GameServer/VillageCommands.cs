@@ -30,6 +30,13 @@ namespace GameServer
             On(Protocols.Guild.Inform, r => { Playing(r); return Map("new_offer", 0); });
             On(Protocols.ChannelUrl.ChannelUrl, r => { Playing(r); return Map("ip", "127.0.0.1", "port", _settings.RelayPort); });
             On(Protocols.ChannelUrl.WorldChatUrl, r => { Playing(r); return Map("ip", "127.0.0.1", "port", _settings.WorldChatRelayPort); });
+            // The village's clock check (FriendManager, each minute): the client reads only that it succeeded.
+            // The cash shop's free gacha tickets and their timers (ShopProtocol.parseGachaInfo): the server keeps none.
+            On(Protocols.Shop.ShopItemStatusList, r => { Playing(r); return new ArrayList(); });
+            On(Protocols.Coupon.SysServerTime, r => { Playing(r); return Map(); });
+            // The village menu asks for the hero's training missions on entering and asks again until it has
+            // them (UIVillageMenu.RefreshTraining): the server keeps none, so one category with no mission.
+            On(Protocols.Quest.TrainingInforms, r => { Playing(r); return Map("training", List(new ArrayList())); });
         }
 
         /// <summary>
