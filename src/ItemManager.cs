@@ -450,16 +450,17 @@ public class ItemManager : SingletonBase<ItemManager>
 	}
 
 	/// <summary>
-	/// True when the equipment bag has room for count more items; otherwise tells the player.
+	/// True when the equipment bag has no room for count more items, after telling the player; its
+	/// callers (the cash shop's boxes, the mileage boxes, the post box) then send nothing.
 	/// </summary>
 	public bool CheckEquipInvenAmount(int count)
 	{
 		CharacterInventory inven = GetInventory<CharacterInventory>(HeroSeq);
 		if (inven == null || inven.GetRemainItemSlotCount(InventoryCategory.Equip) >= count)
-			return true;
+			return false;
 
 		UISystemPopUp.Show(new SystemPopupInfo((int)SystemMentTextCode.NomoreInvenTryAgain, null, UISystemPopUp.ButtonTextCode.OK), false);
-		return false;
+		return true;
 	}
 
 	/// <summary>

@@ -28,7 +28,7 @@ namespace GameServer
         public int ServerState = 1;            // the one server's state: 1 open, any other under maintenance
         public string AppVersion = "1.0.0";    // the game's version this server serves (ClientInfo._Version)
         public string MarketUrl = string.Empty; // where a client of another version is sent to update; none by default
-        public int StartGems;                  // gems a new character's account is given for the run; none by default
+        public int StartGems;                  // gems an account is given at its first login for the run; none by default
 
         public static ServerSettings Read(string[] args)
         {

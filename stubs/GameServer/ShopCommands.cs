@@ -10,6 +10,11 @@ using Constants.Networks;
 
 namespace GameServer
 {
+    public sealed partial class Account
+    {
+        public bool StartGemsGiven;   // the server's start gems (--start-gems) are given once, at the first login
+    }
+
     public sealed partial class GameCharacter
     {
         public int EquipMileage;      // shop_equip_mileage: what the equipment boxes have gathered (InGamePurchaseManager)
@@ -74,11 +79,19 @@ namespace GameServer
                 _log.WriteLine("game server: box " + code + " drew item " + item.Code + " (item_seq " + item.Seq + ") for character " + c.Seq);
                 items.Add(ItemData(item));
             }
-            return Map("tableCode", code, "item_inven", items, "gem", session.Account.Cash, "gold", c.Gold, "shop_equip_mileage", c.EquipMileage);
+            return Map("tableCode", code, "IsPiece", 0, "item_inven", items, "gem", session.Account.Cash, "gold", c.Gold, "shop_equip_mileage", c.EquipMileage);
+        }
+
+        /// <summary> An account's start gems, at its first login, when the server is set to give them (off by default). </summary>
+        void GiveStartGems(Account account)
+        {
+            if (account.StartGemsGiven) return;
+            account.StartGemsGiven = true;
+            account.Cash += _settings.StartGems;
         }
 
         static int Int(DataRow row, string column)
-            => row.Table.Columns.Contains(column) && row[column] != DBNull.Value ? (int)Convert.ToSingle(row[column]) : 0;
+            => row.Table.Columns.Contains(column) && row[column] != DBNull.Value ? (int)Convert.ToDouble(row[column]) : 0;
 
         /// <summary> A table row's set values, by column name. </summary>
         static Dictionary<string, object> RowData(DataRow row)

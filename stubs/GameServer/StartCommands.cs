@@ -48,6 +48,7 @@ namespace GameServer
                     ?? throw new CommandError(ServerError.NotLoggedIn, "no such account");
                 int serverID = r.Has(ProtocolKey.ServerID) ? r.Int(ProtocolKey.ServerID) : GameState.ServerID;
                 Session session = _state.Login(account, serverID);
+                GiveStartGems(account);
                 return Map(
                     "mac_address", session.MacAddress,
                     "user", Map(
@@ -78,7 +79,6 @@ namespace GameServer
                 string name = CheckedName(r.Text("character_name"));
                 GameCharacter character = _state.CreateCharacter(session.Account.UserSeq, session.ServerID, CheckedClass(r.Int("character_code")), name);
                 foreach (int code in StartItems(character.ClassCode)) _state.GiveItem(character, code, 1, true);
-                session.Account.Cash += _settings.StartGems;
                 _log.WriteLine("game server: created character " + character.Seq + " '" + character.Name + "' class " + character.ClassCode
                                + " for user " + session.Account.UserSeq);
                 return Map("char_data", CharacterData(character), "char_item", new ArrayList());
