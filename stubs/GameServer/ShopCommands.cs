@@ -13,6 +13,8 @@ namespace GameServer
     public sealed partial class Account
     {
         public bool StartGemsGiven;   // the server's start gems (--start-gems) are given once, at the first login
+        public int BoughtGems;        // gems bought with money (PayShopItem, not served here: no store pays): the VIP count
+        public readonly List<int> VipRewardsTaken = new List<int>(); // the VIP codes (table 39) whose special reward was taken
     }
 
     public sealed partial class GameCharacter
@@ -44,6 +46,13 @@ namespace GameServer
             // The free gacha tickets and their timers (ShopProtocol.parseGachaInfo): the server gives none.
             On(Protocols.Shop.ShopItemStatusList, r => { Playing(r); return new ArrayList(); });
             On(Protocols.Shop.BuyShopItem, BuyShopItem);
+            // VIP (VipBenefitInfo): the level is the last table 39 row whose need_gem the gems bought reach.
+            On(Protocols.User.InformVIP, r =>
+            {
+                Account account = Playing(r).Account;
+                return Map("vip_code", VipCode(account), "lists", new ArrayList(account.VipRewardsTaken), "vip_exp", account.BoughtGems, "daily", false);
+            });
+            On(Protocols.User.RewardSpecialVIP, RewardSpecialVip);
         }
 
         /// <summary> A box drawn: the price paid, then gacha_count items of the box's set, as ReceivePurchaseShopItem reads them. </summary>
@@ -80,6 +89,40 @@ namespace GameServer
                 items.Add(ItemData(item));
             }
             return Map("tableCode", code, "IsPiece", 0, "item_inven", items, "gem", session.Account.Cash, "gold", c.Gold, "shop_equip_mileage", c.EquipMileage);
+        }
+
+        int VipCode(Account account)
+        {
+            int code = VipBaseCode;
+            foreach (DataRow row in _tables.Tables["39"].Rows)
+                if (Int(row, "need_gem") <= account.BoughtGems) code = Math.Max(code, Int(row, "code"));
+            return code;
+        }
+
+        const int VipBaseCode = 390010000; // VipBenefitInfo.DEF_VIP_CODE: no VIP level
+
+        /// <summary> A reached level's special reward, once: its gems and items (special_reward_item1..4). </summary>
+        object RewardSpecialVip(Request r)
+        {
+            Session session = Playing(r);
+            GameCharacter c = _state.Character(session.CharacterSeq);
+            int code = r.Int("vip_code");
+            DataRow row = _tables.Tables["39"].Rows.Find(code);
+            if (row == null || code > VipCode(session.Account))
+                throw new CommandError(ServerError.BadRequest, "VIP level " + code + " not reached");
+            var items = new ArrayList();
+            lock (_state)
+            {
+                if (session.Account.VipRewardsTaken.Contains(code))
+                    throw new CommandError(ServerError.BadRequest, "the special reward of " + code + " was taken");
+                session.Account.VipRewardsTaken.Add(code);
+                session.Account.Cash += Int(row, "special_reward_gem");
+            }
+            for (int i = 1; i <= 4; i++)
+                if (Int(row, "special_reward_item" + i + "_code") > 0)
+                    items.Add(ItemData(_state.GiveItem(c, Int(row, "special_reward_item" + i + "_code"), Math.Max(1, Int(row, "special_reward_item" + i + "_count")))));
+            _log.WriteLine("game server: VIP " + code + " special reward taken by user " + session.Account.UserSeq + ": " + Int(row, "special_reward_gem") + " gems, " + items.Count + " items");
+            return Map("cash", session.Account.Cash, "item", Map("item_inven", items));
         }
 
         /// <summary> An account's start gems, at its first login, when the server is set to give them (off by default). </summary>

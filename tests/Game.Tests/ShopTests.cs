@@ -58,4 +58,42 @@ public class ShopTests
         Assert.Equal(0, account.Cash);
         Assert.Contains(Assert.Single(hero.Items).Code, new[] { 100010001, 100030001, 100040001 });
     }
+
+    // host/jobs/vip.txt: no gems bought, so level 0; its special reward is taken once (the gems it gives shown,
+    // the screen then shows it taken).
+    [Fact]
+    public void VipJob_SpecialRewardTakenOnce()
+    {
+        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/vip.txt" });
+
+        HostProcess.NoQuit(log);
+        HostProcess.InOrder(log, "User.InformVIP", "\"Take the special reward of this VIP level?\"", "VIP 390010000 special reward taken by user 1: 50 gems, 1 items",
+                            "_imgSpecialRewardBg/_btnGotReward  [UIButton]  \"Taken\"", "UIBtnTitleGem/_btnProperty  [UIButton]  \"50\"");
+    }
+
+    // The server's VIP rules: a reached level's special reward is given once; a second claim, or a claim for a
+    // level the gems bought do not reach, is refused with nothing given.
+    [Fact]
+    public void VipSpecialReward_OnceAndOnlyForAReachedLevel()
+    {
+        var settings = ServerSettings.Read(new[] { "--port", GameLoop.FreePort().ToString() });
+        DataTransmuter.SetAKey(settings.AKey);
+        DataTransmuter.SetBKey(settings.BKey);
+        var state = new GameState();
+        Account account = state.AccountOf("device");
+        Session session = state.Login(account, GameState.ServerID);
+        GameCharacter hero = state.CreateCharacter(account.UserSeq, GameState.ServerID, 300000001, "Hero");
+        session.CharacterSeq = hero.Seq;
+        var service = new GameService(settings, state, new DataTablePack(settings.DataDirectory).Load(), TextWriter.Null);
+        Dictionary<string, object> Claim(int vipCode) => DataTransmuter.Decrypt(service.Handle(DataTransmuter.Encrypt(new Dictionary<string, object>
+        {
+            ["cmd"] = 1008, ["c"] = session.Link, ["vip_code"] = vipCode,
+        }), false));
+
+        Assert.True(Claim(390010001).ContainsKey("Request"));
+        Assert.False(Claim(390010000).ContainsKey("Request"));
+        Assert.True(Claim(390010000).ContainsKey("Request"));
+        Assert.Equal(50, account.Cash);
+        Assert.Single(hero.Items);
+    }
 }
