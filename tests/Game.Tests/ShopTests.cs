@@ -96,4 +96,15 @@ public class ShopTests
         Assert.Equal(50, account.Cash);
         Assert.Single(hero.Items);
     }
+
+    // host/jobs/daily-shop.txt: the today-shop button opens the daily shop without an exception (its tabs are
+    // the art's; see the script).
+    [Fact]
+    public void DailyShopJob_ScreenOpens()
+    {
+        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/daily-shop.txt" });
+
+        HostProcess.NoQuit(log);
+        HostProcess.InOrder(log, "host> press _btnTodayShop", "UIControlManager/UIDailyShop/_imgBG/_imgSubBG/_time/_btnReset");
+    }
 }
