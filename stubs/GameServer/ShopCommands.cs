@@ -39,7 +39,7 @@ namespace GameServer
                 int type = r.Int("product_type");
                 var products = new ArrayList();
                 foreach (DataRow row in _tables.Tables["25"].Rows)
-                    if (Convert.ToInt32(row["code"]) / 100000 == 2500 + type && Convert.ToInt32(row["buy_able"]) == 1)
+                    if (Int(row, "code") / 100000 == 2500 + type && Int(row, "buy_able") == 1)
                         products.Add(RowData(row));
                 return Map("product_type", type, "lists", products);
             });
@@ -62,7 +62,7 @@ namespace GameServer
             GameCharacter c = _state.Character(session.CharacterSeq);
             int code = r.Int("Gacha"), amount = Math.Max(1, r.Int("Amount"));
             DataRow row = _tables.Tables["25"].Rows.Find(code);
-            if (row == null || Convert.ToInt32(row["buy_able"]) != 1 || Int(row, "gacha_count") <= 0)
+            if (row == null || Int(row, "buy_able") != 1 || Int(row, "gacha_count") <= 0)
                 throw new CommandError(ServerError.BadRequest, "no box " + code);
             if (r.Int("IsFree") != 0)
                 throw new CommandError(ServerError.BadRequest, "no free draw is due");
