@@ -65,6 +65,7 @@ namespace GameServer
             AddSocialCommands();
             AddStageCommands();
             AddAccountCommands();
+            AddShopCommands();
         }
 
         void On<TCommand>(TCommand command, Func<Request, object> handler) where TCommand : Enum

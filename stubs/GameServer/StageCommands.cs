@@ -28,7 +28,6 @@ namespace GameServer
     public sealed partial class GameService
     {
         public const int FirstStage = 611010001;  // StageManager: open from the start
-        public const int VipCode = 390010000;     // VipBenefitInfo: the VIP table's row of no VIP level
         public const int NotEnoughStamina = 9101, StageLocked = 9102, NotPlaying = 9103, NotEnoughGems = 9104;
 
         void AddStageCommands()
@@ -132,7 +131,7 @@ namespace GameServer
             Account account = r.LoggedIn.Account;
             int stage = r.Int("stage_code");
             if (stage != c.PlayingStage) throw new CommandError((ServerError)NotPlaying, "stage " + stage + " is not being played");
-            DataRow vip = _tables.Tables["39"]?.Rows.Find(VipCode);
+            DataRow vip = _tables.Tables["39"]?.Rows.Find(VipCode(account));
             if (vip != null && c.FreeRevives < Int(vip, "free_revival"))
                 c.FreeRevives++;
             else

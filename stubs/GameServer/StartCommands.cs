@@ -56,7 +56,7 @@ namespace GameServer
                         ProtocolKey.UserSeq, account.UserSeq,
                         LinkField, session.Link,
                         "cash", account.Cash,
-                        "vip_code", VipCode,
+                        "vip_code", VipCode(account),
                         "represent_character", account.RepresentCharacterSeq,
                         "login_date", DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss")));
             });

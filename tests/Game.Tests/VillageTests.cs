@@ -30,7 +30,7 @@ public class VillageTests
             "host> press _btnModList", "UIModList/",
             "host> press _btnShop", "Shop.ShopItemList", "UICashShop/",
             "host> press _btnTodayShop", "UIDailyShop/",
-            "host> press _btnVip", "User.InformVIP", "\"Error Code : 9001\"",
+            "host> press _btnVip", "User.InformVIP", "UIVip/",
             "host> press UIBtnTitleGold/_btnProperty/_btnCharge", "\"product_type\":3", "UICashShop/",
             "host> press UIBtnTitleStamina/_btnProperty/_barStamina/_btnCharge", "UIStaminaCharge/",
             "host> press _btnChat", "UIChatLarge/");

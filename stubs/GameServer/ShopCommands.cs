@@ -1,0 +1,134 @@
+// Stand-in for the game's server: the cash shop (ShopProtocol). The products are the table 25 rows of the
+// asked product type; a box is drawn here from its table 14 item set (the row's get_code_<class>) once its
+// gem or gold price is paid. Real-money products are sold only against a store's receipt, which the
+// billing stand-in never gives, so PayShopItem is not served.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Data;
+using Constants.Networks;
+
+namespace GameServer
+{
+    public sealed partial class Account
+    {
+        public int BoughtGems;        // gems bought with money (PayShopItem, not served here: no store pays): the VIP count
+        public readonly List<int> VipRewardsTaken = new List<int>(); // the VIP codes (table 39) whose special reward was taken
+    }
+
+    public sealed partial class GameCharacter
+    {
+        public int EquipMileage;      // shop_equip_mileage: what the equipment boxes have gathered (InGamePurchaseManager)
+    }
+
+    public sealed partial class GameService
+    {
+        readonly Random _draws = new Random();
+        static readonly string[] ClassRewardColumns = { "get_code_knight", "get_code_archer", "get_code_wizard", "get_code_hammerlin", "get_code_assassin" };
+
+        void AddShopCommands()
+        {
+            // The products of a type (ProductListConstants.ProductType n: the codes 250n....).
+            On(Protocols.Shop.ShopItemList, r =>
+            {
+                Playing(r);
+                int type = r.Int("product_type");
+                var products = new ArrayList();
+                foreach (DataRow row in _tables.Tables["25"].Rows)
+                    if (Int(row, "code") / 100000 == 2500 + type && Int(row, "buy_able") == 1)
+                        products.Add(RowData(row));
+                return Map("product_type", type, "lists", products);
+            });
+            // The free gacha tickets and their timers (ShopProtocol.parseGachaInfo): the server gives none.
+            On(Protocols.Shop.ShopItemStatusList, r => { Playing(r); return new ArrayList(); });
+            On(Protocols.Shop.BuyShopItem, BuyShopItem);
+            // VIP (VipBenefitInfo): the level is the last table 39 row whose need_gem the gems bought reach.
+            On(Protocols.User.InformVIP, r =>
+            {
+                Account account = Playing(r).Account;
+                return Map("vip_code", VipCode(account), "lists", new ArrayList(account.VipRewardsTaken), "vip_exp", account.BoughtGems, "daily", false);
+            });
+            On(Protocols.User.RewardSpecialVIP, RewardSpecialVip);
+        }
+
+        /// <summary> A box drawn: the price paid, then gacha_count items of the box's set, as ReceivePurchaseShopItem reads them. </summary>
+        object BuyShopItem(Request r)
+        {
+            Session session = Playing(r);
+            GameCharacter c = _state.Character(session.CharacterSeq);
+            int code = r.Int("Gacha"), amount = Math.Max(1, r.Int("Amount"));
+            DataRow row = _tables.Tables["25"].Rows.Find(code);
+            if (row == null || Int(row, "buy_able") != 1 || Int(row, "gacha_count") <= 0)
+                throw new CommandError(ServerError.BadRequest, "no box " + code);
+            if (r.Int("IsFree") != 0)
+                throw new CommandError(ServerError.BadRequest, "no free draw is due");
+            DataRow box = _tables.Tables["14"].Rows.Find(Int(row, ClassRewardColumns[c.ClassCode - 300000001]));
+            if (box == null)
+                throw new CommandError(ServerError.BadRequest, "box " + code + " holds no item set");
+            int gems = Int(row, "price_gem") * amount, gold = Int(row, "price_gold") * amount;
+            lock (_state)
+            {
+                if (session.Account.Cash < gems || c.Gold < gold)
+                    throw new CommandError(NotEnoughMoney, "price " + gems + " gems, " + gold + " gold; held " + session.Account.Cash + " gems, " + c.Gold + " gold");
+                session.Account.Cash -= gems;
+                c.Gold -= gold;
+                c.EquipMileage += Int(row, "get_gacha_mileage") * amount;
+            }
+            var set = new List<int>();
+            for (int i = 1; i <= 10; i++)
+                if (Int(box, "item" + i + "_code") > 0) set.Add(Int(box, "item" + i + "_code"));
+            var items = new ArrayList();
+            for (int i = 0; i < Int(row, "gacha_count") * amount; i++)
+            {
+                ServerItem item = _state.GiveItem(c, set[_draws.Next(set.Count)]);
+                _log.WriteLine("game server: box " + code + " drew item " + item.Code + " (item_seq " + item.Seq + ") for character " + c.Seq);
+                items.Add(ItemData(item));
+            }
+            return Map("tableCode", code, "IsPiece", 0, "item_inven", items, "gem", session.Account.Cash, "gold", c.Gold, "shop_equip_mileage", c.EquipMileage);
+        }
+
+        /// <summary> The account's VIP row (table 39): the highest whose need_gem the gems bought reach. </summary>
+        int VipCode(Account account)
+        {
+            int code = VipBaseCode;
+            foreach (DataRow row in _tables.Tables["39"].Rows)
+                if (Int(row, "need_gem") <= account.BoughtGems) code = Math.Max(code, Int(row, "code"));
+            return code;
+        }
+
+        const int VipBaseCode = 390010000; // VipBenefitInfo.DEF_VIP_CODE: no VIP level
+
+        /// <summary> A reached level's special reward, once: its gems and items (special_reward_item1..4). </summary>
+        object RewardSpecialVip(Request r)
+        {
+            Session session = Playing(r);
+            GameCharacter c = _state.Character(session.CharacterSeq);
+            int code = r.Int("vip_code");
+            DataRow row = _tables.Tables["39"].Rows.Find(code);
+            if (row == null || code > VipCode(session.Account))
+                throw new CommandError(ServerError.BadRequest, "VIP level " + code + " not reached");
+            var items = new ArrayList();
+            lock (_state)
+            {
+                if (session.Account.VipRewardsTaken.Contains(code))
+                    throw new CommandError(ServerError.BadRequest, "the special reward of " + code + " was taken");
+                session.Account.VipRewardsTaken.Add(code);
+                session.Account.Cash += Int(row, "special_reward_gem");
+            }
+            for (int i = 1; i <= 4; i++)
+                if (Int(row, "special_reward_item" + i + "_code") > 0)
+                    items.Add(ItemData(_state.GiveItem(c, Int(row, "special_reward_item" + i + "_code"), Math.Max(1, Int(row, "special_reward_item" + i + "_count")))));
+            _log.WriteLine("game server: VIP " + code + " special reward taken by user " + session.Account.UserSeq + ": " + Int(row, "special_reward_gem") + " gems, " + items.Count + " items");
+            return Map("cash", session.Account.Cash, "item", Map("item_inven", items));
+        }
+
+        /// <summary> A table row's set values, by column name. </summary>
+        static Dictionary<string, object> RowData(DataRow row)
+        {
+            var data = Map();
+            foreach (DataColumn column in row.Table.Columns)
+                if (row[column] != DBNull.Value) data[column.ColumnName] = row[column];
+            return data;
+        }
+    }
+}
