@@ -1,7 +1,7 @@
 // The host: typed commands that stand for a player's touches, read from the terminal (or a script)
 // and carried out between frames:
 //   list              the open screens' controls (EZ GUI), with their text and whether they take input
-//   press NAME        taps the control named NAME (its object's name, or the end of its path)
+//   press NAME        taps the control named NAME (its object's name, or the end of its path; NAME#N: the N-th so named)
 //   type NAME TEXT    taps the text field NAME, types TEXT into it (may be empty) and ends the input
 //   wait N            lets N frames pass before the next command
 //   until NAME [N]    lets frames pass until a control named NAME is open (at most N frames, default 3000)
@@ -98,8 +98,17 @@ namespace Host
         static IUIObject[] Match(string name)
             => Controls().Where(c => c.name == name || PathOf(c.transform) == name || PathOf(c.transform).EndsWith("/" + name)).ToArray();
 
+        /// <summary> The control named NAME; NAME#N picks the N-th of controls with the same name (rows made from one prefab). </summary>
         IUIObject Find(string name)
         {
+            int hash = name.LastIndexOf('#');
+            if (hash > 0 && int.TryParse(name.Substring(hash + 1), out int n))
+            {
+                var same = Match(name.Substring(0, hash));
+                if (n >= 1 && n <= same.Length) return same[n - 1];
+                _output.WriteLine("host: no open control is " + name);
+                return null;
+            }
             var found = Match(name);
             if (found.Length == 0) _output.WriteLine("host: no open control is named " + name);
             else if (found.Length > 1) _output.WriteLine("host: " + found.Length + " controls are named " + name + "; the first is used: " + PathOf(found[0].transform));

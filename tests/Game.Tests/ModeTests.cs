@@ -1,0 +1,35 @@
+using System.Linq;
+using Xunit;
+
+// The modes part's jobs as a player plays them: each job's script run through the host after
+// host/new-user.txt, its own process, and the screens' text checked in the log. The mode list's open
+// slots walk the hero to buildings the level's design places (none stands here), so a mode's own
+// screens are not reached; the locked boss raid is refused at the list with the game's message.
+public class ModeTests
+{
+    [Fact]
+    public void ModeList_AnOpenModeClosesTheListForTheWalkToItsBuilding()
+    {
+        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/daily-dungeon.txt" });
+        HostProcess.NoQuit(log);
+        int[] at = HostProcess.InOrder(log,
+            "host> press _btnModList", "UIModList/_imgBg/_scr/Mover/UIModListSlotRoot/slot/_slot02/_btnMod",
+            "host> press _slot01/_btnMod#2", "host> list");
+        // Six modes, two a row; the tapped open mode closes the list and no mode's request goes out.
+        Assert.Equal(6, log.Split('\n').Skip(at[0]).Take(at[2] - at[0]).Count(l => l.Contains("/_btnMod  [UIButton]")));
+        Assert.DoesNotContain("UIModList", string.Join("\n", log.Split('\n').Skip(at[3] + 1).TakeWhile(l => !l.StartsWith("host>"))));
+        Assert.DoesNotContain("game server: Mode.", log);
+    }
+
+    [Fact]
+    public void BossRaid_LockedBelowItsLevelShowsTheMessageAndKeepsTheList()
+    {
+        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/boss-raid.txt" });
+        HostProcess.NoQuit(log);
+        int[] at = HostProcess.InOrder(log,
+            "host> press _slot02/_btnMod#3", "host> list",
+            "UISystemFadeOutPopUp/_upperCenterContainer/_btnWarning  [BTButton]");
+        string screen = string.Join("\n", log.Split('\n').Skip(at[1] + 1).TakeWhile(l => !l.StartsWith("host>")));
+        Assert.Contains("UIModList/UICommonBase/_upperLeftGroup/_btnPre", screen);
+    }
+}
