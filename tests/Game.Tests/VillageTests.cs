@@ -17,11 +17,14 @@ public class VillageTests
         Assert.DoesNotContain("No Has table data at GameDefines", log);
         Assert.DoesNotContain("Send Log", log);
 
-        // The hero's place the game keeps (PlayerPrefs MyPosX/Y/Z): it changes with each hold of the pad.
+        // The hero's place the game keeps (PlayerPrefs MyPosX/Y/Z): it changes with each hold of the pad,
+        // and stays when the mode list sends the hero to a building that is not placed.
         var places = Regex.Matches(log, @"host: PlayerPrefs MyPos([XZ]) = (\S+)").Select(m => m.Groups[1].Value + m.Groups[2].Value).ToArray();
-        Assert.Equal(6, places.Length);
+        Assert.Equal(8, places.Length);
         Assert.NotEqual(places[1], places[3]);
         Assert.NotEqual(places[2], places[4]);
+        Assert.Equal(places[4], places[6]);
+        Assert.Equal(places[5], places[7]);
 
         HostProcess.InOrder(log,
             "channel server: host 2 joined channel 1",
@@ -45,7 +48,10 @@ public class VillageTests
         using (new GameServer.Server(GameServer.ServerSettings.Read(new[] { "--port", port.ToString() }), TextWriter.Synchronized(serverLog)))
         {
             string[] scripts = { "new-user.txt", "jobs/village-pair.txt" };
-            logs = Task.WhenAll(Task.Run(() => HostProcess.Run(scripts, port)), Task.Run(() => HostProcess.Run(scripts, port))).Result;
+            // The second player starts a little later, so that the first takes the name "Hero".
+            Task<string> first = Task.Run(() => HostProcess.Run(scripts, port));
+            Task<string> second = Task.Delay(1500).ContinueWith(_ => HostProcess.Run(scripts, port));
+            logs = new[] { first.Result, second.Result };
         }
         foreach (string log in logs)
             HostProcess.NoQuit(log);
@@ -54,9 +60,6 @@ public class VillageTests
         Assert.Equal(2, Regex.Matches(serverLog.ToString(), @"channel server: host \d+ joined channel 1").Count);
         // Each village shows the other's name tag over its puppet.
         foreach (string log in logs)
-        {
-            Assert.Contains("UISquarePlayerNameHero/", log);
-            Assert.Contains("UISquarePlayerNameRival/", log);
-        }
+            Assert.True(log.Contains("UISquarePlayerNameHero/") && log.Contains("UISquarePlayerNameRival/"), string.Join("\n=====\n", logs) + serverLog);
     }
 }
