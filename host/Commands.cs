@@ -1,6 +1,7 @@
 // The host: typed commands that stand for a player's touches, read from the terminal (or a script)
 // and carried out between frames:
-//   list              the open screens' controls (EZ GUI), with their text and whether they take input
+//   list              the open screens' controls (EZ GUI), with their text and whether they take input, and
+//                     the labels outside any control (a name tag over a player)
 //   press NAME        taps the control named NAME (its object's name, or the end of its path)
 //   type NAME TEXT    taps the text field NAME, types TEXT into it (may be empty) and ends the input
 //   wait N            lets N frames pass before the next command
