@@ -4,7 +4,8 @@
 //   press NAME        taps the control named NAME (its object's name, or the end of its path)
 //   type NAME TEXT    taps the text field NAME, types TEXT into it (may be empty) and ends the input
 //   wait N            lets N frames pass before the next command
-//   until NAME [N]    lets frames pass until a control named NAME is open (at most N frames, default 3000)
+//   until NAME [N]    lets frames pass until a control (or a label no control holds) named NAME is open (at
+//                     most N frames, default 3000)
 //   hold NAME DX DY N a finger on the control NAME, as EZ GUI hands it over (UIManager.Press/Drag/Release):
 //                     pressed at the control's place on the screen, dragged by (DX, DY) screen pixels and held
 //                     there for N frames (the control gets DRAG, then NO_CHANGE each frame), then let go
@@ -57,7 +58,7 @@ namespace Host
                 _held = null;
                 AsUnity(() => UIManager.Release(let));
             }
-            if (_waitFor != null && Match(_waitFor).Length > 0)
+            if (_waitFor != null && (Match(_waitFor).Length > 0 || Labels().Any(l => Names(l.transform, _waitFor))))
             {
                 _waitFor = null;
                 _waitFrames = 0;
@@ -99,15 +100,19 @@ namespace Host
 
         static IUIObject[] Controls() => UnityEngine.Object.FindObjectsOfType(typeof(IUIObject)).Cast<IUIObject>().ToArray();
 
+        // Labels that belong to no control (a name tag, a message) or are a scroll list's row (a chat line):
+        // what a player reads beside the controls.
+        static SpriteText[] Labels() => UnityEngine.Object.FindObjectsOfType(typeof(SpriteText)).Cast<SpriteText>()
+            .Where(l => l.gameObject.activeInHierarchy && !string.IsNullOrEmpty(l.Text)
+                        && (l.GetComponentInParent(typeof(IUIObject)) == null || l.GetComponentInParent(typeof(IUIListObject)) != null))
+            .ToArray();
+
         static string PathOf(Transform t) => t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
 
         void List()
         {
             var controls = Controls();
-            // Labels that belong to no control (a name tag, a message): what a player reads beside the controls.
-            var labels = UnityEngine.Object.FindObjectsOfType(typeof(SpriteText)).Cast<SpriteText>()
-                .Where(l => l.gameObject.activeInHierarchy && !string.IsNullOrEmpty(l.Text) && l.GetComponentInParent(typeof(IUIObject)) == null)
-                .ToArray();
+            var labels = Labels();
             if (controls.Length == 0) _output.WriteLine("host: no control is open");
             foreach (var group in controls.Cast<Component>().Concat(labels).GroupBy(c => c.transform.root.name))
             {
@@ -128,8 +133,9 @@ namespace Host
             }
         }
 
-        static IUIObject[] Match(string name)
-            => Controls().Where(c => c.name == name || PathOf(c.transform) == name || PathOf(c.transform).EndsWith("/" + name)).ToArray();
+        static IUIObject[] Match(string name) => Controls().Where(c => Names(c.transform, name)).ToArray();
+
+        static bool Names(Transform t, string name) => t.name == name || PathOf(t) == name || PathOf(t).EndsWith("/" + name);
 
         IUIObject Find(string name)
         {

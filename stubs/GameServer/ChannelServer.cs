@@ -1,9 +1,12 @@
 // Stand-in for the game's channel server (the ProudNet server of ChannelNetClient): its answers to the
 // RMIs a client sends it (BraveNor's C2S proxy), read and written as the game's HSChannelS2C stub reads
 // them. Every client is in the channel relay's one P2P group, which is channel 1; the players' moves
-// and looks go between the clients through that group (HSChannelC2C), relayed by ProudRelay.
+// and looks go between the clients through that group (HSChannelC2C), relayed by ProudRelay, as do
+// their channel chat lines. A whisper (RequestSecret) goes through the server, which knows each client's
+// character by the name it registered with.
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Nettention.Proud;
 
 namespace GameServer
@@ -12,8 +15,19 @@ namespace GameServer
     {
         const int Channel = 1;
         readonly TextWriter _log;
+        readonly ProudRelay _relay;
+        /// <summary> The character name each registered client gave (RequestRegisterInfo). </summary>
+        readonly Dictionary<HostID, string> _names = new Dictionary<HostID, string>();
 
-        public ChannelServer(TextWriter log) { _log = log; }
+        public ChannelServer(ProudRelay relay, TextWriter log)
+        {
+            _log = log;
+            _relay = relay;
+            relay.Answer = Answer;
+            // RequestRegisterInfo(characterSeq, characterName, mac_address), its key checked by the relay.
+            relay.Registered = (host, m) => { Marshaler.Read(m, out int _); Marshaler.Read(m, out string name); _names[host] = name; };
+            relay.Left = host => _names.Remove(host);
+        }
 
         public IEnumerable<Message> Answer(HostID from, Message rmi)
         {
@@ -32,6 +46,22 @@ namespace GameServer
                     break;
                 case 2004: // RequestLeaveChannel: the group stays as the relay keeps it
                     break;
+                case 2006: // RequestSecret(toHostID, toName, fromName, message): to the player of that name only
+                {
+                    Marshaler.Read(m, out HostID _);
+                    Marshaler.Read(m, out string toName);
+                    Marshaler.Read(m, out string _);
+                    Marshaler.Read(m, out string message);
+                    string fromName = _names[from];
+                    HostID to = _names.Where(n => n.Value == toName).Select(n => n.Key).FirstOrDefault();
+                    // NotifySecretMessage(fromHostID, fromName, message) to the receiver, under the name the sender registered.
+                    bool delivered = to != HostID.HostID_None && to != from
+                        && _relay.Send(to, Reply(3005, w => { Marshaler.Write(w, from); Marshaler.Write(w, fromName); Marshaler.Write(w, message); }));
+                    _log.WriteLine("channel server: whisper from " + fromName + " to " + toName + (delivered ? " delivered to host " + (int)to : ": no such player on the channel"));
+                    // NotifySecretResult(toHostID, toName, 1 = delivered, 0 = not online)
+                    yield return Reply(3004, w => { Marshaler.Write(w, delivered ? to : HostID.HostID_None); Marshaler.Write(w, toName); Marshaler.Write(w, delivered ? 1 : 0); });
+                    break;
+                }
                 default:
                     _log.WriteLine("channel server: RMI " + (int)id + " from host " + (int)from + ": not answered");
                     break;

@@ -83,7 +83,7 @@ namespace GameServer
             var state = new GameState();
             _channelRelay = new ProudRelay("channel", settings.RelayPort, ProudRelay.Channel(settings.AppVersion), state.IsSessionKey, log);
             _worldChatRelay = new ProudRelay("world chat", settings.WorldChatRelayPort, ProudRelay.WorldChat(settings.AppVersion), state.IsSessionKey, log);
-            _channelRelay.Answer = new ChannelServer(log).Answer;
+            new ChannelServer(_channelRelay, log);
             var tables = new DataTablePack(settings.DataDirectory);
             var game = new GameService(settings, state, tables.Load(), log);
             _http = new HttpServer(settings, game, tables, new AssetPack(settings.DataDirectory), log);

@@ -70,6 +70,10 @@ namespace GameServer
         /// <summary> The server's own answers to an RMI sent to it by a client (ChannelServer.Answer);
         /// without it such an RMI is logged and not answered. </summary>
         public Func<HostID, Message, IEnumerable<Message>> Answer;
+        /// <summary> Told of each client registered with a good key (its registration's arguments, after the
+        /// RmiID), and of each client that leaves; both run under the relay's lock, as Answer does. </summary>
+        public Action<HostID, Message> Registered;
+        public Action<HostID> Left;
 
         public ProudRelay(string name, int port, Registration registration, Func<string, bool> isSessionKey, TextWriter log)
         {
@@ -154,6 +158,7 @@ namespace GameServer
             {
                 _registered.Remove(me);
                 if (!_clients.Remove(me)) return;
+                Left?.Invoke(me);
                 foreach (var member in _clients.Values)
                     TrySend(member, FrameKind.MemberLeave, Wire.MemberLeave(me, Group, _clients.Count));
                 _log.WriteLine("proud relay (" + _name + "): host " + (int)me + " left");
@@ -206,9 +211,27 @@ namespace GameServer
             Message answer = _registration.Answer(from, known ? 0 : 1);
             if (_clients.TryGetValue(from, out Stream stream))
                 TrySend(stream, FrameKind.Rmi, Wire.Rmi(HostID.HostID_Server, new[] { from }, EncryptMode.None, CompressMode.None, answer));
-            if (known) _registered.Add(from);
+            if (known)
+            {
+                _registered.Add(from);
+                args = new Message(rmi.ToArray());
+                args.Read(out RmiID _);
+                Registered?.Invoke(from, args);
+            }
             _log.WriteLine("proud relay (" + _name + "): host " + (int)from + (known ? " registered with its login's session key" : " refused: session key '" + key + "' was not handed out by a login"));
             return known;
+        }
+
+        /// <summary> Sends an RMI from the server to one client (an answer that goes to another client
+        /// than the asker); false when that client is not here. </summary>
+        public bool Send(HostID to, Message rmi)
+        {
+            lock (_clients)
+            {
+                if (!_clients.TryGetValue(to, out Stream stream)) return false;
+                TrySend(stream, FrameKind.Rmi, Wire.Rmi(HostID.HostID_Server, new[] { to }, EncryptMode.None, CompressMode.None, rmi));
+                return true;
+            }
         }
 
         static int RmiIDOf(Message rmi)
