@@ -1,0 +1,48 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Threading.Tasks;
+using Xunit;
+
+// Chat between two players (job 10): channel lines and whispers (host/jobs/chat-pair.txt), two hosts
+// against one in-process server.
+public class ChatTests
+{
+    [Fact]
+    public void TwoPlayers_ChatOnTheChannelAndWhisper()
+    {
+        int port = GameLoop.FreePort();
+        var serverLog = new StringWriter();
+        string[] logs;
+        using (new GameServer.Server(GameServer.ServerSettings.Read(new[] { "--port", port.ToString() }), TextWriter.Synchronized(serverLog)))
+        {
+            string[] scripts = { "new-user.txt", "jobs/chat-pair.txt" };
+            logs = Task.WhenAll(Task.Run(() => HostProcess.Run(scripts, port)), Task.Run(() => HostProcess.Run(scripts, port))).Result;
+        }
+        string server = serverLog.ToString();
+        Assert.Contains("channel server: whisper from Hero to Rival delivered to host", server);
+        Assert.Contains("channel server: whisper from Rival to Hero delivered to host", server);
+        Assert.Contains("channel server: whisper from Hero to Nobody: no such player on the channel", server);
+
+        foreach (string log in logs)
+        {
+            HostProcess.NoQuit(log);
+            Assert.DoesNotContain("Send Log", log);
+            // The world tab: both players' two lines, each under its name, the filtered word masked.
+            string world = log.Substring(log.LastIndexOf("host> press _btnTabWorld", StringComparison.Ordinal));
+            foreach (string name in new[] { "Hero", "Rival" })
+                HostProcess.InOrder(world, "_txtChat  [SpriteText]  \" Hello over there\"", "_txtName  [SpriteText]  \"[" + name + "]\"",
+                                    "_txtChat  [SpriteText]  \" Hello again, you *****\"", "_txtName  [SpriteText]  \"[" + name + "]\"");
+            Assert.DoesNotContain("idiot", world);
+            // The whisper tab: the game's own refusal of a whisper to oneself, the one sent, the unknown
+            // name refused, and the other's whisper: the other's name shows twice (sent and received).
+            string secret = log.Substring(log.LastIndexOf("host> wait 2000", StringComparison.Ordinal));
+            secret = secret.Substring(0, secret.IndexOf("host> press _btnTabWorld", StringComparison.Ordinal));
+            string other = log.Contains("type _tefName Rival\nhost: no open control") ? "Rival" : "Hero";
+            Assert.Contains("You cannot whisper to yourself.", secret);
+            Assert.Matches("Nobody.* is not online\\.", secret);
+            Assert.Equal(2, Regex.Matches(secret, Regex.Escape("_txtName  [SpriteText]  \"[" + other + "]\"")).Count);
+        }
+    }
+}
