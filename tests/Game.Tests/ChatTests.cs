@@ -24,6 +24,9 @@ public class ChatTests
         Assert.Contains("channel server: whisper from Hero to Rival delivered to host", server);
         Assert.Contains("channel server: whisper from Rival to Hero delivered to host", server);
         Assert.Contains("channel server: whisper from Hero to Nobody: no such player on the channel", server);
+        Assert.Equal(2, Regex.Matches(server, @"world chat server: host \d+ joined channel 1").Count);
+        // No megaphone: none is sent.
+        Assert.DoesNotContain("world chat server: RMI 2002", server);
 
         foreach (string log in logs)
         {
@@ -35,6 +38,8 @@ public class ChatTests
                 HostProcess.InOrder(world, "_txtChat  [SpriteText]  \" Hello over there\"", "_txtName  [SpriteText]  \"[" + name + "]\"",
                                     "_txtChat  [SpriteText]  \" Hello again, you *****\"", "_txtName  [SpriteText]  \"[" + name + "]\"");
             Assert.DoesNotContain("idiot", world);
+            Assert.Contains("You are on world chat channel 1.", world);
+            Assert.Contains("host: UIChatLargeChannel/_btnAttribute is disabled", log);
             // The whisper tab: the game's own refusal of a whisper to oneself, the one sent, the unknown
             // name refused, and the other's whisper: the other's name shows twice (sent and received).
             string secret = log.Substring(log.LastIndexOf("host> wait 2000", StringComparison.Ordinal));
