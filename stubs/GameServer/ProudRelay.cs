@@ -4,7 +4,8 @@
 // RMI frame to its targets once the client has registered (RequestRegisterInfo) with the session key
 // (mac_address) a login handed out; a wrong key is answered with an error and the client is let go.
 // Other RMIs addressed to the server itself are answered by the service's Answer (the channel's is
-// ChannelServer), or else logged and not answered.
+// ChannelServer, the world chat's WorldChatServer), or else logged and not answered; Send carries an
+// answer to another client than the asker (a whisper's receiver).
 using System;
 using System.Collections.Generic;
 using System.IO;
