@@ -128,9 +128,11 @@ namespace Host
             }
         }
 
-        // Labels that belong to no control (a name tag, a message): what a player reads beside the controls.
+        // Labels that belong to no control (a name tag, a message) or are a scroll list's row (a chat line):
+        // what a player reads beside the controls.
         static SpriteText[] Labels() => UnityEngine.Object.FindObjectsOfType(typeof(SpriteText)).Cast<SpriteText>()
-            .Where(l => l.gameObject.activeInHierarchy && !string.IsNullOrEmpty(l.Text) && l.GetComponentInParent(typeof(IUIObject)) == null)
+            .Where(l => l.gameObject.activeInHierarchy && !string.IsNullOrEmpty(l.Text)
+                        && (l.GetComponentInParent(typeof(IUIObject)) == null || l.GetComponentInParent(typeof(IUIListObject)) != null))
             .ToArray();
 
         static bool IsNamed(Transform t, string name) => PathOf(t).Contains("/" + name + "/") || PathOf(t).EndsWith("/" + name);
