@@ -1708,6 +1708,10 @@ public class TypesConstants
 			return typeof(RecommendFriendList);
 		case "BluetoothFindList":
 			return typeof(BluetoothFindList);
+		case "OpenBox":
+			return typeof(OpenBox);
+		case "StaminaPotion":
+			return typeof(StaminaPotion);
 		case "DropItemBase":
 			return typeof(DropItemBase);
 		case "FieldDropItem":
