@@ -7,6 +7,20 @@ using Xunit;
 // Issue 29: the cash shop and its gacha, the daily shops, VIP.
 public class ShopTests
 {
+    /// <summary> The server's service with one account logged in and playing a new knight. </summary>
+    static (GameService, Account, Session, GameCharacter) ServerWithHero()
+    {
+        var settings = ServerSettings.Read(new[] { "--port", GameLoop.FreePort().ToString() });
+        DataTransmuter.SetAKey(settings.AKey);
+        DataTransmuter.SetBKey(settings.BKey);
+        var state = new GameState();
+        Account account = state.AccountOf("device");
+        Session session = state.Login(account, GameState.ServerID);
+        GameCharacter hero = state.CreateCharacter(account.UserSeq, GameState.ServerID, 300000001, "Hero");
+        session.CharacterSeq = hero.Seq;
+        return (new GameService(settings, state, new DataTablePack(settings.DataDirectory).Load(), TextWriter.Null), account, session, hero);
+    }
+
     // host/jobs/shop.txt against a server that gives 400 gems: the gem product goes to the billing stand-in,
     // which answers unpaid (no PayShopItem, the gems stay); two equipment box draws are paid and shown, the
     // third is refused by the game for too few gems.
@@ -34,15 +48,7 @@ public class ShopTests
     [Fact]
     public void BoxDraw_RefusedWhenGemsShort_PaidInFull()
     {
-        var settings = ServerSettings.Read(new[] { "--port", GameLoop.FreePort().ToString() });
-        DataTransmuter.SetAKey(settings.AKey);
-        DataTransmuter.SetBKey(settings.BKey);
-        var state = new GameState();
-        Account account = state.AccountOf("device");
-        Session session = state.Login(account, GameState.ServerID);
-        GameCharacter hero = state.CreateCharacter(account.UserSeq, GameState.ServerID, 300000001, "Hero");
-        session.CharacterSeq = hero.Seq;
-        var service = new GameService(settings, state, new DataTablePack(settings.DataDirectory).Load(), TextWriter.Null);
+        var (service, account, session, hero) = ServerWithHero();
         Dictionary<string, object> Draw() => DataTransmuter.Decrypt(service.Handle(DataTransmuter.Encrypt(new Dictionary<string, object>
         {
             ["cmd"] = 280002, ["c"] = session.Link, ["Gacha"] = 250510001, ["IsFree"] = 0, ["IsRetry"] = 0, ["Amount"] = 1,
@@ -76,15 +82,7 @@ public class ShopTests
     [Fact]
     public void VipSpecialReward_OnceAndOnlyForAReachedLevel()
     {
-        var settings = ServerSettings.Read(new[] { "--port", GameLoop.FreePort().ToString() });
-        DataTransmuter.SetAKey(settings.AKey);
-        DataTransmuter.SetBKey(settings.BKey);
-        var state = new GameState();
-        Account account = state.AccountOf("device");
-        Session session = state.Login(account, GameState.ServerID);
-        GameCharacter hero = state.CreateCharacter(account.UserSeq, GameState.ServerID, 300000001, "Hero");
-        session.CharacterSeq = hero.Seq;
-        var service = new GameService(settings, state, new DataTablePack(settings.DataDirectory).Load(), TextWriter.Null);
+        var (service, account, session, hero) = ServerWithHero();
         Dictionary<string, object> Claim(int vipCode) => DataTransmuter.Decrypt(service.Handle(DataTransmuter.Encrypt(new Dictionary<string, object>
         {
             ["cmd"] = 1008, ["c"] = session.Link, ["vip_code"] = vipCode,
