@@ -5,6 +5,8 @@
 //   press NAME        taps the control named NAME (its object's name, or the end of its path; NAME#N:
 //                     the N-th control of that name)
 //   type NAME TEXT    taps the text field NAME, types TEXT into it (may be empty) and ends the input
+//   write NAME TEXT   taps the text field NAME and types TEXT into it, the input not ended (the keyboard left
+//                     open while another control is tapped)
 //   wait N            lets N frames pass before the next command
 //   until NAME [N]    lets frames pass until a control (or a label list shows) named NAME is open (at most N
 //                     frames, default 3000)
@@ -92,9 +94,10 @@ namespace Host
                     case "list": List(); break;
                     case "press" when words.Length > 1: Press(words[1]); break;
                     case "type" when words.Length > 1: Type(words[1], words.Length > 2 ? words[2] : string.Empty); break;
+                    case "write" when words.Length > 2: Type(words[1], words[2], false); break;
                     case "hold" when words.Length > 2: Hold(words[1], words[2]); break;
                     case "pause": Pause(); break;
-                    default: _output.WriteLine("host: commands are list, press NAME, type NAME TEXT, hold NAME DX DY N, pause, wait N, until NAME [N], quit"); break;
+                    default: _output.WriteLine("host: commands are list, press NAME, type NAME TEXT, write NAME TEXT, hold NAME DX DY N, pause, wait N, until NAME [N], quit"); break;
                 }
             }
             return true;
@@ -199,7 +202,7 @@ namespace Host
                 if (PlayerPrefs.HasKey(key)) _output.WriteLine("host: PlayerPrefs " + key + " = " + PlayerPrefs.GetFloat(key));
         }
 
-        void Type(string name, string text)
+        void Type(string name, string text, bool end = true)
         {
             if (!(Find(name) is UITextField field))
             {
@@ -210,7 +213,7 @@ namespace Host
             {
                 UIManager.Tap(field);
                 field.Text = text;
-                field.Commit();
+                if (end) field.Commit();
             });
         }
     }

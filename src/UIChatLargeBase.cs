@@ -114,6 +114,14 @@ public class UIChatLargeBase : UIContainerBase
 		_txtFieldInput.Text = string.Empty;
 	}
 
+	/// <summary>
+	/// What the Enter button and the keyboard's done do with the typed line; by default OnClickEnter.
+	/// </summary>
+	protected virtual void SendInput()
+	{
+		OnClickEnter();
+	}
+
 	private void OnClickEnter(ref POINTER_INFO ptr)
 	{
 		if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP)
@@ -121,7 +129,7 @@ public class UIChatLargeBase : UIContainerBase
 
 		SingletonGameObjectBase<UIControlManager>.Instance._uiManager.DetargetAllExcept(ptr.id);
 		UIContainerRoot.PlayUISound(UIConstants.UISound.button_basic);
-		OnClickEnter();
+		SendInput();
 	}
 
 	private void OnCommitInput(IKeyFocusable field)
@@ -132,6 +140,6 @@ public class UIChatLargeBase : UIContainerBase
 		if (string.IsNullOrEmpty(_txtFieldInput.Text) || _txtFieldInput.Text == _emptyMessage)
 			return;
 
-		OnClickEnter();
+		SendInput();
 	}
 }

@@ -18,7 +18,11 @@ public class UIChatLargeChannel : UIChatLargeRoll
 		return inst;
 	}
 
-	protected override void OnClickEnter()
+	/// <summary>
+	/// Enter and the keyboard's done send the line to the channel. The megaphone's send
+	/// (UIChatLargeRoll.SendChatRoll) ends in OnClickEnter alone, so its line goes to every channel once.
+	/// </summary>
+	protected override void SendInput()
 	{
 		if (string.IsNullOrEmpty(_txtFieldInput.Text) || _txtFieldInput.Text == _emptyMessage)
 		{
@@ -26,6 +30,6 @@ public class UIChatLargeChannel : UIChatLargeRoll
 		}
 
 		ChatManager.Instance.SendChatChannel(_txtFieldInput.Text, null);
-		base.OnClickEnter();
+		OnClickEnter();
 	}
 }

@@ -107,7 +107,7 @@ namespace GameServer
             _channelRelay = new ProudRelay("channel", settings.RelayPort, ProudRelay.Channel(settings.AppVersion), state.IsSessionKey, log);
             _worldChatRelay = new ProudRelay("world chat", settings.WorldChatRelayPort, ProudRelay.WorldChat(settings.AppVersion), state.IsSessionKey, log);
             new ChannelServer(_channelRelay, log);
-            _worldChatRelay.Answer = new WorldChatServer(log).Answer;
+            new WorldChatServer(_worldChatRelay, state, log);
             var tables = new DataTablePack(settings.DataDirectory);
             var game = new GameService(settings, state, tables.Load(), log);
             _http = new HttpServer(settings, game, tables, new AssetPack(settings.DataDirectory), log);

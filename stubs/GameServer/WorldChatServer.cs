@@ -1,17 +1,34 @@
 // Stand-in for the game's world chat server (the ProudNet server of WorldChatNetClient): its answers to
 // the RMIs a client sends it (HSWorldChatC2S), read and written as the game's HSWorldChatS2C stub reads
-// them. Every client is in the world chat relay's one group; a client joins the channel it asks for.
+// them. Every client is in the world chat relay's one group; a client joins the channel it asks for. A
+// megaphone line (RequestMegaphone) costs the sender's character one megaphone (ChatManager._MegaPhoneCode),
+// which the server takes, and goes to every client, whatever its channel, under the character's name.
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Nettention.Proud;
 
 namespace GameServer
 {
     public sealed class WorldChatServer
     {
+        /// <summary> The megaphone item (table 10) a world line costs. </summary>
+        public const int MegaphoneCode = 100210010;
         readonly TextWriter _log;
+        readonly ProudRelay _relay;
+        readonly GameState _state;
+        /// <summary> The session key each registered client gave (RequestRegisterInfo(mac_address)). </summary>
+        readonly Dictionary<HostID, string> _keys = new Dictionary<HostID, string>();
 
-        public WorldChatServer(TextWriter log) { _log = log; }
+        public WorldChatServer(ProudRelay relay, GameState state, TextWriter log)
+        {
+            _log = log;
+            _relay = relay;
+            _state = state;
+            relay.Answer = Answer;
+            relay.Registered = (host, m) => { Marshaler.Read(m, out string key); _keys[host] = key; };
+            relay.Left = host => _keys.Remove(host);
+        }
 
         public IEnumerable<Message> Answer(HostID from, Message rmi)
         {
@@ -20,7 +37,35 @@ namespace GameServer
             switch ((int)id)
             {
                 // RequestRegisterInfo (2001) is the relay's: it checks the session key (ProudRelay.Register).
+                case 2002: // RequestMegaphone(channel, name, msg) -> NotifyMegaphone(names, msgs) to every client
+                {
+                    Marshaler.Read(m, out int channel);
+                    Marshaler.Read(m, out string _);
+                    Marshaler.Read(m, out string message);
+                    GameCharacter c = _state.PlayingCharacterOfKey(_keys[from]);
+                    ServerItem megaphone = c?.Items.FirstOrDefault(i => i.Code == MegaphoneCode && i.Count > 0);
+                    if (megaphone == null)
+                    {
+                        _log.WriteLine("world chat server: megaphone line from host " + (int)from + " refused: " + (c == null ? "no character playing" : c.Name + " holds no megaphone"));
+                        break;
+                    }
+                    lock (_state)
+                    {
+                        if (--megaphone.Count == 0) c.Items.Remove(megaphone);
+                    }
+                    var w = new Message();
+                    w.Write((RmiID)3002);
+                    // The lists as the game writes and reads them (its Proud.Marshaler: a count, then each string).
+                    global::Proud.Marshaler.Write(w, new List<string> { c.Name });
+                    global::Proud.Marshaler.Write(w, new List<string> { message });
+                    List<HostID> hosts = _keys.Keys.ToList();
+                    foreach (HostID host in hosts) _relay.Send(host, w);
+                    _log.WriteLine("world chat server: megaphone line from " + c.Name + " (channel " + channel + ", " + megaphone.Count
+                                   + " megaphone(s) left) to " + hosts.Count + " host(s): " + message);
+                    break;
+                }
                 case 2007: // RequestJoinChannel(channel) -> NotifyJoinChannel(channel, groupID, 0 = joined)
+                {
                     Marshaler.Read(m, out int channel);
                     _log.WriteLine("world chat server: host " + (int)from + " joined channel " + channel);
                     var w = new Message();
@@ -30,9 +75,23 @@ namespace GameServer
                     Marshaler.Write(w, 0);
                     yield return w;
                     break;
+                }
                 default:
                     _log.WriteLine("world chat server: RMI " + (int)id + " from host " + (int)from + ": not answered");
                     break;
+            }
+        }
+    }
+
+    public sealed partial class GameState
+    {
+        /// <summary> The character played in the session a login handed this key (mac_address) out to. </summary>
+        public GameCharacter PlayingCharacterOfKey(string key)
+        {
+            lock (this)
+            {
+                Session session = _sessions.Values.FirstOrDefault(s => s.MacAddress == key);
+                return session == null ? null : _characters.FirstOrDefault(c => c.Seq == session.CharacterSeq);
             }
         }
     }

@@ -5,8 +5,8 @@ using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Xunit;
 
-// Chat between two players (job 10): channel lines and whispers (host/jobs/chat-pair.txt), two hosts
-// against one in-process server.
+// Chat between two players (job 10): channel lines and whispers (host/jobs/chat-pair.txt), world lines by
+// megaphone (host/jobs/worldchat-pair.txt), two hosts against one in-process server.
 public class ChatTests
 {
     [Fact]
@@ -26,7 +26,7 @@ public class ChatTests
         Assert.Contains("channel server: whisper from Hero to Nobody: no such player on the channel", server);
         Assert.Equal(2, Regex.Matches(server, @"world chat server: host \d+ joined channel 1").Count);
         // No megaphone: none is sent.
-        Assert.DoesNotContain("world chat server: RMI 2002", server);
+        Assert.DoesNotContain("world chat server: megaphone line", server);
 
         foreach (string log in logs)
         {
@@ -48,6 +48,40 @@ public class ChatTests
             Assert.Contains("You cannot whisper to yourself.", secret);
             Assert.Matches("Nobody.* is not online\\.", secret);
             Assert.Equal(2, Regex.Matches(secret, Regex.Escape("_txtName  [SpriteText]  \"[" + other + "]\"")).Count);
+        }
+    }
+    [Fact]
+    public void TwoPlayers_WorldLinesByMegaphone()
+    {
+        int port = GameLoop.FreePort();
+        var serverLog = new StringWriter();
+        string[] logs;
+        var settings = new[] { "--port", port.ToString(), "--start-items", "100210010x2" };
+        using (new GameServer.Server(GameServer.ServerSettings.Read(settings), TextWriter.Synchronized(serverLog)))
+        {
+            string[] scripts = { "new-user.txt", "jobs/worldchat-pair.txt" };
+            logs = Task.WhenAll(Task.Run(() => HostProcess.Run(scripts, port)), Task.Run(() => HostProcess.Run(scripts, port))).Result;
+        }
+        string server = serverLog.ToString();
+        // Each line costs its sender one of its two megaphones and goes to both players; the megaphone
+        // pressed with nothing written sends nothing.
+        foreach (string name in new[] { "Hero", "Rival" })
+            HostProcess.InOrder(server, "world chat server: megaphone line from " + name + " (channel 1, 1 megaphone(s) left) to 2 host(s): Hear this, every channel",
+                                "world chat server: megaphone line from " + name + " (channel 1, 0 megaphone(s) left) to 2 host(s): A second word to the world");
+        Assert.Equal(4, Regex.Matches(server, "world chat server: megaphone line").Count);
+
+        foreach (string log in logs)
+        {
+            HostProcess.NoQuit(log);
+            Assert.DoesNotContain("Send Log", log);
+            // The megaphones given are the game's: its button takes the taps. The world tab: both players'
+            // lines, each under its name, once.
+            Assert.DoesNotContain("_btnAttribute is disabled", log);
+            string world = log.Substring(log.LastIndexOf("host> press _btnTabWorld", StringComparison.Ordinal));
+            foreach (string line in new[] { "Hear this, every channel", "A second word to the world" })
+                foreach (string name in new[] { "Hero", "Rival" })
+                    Assert.Matches(Regex.Escape("_txtChat  [SpriteText]  \" " + line + "\"") + "\n[^\n]*" + Regex.Escape("_txtName  [SpriteText]  \"[" + name + "]\""), world);
+            Assert.Equal(4, Regex.Matches(world, Regex.Escape("_txtChat  [SpriteText]  \" ")).Count);
         }
     }
 }
