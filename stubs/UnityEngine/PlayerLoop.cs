@@ -54,6 +54,9 @@ namespace UnityEngine
 
         public static void RunFrame(float dt)
         {
+            // What was destroyed between frames (a host's typed touch) is gone before this frame's
+            // Update, as a touch handled within a frame has its destroys done at that frame's end.
+            RunDestroys();
             Time.Advance(dt);
             Input.BeginFrame();
             RunStarts();
