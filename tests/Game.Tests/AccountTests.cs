@@ -3,7 +3,7 @@ using System.IO;
 using System.Linq;
 using Xunit;
 
-// The account jobs (host/jobs/settings.txt, account.txt, dropout.txt), each played by the host as its
+// The account jobs (host/jobs/settings.txt, account.txt, dropout.txt, logout.txt), each played by the host as its
 // own process after host/new-user.txt. A job that goes on at the next start plays against one stand-in
 // server run apart, as two starts of the game on one device do (--no-server, the same --data).
 public class AccountTests
@@ -60,8 +60,23 @@ public class AccountTests
         HostProcess.NoQuit(second);
         // A wrong name leaves the dropout screen's OK disabled; the hero's name sends the request.
         HostProcess.InOrder(first, "type _tefInput Villain", "UIDropOut/_btnPopUpBg/_btnOk is disabled", "type _tefInput Hero", "\"The account will be deleted.");
-        HostProcess.InOrder(second, "\"This account is waiting to be deleted. Cancel the deletion?\"", "host> press UISystemPopUp/_btnPopUpBg/_btnOk", "_btnStartGame");
-        HostProcess.InOrder(server, "user 1 asked to drop out", "User.UserInfo", "user 1 cancelled the dropout", "User.UserInfo");
+        HostProcess.InOrder(second, "\"This account is waiting to be deleted. Cancel the deletion?\"", "host> press UISystemPopUp/_btnPopUpBg/_btnOk", "_btnStartGame",
+            "host> press _btnStartGame", "host> list", "_txtNick  [SpriteText]");
+        Assert.DoesNotContain("UICtnLoadingScene3", second.Substring(second.LastIndexOf("host> list")));
+        HostProcess.InOrder(server, "user 1 asked to drop out", "User.UserInfo", "user 1 cancelled the dropout", "User.UserInfo",
+            "Character.InformLoginCharacter", "Guild.Inform");
         Assert.Single(server.Split('\n'), l => l.Contains("cancelled the dropout"));
+    }
+
+    [Fact]
+    public void Logout_SignsInAgainAndEntersTheVillage()
+    {
+        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/logout.txt" });
+        HostProcess.NoQuit(log);
+        // Back at the intro: the terms and the guest sign-in again, then the same character's village, loaded to its end.
+        HostProcess.InOrder(log, "host> press _btnInBg/_btnLogout", "host> press _btnAgree", "User.UserInfo", "User.Login",
+            "Character.InformLoginCharacter {\"user_seq\":1, \"server_id\":1, \"character_seq\":1", "Character.DisplayData", "Achievement.DailyInform",
+            "Guild.Inform", "host> list", "_txtNick  [SpriteText]  \"RGBA(0.000, 1.000, 0.718, 1.000)Hero\"");
+        Assert.DoesNotContain("UICtnLoadingScene3", log.Substring(log.LastIndexOf("host> list")));
     }
 }
