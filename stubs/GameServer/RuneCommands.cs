@@ -126,8 +126,8 @@ namespace GameServer
             {
                 GameCharacter c = PlayingCharacter(r);
                 ServerSkill skill = OwnSkill(c, r.Int("skill_code"));
-                // One level (SkillPractice.Single) or as many as the gold and the character's level allow.
-                bool all = r.Has("levelup_type") && r.Int("levelup_type") != 0;
+                // One level (SkillPractice.Single, 1) or as many as the gold and the character's level allow (SeleBulk, 2).
+                bool all = r.Has("levelup_type") && r.Int("levelup_type") == 2;
                 int levels = 0, price = 0;
                 while (skill.Level + levels < Level(c) && (levels == 0 || all))
                 {
