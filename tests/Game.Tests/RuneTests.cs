@@ -73,4 +73,25 @@ public class RuneTests
             "_btnBg  [UIButton]  \"0/40\"");
         Assert.DoesNotContain("enchanted pet 471020001", log);
     }
+
+    [Fact]
+    public void PetUnequip_TwoPetsTakenOutOfTheFollowSlot_AnEmptySlotOffersNothing()
+    {
+        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/pets.txt", "jobs/pet-unequip.txt" }, environment: new[]
+        {
+            ("GAME_START_PET_PIECES", "471010001:30,471020001:10"),
+        });
+        HostProcess.NoQuit(log);
+        int[] at = HostProcess.InOrder(log,
+            "pets following: 471010001 in slot 1",
+            "_btnMentBg  [BTButton]  \" Ice Wolf Lv.1\"",
+            "pet 471010001 no longer follows", "Pet.PetUnEquip",
+            "host> press _btnEquip#2",
+            "pets following: 471020001 in slot 1", "Pet.PetEquip",
+            "_btnMentBg  [BTButton]  \" Fire Drake Lv.1\"",
+            "pet 471020001 no longer follows", "Pet.PetUnEquip");
+        // The empty slot's tap asks nothing.
+        Assert.DoesNotContain("UISystemPopUp", string.Join("\n", log.Split('\n')[(at[3] + 1)..at[4]]));
+        Assert.DoesNotContain("_btnEquip  [UIButton]  (disabled)", log.Substring(log.LastIndexOf("host> list")));
+    }
 }
