@@ -21,6 +21,23 @@ public class RuneTests
     }
 
     [Fact]
+    public void SkillLevelUp_AfterTheStagesRaiseTheHero_TwoLevelsUpToTheHerosLevel_TooLittleGoldRefused()
+    {
+        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/stage.txt", "jobs/skill-levelup.txt" });
+        HostProcess.NoQuit(log);
+        int[] at = HostProcess.InOrder(log,
+            "(level 3)",
+            "learned skill 321101001 (skill_idx 1), gold 300", "Skill.LearnSkill",
+            "skill 321101001 to level 2, gold 200", "Skill.LevelUpSkill",
+            "skill 321101001 to level 3, gold 50", "Skill.LevelUpSkill",
+            "learned skill 321102001 (skill_idx 2), gold 50",
+            "\"Not enough gold.\"");
+        // At the hero's level the popup offers no level-up; Whirlwind's refusal sends nothing.
+        Assert.DoesNotContain("_btnPracticeSkill  [UIButton]", string.Join("\n", log.Split('\n')[at[5]..at[7]]));
+        Assert.DoesNotContain("skill 321102001 to level", log);
+    }
+
+    [Fact]
     public void Runes_TwoCombinesOfTheServersRunes_OneRuneAloneIsNotCombined()
     {
         string log = HostProcess.Run(new[] { "new-user.txt", "jobs/runes.txt" }, environment: new[]
@@ -55,5 +72,26 @@ public class RuneTests
             "enchanted pet 471010001 (idx 1) to grade 2, 0 pieces left", "Pet.PetEnchant",
             "_btnBg  [UIButton]  \"0/40\"");
         Assert.DoesNotContain("enchanted pet 471020001", log);
+    }
+
+    [Fact]
+    public void PetUnequip_TwoPetsTakenOutOfTheFollowSlot_AnEmptySlotOffersNothing()
+    {
+        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/pets.txt", "jobs/pet-unequip.txt" }, environment: new[]
+        {
+            ("GAME_START_PET_PIECES", "471010001:30,471020001:10"),
+        });
+        HostProcess.NoQuit(log);
+        int[] at = HostProcess.InOrder(log,
+            "pets following: 471010001 in slot 1",
+            "_btnMentBg  [BTButton]  \" Ice Wolf Lv.1\"",
+            "pet 471010001 no longer follows", "Pet.PetUnEquip",
+            "host> press _btnEquip#2",
+            "pets following: 471020001 in slot 1", "Pet.PetEquip",
+            "_btnMentBg  [BTButton]  \" Fire Drake Lv.1\"",
+            "pet 471020001 no longer follows", "Pet.PetUnEquip");
+        // The empty slot's tap asks nothing.
+        Assert.DoesNotContain("UISystemPopUp", string.Join("\n", log.Split('\n')[(at[3] + 1)..at[4]]));
+        Assert.DoesNotContain("_btnEquip  [UIButton]  (disabled)", log.Substring(log.LastIndexOf("host> list")));
     }
 }
