@@ -101,7 +101,10 @@ public class UIStaminaCharge : UIContainerBase
 
 			_btnCharge.controlIsEnabled = true;
 			if (isSuccess)
+			{
+				SingletonGameObjectBase<UIControlManager>.Instance.RefreshPropertyList();
 				Close();
+			}
 		});
 	}
 

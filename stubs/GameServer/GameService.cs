@@ -64,6 +64,7 @@ namespace GameServer
             AddRunesCommands();
             AddSocialCommands();
             AddStageCommands();
+            AddStaminaCommands();
             AddAccountCommands();
             AddShopCommands();
         }
