@@ -65,6 +65,7 @@ namespace GameServer
             AddSocialCommands();
             AddStageCommands();
             AddStaminaCommands();
+            AddStageAchieveCommands();
             AddAccountCommands();
             AddShopCommands();
         }

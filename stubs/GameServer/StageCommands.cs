@@ -211,7 +211,12 @@ namespace GameServer
                 stages.Add(StageData(s));
             }
             var areaInfo = new ArrayList();
-            foreach (var area in areas) areaInfo.Add(Map("clear_area_code", area.Key, "area_achieve_count", area.Value));
+            foreach (var area in areas)
+            {
+                c.AreaRewards.TryGetValue(area.Key, out bool[] taken);
+                areaInfo.Add(Map("clear_area_code", area.Key, "area_achieve_count", area.Value, "area_reward1", taken?[0] == true ? 1 : 0,
+                                 "area_reward2", taken?[1] == true ? 1 : 0, "area_reward3", taken?[2] == true ? 1 : 0));
+            }
             return Map("area_info", areaInfo, "stage_info", stages, "stage_event", new ArrayList());
         }
 

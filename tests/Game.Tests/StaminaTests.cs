@@ -19,4 +19,23 @@ public class StaminaTests
             "UISystemPopUp/_btnPopUpBg  [BTButton]  \"Not enough gems. Go to the gem shop?\"");
         Assert.Single(System.Text.RegularExpressions.Regex.Matches(log, "Character.StaminaCharge "));
     }
+
+    [Fact]
+    public void StageAchieve_AnAreaBoxTakenOnce_RefusedTheSecondTimeAndLockedWithoutStars()
+    {
+        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/stage.txt", "jobs/stage-achieve.txt" });
+
+        HostProcess.NoQuit(log);
+        HostProcess.InOrder(log,
+            "cleared stage 611010002",
+            // The area's stars from the server's stage info, and its three boxes with the stars each needs.
+            "_leftAchiveTxtInfoCtn/_txtAchiveValue  [SpriteText]  \"0/9\"",
+            "_imgAreaAchieveFrame  [BTButton]  \"The stars are gathered: take the reward.\"",
+            "game server: character 1 took box 1 of area 600100001 (0 stars): gems 10, gold 400, hero coins 5",
+            "_imgAreaAchieveFrame  [BTButton]  \"This reward has already been taken.\"",
+            "host: _btnAreaAchieveReward is disabled",
+            "_imgAreaAchieveFrame  [BTButton]  \"Gather more stars in this area to open the box.\"",
+            "host: _btnAreaAchieveReward is disabled");
+        Assert.Single(System.Text.RegularExpressions.Regex.Matches(log, "Character.RewardStageAchieve "));
+    }
 }
