@@ -64,6 +64,8 @@ namespace GameServer
             AddRunesCommands();
             AddSocialCommands();
             AddStageCommands();
+            AddStaminaCommands();
+            AddStageAchieveCommands();
             AddAccountCommands();
             AddShopCommands();
         }
