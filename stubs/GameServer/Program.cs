@@ -30,6 +30,7 @@ namespace GameServer
         public int ServerState = 1;            // the one server's state: 1 open, any other under maintenance
         public string AppVersion = "1.0.0";    // the game's version this server serves (ClientInfo._Version)
         public string MarketUrl = string.Empty; // where a client of another version is sent to update; none by default
+        public string Notice = string.Empty;    // the notice the server holds (--notice); none by default
         public int TrainingDaySeconds = 86400; // a day of hero training by the server's clock (--training-day-seconds)
         public readonly System.Collections.Generic.List<int> Events = new System.Collections.Generic.List<int>(); // events held (--event CODE, table 26)
         // What each new character is given besides its class's start set: none by default.
@@ -48,6 +49,7 @@ namespace GameServer
             if (int.TryParse(Env("GAME_SERVER_STATE"), out var state)) s.ServerState = state;
             s.AppVersion = Env("GAME_APP_VERSION") ?? s.AppVersion;
             s.MarketUrl = Env("GAME_MARKET_URL") ?? s.MarketUrl;
+            s.Notice = Env("GAME_SERVER_NOTICE") ?? s.Notice;
             s.AKey = Env("GAME_TRANSMUTER_A_KEY") ?? DefaultAKey;
             s.BKey = Env("GAME_TRANSMUTER_B_KEY") ?? DefaultBKey;
             if (int.TryParse(Env("GAME_TRAINING_DAY_SECONDS"), out var day)) s.TrainingDaySeconds = day;
@@ -72,6 +74,7 @@ namespace GameServer
                     case "--server-state": s.ServerState = int.Parse(args[i + 1]); break;
                     case "--app-version": s.AppVersion = args[i + 1]; break;
                     case "--market-url": s.MarketUrl = args[i + 1]; break;
+                    case "--notice": s.Notice = args[i + 1]; break;
                     case "--training-day-seconds": s.TrainingDaySeconds = int.Parse(args[i + 1]); break;
                     case "--event": s.Events.Add(int.Parse(args[i + 1])); break;
                     case "--start-gold": s.StartGold = int.Parse(args[i + 1]); break;
@@ -107,7 +110,7 @@ namespace GameServer
             _channelRelay = new ProudRelay("channel", settings.RelayPort, ProudRelay.Channel(settings.AppVersion), state.IsSessionKey, log);
             _worldChatRelay = new ProudRelay("world chat", settings.WorldChatRelayPort, ProudRelay.WorldChat(settings.AppVersion), state.IsSessionKey, log);
             new ChannelServer(_channelRelay, log);
-            new WorldChatServer(_worldChatRelay, state, log);
+            new WorldChatServer(_worldChatRelay, state, settings.Notice, log);
             var tables = new DataTablePack(settings.DataDirectory);
             var game = new GameService(settings, state, tables.Load(), log);
             _http = new HttpServer(settings, game, tables, new AssetPack(settings.DataDirectory), log);

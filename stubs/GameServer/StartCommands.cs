@@ -17,9 +17,10 @@ namespace GameServer
         void AddStartCommands()
         {
             On(Protocols.Version.CheckVersion, r => Map(
-                // VersionInfo.SetConnect: [state, market URL, notice]; the market URL (a forced update,
+                // VersionInfo.SetConnect: [state, market URL, notice (URL-escaped)]; the market URL (a forced update,
                 // LoadTableState) only for a client whose version is not the one this server serves.
-                "connect", List((int)ConnectState.Connect, r.Text("app_ver") == _settings.AppVersion ? string.Empty : _settings.MarketUrl, string.Empty),
+                "connect", List((int)ConnectState.Connect, r.Text("app_ver") == _settings.AppVersion ? string.Empty : _settings.MarketUrl,
+                    Uri.EscapeDataString(_settings.Notice)),
                 "access", List(OwnUrl(string.Empty), OwnUrl(string.Empty), OwnUrl(HttpServer.CdnPath.TrimStart('/'))),
                 "version", _settings.AppVersion));
 

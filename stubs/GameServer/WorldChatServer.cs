@@ -3,6 +3,8 @@
 // them. Every client is in the world chat relay's one group; a client joins the channel it asks for. A
 // megaphone line (RequestMegaphone) costs the sender's character one megaphone (ChatManager._MegaPhoneCode),
 // which the server takes, and goes to every client, whatever its channel, under the character's name.
+// The notice the server holds (ServerSettings.Notice, none by default) goes to a client as it joins a
+// channel (NotifyGMMessage).
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -17,11 +19,13 @@ namespace GameServer
         readonly TextWriter _log;
         readonly ProudRelay _relay;
         readonly GameState _state;
+        readonly string _notice;
         /// <summary> The session key each registered client gave (RequestRegisterInfo(mac_address)). </summary>
         readonly Dictionary<HostID, string> _keys = new Dictionary<HostID, string>();
 
-        public WorldChatServer(ProudRelay relay, GameState state, TextWriter log)
+        public WorldChatServer(ProudRelay relay, GameState state, string notice, TextWriter log)
         {
+            _notice = notice;
             _log = log;
             _relay = relay;
             _state = state;
@@ -74,6 +78,12 @@ namespace GameServer
                     Marshaler.Write(w, ProudRelay.Group);
                     Marshaler.Write(w, 0);
                     yield return w;
+                    if (string.IsNullOrEmpty(_notice)) break;
+                    _log.WriteLine("world chat server: notice to host " + (int)from + ": " + _notice);
+                    var n = new Message();
+                    n.Write((RmiID)3006); // NotifyGMMessage(msg)
+                    Marshaler.Write(n, _notice);
+                    yield return n;
                     break;
                 }
                 default:
