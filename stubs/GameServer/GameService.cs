@@ -68,6 +68,7 @@ namespace GameServer
             AddStageAchieveCommands();
             AddAccountCommands();
             AddShopCommands();
+            AddModeCommands();
         }
 
         void On<TCommand>(TCommand command, Func<Request, object> handler) where TCommand : Enum
