@@ -1,6 +1,6 @@
 // Stand-in for the game's server: the modes (Mode.*). Boss relay's screen (Mode.InformBossRelays) is
 // answered from what the server keeps of the character: the relay tickets used today against the day's
-// limit; no rankings are kept, so the lists are empty, and the season ends with the month.
+// limit, and a start spends one (Mode.StartBossRelay); no rankings are kept, so the lists are empty, and the season ends with the month.
 using System;
 using System.Collections;
 using Constants.Networks;
@@ -21,16 +21,32 @@ namespace GameServer
         {
             On(Protocols.Mode.InformBossRelays, r =>
             {
-                GameCharacter c = _state.Character(Playing(r).CharacterSeq);
+                GameCharacter c = BossRelayToday(r);
                 DateTime now = DateTime.UtcNow;
-                if (c.BossRelayDay != now.Date) { c.BossRelayDay = now.Date; c.BossRelayUsed = 0; }
                 DateTime seasonEnd = new DateTime(now.Year, now.Month, 1).AddMonths(1);
                 _log.WriteLine("game server: character " + c.Seq + " boss relay tickets used " + c.BossRelayUsed + " of " + BossRelayTicketsADay);
                 return Map("lists", Map("total", new ArrayList(), "friend", new ArrayList()),
                     "daily", Map("ticket", c.BossRelayUsed, "ticket_limit", BossRelayTicketsADay,
-                        "refresh_remain", (int)(now.Date.AddDays(1) - now).TotalSeconds, "purchase_ticket", 0, "purchase_ticket_limit", 0),
+                        "refresh_remain", 0, "purchase_ticket", 0, "purchase_ticket_limit", 0),
                     "current_season", Map("remain", (int)(seasonEnd - now.Date).TotalDays));
             });
+            // A start spends one of the day's tickets; with none left it is refused.
+            On(Protocols.Mode.StartBossRelay, r =>
+            {
+                GameCharacter c = BossRelayToday(r);
+                if (c.BossRelayUsed >= BossRelayTicketsADay)
+                    throw new CommandError(ServerError.BadRequest, "boss relay: the day's " + BossRelayTicketsADay + " tickets are used");
+                c.BossRelayUsed++;
+                _log.WriteLine("game server: character " + c.Seq + " started boss relay, tickets used " + c.BossRelayUsed + " of " + BossRelayTicketsADay);
+                return Map("daily", Map("ticket", c.BossRelayUsed, "ticket_limit", BossRelayTicketsADay));
+            });
+        }
+
+        GameCharacter BossRelayToday(Request r)
+        {
+            GameCharacter c = _state.Character(Playing(r).CharacterSeq);
+            if (c.BossRelayDay != DateTime.UtcNow.Date) { c.BossRelayDay = DateTime.UtcNow.Date; c.BossRelayUsed = 0; }
+            return c;
         }
     }
 }
