@@ -41,6 +41,9 @@ namespace Host
             // The first area's story field (table 61 scene_name, OBTARIX.FieldScene): its camera. The stage's
             // StageController comes with the stage prefab (prefab_key), not with the level.
             ("Field_Area1", "Main Camera", new[] { "UnityEngine.Camera" }),
+            // Boss relay's level (ModeBossRelayScene): its camera. ModeBossRelayManager makes its own boss spawn
+            // point when the level's design holds none.
+            ("BossRelay", "Main Camera", new[] { "UnityEngine.Camera" }),
         };
 
         static readonly Dictionary<string, string> Tags = new Dictionary<string, string> { ["Main Camera"] = "MainCamera" };

@@ -32,4 +32,25 @@ public class ModeTests
         string screen = string.Join("\n", log.Split('\n').Skip(at[1] + 1).TakeWhile(l => !l.StartsWith("host>")));
         Assert.Contains("UIModList/UICommonBase/_upperLeftGroup/_btnPre", screen);
     }
+
+    [Fact]
+    public void BossRelay_EnteredFromTheEnchantScreenWithNoStoneShowsTheServersTickets()
+    {
+        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/boss-relay-entry.txt" }, environment: new[]
+        {
+            ("GAME_START_GOLD", "300"), ("GAME_START_GEMS", "50"), ("GAME_START_ITEMS", "100010002,100050001"),
+        });
+        HostProcess.NoQuit(log);
+        int[] at = HostProcess.InOrder(log,
+            "host> press _btnEnchant", "UISystemPopUp/_btnPopUpBg/_btnOk  [UIButton]  \"OK\"",
+            "host> press UISystemPopUp/_btnPopUpBg/_btnOk",
+            "game server: character 1 boss relay tickets used 0 of 5", "game server: Mode.InformBossRelays",
+            "host> press UIBossRelay/_btnInfoOutBg/_btnStart", "host> press UISystemPopUp/_btnPopUpBg/_btnCancel", "host> list");
+        // No stone is spent and no enchant asked of the server; the start is cancelled before the server spends a ticket.
+        Assert.DoesNotContain("game server: Item.Enchant", log);
+        Assert.DoesNotContain("Mode.StartBossRelay", log);
+        string screen = string.Join("\n", log.Split('\n').Skip(at[7] + 1).TakeWhile(l => !l.StartsWith("host>")));
+        Assert.Contains("UIBossRelay/_btnInfoOutBg/_btnStart  [UIButton]", screen);
+        Assert.DoesNotContain("(disabled)", screen.Split('\n').First(l => l.Contains("_btnStart")));
+    }
 }
