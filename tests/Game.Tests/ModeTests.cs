@@ -34,7 +34,7 @@ public class ModeTests
     }
 
     [Fact]
-    public void BossRelay_EnteredFromTheEnchantScreenWithNoStoneShowsTheServersTickets()
+    public void BossRelay_EnteredTwiceFromTheEnchantScreenWithNoStoneShowsTheServersTickets()
     {
         string log = HostProcess.Run(new[] { "new-user.txt", "jobs/boss-relay-entry.txt" }, environment: new[]
         {
@@ -45,7 +45,9 @@ public class ModeTests
             "host> press _btnEnchant", "UISystemPopUp/_btnPopUpBg/_btnOk  [UIButton]  \"OK\"",
             "host> press UISystemPopUp/_btnPopUpBg/_btnOk",
             "game server: character 1 boss relay tickets used 0 of 5", "game server: Mode.InformBossRelays",
-            "host> press UIBossRelay/_btnInfoOutBg/_btnStart", "host> press UISystemPopUp/_btnPopUpBg/_btnCancel", "host> list");
+            "host> press UIBossRelay/_btnInfoOutBg/_btnStart", "host> press UISystemPopUp/_btnPopUpBg/_btnCancel", "host> list",
+            "host> press UIBossRelay/UICommonBase/_upperLeftGroup/_btnPre", "UIEquipEnchant/_imgBG/_btnEnchant",
+            "game server: character 1 boss relay tickets used 0 of 5", "UIBossRelay/_btnInfoOutBg/_btnStart  [UIButton]");
         // No stone is spent and no enchant asked of the server; the start is cancelled before the server spends a ticket.
         Assert.DoesNotContain("game server: Item.Enchant", log);
         Assert.DoesNotContain("Mode.StartBossRelay", log);
