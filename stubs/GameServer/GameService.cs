@@ -6,6 +6,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Constants.Networks;
 
 namespace GameServer
@@ -127,6 +128,14 @@ namespace GameServer
 
         /// <summary> The character's level: table 31 cha_level of its level code. </summary>
         int Level(GameCharacter c) => Int(_tables.Tables["31"].Rows.Find(c.LevelCode), "cha_level");
+
+        /// <summary> The rows of a table; none where the table is not shipped. </summary>
+        IEnumerable<System.Data.DataRow> Rows(string table)
+            => _tables.Tables[table]?.Rows.Cast<System.Data.DataRow>() ?? Enumerable.Empty<System.Data.DataRow>();
+
+        /// <summary> A GameDefines setting (table 80) value; 0 where the row or its value is absent. </summary>
+        float Setting(int code)
+            => _tables.Tables["80"]?.Rows.Find(code) is System.Data.DataRow row && !(row["value"] is DBNull) ? Convert.ToSingle(row["value"]) : 0f;
 
         /// <summary> A table cell as a number; 0 where the column or the value is absent. </summary>
         static int Int(System.Data.DataRow row, string column)

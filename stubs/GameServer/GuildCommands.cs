@@ -56,7 +56,7 @@ namespace GameServer
                 string name = r.Text("guild_name").Trim();
                 if (name.Length == 0 || name.Length > MaxGuildNameLength || _guilds.Any(g => string.Equals(g.Name, name, StringComparison.OrdinalIgnoreCase)))
                     throw new CommandError(ServerError.NameRefused, "guild name '" + name + "' is empty, too long or taken");
-                int price = TableValue(GuildFoundingPriceCode);
+                int price = (int)Setting(GuildFoundingPriceCode);
                 if (me.Gold < price) throw new CommandError(GuildRefused, "'" + me.Name + "' has " + me.Gold + " gold, a guild costs " + price);
                 me.Gold -= price;
                 var guild = new ServerGuild { Seq = ++_lastGuildSeq, Name = name, Open = 1 };
@@ -176,14 +176,8 @@ namespace GameServer
 
         bool HasRoom(ServerGuild guild)
         {
-            int max = TableValue(GuildMaxMembersCode);
+            int max = (int)Setting(GuildMaxMembersCode);
             return max <= 0 || guild.Members.Count(m => m.State == GuildMember.Joined) < max;
-        }
-
-        int TableValue(int code)
-        {
-            System.Data.DataRow row = _tables.Tables["80"]?.Rows.Find(code);
-            return row == null || row["value"] is DBNull ? 0 : Convert.ToInt32(row["value"]);
         }
 
         static void SetTexts(ServerGuild guild, Request r)

@@ -56,8 +56,6 @@ namespace GameServer
             AddEventCommands();
         }
 
-        IEnumerable<DataRow> Rows(string table) => _tables.Tables[table]?.Rows.Cast<DataRow>() ?? Enumerable.Empty<DataRow>();
-
         // ---- quests ----
 
         /// <summary> The quests of table 50 (not the tutorials, sort type 0) that open by themselves: none leads to them. </summary>

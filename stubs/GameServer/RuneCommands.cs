@@ -357,7 +357,7 @@ namespace GameServer
 
         /// <summary> The socket rows of a page (table 34, 12 a page in code order, as RuneManager reads them). </summary>
         List<DataRow> PageRows(int page)
-            => (_tables.Tables["34"]?.Rows.Cast<DataRow>() ?? Enumerable.Empty<DataRow>()).OrderBy(x => x.Field<int>("code"))
+            => Rows("34").OrderBy(x => x.Field<int>("code"))
                    .Skip((page - 1) * SocketsPerPage).Take(SocketsPerPage).ToList();
 
         DataRow Socket(int place) => place < 0 ? null : PageRows(place / SocketsPerPage + 1).ElementAtOrDefault(place % SocketsPerPage);
@@ -365,7 +365,7 @@ namespace GameServer
         /// <summary> The rune of the next rank that combining gives: the same shape and option if the table has it, else its first. </summary>
         DataRow CombineResult(DataRow from, int rank)
         {
-            var ranked = (_tables.Tables["35"]?.Rows.Cast<DataRow>() ?? Enumerable.Empty<DataRow>()).Where(x => Int(x, "rank_type") == rank).OrderBy(x => x.Field<int>("code")).ToList();
+            var ranked = Rows("35").Where(x => Int(x, "rank_type") == rank).OrderBy(x => x.Field<int>("code")).ToList();
             return ranked.FirstOrDefault(x => Int(x, "shape_type") == Int(from, "shape_type") && Int(x, "option_code") == Int(from, "option_code")) ?? ranked.FirstOrDefault();
         }
 
@@ -415,7 +415,6 @@ namespace GameServer
         int PracticePrice(int code, int level)
             => Convert.ToInt32(Setting(800207001) + Setting(800207002) * Math.Pow(level - 1, Setting(800207003)));
 
-        float Setting(int code) => _tables.Tables["80"]?.Rows.Find(code) is DataRow row && !(row["value"] is DBNull) ? Convert.ToSingle(row["value"]) : 0f;
 
         static Dictionary<string, object> SkillData(ServerSkill s) => Map(
             "skill_idx", s.Seq, "skill_code", s.Code, "skill_level", s.Level, "equip", s.Equipped ? 1 : 0, "equip_slot", s.Slot);

@@ -175,7 +175,7 @@ namespace GameServer
         int StaminaMax(GameCharacter c) => Int(_tables.Tables["31"].Rows.Find(c.LevelCode), "stamina_max");
 
         /// <summary> Seconds a stamina point takes to recharge (table 80, as the game reads it at login). </summary>
-        int RechargeSeconds => Math.Max(1, Convert.ToInt32(_tables.Tables["80"].Rows.Find(800401006)["value"]));
+        int RechargeSeconds => Math.Max(1, Convert.ToInt32(Setting(800401006)));
 
         /// <summary> The stamina now: a point recharged every RechargeSeconds while below the level's limit. </summary>
         int StaminaOf(GameCharacter c)

@@ -23,7 +23,7 @@ namespace GameServer
             {
                 GameCharacter c = PlayingCharacter(r);
                 Account account = r.LoggedIn.Account;
-                int price = Convert.ToInt32(_tables.Tables["80"].Rows.Find(ChargePriceCode)["value"]);
+                int price = (int)Setting(ChargePriceCode);
                 if (account.Cash < price)
                     throw new CommandError((ServerError)NotEnoughGems, "a stamina charge costs " + price + " gems, the user has " + account.Cash);
                 if (c.StaminaChargeDay != DateTime.UtcNow.Date) { c.StaminaChargeDay = DateTime.UtcNow.Date; c.StaminaCharges = 0; }

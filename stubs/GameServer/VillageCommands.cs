@@ -12,28 +12,12 @@ namespace GameServer
         void AddVillageCommands()
         {
             On(Protocols.Item.InformCharacterItems, r => Map("character_inven", InventoryData(_state.Character(Playing(r).CharacterSeq))));
-            On(Protocols.Character.InformStagesData, r =>
-            {
-                Playing(r);
-                return Map("area_info", new ArrayList(), "stage_info", new ArrayList(), "stage_event", new ArrayList());
-            });
             On(Protocols.Character.SyncCharStat, r => { Playing(r); return Map(); });
             On(Protocols.Character.DisplayData, r => DisplayData(Playing(r), r.Has("func") ? r.Fields["func"] as ArrayList : null));
             On(Protocols.ChannelUrl.ChannelUrl, r => { Playing(r); return Map("ip", "127.0.0.1", "port", _settings.RelayPort); });
             On(Protocols.ChannelUrl.WorldChatUrl, r => { Playing(r); return Map("ip", "127.0.0.1", "port", _settings.WorldChatRelayPort); });
             // The village's clock check (FriendManager, each minute): the client reads only that it succeeded.
             On(Protocols.Coupon.SysServerTime, r => { Playing(r); return Map("time", (long)(System.DateTime.UtcNow - System.DateTime.UnixEpoch).TotalSeconds); });
-            // The cash shop's free gacha tickets and their timers (ShopProtocol.parseGachaInfo): the server keeps none.
-            On(Protocols.Shop.ShopItemStatusList, r => { Playing(r); return new ArrayList(); });
-            // The goods of one cash shop tab (ProductListManager.AddProducts): table 25's rows on sale (buy_able 1).
-            On(Protocols.Shop.ShopItemList, r =>
-            {
-                Playing(r);
-                var onSale = new ArrayList();
-                foreach (System.Data.DataRow row in _tables.Tables["25"].Rows)
-                    if (row["buy_able"] is int able && able == 1) onSale.Add(Map("code", row["code"]));
-                return Map("product_type", r.Fields["product_type"], "lists", onSale);
-            });
         }
 
         /// <summary>
