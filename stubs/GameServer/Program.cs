@@ -38,6 +38,7 @@ namespace GameServer
         public List<(int Code, int Count)> StartItems = new List<(int Code, int Count)>();
         public int[] StartRunes = new int[0]; // the runes (table 35 codes) and pet pieces (table 47 code: count)
         public System.Collections.Generic.Dictionary<int, int> StartPetPieces = new System.Collections.Generic.Dictionary<int, int>(); // each new character starts with
+        public int StartExp; // the exp a new character starts with, as if earned in stages (its level follows, table 31)
 
         public static ServerSettings Read(string[] args)
         {
@@ -62,6 +63,7 @@ namespace GameServer
                 .Select(p => p.Split(':')).ToDictionary(p => int.Parse(p[0]), p => int.Parse(p[1]));
             s.StartRunes = Codes(Env("GAME_START_RUNES"));
             s.StartPetPieces = Counts(Env("GAME_START_PET_PIECES"));
+            if (int.TryParse(Env("GAME_START_EXP"), out var exp)) s.StartExp = exp;
             for (int i = 0; i + 1 < args.Length; i += 2)
             {
                 switch (args[i])
@@ -82,6 +84,7 @@ namespace GameServer
                     case "--start-items": s.StartItems = Items(args[i + 1]); break;
                     case "--start-runes": s.StartRunes = Codes(args[i + 1]); break;
                     case "--start-pet-pieces": s.StartPetPieces = Counts(args[i + 1]); break;
+                    case "--start-exp": s.StartExp = int.Parse(args[i + 1]); break;
                     default: throw new ArgumentException("unknown setting " + args[i]);
                 }
             }
