@@ -41,6 +41,8 @@ namespace Host
             // The first area's story field (table 61 scene_name, OBTARIX.FieldScene): its camera. The stage's
             // StageController comes with the stage prefab (prefab_key), not with the level.
             ("Field_Area1", "Main Camera", new[] { "UnityEngine.Camera" }),
+            // The tutorial field's level (table 61 scene_name of the tutorial stage, TutorialFieldScene): its camera.
+            ("Field_Tutorial", "Main Camera", new[] { "UnityEngine.Camera" }),
             // Boss relay's level (ModeBossRelayScene): its camera. ModeBossRelayManager makes its own boss spawn
             // point when the level's design holds none.
             ("BossRelay", "Main Camera", new[] { "UnityEngine.Camera" }),

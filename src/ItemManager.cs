@@ -1062,19 +1062,23 @@ public class ItemManager : SingletonBase<ItemManager>
 	}
 
 	/// <summary>
-	/// Asks the server for the listed items (made here with their drawn options), worn at once when
-	/// marked so.
+	/// The hero's temporary items (the tutorial field's pack, a tutorial's lent gear), made here with their
+	/// drawn options and kept by this client alone: filed in the hero's inventory, gear worn when marked so or
+	/// when the hero wears nothing in its part (the tutorial field empties the hero's gear before its pack
+	/// dresses the hero, TutorialFieldScene.InitCharacterItem), and the hero's gear shown again.
 	/// </summary>
 	public void RequestCreateItem_Temp(List<RequestCreateItemInfo> createItems)
 	{
 		if (createItems == null || createItems.Count == 0)
 			return;
 
-		TempItemInfo[] items = new TempItemInfo[createItems.Count];
-		for (int i = 0; i < items.Length; ++i)
-			items[i] = GetRandomItemInfo(string.Empty, createItems[i]._ItemCode, createItems[i]._ItemCode, createItems[i]._Amount, createItems[i]._IsEquip);
-
-		ProtocolManager.Instance.itemProtocol.RequestBuyItems(items, 0, 0, 0, 0, ItemProtocol.BuyType.Normal, 0, 0);
+		for (int i = 0; i < createItems.Count; ++i) {
+			ItemBase item = CreateItem(GetRandomItemInfo(string.Empty, createItems[i]._ItemCode, createItems[i]._Amount, createItems[i]._IsEquip));
+			EquipmentItem worn = item is EquipmentItem ? GetCharacterEquipItem(HeroSeq, item._EquipedParts) : null;
+			bool wear = item is EquipmentItem && (createItems[i]._IsEquip || worn == null);
+			UpdateItem(HeroSeq, item, wear ? InventoryCategory.CharacterEquip : InventoryCategory.None);
+		}
+		RefreshHeroEquipment(HeroSeq);
 	}
 
 	/// <summary>

@@ -31,6 +31,7 @@ namespace GameServer
         public string AppVersion = "1.0.0";    // the game's version this server serves (ClientInfo._Version)
         public string MarketUrl = string.Empty; // where a client of another version is sent to update; none by default
         public string Notice = string.Empty;    // the notice the server holds (--notice); none by default
+        public bool Tutorial;                  // a new character finds the first tutorial open (--tutorial 1); off by default
         public int TrainingDaySeconds = 86400; // a day of hero training by the server's clock (--training-day-seconds)
         public readonly System.Collections.Generic.List<int> Events = new System.Collections.Generic.List<int>(); // events held (--event CODE, table 26)
         // What each new character is given besides its class's start set: none by default.
@@ -52,6 +53,7 @@ namespace GameServer
             s.Notice = Env("GAME_SERVER_NOTICE") ?? s.Notice;
             s.AKey = Env("GAME_TRANSMUTER_A_KEY") ?? DefaultAKey;
             s.BKey = Env("GAME_TRANSMUTER_B_KEY") ?? DefaultBKey;
+            s.Tutorial = Env("GAME_TUTORIAL") == "1";
             if (int.TryParse(Env("GAME_TRAINING_DAY_SECONDS"), out var day)) s.TrainingDaySeconds = day;
             foreach (string code in (Env("GAME_SERVER_EVENTS") ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries)) s.Events.Add(int.Parse(code));
             if (int.TryParse(Env("GAME_START_GOLD"), out var gold)) s.StartGold = gold;
@@ -75,6 +77,7 @@ namespace GameServer
                     case "--app-version": s.AppVersion = args[i + 1]; break;
                     case "--market-url": s.MarketUrl = args[i + 1]; break;
                     case "--notice": s.Notice = args[i + 1]; break;
+                    case "--tutorial": s.Tutorial = args[i + 1] == "1"; break;
                     case "--training-day-seconds": s.TrainingDaySeconds = int.Parse(args[i + 1]); break;
                     case "--event": s.Events.Add(int.Parse(args[i + 1])); break;
                     case "--start-gold": s.StartGold = int.Parse(args[i + 1]); break;

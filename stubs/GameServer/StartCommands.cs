@@ -62,9 +62,6 @@ namespace GameServer
                         "login_date", DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss")));
             });
 
-            // No tutorial is open for anyone: a new character goes to the village.
-            On(Protocols.User.TutorialList, r => { _ = r.LoggedIn; return Map("tutorials", new ArrayList()); });
-
             On(Protocols.Character.InformCharacters, r =>
             {
                 Session session = r.LoggedIn;
