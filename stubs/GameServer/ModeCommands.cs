@@ -1,8 +1,11 @@
 // Stand-in for the game's server: the modes (Mode.*). Boss relay's screen (Mode.InformBossRelays) is
 // answered from what the server keeps of the character: the relay tickets used today against the day's
-// limit, and a start spends one (Mode.StartBossRelay); no rankings are kept, so the lists are empty, and the season ends with the month.
+// limit, and a start spends one (Mode.StartBossRelay); a run's result (Mode.ResultBossRelay) scores the bosses killed
+// by the league's rows of table 74, gives the row reached as a pocket and adds the score to the season's points. No
+// rankings are kept, so the lists are empty, and the season ends with the month.
 using System;
 using System.Collections;
+using System.Linq;
 using Constants.Networks;
 
 namespace GameServer
@@ -11,6 +14,8 @@ namespace GameServer
     {
         public DateTime BossRelayDay;  // the day BossRelayUsed counts
         public int BossRelayUsed;      // boss relay tickets used that day
+        public bool BossRelayPlaying;  // a run started and not yet reported
+        public int BossRelayPoint;     // the season's points
     }
 
     public sealed partial class GameService
@@ -26,6 +31,7 @@ namespace GameServer
                 DateTime seasonEnd = new DateTime(now.Year, now.Month, 1).AddMonths(1);
                 _log.WriteLine("game server: character " + c.Seq + " boss relay tickets used " + c.BossRelayUsed + " of " + BossRelayTicketsADay);
                 return Map("lists", Map("total", new ArrayList(), "friend", new ArrayList()),
+                    "point", c.BossRelayPoint, "league", BossRelayLeague(c),
                     "daily", Map("ticket", c.BossRelayUsed, "ticket_limit", BossRelayTicketsADay,
                         "refresh_remain", 0, "purchase_ticket", 0, "purchase_ticket_limit", 0),
                     "current_season", Map("remain", (int)(seasonEnd - now.Date).TotalDays));
@@ -37,10 +43,42 @@ namespace GameServer
                 if (c.BossRelayUsed >= BossRelayTicketsADay)
                     throw new CommandError(ServerError.BadRequest, "boss relay: the day's " + BossRelayTicketsADay + " tickets are used");
                 c.BossRelayUsed++;
+                c.BossRelayPlaying = true;
                 _log.WriteLine("game server: character " + c.Seq + " started boss relay, tickets used " + c.BossRelayUsed + " of " + BossRelayTicketsADay);
                 return Map("daily", Map("ticket", c.BossRelayUsed, "ticket_limit", BossRelayTicketsADay));
             });
+            // A run's end: the bosses killed, at most the league's rounds (table 73), score by table 74 (clear_score of
+            // each kill count reached); the row of the count reached is the pocket, its reward item given.
+            On(Protocols.Mode.ResultBossRelay, r =>
+            {
+                GameCharacter c = PlayingCharacter(r);
+                if (!c.BossRelayPlaying)
+                    throw new CommandError(ServerError.BadRequest, "boss relay: no run started");
+                int league = 10 * BossRelayLeague(c) + 1;
+                int rounds = Rows("73").Count(row => Int(row, "code") / 10000 % 1000 == league);
+                int killed = r.Int("monster");
+                if (killed < 0 || killed > rounds)
+                    throw new CommandError(ServerError.BadRequest, "boss relay: " + killed + " bosses killed of " + rounds + " rounds");
+                c.BossRelayPlaying = false;
+                var scores = Rows("74").Where(row => Int(row, "code") / 10000 % 1000 == league && Int(row, "monster_value") <= killed).ToList();
+                int point = scores.Where(row => Int(row, "monster_value") > 0).Sum(row => Int(row, "clear_score"));
+                c.BossRelayPoint += point;
+                var reward = Map("receive", new ArrayList());
+                var pocket = scores.FirstOrDefault(row => Int(row, "monster_value") == killed && Int(row, "reward_item_code") > 0);
+                if (pocket != null)
+                {
+                    int count = Int(pocket, "reward_item_count");
+                    ServerItem item = _state.GiveItem(c, Int(pocket, "reward_item_code"), count);
+                    ((ArrayList)reward["receive"]).Add(Map("code", Int(pocket, "code"), "item_code", item.Code, "item_count", count));
+                    reward["inven"] = Changed(item);
+                }
+                _log.WriteLine("game server: character " + c.Seq + " boss relay ended, " + killed + " bosses, " + point + " points, season " + c.BossRelayPoint);
+                return Map("reward", reward, "exp", 0, "point", point, "monster", killed, "character", Map("point", c.BossRelayPoint));
+            });
         }
+
+        /// <summary> The character's boss relay league: table 31 mode_bossrelay_league of its level. </summary>
+        int BossRelayLeague(GameCharacter c) => Int(_tables.Tables["31"].Rows.Find(c.LevelCode), "mode_bossrelay_league");
 
         GameCharacter BossRelayToday(Request r)
         {

@@ -34,25 +34,35 @@ public class ModeTests
     }
 
     [Fact]
-    public void BossRelay_EnteredTwiceFromTheEnchantScreenWithNoStoneShowsTheServersTickets()
+    public void BossRelay_EachStartSpendsADayTicketLoadsTheLevelAndLeavesBackToTheScreen_TheSixthIsRefused()
     {
         string log = HostProcess.Run(new[] { "new-user.txt", "jobs/boss-relay-entry.txt" }, environment: new[]
         {
             ("GAME_START_GOLD", "300"), ("GAME_START_GEMS", "50"), ("GAME_START_ITEMS", "100010002,100050001"),
         });
         HostProcess.NoQuit(log);
-        int[] at = HostProcess.InOrder(log,
-            "host> press _btnEnchant", "UISystemPopUp/_btnPopUpBg/_btnOk  [UIButton]  \"OK\"",
-            "host> press UISystemPopUp/_btnPopUpBg/_btnOk",
-            "game server: character 1 boss relay tickets used 0 of 5", "game server: Mode.InformBossRelays",
-            "host> press UIBossRelay/_btnInfoOutBg/_btnStart", "host> press UISystemPopUp/_btnPopUpBg/_btnCancel", "host> list",
-            "host> press UIBossRelay/UICommonBase/_upperLeftGroup/_btnPre", "UIEquipEnchant/_imgBG/_btnEnchant",
-            "game server: character 1 boss relay tickets used 0 of 5", "UIBossRelay/_btnInfoOutBg/_btnStart  [UIButton]");
-        // No stone is spent and no enchant asked of the server; the start is cancelled before the server spends a ticket.
+        var steps = new System.Collections.Generic.List<string>
+        {
+            "host> press UISystemPopUp/_btnPopUpBg/_btnOk", "game server: character 1 boss relay tickets used 0 of 5",
+            "UISystemPopUp/_btnPopUpBg/_btnMentBg  [BTButton]  \"Start? One of today's tickets is used.\"",
+        };
+        for (int run = 1; run <= 5; run++)
+            steps.AddRange(new[]
+            {
+                "game server: character 1 started boss relay, tickets used " + run + " of 5",
+                "host> press UIModeBossRelayHUD/_upperRightContainer/_btnOption",
+                "game server: character 1 boss relay tickets used " + run + " of 5", "UIBossRelay/_btnInfoOutBg/_btnStart  [UIButton]",
+            });
+        steps.AddRange(new[] { "host> press UIBossRelay/_btnInfoOutBg/_btnStart", "\"No tickets left today. Raise your VIP level to buy more?\"" });
+        int[] at = HostProcess.InOrder(log, steps.ToArray());
+        // Each run's level opened its HUD (the option button found, the run's score shown first); no stone is spent,
+        // no enchant asked, and the sixth start is not sent.
+        Assert.DoesNotContain("host: no open control", log);
+        Assert.DoesNotContain("did not open", log);
+        Assert.Contains("UIModeBossRelayHUD/_upperRightContainer/_txtScore  [SpriteText]  \"0\"", log);
+        Assert.Contains("\"Leave and go back to the village? This run gives no reward.\"", log);
         Assert.DoesNotContain("game server: Item.Enchant", log);
-        Assert.DoesNotContain("Mode.StartBossRelay", log);
-        string screen = string.Join("\n", log.Split('\n').Skip(at[7] + 1).TakeWhile(l => !l.StartsWith("host>")));
-        Assert.Contains("UIBossRelay/_btnInfoOutBg/_btnStart  [UIButton]", screen);
-        Assert.DoesNotContain("(disabled)", screen.Split('\n').First(l => l.Contains("_btnStart")));
+        Assert.Equal(5, log.Split('\n').Count(l => l.StartsWith("game server: Mode.StartBossRelay")));
+        Assert.DoesNotContain("Mode.StartBossRelay", string.Join("\n", log.Split('\n').Skip(at[^2])));
     }
 }
