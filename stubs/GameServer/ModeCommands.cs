@@ -2,7 +2,8 @@
 // answered from what the server keeps of the character: the relay tickets used today against the day's
 // limit, and a start spends one (Mode.StartBossRelay); a run's result (Mode.ResultBossRelay) scores the bosses killed
 // by the league's rows of table 74, gives the row reached as a pocket and adds the score to the season's points. No
-// rankings are kept, so the lists are empty, and the season ends with the month.
+// rankings are kept, so the lists are empty, and the season ends with the month. Infinity's screen
+// (Mode.InformInfinites) is answered likewise from its day's tickets.
 using System;
 using System.Collections;
 using System.Linq;
@@ -16,11 +17,14 @@ namespace GameServer
         public int BossRelayUsed;      // boss relay tickets used that day
         public bool BossRelayPlaying;  // a run started and not yet reported
         public int BossRelayPoint;     // the season's points
+        public DateTime InfinityDay;   // the day InfinityUsed counts
+        public int InfinityUsed;       // infinity tickets used that day
     }
 
     public sealed partial class GameService
     {
         const int BossRelayTicketsADay = 5;
+        const int InfinityTicketsADay = 5;
 
         void AddModeCommands()
         {
@@ -46,6 +50,18 @@ namespace GameServer
                 c.BossRelayPlaying = true;
                 _log.WriteLine("game server: character " + c.Seq + " started boss relay, tickets used " + c.BossRelayUsed + " of " + BossRelayTicketsADay);
                 return Map("daily", Map("ticket", c.BossRelayUsed, "ticket_limit", BossRelayTicketsADay));
+            });
+            // Infinity's screen (UIInfinityController.EnterInfinity): the day's tickets; a run starts at round 1.
+            On(Protocols.Mode.InformInfinites, r =>
+            {
+                GameCharacter c = InfinityToday(r);
+                DateTime now = DateTime.UtcNow;
+                DateTime seasonEnd = new DateTime(now.Year, now.Month, 1).AddMonths(1);
+                _log.WriteLine("game server: character " + c.Seq + " infinity tickets used " + c.InfinityUsed + " of " + InfinityTicketsADay);
+                return Map("lists", Map("total", new ArrayList(), "friend", new ArrayList()),
+                    "daily", Map("ticket", c.InfinityUsed, "ticket_limit", InfinityTicketsADay,
+                        "refresh_remain", 0, "purchase_ticket", 0, "purchase_ticket_limit", 0),
+                    "start_round", 1, "current_season", Map("remain", (int)(seasonEnd - now.Date).TotalDays));
             });
             // A run's end: the bosses killed, at most the league's rounds (table 73), score by table 74 (clear_score of
             // each kill count reached); the row of the count reached is the pocket, its reward item given.
@@ -79,6 +95,13 @@ namespace GameServer
 
         /// <summary> The character's boss relay league: table 31 mode_bossrelay_league of its level. </summary>
         int BossRelayLeague(GameCharacter c) => Int(_tables.Tables["31"].Rows.Find(c.LevelCode), "mode_bossrelay_league");
+
+        GameCharacter InfinityToday(Request r)
+        {
+            GameCharacter c = PlayingCharacter(r);
+            if (c.InfinityDay != DateTime.UtcNow.Date) { c.InfinityDay = DateTime.UtcNow.Date; c.InfinityUsed = 0; }
+            return c;
+        }
 
         GameCharacter BossRelayToday(Request r)
         {

@@ -4,7 +4,8 @@ using Xunit;
 // The modes part's jobs as a player plays them: each job's script run through the host after
 // host/new-user.txt, its own process, and the screens' text checked in the log. The mode list's open
 // slots walk the hero to buildings the level's design places (none stands here), so a mode's own
-// screens are not reached; the locked boss raid is refused at the list with the game's message.
+// screens are not reached that way; the locked boss raid is refused at the list with the game's message.
+// Boss relay and infinity are also offered by the crafting screens (no enchant stone, too few hero coins).
 public class ModeTests
 {
     [Fact]
@@ -64,5 +65,24 @@ public class ModeTests
         Assert.DoesNotContain("game server: Item.Enchant", log);
         Assert.Equal(5, log.Split('\n').Count(l => l.StartsWith("game server: Mode.StartBossRelay")));
         Assert.DoesNotContain("Mode.StartBossRelay", string.Join("\n", log.Split('\n').Skip(at[^2])));
+    }
+
+    [Fact]
+    public void Infinity_EnteredTwiceFromAnEvolveRefusedForHeroCoins()
+    {
+        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/infinity-entry.txt" }, environment: new[]
+        {
+            ("GAME_START_GOLD", "300"), ("GAME_START_ITEMS", "100030002"),
+        });
+        HostProcess.NoQuit(log);
+        HostProcess.InOrder(log,
+            "host> press _btnEvolve", "UIEquipEvolve/_btnOutBg/_btnIngredientBg/_imgHeroCoinBg  [BTButton]  \"[#FF0000]0[#FFFFFF]/10\"",
+            "UISystemPopUp/_btnPopUpBg/_btnMentBg  [BTButton]  \"Not enough hero coins.\"", "host> press UISystemPopUp/_btnPopUpBg/_btnOk",
+            "game server: character 1 infinity tickets used 0 of 5", "UIInfinity/_btnInfoOutBg/_btnStart  [UIButton]",
+            "host> press UIInfinity/UICommonBase/_upperLeftGroup/_btnPre", "UIEquipEvolve/_btnOutBg/_btnEvolve  [UIButton]",
+            "host> press UISystemPopUp/_btnPopUpBg/_btnOk", "game server: character 1 infinity tickets used 0 of 5", "UIInfinity/_btnInfoOutBg/_btnStart  [UIButton]");
+        // The refused evolve asks nothing of the server, and the cancelled start spends no ticket.
+        Assert.DoesNotContain("game server: Item.EquipEvolve", log);
+        Assert.DoesNotContain("Mode.StartInfinite", log);
     }
 }
