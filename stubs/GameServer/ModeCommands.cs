@@ -3,7 +3,7 @@
 // limit, and a start spends one (Mode.StartBossRelay); a run's result (Mode.ResultBossRelay) scores the bosses killed
 // by the league's rows of table 74, gives the row reached as a pocket and adds the score to the season's points. No
 // rankings are kept, so the lists are empty, and the season ends with the month. Infinity's screen
-// (Mode.InformInfinites) is answered likewise from its day's tickets.
+// (Mode.InformInfinites) is answered likewise, its start not served.
 using System;
 using System.Collections;
 using System.Linq;
@@ -17,8 +17,6 @@ namespace GameServer
         public int BossRelayUsed;      // boss relay tickets used that day
         public bool BossRelayPlaying;  // a run started and not yet reported
         public int BossRelayPoint;     // the season's points
-        public DateTime InfinityDay;   // the day InfinityUsed counts
-        public int InfinityUsed;       // infinity tickets used that day
     }
 
     public sealed partial class GameService
@@ -51,15 +49,16 @@ namespace GameServer
                 _log.WriteLine("game server: character " + c.Seq + " started boss relay, tickets used " + c.BossRelayUsed + " of " + BossRelayTicketsADay);
                 return Map("daily", Map("ticket", c.BossRelayUsed, "ticket_limit", BossRelayTicketsADay));
             });
-            // Infinity's screen (UIInfinityController.EnterInfinity): the day's tickets; a run starts at round 1.
+            // Infinity's screen (UIInfinityController.EnterInfinity): the day's tickets, none used, as no run is served
+            // (Mode.StartInfinite); a run starts at round 1.
             On(Protocols.Mode.InformInfinites, r =>
             {
-                GameCharacter c = InfinityToday(r);
+                GameCharacter c = PlayingCharacter(r);
                 DateTime now = DateTime.UtcNow;
                 DateTime seasonEnd = new DateTime(now.Year, now.Month, 1).AddMonths(1);
-                _log.WriteLine("game server: character " + c.Seq + " infinity tickets used " + c.InfinityUsed + " of " + InfinityTicketsADay);
+                _log.WriteLine("game server: character " + c.Seq + " infinity tickets used 0 of " + InfinityTicketsADay);
                 return Map("lists", Map("total", new ArrayList(), "friend", new ArrayList()),
-                    "daily", Map("ticket", c.InfinityUsed, "ticket_limit", InfinityTicketsADay,
+                    "daily", Map("ticket", 0, "ticket_limit", InfinityTicketsADay,
                         "refresh_remain", 0, "purchase_ticket", 0, "purchase_ticket_limit", 0),
                     "start_round", 1, "current_season", Map("remain", (int)(seasonEnd - now.Date).TotalDays));
             });
@@ -95,13 +94,6 @@ namespace GameServer
 
         /// <summary> The character's boss relay league: table 31 mode_bossrelay_league of its level. </summary>
         int BossRelayLeague(GameCharacter c) => Int(_tables.Tables["31"].Rows.Find(c.LevelCode), "mode_bossrelay_league");
-
-        GameCharacter InfinityToday(Request r)
-        {
-            GameCharacter c = PlayingCharacter(r);
-            if (c.InfinityDay != DateTime.UtcNow.Date) { c.InfinityDay = DateTime.UtcNow.Date; c.InfinityUsed = 0; }
-            return c;
-        }
 
         GameCharacter BossRelayToday(Request r)
         {
