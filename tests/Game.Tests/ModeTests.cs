@@ -4,7 +4,8 @@ using Xunit;
 // The modes part's jobs as a player plays them: each job's script run through the host after
 // host/new-user.txt, its own process, and the screens' text checked in the log. The mode list's open
 // slots walk the hero to buildings the level's design places (none stands here), so a mode's own
-// screens are not reached; the locked boss raid is refused at the list with the game's message.
+// screens are not reached that way; the locked boss raid is refused at the list with the game's message.
+// Boss relay and infinity are also offered by the crafting screens (no enchant stone, too few hero coins).
 public class ModeTests
 {
     [Fact]
@@ -34,25 +35,54 @@ public class ModeTests
     }
 
     [Fact]
-    public void BossRelay_EnteredTwiceFromTheEnchantScreenWithNoStoneShowsTheServersTickets()
+    public void BossRelay_EachStartSpendsADayTicketLoadsTheLevelAndLeavesBackToTheScreen_TheSixthIsRefused()
     {
         string log = HostProcess.Run(new[] { "new-user.txt", "jobs/boss-relay-entry.txt" }, environment: new[]
         {
             ("GAME_START_GOLD", "300"), ("GAME_START_GEMS", "50"), ("GAME_START_ITEMS", "100010002,100050001"),
         });
         HostProcess.NoQuit(log);
-        int[] at = HostProcess.InOrder(log,
-            "host> press _btnEnchant", "UISystemPopUp/_btnPopUpBg/_btnOk  [UIButton]  \"OK\"",
-            "host> press UISystemPopUp/_btnPopUpBg/_btnOk",
-            "game server: character 1 boss relay tickets used 0 of 5", "game server: Mode.InformBossRelays",
-            "host> press UIBossRelay/_btnInfoOutBg/_btnStart", "host> press UISystemPopUp/_btnPopUpBg/_btnCancel", "host> list",
-            "host> press UIBossRelay/UICommonBase/_upperLeftGroup/_btnPre", "UIEquipEnchant/_imgBG/_btnEnchant",
-            "game server: character 1 boss relay tickets used 0 of 5", "UIBossRelay/_btnInfoOutBg/_btnStart  [UIButton]");
-        // No stone is spent and no enchant asked of the server; the start is cancelled before the server spends a ticket.
+        var steps = new System.Collections.Generic.List<string>
+        {
+            "host> press UISystemPopUp/_btnPopUpBg/_btnOk", "game server: character 1 boss relay tickets used 0 of 5",
+            "UISystemPopUp/_btnPopUpBg/_btnMentBg  [BTButton]  \"Start? One of today's tickets is used.\"",
+        };
+        for (int run = 1; run <= 5; run++)
+            steps.AddRange(new[]
+            {
+                "game server: character 1 started boss relay, tickets used " + run + " of 5",
+                "host> press UIModeBossRelayHUD/_upperRightContainer/_btnOption",
+                "game server: character 1 boss relay tickets used " + run + " of 5", "UIBossRelay/_btnInfoOutBg/_btnStart  [UIButton]",
+            });
+        steps.AddRange(new[] { "host> press UIBossRelay/_btnInfoOutBg/_btnStart", "\"No tickets left today. Raise your VIP level to buy more?\"" });
+        int[] at = HostProcess.InOrder(log, steps.ToArray());
+        // Each run's level opened its HUD (the option button found, the run's score shown first); no stone is spent,
+        // no enchant asked, and the sixth start is not sent.
+        Assert.DoesNotContain("host: no open control", log);
+        Assert.DoesNotContain("did not open", log);
+        Assert.Contains("UIModeBossRelayHUD/_upperRightContainer/_txtScore  [SpriteText]  \"0\"", log);
+        Assert.Contains("\"Leave and go back to the village? This run gives no reward.\"", log);
         Assert.DoesNotContain("game server: Item.Enchant", log);
-        Assert.DoesNotContain("Mode.StartBossRelay", log);
-        string screen = string.Join("\n", log.Split('\n').Skip(at[7] + 1).TakeWhile(l => !l.StartsWith("host>")));
-        Assert.Contains("UIBossRelay/_btnInfoOutBg/_btnStart  [UIButton]", screen);
-        Assert.DoesNotContain("(disabled)", screen.Split('\n').First(l => l.Contains("_btnStart")));
+        Assert.Equal(5, log.Split('\n').Count(l => l.StartsWith("game server: Mode.StartBossRelay")));
+        Assert.DoesNotContain("Mode.StartBossRelay", string.Join("\n", log.Split('\n').Skip(at[^2])));
+    }
+
+    [Fact]
+    public void Infinity_EnteredTwiceFromAnEvolveRefusedForHeroCoins()
+    {
+        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/infinity-entry.txt" }, environment: new[]
+        {
+            ("GAME_START_GOLD", "300"), ("GAME_START_ITEMS", "100030002"),
+        });
+        HostProcess.NoQuit(log);
+        HostProcess.InOrder(log,
+            "host> press _btnEvolve", "UIEquipEvolve/_btnOutBg/_btnIngredientBg/_imgHeroCoinBg  [BTButton]  \"[#FF0000]0[#FFFFFF]/10\"",
+            "UISystemPopUp/_btnPopUpBg/_btnMentBg  [BTButton]  \"Not enough hero coins.\"", "host> press UISystemPopUp/_btnPopUpBg/_btnOk",
+            "game server: character 1 infinity tickets used 0 of 5", "UIInfinity/_btnInfoOutBg/_btnStart  [UIButton]",
+            "host> press UIInfinity/UICommonBase/_upperLeftGroup/_btnPre", "UIEquipEvolve/_btnOutBg/_btnEvolve  [UIButton]",
+            "host> press UISystemPopUp/_btnPopUpBg/_btnOk", "game server: character 1 infinity tickets used 0 of 5", "UIInfinity/_btnInfoOutBg/_btnStart  [UIButton]");
+        // The refused evolve asks nothing of the server, and the cancelled start spends no ticket.
+        Assert.DoesNotContain("game server: Item.EquipEvolve", log);
+        Assert.DoesNotContain("Mode.StartInfinite", log);
     }
 }
