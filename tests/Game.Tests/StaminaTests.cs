@@ -29,7 +29,7 @@ public class StaminaTests
         HostProcess.InOrder(log,
             "cleared stage 611010002",
             // The area's stars from the server's stage info, and its three boxes with the stars each needs.
-            "_leftAchiveTxtInfoCtn/_txtAchiveValue  [SpriteText]  \"0/9\"",
+            "_leftAchiveTxtInfoCtn/_txtAchiveValue  [SpriteText]  \"0/12\"",
             "_imgAreaAchieveFrame  [BTButton]  \"The stars are gathered: take the reward.\"",
             "game server: character 1 took box 1 of area 600100001 (0 stars): gems 10, gold 400, hero coins 5",
             "_imgAreaAchieveFrame  [BTButton]  \"This reward has already been taken.\"",
