@@ -6,7 +6,7 @@ public static class ResourceLoadPool
 	public static class ResPath
 	{
 		public const int UIEquipEvolveResultPopup = 568328;
-		public const int UIRuneComposeResultEffect = 351951;
+		public const int UIRuneComposeResultEffect = 567734;
 		public const int UIEquipExtract = 568316;
 		public const int UIEquipExtractResult = 568317;
 	}
