@@ -73,13 +73,13 @@ public class EquipItemOption
 	}
 
 	/// <summary>
-	/// The stat the option raises: its buff code, or the code itself for the base stats.
+	/// The stat the option raises: its status code, or the code itself for the base stats.
 	/// </summary>
 	public ObjectStatusType StatusType
 	{
 		get {
-			int buffCode = IntData("buff_code");
-			return (ObjectStatusType)(buffCode > 0 ? buffCode : _Code);
+			int statusCode = IntData("status_code");
+			return (ObjectStatusType)(statusCode > 0 ? statusCode : _Code);
 		}
 	}
 

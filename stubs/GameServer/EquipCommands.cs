@@ -1,16 +1,29 @@
 // Stand-in for the game's server: the crafting at the blacksmith that the bag's part leaves (ItemProtocol):
-// the equipment level up. It checks that the item is the character's and levels up, that the story has
-// opened it (ContentsExcuteManager.ComposeItem: stage 611010004 cleared) and that the gold and fairy powder
-// can be paid, from the data tables (10 items, 11 grades, 80 the prices per point of exp), raises the
-// item's exp and level and answers as ItemProtocol reads it.
+// the equipment level up and the option change. The level up checks that the item is the character's and
+// levels up, that the story has opened it (ContentsExcuteManager.ComposeItem: stage 611010004 cleared) and
+// that the gold and fairy powder can be paid, from the data tables (10 items, 11 grades, 80 the prices per
+// point of exp), and raises the item's exp and level. An item's options are drawn when it is made, from its
+// option groups by their rates (table 10 option_count, option_groupN_code/_rate; the group code is the option,
+// table 85); the option change draws the unlocked ones again for option change stones, one doubled for each
+// lock, and the revert gives back the options before the last change. Each answers as ItemProtocol reads it.
 using System;
 using System.Data;
+using System.Linq;
 using Constants.Networks;
 
 namespace GameServer
 {
+    public sealed partial class ServerItem
+    {
+        public int[] Options = new int[GameService.MaxOptions]; // item_option1..5: option codes (table 85), 0 for none
+        public int[] OptionsBefore;                            // the options before the last change, for its revert
+        public int OptionChangeCount;
+    }
+
     public sealed partial class GameService
     {
+        public const int MaxOptions = 5;                              // EquipmentItem.MaxOptionCount
+        const int OptionChangeStone = 100310001;                      // EquipOptionChangeController.OPTION_CHANGE_MAT
         const int LevelUpOpenStage = 611010004;                          // ContentsExcuteManager.ComposeItem
         const int LevelUpGoldRatio = 800505103, LevelUpPowderRatio = 800505104; // table 80: per point of item exp
         const int LevelUpOne = 1, LevelUpTen = 2, LevelUpMax = 3;       // UIEquipLevelUp.ComposeLevelType + 1
@@ -53,6 +66,70 @@ namespace GameServer
                                + " (exp " + item.Exp + "); spent " + gold + " gold and " + powder + " fairy powder; gold " + c.Gold + ", powder " + c.Powder);
                 return reply;
             });
+
+            // Draws the unlocked options of a piece of gear again (option1_lock..option5_lock) for its stones.
+            On(Protocols.Item.OptionChange, r =>
+            {
+                GameCharacter c = PlayingCharacter(r);
+                ServerItem item = OwnItem(c, r.Int("item_idx"));
+                DataRow row = ItemRow(item.Code);
+                bool[] locks = Enumerable.Range(1, MaxOptions).Select(i => r.Int("option" + i + "_lock") == 1).ToArray();
+                int count = item.Options.Count(o => o > 0);
+                int locked = Enumerable.Range(0, MaxOptions).Count(i => locks[i] && item.Options[i] > 0);
+                if (Int(row, "sort_type") != EquipSortType || count == 0 || locked >= count)
+                    throw new CommandError(ItemRefused, "item " + item.Seq + " has no option to change");
+                int stones = 1 << locked;
+                ServerItem stone = c.Items.FirstOrDefault(i => i.Code == OptionChangeStone);
+                if (stone == null || stone.Count < stones)
+                    throw new CommandError(ItemRefused, "the change needs " + stones + " option change stone(s)");
+                var reply = TakeItem(c, stone, stones);
+                item.OptionsBefore = (int[])item.Options.Clone();
+                for (int i = 0; i < MaxOptions; i++)
+                    if (item.Options[i] > 0 && !locks[i]) item.Options[i] = DrawOption(row);
+                item.OptionChangeCount++;
+                Merge(reply, Changed(item));
+                _log.WriteLine("game server: character " + c.Seq + " changed the options of item " + item.Seq + " (" + item.Code + ") from "
+                               + string.Join(",", item.OptionsBefore.Where(o => o > 0)) + " to " + string.Join(",", item.Options.Where(o => o > 0))
+                               + " (" + locked + " locked) for " + stones + " stone(s)");
+                return reply;
+            });
+
+            // Gives back the options a piece of gear had before its last change.
+            On(Protocols.Item.OptionChangeRevert, r =>
+            {
+                GameCharacter c = PlayingCharacter(r);
+                ServerItem item = OwnItem(c, r.Int("item_idx"));
+                if (item.OptionsBefore == null)
+                    throw new CommandError(ItemRefused, "item " + item.Seq + " has no option change to revert");
+                item.Options = item.OptionsBefore;
+                item.OptionsBefore = null;
+                _log.WriteLine("game server: character " + c.Seq + " reverted the options of item " + item.Seq + " (" + item.Code + ") to " + string.Join(",", item.Options.Where(o => o > 0)));
+                return Changed(item);
+            });
+        }
+
+        /// <summary> A new piece of gear's options: option_count of them, each drawn from its option groups. </summary>
+        ServerItem DrawOptions(ServerItem item)
+        {
+            DataRow row = ItemRow(item.Code);
+            int count = row.Table.Columns.Contains("option_count") ? Math.Min(Int(row, "option_count"), MaxOptions) : 0;
+            for (int i = 0; i < count; i++) item.Options[i] = DrawOption(row);
+            return item;
+        }
+
+        /// <summary> One option drawn from an item's option groups by their rates (option_groupN_code, option_groupN_rate). </summary>
+        int DrawOption(DataRow row)
+        {
+            var groups = Enumerable.Range(1, MaxOptions).Where(i => row.Table.Columns.Contains("option_group" + i + "_code"))
+                .Select(i => (Code: Int(row, "option_group" + i + "_code"), Rate: Int(row, "option_group" + i + "_rate")))
+                .Where(g => g.Code > 0 && g.Rate > 0).ToList();
+            int pick = _itemRandom.Next(Math.Max(groups.Sum(g => g.Rate), 1));
+            foreach (var (code, rate) in groups)
+            {
+                if (pick < rate) return code;
+                pick -= rate;
+            }
+            return 0;
         }
 
         /// <summary> The item exp at which a level starts: level k to k + 1 needs the grade's exp times k (EquipmentItem.AccumulateExp). </summary>

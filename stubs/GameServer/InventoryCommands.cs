@@ -271,11 +271,11 @@ namespace GameServer
             account.Cash += _settings.StartGems;
         }
 
-        /// <summary> Items of a code put in the bag: added to a held stack unless it is equipment. </summary>
+        /// <summary> Items of a code put in the bag: added to a held stack unless it is equipment, whose options are drawn. </summary>
         ServerItem Give(GameCharacter c, int code, int count)
         {
             ServerItem held = Int(ItemRow(code), "sort_type") == EquipSortType ? null : c.Items.FirstOrDefault(i => i.Code == code);
-            if (held == null) return _state.GiveItem(c, code, count);
+            if (held == null) return DrawOptions(_state.GiveItem(c, code, count));
             held.Count += count;
             return held;
         }

@@ -59,7 +59,9 @@ namespace GameServer
         static Dictionary<string, object> ItemData(ServerItem item) => Map(
             "item_code", item.Code, "serial_code", item.Seq.ToString(), "item_idx", item.Seq, "item_seq", item.Seq,
             "item_count", item.Count, "item_level", item.Level, "item_exp", item.Exp, "item_equip", item.Equipped ? 1 : 0,
-            "item_enchant_code", item.EnchantCode);
+            "item_enchant_code", item.EnchantCode, "item_option1", item.Options[0], "item_option2", item.Options[1],
+            "item_option3", item.Options[2], "item_option4", item.Options[3], "item_option5", item.Options[4],
+            "option_change_count", item.OptionChangeCount);
 
         /// <summary> The currencies, in GameInfo.SetMoney's "money" order: gems, gold, hero coins, powder, premium powder. </summary>
         static ArrayList Money(Session session, GameCharacter c)

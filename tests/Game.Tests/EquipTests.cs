@@ -1,7 +1,7 @@
 using Xunit;
 
-// The blacksmith's crafting that the bag's part leaves (host/jobs/equip-levelup.txt), played by the host as its own
-// process after a new user's start, with the server set to give two Squire Swords and one stamina charge's gems.
+// The blacksmith's crafting that the bag's part leaves (host/jobs/equip-levelup.txt, option-change.txt), each played by
+// the host as its own process after a new user's start, with the server set to give the items and gems the job needs.
 public class EquipTests
 {
     [Fact]
@@ -21,5 +21,25 @@ public class EquipTests
             "host: _btnCompose is disabled",
             "game server: character 1 levelled up item 6 (100010002) from level 2 to 2 (exp 15); spent 50 gold and 20 fairy powder; gold 1650, powder 0");
         Assert.Equal(3, System.Text.RegularExpressions.Regex.Matches(log, "Item.EquipLevelup ").Count);
+    }
+
+    [Fact]
+    public void OptionChange_DrawnForStones_RevertedAndLocked_AnItemWithoutOptionsRefused()
+    {
+        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/option-change.txt" },
+            environment: ("GAME_START_ITEMS", "100050002,100050002,100310001x3"));
+
+        HostProcess.NoQuit(log);
+        HostProcess.InOrder(log,
+            "UIItemOptionChange/_imgBG  [BTButton]  \"Options changed 0 times\"",
+            "(0 locked) for 1 stone(s)",
+            "UIItemOptionChange/_imgBG  [BTButton]  \"Options changed 1 times\"",
+            "game server: character 1 reverted the options of item 5 (100050002)",
+            "_imgMaterialBG  [BTButton]  \"/ 2\"",
+            "game server: character 1 changed the options of item 6 (100050002)",
+            "_txtSystem  [SpriteText]  \"This item has no option to change.\"",
+            "host: _btnChange is disabled");
+        // The locked first option stays; the other is drawn again.
+        Assert.Matches(@"options of item 6 \(100050002\) from (\d+),\d+ to \1,\d+ \(1 locked\)", log);
     }
 }
