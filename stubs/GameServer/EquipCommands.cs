@@ -5,8 +5,12 @@
 // point of exp), and raises the item's exp and level. An item's options are drawn when it is made, from its
 // option groups by their rates (table 10 option_count, option_groupN_code/_rate; the group code is the option,
 // table 85); the option change draws the unlocked ones again for option change stones, one doubled for each
-// lock, and the revert gives back the options before the last change. Each answers as ItemProtocol reads it.
+// lock, and the revert gives back the options before the last change. The transfer moves a material's enchant
+// and level, where higher, and the options chosen to a piece of gear of the same part, for the material's
+// grade's transfer marks (table 11) and gems for each option chosen (table 80), and uses the material up.
+// Each answers as ItemProtocol reads it.
 using System;
+using System.Collections;
 using System.Data;
 using System.Linq;
 using Constants.Networks;
@@ -24,6 +28,7 @@ namespace GameServer
     {
         public const int MaxOptions = 5;                              // EquipmentItem.MaxOptionCount
         const int OptionChangeStone = 100310001;                      // EquipOptionChangeController.OPTION_CHANGE_MAT
+        const int TransferMark = 100230002, TransferOptionGems = 800505401; // UIEquipTransfer.ITEM_TRANSFER; table 80
         const int LevelUpOpenStage = 611010004;                          // ContentsExcuteManager.ComposeItem
         const int LevelUpGoldRatio = 800505103, LevelUpPowderRatio = 800505104; // table 80: per point of item exp
         const int LevelUpOne = 1, LevelUpTen = 2, LevelUpMax = 3;       // UIEquipLevelUp.ComposeLevelType + 1
@@ -105,6 +110,46 @@ namespace GameServer
                 item.OptionsBefore = null;
                 _log.WriteLine("game server: character " + c.Seq + " reverted the options of item " + item.Seq + " (" + item.Code + ") to " + string.Join(",", item.Options.Where(o => o > 0)));
                 return Changed(item);
+            });
+
+            // Transfers a material's enchant and level (where higher) and its chosen options (options: a 0/1 flag
+            // for each of its option slots) to a piece of gear of the same part; the material is used up.
+            On(Protocols.Item.Transfer, r =>
+            {
+                Session session = Playing(r);
+                GameCharacter c = _state.Character(session.CharacterSeq);
+                ServerItem material = OwnItem(c, r.Int("material_item_idx")), target = OwnItem(c, r.Int("target_item_idx"));
+                DataRow materialRow = ItemRow(material.Code), targetRow = ItemRow(target.Code);
+                if (material == target || material.Equipped || Int(materialRow, "sort_type") != EquipSortType || Int(targetRow, "sort_type") != EquipSortType
+                    || Int(materialRow, "item_parts_code") != Int(targetRow, "item_parts_code"))
+                    throw new CommandError(ItemRefused, "no transfer from item " + material.Seq + " to item " + target.Seq);
+                var flags = (r.Has("options") ? r.Fields["options"] as ArrayList : null) ?? new ArrayList();
+                var chosen = Enumerable.Range(0, Math.Min(flags.Count, MaxOptions))
+                    .Where(i => Convert.ToInt32(flags[i]) == 1 && material.Options[i] > 0).Select(i => material.Options[i]).ToList();
+                if (chosen.Count > target.Options.Count(o => o > 0))
+                    throw new CommandError(ItemRefused, chosen.Count + " options chosen for item " + target.Seq);
+                int marks = Int(Row(Int(materialRow, "item_grade_code")), "transfer_item_count");
+                int gems = chosen.Count * (int)Setting(TransferOptionGems);
+                if (c.Items.Where(i => i.Code == TransferMark).Sum(i => i.Count) < marks)
+                    throw new CommandError(ItemRefused, "the transfer needs " + marks + " transfer mark(s)");
+                if (session.Account.Cash < gems)
+                    throw new CommandError(NotEnoughMoney, "the options chosen cost " + gems + " gems");
+                session.Account.Cash -= gems;
+                var reply = marks > 0 ? TakeItem(c, c.Items.First(i => i.Code == TransferMark), marks) : Map();
+                if (material.EnchantCode > target.EnchantCode) target.EnchantCode = material.EnchantCode;
+                if (material.Level > target.Level || material.Level == target.Level && material.Exp > target.Exp)
+                {
+                    target.Level = material.Level;
+                    target.Exp = material.Exp;
+                }
+                for (int i = 0; i < chosen.Count; i++) target.Options[i] = chosen[i];
+                Merge(reply, TakeItem(c, material, material.Count));
+                Merge(reply, Changed(target));
+                reply["cash"] = session.Account.Cash;
+                _log.WriteLine("game server: character " + c.Seq + " transferred item " + material.Seq + " (" + material.Code + ") to item " + target.Seq
+                               + ": +" + (target.EnchantCode - FirstEnchantCode) + ", level " + target.Level + ", options " + string.Join(",", target.Options.Where(o => o > 0))
+                               + "; spent " + marks + " mark(s) and " + gems + " gems; gems " + session.Account.Cash);
+                return reply;
             });
         }
 

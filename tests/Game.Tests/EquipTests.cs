@@ -1,6 +1,7 @@
 using Xunit;
 
-// The blacksmith's crafting that the bag's part leaves (host/jobs/equip-levelup.txt, option-change.txt), each played by
+// The blacksmith's crafting that the bag's part leaves (host/jobs/equip-levelup.txt, option-change.txt,
+// transfer.txt), each played by
 // the host as its own process after a new user's start, with the server set to give the items and gems the job needs.
 public class EquipTests
 {
@@ -41,5 +42,23 @@ public class EquipTests
             "host: _btnChange is disabled");
         // The locked first option stays; the other is drawn again.
         Assert.Matches(@"options of item 6 \(100050002\) from (\d+),\d+ to \1,\d+ \(1 locked\)", log);
+    }
+
+    [Fact]
+    public void Transfer_TwoGlovesIntoOne_ForMarksAndGems_WornGearRefusedAsMaterial()
+    {
+        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/transfer.txt" },
+            environment: new[] { ("GAME_START_GEMS", "50"), ("GAME_START_ITEMS", "100050002,100050002,100050002,100230002x2") });
+
+        HostProcess.NoQuit(log);
+        HostProcess.InOrder(log,
+            "_btnMentBg  [BTButton]  \"Choose the material first: worn gear can only take a transfer.\"",
+            "_txtOptionChoiceCount  [SpriteText]  \"Options chosen 1/2\"",
+            "game server: character 1 transferred item 5 (100050002) to item 6:",
+            "UIEquipTransferResult/_imgBG/_txtTitle  [SpriteText]  \"Transfer complete\"",
+            "game server: character 1 transferred item 7 (100050002) to item 6:",
+            "_groupMaterial/_imgSubBG  [BTButton]  \"0/0\"");
+        Assert.Matches(@"transferred item 5 \(100050002\) to item 6: .*; spent 1 mark\(s\) and 10 gems; gems 40", log);
+        Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(log, "Item.Transfer ").Count);
     }
 }
