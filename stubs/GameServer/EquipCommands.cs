@@ -1,0 +1,188 @@
+// Stand-in for the game's server: the crafting at the blacksmith that the bag's part leaves (ItemProtocol):
+// the equipment level up and the option change. The level up checks that the item is the character's and
+// levels up, that the story has opened it (ContentsExcuteManager.ComposeItem: stage 611010004 cleared) and
+// that the gold and fairy powder can be paid, from the data tables (10 items, 11 grades, 80 the prices per
+// point of exp), and raises the item's exp and level. An item's options are drawn when it is made, from its
+// option groups by their rates (table 10 option_count, option_groupN_code/_rate; the group code is the option,
+// table 85); the option change draws the unlocked ones again for option change stones, one doubled for each
+// lock, and the revert gives back the options before the last change. The transfer moves a material's enchant
+// and level, where higher, and the options chosen to a piece of gear of the same part, for the material's
+// grade's transfer marks (table 11) and gems for each option chosen (table 80), and uses the material up.
+// Each answers as ItemProtocol reads it.
+using System;
+using System.Collections;
+using System.Data;
+using System.Linq;
+using Constants.Networks;
+
+namespace GameServer
+{
+    public sealed partial class ServerItem
+    {
+        public int[] Options = new int[GameService.MaxOptions]; // item_option1..5: option codes (table 85), 0 for none
+        public int[] OptionsBefore;                            // the options before the last change, for its revert
+        public int OptionChangeCount;
+    }
+
+    public sealed partial class GameService
+    {
+        public const int MaxOptions = 5;                              // EquipmentItem.MaxOptionCount
+        const int OptionChangeStone = 100310001;                      // EquipOptionChangeController.OPTION_CHANGE_MAT
+        const int TransferMark = 100230002, TransferOptionGems = 800505401; // UIEquipTransfer.ITEM_TRANSFER; table 80
+        const int LevelUpOpenStage = 611010004;                          // ContentsExcuteManager.ComposeItem
+        const int LevelUpGoldRatio = 800505103, LevelUpPowderRatio = 800505104; // table 80: per point of item exp
+        const int LevelUpOne = 1, LevelUpTen = 2, LevelUpMax = 3;       // UIEquipLevelUp.ComposeLevelType + 1
+
+        void AddEquipCommands()
+        {
+            // Levels up a piece of gear: one level, ten, or as much as the gold and powder pay for, no further
+            // than the hero's level (ItemTableInfo.MaxLevel); each point of exp costs the table's gold and powder.
+            On(Protocols.Item.EquipLevelup, r =>
+            {
+                GameCharacter c = PlayingCharacter(r);
+                ServerItem item = OwnItem(c, r.Int("item_idx"));
+                DataRow row = ItemRow(item.Code);
+                if (!c.Stages.ContainsKey(LevelUpOpenStage))
+                    throw new CommandError(ItemRefused, "level up opens after stage " + LevelUpOpenStage);
+                int maxLevel = Level(c);
+                if (Int(row, "sort_type") != EquipSortType || Int(row, "levelup_able") != 1 || item.Level >= maxLevel)
+                    throw new CommandError(ItemRefused, "item " + item.Seq + " cannot be levelled up");
+                int perLevel = Math.Max(Int(Row(Int(row, "item_grade_code")), "levelup_exp_value"), 1);
+                int goldRatio = (int)Setting(LevelUpGoldRatio), powderRatio = (int)Setting(LevelUpPowderRatio);
+                int maxExp = Math.Max(LevelUpExp(perLevel, maxLevel) - item.Exp, 0);
+                int type = r.Int("levelup_type");
+                int exp = type == LevelUpOne ? LevelUpExp(perLevel, Math.Min(item.Level + 1, maxLevel)) - item.Exp
+                        : type == LevelUpTen ? LevelUpExp(perLevel, Math.Min(item.Level + 10, maxLevel)) - item.Exp
+                        : type == LevelUpMax ? Math.Min(c.Gold / goldRatio, c.Powder / powderRatio)
+                        : throw new CommandError(ServerError.BadRequest, "level up type " + type);
+                exp = Math.Min(exp, maxExp);
+                int gold = exp * goldRatio, powder = exp * powderRatio;
+                if (exp <= 0 || c.Gold < gold || c.Powder < powder)
+                    throw new CommandError(NotEnoughMoney, exp + " exp cost " + gold + " gold and " + powder + " fairy powder");
+                c.Gold -= gold;
+                c.Powder -= powder;
+                int before = item.Level;
+                item.Exp += exp;
+                while (item.Level < maxLevel && item.Exp >= LevelUpExp(perLevel, item.Level + 1)) item.Level++;
+                var reply = Changed(item);
+                reply["gold"] = c.Gold;
+                reply["fairy_powder"] = c.Powder;
+                _log.WriteLine("game server: character " + c.Seq + " levelled up item " + item.Seq + " (" + item.Code + ") from level " + before + " to " + item.Level
+                               + " (exp " + item.Exp + "); spent " + gold + " gold and " + powder + " fairy powder; gold " + c.Gold + ", powder " + c.Powder);
+                return reply;
+            });
+
+            // Draws the unlocked options of a piece of gear again (option1_lock..option5_lock) for its stones.
+            On(Protocols.Item.OptionChange, r =>
+            {
+                GameCharacter c = PlayingCharacter(r);
+                ServerItem item = OwnItem(c, r.Int("item_idx"));
+                DataRow row = ItemRow(item.Code);
+                bool[] locks = Enumerable.Range(1, MaxOptions).Select(i => r.Int("option" + i + "_lock") == 1).ToArray();
+                int count = item.Options.Count(o => o > 0);
+                int locked = Enumerable.Range(0, MaxOptions).Count(i => locks[i] && item.Options[i] > 0);
+                if (Int(row, "sort_type") != EquipSortType || count == 0 || locked >= count)
+                    throw new CommandError(ItemRefused, "item " + item.Seq + " has no option to change");
+                int stones = 1 << locked;
+                ServerItem stone = c.Items.FirstOrDefault(i => i.Code == OptionChangeStone);
+                if (stone == null || stone.Count < stones)
+                    throw new CommandError(ItemRefused, "the change needs " + stones + " option change stone(s)");
+                var reply = TakeItem(c, stone, stones);
+                item.OptionsBefore = (int[])item.Options.Clone();
+                for (int i = 0; i < MaxOptions; i++)
+                    if (item.Options[i] > 0 && !locks[i]) item.Options[i] = DrawOption(row);
+                item.OptionChangeCount++;
+                Merge(reply, Changed(item));
+                _log.WriteLine("game server: character " + c.Seq + " changed the options of item " + item.Seq + " (" + item.Code + ") from "
+                               + string.Join(",", item.OptionsBefore.Where(o => o > 0)) + " to " + string.Join(",", item.Options.Where(o => o > 0))
+                               + " (" + locked + " locked) for " + stones + " stone(s)");
+                return reply;
+            });
+
+            // Gives back the options a piece of gear had before its last change.
+            On(Protocols.Item.OptionChangeRevert, r =>
+            {
+                GameCharacter c = PlayingCharacter(r);
+                ServerItem item = OwnItem(c, r.Int("item_idx"));
+                if (item.OptionsBefore == null)
+                    throw new CommandError(ItemRefused, "item " + item.Seq + " has no option change to revert");
+                item.Options = item.OptionsBefore;
+                item.OptionsBefore = null;
+                _log.WriteLine("game server: character " + c.Seq + " reverted the options of item " + item.Seq + " (" + item.Code + ") to " + string.Join(",", item.Options.Where(o => o > 0)));
+                return Changed(item);
+            });
+
+            // Transfers a material's enchant and level (where higher) and its chosen options (options: a 0/1 flag
+            // for each of its option slots) to a piece of gear of the same part; the material is used up.
+            On(Protocols.Item.Transfer, r =>
+            {
+                Session session = Playing(r);
+                GameCharacter c = _state.Character(session.CharacterSeq);
+                ServerItem material = OwnItem(c, r.Int("material_item_idx")), target = OwnItem(c, r.Int("target_item_idx"));
+                DataRow materialRow = ItemRow(material.Code), targetRow = ItemRow(target.Code);
+                if (material == target || material.Equipped || Int(materialRow, "sort_type") != EquipSortType || Int(targetRow, "sort_type") != EquipSortType
+                    || Int(materialRow, "item_parts_code") != Int(targetRow, "item_parts_code"))
+                    throw new CommandError(ItemRefused, "no transfer from item " + material.Seq + " to item " + target.Seq);
+                var flags = (r.Has("options") ? r.Fields["options"] as ArrayList : null) ?? new ArrayList();
+                var chosen = Enumerable.Range(0, Math.Min(flags.Count, MaxOptions))
+                    .Where(i => Convert.ToInt32(flags[i]) == 1 && material.Options[i] > 0).Select(i => material.Options[i]).ToList();
+                if (chosen.Count > target.Options.Count(o => o > 0))
+                    throw new CommandError(ItemRefused, chosen.Count + " options chosen for item " + target.Seq);
+                int marks = Int(Row(Int(materialRow, "item_grade_code")), "transfer_item_count");
+                int gems = chosen.Count * (int)Setting(TransferOptionGems);
+                if (c.Items.Where(i => i.Code == TransferMark).Sum(i => i.Count) < marks)
+                    throw new CommandError(ItemRefused, "the transfer needs " + marks + " transfer mark(s)");
+                if (session.Account.Cash < gems)
+                    throw new CommandError(NotEnoughMoney, "the options chosen cost " + gems + " gems");
+                session.Account.Cash -= gems;
+                var reply = marks > 0 ? TakeItem(c, c.Items.First(i => i.Code == TransferMark), marks) : Map();
+                if (material.EnchantCode > target.EnchantCode) target.EnchantCode = material.EnchantCode;
+                if (material.Level > target.Level || material.Level == target.Level && material.Exp > target.Exp)
+                {
+                    target.Level = material.Level;
+                    target.Exp = material.Exp;
+                }
+                for (int i = 0; i < chosen.Count; i++) target.Options[i] = chosen[i];
+                Merge(reply, TakeItem(c, material, material.Count));
+                Merge(reply, Changed(target));
+                reply["cash"] = session.Account.Cash;
+                _log.WriteLine("game server: character " + c.Seq + " transferred item " + material.Seq + " (" + material.Code + ") to item " + target.Seq
+                               + ": +" + (target.EnchantCode - FirstEnchantCode) + ", level " + target.Level + ", options " + string.Join(",", target.Options.Where(o => o > 0))
+                               + "; spent " + marks + " mark(s) and " + gems + " gems; gems " + session.Account.Cash);
+                return reply;
+            });
+        }
+
+        /// <summary> A new piece of gear's options: option_count of them, each drawn from its option groups. </summary>
+        ServerItem DrawOptions(ServerItem item)
+        {
+            DataRow row = ItemRow(item.Code);
+            int count = row.Table.Columns.Contains("option_count") ? Math.Min(Int(row, "option_count"), MaxOptions) : 0;
+            for (int i = 0; i < count; i++) item.Options[i] = DrawOption(row);
+            return item;
+        }
+
+        /// <summary> One option drawn from an item's option groups by their rates (option_groupN_code, option_groupN_rate). </summary>
+        int DrawOption(DataRow row)
+        {
+            var groups = Enumerable.Range(1, MaxOptions).Where(i => row.Table.Columns.Contains("option_group" + i + "_code"))
+                .Select(i => (Code: Int(row, "option_group" + i + "_code"), Rate: Int(row, "option_group" + i + "_rate")))
+                .Where(g => g.Code > 0 && g.Rate > 0).ToList();
+            int pick = _itemRandom.Next(Math.Max(groups.Sum(g => g.Rate), 1));
+            foreach (var (code, rate) in groups)
+            {
+                if (pick < rate) return code;
+                pick -= rate;
+            }
+            return 0;
+        }
+
+        /// <summary> The item exp at which a level starts: level k to k + 1 needs the grade's exp times k (EquipmentItem.AccumulateExp). </summary>
+        static int LevelUpExp(int perLevel, int level)
+        {
+            int sum = 0;
+            for (int k = 1; k < level; ++k) sum += perLevel * k;
+            return sum;
+        }
+    }
+}
