@@ -8,7 +8,7 @@ public class ReplayTests
     [Fact]
     public void Replay_TwoStagesRestartedFromTheResult_TheThirdRefusedForStamina()
     {
-        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/replay.txt" }, environment: ("GAME_START_EXP", "2100"));
+        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/replay.txt" }, environment: ("GAME_START_EXP", "2800"));
 
         HostProcess.NoQuit(log);
         HostProcess.InOrder(log,

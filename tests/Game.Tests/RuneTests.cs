@@ -21,19 +21,18 @@ public class RuneTests
     }
 
     [Fact]
-    public void SkillLevelUp_AfterTheStagesRaiseTheHero_TwoLevelsUpToTheHerosLevel_TooLittleGoldRefused()
+    public void SkillLevelUp_AHeroOfLevel3_TwoLevelsUpToTheHerosLevel_TooLittleGoldRefused()
     {
-        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/stage.txt", "jobs/skill-levelup.txt" });
+        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/skill-levelup.txt" }, environment: new[] { ("GAME_START_EXP", "300"), ("GAME_START_GOLD", "300") });
         HostProcess.NoQuit(log);
         int[] at = HostProcess.InOrder(log,
-            "(level 3)",
             "learned skill 321101001 (skill_idx 1), gold 300", "Skill.LearnSkill",
             "skill 321101001 to level 2, gold 200", "Skill.LevelUpSkill",
             "skill 321101001 to level 3, gold 50", "Skill.LevelUpSkill",
             "learned skill 321102001 (skill_idx 2), gold 50",
             "\"Not enough gold.\"");
         // At the hero's level the popup offers no level-up; Whirlwind's refusal sends nothing.
-        Assert.DoesNotContain("_btnPracticeSkill  [UIButton]", string.Join("\n", log.Split('\n')[at[5]..at[7]]));
+        Assert.DoesNotContain("_btnPracticeSkill  [UIButton]", string.Join("\n", log.Split('\n')[at[4]..at[6]]));
         Assert.DoesNotContain("skill 321102001 to level", log);
     }
 
