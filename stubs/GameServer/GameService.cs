@@ -71,6 +71,7 @@ namespace GameServer
             AddShopCommands();
             AddModeCommands();
             AddTutorialCommands();
+            AddInstantCommands();
         }
 
         void On<TCommand>(TCommand command, Func<Request, object> handler) where TCommand : Enum

@@ -40,6 +40,7 @@ namespace GameServer
         public int[] StartRunes = new int[0]; // the runes (table 35 codes) and pet pieces (table 47 code: count)
         public System.Collections.Generic.Dictionary<int, int> StartPetPieces = new System.Collections.Generic.Dictionary<int, int>(); // each new character starts with
         public int StartExp; // the exp a new character starts with, as if earned in stages (its level follows, table 31)
+        public int[] StartStars = new int[0]; // the stages (table 61) a new character has cleared with all three missions, as if played
 
         public static ServerSettings Read(string[] args)
         {
@@ -66,6 +67,7 @@ namespace GameServer
             s.StartRunes = Codes(Env("GAME_START_RUNES"));
             s.StartPetPieces = Counts(Env("GAME_START_PET_PIECES"));
             if (int.TryParse(Env("GAME_START_EXP"), out var exp)) s.StartExp = exp;
+            s.StartStars = Codes(Env("GAME_START_STARS"));
             for (int i = 0; i + 1 < args.Length; i += 2)
             {
                 switch (args[i])
@@ -88,6 +90,7 @@ namespace GameServer
                     case "--start-runes": s.StartRunes = Codes(args[i + 1]); break;
                     case "--start-pet-pieces": s.StartPetPieces = Counts(args[i + 1]); break;
                     case "--start-exp": s.StartExp = int.Parse(args[i + 1]); break;
+                    case "--start-stars": s.StartStars = Codes(args[i + 1]); break;
                     default: throw new ArgumentException("unknown setting " + args[i]);
                 }
             }

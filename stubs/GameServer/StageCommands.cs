@@ -96,7 +96,24 @@ namespace GameServer
             bool first = !c.Stages.TryGetValue(stage, out ClearedStage cleared);
             if (first) c.Stages[stage] = cleared = new ClearedStage { Code = stage, AreaCode = Int(row, "area_code") };
             cleared.PlayCount++;
-            for (int i = 0; i < 3; i++) cleared.Achieves[i] |= r.Has("stage_achieve" + (i + 1)) ? r.Int("stage_achieve" + (i + 1)) : 0;
+            // A star is kept once won, for a mission the stage row names (stage_mission{n}_code).
+            for (int i = 0; i < 3; i++)
+                if (r.Has("stage_achieve" + (i + 1)) && r.Int("stage_achieve" + (i + 1)) == 1 && Int(row, "stage_mission" + (i + 1) + "_code") > 0)
+                    cleared.Achieves[i] = 1;
+            Dictionary<string, object> reward = StageReward(c, row, out string given);
+            _log.WriteLine("game server: character " + c.Seq + " cleared stage " + stage + (first ? " (first clear)" : "") + ": " + given
+                           + ", stamina " + c.Stamina);
+            var data = StageData(cleared);
+            foreach (var pair in StaminaData(c)) data[pair.Key] = pair.Value;
+            data["clear_gold"] = reward["clear_gold"];
+            data["drop_item"] = reward["drop_item"];
+            return data;
+        }
+
+        /// <summary> A clear's reward (the stage row's gold, exp and drops) given to the character, as the clear's reply
+        /// names it: clear_gold, clear_xp and drop_item. </summary>
+        Dictionary<string, object> StageReward(GameCharacter c, DataRow row, out string given)
+        {
             int gold = Int(row, "clear_gold"), exp = Int(row, "clear_xp");
             c.Gold += gold;
             GainExp(c, exp);
@@ -113,13 +130,8 @@ namespace GameServer
                 ((ArrayList)dropLists[kind]).Add(ItemData(_state.GiveItem(c, code)));
                 count++;
             }
-            _log.WriteLine("game server: character " + c.Seq + " cleared stage " + stage + (first ? " (first clear)" : "") + ": gold +" + gold
-                           + ", exp +" + exp + " (level " + Level(c) + "), " + count + " item(s), stamina " + c.Stamina);
-            var data = StageData(cleared);
-            foreach (var pair in StaminaData(c)) data[pair.Key] = pair.Value;
-            data["clear_gold"] = gold;
-            data["drop_item"] = Map("item", dropLists);
-            return data;
+            given = "gold +" + gold + ", exp +" + exp + " (level " + Level(c) + "), " + count + " item(s)";
+            return Map("clear_gold", gold, "clear_xp", Map("normal", exp), "drop_item", Map("item", dropLists));
         }
 
         /// <summary> A revive in the stage being played (UIRevivePopup): free while the VIP row's free_revival lasts, else

@@ -81,6 +81,7 @@ namespace GameServer
                 GiveStartSet(character);
                 GiveStartRunes(character);
                 if (_settings.StartExp > 0) GainExp(character, _settings.StartExp);
+                GiveStartStars(character);
                 _log.WriteLine("game server: created character " + character.Seq + " '" + character.Name + "' class " + character.ClassCode
                                + " for user " + session.Account.UserSeq);
                 return Map("char_data", CharacterData(character), "char_item", WornItems(character));
@@ -103,10 +104,11 @@ namespace GameServer
                 data["friend_ai_limit_count"] = 0;
                 data["create_date"] = character.Created.ToString("yyyy-MM-dd HH:mm:ss");
                 AddInventoryPages(character, data);
-                // No dungeon skip tickets are kept: none held, charged or bought (InstantStageTicket).
-                var skipInfo = Map("dungeon_skip_count", 0, "dungeon_skip_daily_chargy_count", 0,
-                                   "dungeon_skip_daily_buy_count", 0, "dungeon_skip_daily_buy_count_max", 0);
-                return Map("char_data", data, "char_skill", new ArrayList(), "skip_info", skipInfo);
+                // The instant tickets (InstantStageTicket): InstantCommands.cs.
+                var reply = SkipInfo(character, r.LoggedIn.Account);
+                reply["char_data"] = data;
+                reply["char_skill"] = new ArrayList();
+                return reply;
             });
 
             On(Protocols.Character.LogoutCharacter, r => { r.LoggedIn.CharacterSeq = 0; return Map(); });
