@@ -72,6 +72,7 @@ namespace GameServer
             AddModeCommands();
             AddTutorialCommands();
             AddEquipCommands();
+            AddInstantCommands();
         }
 
         void On<TCommand>(TCommand command, Func<Request, object> handler) where TCommand : Enum
