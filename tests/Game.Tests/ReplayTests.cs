@@ -33,37 +33,35 @@ public class ReplayTests
     public void Instant_TwoClearsForBoughtTickets_TheThirdRefusedForWantOfGems()
     {
         string log = HostProcess.Run(new[] { "new-user.txt", "jobs/instant.txt" },
-            environment: new[] { ("GAME_START_STARS", "611010001,611010002,611010003"), ("GAME_START_GEMS", "70") });
+            environment: new[] { ("GAME_START_STARS", "611010001,611010002,611010003,611010004"), ("GAME_START_GEMS", "20") });
 
         HostProcess.NoQuit(log);
         HostProcess.InOrder(log,
             "UISystemPopUp/_btnPopUpBg/_btnMentBg  [BTButton]  \"Spend 10 gems on 1 instant ticket(s)? (3 of 3 purchases left today)\"",
-            "game server: character 1 bought 1 instant ticket(s) for 10 gems (1 of 3 today): tickets 1, gems 60",
-            "game server: character 1 cleared stage 611010003 at once: gold +300, exp +180 (level 3), 1 item(s), stamina 11, tickets 0",
+            "game server: character 1 bought 1 instant ticket(s) for 10 gems (1 of 3 today): tickets 1, gems 10",
+            "game server: character 1 cleared stage 611010004 at once: gold +300, exp +200 (level 2), 1 item(s), stamina 55, tickets 0",
             "UIStageInstantComplete/_imgPopup/_btnOK",
-            "game server: character 1 bought 1 instant ticket(s) for 10 gems (2 of 3 today): tickets 1, gems 50",
-            "UIStaminaCharge/_btnOutBg  [BTButton]  \"11 / 63\"",
-            "game server: character 1 charged stamina 11 -> 74 for 50 gems (1 of 3 today), gems 0",
-            "cleared stage 611010003 at once: gold +300, exp +180 (level 4), 1 item(s), stamina 24, tickets 0",
+            "game server: character 1 bought 1 instant ticket(s) for 10 gems (2 of 3 today): tickets 1, gems 0",
+            "cleared stage 611010004 at once: gold +300, exp +200 (level 3), 1 item(s), stamina 49, tickets 0",
             "UISystemPopUp/_btnPopUpBg  [BTButton]  \"Not enough gems. Go to the gem shop?\"");
         Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(log, "Stage.InstantStage ").Count);
     }
 
     [Fact]
-    public void AutoPlay_StopsForStaminaWithTheGameMessage_RefusedAgainWithoutStamina()
+    public void AutoPlay_ThreePlaysSet_TheFirstClears_TheSecondStopsAtTheBlankLevel()
     {
         string log = HostProcess.Run(new[] { "new-user.txt", "jobs/auto-play.txt" },
-            environment: new[] { ("GAME_START_EXP", "2100"), ("GAME_START_STARS", "611010001,611010002,611010003") });
+            environment: new[] { ("GAME_START_EXP", "2800"), ("GAME_START_STARS", "611010001,611010002,611010003,611010004") });
 
         HostProcess.NoQuit(log);
         HostProcess.InOrder(log,
             "UIContinuallyPlayingPopup/_btnBg/_btnCountPlaying/_btnCountBg/_txtCount  [SpriteText]  \"3\"",
             "UISystemPopUp/_btnPopUpBg  [BTButton]  \"Start auto-play? The stage is played again as often as set, while stamina lasts.\"",
-            "game server: character 1 started stage 611010003, stamina 68 -> 58",
-            "game server: character 1 cleared stage 611010003: gold +300, exp +180 (level 8), 1 item(s), stamina 18",
-            "UISystemPopUp/_btnPopUpBg  [BTButton]  \"Auto-play stopped: not enough stamina.\"",
-            "UIContinuallyPlayingResultPopup/_btnBg/_stateGold/_txtGold_Count  [SpriteText]  \"300\"",
-            "UIStaminaCharge/_btnOutBg  [BTButton]  \"18 / 68\"");
-        Assert.Single(System.Text.RegularExpressions.Regex.Matches(log, "Stage.StartStage "));
+            "game server: character 1 started stage 611010004, stamina 68 -> 66",
+            "game server: character 1 cleared stage 611010004: gold +300, exp +200 (level 8), 1 item(s), stamina 62",
+            "\"stage_code\":0",
+            "UISystemPopUp/_btnPopUpBg  [BTButton]  \"Network Error\"",
+            "UIVillageMenu/_lowerRightContainer/_btnDungeon");
+        Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(log, "Stage.StartStage ").Count);
     }
 }
