@@ -81,7 +81,7 @@ public class LobbyCharacterManager : SingletonBase<LobbyCharacterManager>
 
 	public Constants.LobbyCharacterInfo GetLobbyCharacterByIndex(int index)
 	{
-		return (index >= 0 && index < _lobbyCharacterList.Count) ? _lobbyCharacterList[index] : null;
+		return (index >= 0 && index < _lobbyCharacterList.Count) ? _lobbyCharacterList[index] : default(Constants.LobbyCharacterInfo);
 	}
 
 	/// <summary>

@@ -163,6 +163,9 @@ public class PartyNetManager : RealtimeGroupWorldNetManager<PartyNetManager>
 		{
 			this.PartyInviteReq = new PartyNetManager.PartyInviteInfoReq(invitefriendInfo, selectedStageCode, this._Ip, this._Port);
 		}
+		// The party server matches by what the registration carries (OnJoinServerComplete): the stage, or the
+		// friend named as target, who registers in turn once the invite is accepted.
+		this.Connect();
 	}
 
 	/// <summary>

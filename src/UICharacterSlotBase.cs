@@ -134,7 +134,7 @@ public class UICharacterSlotBase : UILItemChildContainerBase
 	{
 		this._slotType = slotType;
 		this._index = index;
-		this._charInfo = charInfo ?? new Constants.LobbyCharacterInfo();
+		this._charInfo = charInfo;
 		this._slotCode = this._charInfo._HeroClassCode;
 		this.InsertItem();
 	}

@@ -3,7 +3,8 @@
 // them. Every client is in the channel relay's one P2P group, which is channel 1; the players' moves
 // and looks go between the clients through that group (HSChannelC2C), relayed by ProudRelay, as do
 // their channel chat lines. A whisper (RequestSecret) goes through the server, which knows each client's
-// character by the name it registered with.
+// character by the name it registered with; so does a friend's party invite (RequestPartyFriendInvite) and its
+// answer, routed by the character seq each client registered with.
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -18,6 +19,8 @@ namespace GameServer
         readonly ProudRelay _relay;
         /// <summary> The character name each registered client gave (RequestRegisterInfo). </summary>
         readonly Dictionary<HostID, string> _names = new Dictionary<HostID, string>();
+        /// <summary> The character seq each registered client gave. </summary>
+        readonly Dictionary<HostID, int> _seqs = new Dictionary<HostID, int>();
 
         public ChannelServer(ProudRelay relay, TextWriter log)
         {
@@ -25,8 +28,8 @@ namespace GameServer
             _relay = relay;
             relay.Answer = Answer;
             // RequestRegisterInfo(characterSeq, characterName, mac_address), its key checked by the relay.
-            relay.Registered = (host, m) => { Marshaler.Read(m, out int _); Marshaler.Read(m, out string name); _names[host] = name; };
-            relay.Left = host => _names.Remove(host);
+            relay.Registered = (host, m) => { Marshaler.Read(m, out int seq); Marshaler.Read(m, out string name); _names[host] = name; _seqs[host] = seq; };
+            relay.Left = host => { _names.Remove(host); _seqs.Remove(host); };
         }
 
         public IEnumerable<Message> Answer(HostID from, Message rmi)
@@ -62,11 +65,41 @@ namespace GameServer
                     yield return Reply(3004, w => { Marshaler.Write(w, delivered ? to : HostID.HostID_None); Marshaler.Write(w, toName); Marshaler.Write(w, delivered ? 1 : 0); });
                     break;
                 }
+                case 2010: // RequestPartyFriendInvite(targetCharSeq, sendCharName, sendCharSeq, classCode, normalLevel, paragonLevel, stageCode)
+                {
+                    Marshaler.Read(m, out int target);
+                    Marshaler.Read(m, out string sendName);
+                    var args = new int[5];
+                    for (int i = 0; i < args.Length; i++) Marshaler.Read(m, out args[i]);
+                    HostID to = HostOf(target);
+                    // NotifyPartyFriendInvite(sendCharName, sendCharSeq, classCode, normalLevel, paragonLevel, stageCode)
+                    bool delivered = to != HostID.HostID_None && to != from
+                        && _relay.Send(to, Reply(3011, w => { Marshaler.Write(w, sendName); foreach (int a in args) Marshaler.Write(w, a); }));
+                    _log.WriteLine("channel server: party invite from " + sendName + " to character " + target + " for stage " + args[4]
+                                   + (delivered ? " delivered to host " + (int)to : ": not on the channel"));
+                    // NotifyPartyFriendInviteResponse(target, CannotFindInvitee = -1) to the inviter
+                    if (!delivered) yield return Reply(3012, w => { Marshaler.Write(w, target); Marshaler.Write(w, -1); });
+                    break;
+                }
+                case 2011: // RequestPartyFriendInviteResponse(sendCharSeq, targetCharSeq, response) -> NotifyPartyFriendInviteResponse(sendCharSeq, response)
+                {
+                    Marshaler.Read(m, out int sender);
+                    Marshaler.Read(m, out int target);
+                    Marshaler.Read(m, out int response);
+                    HostID to = HostOf(target);
+                    bool delivered = to != HostID.HostID_None && to != from
+                        && _relay.Send(to, Reply(3012, w => { Marshaler.Write(w, sender); Marshaler.Write(w, response); }));
+                    _log.WriteLine("channel server: party invite answer " + response + " from character " + sender + " to character " + target
+                                   + (delivered ? " delivered to host " + (int)to : ": not on the channel"));
+                    break;
+                }
                 default:
                     _log.WriteLine("channel server: RMI " + (int)id + " from host " + (int)from + ": not answered");
                     break;
             }
         }
+
+        HostID HostOf(int seq) => _seqs.Where(s => s.Value == seq).Select(s => s.Key).FirstOrDefault();
 
         static Message Reply(int id, System.Action<Message> write)
         {

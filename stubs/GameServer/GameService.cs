@@ -70,6 +70,7 @@ namespace GameServer
             AddAccountCommands();
             AddShopCommands();
             AddModeCommands();
+            AddPartyCommands();
         }
 
         void On<TCommand>(TCommand command, Func<Request, object> handler) where TCommand : Enum

@@ -24,6 +24,7 @@ namespace GameServer
         public int Port = 8080;
         public int RelayPort;          // the channel server's relay; the world chat's is the next port
         public int WorldChatRelayPort => RelayPort + 1;
+        public int PartyRelayPort => RelayPort + 2;    // the party server's relay
         public string DataDirectory = Path.Combine(AppContext.BaseDirectory, "Data");
         public string AKey;
         public string BKey;
@@ -98,7 +99,7 @@ namespace GameServer
     public sealed class Server : IDisposable
     {
         readonly HttpServer _http;
-        readonly ProudRelay _channelRelay, _worldChatRelay;
+        readonly ProudRelay _channelRelay, _worldChatRelay, _partyRelay;
 
         public Server(ServerSettings settings, TextWriter log)
         {
@@ -109,6 +110,8 @@ namespace GameServer
             var state = new GameState();
             _channelRelay = new ProudRelay("channel", settings.RelayPort, ProudRelay.Channel(settings.AppVersion), state.IsSessionKey, log);
             _worldChatRelay = new ProudRelay("world chat", settings.WorldChatRelayPort, ProudRelay.WorldChat(settings.AppVersion), state.IsSessionKey, log);
+            _partyRelay = new ProudRelay("party", settings.PartyRelayPort, PartyServer.Registration(settings.AppVersion), state.IsSessionKey, log);
+            new PartyServer(_partyRelay, settings.AppVersion, log);
             new ChannelServer(_channelRelay, log);
             new WorldChatServer(_worldChatRelay, state, settings.Notice, log);
             var tables = new DataTablePack(settings.DataDirectory);
@@ -121,6 +124,7 @@ namespace GameServer
             _http.Dispose();
             _channelRelay.Dispose();
             _worldChatRelay.Dispose();
+            _partyRelay.Dispose();
         }
     }
 

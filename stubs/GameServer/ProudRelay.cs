@@ -27,7 +27,8 @@ namespace GameServer
         public const RmiID RequestRegisterInfo = (RmiID)2001, NotifyRegisterInfo = (RmiID)3001;
 
         /// <summary> How a service's registration reads: the session key out of its arguments, and its
-        /// answer (NotifyRegisterInfo to the client's HostID; error 0 for a key a login handed out, else 1). </summary>
+        /// answer (NotifyRegisterInfo to the client's HostID; error 0 for a key a login handed out, else 1;
+        /// none where the service answers later, as the party server does). </summary>
         public sealed class Registration
         {
             public Func<Message, string> ReadSessionKey;
@@ -210,7 +211,7 @@ namespace GameServer
             string key = _registration.ReadSessionKey(args);
             bool known = !string.IsNullOrEmpty(key) && _isSessionKey(key);
             Message answer = _registration.Answer(from, known ? 0 : 1);
-            if (_clients.TryGetValue(from, out Stream stream))
+            if (answer != null && _clients.TryGetValue(from, out Stream stream))
                 TrySend(stream, FrameKind.Rmi, Wire.Rmi(HostID.HostID_Server, new[] { from }, EncryptMode.None, CompressMode.None, answer));
             if (known)
             {

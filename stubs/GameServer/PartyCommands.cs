@@ -1,0 +1,37 @@
+// The party dungeon's commands (job 7): where the party server is (ChannelUrl.PartyServer), and whether a
+// friend may be invited to a stage (Stage.TargetValid). The invite itself goes through the channel server
+// (ChannelServer: RequestPartyFriendInvite and its response), and the two players meet on the party
+// server (PartyServer), whose relay carries their play.
+using System.Data;
+using Constants.Networks;
+
+namespace GameServer
+{
+    public sealed partial class GameService
+    {
+        public const int NotAFriend = 9301, NotPartyStage = 9302;
+
+        void AddPartyCommands()
+        {
+            On(Protocols.ChannelUrl.PartyServer, r => { Playing(r); return Map("ip", "127.0.0.1", "port", _settings.PartyRelayPort); });
+
+            // StageProtocol.RequestTargetValid(target_seq, stage_code): the partner is a friend, the stage takes a
+            // party (table 61 party_able) and is open to both.
+            On(Protocols.Stage.TargetValid, r =>
+            {
+                GameCharacter me = PlayingCharacter(r);
+                int stage = r.Int("stage_code");
+                GameCharacter target = _state.Character(r.Int("target_seq"));
+                if (target == null || !me.Friends.Contains(target.Seq))
+                    throw new CommandError((ServerError)NotAFriend, "character " + r.Int("target_seq") + " is not a friend of " + me.Name);
+                DataRow row = StageRow(stage);
+                if (Int(row, "party_able") <= 0)
+                    throw new CommandError((ServerError)NotPartyStage, "stage " + stage + " takes no party");
+                if (!IsOpen(me, stage) || !IsOpen(target, stage))
+                    throw new CommandError((ServerError)StageLocked, "stage " + stage + " is not open to " + me.Name + " and " + target.Name);
+                _log.WriteLine("game server: " + me.Name + " may invite " + target.Name + " to stage " + stage);
+                return Map();
+            });
+        }
+    }
+}
