@@ -1,5 +1,6 @@
 // The party dungeon's commands (job 7): where the party server is (ChannelUrl.PartyServer), and whether a
-// friend may be invited to a stage (Stage.TargetValid). The invite itself goes through the channel server
+// friend may be invited to a stage (Stage.TargetValid), and the partner shown in the waiting room
+// (Mode.InformPVPUser). The invite itself goes through the channel server
 // (ChannelServer: RequestPartyFriendInvite and its response), and the two players meet on the party
 // server (PartyServer), whose relay carries their play.
 using System.Data;
@@ -31,6 +32,15 @@ namespace GameServer
                     throw new CommandError((ServerError)StageLocked, "stage " + stage + " is not open to " + me.Name + " and " + target.Name);
                 _log.WriteLine("game server: " + me.Name + " may invite " + target.Name + " to stage " + stage);
                 return Map();
+            });
+
+            // ModeProtocol.RequestInformPVPUser(character_seq = the partner's): the partner and the gear it wears.
+            On(Protocols.Mode.InformPVPUser, r =>
+            {
+                Playing(r);
+                GameCharacter c = _state.Character(r.Int(ProtocolKey.CharacterSeq))
+                    ?? throw new CommandError(ServerError.NoSuchCharacter, "no character " + r.Int(ProtocolKey.CharacterSeq));
+                return Map("character", CharacterData(c), "equip", WornItems(c));
             });
         }
     }
