@@ -41,9 +41,11 @@ public class PartyTests
             HostProcess.NoQuit(log);
             Assert.Contains("FieldLoadingComplete", log);
         }
-        // Hero's invite list shows Ally; the refusal is told in a popup; Ally's popups name Hero.
+        // Hero's invite list shows Ally; the refusal is told; Ally is invited twice by Hero; both reach the
+        // stage's end (the blank field level: Hero's result, Ally's fail popup).
         Assert.Contains("_txtName  [SpriteText]  \"Lv.1  Ally\"", heroLog);
-        Assert.DoesNotContain("UISystemPopUp/_btnPopUpBg/_btnOk did not open", heroLog);
-        Assert.Equal(2, Regex.Matches(allyLog, Regex.Escape("UIPartyInvitePopup/_imgBg/_imgContentBg/_imgNameFrame/_txtName  [SpriteText]  \"[#ffff00]Lv.1[#de62f4](0) [#ffff00]Hero\"")).Count);
+        Assert.Contains("\"Ally declined the party invite.\"", heroLog);
+        Assert.Equal(2, Regex.Matches(allyLog, Regex.Escape("_txtDesc  [SpriteText]  \"Hero invites you to a party.\"")).Count);
+        Assert.DoesNotContain("did not open", heroLog + allyLog);
     }
 }
