@@ -136,7 +136,7 @@ namespace GameServer
             using (new Server(settings, Console.Out))
             {
                 Console.WriteLine("game server: http://127.0.0.1:" + settings.Port + "/, ProudNet relays 127.0.0.1:" + settings.RelayPort
-                                  + " (channel) and " + settings.WorldChatRelayPort + " (world chat)");
+                                  + " (channel), " + settings.WorldChatRelayPort + " (world chat) and " + settings.PartyRelayPort + " (party)");
                 var stop = new ManualResetEventSlim();
                 Console.CancelKeyPress += (_, e) => { e.Cancel = true; stop.Set(); };
                 stop.Wait();

@@ -1,4 +1,4 @@
-// Stand-in for the game's ProudNet servers (channel, world chat): a relay on 127.0.0.1 speaking the
+// Stand-in for the game's ProudNet servers (channel, world chat, party): a relay on 127.0.0.1 speaking the
 // ProudNet stand-in's frames (stubs/Plugins/ProudNet/Wire.cs). It gives each client a HostID, puts every
 // client in one P2P group (MemberJoin/MemberLeave to each member, the joiner included), and relays each
 // RMI frame to its targets once the client has registered (RequestRegisterInfo) with the session key
