@@ -144,10 +144,11 @@ namespace GameServer
                 Send(stream, FrameKind.JoinReply, Wire.JoinReply(ErrorType.Ok, me, Now, new byte[0]));
                 _clients[me] = stream;
                 int count = _clients.Count;
+                // A member gone meanwhile (its own Serve lets it go) fails no one else's join.
                 foreach (var member in _clients)
                 {
-                    Send(member.Value, FrameKind.MemberJoin, Wire.MemberJoin(me, Group, count, null));
-                    if (member.Key != me) Send(stream, FrameKind.MemberJoin, Wire.MemberJoin(member.Key, Group, count, null));
+                    TrySend(member.Value, FrameKind.MemberJoin, Wire.MemberJoin(me, Group, count, null));
+                    if (member.Key != me) TrySend(stream, FrameKind.MemberJoin, Wire.MemberJoin(member.Key, Group, count, null));
                 }
                 _log.WriteLine("proud relay (" + _name + "): host " + (int)me + " joined (" + count + " in the group)");
                 return me;
