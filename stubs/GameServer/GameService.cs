@@ -73,6 +73,7 @@ namespace GameServer
             AddTutorialCommands();
             AddEquipCommands();
             AddInstantCommands();
+            AddPartyCommands();
         }
 
         void On<TCommand>(TCommand command, Func<Request, object> handler) where TCommand : Enum

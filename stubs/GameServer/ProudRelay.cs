@@ -1,4 +1,4 @@
-// Stand-in for the game's ProudNet servers (channel, world chat): a relay on 127.0.0.1 speaking the
+// Stand-in for the game's ProudNet servers (channel, world chat, party): a relay on 127.0.0.1 speaking the
 // ProudNet stand-in's frames (stubs/Plugins/ProudNet/Wire.cs). It gives each client a HostID, puts every
 // client in one P2P group (MemberJoin/MemberLeave to each member, the joiner included), and relays each
 // RMI frame to its targets once the client has registered (RequestRegisterInfo) with the session key
@@ -27,7 +27,8 @@ namespace GameServer
         public const RmiID RequestRegisterInfo = (RmiID)2001, NotifyRegisterInfo = (RmiID)3001;
 
         /// <summary> How a service's registration reads: the session key out of its arguments, and its
-        /// answer (NotifyRegisterInfo to the client's HostID; error 0 for a key a login handed out, else 1). </summary>
+        /// answer (NotifyRegisterInfo to the client's HostID; error 0 for a key a login handed out, else 1;
+        /// none where the service answers later, as the party server does). </summary>
         public sealed class Registration
         {
             public Func<Message, string> ReadSessionKey;
@@ -143,10 +144,11 @@ namespace GameServer
                 Send(stream, FrameKind.JoinReply, Wire.JoinReply(ErrorType.Ok, me, Now, new byte[0]));
                 _clients[me] = stream;
                 int count = _clients.Count;
+                // A member gone meanwhile (its own Serve lets it go) fails no one else's join.
                 foreach (var member in _clients)
                 {
-                    Send(member.Value, FrameKind.MemberJoin, Wire.MemberJoin(me, Group, count, null));
-                    if (member.Key != me) Send(stream, FrameKind.MemberJoin, Wire.MemberJoin(member.Key, Group, count, null));
+                    TrySend(member.Value, FrameKind.MemberJoin, Wire.MemberJoin(me, Group, count, null));
+                    if (member.Key != me) TrySend(stream, FrameKind.MemberJoin, Wire.MemberJoin(member.Key, Group, count, null));
                 }
                 _log.WriteLine("proud relay (" + _name + "): host " + (int)me + " joined (" + count + " in the group)");
                 return me;
@@ -210,7 +212,7 @@ namespace GameServer
             string key = _registration.ReadSessionKey(args);
             bool known = !string.IsNullOrEmpty(key) && _isSessionKey(key);
             Message answer = _registration.Answer(from, known ? 0 : 1);
-            if (_clients.TryGetValue(from, out Stream stream))
+            if (answer != null && _clients.TryGetValue(from, out Stream stream))
                 TrySend(stream, FrameKind.Rmi, Wire.Rmi(HostID.HostID_Server, new[] { from }, EncryptMode.None, CompressMode.None, answer));
             if (known)
             {
