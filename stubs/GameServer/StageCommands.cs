@@ -70,7 +70,8 @@ namespace GameServer
                 c.PlayingStage = stage;
                 c.StageEnterIndex++;
                 c.Revives = c.FreeRevives = 0;
-                _log.WriteLine("game server: character " + c.Seq + " started stage " + stage + ", stamina " + (c.Stamina + enter) + " -> " + c.Stamina);
+                _log.WriteLine("game server: character " + c.Seq + " started stage " + stage + ", stamina " + (c.Stamina + enter) + " -> " + c.Stamina
+                               + (price > 0 ? ", blessings " + string.Join(" ", blessings) + " for " + price + " gems, gems " + (account.Cash + price) + " -> " + account.Cash : ""));
                 Dictionary<string, object> data = Map("stage_enter_idx", c.StageEnterIndex, "clear_gold", Int(row, "clear_gold"),
                            "clear_xp", Map("normal", Int(row, "clear_xp")), "gold", c.Gold, "cash", account.Cash);
                 for (int i = 0; i < blessings.Count; i += 2) data[(string)blessings[i]] = blessings[i + 1];

@@ -1,0 +1,29 @@
+using Xunit;
+
+// Stage blessings as a player buys them (host/jobs/bless.txt after host/new-user.txt): the host as its own process
+// against its own stand-in server, which gives the start gems of three blessings; checked by the server's lines and
+// the screens' text.
+public class BlessTests
+{
+    [Fact]
+    public void Bless_TwoBlessingsPaidInGemsAndListedInTheStage_OneMoreThanTheGemsLeftRefused()
+    {
+        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/bless.txt" }, environment: ("GAME_START_GEMS", "30"));
+
+        HostProcess.NoQuit(log);
+        const string buff = "UIPlayerStateBar/_upperLeftContainer/_btnStateBg/_scrListBuff/Mover/UIBuffSlotRoot/slot/_btnSlotBg";
+        int[] at = HostProcess.InOrder(log,
+            // Both blessings of the first stage charged by the server, and both listed on the field's HUD.
+            "started stage 611010001, stamina 61 -> 59, blessings buff1_code 650100001 buff2_code 650100002 for 20 gems, gems 30 -> 10",
+            buff, buff,
+            "cleared stage 611010001",
+            // The second stage: the second blessing costs more than the 10 gems left, so the game refuses it.
+            "UIBtnTitleGem/_btnProperty  [UIButton]  \"10\"",
+            "UISystemPopUp/_btnPopUpBg  [BTButton]  \"Not enough gems. Go to the gem shop?\"",
+            "started stage 611010002, stamina 55 -> 53, blessings buff1_code 650100001 for 10 gems, gems 10 -> 0",
+            buff,
+            "cleared stage 611010002");
+        // One blessing in the second stage's HUD: its list holds the one slot only.
+        Assert.Single(log.Split('\n')[at[6]..at[8]], l => l.Contains("_scrListBuff/"));
+    }
+}
