@@ -70,6 +70,7 @@ namespace GameServer
             AddAccountCommands();
             AddShopCommands();
             AddModeCommands();
+            AddRankingCommands();
             AddTutorialCommands();
             AddEquipCommands();
             AddInstantCommands();

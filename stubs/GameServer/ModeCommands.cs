@@ -1,9 +1,9 @@
 // Stand-in for the game's server: the modes (Mode.*). Boss relay's screen (Mode.InformBossRelays) is
 // answered from what the server keeps of the character: the relay tickets used today against the day's
 // limit, and a start spends one (Mode.StartBossRelay); a run's result (Mode.ResultBossRelay) scores the bosses killed
-// by the league's rows of table 74, gives the row reached as a pocket and adds the score to the season's points. No
-// rankings are kept, so the lists are empty, and the season ends with the month. Infinity's screen
-// (Mode.InformInfinites) is answered likewise, its start not served.
+// by the league's rows of table 74, gives the row reached as a pocket and adds the score to the season's points. Its
+// ranking lists are answered in RankingCommands.cs, and the season ends with the month. Infinity's screen
+// (Mode.InformInfinites) is answered likewise, its start not served (so no points, and its ranking lists are empty).
 using System;
 using System.Collections;
 using System.Linq;

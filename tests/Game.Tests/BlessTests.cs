@@ -1,8 +1,11 @@
+using System;
+using System.IO;
 using Xunit;
 
 // Stage blessings as a player buys them (host/jobs/bless.txt after host/new-user.txt): the host as its own process
-// against its own stand-in server, which gives the start gems of three blessings; checked by the server's lines and
-// the screens' text.
+// against its own stand-in server, which gives the start gems of three blessings; and boss relay's ranking of two
+// characters (host/jobs/ranking.txt), two accounts one after another against one server run in this process;
+// checked by the server's lines and the screens' text.
 public class BlessTests
 {
     [Fact]
@@ -25,5 +28,42 @@ public class BlessTests
             "cleared stage 611010002");
         // One blessing in the second stage's HUD: its list holds the one slot only.
         Assert.Single(log.Split('\n')[at[6]..at[8]], l => l.Contains("_scrListBuff/"));
+    }
+
+    [Fact]
+    public void Ranking_TheSecondCharacterOfALeagueSeesBothInTheLeagueTab_ItselfAloneInTheFriendTab()
+    {
+        int port = GameLoop.FreePort();
+        var log = new StringWriter();
+        string root = Path.Combine(Path.GetTempPath(), "game-tests-ranking-" + Guid.NewGuid().ToString("N"));
+        string first, second;
+        try
+        {
+            using (new GameServer.Server(GameServer.ServerSettings.Read(new[] { "--port", port.ToString(), "--start-items", "100010002,100050001" }),
+                                         TextWriter.Synchronized(log)))
+            {
+                first = HostProcess.Run(new[] { "new-user.txt", "jobs/ranking.txt" }, port, Path.Combine(root, "a"));
+                second = HostProcess.Run(new[] { "new-user.txt", "jobs/ranking.txt" }, port, Path.Combine(root, "b"));
+            }
+        }
+        finally
+        {
+            if (Directory.Exists(root)) Directory.Delete(root, true);
+        }
+
+        HostProcess.NoQuit(first);
+        HostProcess.NoQuit(second);
+        HostProcess.InOrder(log.ToString(),
+            "boss relay ranking of league 1: 1. Hero 0",
+            "boss relay ranking of league 1: 1. Hero 0, 1. Rival 0");
+        const string row = "UIBossRelay/_btnListOutBg/_btnListInBg/_scrListLeague";
+        HostProcess.InOrder(first, "host> press UISystemPopUp/_btnPopUpBg/_btnOk", row + "1/Mover/UICommonModeSlotRoot/slot/_btnSlotBg/_txtName  [SpriteText]  \"Hero\"");
+        HostProcess.InOrder(second,
+            "No enchant stone. Go to the Boss Relay, where stones are won?",
+            row + "1/Mover/UICommonModeSlotRoot/slot/_btnSlotBg/_txtName  [SpriteText]  \"Hero\"",
+            row + "1/Mover/UICommonModeSlotRoot/slot/_btnSlotBg/_txtName  [SpriteText]  \"Rival\"",
+            "host> press UIBossRelay/_btnListOutBg/_btnTab2",
+            row + "2/Mover/UICommonModeSlotRoot/slot/_btnSlotBg/_txtName  [SpriteText]  \"Rival\"");
+        Assert.DoesNotContain(row + "2/Mover/UICommonModeSlotRoot/slot/_btnSlotBg/_txtName  [SpriteText]  \"Hero\"", second);
     }
 }
