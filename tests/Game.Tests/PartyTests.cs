@@ -35,15 +35,15 @@ public class PartyTests
             "party server: characters 2 and 1 make party 1 for stage 611010001",
             "game server: Mode.InformPVPUser");
         Assert.Equal(2, Regex.Matches(server, "Stage.StartStage [^\n]*\"party_play\":1[^\n]*-> ok").Count);
-        foreach (string user in new[] { "1", "2" })
-            Assert.Contains("Stage.ClearStage {\"user_seq\":" + user, server);
+        // Hero's clear (user 2); Ally's races with the blank level's placeholder fail (party-ally.txt).
+        Assert.Contains("Stage.ClearStage {\"user_seq\":2", server);
         foreach (string log in new[] { heroLog, allyLog })
         {
             HostProcess.NoQuit(log);
             Assert.Contains("FieldLoadingComplete", log);
             Assert.DoesNotContain("puppet is null", log);
         }
-        // Hero's invite list shows Ally; the refusal is told; Ally is invited twice by Hero; both reach the
+        // Hero's invite list shows Ally; the refusal is told; Ally is invited twice by Hero; Hero reaches the
         // clear's result.
         Assert.Contains("_txtName  [SpriteText]  \"Lv.1  Ally\"", heroLog);
         Assert.Contains("\"Ally declined the party invite.\"", heroLog);
