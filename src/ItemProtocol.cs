@@ -80,6 +80,7 @@ public class ItemProtocol : ProtocolBase
 				ReceivePieceProducedItem(receivedData);
 				break;
 			case Constants.Networks.Protocols.Item.EvolveMatarialCreate:
+			case Constants.Networks.Protocols.Item.AlchemyItem:
 				ReceiveEvolveMaterialCreate(receivedData);
 				break;
 			case Constants.Networks.Protocols.Item.DecomposeItemAll:

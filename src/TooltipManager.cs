@@ -94,6 +94,16 @@ public class TooltipManager : SingletonGameObjectBase<TooltipManager>
         // 다른 툴팁 종료!
         CloseItemTooltip();
 
+        // A recipe of the alchemy or craft list opens the simple tooltip, which shows what it makes and its price.
+        if (uiType == eUI_TYPE.EQUIP_ALCHEMY || uiType == eUI_TYPE.EQUIP_CRAFT)
+        {
+            UIItemTooltip.eLAYOUT_TYPE layoutType;
+            UIItemTooltip.eCOLLIDER_TYPE colliderType;
+            CheckToolTipLayout(uiType, out layoutType, out colliderType);
+            UIItemTooltip.Create(UIItemTooltip.GetDefaultName()).Setup(new ItemBase(itemCode, itemCount), layoutType, colliderType, uiType);
+            return;
+        }
+
         ItemBase tempItem = null;
 
         // A positive equip-info value builds an EquipmentItem, so equipment-only fields are
@@ -321,6 +331,12 @@ public class TooltipManager : SingletonGameObjectBase<TooltipManager>
             {
                 SingletonGameObjectBase<UIControlManager>.Instance.DestroyUIContainer(toolTipName);
             }
+        }
+
+        // The simple tooltip of the alchemy and craft lists (UIItemTooltip).
+        if (SingletonGameObjectBase<UIControlManager>.Instance.IsExistUIContainer(UIItemTooltip.GetDefaultName()))
+        {
+            SingletonGameObjectBase<UIControlManager>.Instance.DestroyUIContainer(UIItemTooltip.GetDefaultName());
         }
     }
 

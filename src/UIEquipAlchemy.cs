@@ -149,7 +149,7 @@ public class UIEquipAlchemy : UIContainerBase
 	public IEnumerator CreateSlot()
 	{		
 		// Each slot shows two items, i and i+1. An odd last item is paired with 0.
-		for (int i = 0; i < _itemCodes.Count; i++)
+		for (int i = 0; i < _itemCodes.Count; i += 2)
 		{
 			UIEquipAlchemySlotRoot root = UIEquipAlchemySlotRoot.Create(_scrList);		
 			UIEquipAlchemySlotBase slot = root._itemSlot;
@@ -209,7 +209,7 @@ public class UIEquipAlchemy : UIContainerBase
 
 	public void CloseToolTip()
 	{
-		
+		SingletonGameObjectBase<TooltipManager>.Instance.CloseItemTooltip();
 	}
 
 	public class ItemOrderSort : IComparer<int>

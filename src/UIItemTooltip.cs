@@ -271,6 +271,7 @@ public class UIItemTooltip : UIContainerBase
 
 	public void CloseTooltip()
 	{
+		SingletonGameObjectBase<TooltipManager>.Instance.CloseItemTooltip();
 	}
 
 	public void ClearInfo()

@@ -8,6 +8,8 @@
 // lock, and the revert gives back the options before the last change. The transfer moves a material's enchant
 // and level, where higher, and the options chosen to a piece of gear of the same part, for the material's
 // grade's transfer marks (table 11) and gems for each option chosen (table 80), and uses the material up.
+// Alchemy makes the piece of gear a recipe of the hero's class names (table 21 get_equip_code, get_equip_info)
+// for the recipe's fairy powder (price_powder; luxury fairy powder, price_ccoin, where that is 0).
 // Each answers as ItemProtocol reads it.
 using System;
 using System.Collections;
@@ -149,6 +151,34 @@ namespace GameServer
                 _log.WriteLine("game server: character " + c.Seq + " transferred item " + material.Seq + " (" + material.Code + ") to item " + target.Seq
                                + ": +" + (target.EnchantCode - FirstEnchantCode) + ", level " + target.Level + ", options " + string.Join(",", target.Options.Where(o => o > 0))
                                + "; spent " + marks + " mark(s) and " + gems + " gems; gems " + session.Account.Cash);
+                return reply;
+            });
+            // Makes by alchemy the piece of gear the request names (Item: [seq, code, parts, amount, options...]): the
+            // recipe of the hero's class that is offered and makes it sets the price and the options (its info row's,
+            // else drawn here).
+            On(Protocols.Item.AlchemyItem, r =>
+            {
+                GameCharacter c = PlayingCharacter(r);
+                var made = (r.Has("Item") ? r.Fields["Item"] as ArrayList : null)?.OfType<ArrayList>().FirstOrDefault();
+                int code = made != null && made.Count > 1 ? Convert.ToInt32(made[1]) : 0;
+                DataRow recipe = Rows("21").FirstOrDefault(row => Int(row, "get_equip_code") == code && Int(row, "buy_able") == 1
+                                                                  && Int(row, "need_cha_class_code") == c.ClassCode)
+                                 ?? throw new CommandError(ItemRefused, "no alchemy recipe makes item " + code);
+                int powder = Int(recipe, "price_powder"), premium = powder > 0 ? 0 : Int(recipe, "price_ccoin");
+                if (c.Powder < powder || c.PremiumPowder < premium)
+                    throw new CommandError(NotEnoughMoney, "recipe " + Int(recipe, "code") + " costs " + powder + " fairy powder and " + premium + " luxury fairy powder");
+                c.Powder -= powder;
+                c.PremiumPowder -= premium;
+                ServerItem item = Give(c, code, Math.Max(Int(recipe, "get_item_count"), 1));
+                int info = Int(recipe, "get_equip_info");
+                if (info > 0) // fixed options: the info row's option1_code..option5_code (ItemManager.GetFixedItemInfo)
+                    for (int i = 0; i < MaxOptions; i++) item.Options[i] = Int(Row(info), "option" + (i + 1) + "_code");
+                var reply = Changed(item);
+                reply["fairy_powder"] = c.Powder;
+                reply["luxury_fairy_powder"] = c.PremiumPowder;
+                _log.WriteLine("game server: character " + c.Seq + " made item " + item.Seq + " (" + code + ") by alchemy, recipe " + Int(recipe, "code")
+                               + ", options " + string.Join(",", item.Options.Where(o => o > 0)) + "; spent " + powder + " fairy powder and " + premium
+                               + " luxury fairy powder; powder " + c.Powder);
                 return reply;
             });
         }

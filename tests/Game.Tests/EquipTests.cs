@@ -1,7 +1,7 @@
 using Xunit;
 
 // The blacksmith's crafting that the bag's part leaves (host/jobs/equip-levelup.txt, option-change.txt,
-// transfer.txt), each played by
+// transfer.txt, alchemy.txt), each played by
 // the host as its own process after a new user's start, with the server set to give the items and gems the job needs.
 public class EquipTests
 {
@@ -60,5 +60,27 @@ public class EquipTests
             "_groupMaterial/_imgSubBG  [BTButton]  \"0/0\"");
         Assert.Matches(@"transferred item 5 \(100050002\) to item 6: .*; spent 1 mark\(s\) and 10 gems; gems 40", log);
         Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(log, "Item.Transfer ").Count);
+    }
+
+    [Fact]
+    public void Alchemy_FromTheVillageAlert_SwordAndGlovesMadeForPowder_TheThirdWantsPowder()
+    {
+        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/alchemy.txt" }, environment: ("GAME_START_ITEMS", "100410001"));
+
+        HostProcess.NoQuit(log);
+        HostProcess.InOrder(log,
+            "UICtnAlert/Offset/UIBtnAlert_1/UIBtnAlert  [UIButton]  \"Equipment can be made by alchemy.\"",
+            "UIEquipAlchemy/UICommonBase/_upperRightGroup/UIBtnTitlePowder/_btnProperty  [UIButton]  \"100\"",
+            "_btnMentBg  [BTButton]  \"Make this item for 30 fairy powder?\"",
+            "game server: character 1 made item 6 (100010002) by alchemy, recipe 210110001",
+            "UIBtnTitlePowder/_btnProperty  [UIButton]  \"70\"",
+            "game server: character 1 made item 7 (100050002) by alchemy, recipe 210110002",
+            "spent 50 fairy powder and 0 luxury fairy powder; powder 20",
+            "UIBtnTitlePowder/_btnProperty  [UIButton]  \"20\"",
+            "UIItemToolTip/_btnBg/_imgBg/_TooltipTAIL/_btnPowder  [UIButton]  \"30\"",
+            "host> press UIItemToolTip/_btnBg/_imgBg/_TooltipHEAD/_btnClose");
+        // The third press asks nothing and sends nothing; back in the village the alert is seen.
+        Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(log, "Item.AlchemyItem ").Count);
+        Assert.DoesNotContain("Equipment can be made by alchemy.", log.Substring(log.LastIndexOf("_TooltipHEAD/_btnClose")));
     }
 }
