@@ -177,7 +177,7 @@ namespace GameServer
                 reply["fairy_powder"] = c.Powder;
                 reply["luxury_fairy_powder"] = c.PremiumPowder;
                 _log.WriteLine("game server: character " + c.Seq + " made item " + item.Seq + " (" + code + ") by alchemy, recipe " + Int(recipe, "code")
-                               + ", options " + string.Join(",", item.Options.Where(o => o > 0)) + "; spent " + powder + " fairy powder and " + premium
+                               + ", options [" + string.Join(",", item.Options.Where(o => o > 0)) + "]; spent " + powder + " fairy powder and " + premium
                                + " luxury fairy powder; powder " + c.Powder);
                 return reply;
             });

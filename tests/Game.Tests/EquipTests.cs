@@ -74,8 +74,7 @@ public class EquipTests
             "_btnMentBg  [BTButton]  \"Make this item for 30 fairy powder?\"",
             "game server: character 1 made item 6 (100010002) by alchemy, recipe 210110001",
             "UIBtnTitlePowder/_btnProperty  [UIButton]  \"70\"",
-            "game server: character 1 made item 7 (100050002) by alchemy, recipe 210110002",
-            "spent 50 fairy powder and 0 luxury fairy powder; powder 20",
+            "game server: character 1 made item 7 (100050002) by alchemy, recipe 210110002, options []; spent 50 fairy powder and 0 luxury fairy powder; powder 20",
             "UIBtnTitlePowder/_btnProperty  [UIButton]  \"20\"",
             "UIItemToolTip/_btnBg/_imgBg/_TooltipTAIL/_btnPowder  [UIButton]  \"30\"",
             "host> press UIItemToolTip/_btnBg/_imgBg/_TooltipHEAD/_btnClose");
