@@ -153,6 +153,7 @@ namespace GameServer
                                + "; spent " + marks + " mark(s) and " + gems + " gems; gems " + session.Account.Cash);
                 return reply;
             });
+
             // Makes by alchemy the piece of gear the request names (Item: [seq, code, parts, amount, options...]): the
             // recipe of the hero's class that is offered and makes it sets the price and the options (its info row's,
             // else drawn here).
