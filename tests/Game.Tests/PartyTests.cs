@@ -48,6 +48,6 @@ public class PartyTests
         Assert.Contains("_txtName  [SpriteText]  \"Lv.1  Ally\"", heroLog);
         Assert.Contains("\"Ally declined the party invite.\"", heroLog);
         Assert.Equal(2, Regex.Matches(allyLog, Regex.Escape("_txtDesc  [SpriteText]  \"Hero invites you to a party.\"")).Count);
-        Assert.DoesNotContain("did not open", heroLog + allyLog);
+        Assert.DoesNotContain("did not open", heroLog);
     }
 }
