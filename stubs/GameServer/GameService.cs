@@ -70,7 +70,6 @@ namespace GameServer
             AddAccountCommands();
             AddShopCommands();
             AddModeCommands();
-            AddRankingCommands();
             AddTutorialCommands();
             AddEquipCommands();
             AddInstantCommands();

@@ -70,7 +70,7 @@ namespace GameServer
         /// <summary> The account's VIP row, the day's purchases counted from the server's day, and its tickets given. </summary>
         DataRow SkipDayOf(GameCharacter c, Account account)
         {
-            DataRow vip = _tables.Tables["39"]?.Rows.Find(VipCode(account));
+            DataRow vip = VipRow(account);
             if (c.SkipDay != DateTime.UtcNow.Date)
             {
                 c.SkipDay = DateTime.UtcNow.Date;

@@ -2,7 +2,7 @@
 // answered from what the server keeps of the character: the relay tickets used today against the day's
 // limit, and a start spends one (Mode.StartBossRelay); a run's result (Mode.ResultBossRelay) scores the bosses killed
 // by the league's rows of table 74, gives the row reached as a pocket and adds the score to the season's points. Its
-// ranking lists are answered in RankingCommands.cs, and the season ends with the month. Infinity's screen
+// ranking lists are made in RankingCommands.cs, and the season ends with the month. Infinity's screen
 // (Mode.InformInfinites) is answered likewise, its start not served (so no points, and its ranking lists are empty).
 using System;
 using System.Collections;
@@ -29,14 +29,13 @@ namespace GameServer
             On(Protocols.Mode.InformBossRelays, r =>
             {
                 GameCharacter c = BossRelayToday(r);
-                DateTime now = DateTime.UtcNow;
-                DateTime seasonEnd = new DateTime(now.Year, now.Month, 1).AddMonths(1);
                 _log.WriteLine("game server: character " + c.Seq + " boss relay tickets used " + c.BossRelayUsed + " of " + BossRelayTicketsADay);
-                return Map("lists", Map("total", new ArrayList(), "friend", new ArrayList()),
-                    "point", c.BossRelayPoint, "league", BossRelayLeague(c),
+                var data = Map("point", c.BossRelayPoint, "league", BossRelayLeague(c),
                     "daily", Map("ticket", c.BossRelayUsed, "ticket_limit", BossRelayTicketsADay,
                         "refresh_remain", 0, "purchase_ticket", 0, "purchase_ticket_limit", 0),
-                    "current_season", Map("remain", (int)(seasonEnd - now.Date).TotalDays));
+                    "current_season", Map("remain", SeasonDaysLeft()));
+                BossRelayRankings(c, data);
+                return data;
             });
             // A start spends one of the day's tickets; with none left it is refused.
             On(Protocols.Mode.StartBossRelay, r =>
@@ -54,13 +53,11 @@ namespace GameServer
             On(Protocols.Mode.InformInfinites, r =>
             {
                 GameCharacter c = PlayingCharacter(r);
-                DateTime now = DateTime.UtcNow;
-                DateTime seasonEnd = new DateTime(now.Year, now.Month, 1).AddMonths(1);
                 _log.WriteLine("game server: character " + c.Seq + " infinity tickets used 0 of " + InfinityTicketsADay);
                 return Map("lists", Map("total", new ArrayList(), "friend", new ArrayList()),
                     "daily", Map("ticket", 0, "ticket_limit", InfinityTicketsADay,
                         "refresh_remain", 0, "purchase_ticket", 0, "purchase_ticket_limit", 0),
-                    "start_round", 1, "current_season", Map("remain", (int)(seasonEnd - now.Date).TotalDays));
+                    "start_round", 1, "current_season", Map("remain", SeasonDaysLeft()));
             });
             // A run's end: the bosses killed, at most the league's rounds (table 73), score by table 74 (clear_score of
             // each kill count reached); the row of the count reached is the pocket, its reward item given.
@@ -95,9 +92,16 @@ namespace GameServer
         /// <summary> The character's boss relay league: table 31 mode_bossrelay_league of its level. </summary>
         int BossRelayLeague(GameCharacter c) => Int(_tables.Tables["31"].Rows.Find(c.LevelCode), "mode_bossrelay_league");
 
+        /// <summary> The days left of the season, which ends with the month. </summary>
+        static int SeasonDaysLeft()
+        {
+            DateTime today = DateTime.UtcNow.Date;
+            return (int)(new DateTime(today.Year, today.Month, 1).AddMonths(1) - today).TotalDays;
+        }
+
         GameCharacter BossRelayToday(Request r)
         {
-            GameCharacter c = _state.Character(Playing(r).CharacterSeq);
+            GameCharacter c = PlayingCharacter(r);
             if (c.BossRelayDay != DateTime.UtcNow.Date) { c.BossRelayDay = DateTime.UtcNow.Date; c.BossRelayUsed = 0; }
             return c;
         }

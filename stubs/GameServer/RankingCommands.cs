@@ -2,7 +2,6 @@
 // friend tabs), from what the server holds of all characters: the league list holds every character of the asker's
 // league (table 31 mode_bossrelay_league of its level), the friend list the asker and its friends, each by the season's
 // points, a tie sharing its rank; the asker's own rank counts in the league.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -20,22 +19,17 @@ namespace GameServer
 
     public sealed partial class GameService
     {
-        void AddRankingCommands()
+        /// <summary> Boss relay's rankings (Mode.InformBossRelays) for the character: its league's and its friends' lists,
+        /// its rank in the league and the league's count. </summary>
+        void BossRelayRankings(GameCharacter c, Dictionary<string, object> data)
         {
-            Func<Request, object> relays = _handlers[(int)Protocols.Mode.InformBossRelays];
-            On(Protocols.Mode.InformBossRelays, r =>
-            {
-                var data = (Dictionary<string, object>)relays(r);
-                GameCharacter c = PlayingCharacter(r);
-                List<GameCharacter> league = _state.CharactersWhere(o => o.ServerID == c.ServerID && BossRelayLeague(o) == BossRelayLeague(c));
-                List<GameCharacter> friends = _state.CharactersWhere(o => o == c || c.Friends.Contains(o.Seq));
-                data["lists"] = Map("total", Ranking(league), "friend", Ranking(friends));
-                data["rank"] = RankOf(c, league);
-                data["participant"] = league.Count;
-                _log.WriteLine("game server: boss relay ranking of league " + BossRelayLeague(c) + ": "
-                               + string.Join(", ", league.OrderBy(o => RankOf(o, league)).Select(o => RankOf(o, league) + ". " + o.Name + " " + o.BossRelayPoint)));
-                return data;
-            });
+            List<GameCharacter> league = _state.CharactersWhere(o => o.ServerID == c.ServerID && BossRelayLeague(o) == BossRelayLeague(c));
+            List<GameCharacter> friends = _state.CharactersWhere(o => o == c || c.Friends.Contains(o.Seq));
+            data["lists"] = Map("total", Ranking(league), "friend", Ranking(friends));
+            data["rank"] = RankOf(c, league);
+            data["participant"] = league.Count;
+            _log.WriteLine("game server: boss relay ranking of league " + BossRelayLeague(c) + ": "
+                           + string.Join(", ", league.OrderBy(o => RankOf(o, league)).Select(o => RankOf(o, league) + ". " + o.Name + " " + o.BossRelayPoint)));
         }
 
         static int RankOf(GameCharacter c, List<GameCharacter> list) => 1 + list.Count(o => o.BossRelayPoint > c.BossRelayPoint);

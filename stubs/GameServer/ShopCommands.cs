@@ -87,6 +87,9 @@ namespace GameServer
             return Map("tableCode", code, "IsPiece", 0, "item_inven", items, "gem", session.Account.Cash, "gold", c.Gold, "shop_equip_mileage", c.EquipMileage);
         }
 
+        /// <summary> The account's VIP row of table 39 (VipCode); none where the table is not shipped. </summary>
+        DataRow VipRow(Account account) => _tables.Tables["39"]?.Rows.Find(VipCode(account));
+
         /// <summary> The account's VIP row (table 39): the highest whose need_gem the gems bought reach. </summary>
         int VipCode(Account account)
         {

@@ -144,7 +144,7 @@ namespace GameServer
             Account account = r.LoggedIn.Account;
             int stage = r.Int("stage_code");
             if (stage != c.PlayingStage) throw new CommandError((ServerError)NotPlaying, "stage " + stage + " is not being played");
-            DataRow vip = _tables.Tables["39"]?.Rows.Find(VipCode(account));
+            DataRow vip = VipRow(account);
             if (vip != null && c.FreeRevives < Int(vip, "free_revival"))
                 c.FreeRevives++;
             else

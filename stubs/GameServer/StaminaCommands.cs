@@ -27,7 +27,7 @@ namespace GameServer
                 if (account.Cash < price)
                     throw new CommandError((ServerError)NotEnoughGems, "a stamina charge costs " + price + " gems, the user has " + account.Cash);
                 if (c.StaminaChargeDay != DateTime.UtcNow.Date) { c.StaminaChargeDay = DateTime.UtcNow.Date; c.StaminaCharges = 0; }
-                DataRow vip = _tables.Tables["39"]?.Rows.Find(VipCode(account));
+                DataRow vip = VipRow(account);
                 int perDay = vip == null ? 0 : Int(vip, "stamina_charge");
                 if (c.StaminaCharges >= perDay)
                     throw new CommandError((ServerError)NoChargesLeft, "stamina charged " + c.StaminaCharges + " of " + perDay + " times today");
