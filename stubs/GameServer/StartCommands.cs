@@ -80,7 +80,7 @@ namespace GameServer
                 foreach (int code in StartItems(character.ClassCode)) _state.GiveItem(character, code, 1, true);
                 GiveStartSet(character);
                 GiveStartRunes(character);
-                if (_settings.StartExp > 0) GainExp(character, _settings.StartExp);
+                GainExp(character, _settings.StartExp);
                 GiveStartStars(character);
                 _log.WriteLine("game server: created character " + character.Seq + " '" + character.Name + "' class " + character.ClassCode
                                + " for user " + session.Account.UserSeq);
