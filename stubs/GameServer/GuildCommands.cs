@@ -154,6 +154,28 @@ namespace GameServer
             }));
         }
 
+        /// <summary> The guild of the settings (--guild): founded when its master is created, with no gold spent, and
+        /// joined by each member named there as that character is created. </summary>
+        void JoinStartGuild(GameCharacter c)
+        {
+            int place = Array.IndexOf(_settings.GuildMembers, c.Name);
+            if (place < 0) return;
+            lock (_state)
+            {
+                ServerGuild guild = _guilds.FirstOrDefault(g => g.Name == _settings.GuildName);
+                if (guild == null && place == 0)
+                {
+                    guild = new ServerGuild { Seq = ++_lastGuildSeq, Name = _settings.GuildName, Open = 1 };
+                    _guilds.Add(guild);
+                    AddNews(guild, NewsFounded, c, null);
+                }
+                if (guild == null) return;
+                guild.Members.Add(new GuildMember { Character = c, Grade = place == 0 ? GuildMember.Master : GuildMember.Member, State = GuildMember.Joined });
+                if (place > 0) AddNews(guild, NewsJoined, c, null);
+                _log.WriteLine("game server: '" + c.Name + "' is in guild '" + guild.Name + "' by the settings; " + Roster(guild));
+            }
+        }
+
         /// <summary> Runs a guild command for the character playing, with the guild it is in or asking to join. </summary>
         object Guild(Request r, Func<GameCharacter, ServerGuild, object> command)
         {

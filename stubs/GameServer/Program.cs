@@ -42,6 +42,10 @@ namespace GameServer
         public System.Collections.Generic.Dictionary<int, int> StartPetPieces = new System.Collections.Generic.Dictionary<int, int>(); // each new character starts with
         public int StartExp; // the exp a new character starts with, as if earned in stages (its level follows, table 31)
         public int[] StartStars = new int[0]; // the stages (table 61) a new character has cleared with all three missions, as if played
+        // A guild the server founds for the run (--guild Knights:Rival,Hero): the first name is its master, the others
+        // its members, each taken in as that character is created; none by default.
+        public string GuildName = string.Empty;
+        public string[] GuildMembers = new string[0];
 
         public static ServerSettings Read(string[] args)
         {
@@ -69,6 +73,7 @@ namespace GameServer
             s.StartPetPieces = Counts(Env("GAME_START_PET_PIECES"));
             if (int.TryParse(Env("GAME_START_EXP"), out var exp)) s.StartExp = exp;
             s.StartStars = Codes(Env("GAME_START_STARS"));
+            if (!string.IsNullOrEmpty(Env("GAME_GUILD"))) s.Guild(Env("GAME_GUILD"));
             for (int i = 0; i + 1 < args.Length; i += 2)
             {
                 switch (args[i])
@@ -92,11 +97,19 @@ namespace GameServer
                     case "--start-pet-pieces": s.StartPetPieces = Counts(args[i + 1]); break;
                     case "--start-exp": s.StartExp = int.Parse(args[i + 1]); break;
                     case "--start-stars": s.StartStars = Codes(args[i + 1]); break;
+                    case "--guild": s.Guild(args[i + 1]); break;
                     default: throw new ArgumentException("unknown setting " + args[i]);
                 }
             }
             if (s.RelayPort == 0) s.RelayPort = s.Port + 1;
             return s;
+        }
+
+        void Guild(string guild)
+        {
+            string[] parts = guild.Split(':');
+            GuildName = parts[0];
+            GuildMembers = parts.Length > 1 ? parts[1].Split(',', StringSplitOptions.RemoveEmptyEntries) : new string[0];
         }
 
         /// <summary> "100220003x5,140610003": item codes, each with a count (1 when none is given). </summary>

@@ -82,6 +82,7 @@ namespace GameServer
                 GiveStartRunes(character);
                 GainExp(character, _settings.StartExp);
                 GiveStartStars(character);
+                JoinStartGuild(character);
                 _log.WriteLine("game server: created character " + character.Seq + " '" + character.Name + "' class " + character.ClassCode
                                + " for user " + session.Account.UserSeq);
                 return Map("char_data", CharacterData(character), "char_item", WornItems(character));
