@@ -16,6 +16,8 @@ public class VillageTests
         HostProcess.NoQuit(log);
         Assert.DoesNotContain("No Has table data at GameDefines", log);
         Assert.DoesNotContain("Send Log", log);
+        // The move pad's bundle is loaded with the hero before the pad is made (no "Not Loaded" line names it).
+        Assert.DoesNotContain("PathKey : " + (int)UIPrefabKeys.UICTN_MOVECONTROLLER, log);
 
         // The hero's place the game keeps (PlayerPrefs MyPosX/Y/Z): it changes with each hold of the pad,
         // and stays when the mode list sends the hero to a building that is not placed.
