@@ -38,7 +38,9 @@ public class VillageTests
             "host> press _btnVip", "User.InformVIP", "UIVip/",
             "host> press UIBtnTitleGold/_btnProperty/_btnCharge", "\"product_type\":3", "UICashShop/",
             "host> press UIBtnTitleStamina/_btnProperty/_barStamina/_btnCharge", "UIStaminaCharge/",
-            "host> press _btnChat", "UIChatLarge/");
+            "host> press _btnChat", "UIChatLarge/",
+            "host> press _btnEvent", "host: no open control is named _btnEvent",
+            "host> press _btnOption", "UIEnvironmentSetting/");
     }
 
     [Fact]
