@@ -5,8 +5,8 @@ using Constants.Networks;
 
 /// <summary>
 /// Asks the game server where its ProudNet servers are. Each reply's data field holds "ip" and
-/// "port"; the channel and world chat clients connect to it at once, the party and PVP addresses
-/// are kept for their managers. A reply without an address connects nothing.
+/// "port"; the channel, world chat and guild chat clients connect to it at once, the party and PVP
+/// addresses are kept for their managers. A reply without an address connects nothing.
 /// </summary>
 public class ChannelUrlProtocol : ProtocolBase
 {
@@ -52,6 +52,18 @@ public class ChannelUrlProtocol : ProtocolBase
 				}
 				break;
 
+			case Protocols.ChannelUrl.GuildChatUrl:
+				if (hasAddress)
+				{
+					GuildNetClient guildChat = SingletonGameObjectBase<GuildNetClient>.Instance;
+					if (!guildChat._IsInit)
+					{
+						guildChat.Init();
+					}
+					guildChat.Connect(ip, port);
+				}
+				break;
+
 			case Protocols.ChannelUrl.PartyServer:
 				SingletonGameObjectBase<PartyNetManager>.Instance.SetIp(ip);
 				SingletonGameObjectBase<PartyNetManager>.Instance.SetPort(port);
@@ -82,6 +94,11 @@ public class ChannelUrlProtocol : ProtocolBase
 	public void RequestPvpUrl(Action<bool> afterEvent = null)
 	{
 		Request(Protocols.ChannelUrl.PvpUrl, afterEvent);
+	}
+
+	public void RequestGuildChatUrl(Action<bool> afterEvent = null)
+	{
+		Request(Protocols.ChannelUrl.GuildChatUrl, afterEvent);
 	}
 
 	private void Request(Protocols.ChannelUrl command, Action<bool> afterEvent)

@@ -110,7 +110,10 @@ public class GuildManagement
 		{
 			GuildNetClient guildChat = SingletonGameObjectBase<GuildNetClient>.Instance;
 			guildChat.SetMyGuildInfo(_memberInfo._grade, _guildInfo._idx, SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Name);
-			if (guildChat._IsInit && !guildChat._IsConnected && !string.IsNullOrEmpty(guildChat._Ip))
+			// The guild chat server's address is asked first; its answer starts the client (ChannelUrlProtocol).
+			if (!guildChat._IsInit)
+				ProtocolManager.Instance.channelUrlProtocol.RequestGuildChatUrl();
+			else if (!guildChat._IsConnected && !string.IsNullOrEmpty(guildChat._Ip))
 				guildChat.Connect(guildChat._Ip, guildChat._Port);
 		}
 		else if (!SingletonGameObjectBase<GuildNetClient>.IsRelease())

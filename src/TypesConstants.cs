@@ -2556,6 +2556,8 @@ public class TypesConstants
 			return typeof(UIChatLargeBase);
 		case "UIChatLargeChannel":
 			return typeof(UIChatLargeChannel);
+		case "UIChatLargeGuild":
+			return typeof(UIChatLargeGuild);
 		case "UIChatLargeRoll":
 			return typeof(UIChatLargeRoll);
 		case "UIChatLargeSecret":

@@ -116,10 +116,7 @@ public class UIChatLarge : UIContainerBase, IChat
 				page = UIChatLargeSecret.Create(_pageContainer);
 				break;
 			case ChatTab.Guild:
-				// The guild page only shows the guild's lines.
-				page = Create<UIChatLargeBase>("UIChatLargeGuild", 351072);
-				if (page != null)
-					page.Setup(_pageContainer);
+				page = UIChatLargeGuild.Create(_pageContainer);
 				break;
 		}
 

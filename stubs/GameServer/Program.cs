@@ -25,6 +25,7 @@ namespace GameServer
         public int RelayPort;          // the channel server's relay; the world chat's is the next port
         public int WorldChatRelayPort => RelayPort + 1;
         public int PartyRelayPort => RelayPort + 2;    // the party server's relay
+        public int GuildChatRelayPort => RelayPort + 3; // the guild chat server's relay
         public string DataDirectory = Path.Combine(AppContext.BaseDirectory, "Data");
         public string AKey;
         public string BKey;
@@ -121,7 +122,7 @@ namespace GameServer
     public sealed class Server : IDisposable
     {
         readonly HttpServer _http;
-        readonly ProudRelay _channelRelay, _worldChatRelay, _partyRelay;
+        readonly ProudRelay _channelRelay, _worldChatRelay, _partyRelay, _guildChatRelay;
 
         public Server(ServerSettings settings, TextWriter log)
         {
@@ -138,6 +139,8 @@ namespace GameServer
             new WorldChatServer(_worldChatRelay, state, settings.Notice, log);
             var tables = new DataTablePack(settings.DataDirectory);
             var game = new GameService(settings, state, tables.Load(), log);
+            _guildChatRelay = new ProudRelay("guild chat", settings.GuildChatRelayPort, GuildChatServer.Registration(settings.AppVersion), state.IsSessionKey, log);
+            new GuildChatServer(_guildChatRelay, state, game, settings.AppVersion, log);
             _http = new HttpServer(settings, game, tables, new AssetPack(settings.DataDirectory), log);
         }
 
@@ -147,6 +150,7 @@ namespace GameServer
             _channelRelay.Dispose();
             _worldChatRelay.Dispose();
             _partyRelay.Dispose();
+            _guildChatRelay.Dispose();
         }
     }
 
@@ -158,7 +162,8 @@ namespace GameServer
             using (new Server(settings, Console.Out))
             {
                 Console.WriteLine("game server: http://127.0.0.1:" + settings.Port + "/, ProudNet relays 127.0.0.1:" + settings.RelayPort
-                                  + " (channel), " + settings.WorldChatRelayPort + " (world chat) and " + settings.PartyRelayPort + " (party)");
+                                  + " (channel), " + settings.WorldChatRelayPort + " (world chat), " + settings.PartyRelayPort + " (party) and "
+                                  + settings.GuildChatRelayPort + " (guild chat)");
                 var stop = new ManualResetEventSlim();
                 Console.CancelKeyPress += (_, e) => { e.Cancel = true; stop.Set(); };
                 stop.Wait();

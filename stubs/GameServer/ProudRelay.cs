@@ -1,6 +1,7 @@
-// Stand-in for the game's ProudNet servers (channel, world chat, party): a relay on 127.0.0.1 speaking the
+// Stand-in for the game's ProudNet servers (channel, world chat, party, guild chat): a relay on 127.0.0.1 speaking the
 // ProudNet stand-in's frames (stubs/Plugins/ProudNet/Wire.cs). It gives each client a HostID, puts every
-// client in one P2P group (MemberJoin/MemberLeave to each member, the joiner included), and relays each
+// client in one P2P group (MemberJoin/MemberLeave to each member, the joiner included; or, where the service
+// groups its clients itself, the group it names: JoinGroup, one a guild for the guild chat), and relays each
 // RMI frame to its targets once the client has registered (RequestRegisterInfo) with the session key
 // (mac_address) a login handed out; a wrong key is answered with an error and the client is let go.
 // Other RMIs addressed to the server itself are answered by the service's Answer (the channel's is
@@ -64,6 +65,8 @@ namespace GameServer
         readonly string _name;
         readonly Dictionary<HostID, Stream> _clients = new Dictionary<HostID, Stream>();
         readonly HashSet<HostID> _registered = new HashSet<HostID>();
+        /// <summary> Each client's P2P group; a group's frames go to its members alone. </summary>
+        readonly Dictionary<HostID, HostID> _groups = new Dictionary<HostID, HostID>();
         readonly Registration _registration;
         readonly Func<string, bool> _isSessionKey;
         readonly long _started = Environment.TickCount64;
@@ -76,6 +79,9 @@ namespace GameServer
         /// RmiID), and of each client that leaves; both run under the relay's lock, as Answer does. </summary>
         public Action<HostID, Message> Registered;
         public Action<HostID> Left;
+        /// <summary> Every client joins the one group as it connects; a service that puts each client in a
+        /// group of its own choosing (JoinGroup) sets it false. </summary>
+        public bool OneGroup = true;
 
         public ProudRelay(string name, int port, Registration registration, Func<string, bool> isSessionKey, TextWriter log)
         {
@@ -143,17 +149,31 @@ namespace GameServer
                 HostID me = (HostID)_nextHostID++;
                 Send(stream, FrameKind.JoinReply, Wire.JoinReply(ErrorType.Ok, me, Now, new byte[0]));
                 _clients[me] = stream;
-                int count = _clients.Count;
-                // A member gone meanwhile (its own Serve lets it go) fails no one else's join.
-                foreach (var member in _clients)
-                {
-                    TrySend(member.Value, FrameKind.MemberJoin, Wire.MemberJoin(me, Group, count, null));
-                    if (member.Key != me) TrySend(stream, FrameKind.MemberJoin, Wire.MemberJoin(member.Key, Group, count, null));
-                }
-                _log.WriteLine("proud relay (" + _name + "): host " + (int)me + " joined (" + count + " in the group)");
+                int count = OneGroup ? JoinGroup(me, Group) : 0;
+                _log.WriteLine("proud relay (" + _name + "): host " + (int)me + " joined" + (OneGroup ? " (" + count + " in the group)" : ""));
                 return me;
             }
         }
+
+        /// <summary> Puts a client in a P2P group (MemberJoin to each member, the joiner included, and to the
+        /// joiner of each other member); the count of its members. </summary>
+        public int JoinGroup(HostID me, HostID group)
+        {
+            lock (_clients)
+            {
+                _groups[me] = group;
+                List<HostID> members = Members(group);
+                // A member gone meanwhile (its own Serve lets it go) fails no one else's join.
+                foreach (HostID member in members)
+                {
+                    TrySend(_clients[member], FrameKind.MemberJoin, Wire.MemberJoin(me, group, members.Count, null));
+                    if (member != me) TrySend(_clients[me], FrameKind.MemberJoin, Wire.MemberJoin(member, group, members.Count, null));
+                }
+                return members.Count;
+            }
+        }
+
+        List<HostID> Members(HostID group) => _groups.Where(g => g.Value == group).Select(g => g.Key).ToList();
 
         void Leave(HostID me)
         {
@@ -162,8 +182,12 @@ namespace GameServer
                 _registered.Remove(me);
                 if (!_clients.Remove(me)) return;
                 Left?.Invoke(me);
-                foreach (var member in _clients.Values)
-                    TrySend(member, FrameKind.MemberLeave, Wire.MemberLeave(me, Group, _clients.Count));
+                if (_groups.Remove(me, out HostID group))
+                {
+                    List<HostID> members = Members(group);
+                    foreach (HostID member in members)
+                        TrySend(_clients[member], FrameKind.MemberLeave, Wire.MemberLeave(me, group, members.Count));
+                }
                 _log.WriteLine("proud relay (" + _name + "): host " + (int)me + " left");
             }
         }
@@ -194,7 +218,8 @@ namespace GameServer
                         _log.WriteLine("proud relay (" + _name + "): RMI " + RmiIDOf(rmi) + " from host " + (int)from + " to the server: not answered");
                         continue;
                     }
-                    IEnumerable<HostID> receivers = target == Group ? _clients.Keys.Where(k => k != from).ToList() : new List<HostID> { target };
+                    IEnumerable<HostID> receivers = _groups.TryGetValue(from, out HostID group) && target == group
+                        ? Members(group).Where(k => k != from).ToList() : new List<HostID> { target };
                     foreach (HostID receiver in receivers)
                         if (_clients.TryGetValue(receiver, out Stream stream))
                             TrySend(stream, FrameKind.Rmi, Wire.Rmi(from, new[] { receiver }, encrypt, compress, rmi));

@@ -109,6 +109,7 @@ namespace GameServer
                 var reply = SkipInfo(character, r.LoggedIn.Account);
                 reply["char_data"] = data;
                 reply["char_skill"] = new ArrayList();
+                reply["guild"] = LoginGuild(character);
                 return reply;
             });
 

@@ -16,6 +16,7 @@ namespace GameServer
             On(Protocols.Character.DisplayData, r => DisplayData(Playing(r), r.Has("func") ? r.Fields["func"] as ArrayList : null));
             On(Protocols.ChannelUrl.ChannelUrl, r => { Playing(r); return Map("ip", "127.0.0.1", "port", _settings.RelayPort); });
             On(Protocols.ChannelUrl.WorldChatUrl, r => { Playing(r); return Map("ip", "127.0.0.1", "port", _settings.WorldChatRelayPort); });
+            On(Protocols.ChannelUrl.GuildChatUrl, r => { Playing(r); return Map("ip", "127.0.0.1", "port", _settings.GuildChatRelayPort); });
             // The village's clock check (FriendManager, each minute): the client reads only that it succeeded.
             On(Protocols.Coupon.SysServerTime, r => { Playing(r); return Map("time", (long)(System.DateTime.UtcNow - System.DateTime.UnixEpoch).TotalSeconds); });
         }

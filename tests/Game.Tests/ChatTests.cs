@@ -6,7 +6,8 @@ using System.Threading.Tasks;
 using Xunit;
 
 // Chat between two players (job 10): channel lines and whispers (host/jobs/chat-pair.txt), world lines by
-// megaphone (host/jobs/worldchat-pair.txt), two hosts against one in-process server.
+// megaphone (host/jobs/worldchat-pair.txt), two hosts against one in-process server; guild lines between two
+// members (host/jobs/guildchat-pair.txt) with a third player outside the guild (host/jobs/guildchat-ally.txt).
 public class ChatTests
 {
     [Fact]
@@ -83,5 +84,48 @@ public class ChatTests
                     Assert.Matches(Regex.Escape("_txtChat  [SpriteText]  \" " + line + "\"") + "\n[^\n]*" + Regex.Escape("_txtName  [SpriteText]  \"[" + name + "]\""), world);
             Assert.Equal(4, Regex.Matches(world, Regex.Escape("_txtChat  [SpriteText]  \" ")).Count);
         }
+    }
+
+    [Fact]
+    public void GuildMembers_ChatInTheirGuild_NotToAPlayerOutside()
+    {
+        int port = GameLoop.FreePort();
+        var serverLog = new StringWriter();
+        string[] logs;
+        using (new GameServer.Server(GameServer.ServerSettings.Read(new[] { "--port", port.ToString(), "--guild", "Knights:Hero,Rival" }), TextWriter.Synchronized(serverLog)))
+        {
+            string[] pair = { "new-user.txt", "jobs/guildchat-pair.txt" };
+            logs = Task.WhenAll(Task.Run(() => HostProcess.Run(pair, port)), Task.Run(() => HostProcess.Run(pair, port)),
+                                Task.Run(() => HostProcess.Run(new[] { "jobs/friends-ally.txt", "jobs/guildchat-ally.txt" }, port))).Result;
+        }
+        string server = serverLog.ToString();
+        // The members alone are put in the guild's group of the guild chat relay, each checked by its session
+        // key and guild; Ally, in no guild, never asks for the guild chat.
+        Assert.Matches(@"guild chat server: 'Hero' \(host \d+\) is in guild 1's group \(1 in it\)", server);
+        Assert.Matches(@"guild chat server: 'Rival' \(host \d+\) is in guild 1's group \(2 in it\)", server);
+        Assert.Equal(2, Regex.Matches(server, @"proud relay \(guild chat\): host \d+ registered with its login's session key").Count);
+        Assert.Equal(2, Regex.Matches(server, "ChannelUrl.GuildChatUrl").Count);
+
+        foreach (string log in logs)
+        {
+            HostProcess.NoQuit(log);
+            Assert.DoesNotContain("Send Log", log);
+        }
+        // The guild page of each member: both members' two lines, each under its grade and name.
+        foreach (string log in logs.Take(2))
+        {
+            string guild = log.Substring(log.LastIndexOf("host> wait 2000", StringComparison.Ordinal));
+            foreach (var (grade, name) in new[] { ("Master", "Hero"), ("Member", "Rival") })
+                foreach (string line in new[] { "For the guild alone", "Knights, to the hall" })
+                    Assert.Matches(Regex.Escape("_txtChat  [SpriteText]  \" " + line + "\"") + "\n[^\n]*_txtName  \\[SpriteText]  \"[^\"]*\\[" + grade + "\\] [^\"]*\\[" + name + "\\]\"", guild);
+            Assert.Equal(4, Regex.Matches(guild, Regex.Escape("_txtChat  [SpriteText]  \" ")).Count);
+            Assert.DoesNotContain("Anyone in a guild?", guild);
+        }
+        // Hero, in first, is told when Rival comes in.
+        Assert.Single(logs.Take(2), log => log.Contains("[Member] Rival is online."));
+        // Ally's guild page: its own line was not sent (in no guild, the game has no guild chat), and no
+        // member's line came.
+        string ally = logs[2].Substring(logs[2].LastIndexOf("host> wait 3000", StringComparison.Ordinal));
+        Assert.DoesNotContain("_txtChat", ally);
     }
 }

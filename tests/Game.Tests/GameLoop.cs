@@ -35,7 +35,7 @@ static class GameLoop
         }
     }
 
-    /// <summary> A free port whose next three are free too: a server takes its HTTP port and the three relays after it. </summary>
+    /// <summary> A free port whose next four are free too: a server takes its HTTP port and the four relays after it. </summary>
     public static int FreePort()
     {
         while (true)
@@ -44,7 +44,7 @@ static class GameLoop
             l.Start();
             int port = ((IPEndPoint)l.LocalEndpoint).Port;
             l.Stop();
-            if (port < 65532 && Free(port + 1) && Free(port + 2) && Free(port + 3)) return port;
+            if (port < 65531 && Free(port + 1) && Free(port + 2) && Free(port + 3) && Free(port + 4)) return port;
         }
     }
 

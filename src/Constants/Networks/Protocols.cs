@@ -283,6 +283,7 @@ namespace Constants
 				WorldChatUrl = 270002,
 				PartyServer = 270003,
 				PvpUrl = 270004,
+				GuildChatUrl = 270005,
 			}
 
 			/// <summary> ShopProtocol sends all but NORMAL_GACHA as numbers. </summary>
