@@ -1,8 +1,6 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
-using System.Threading.Tasks;
 using Xunit;
 
 // Chat between two players (job 10): channel lines and whispers (host/jobs/chat-pair.txt), world lines by
@@ -13,15 +11,8 @@ public class ChatTests
     [Fact]
     public void TwoPlayers_ChatOnTheChannelAndWhisper()
     {
-        int port = GameLoop.FreePort();
-        var serverLog = new StringWriter();
-        string[] logs;
-        using (new GameServer.Server(GameServer.ServerSettings.Read(new[] { "--port", port.ToString() }), TextWriter.Synchronized(serverLog)))
-        {
-            string[] scripts = { "new-user.txt", "jobs/chat-pair.txt" };
-            logs = Task.WhenAll(Task.Run(() => HostProcess.Run(scripts, port)), Task.Run(() => HostProcess.Run(scripts, port))).Result;
-        }
-        string server = serverLog.ToString();
+        string[] scripts = { "new-user.txt", "jobs/chat-pair.txt" };
+        var (server, logs) = HostProcess.AtOnce(new string[0], 0, scripts, scripts);
         Assert.Contains("channel server: whisper from Hero to Rival delivered to host", server);
         Assert.Contains("channel server: whisper from Rival to Hero delivered to host", server);
         Assert.Contains("channel server: whisper from Hero to Nobody: no such player on the channel", server);
@@ -54,16 +45,8 @@ public class ChatTests
     [Fact]
     public void TwoPlayers_WorldLinesByMegaphone()
     {
-        int port = GameLoop.FreePort();
-        var serverLog = new StringWriter();
-        string[] logs;
-        var settings = new[] { "--port", port.ToString(), "--start-items", "100210010x2" };
-        using (new GameServer.Server(GameServer.ServerSettings.Read(settings), TextWriter.Synchronized(serverLog)))
-        {
-            string[] scripts = { "new-user.txt", "jobs/worldchat-pair.txt" };
-            logs = Task.WhenAll(Task.Run(() => HostProcess.Run(scripts, port)), Task.Run(() => HostProcess.Run(scripts, port))).Result;
-        }
-        string server = serverLog.ToString();
+        string[] scripts = { "new-user.txt", "jobs/worldchat-pair.txt" };
+        var (server, logs) = HostProcess.AtOnce(new[] { "--start-items", "100210010x2" }, 0, scripts, scripts);
         // Each line costs its sender one of its two megaphones and goes to both players; the megaphone
         // pressed with nothing written sends nothing.
         foreach (string name in new[] { "Hero", "Rival" })
@@ -89,16 +72,9 @@ public class ChatTests
     [Fact]
     public void GuildMembers_ChatInTheirGuild_NotToAPlayerOutside()
     {
-        int port = GameLoop.FreePort();
-        var serverLog = new StringWriter();
-        string[] logs;
-        using (new GameServer.Server(GameServer.ServerSettings.Read(new[] { "--port", port.ToString(), "--guild", "Knights:Hero,Rival" }), TextWriter.Synchronized(serverLog)))
-        {
-            string[] pair = { "new-user.txt", "jobs/guildchat-pair.txt" };
-            logs = Task.WhenAll(Task.Run(() => HostProcess.Run(pair, port)), Task.Run(() => HostProcess.Run(pair, port)),
-                                Task.Run(() => HostProcess.Run(new[] { "jobs/friends-ally.txt", "jobs/guildchat-ally.txt" }, port))).Result;
-        }
-        string server = serverLog.ToString();
+        string[] pair = { "new-user.txt", "jobs/guildchat-pair.txt" };
+        var (server, logs) = HostProcess.AtOnce(new[] { "--guild", "Knights:Hero,Rival" }, 0, pair, pair,
+                                                new[] { "jobs/friends-ally.txt", "jobs/guildchat-ally.txt" });
         // The members alone are put in the guild's group of the guild chat relay, each checked by its session
         // key and guild; Ally, in no guild, never asks for the guild chat.
         Assert.Matches(@"guild chat server: 'Hero' \(host \d+\) is in guild 1's group \(1 in it\)", server);

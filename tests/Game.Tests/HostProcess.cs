@@ -52,6 +52,23 @@ static class HostProcess
     }
 
     /// <summary> The line numbers of the texts in the log, each found after the one before; fails at the first one missing. </summary>
+    /// <summary>
+    /// Players at once (each host its own process and fresh --data, the i-th started i times stagger ms after the
+    /// first) against one stand-in server run in this process with the settings given (besides its port); the
+    /// server's log and each host's output.
+    /// </summary>
+    public static (string server, string[] hosts) AtOnce(string[] settings, int stagger, params string[][] scripts)
+    {
+        int port = GameLoop.FreePort();
+        var serverLog = new StringWriter();
+        using (new GameServer.Server(GameServer.ServerSettings.Read(new[] { "--port", port.ToString() }.Concat(settings).ToArray()), TextWriter.Synchronized(serverLog)))
+        {
+            var runs = scripts.Select((s, i) => System.Threading.Tasks.Task.Delay(i * stagger).ContinueWith(_ => Run(s, port))).ToArray();
+            string[] hosts = System.Threading.Tasks.Task.WhenAll(runs).Result;
+            return (serverLog.ToString(), hosts);
+        }
+    }
+
     public static int[] InOrder(string log, params string[] texts)
     {
         string[] lines = log.Split('\n');

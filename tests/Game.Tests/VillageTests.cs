@@ -1,8 +1,6 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
-using System.Threading.Tasks;
 using Xunit;
 
 // The village (job 5): walking with the move pad, quick move, the menu's buttons (host/jobs/village.txt),
@@ -46,24 +44,16 @@ public class VillageTests
     [Fact]
     public void TwoPlayers_SeeEachOtherInTheVillage()
     {
-        int port = GameLoop.FreePort();
-        var serverLog = new StringWriter();
-        string[] logs;
-        using (new GameServer.Server(GameServer.ServerSettings.Read(new[] { "--port", port.ToString() }), TextWriter.Synchronized(serverLog)))
-        {
-            string[] scripts = { "new-user.txt", "jobs/village-pair.txt" };
-            // The second player starts a little later, so that the first takes the name "Hero".
-            Task<string> first = Task.Run(() => HostProcess.Run(scripts, port));
-            Task<string> second = Task.Delay(1500).ContinueWith(_ => HostProcess.Run(scripts, port));
-            logs = new[] { first.Result, second.Result };
-        }
+        string[] scripts = { "new-user.txt", "jobs/village-pair.txt" };
+        // The second player starts a little later, so that the first takes the name "Hero".
+        var (server, logs) = HostProcess.AtOnce(new string[0], 1500, scripts, scripts);
         foreach (string log in logs)
             HostProcess.NoQuit(log);
         // One "Hero" is refused to the second player (the name is taken), who is then "Rival".
-        Assert.Contains("error NameRefused: name 'Hero' is taken", serverLog.ToString());
-        Assert.Equal(2, Regex.Matches(serverLog.ToString(), @"channel server: host \d+ joined channel 1").Count);
+        Assert.Contains("error NameRefused: name 'Hero' is taken", server);
+        Assert.Equal(2, Regex.Matches(server, @"channel server: host \d+ joined channel 1").Count);
         // Each village shows the other's name tag over its puppet.
         foreach (string log in logs)
-            Assert.True(log.Contains("UISquarePlayerNameHero/") && log.Contains("UISquarePlayerNameRival/"), string.Join("\n=====\n", logs) + serverLog);
+            Assert.True(log.Contains("UISquarePlayerNameHero/") && log.Contains("UISquarePlayerNameRival/"), string.Join("\n=====\n", logs) + server);
     }
 }
