@@ -7,4 +7,17 @@ public class GuildSearchController : GuildController
 	{
 		return GetList(false).Count;
 	}
+
+	public override void SetGuildInfo(System.Collections.Generic.Dictionary<string, object> receivedData)
+	{
+		base.SetGuildInfo(receivedData);
+
+		if (SingletonGameObjectBase<UIControlManager>.Instance.IsExistUIContainer(UIGuild.GetDefaultName()))
+		{
+			UIGuild guildUI = SingletonGameObjectBase<UIControlManager>.Instance.GetUIContainerBase(UIGuild.GetDefaultName()) as UIGuild;
+
+			guildUI.RefreshSearchGuild();
+			DefaultSelect();
+		}
+	}
 }

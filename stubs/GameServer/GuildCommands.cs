@@ -1,8 +1,9 @@
 // Stand-in for the game's server: guilds (GuildProtocol). The server keeps the guilds, their members
 // with grades, their applicants and their news; a guild is founded for the gold the table names (800601001)
-// under a free name, others ask to join (an open guild takes them at once, a closed one leaves them to
-// the master or the vice master), members are moved up or down, exiled, leave, and the master breaks up a
-// guild left to the master alone. The ranking orders the guilds by their points: one for each member.
+// under a free name, others ask to join a guild that is open (the master or the vice master takes them in
+// or turns them away; a closed guild takes no new requests, as the guild screen offers none), members are
+// moved up or down, exiled, leave, and the master breaks up a guild left to the master alone. The ranking
+// orders the guilds by their points: one for each member.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -42,11 +43,20 @@ namespace GameServer
         void AddGuildCommands()
         {
             On(Protocols.Guild.Inform, r => Guild(r, (me, mine) => MyGuild(me, mine)));
-            On(Protocols.Guild.Ranks, r => Guild(r, (me, mine) => Guilds(_guilds)));
+            On(Protocols.Guild.Ranks, r => Guild(r, (me, mine) =>
+            {
+                _log.WriteLine("game server: guild ranking for '" + me.Name + "': " + (_guilds.Count == 0 ? "no guild" : string.Join(", ", Ranked().Select(g => g.Name + " (points " + g.Points + ")"))));
+                return Guilds(_guilds);
+            }));
             On(Protocols.Guild.Recommend, r => Guild(r, (me, mine) =>
                 Guilds(_guilds.Where(g => g != mine && g.Open > 0 && HasRoom(g)).Take(10))));
             On(Protocols.Guild.Search, r => Guild(r, (me, mine) =>
-                Guilds(_guilds.Where(g => g.Name.IndexOf(r.Text("guild_name").Trim(), StringComparison.OrdinalIgnoreCase) >= 0))));
+            {
+                string name = r.Text("guild_name").Trim();
+                var found = _guilds.Where(g => g.Name.IndexOf(name, StringComparison.OrdinalIgnoreCase) >= 0).ToList();
+                _log.WriteLine("game server: '" + me.Name + "' looked for guild '" + name + "': " + (found.Count == 0 ? "no guild has that name" : string.Join(", ", found.Select(g => g.Name))));
+                return Guilds(found);
+            }));
             On(Protocols.Guild.News, r => Guild(r, (me, mine) => Map("news", new ArrayList(Joined(me, mine).News.AsEnumerable().Reverse().ToList()))));
             On(Protocols.Guild.Members, r => Guild(r, (me, mine) => MemberList(Joined(me, mine), GuildMember.Joined)));
             On(Protocols.Guild.Offers, r => Guild(r, (me, mine) => MemberList(Officer(me, mine), GuildMember.Applying)));
@@ -79,11 +89,10 @@ namespace GameServer
             {
                 if (mine != null) throw new CommandError(GuildRefused, "'" + me.Name + "' is in or asking to join guild '" + mine.Name + "'");
                 ServerGuild guild = _guilds.FirstOrDefault(g => g.Seq == r.Int("guild_seq")) ?? throw new CommandError(GuildRefused, "no guild " + r.Int("guild_seq"));
+                if (guild.Open <= 0) throw new CommandError(GuildRefused, "guild '" + guild.Name + "' takes no requests to join");
                 if (!HasRoom(guild)) throw new CommandError(GuildRefused, "guild '" + guild.Name + "' is full");
-                int state = guild.Open > 0 ? GuildMember.Joined : GuildMember.Applying;
-                guild.Members.Add(new GuildMember { Character = me, Grade = GuildMember.Member, State = state });
-                if (state == GuildMember.Joined) AddNews(guild, NewsJoined, me, null);
-                _log.WriteLine("game server: '" + me.Name + "' " + (state == GuildMember.Joined ? "joined" : "asked to join") + " guild '" + guild.Name + "'; " + Roster(guild));
+                guild.Members.Add(new GuildMember { Character = me, Grade = GuildMember.Member, State = GuildMember.Applying });
+                _log.WriteLine("game server: '" + me.Name + "' asked to join guild '" + guild.Name + "'; " + Roster(guild));
                 return MyGuild(me, guild);
             }));
             On(Protocols.Guild.Cancel, r => Guild(r, (me, mine) =>
@@ -217,17 +226,19 @@ namespace GameServer
         static string Roster(ServerGuild guild)
             => "members: " + string.Join(", ", guild.Members.Select(m => m.Character.Name + " (" + (m.State == GuildMember.Joined ? "grade " + m.Grade : "asking") + ")"));
 
+        List<ServerGuild> Ranked() => _guilds.OrderByDescending(g => g.Points).ThenBy(g => g.Seq).ToList();
+
         /// <summary> The guilds in ranking order (points, then age), as GuildUtil.GuildInfo reads them. </summary>
         Dictionary<string, object> Guilds(IEnumerable<ServerGuild> guilds)
         {
-            var ranked = _guilds.OrderByDescending(g => g.Points).ThenBy(g => g.Seq).ToList();
+            var ranked = Ranked();
             return Map("informs", new ArrayList(guilds.OrderBy(g => ranked.IndexOf(g)).Select(g => (object)GuildData(g, ranked.IndexOf(g) + 1)).ToList()));
         }
 
         Dictionary<string, object> GuildData(ServerGuild g, int rank) => Map(
             "guild_seq", g.Seq, "guild_name", g.Name, "emblem_code", g.Emblem,
             "master_name", g.Members.First(m => m.Grade == GuildMember.Master).Character.Name,
-            "member_count", g.Points, "guild_gs", g.Points, "rank", rank, // the points are the score shown "open", g.Open,
+            "member_count", g.Points, "guild_gs", g.Points, "rank", rank, "open", g.Open, // the points are the score shown
             "description", g.Description ?? "", "welcome", g.Welcome ?? "", "notice", g.Notice ?? "");
 
         static Dictionary<string, object> MemberData(GameCharacter c, int grade, int state)
@@ -248,7 +259,7 @@ namespace GameServer
             if (mine == null) return Map("guild", Map("guild_seq", 0), "member", MemberData(me, 0, 0), "new_offer", 0);
             GuildMember member = Member(me, mine);
             int offers = member.State == GuildMember.Joined && member.Grade <= GuildMember.ViceMaster ? mine.Members.Count(m => m.State == GuildMember.Applying) : 0;
-            int rank = _guilds.OrderByDescending(g => g.Points).ThenBy(g => g.Seq).ToList().IndexOf(mine) + 1;
+            int rank = Ranked().IndexOf(mine) + 1;
             return Map("guild", GuildData(mine, rank), "member", MemberData(me, member.Grade, member.State), "new_offer", offers);
         }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Xunit;
 
 // Mail, friends and the guild, played through the host from the village (host/jobs/mail.txt,
@@ -58,11 +59,42 @@ public class SocialTests
         Assert.Single(Array.FindAll(log.Split('\n'), l => l.Contains("Guild.Search {")));
     }
 
+    [Fact]
+    public void Guild_TwoPlayers_AskAcceptGradeCloseLeaveBreakUp()
+    {
+        var (server, hosts) = Players(new[] { "--guild", "Knights:Rival" },
+            ("rival", true, new[] { "jobs/guild-rival.txt" }),
+            ("hero", true, new[] { "new-user.txt", "jobs/guild-hero.txt" }),
+            ("rival", false, new[] { "jobs/login.txt", "jobs/guild-master.txt" }),
+            ("hero", false, new[] { "jobs/login.txt", "jobs/guild-leave.txt" }),
+            ("rival", false, new[] { "jobs/login.txt", "jobs/guild-destroy.txt" }));
+        HostProcess.InOrder(server,
+            "'Rival' is in guild 'Knights' by the settings; members: Rival (grade 1)",
+            "'Hero' looked for guild 'Nobody': no guild has that name", "'Hero' looked for guild 'Knights': Knights",
+            "'Hero' asked to join guild 'Knights'; members: Rival (grade 1), Hero (asking)", "Guild.Join {",
+            "'Hero' took back the request", "'Hero' asked to join guild 'Knights'", "Guild.Offers {",
+            "'Rival' took 'Hero' into guild 'Knights'; members: Rival (grade 1), Hero (grade 6)",
+            "'Rival' gave 'Hero' grade 2 in guild 'Knights'", "Guild.News {",
+            "'Rival' changed guild 'Knights': open 0, notice 'Apply and wait for the master'",
+            "'Hero' left guild 'Knights'; members: Rival (grade 1)", "guild ranking for 'Hero': Knights (points 1)",
+            "'Rival' broke up guild 'Knights'; guilds left: 0", "guild ranking for 'Rival': no guild");
+        Assert.Contains("[#452E0E] Hero\"", hosts[3]);                     // Hero's own guild lists Hero
+        Assert.Contains("_txtNews  [SpriteText]  \"Hero joined the guild.\"", hosts[2]);
+        Assert.Contains("_txtNews  [SpriteText]  \"Hero left the guild.\"", hosts[4]);
+        // The empty search and the master's break-up while Hero is in are the game's own refusals: not sent.
+        Assert.Equal(2, Array.FindAll(server.Split('\n'), l => l.Contains("Guild.Search {")).Length);
+        Assert.Single(Array.FindAll(server.Split('\n'), l => l.Contains("Guild.Destroy {")));
+    }
+
     /// <summary>
     /// Players one after another (each host its own process and --data, fresh or logging in again)
     /// against one stand-in server run in this process; the server's log and each host's output.
     /// </summary>
     static (string server, string[] hosts) Players(params (string player, bool fresh, string[] scripts)[] runs)
+        => Players(new string[0], runs);
+
+    /// <summary> The same, the server started with these settings besides its port. </summary>
+    static (string server, string[] hosts) Players(string[] settings, params (string player, bool fresh, string[] scripts)[] runs)
     {
         int port = GameLoop.FreePort();
         var log = new StringWriter();
@@ -70,7 +102,7 @@ public class SocialTests
         string root = Path.Combine(Path.GetTempPath(), "game-tests-social-" + Guid.NewGuid().ToString("N"));
         try
         {
-            using (new GameServer.Server(GameServer.ServerSettings.Read(new[] { "--port", port.ToString() }), TextWriter.Synchronized(log)))
+            using (new GameServer.Server(GameServer.ServerSettings.Read(new[] { "--port", port.ToString() }.Concat(settings).ToArray()), TextWriter.Synchronized(log)))
                 foreach (var run in runs)
                 {
                     string output = HostProcess.Run(run.scripts, port, Path.Combine(root, run.player), run.fresh);
