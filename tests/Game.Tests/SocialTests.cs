@@ -60,11 +60,12 @@ public class SocialTests
     }
 
     [Fact]
-    public void Guild_TwoPlayers_AskAcceptGradeCloseLeaveBreakUp()
+    public void Guild_Players_AskAcceptGradeCloseLeaveExileBreakUp()
     {
         var (server, hosts) = Players(new[] { "--guild", "Knights:Rival" },
             ("rival", true, new[] { "jobs/guild-rival.txt" }),
             ("hero", true, new[] { "new-user.txt", "jobs/guild-hero.txt" }),
+            ("bard", true, new[] { "jobs/friends-bard.txt", "jobs/guild-bard.txt" }),
             ("rival", false, new[] { "jobs/login.txt", "jobs/guild-master.txt" }),
             ("hero", false, new[] { "jobs/login.txt", "jobs/guild-leave.txt" }),
             ("rival", false, new[] { "jobs/login.txt", "jobs/guild-destroy.txt" }));
@@ -72,16 +73,18 @@ public class SocialTests
             "'Rival' is in guild 'Knights' by the settings; members: Rival (grade 1)",
             "'Hero' looked for guild 'Nobody': no guild has that name", "'Hero' looked for guild 'Knights': Knights",
             "'Hero' asked to join guild 'Knights'; members: Rival (grade 1), Hero (asking)", "Guild.Join {",
-            "'Hero' took back the request", "'Hero' asked to join guild 'Knights'", "Guild.Offers {",
-            "'Rival' took 'Hero' into guild 'Knights'; members: Rival (grade 1), Hero (grade 6)",
+            "'Hero' took back the request", "'Hero' asked to join guild 'Knights'", "Guild.Recommend {",
+            "'Bard' asked to join guild 'Knights'; members: Rival (grade 1), Hero (asking), Bard (asking)", "Guild.Offers {",
+            "'Rival' took 'Hero' into guild 'Knights'", "members: Rival (grade 1), Hero (grade 6), Bard (grade 6)",
             "'Rival' gave 'Hero' grade 2 in guild 'Knights'", "Guild.News {",
             "'Rival' changed guild 'Knights': open 0, notice 'Apply and wait for the master'",
-            "'Hero' left guild 'Knights'; members: Rival (grade 1)", "guild ranking for 'Hero': Knights (points 1)",
+            "'Hero' left guild 'Knights'; members: Rival (grade 1), Bard (grade 6)", "guild ranking for 'Hero': Knights (points 2)",
+            "'Rival' exiled 'Bard' from guild 'Knights'; members: Rival (grade 1)",
             "'Rival' broke up guild 'Knights'; guilds left: 0", "guild ranking for 'Rival': no guild");
-        Assert.Contains("[#452E0E] Hero\"", hosts[3]);                     // Hero's own guild lists Hero
-        Assert.Contains("_txtNews  [SpriteText]  \"Hero joined the guild.\"", hosts[2]);
-        Assert.Contains("_txtNews  [SpriteText]  \"Hero left the guild.\"", hosts[4]);
-        // The empty search and the master's break-up while Hero is in are the game's own refusals: not sent.
+        Assert.Contains("[#452E0E] Hero\"", hosts[4]);                     // Hero's own guild lists Hero
+        Assert.Contains("_txtNews  [SpriteText]  \"Hero joined the guild.\"", hosts[3]);
+        Assert.Contains("_txtNews  [SpriteText]  \"Rival exiled Bard.\"", hosts[5]);
+        // The empty search and the master's break-up while Bard is in are the game's own refusals: not sent.
         Assert.Equal(2, Array.FindAll(server.Split('\n'), l => l.Contains("Guild.Search {")).Length);
         Assert.Single(Array.FindAll(server.Split('\n'), l => l.Contains("Guild.Destroy {")));
     }
