@@ -60,13 +60,14 @@ public class SocialTests
     }
 
     [Fact]
-    public void Guild_Players_AskAcceptGradeCloseLeaveExileBreakUp()
+    public void Guild_Players_AskAcceptRejectGradeCloseLeaveExileBreakUp()
     {
         var (server, hosts) = Players(new[] { "--guild", "Knights:Rival" },
             ("rival", true, new[] { "jobs/guild-rival.txt" }),
             ("hero", true, new[] { "new-user.txt", "jobs/guild-hero.txt" }),
             ("bard", true, new[] { "jobs/friends-bard.txt", "jobs/guild-bard.txt" }),
             ("rival", false, new[] { "jobs/login.txt", "jobs/guild-master.txt" }),
+            ("bard", false, new[] { "jobs/login.txt", "jobs/guild-bard.txt" }),
             ("hero", false, new[] { "jobs/login.txt", "jobs/guild-leave.txt" }),
             ("rival", false, new[] { "jobs/login.txt", "jobs/guild-destroy.txt" }));
         HostProcess.InOrder(server,
@@ -75,15 +76,17 @@ public class SocialTests
             "'Hero' asked to join guild 'Knights'; members: Rival (grade 1), Hero (asking)", "Guild.Join {",
             "'Hero' took back the request", "'Hero' asked to join guild 'Knights'", "Guild.Recommend {",
             "'Bard' asked to join guild 'Knights'; members: Rival (grade 1), Hero (asking), Bard (asking)", "Guild.Offers {",
-            "'Rival' took 'Hero' into guild 'Knights'", "members: Rival (grade 1), Hero (grade 6), Bard (grade 6)",
-            "'Rival' gave 'Hero' grade 2 in guild 'Knights'", "Guild.News {",
+            "'Rival' took 'Hero' into guild 'Knights'", "'Rival' turned 'Bard' away from guild 'Knights'",
+            "'Rival' gave 'Hero' grade 2 in guild 'Knights'; members: Rival (grade 1), Hero (grade 2)", "Guild.News {",
+            "'Bard' asked to join guild 'Knights'", "'Hero' left guild 'Knights'; members: Rival (grade 1), Bard (asking)",
+            "guild ranking for 'Hero': Knights (points 1)",
             "'Rival' changed guild 'Knights': open 0, notice 'Apply and wait for the master'",
-            "'Hero' left guild 'Knights'; members: Rival (grade 1), Bard (grade 6)", "guild ranking for 'Hero': Knights (points 2)",
+            "'Rival' took 'Bard' into guild 'Knights'; members: Rival (grade 1), Bard (grade 6)",
             "'Rival' exiled 'Bard' from guild 'Knights'; members: Rival (grade 1)",
             "'Rival' broke up guild 'Knights'; guilds left: 0", "guild ranking for 'Rival': no guild");
-        Assert.Contains("[#452E0E] Hero\"", hosts[4]);                     // Hero's own guild lists Hero
+        Assert.Contains("[#452E0E] Hero\"", hosts[5]);                     // Hero's own guild lists Hero
         Assert.Contains("_txtNews  [SpriteText]  \"Hero joined the guild.\"", hosts[3]);
-        Assert.Contains("_txtNews  [SpriteText]  \"Rival exiled Bard.\"", hosts[5]);
+        Assert.Contains("_txtNews  [SpriteText]  \"Rival exiled Bard.\"", hosts[6]);
         // The empty search and the master's break-up while Bard is in are the game's own refusals: not sent.
         Assert.Equal(2, Array.FindAll(server.Split('\n'), l => l.Contains("Guild.Search {")).Length);
         Assert.Single(Array.FindAll(server.Split('\n'), l => l.Contains("Guild.Destroy {")));
