@@ -82,7 +82,7 @@ namespace GameServer
                 ServerGuild guild = Officer(me, mine);
                 if (r.Has("open")) guild.Open = Convert.ToInt32(r.Fields["open"]);
                 SetTexts(guild, r);
-                _log.WriteLine("game server: '" + me.Name + "' changed guild '" + guild.Name + "': open " + guild.Open + ", notice '" + guild.Notice + "'");
+                _log.WriteLine("game server: '" + me.Name + "' changed guild '" + guild.Name + "': open " + guild.Open + ", emblem " + guild.Emblem + ", notice '" + guild.Notice + "'");
                 return MyGuild(me, guild);
             }));
             On(Protocols.Guild.Join, r => Guild(r, (me, mine) =>

@@ -80,7 +80,7 @@ public class SocialTests
             "'Rival' gave 'Hero' grade 2 in guild 'Knights'; members: Rival (grade 1), Hero (grade 2)", "Guild.News {",
             "'Bard' asked to join guild 'Knights'", "'Hero' left guild 'Knights'; members: Rival (grade 1), Bard (asking)",
             "guild ranking for 'Hero': Knights (points 1)",
-            "'Rival' changed guild 'Knights': open 0, notice 'Apply and wait for the master'",
+            "'Rival' changed guild 'Knights': open 0, emblem 361000002, notice 'Apply and wait for the master'",
             "'Rival' took 'Bard' into guild 'Knights'; members: Rival (grade 1), Bard (grade 6)",
             "'Rival' exiled 'Bard' from guild 'Knights'; members: Rival (grade 1)",
             "'Rival' broke up guild 'Knights'; guilds left: 0", "guild ranking for 'Rival': no guild");
