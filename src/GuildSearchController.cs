@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 /// <summary>
 /// The guilds found by a name search.
 /// </summary>
@@ -8,7 +10,7 @@ public class GuildSearchController : GuildController
 		return GetList(false).Count;
 	}
 
-	public override void SetGuildInfo(System.Collections.Generic.Dictionary<string, object> receivedData)
+	public override void SetGuildInfo(Dictionary<string, object> receivedData)
 	{
 		base.SetGuildInfo(receivedData);
 
