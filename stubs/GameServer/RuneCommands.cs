@@ -1,6 +1,6 @@
 // Stand-in for the game's server: the character's skills (SkillProtocol), runes (RuneProtocol), pets
 // and costumes, kept in memory per character and answered from the data tables (32 skills, 34 rune
-// slots, 35 runes) and the character's currencies.
+// slots, 35 runes; 14 and 10 the rune design scrolls and their materials) and the character's currencies.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -286,6 +286,32 @@ namespace GameServer
                 return Map("rune", RuneData(c, made), "gold", c.Gold);
             });
 
+            // A design scroll made in the crafting shop (UIRuneCreateScrollInfo): one the shop lists, for
+            // its materials (craft_material_itemN_code/_count), answered as the items changed.
+            On(Protocols.Rune.CreateDesign, r =>
+            {
+                GameCharacter c = PlayingCharacter(r);
+                int code = r.Int("item_code");
+                if (!DesignScrolls().Contains(code))
+                    throw new CommandError(ServerError.BadRequest, "item " + code + " is not a design scroll the shop makes");
+                DataRow row = ItemRow(code);
+                var materials = new List<(int code, int count)>();
+                for (int i = 1; row.Table.Columns.Contains("craft_material_item" + i + "_count"); i++)
+                    if (Int(row, "craft_material_item" + i + "_code") > 0)
+                        materials.Add((Int(row, "craft_material_item" + i + "_code"), Int(row, "craft_material_item" + i + "_count")));
+                foreach (var (item, count) in materials)
+                    if (c.Items.Where(x => x.Code == item && !x.Equipped).Sum(x => x.Count) < count)
+                        throw new CommandError(NotEnough, "scroll " + code + " needs " + count + " of item " + item);
+                var reply = Map();
+                foreach (var (item, count) in materials) Merge(reply, TakeItem(c, c.Items.First(x => x.Code == item && !x.Equipped), count));
+                ServerItem scroll = Give(c, code, 1);
+                Merge(reply, Changed(scroll));
+                _log.WriteLine("game server: character " + c.Seq + " made design scroll " + code + " (" + scroll.Count + " held) from "
+                               + string.Join(", ", materials.Select(m => m.count + " of " + m.code)) + "; left: "
+                               + string.Join(", ", materials.Select(m => m.code + " x" + c.Items.Where(x => x.Code == m.code).Sum(x => x.Count))));
+                return reply;
+            });
+
             On(Protocols.Pet.PetInven, r => Map("pets", new ArrayList(PlayingCharacter(r).Pets.Select(p => (object)PetData(p)).ToList())));
 
             // Summoned for the pieces of the pet's start grade; enchanted a grade up for the next grade's pieces.
@@ -368,6 +394,12 @@ namespace GameServer
             var ranked = Rows("35").Where(x => Int(x, "rank_type") == rank).OrderBy(x => x.Field<int>("code")).ToList();
             return ranked.FirstOrDefault(x => Int(x, "shape_type") == Int(from, "shape_type") && Int(x, "option_code") == Int(from, "option_code")) ?? ranked.FirstOrDefault();
         }
+
+        /// <summary> The scrolls the crafting shop makes, as RuneManager.GetDesignScrollList lists them: item1..10_code
+        /// of the table 14 groups of sub type 10 whose sort_type is 5, 6 or 7 (upgrade, option, shape) and craft_able 1. </summary>
+        List<int> DesignScrolls()
+            => Rows("14").Where(x => x.Field<int>("code") / 10000 - 14000 == 10 && Int(x, "sort_type") >= 5 && Int(x, "sort_type") <= 7 && Int(x, "craft_able") == 1)
+                   .SelectMany(x => Enumerable.Range(1, 10).Select(i => Int(x, "item" + i + "_code"))).Where(x => x > 0).ToList();
 
         static void PayHeroCoins(GameCharacter c, int coins)
         {

@@ -55,6 +55,23 @@ public class RuneTests
     }
 
     [Fact]
+    public void RuneDesign_AnOptionAndAShapeScrollMadeFromTheirMaterials_TooFewMaterialsAskNothing()
+    {
+        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/rune-design.txt" }, environment: new[] { ("GAME_START_ITEMS", "100220003x5,100270001") });
+        HostProcess.NoQuit(log);
+        HostProcess.InOrder(log,
+            "_txtNeedItemLeftCount  [SpriteText]  \"5/2\"", "_txtNeedItemRightCount  [SpriteText]  \"1/1\"",
+            "made design scroll 100240101 (1 held) from 2 of 100220003, 1 of 100270001; left: 100220003 x3, 100270001 x0", "Rune.CreateDesign",
+            "_txtNeedItemLeftCount  [SpriteText]  \"3/2\"", "_txtNeedItemRightCount  [SpriteText]  \"0/1\"",
+            "\"Not enough materials to make this scroll.\"",
+            "made design scroll 100240201 (1 held) from 3 of 100220003; left: 100220003 x0", "Rune.CreateDesign",
+            "UIItemTooltipRenewalMAIN/_imgBg  [BTButton]  \"Option Design Scroll\"",
+            "UIItemTooltipRenewalMAIN/_imgBg  [BTButton]  \"Shape Design Scroll\"");
+        Assert.Equal(2, log.Split("Rune.CreateDesign {").Length - 1);
+        Assert.DoesNotContain("UIItemTooltipRenewalMAIN/_imgBg  [", log.Substring(log.LastIndexOf("host> list")));
+    }
+
+    [Fact]
     public void Pets_TwoSummonedOneFollowsAndIsEnchanted_NoPiecesNoEnchant()
     {
         string log = HostProcess.Run(new[] { "new-user.txt", "jobs/pets.txt" }, environment: new[]
