@@ -163,17 +163,12 @@ namespace GameServer
                     materials.Add((held, count));
                 }
                 Pay(c, Int(row, "evolve_price_gold"));
-                var changed = new ArrayList();
-                foreach (var (item, count) in materials)
-                {
-                    item.Count -= count;
-                    if (item.Count == 0) c.Items.Remove(item);
-                    changed.Add(ItemData(item));
-                }
                 skill.Code = next;
-                _log.WriteLine("game server: character " + c.Seq + " skill " + skill.Seq + " evolved to " + next + ", gold " + c.Gold);
+                // The materials' new counts, or their removal, as ItemManager.ParseUpdateItemData reads them.
                 var reply = SkillReply(c, skill);
-                reply["items"] = changed;
+                foreach (var (item, count) in materials) Merge(reply, TakeItem(c, item, count));
+                _log.WriteLine("game server: character " + c.Seq + " skill " + row.Field<int>("code") + " (skill_idx " + skill.Seq + ") evolved to " + next + " at level " + skill.Level
+                               + ", gold " + c.Gold + ", materials left: " + string.Join(", ", materials.Select(m => m.item.Code + " x" + m.item.Count)));
                 return reply;
             });
 

@@ -37,6 +37,23 @@ public class RuneTests
     }
 
     [Fact]
+    public void SkillEvolve_TwoSkillsEvolvedForGoldAndStones_BelowTheSkillLevelNotOffered()
+    {
+        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/skill-evolve.txt" }, environment: new[]
+        {
+            ("GAME_START_EXP", "300"), ("GAME_START_GOLD", "300"), ("GAME_START_ITEMS", "100220003x2"),
+        });
+        HostProcess.NoQuit(log);
+        HostProcess.InOrder(log,
+            "learned skill 321102001 (skill_idx 2)",
+            "no open control is named _btnEvolveSkill",
+            "skill 321101001 (skill_idx 1) evolved to 321101002 at level 1, gold 200, materials left: 100220003 x1", "Skill.EvolveSkill",
+            "skill 321102001 to level 2, gold 100",
+            "skill 321102001 (skill_idx 2) evolved to 321102002 at level 2, gold 0, materials left: 100220003 x0", "Skill.EvolveSkill",
+            "Skill.InformSkills", "\"Shield Bash II  Lv.1\"", "\"Whirlwind II  Lv.2\"");
+    }
+
+    [Fact]
     public void Runes_TwoCombinesOfTheServersRunes_OneRuneAloneIsNotCombined()
     {
         string log = HostProcess.Run(new[] { "new-user.txt", "jobs/runes.txt" }, environment: new[]
@@ -52,6 +69,26 @@ public class RuneTests
             "gold 800, 2 runes", "Rune.Combine",
             "UIBtnTitleGold/_btnProperty  [UIButton]  \"800\"", "UIItemRune01/_imgBg/_btnSlot");
         Assert.DoesNotContain("UIItemRune02/_imgBg/_btnSlot", log.Substring(log.LastIndexOf("host> list")));
+    }
+
+    [Fact]
+    public void RunePage_TwoPagesBoughtWithMailedHeroCoins_TooFewCoinsRefused()
+    {
+        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/rune-page.txt" }, environment: new[]
+        {
+            ("GAME_START_EXP", "5000"), ("GAME_WELCOME_MAIL", "4:0:100,4:0:300"),
+        });
+        HostProcess.NoQuit(log);
+        int[] at = HostProcess.InOrder(log,
+            "\"A rune page can be bought.\"",
+            "took mail 1 (kind 4 x100)",
+            "\"Open this rune page for 100 hero coins?\"",
+            "bought rune page 2, hero coins 0", "Rune.RunePageBuy",
+            "\"Not enough hero coins.\"",
+            "took mail 2 (kind 4 x300)",
+            "bought rune page 3, hero coins 0", "Rune.RunePageBuy");
+        // Page 3's refusal sends nothing.
+        Assert.DoesNotContain("Rune.RunePageBuy", string.Join("\n", log.Split('\n')[(at[4] + 1)..at[6]]));
     }
 
     [Fact]
