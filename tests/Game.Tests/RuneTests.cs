@@ -54,24 +54,6 @@ public class RuneTests
     }
 
     [Fact]
-    public void Runes_TwoCombinesOfTheServersRunes_OneRuneAloneIsNotCombined()
-    {
-        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/runes.txt" }, environment: new[]
-        {
-            ("GAME_START_RUNES", "351010001,351010001,351010002,351010002,351020001,351020001,351020002,351020002"),
-            ("GAME_START_GOLD", "1000"),
-        });
-        HostProcess.NoQuit(log);
-        HostProcess.InOrder(log,
-            "Rune.InformRunes", "UIItemRune07/_imgBg/_btnSlot",
-            "gold 900, 5 runes", "Rune.Combine",
-            "no open control is named UIRuneCompose/_btnCompose",
-            "gold 800, 2 runes", "Rune.Combine",
-            "UIBtnTitleGold/_btnProperty  [UIButton]  \"800\"", "UIItemRune01/_imgBg/_btnSlot");
-        Assert.DoesNotContain("UIItemRune02/_imgBg/_btnSlot", log.Substring(log.LastIndexOf("host> list")));
-    }
-
-    [Fact]
     public void RunePage_TwoPagesBoughtWithMailedHeroCoins_TooFewCoinsRefused()
     {
         string log = HostProcess.Run(new[] { "new-user.txt", "jobs/rune-page.txt" }, environment: new[]
@@ -89,6 +71,24 @@ public class RuneTests
             "bought rune page 3, hero coins 0", "Rune.RunePageBuy");
         // Page 3's refusal sends nothing.
         Assert.DoesNotContain("Rune.RunePageBuy", string.Join("\n", log.Split('\n')[(at[4] + 1)..at[6]]));
+    }
+
+    [Fact]
+    public void Runes_TwoCombinesOfTheServersRunes_OneRuneAloneIsNotCombined()
+    {
+        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/runes.txt" }, environment: new[]
+        {
+            ("GAME_START_RUNES", "351010001,351010001,351010002,351010002,351020001,351020001,351020002,351020002"),
+            ("GAME_START_GOLD", "1000"),
+        });
+        HostProcess.NoQuit(log);
+        HostProcess.InOrder(log,
+            "Rune.InformRunes", "UIItemRune07/_imgBg/_btnSlot",
+            "gold 900, 5 runes", "Rune.Combine",
+            "no open control is named UIRuneCompose/_btnCompose",
+            "gold 800, 2 runes", "Rune.Combine",
+            "UIBtnTitleGold/_btnProperty  [UIButton]  \"800\"", "UIItemRune01/_imgBg/_btnSlot");
+        Assert.DoesNotContain("UIItemRune02/_imgBg/_btnSlot", log.Substring(log.LastIndexOf("host> list")));
     }
 
     [Fact]
