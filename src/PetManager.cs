@@ -103,7 +103,8 @@ public class PetManager : SingletonGameObjectBase<PetManager>
 	}
 
 	/// <summary>
-	/// Adds or replaces one of a character's pets.
+	/// Adds or replaces one of a character's pets: the one of its sequence (an evolved pet keeps it under
+	/// its new code), or of its code.
 	/// </summary>
 	void UpdatePet(int charSeq, PetInfo petInfo)
 	{
@@ -111,7 +112,7 @@ public class PetManager : SingletonGameObjectBase<PetManager>
 			return;
 
 		List<PetInfo> list = GetPetList(charSeq);
-		int index = list.FindIndex(x => x._petCode == petInfo._petCode);
+		int index = list.FindIndex(x => (petInfo._petSeq > 0 && x._petSeq == petInfo._petSeq) || x._petCode == petInfo._petCode);
 		if (index < 0) {
 			list.Add(petInfo);
 			return;

@@ -74,6 +74,7 @@ namespace GameServer
             AddEquipCommands();
             AddInstantCommands();
             AddPartyCommands();
+            AddPetGrowCommands();
         }
 
         void On<TCommand>(TCommand command, Func<Request, object> handler) where TCommand : Enum

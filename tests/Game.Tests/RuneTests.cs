@@ -93,4 +93,28 @@ public class RuneTests
         Assert.DoesNotContain("UISystemPopUp", string.Join("\n", log.Split('\n')[(at[3] + 1)..at[4]]));
         Assert.DoesNotContain("_btnEquip  [UIButton]  (disabled)", log.Substring(log.LastIndexOf("host> list")));
     }
+
+    [Fact]
+    public void PetGrow_TwoExpItemsToTheHerosLevelAndAnEvolve_NoLevelPastTheHero()
+    {
+        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/pets.txt", "jobs/pet-grow.txt" }, environment: new[]
+        {
+            ("GAME_START_PET_PIECES", "471010001:30,471020001:10"),
+            ("GAME_START_EXP", "300"),
+            ("GAME_START_GOLD", "800"),
+            ("GAME_START_ITEMS", "100250003x2,100250004x1,100270001x1,100280001x2,100280002x1"),
+        });
+        HostProcess.NoQuit(log);
+        HostProcess.InOrder(log,
+            "_btnExpItem_3  [UIButton]  \"2\"", "_btnExpItem_4  [UIButton]  \"1\"",
+            "fed pet 471010001 1 of item 100250003: exp 100, level 1 to 2, 1 items left", "Pet.PetLevel",
+            "fed pet 471010001 1 of item 100250004: exp 300, level 2 to 3, 0 items left", "Pet.PetLevel",
+            "_txtLevel  [SpriteText]  \"Lv.3\"",
+            "\"A pet cannot grow past the hero's level.\"",
+            "UIBtnTitleGold/_btnProperty  [UIButton]  \"800\"", "_imgMaterialBg_2  [UIButton]  \"2/2\"",
+            "evolved pet 471010001 (idx 1) into 471010002, gold 300", "Pet.PetEvolve",
+            "UIBtnTitleGold/_btnProperty  [UIButton]  \"300\"", "_txtName  [SpriteText]  \"Frost Wolf\"");
+        // The refused third item sends nothing.
+        Assert.Equal(2, log.Split("game server: Pet.PetLevel ").Length - 1);
+    }
 }
