@@ -105,6 +105,8 @@ namespace GameServer
                 data["friend_ai_limit_count"] = 0;
                 data["create_date"] = character.Created.ToString("yyyy-MM-dd HH:mm:ss");
                 AddInventoryPages(character, data);
+                // The rune pages bought (RuneManager.SetRunePageUnLocked reads a list of numbers: sent only when there is one).
+                if (character.RunePages.Count > 0) data["rune_inven_unlocked"] = RunePagesUnlocked(character);
                 // The instant tickets (InstantStageTicket): InstantCommands.cs.
                 var reply = SkipInfo(character, r.LoggedIn.Account);
                 reply["char_data"] = data;
