@@ -14,6 +14,7 @@ namespace GameServer
     {
         public int BoughtGems;        // gems bought with money (PayShopItem, not served here: no store pays): the VIP count
         public readonly List<int> VipRewardsTaken = new List<int>(); // the VIP codes (table 39) whose special reward was taken
+        public DateTime VipDailyDay;  // the day the VIP daily box was last bought (User.PurchaseVIP): once a day
     }
 
     public sealed partial class GameCharacter
@@ -46,9 +47,10 @@ namespace GameServer
             On(Protocols.User.InformVIP, r =>
             {
                 Account account = Playing(r).Account;
-                return Map("vip_code", VipCode(account), "lists", new ArrayList(account.VipRewardsTaken), "vip_exp", account.BoughtGems, "daily", false);
+                return Map("vip_code", VipCode(account), "lists", new ArrayList(account.VipRewardsTaken), "vip_exp", account.BoughtGems, "daily", account.VipDailyDay == Today);
             });
             On(Protocols.User.RewardSpecialVIP, RewardSpecialVip);
+            On(Protocols.User.PurchaseVIP, PurchaseDailyVip);
         }
 
         /// <summary> A box drawn: the price paid, then gacha_count items of the box's set, as ReceivePurchaseShopItem reads them. </summary>
@@ -123,6 +125,37 @@ namespace GameServer
                     items.Add(ItemData(_state.GiveItem(c, Int(row, "special_reward_item" + i + "_code"), Math.Max(1, Int(row, "special_reward_item" + i + "_count")))));
             _log.WriteLine("game server: VIP " + code + " special reward taken by user " + session.Account.UserSeq + ": " + Int(row, "special_reward_gem") + " gems, " + items.Count + " items");
             return Map("cash", session.Account.Cash, "item", Map("item_inven", items));
+        }
+
+        /// <summary> The VIP level's daily box, once a day: its gem price (daily_buy_price_gem) taken, its items
+        /// (daily_buy_item1..4) given, answered as UserProtocol.RecvDailyPurchase reads it. </summary>
+        object PurchaseDailyVip(Request r)
+        {
+            Session session = Playing(r);
+            GameCharacter c = _state.Character(session.CharacterSeq);
+            DataRow row = VipRow(session.Account) ?? throw new CommandError(ServerError.BadRequest, "no VIP row");
+            int price = Int(row, "daily_buy_price_gem");
+            var items = Map();
+            var given = new List<string>();
+            lock (_state)
+            {
+                if (session.Account.VipDailyDay == Today)
+                    throw new CommandError(ServerError.BadRequest, "the VIP daily box was bought today");
+                if (session.Account.Cash < price)
+                    throw new CommandError(NotEnoughMoney, "the VIP daily box costs " + price + " gems; held " + session.Account.Cash);
+                session.Account.Cash -= price;
+                session.Account.VipDailyDay = Today;
+                for (int i = 1; i <= 4; i++)
+                {
+                    int code = Int(row, "daily_buy_item" + i + "_code"), count = Math.Max(1, Int(row, "daily_buy_item" + i + "_count"));
+                    if (code <= 0) continue;
+                    Merge(items, Changed(Give(c, code, count)));
+                    given.Add(count + " of " + code);
+                }
+            }
+            _log.WriteLine("game server: VIP " + Int(row, "code") + " daily box bought by user " + session.Account.UserSeq + " for " + price + " gems, "
+                           + session.Account.Cash + " left: " + string.Join(", ", given));
+            return Map("cash", session.Account.Cash, "item", items);
         }
 
         /// <summary> A table row's set values, by column name. </summary>

@@ -95,6 +95,21 @@ public class ShopTests
         Assert.Single(hero.Items);
     }
 
+    // host/jobs/vip-daily.txt: the daily box refused for too few gems by the game, bought once for its price
+    // (the bag given its items), then shown taken again when the screen asks the server anew.
+    [Fact]
+    public void VipDailyJob_BoxBoughtOnceADay()
+    {
+        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/vip-daily.txt" }, environment: ("GAME_START_GEMS", "20"));
+
+        HostProcess.NoQuit(log);
+        HostProcess.InOrder(log, "_imgDailyRewardBg/_btnReward  [UIButton]  \"30\"", "\"Not enough gems. Go to the gem shop?\"",
+                            "\"Buy today's VIP box?\"", "VIP 390010000 daily box bought by user 1 for 30 gems, 40 left: 3 of 100220003, 2 of 100230001",
+                            "_imgDailyRewardBg/_btnGotReward  [UIButton]  \"Taken\"", "UIBtnTitleGem/_btnProperty  [UIButton]  \"40\"",
+                            "User.InformVIP", "_imgDailyRewardBg/_btnGotReward  [UIButton]  \"Taken\"", "host: no open control is named _imgDailyRewardBg/_btnReward");
+        Assert.Single(Regex.Matches(log, @"User\.PurchaseVIP \{"));
+    }
+
     // host/jobs/daily-shop.txt: the today-shop button opens the daily shop without an exception (its tabs are
     // the art's; see the script).
     [Fact]
