@@ -9,7 +9,8 @@
 // and level, where higher, and the options chosen to a piece of gear of the same part, for the material's
 // grade's transfer marks (table 11) and gems for each option chosen (table 80), and uses the material up.
 // Alchemy makes the piece of gear a recipe of the hero's class names (table 21 get_equip_code, get_equip_info)
-// for the recipe's fairy powder (price_powder; luxury fairy powder, price_ccoin, where that is 0).
+// for the recipe's fairy powder (price_powder; luxury fairy powder, price_ccoin, where that is 0). The evolve
+// screen makes a missing evolve material from its recipe's ingredients (table 10 craft_material_itemN_code/_count).
 // Each answers as ItemProtocol reads it.
 using System;
 using System.Collections;
@@ -180,6 +181,29 @@ namespace GameServer
                 _log.WriteLine("game server: character " + c.Seq + " made item " + item.Seq + " (" + code + ") by alchemy, recipe " + Int(recipe, "code")
                                + ", options [" + string.Join(",", item.Options.Where(o => o > 0)) + "]; spent " + powder + " fairy powder and " + premium
                                + " luxury fairy powder; powder " + c.Powder);
+                return reply;
+            });
+
+            // Makes an evolve material on the evolve screen (UIEquipEvolve.CreateAndMove) from its recipe (table 10
+            // craft_material_itemN_code/_count), the ingredients held in the bag taken; answered as the items changed.
+            On(Protocols.Item.EvolveMatarialCreate, r =>
+            {
+                GameCharacter c = PlayingCharacter(r);
+                int code = r.Int("item_code");
+                DataRow row = ItemRow(code);
+                var ingredients = Enumerable.Range(1, 3).Select(i => (Code: Int(row, "craft_material_item" + i + "_code"), Count: Int(row, "craft_material_item" + i + "_count")))
+                    .TakeWhile(m => m.Code > 0).ToList(); // ItemTableInfo.CraftMaterialItemCount: up to the first empty slot
+                if (ingredients.Count == 0)
+                    throw new CommandError(ItemRefused, "item " + code + " is not made from ingredients");
+                if (ingredients.Any(m => c.Items.Where(i => i.Code == m.Code && !i.Equipped).Sum(i => i.Count) < m.Count))
+                    throw new CommandError(ItemRefused, "item " + code + " needs " + string.Join(", ", ingredients.Select(m => m.Count + " of " + m.Code)));
+                var reply = Map();
+                foreach (var (ingredient, count) in ingredients) Merge(reply, TakeItem(c, c.Items.First(i => i.Code == ingredient && !i.Equipped), count));
+                ServerItem made = Give(c, code, 1);
+                Merge(reply, Changed(made));
+                _log.WriteLine("game server: character " + c.Seq + " made evolve material " + code + " (" + made.Count + " held) from "
+                               + string.Join(", ", ingredients.Select(m => m.Count + " of " + m.Code)) + "; left: "
+                               + string.Join(", ", ingredients.Select(m => m.Code + " x" + c.Items.Where(i => i.Code == m.Code).Sum(i => i.Count))));
                 return reply;
             });
         }

@@ -1,6 +1,6 @@
 using Xunit;
 
-// The bag and the crafting jobs (host/jobs/inventory.txt, crafting.txt), each played by the host as its
+// The bag and the crafting jobs (host/jobs/inventory.txt, crafting.txt, evolve-material.txt), each played by the host as its
 // own process after a new user's start, with the server set to give the new character more items.
 public class InventoryTests
 {
@@ -50,6 +50,27 @@ public class InventoryTests
             "game server: character 1 evolved item 5 from 100010002 to 100010003; spent 100 gold; gold 0");
         // The second try on the Squire Sword (300 gold, 200 held) is refused by the game: nothing is sent.
         Assert.DoesNotContain("Item.Enchant", string.Join("\n", log.Split('\n')[at[3]..at[4]]));
+    }
+
+    [Fact]
+    public void EvolveScreen_MakesTwoMaterialsRefusesWithoutIngredientsAndEvolves()
+    {
+        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/evolve-material.txt" },
+            environment: new[] { ("GAME_START_GOLD", "100"), ("GAME_START_ITEMS", "100010004,100220003x4,100270001x2") });
+
+        HostProcess.NoQuit(log);
+        int[] at = HostProcess.InOrder(log,
+            "UIEquipEvolve/_btnOutBg/_btnToolTip  [UIButton]  \"Evolve Essence\"",
+            "game server: character 1 made evolve material 100270002 (1 held) from 2 of 100220003, 1 of 100270001; left: 100220003 x2, 100270001 x1",
+            "UIEquipEvolve/_btnOutBg/_btnEvolve  [UIButton]  (disabled)",
+            "game server: character 1 made evolve material 100270002 (2 held) from 2 of 100220003, 1 of 100270001; left: 100220003 x0, 100270001 x0",
+            "_groupCreate/_btnCreate  [UIButton]  \"Create\"  (disabled)",
+            "host: _btnCreate is disabled",
+            "game server: character 1 evolved item 5 from 100010004 to 100010005; spent 100 gold; gold 0",
+            "UIEquipEvolveResultPopup/_btnBg  [BTButton]  \"Guard Sword\"");
+        // With both essences held the evolve is offered; the third press, for want of ingredients, sends nothing.
+        Assert.DoesNotContain("_btnEvolve  [UIButton]  (disabled)", string.Join("\n", log.Split('\n')[at[3]..at[4]]));
+        Assert.DoesNotContain("Item.EvolveMatarialCreate", string.Join("\n", log.Split('\n')[at[5]..at[6]]));
     }
 
     [Fact]
