@@ -234,18 +234,27 @@ namespace GameServer
                 GameCharacter c = PlayingCharacter(r);
                 var taken = ((r.Has("items") ? r.Fields["items"] : null) as ArrayList ?? new ArrayList()).Cast<Dictionary<string, object>>()
                     .Select(i => OwnItem(c, Convert.ToInt32(i["serial_code"]))).Distinct().ToList();
-                if (taken.Count == 0 || taken.Any(i => i.Equipped || Int(ItemRow(i.Code), "extract_able") != 1))
+                if (taken.Count == 0 || taken.Any(i => !Extractable(i)))
                     throw new CommandError(ItemRefused, "items that cannot be extracted");
-                int powder = taken.Sum(i => Int(ItemRow(i.Code), "get_powder") * i.Count);
-                c.Powder += powder;
-                var reply = Map();
-                foreach (ServerItem item in taken) Merge(reply, TakeItem(c, item, item.Count));
-                reply["fairy_powder"] = c.Powder;
-                reply["display"] = Map("items", new ArrayList(), "fairy_powder", powder);
-                _log.WriteLine("game server: character " + c.Seq + " extracted " + string.Join(", ", taken.Select(i => "item " + i.Seq + " (" + i.Code + ")"))
-                               + " for " + powder + " fairy powder; powder " + c.Powder);
-                return reply;
+                return Extract(c, taken);
             });
+        }
+
+        bool Extractable(ServerItem item) => !item.Equipped && Int(ItemRow(item.Code), "extract_able") == 1;
+
+        /// <summary> Extracts bag gear: each piece is taken for its table's fairy powder (get_powder); the reply
+        /// as ItemProtocol reads an extract (the items removed, the powder held and the powder got). </summary>
+        Dictionary<string, object> Extract(GameCharacter c, List<ServerItem> taken)
+        {
+            int powder = taken.Sum(i => Int(ItemRow(i.Code), "get_powder") * i.Count);
+            c.Powder += powder;
+            var reply = Map();
+            foreach (ServerItem item in taken) Merge(reply, TakeItem(c, item, item.Count));
+            reply["fairy_powder"] = c.Powder;
+            reply["display"] = Map("items", new ArrayList(), "fairy_powder", powder);
+            _log.WriteLine("game server: character " + c.Seq + " extracted " + string.Join(", ", taken.Select(i => "item " + i.Seq + " (" + i.Code + ")"))
+                           + " for " + powder + " fairy powder; powder " + c.Powder);
+            return reply;
         }
 
         /// <summary> The open page of each bag category, as InformLoginCharacter tells it. </summary>

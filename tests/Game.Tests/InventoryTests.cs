@@ -1,7 +1,8 @@
 using Xunit;
 
-// The bag and the crafting jobs (host/jobs/inventory.txt, crafting.txt), each played by the host as its
-// own process after a new user's start, with the server set to give the new character more items.
+// The bag and the crafting jobs (host/jobs/inventory.txt, crafting.txt, extract.txt, extract-all.txt), each
+// played by the host as its own process after a new user's start, with the server set to give the new
+// character more items.
 public class InventoryTests
 {
     static readonly (string, string)[] StartSet =
@@ -66,5 +67,22 @@ public class InventoryTests
             "host: _btnExtract is disabled",
             "game server: character 1 extracted item 5 (100010002), item 6 (100050001) for 75 fairy powder; powder 75",
             "UIEquipExtractResult/_imgBG/_btnOk  [UIButton]");
+    }
+
+    [Fact]
+    public void ExtractAll_TakesTheBagsGreenGearAtOnceAndRefusesNoGrade()
+    {
+        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/extract-all.txt" }, environment: StartSet);
+
+        HostProcess.NoQuit(log);
+        int[] at = HostProcess.InOrder(log,
+            "UIEquipAllExtractPopUp/_btnBg/_btnConfirm  [UIButton]  \"Extract\"",
+            "UISystemPopUp/_btnPopUpBg/_btnMentBg  [BTButton]  \"No grade is chosen.\"",
+            "host> press UISystemPopUp/_btnPopUpBg/_btnOk",
+            "game server: character 1 extracts all gear of grade(s) 110000001",
+            "game server: character 1 extracted item 5 (100010002), item 6 (100050001) for 75 fairy powder; powder 75",
+            "UIEquipExtractResult/_imgBG/_imgSubBG/_scr/Mover/UIScrollItemRootEx/slot/_slotStartPos/UIItem/_txtCount  [SpriteText]  \"75\"");
+        // With no grade chosen the game refuses before asking the server.
+        Assert.DoesNotContain("Item.DecomposeItemAll", string.Join("\n", log.Split('\n')[at[0]..at[2]]));
     }
 }
