@@ -75,6 +75,7 @@ namespace GameServer
             AddInstantCommands();
             AddPartyCommands();
             AddPetGrowCommands();
+            AddClearCardCommands();
         }
 
         void On<TCommand>(TCommand command, Func<Request, object> handler) where TCommand : Enum

@@ -29,4 +29,30 @@ public class StageTests
             "UIStagePrepare/_imgCharacterBg/_btnStart  [UIButton]  \"50\"  (disabled)");
         Assert.DoesNotContain("started stage 611010003", log);
     }
+
+    [Fact]
+    public void ClearCards_StageFourOffersItsCards_OnePickedOnEachOfTwoClears_ASecondCardPastThePickCountTurnsNone()
+    {
+        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/clear-cards.txt" },
+            environment: new[] { ("GAME_START_STARS", "611010001,611010002,611010003"), ("GAME_START_EXP", "300") });
+
+        HostProcess.NoQuit(log);
+        HostProcess.InOrder(log,
+            "started stage 611010004, stamina 63 -> 61",
+            "cleared stage 611010004 (first clear)",
+            // The result's four cards, one pick left; after it none, and OK shows.
+            "UIStageRewardNew/_btnOutBg  [BTButton]  \"1\"",
+            "UIStageRewardNew/_btnOutBg  [BTButton]  \"0\"",
+            "UIStageRewardNew/_btnOutBg/_btnOk  [UIButton]",
+            // OK: the first card of the offer taken, once; the result then offers its return.
+            "took 1 of 4 clear reward cards of stage 611010004: 100220003 x3 (item 6; 3 held); gems 0",
+            "Stage.RewardStage {\"user_seq\":1, \"server_id\":1, \"character_seq\":1, \"clear_reward\":1",
+            "UIStageClearResult/_imgFrameBg/_group/_btnRetry",
+            // The second clear: the stage's cards offered anew, one taken.
+            "started stage 611010004, stamina 57 -> 55",
+            "took 1 of 4 clear reward cards of stage 611010004: 100220003 x3 (item 8; 6 held); gems 0",
+            "UIStageClearResult/_imgFrameBg/_group/_btnRetry");
+        // The card tapped past the pick count sent nothing.
+        Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(log, "Stage.RewardStage ").Count);
+    }
 }
