@@ -76,6 +76,7 @@ namespace GameServer
             AddPartyCommands();
             AddPetGrowCommands();
             AddExtractAllCommands();
+            AddClearCardCommands();
         }
 
         void On<TCommand>(TCommand command, Func<Request, object> handler) where TCommand : Enum

@@ -75,6 +75,7 @@ namespace GameServer
                 Dictionary<string, object> data = Map("stage_enter_idx", c.StageEnterIndex, "clear_gold", Int(row, "clear_gold"),
                            "clear_xp", Map("normal", Int(row, "clear_xp")), "gold", c.Gold, "cash", account.Cash);
                 for (int i = 0; i < blessings.Count; i += 2) data[(string)blessings[i]] = blessings[i + 1];
+                OfferClearCards(c, row, data);
                 return data;
             });
             On(Protocols.Stage.ClearStage, ClearStage);
@@ -93,6 +94,7 @@ namespace GameServer
                 throw new CommandError((ServerError)NotPlaying, "stage " + stage + " was not started (playing " + c.PlayingStage + ")");
             DataRow row = StageRow(stage);
             c.PlayingStage = 0;
+            if (c.ClearCards != null && c.ClearCards.EnterIndex == c.StageEnterIndex) c.ClearCards.Cleared = true; // ClearCardCommands.cs
             c.Stamina = Math.Max(0, StaminaOf(c) - (Int(row, "need_stamina") - Int(row, "need_enter_stamina")));
             bool first = !c.Stages.TryGetValue(stage, out ClearedStage cleared);
             if (first) c.Stages[stage] = cleared = new ClearedStage { Code = stage, AreaCode = Int(row, "area_code") };
