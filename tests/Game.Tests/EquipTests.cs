@@ -55,7 +55,7 @@ public class EquipTests
             "_btnMentBg  [BTButton]  \"Choose the material first: worn gear can only take a transfer.\"",
             "_txtOptionChoiceCount  [SpriteText]  \"Options chosen 1/2\"",
             "game server: character 1 transferred item 5 (100050002) to item 6:",
-            "UIEquipTransferResult/_imgBG/_txtTitle  [SpriteText]  \"Transfer complete\"",
+            "UIEquipTransferResult/_imgBG/_txtTitle  [SpriteText]  \"Complete\"",
             "game server: character 1 transferred item 7 (100050002) to item 6:",
             "_groupMaterial/_imgSubBG  [BTButton]  \"0/0\"");
         Assert.Matches(@"transferred item 5 \(100050002\) to item 6: .*; spent 1 mark\(s\) and 10 gems; gems 40", log);
