@@ -32,8 +32,7 @@ namespace GameServer
                 if (PetLevel(before) >= Level(c) || PetLevel(after) > Level(c))
                     throw new CommandError(SkillLocked, "pet " + pet.Code + " would pass the hero's level " + Level(c));
                 pet.Exp = after;
-                item.Count -= count;
-                if (item.Count == 0) c.Items.Remove(item);
+                TakeItem(c, item, count);
                 _log.WriteLine("game server: character " + c.Seq + " fed pet " + pet.Code + " " + count + " of item " + item.Code + ": exp " + pet.Exp
                                + ", level " + PetLevel(before) + " to " + PetLevel(pet.Exp) + ", " + item.Count + " items left");
                 Dictionary<string, object> reply = PetData(pet);
@@ -71,7 +70,7 @@ namespace GameServer
                 for (int i = 0; i < materials.Count; i++)
                 {
                     ServerItem item = c.Items.FirstOrDefault(x => x.Code == materials[i].Code);
-                    if (item != null && (item.Count -= materials[i].Count) <= 0) c.Items.Remove(item);
+                    if (item != null) TakeItem(c, item, materials[i].Count);
                     reply["material_item_" + (i + 1) + "_code"] = materials[i].Code;
                     reply["material_item_" + (i + 1) + "_after"] = Math.Max(item?.Count ?? 0, 0);
                 }
