@@ -6,7 +6,7 @@ using UnityEngine;
 /// 1_[language].dat). A text code is a row of table 92: its "title" column is the name, "sub_title"
 /// the subtitle and "description" the ment. Other rows point at their texts through "name_code",
 /// "description_code" and "ment_code". A missing code or column gives an empty text instead of the
-/// table's missing-data popup.
+/// table's missing-data popup, and is logged as the table's own reads log a missing row.
 /// </summary>
 public static partial class LocalizationUtil
 {
@@ -147,7 +147,11 @@ public static partial class LocalizationUtil
 	private static string GetText(int code, string column)
 	{
 		if (OBTARIX.DataTable.Instance.HasData(code, column) == false)
+		{
+			if (code != 0)
+				Debug.LogError("LocalizationUtil GetText() : text code doesn't exist " + code + " (" + column + ")");
 			return string.Empty;
+		}
 
 		object value = OBTARIX.DataTable.Instance.GetData(code, column);
 		if (value == null || value is DBNull)
