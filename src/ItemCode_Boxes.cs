@@ -1,8 +1,7 @@
 /// <summary>
 /// Table codes of the common piece boxes that event boxes open with (an event box names one of
-/// these as its first material; EventManager.IsExistAvailableBox). The first commit names them
-/// without values: these are codes of the item range that no served table holds, so no served box
-/// opens with one.
+/// these as its first material; EventManager.IsExistAvailableBox): codes of the item range that no
+/// served table holds, so no served box opens with one.
 /// </summary>
 public enum ItemCode_Boxes
 {

@@ -1063,9 +1063,8 @@ public class ItemManager : SingletonBase<ItemManager>
 
 	/// <summary>
 	/// The hero's temporary items (the tutorial field's pack, a tutorial's lent gear), made here with their
-	/// drawn options and kept by this client alone: filed in the hero's inventory, gear worn when marked so or
-	/// when the hero wears nothing in its part (the tutorial field empties the hero's gear before its pack
-	/// dresses the hero, TutorialFieldScene.InitCharacterItem), and the hero's gear shown again.
+	/// drawn options and kept by this client alone: filed in the hero's inventory, gear worn when marked so,
+	/// and the hero's gear shown again.
 	/// </summary>
 	public void RequestCreateItem_Temp(List<RequestCreateItemInfo> createItems)
 	{
@@ -1074,15 +1073,15 @@ public class ItemManager : SingletonBase<ItemManager>
 
 		for (int i = 0; i < createItems.Count; ++i) {
 			ItemBase item = CreateItem(GetRandomItemInfo(string.Empty, createItems[i]._ItemCode, createItems[i]._Amount, createItems[i]._IsEquip));
-			EquipmentItem worn = item is EquipmentItem ? GetCharacterEquipItem(HeroSeq, item._EquipedParts) : null;
-			bool wear = item is EquipmentItem && (createItems[i]._IsEquip || worn == null);
+			bool wear = item is EquipmentItem && createItems[i]._IsEquip;
 			UpdateItem(HeroSeq, item, wear ? InventoryCategory.CharacterEquip : InventoryCategory.None);
 		}
 		RefreshHeroEquipment(HeroSeq);
 	}
 
 	/// <summary>
-	/// The items of an item pack row (item1_code/item1_count ..) made and asked for.
+	/// The items of an item pack row (item1_code/item1_count ..) made and asked for, each worn when the
+	/// caller asks it or the row marks it so (item1_equip .. 1).
 	/// </summary>
 	public void RequestCreateItemPack(int packCode, bool isEquip)
 	{
@@ -1093,7 +1092,7 @@ public class ItemManager : SingletonBase<ItemManager>
 			if (code <= 0)
 				continue;
 			int amount = RowInt(table, packCode, "item" + i + "_count");
-			list.Add(new RequestCreateItemInfo(code, Mathf.Max(amount, 1), isEquip));
+			list.Add(new RequestCreateItemInfo(code, Mathf.Max(amount, 1), isEquip || RowInt(table, packCode, "item" + i + "_equip") == 1));
 		}
 		RequestCreateItem_Temp(list);
 	}

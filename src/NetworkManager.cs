@@ -80,13 +80,15 @@ public class NetworkManager : SingletonGameObjectBase<NetworkManager>
 		return Send(command, data.DataContainer, isShowErrorPopup);
 	}
 
+	/// <summary> A request built as a plain dictionary is sent as a ProtocolData of its fields (with the link). </summary>
 	public int SendRequest(int command, Dictionary<string, object> data, bool isShowErrorPopup = false)
 	{
-		data[ProtocolKey.Command] = command;
-		// A request built as a plain dictionary carries the link as a ProtocolData does.
-		if (C != 0 && !data.ContainsKey(ProtocolData.LinkField))
-			data[ProtocolData.LinkField] = C;
-		return Send(command, data, isShowErrorPopup);
+		ProtocolData protocolData = new ProtocolData();
+		foreach (KeyValuePair<string, object> field in data)
+		{
+			protocolData.AddData(field.Key, field.Value);
+		}
+		return SendRequest(command, protocolData, isShowErrorPopup);
 	}
 
 	private int Send(int command, Dictionary<string, object> data, bool isShowErrorPopup)

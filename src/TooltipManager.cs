@@ -94,8 +94,8 @@ public class TooltipManager : SingletonGameObjectBase<TooltipManager>
         // 다른 툴팁 종료!
         CloseItemTooltip();
 
-        // A recipe of the alchemy or craft list opens the simple tooltip, which shows what it makes and its price.
-        if (uiType == eUI_TYPE.EQUIP_ALCHEMY || uiType == eUI_TYPE.EQUIP_CRAFT)
+        // A recipe of the alchemy list opens the simple tooltip, which shows what it makes and its price.
+        if (uiType == eUI_TYPE.EQUIP_ALCHEMY)
         {
             UIItemTooltip.eLAYOUT_TYPE layoutType;
             UIItemTooltip.eCOLLIDER_TYPE colliderType;
@@ -333,7 +333,7 @@ public class TooltipManager : SingletonGameObjectBase<TooltipManager>
             }
         }
 
-        // The simple tooltip of the alchemy and craft lists (UIItemTooltip).
+        // The simple tooltip of the alchemy list (UIItemTooltip).
         if (SingletonGameObjectBase<UIControlManager>.Instance.IsExistUIContainer(UIItemTooltip.GetDefaultName()))
         {
             SingletonGameObjectBase<UIControlManager>.Instance.DestroyUIContainer(UIItemTooltip.GetDefaultName());

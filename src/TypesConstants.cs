@@ -272,7 +272,7 @@ public class TypesConstants
 		case "EscortNpc":
 			return typeof(EscortNpc);
 		// Each Obdenia-prefixed name is its own key alongside the unprefixed one. For example,
-		// "FieldNpc_Alice" and "ObdeniaFieldNpc_Alice" resolve to different types, and neither
+		// "Kaius" and "ObdeniaKaius" resolve to different types, and neither
 		// falls back to the other.
 		case "ObdeniaEscortNpcRootBase":
 			return typeof(ObdeniaEscortNpcRootBase);

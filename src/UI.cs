@@ -4,8 +4,8 @@
 /// </summary>
 public static class UI
 {
-	public const uint eBalloon = 351970;
+	public const uint eBalloon = 351181;
 	public const uint eSquarePlayerName = 351182;
-	public const uint eSquarePlayerGuildName = 351972;
+	public const uint eSquarePlayerGuildName = 351249;
 	public const uint eSquareSelectUserMenu = 351183;
 }

@@ -155,6 +155,12 @@ public class UserProtocol : ProtocolBase
             SingletonBase<GameInfo>.Instance._userInfo.SetZenvalorID(accountId);
         }
 
+        // The link an account waiting to be deleted is given: the dropout cancel carries it (as UserInfo.ParseData takes the login's).
+        if (dataField.ContainsKey(ProtocolData.LinkField))
+        {
+            NetworkManager.instance.C = System.Convert.ToInt32(dataField[ProtocolData.LinkField]);
+        }
+
         if (dataField.ContainsKey("delete_time"))
         {
             // A nonzero delete_time means account deletion is pending. In that case the dropout
@@ -867,9 +873,8 @@ public class UserProtocol : ProtocolBase
     /// </summary>
     public void RequestCancelUserDropout(Action<bool> afterEvent = null)
     {
-        // Asked before any login: the account is named by the sign-in's ID.
+        // The cancel request sends no user fields.
         var requestData = new ProtocolData(true);
-        requestData.AddData(ProtocolKey.ZenvalorID, SingletonBase<GameInfo>.Instance._userInfo._ZenvalorID);
 
         int protocolID = NetworkManager.instance.SendRequest((int)Protocols.User.DropoutCancel, requestData, true);
         SetProcessAfterEvent(protocolID, afterEvent);

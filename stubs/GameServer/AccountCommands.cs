@@ -84,11 +84,10 @@ namespace GameServer
                 return Map();
             });
 
-            // Asked at the intro, before any login: the account is the one the sign-in named.
+            // Asked at the intro: the account is the one whose sign-in (User.UserInfo) handed out the link.
             On(Protocols.User.DropoutCancel, r =>
             {
-                Account account = _state.AccountByZenvalorID(r.Text(ProtocolKey.ZenvalorID))
-                    ?? throw new CommandError(ServerError.NotLoggedIn, "no such account");
+                Account account = r.LoggedIn.Account;
                 if (account.DeleteTime == 0)
                     throw new CommandError(ServerError.BadRequest, "no dropout pending");
                 account.DeleteTime = 0;

@@ -1,5 +1,5 @@
-// Stand-in for the game's server: the character's skills (SkillProtocol), runes (RuneProtocol), pets
-// and costumes, kept in memory per character and answered from the data tables (32 skills, 34 rune
+// Stand-in for the game's server: the character's skills (SkillProtocol), runes (RuneProtocol) and
+// pets, kept in memory per character and answered from the data tables (32 skills, 34 rune
 // slots, 35 runes; 14 and 10 the rune design scrolls and their materials) and the character's currencies.
 using System;
 using System.Collections;

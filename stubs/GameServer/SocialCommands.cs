@@ -1,6 +1,5 @@
 // Stand-in for the game's server: the social part's commands, mail (PostCommands.cs), friends
-// (FriendCommands.cs) and guilds (GuildCommands.cs), registered after the village's, whose empty answers
-// to the post, friend and guild lists they replace.
+// (FriendCommands.cs) and guilds (GuildCommands.cs).
 using System;
 using System.Collections;
 using Constants.Networks;

@@ -32,7 +32,7 @@ namespace GameServer
                 if (platform >= GooglePlatform && platform <= GameCenterPlatform)
                     throw new CommandError(ServerError.NotLoggedIn, "platform " + platform + " without a token a sign-in issued");
                 Account account = _state.AccountOf(r.Text("uid"));
-                return Map(
+                var reply = Map(
                     ProtocolKey.ZenvalorID, account.ZenvalorID,
                     "delete_time", account.DeleteTime,
                     "server_list", List(Map(
@@ -41,6 +41,9 @@ namespace GameServer
                         "recommend", _settings.ServerState == ServerStateOpen ? 1 : 0,
                         "reg_date", _state.Started.ToString("yyyy-MM-dd HH:mm:ss"))),
                     "last_login_server", account.LastServer == 0 ? GameState.ServerID : account.LastServer);
+                // An account waiting to be deleted logs in no further: its session's link names it to the dropout cancel.
+                if (account.DeleteTime != 0) reply[LinkField] = _state.Login(account, account.LastServer).Link;
+                return reply;
             });
 
             On(Protocols.User.Login, r =>

@@ -2,14 +2,16 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Xunit;
 
 /// <summary>
 /// Runs the host as its own process (a fresh engine and fresh singletons), as the README's commands do:
 /// the scripts in order (host/new-user.txt, host/jobs/*.txt, copied beside the tests), fast, with a frame
-/// limit, and returns everything it printed. Without a server port of the test's own, the host starts its
-/// own stand-in server, with the environment given (its settings, e.g. GAME_START_ITEMS); with one, it plays
-/// against that server (--no-server), as a second player does.
+/// limit, and returns everything it printed; a run whose screens read a text that table 92 lacks fails.
+/// Without a server port of the test's own, the host starts its own stand-in server, with the environment
+/// given (its settings, e.g. GAME_START_ITEMS); with one, it plays against that server (--no-server), as a
+/// second player does.
 /// </summary>
 static class HostProcess
 {
@@ -43,7 +45,10 @@ static class HostProcess
             var output = host.StandardOutput.ReadToEndAsync();
             var errors = host.StandardError.ReadToEndAsync();
             Assert.True(host.WaitForExit(300_000), "the host did not end in 5 minutes");
-            return output.Result + errors.Result;
+            string log = output.Result + errors.Result;
+            string[] missing = Regex.Matches(log, @"text code doesn't exist (\d+ \(\w+\))").Select(m => m.Groups[1].Value).Distinct().ToArray();
+            Assert.True(missing.Length == 0, "texts missing from table 92: " + string.Join(", ", missing));
+            return log;
         }
         finally
         {
