@@ -1,6 +1,5 @@
-// Stand-in for the game's server: the account's own commands (character select's delete and
-// representative, the settings' options, the cash log, the dropout and its cancel), from the state kept
-// per account and character.
+// Stand-in for the game's server: the account's own commands (the settings' options, the cash log, the
+// dropout and its cancel), from the state kept per account.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -11,7 +10,6 @@ namespace GameServer
 {
     public sealed partial class Account
     {
-        public int RepresentCharacterSeq;  // UserInfo "represent_character"; 0: none chosen
         public int PvpEnable = 1, PartyEnable = 1; // the options the settings screen sends (User.ChangeOption)
         public long DeleteTime;            // unix time of a dropout request; 0: none pending
         public readonly List<CashBought> CashLog = new List<CashBought>(); // the gems bought or given
@@ -25,38 +23,10 @@ namespace GameServer
         public bool Free;
     }
 
-    public sealed partial class GameState
-    {
-        public void DeleteCharacter(GameCharacter character)
-        {
-            lock (this) _characters.Remove(character);
-        }
-    }
-
     public sealed partial class GameService
     {
         void AddAccountCommands()
         {
-            On(Protocols.Character.DeleteCharacter, r =>
-            {
-                Session session = r.LoggedIn;
-                GameCharacter character = OwnCharacter(session, r.Int(ProtocolKey.CharacterSeq));
-                _state.DeleteCharacter(character);
-                if (session.Account.RepresentCharacterSeq == character.Seq) session.Account.RepresentCharacterSeq = 0;
-                _log.WriteLine("game server: deleted character " + character.Seq + " '" + character.Name + "'; user " + session.Account.UserSeq + " has "
-                               + string.Join(", ", _state.CharactersOf(session.Account.UserSeq, session.ServerID).Select(c => c.Seq + " '" + c.Name + "'")));
-                return Map(ProtocolKey.CharacterSeq, character.Seq);
-            });
-
-            On(Protocols.Character.RepresentCharacter, r =>
-            {
-                Session session = r.LoggedIn;
-                GameCharacter character = OwnCharacter(session, r.Int(ProtocolKey.CharacterSeq));
-                session.Account.RepresentCharacterSeq = character.Seq;
-                _log.WriteLine("game server: user " + session.Account.UserSeq + " represented by character " + character.Seq + " '" + character.Name + "'");
-                return Map();
-            });
-
             On(Protocols.User.ChangeOption, r =>
             {
                 Account account = r.LoggedIn.Account;
@@ -96,9 +66,5 @@ namespace GameServer
                 return Map();
             });
         }
-
-        /// <summary> An account's characters on a server, the representative first (the intro logs in the first). </summary>
-        List<GameCharacter> ListedCharacters(Account account, int serverID)
-            => _state.CharactersOf(account.UserSeq, serverID).OrderBy(c => c.Seq == account.RepresentCharacterSeq ? 0 : 1).ToList();
     }
 }

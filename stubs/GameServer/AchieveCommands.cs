@@ -1,6 +1,6 @@
 // Stand-in for the game's server: achievements and daily missions (table 52). Their progress is counted
 // from what the server keeps of the player's deeds: the days the character came to the village, its
-// account's characters, its level and the daily missions it was rewarded for. A reward (the table's) is
+// account's characters, its level, its stage clears and the daily missions it was rewarded for. A reward (the table's) is
 // given once, when its progress is reached; a daily mission's once a day.
 using System;
 using System.Collections;
@@ -17,6 +17,7 @@ namespace GameServer
         public readonly HashSet<int> AchievesRewarded = new HashSet<int>();
         public readonly Dictionary<int, DateTime> DailyRewarded = new Dictionary<int, DateTime>(); // mission, day rewarded
         public int DailyRewardCount;                                                              // daily missions rewarded in all
+        public readonly List<DateTime> ClearDays = new List<DateTime>();                          // the day of each stage clear, instant ones too
     }
 
     public sealed partial class GameService
@@ -52,6 +53,7 @@ namespace GameServer
                 case 1: return daily ? (c.VisitDays.Contains(Today) ? 1 : 0) : c.VisitDays.Count;      // Achieve_GameConnect
                 case 2: return _state.CharactersOf(c.UserSeq, c.ServerID).Count;                         // Achieve_CreateCharacter
                 case 5: return c.LevelCode - GameState.FirstLevelCode + 1;                               // Achieve_LevelUp
+                case 8: return daily ? c.ClearDays.Count(d => d == Today) : c.Stages.Values.Sum(s => s.PlayCount); // Achieve_StageClear
                 case 50: return Rows(AchieveTable.ToString()).Count(a => IsDaily(a) && Int(a, "achieve_type") != 50 && Rewarded(c, a)); // Achieve_DailyMissionPage1_Complete
                 case 52: return c.DailyRewardCount;                                                      // Achieve_DailyMissionAccumulateCompleteCount
                 default: return 0;                                                                       // deeds the server does not count

@@ -65,9 +65,9 @@ namespace GameServer
                 var given = new List<string>();
                 foreach (var card in offer.Cards.Take(picks))
                 {
-                    ServerItem item = _state.GiveItem(c, card.Code, card.Count);
+                    ServerItem item = Give(c, card.Code, card.Count);
                     Merge(items, Changed(item));
-                    given.Add(card.Code + " x" + card.Count + " (item " + item.Seq + "; " + c.Items.Where(i => i.Code == card.Code).Sum(i => i.Count) + " held)");
+                    given.Add(card.Code + " x" + card.Count + " (item " + item.Seq + "; " + HeldCount(c, card.Code) + " held)");
                 }
                 _log.WriteLine("game server: character " + c.Seq + " took " + picks + " of " + offer.Cards.Count + " clear reward cards of stage " + offer.Stage + ": "
                                + string.Join(", ", given) + (price > 0 ? " for " + price + " gems" : "") + "; gems " + account.Cash);

@@ -87,10 +87,9 @@ namespace GameServer
                 if (Int(row, "sort_type") != EquipSortType || count == 0 || locked >= count)
                     throw new CommandError(ItemRefused, "item " + item.Seq + " has no option to change");
                 int stones = 1 << locked;
-                ServerItem stone = c.Items.FirstOrDefault(i => i.Code == OptionChangeStone);
-                if (stone == null || stone.Count < stones)
+                if (HeldCount(c, OptionChangeStone) < stones)
                     throw new CommandError(ItemRefused, "the change needs " + stones + " option change stone(s)");
-                var reply = TakeItem(c, stone, stones);
+                var reply = TakeItems(c, OptionChangeStone, stones);
                 item.OptionsBefore = (int[])item.Options.Clone();
                 for (int i = 0; i < MaxOptions; i++)
                     if (item.Options[i] > 0 && !locks[i]) item.Options[i] = DrawOption(row);
@@ -133,12 +132,12 @@ namespace GameServer
                     throw new CommandError(ItemRefused, chosen.Count + " options chosen for item " + target.Seq);
                 int marks = Int(Row(Int(materialRow, "item_grade_code")), "transfer_item_count");
                 int gems = chosen.Count * (int)Setting(TransferOptionGems);
-                if (c.Items.Where(i => i.Code == TransferMark).Sum(i => i.Count) < marks)
+                if (HeldCount(c, TransferMark) < marks)
                     throw new CommandError(ItemRefused, "the transfer needs " + marks + " transfer mark(s)");
                 if (session.Account.Cash < gems)
                     throw new CommandError(NotEnoughMoney, "the options chosen cost " + gems + " gems");
                 session.Account.Cash -= gems;
-                var reply = marks > 0 ? TakeItem(c, c.Items.First(i => i.Code == TransferMark), marks) : Map();
+                var reply = TakeItems(c, TransferMark, marks);
                 if (material.EnchantCode > target.EnchantCode) target.EnchantCode = material.EnchantCode;
                 if (material.Level > target.Level || material.Level == target.Level && material.Exp > target.Exp)
                 {
@@ -195,15 +194,15 @@ namespace GameServer
                     .TakeWhile(m => m.Code > 0).ToList(); // ItemTableInfo.CraftMaterialItemCount: up to the first empty slot
                 if (ingredients.Count == 0)
                     throw new CommandError(ItemRefused, "item " + code + " is not made from ingredients");
-                if (ingredients.Any(m => c.Items.Where(i => i.Code == m.Code && !i.Equipped).Sum(i => i.Count) < m.Count))
+                if (ingredients.Any(m => HeldCount(c, m.Code) < m.Count))
                     throw new CommandError(ItemRefused, "item " + code + " needs " + string.Join(", ", ingredients.Select(m => m.Count + " of " + m.Code)));
                 var reply = Map();
-                foreach (var (ingredient, count) in ingredients) Merge(reply, TakeItem(c, c.Items.First(i => i.Code == ingredient && !i.Equipped), count));
+                foreach (var (ingredient, count) in ingredients) Merge(reply, TakeItems(c, ingredient, count));
                 ServerItem made = Give(c, code, 1);
                 Merge(reply, Changed(made));
                 _log.WriteLine("game server: character " + c.Seq + " made evolve material " + code + " (" + made.Count + " held) from "
                                + string.Join(", ", ingredients.Select(m => m.Count + " of " + m.Code)) + "; left: "
-                               + string.Join(", ", ingredients.Select(m => m.Code + " x" + c.Items.Where(i => i.Code == m.Code).Sum(i => i.Count))));
+                               + string.Join(", ", ingredients.Select(m => m.Code + " x" + HeldCount(c, m.Code))));
                 return reply;
             });
         }

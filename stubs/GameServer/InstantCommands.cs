@@ -38,6 +38,7 @@ namespace GameServer
                 c.SkipTickets--;
                 c.Stamina -= stamina;
                 cleared.PlayCount++;
+                c.ClearDays.Add(Today);
                 Dictionary<string, object> data = StageReward(c, row, out string given);
                 _log.WriteLine("game server: character " + c.Seq + " cleared stage " + stage + " at once: " + given + ", stamina "
                                + c.Stamina + ", tickets " + c.SkipTickets);

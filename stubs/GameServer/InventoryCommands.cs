@@ -35,7 +35,7 @@ namespace GameServer
         const int EquipSortType = 1;
         const int UseStaminaCharge = 1, UseOpenBox = 8; // Constants.ConsumableType
         // Refusals of this part (the client shows any nonzero result as a failed request).
-        const ServerError ItemRefused = (ServerError)9101, NotEnoughMoney = (ServerError)9102;
+        const ServerError ItemRefused = (ServerError)9701, NotEnoughMoney = (ServerError)9702;
 
         readonly Random _itemRandom = new Random();
 
@@ -122,9 +122,9 @@ namespace GameServer
                 if (contents.Count == 0)
                     throw new CommandError(ItemRefused, "box " + boxCode + " holds nothing");
                 // Keys too few are bought first, for the key's gold price (UIOpenBoxKeyBuyPopup sends the box alone).
-                int shortfall = keys - c.Items.Where(i => i.Code == keyCode).Sum(i => i.Count);
+                int shortfall = keys - HeldCount(c, keyCode);
                 int price = shortfall * KeyPrice(keyCode);
-                if (shortfall > 0 && (price <= 0 || c.Gold <= price))
+                if (shortfall > 0 && (price <= 0 || c.Gold < price))
                     throw new CommandError(NotEnoughMoney, shortfall + " key(s) " + keyCode + " cost " + price + " gold");
                 if (shortfall > 0)
                 {
@@ -132,7 +132,7 @@ namespace GameServer
                     Give(c, keyCode, shortfall);
                     _log.WriteLine("game server: character " + c.Seq + " bought " + shortfall + " key(s) " + keyCode + " for " + price + " gold; gold " + c.Gold);
                 }
-                var reply = keys > 0 ? TakeItem(c, c.Items.First(i => i.Code == keyCode), keys) : Map();
+                var reply = TakeItems(c, keyCode, keys);
                 Merge(reply, TakeItem(c, box, 1));
                 int code = contents[_itemRandom.Next(contents.Count)];
                 int count = Int(boxRow, "get_item_count");
@@ -178,12 +178,11 @@ namespace GameServer
                 if (c.Gold < gold)
                     throw new CommandError(NotEnoughMoney, "enchant costs " + gold + " gold");
                 int stoneCode = (item.EnchantCode - FirstEnchantCode) / 5 + 100220003;
-                ServerItem stone = c.Items.FirstOrDefault(i => i.Code == stoneCode);
                 int stones = Int(level, "material_item_count");
-                if (stone == null || stone.Count < stones)
+                if (HeldCount(c, stoneCode) < stones)
                     throw new CommandError(ItemRefused, "enchant needs " + stones + " of " + stoneCode);
                 c.Gold -= gold;
-                var reply = TakeItem(c, stone, stones);
+                var reply = TakeItems(c, stoneCode, stones);
                 bool success = _itemRandom.Next(10000) < Int(level, "success_rate");
                 if (success) item.EnchantCode = next;
                 Merge(reply, Changed(item));
@@ -211,12 +210,12 @@ namespace GameServer
                     throw new CommandError(NotEnoughMoney, "evolve costs " + gold + " gold and " + coins + " hero coins");
                 var materials = Enumerable.Range(1, 5).Select(i => (Code: Int(row, "evolve_material_item" + i + "_code"), Count: Int(row, "evolve_material_item" + i + "_count")))
                     .Where(m => m.Code > 0).ToList();
-                if (materials.Any(m => c.Items.Where(i => i.Code == m.Code && !i.Equipped).Sum(i => i.Count) < m.Count))
+                if (materials.Any(m => HeldCount(c, m.Code) < m.Count))
                     throw new CommandError(ItemRefused, "evolve materials missing");
                 c.Gold -= gold;
                 c.HeroCoin -= coins;
                 var reply = Map();
-                foreach (var (code, count) in materials) Merge(reply, TakeItem(c, c.Items.First(i => i.Code == code && !i.Equipped), count));
+                foreach (var (code, count) in materials) Merge(reply, TakeItems(c, code, count));
                 int before = item.Code;
                 item.Code = next;
                 Merge(reply, Changed(item));
@@ -297,6 +296,23 @@ namespace GameServer
             if (material <= 0) return 0;
             int need = Int(Row(material), "need_item1_code");
             return Int(Row(need > 0 ? need : material), "price_gold");
+        }
+
+        /// <summary> How many of a code the character holds in the bag, over all its stacks (worn gear left out). </summary>
+        static int HeldCount(GameCharacter c, int code) => c.Items.Where(i => i.Code == code && !i.Equipped).Sum(i => i.Count);
+
+        /// <summary> Takes a count of a code from the bag's stacks in turn (worn gear left out): the reply's changes. </summary>
+        Dictionary<string, object> TakeItems(GameCharacter c, int code, int count)
+        {
+            var reply = Map();
+            foreach (ServerItem item in c.Items.Where(i => i.Code == code && !i.Equipped).ToList())
+            {
+                if (count <= 0) break;
+                int taken = Math.Min(count, item.Count);
+                Merge(reply, TakeItem(c, item, taken));
+                count -= taken;
+            }
+            return reply;
         }
 
         static ServerItem OwnItem(GameCharacter c, int seq)

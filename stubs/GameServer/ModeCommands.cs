@@ -1,11 +1,14 @@
 // Stand-in for the game's server: the modes (Mode.*). Boss relay's screen (Mode.InformBossRelays) is
 // answered from what the server keeps of the character: the relay tickets used today against the day's
-// limit, and a start spends one (Mode.StartBossRelay); a run's result (Mode.ResultBossRelay) scores the bosses killed
-// by the league's rows of table 74, gives the row reached as a pocket and adds the score to the season's points. Its
-// ranking lists are made in RankingCommands.cs, and the season ends with the month. Infinity's screen
-// (Mode.InformInfinites) is answered likewise, its start not served (so no points, and its ranking lists are empty).
+// limit (its VIP row's bossrelay_count, table 39), and a start spends one (Mode.StartBossRelay); a run's result
+// (Mode.ResultBossRelay) scores the bosses killed by the league's rows of table 74, gives the row reached as a pocket
+// and adds the score to the season's points. Its ranking lists are made in RankingCommands.cs, and the season ends
+// with the month. Infinity's screen (Mode.InformInfinites) is answered likewise (the limit: infinite_count), its start
+// not served (so no ticket spent, no points, and its ranking lists are empty).
 using System;
 using System.Collections;
+using System.Collections.Generic;
+using System.Data;
 using System.Linq;
 using Constants.Networks;
 
@@ -13,25 +16,25 @@ namespace GameServer
 {
     public sealed partial class GameCharacter
     {
-        public DateTime BossRelayDay;  // the day BossRelayUsed counts
-        public int BossRelayUsed;      // boss relay tickets used that day
+        public DateTime ModeTicketDay; // the day ModeTicketsUsed counts
+        public readonly Dictionary<string, int> ModeTicketsUsed = new Dictionary<string, int>(); // tickets used that day, by mode (its table 39 column)
         public bool BossRelayPlaying;  // a run started and not yet reported
         public int BossRelayPoint;     // the season's points
     }
 
     public sealed partial class GameService
     {
-        const int BossRelayTicketsADay = 5;
-        const int InfinityTicketsADay = 5;
+        const string BossRelayTickets = "bossrelay_count", InfinityTickets = "infinite_count"; // table 39: a mode's tickets a day
 
         void AddModeCommands()
         {
             On(Protocols.Mode.InformBossRelays, r =>
             {
-                GameCharacter c = BossRelayToday(r);
-                _log.WriteLine("game server: character " + c.Seq + " boss relay tickets used " + c.BossRelayUsed + " of " + BossRelayTicketsADay);
+                GameCharacter c = PlayingCharacter(r);
+                var (used, limit) = TicketsToday(r, c, BossRelayTickets);
+                _log.WriteLine("game server: character " + c.Seq + " boss relay tickets used " + used + " of " + limit);
                 var data = Map("point", c.BossRelayPoint, "league", BossRelayLeague(c),
-                    "daily", Map("ticket", c.BossRelayUsed, "ticket_limit", BossRelayTicketsADay,
+                    "daily", Map("ticket", used, "ticket_limit", limit,
                         "refresh_remain", 0, "purchase_ticket", 0, "purchase_ticket_limit", 0),
                     "current_season", Map("remain", SeasonDaysLeft()));
                 BossRelayRankings(c, data);
@@ -40,22 +43,23 @@ namespace GameServer
             // A start spends one of the day's tickets; with none left it is refused.
             On(Protocols.Mode.StartBossRelay, r =>
             {
-                GameCharacter c = BossRelayToday(r);
-                if (c.BossRelayUsed >= BossRelayTicketsADay)
-                    throw new CommandError(ServerError.BadRequest, "boss relay: the day's " + BossRelayTicketsADay + " tickets are used");
-                c.BossRelayUsed++;
+                GameCharacter c = PlayingCharacter(r);
+                var (used, limit) = TicketsToday(r, c, BossRelayTickets);
+                if (used >= limit)
+                    throw new CommandError(ServerError.BadRequest, "boss relay: the day's " + limit + " tickets are used");
+                c.ModeTicketsUsed[BossRelayTickets] = ++used;
                 c.BossRelayPlaying = true;
-                _log.WriteLine("game server: character " + c.Seq + " started boss relay, tickets used " + c.BossRelayUsed + " of " + BossRelayTicketsADay);
-                return Map("daily", Map("ticket", c.BossRelayUsed, "ticket_limit", BossRelayTicketsADay));
+                _log.WriteLine("game server: character " + c.Seq + " started boss relay, tickets used " + used + " of " + limit);
+                return Map("daily", Map("ticket", used, "ticket_limit", limit));
             });
-            // Infinity's screen (UIInfinityController.EnterInfinity): the day's tickets, none used, as no run is served
-            // (Mode.StartInfinite); a run starts at round 1.
+            // Infinity's screen (UIInfinityController.EnterInfinity): the day's tickets; a run starts at round 1.
             On(Protocols.Mode.InformInfinites, r =>
             {
                 GameCharacter c = PlayingCharacter(r);
-                _log.WriteLine("game server: character " + c.Seq + " infinity tickets used 0 of " + InfinityTicketsADay);
+                var (used, limit) = TicketsToday(r, c, InfinityTickets);
+                _log.WriteLine("game server: character " + c.Seq + " infinity tickets used " + used + " of " + limit);
                 return Map("lists", Map("total", new ArrayList(), "friend", new ArrayList()),
-                    "daily", Map("ticket", 0, "ticket_limit", InfinityTicketsADay,
+                    "daily", Map("ticket", used, "ticket_limit", limit,
                         "refresh_remain", 0, "purchase_ticket", 0, "purchase_ticket_limit", 0),
                     "start_round", 1, "current_season", Map("remain", SeasonDaysLeft()));
             });
@@ -80,7 +84,7 @@ namespace GameServer
                 if (pocket != null)
                 {
                     int count = Int(pocket, "reward_item_count");
-                    ServerItem item = _state.GiveItem(c, Int(pocket, "reward_item_code"), count);
+                    ServerItem item = Give(c, Int(pocket, "reward_item_code"), count);
                     ((ArrayList)reward["receive"]).Add(Map("code", Int(pocket, "code"), "item_code", item.Code, "item_count", count));
                     reward["inven"] = Changed(item);
                 }
@@ -99,11 +103,12 @@ namespace GameServer
             return (int)(new DateTime(today.Year, today.Month, 1).AddMonths(1) - today).TotalDays;
         }
 
-        GameCharacter BossRelayToday(Request r)
+        /// <summary> A mode's tickets today: those the character used, and the day's limit, its user's VIP row's column. </summary>
+        (int Used, int Limit) TicketsToday(Request r, GameCharacter c, string column)
         {
-            GameCharacter c = PlayingCharacter(r);
-            if (c.BossRelayDay != DateTime.UtcNow.Date) { c.BossRelayDay = DateTime.UtcNow.Date; c.BossRelayUsed = 0; }
-            return c;
+            if (c.ModeTicketDay != Today) { c.ModeTicketDay = Today; c.ModeTicketsUsed.Clear(); }
+            DataRow vip = VipRow(r.LoggedIn.Account);
+            return (c.ModeTicketsUsed.TryGetValue(column, out int used) ? used : 0, vip == null ? 0 : Int(vip, column));
         }
     }
 }

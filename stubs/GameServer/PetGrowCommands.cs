@@ -26,18 +26,18 @@ namespace GameServer
                 ServerItem item = c.Items.FirstOrDefault(i => i.Code == r.Int("item_code"));
                 if (item == null || Int(ItemRow(item.Code), "use_type") != PetExpPotion || count <= 0)
                     throw new CommandError(ItemRefused, "character " + c.Seq + " holds no pet experience item " + r.Int("item_code"));
-                if (item.Count < count)
-                    throw new CommandError(NotEnough, "character " + c.Seq + " holds " + item.Count + " of item " + item.Code + ", " + count + " asked");
+                if (HeldCount(c, item.Code) < count)
+                    throw new CommandError(NotEnough, "character " + c.Seq + " holds " + HeldCount(c, item.Code) + " of item " + item.Code + ", " + count + " asked");
                 int before = pet.Exp, after = pet.Exp + count * Int(ItemRow(item.Code), "use_value");
                 if (PetLevel(before) >= Level(c) || PetLevel(after) > Level(c))
                     throw new CommandError(SkillLocked, "pet " + pet.Code + " would pass the hero's level " + Level(c));
                 pet.Exp = after;
-                TakeItem(c, item, count);
+                TakeItems(c, item.Code, count);
                 _log.WriteLine("game server: character " + c.Seq + " fed pet " + pet.Code + " " + count + " of item " + item.Code + ": exp " + pet.Exp
-                               + ", level " + PetLevel(before) + " to " + PetLevel(pet.Exp) + ", " + item.Count + " items left");
+                               + ", level " + PetLevel(before) + " to " + PetLevel(pet.Exp) + ", " + HeldCount(c, item.Code) + " items left");
                 Dictionary<string, object> reply = PetData(pet);
                 reply["material_item_1_code"] = item.Code;
-                reply["material_item_1_after"] = item.Count;
+                reply["material_item_1_after"] = HeldCount(c, item.Code);
                 reply["before_level"] = before;
                 reply["after_level"] = pet.Exp;
                 reply["serial_code"] = item.Seq.ToString();
@@ -56,7 +56,7 @@ namespace GameServer
                 var materials = Enumerable.Range(1, PetEvolveMaterials)
                     .Select(i => (Code: Int(row, "evolve_material_item" + i + "_code"), Count: Int(row, "evolve_material_item" + i + "_count"))).ToList();
                 foreach (var (code, count) in materials.Where(m => m.Code > 0))
-                    if ((c.Items.FirstOrDefault(i => i.Code == code)?.Count ?? 0) < count)
+                    if (HeldCount(c, code) < count)
                         throw new CommandError(NotEnough, "evolving pet " + pet.Code + " needs " + count + " of item " + code);
                 int gold = Int(row, "evolve_price_gold"), coins = Int(row, "evolve_price_herocoin");
                 if (gold > c.Gold || coins > c.HeroCoin)
@@ -69,15 +69,14 @@ namespace GameServer
                 Dictionary<string, object> reply = PetData(pet);
                 for (int i = 0; i < materials.Count; i++)
                 {
-                    ServerItem item = c.Items.FirstOrDefault(x => x.Code == materials[i].Code);
-                    if (item != null) TakeItem(c, item, materials[i].Count);
+                    TakeItems(c, materials[i].Code, materials[i].Count);
                     reply["material_item_" + (i + 1) + "_code"] = materials[i].Code;
-                    reply["material_item_" + (i + 1) + "_after"] = Math.Max(item?.Count ?? 0, 0);
+                    reply["material_item_" + (i + 1) + "_after"] = HeldCount(c, materials[i].Code);
                 }
                 reply["gold_after"] = c.Gold;
                 reply["herocoin_after"] = c.HeroCoin;
                 _log.WriteLine("game server: character " + c.Seq + " evolved pet " + from + " (idx " + pet.Seq + ") into " + pet.Code + ", gold " + c.Gold
-                               + ", hero coins " + c.HeroCoin + ", materials left " + string.Join(", ", materials.Select(m => m.Code + ":" + (c.Items.FirstOrDefault(x => x.Code == m.Code)?.Count ?? 0))));
+                               + ", hero coins " + c.HeroCoin + ", materials left " + string.Join(", ", materials.Select(m => m.Code + ":" + HeldCount(c, m.Code))));
                 return reply;
             });
         }

@@ -1,5 +1,5 @@
 // Stand-in for the game's server: the mail box (PostProtocol). The server keeps each character's mails,
-// sent by its own rules: the welcome mails of its setting (GAME_WELCOME_MAIL) on a character's first look, and
+// sent by its own rules: the welcome mails of its setting (--welcome-mail) on a character's first look, and
 // the stamina a friend gives (FriendCommands.cs). Taking a mail gives its attachment to the character
 // once; the mail is then gone.
 using System;
@@ -115,18 +115,11 @@ namespace GameServer
             }
         }
 
-        /// <summary>
-        /// The welcome mails of the server's setting GAME_WELCOME_MAIL (kind:item code:count, comma-separated;
-        /// by default 1000 gold, 30 gems, 5 hero coins and 100 fairy powder; empty: none).
-        /// </summary>
+        /// <summary> The welcome mails of the server's setting (--welcome-mail kind:item code:count,...; none by default). </summary>
         void SendWelcomeMails(GameCharacter c)
         {
-            string setting = Environment.GetEnvironmentVariable("GAME_WELCOME_MAIL") ?? "2:0:1000,3:0:30,4:0:5,7:0:100";
-            foreach (string gift in setting.Split(',', StringSplitOptions.RemoveEmptyEntries))
-            {
-                int[] f = gift.Split(':').Select(int.Parse).ToArray(); // kind:code:count
-                SendPost(c, PostGame, WelcomeMentCode, List(c.Name), f[0], f[1], f[2]);
-            }
+            foreach (int[] mail in _settings.WelcomeMails)
+                SendPost(c, PostGame, WelcomeMentCode, List(c.Name), mail[0], mail[1], mail[2]);
         }
 
         /// <summary>
@@ -146,7 +139,7 @@ namespace GameServer
                     case GiftPowder: c.Powder += p.GiftCount; break;
                     case GiftStamina: c.StaminaTickets += p.GiftCount; break;
                     case GiftItemEquip:
-                        for (int i = 0; i < p.GiftCount; i++) added.Add(ItemData(_state.GiveItem(c, p.GiftCode)));
+                        for (int i = 0; i < p.GiftCount; i++) added.Add(ItemData(Give(c, p.GiftCode, 1)));
                         break;
                     default: throw new CommandError(NoSuchPost, "mail " + p.Seq + " has nothing to take");
                 }

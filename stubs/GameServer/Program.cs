@@ -43,6 +43,7 @@ namespace GameServer
         public System.Collections.Generic.Dictionary<int, int> StartPetPieces = new System.Collections.Generic.Dictionary<int, int>(); // each new character starts with
         public int StartExp; // the exp a new character starts with, as if earned in stages (its level follows, table 31)
         public int[] StartStars = new int[0]; // the stages (table 61) a new character has cleared with all three missions, as if played
+        public List<int[]> WelcomeMails = new List<int[]>(); // the mails a new character finds (--welcome-mail kind:code:count,...; PostInfo.KindType)
         // A guild the server founds for the run (--guild Knights:Rival,Hero): the first name is its master, the others
         // its members, each taken in as that character is created; none by default.
         public string GuildName = string.Empty;
@@ -74,6 +75,7 @@ namespace GameServer
             s.StartPetPieces = Counts(Env("GAME_START_PET_PIECES"));
             if (int.TryParse(Env("GAME_START_EXP"), out var exp)) s.StartExp = exp;
             s.StartStars = Codes(Env("GAME_START_STARS"));
+            s.WelcomeMails = Mails(Env("GAME_WELCOME_MAIL"));
             if (!string.IsNullOrEmpty(Env("GAME_GUILD"))) s.Guild(Env("GAME_GUILD"));
             for (int i = 0; i + 1 < args.Length; i += 2)
             {
@@ -98,6 +100,7 @@ namespace GameServer
                     case "--start-pet-pieces": s.StartPetPieces = Counts(args[i + 1]); break;
                     case "--start-exp": s.StartExp = int.Parse(args[i + 1]); break;
                     case "--start-stars": s.StartStars = Codes(args[i + 1]); break;
+                    case "--welcome-mail": s.WelcomeMails = Mails(args[i + 1]); break;
                     case "--guild": s.Guild(args[i + 1]); break;
                     default: throw new ArgumentException("unknown setting " + args[i]);
                 }
@@ -112,6 +115,10 @@ namespace GameServer
             GuildName = parts[0];
             GuildMembers = parts.Length > 1 ? parts[1].Split(',', StringSplitOptions.RemoveEmptyEntries) : new string[0];
         }
+
+        /// <summary> "2:0:1000,14:100010002:1": mails, each its kind, item code and count. </summary>
+        static List<int[]> Mails(string list) => (list ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries)
+            .Select(m => m.Split(':').Select(int.Parse).ToArray()).ToList();
 
         /// <summary> "100220003x5,140610003": item codes, each with a count (1 when none is given). </summary>
         static List<(int Code, int Count)> Items(string list) => list.Split(',', StringSplitOptions.RemoveEmptyEntries)

@@ -135,7 +135,7 @@ namespace GameServer
                 var reply = Map("quest_code", code, "exp", exp, "cash", gem, "gold", gold, "hero_coin", coin);
                 int item = Int(row, "get_item");
                 if (item > 0)
-                    reply["item_add"] = Map("item", List(ItemData(_state.GiveItem(c, item, Math.Max(1, Int(row, "get_item_count"))))));
+                    reply["item_add"] = Map("item", List(ItemData(Give(c, item, Math.Max(1, Int(row, "get_item_count"))))));
                 for (int i = 1; i <= 4; i++)
                 {
                     int next = Int(row, "next_quest_" + i);

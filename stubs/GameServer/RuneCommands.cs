@@ -153,22 +153,22 @@ namespace GameServer
                 int next = Int(row, "next_skill_code");
                 if (next <= 0 || Int(row, "need_skill_level") > skill.Level)
                     throw new CommandError(SkillLocked, "skill " + skill.Code + " cannot evolve at level " + skill.Level);
-                var materials = new List<(ServerItem item, int count)>();
+                var materials = new List<(int item, int count)>();
                 for (int i = 1; row.Table.Columns.Contains("evolve_material_item" + i + "_code"); i++)
                 {
                     int item = Int(row, "evolve_material_item" + i + "_code"), count = Int(row, "evolve_material_item" + i + "_count");
                     if (item <= 0) continue;
-                    ServerItem held = c.Items.FirstOrDefault(x => x.Code == item && x.Count >= count)
-                        ?? throw new CommandError(NotEnough, "evolving " + skill.Code + " needs " + count + " of item " + item);
-                    materials.Add((held, count));
+                    if (HeldCount(c, item) < count)
+                        throw new CommandError(NotEnough, "evolving " + skill.Code + " needs " + count + " of item " + item);
+                    materials.Add((item, count));
                 }
                 Pay(c, Int(row, "evolve_price_gold"));
                 skill.Code = next;
                 // The materials' new counts, or their removal, as ItemManager.ParseUpdateItemData reads them.
                 var reply = SkillReply(c, skill);
-                foreach (var (item, count) in materials) Merge(reply, TakeItem(c, item, count));
+                foreach (var (item, count) in materials) Merge(reply, TakeItems(c, item, count));
                 _log.WriteLine("game server: character " + c.Seq + " skill " + row.Field<int>("code") + " (skill_idx " + skill.Seq + ") evolved to " + next + " at level " + skill.Level
-                               + ", gold " + c.Gold + ", materials left: " + string.Join(", ", materials.Select(m => m.item.Code + " x" + m.item.Count)));
+                               + ", gold " + c.Gold + ", materials left: " + string.Join(", ", materials.Select(m => m.item + " x" + HeldCount(c, m.item))));
                 return reply;
             });
 
@@ -295,15 +295,15 @@ namespace GameServer
                     if (Int(row, "craft_material_item" + i + "_code") > 0)
                         materials.Add((Int(row, "craft_material_item" + i + "_code"), Int(row, "craft_material_item" + i + "_count")));
                 foreach (var (item, count) in materials)
-                    if (c.Items.Where(x => x.Code == item && !x.Equipped).Sum(x => x.Count) < count)
+                    if (HeldCount(c, item) < count)
                         throw new CommandError(NotEnough, "scroll " + code + " needs " + count + " of item " + item);
                 var reply = Map();
-                foreach (var (item, count) in materials) Merge(reply, TakeItem(c, c.Items.First(x => x.Code == item && !x.Equipped), count));
+                foreach (var (item, count) in materials) Merge(reply, TakeItems(c, item, count));
                 ServerItem scroll = Give(c, code, 1);
                 Merge(reply, Changed(scroll));
                 _log.WriteLine("game server: character " + c.Seq + " made design scroll " + code + " (" + scroll.Count + " held) from "
                                + string.Join(", ", materials.Select(m => m.count + " of " + m.code)) + "; left: "
-                               + string.Join(", ", materials.Select(m => m.code + " x" + c.Items.Where(x => x.Code == m.code).Sum(x => x.Count))));
+                               + string.Join(", ", materials.Select(m => m.code + " x" + HeldCount(c, m.code))));
                 return reply;
             });
 

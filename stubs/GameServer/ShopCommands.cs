@@ -82,7 +82,7 @@ namespace GameServer
             var items = new ArrayList();
             for (int i = 0; i < Int(row, "gacha_count") * amount; i++)
             {
-                ServerItem item = _state.GiveItem(c, set[_draws.Next(set.Count)]);
+                ServerItem item = Give(c, set[_draws.Next(set.Count)], 1);
                 _log.WriteLine("game server: box " + code + " drew item " + item.Code + " (item_seq " + item.Seq + ") for character " + c.Seq);
                 items.Add(ItemData(item));
             }
@@ -122,7 +122,7 @@ namespace GameServer
             }
             for (int i = 1; i <= 4; i++)
                 if (Int(row, "special_reward_item" + i + "_code") > 0)
-                    items.Add(ItemData(_state.GiveItem(c, Int(row, "special_reward_item" + i + "_code"), Math.Max(1, Int(row, "special_reward_item" + i + "_count")))));
+                    items.Add(ItemData(Give(c, Int(row, "special_reward_item" + i + "_code"), Math.Max(1, Int(row, "special_reward_item" + i + "_count")))));
             _log.WriteLine("game server: VIP " + code + " special reward taken by user " + session.Account.UserSeq + ": " + Int(row, "special_reward_gem") + " gems, " + items.Count + " items");
             return Map("cash", session.Account.Cash, "item", Map("item_inven", items));
         }

@@ -33,14 +33,6 @@ namespace GameServer
         void AddStageCommands()
         {
             On(Protocols.Character.InformStagesData, r => StagesData(PlayingCharacter(r)));
-            // The village asks for the stamina with its other counters (MyVillageScene): answered here.
-            Func<Request, object> display = _handlers[(int)Protocols.Character.DisplayData];
-            On(Protocols.Character.DisplayData, r =>
-            {
-                var data = (Dictionary<string, object>)display(r);
-                if (r.Fields["func"] is ArrayList asked && asked.Contains("stamina")) data["stamina"] = StaminaData(PlayingCharacter(r));
-                return data;
-            });
 
             On(Protocols.Stage.StartStage, r =>
             {
@@ -99,6 +91,7 @@ namespace GameServer
             bool first = !c.Stages.TryGetValue(stage, out ClearedStage cleared);
             if (first) c.Stages[stage] = cleared = new ClearedStage { Code = stage, AreaCode = Int(row, "area_code") };
             cleared.PlayCount++;
+            c.ClearDays.Add(Today);
             // A star is kept once won, for a mission the stage row names (stage_mission{n}_code).
             for (int i = 0; i < 3; i++)
                 if (r.Has("stage_achieve" + (i + 1)) && r.Int("stage_achieve" + (i + 1)) == 1 && Int(row, "stage_mission" + (i + 1) + "_code") > 0)
@@ -121,20 +114,17 @@ namespace GameServer
             c.Gold += gold;
             GainExp(c, exp);
             // Each drop in the list of its kind (item table sort_type 1-4), as StageProtocol.SetRewardItems files them.
-            string[] kinds = { "item_inven", "piece_inven", "material_inven", "consumable_inven" };
-            var dropLists = new Dictionary<string, object>();
+            var drops = Map("item_add", Map());
             int count = 0;
             for (int n = 1; row.Table.Columns.Contains("drop_item" + n + "_code"); n++)
             {
                 int code = Int(row, "drop_item" + n + "_code");
                 if (code <= 0) continue;
-                string kind = kinds[Int(_tables.Tables["10"].Rows.Find(code), "sort_type") - 1];
-                if (!dropLists.ContainsKey(kind)) dropLists[kind] = new ArrayList();
-                ((ArrayList)dropLists[kind]).Add(ItemData(_state.GiveItem(c, code)));
+                Merge(drops, Changed(Give(c, code, 1)));
                 count++;
             }
             given = "gold +" + gold + ", exp +" + exp + " (level " + Level(c) + "), " + count + " item(s)";
-            return Map("clear_gold", gold, "clear_xp", Map("normal", exp), "drop_item", Map("item", dropLists));
+            return Map("clear_gold", gold, "clear_xp", Map("normal", exp), "drop_item", Map("item", drops["item_add"]));
         }
 
         /// <summary> A revive in the stage being played (UIRevivePopup): free while the VIP row's free_revival lasts, else

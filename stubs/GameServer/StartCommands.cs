@@ -58,14 +58,13 @@ namespace GameServer
                         LinkField, session.Link,
                         "cash", account.Cash,
                         "vip_code", VipCode(account),
-                        "represent_character", account.RepresentCharacterSeq,
                         "login_date", DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss")));
             });
 
             On(Protocols.Character.InformCharacters, r =>
             {
                 Session session = r.LoggedIn;
-                var characters = ListedCharacters(session.Account, session.ServerID);
+                var characters = _state.CharactersOf(session.Account.UserSeq, session.ServerID);
                 return Map(
                     "char_data", new ArrayList(characters.Select(c => (object)CharacterData(c)).ToList()),
                     "char_item", new ArrayList(characters.Select(c => (object)WornItems(c)).ToList()),

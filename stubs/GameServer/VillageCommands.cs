@@ -24,7 +24,7 @@ namespace GameServer
         /// <summary>
         /// The counters of the sections asked for ("func") that the server keeps: the quests given and
         /// complete, the training shown, the achievement and daily mission rewards waiting, whether a held
-        /// event or package has a reward due; no attendance.
+        /// event or package has a reward due, the stamina; no attendance.
         /// The client skips absent sections.
         /// </summary>
         Dictionary<string, object> DisplayData(Session session, ArrayList sections)
@@ -36,6 +36,7 @@ namespace GameServer
                 switch (section as string)
                 {
                     case "quest": data["quest"] = QuestCounters(c); break;
+                    case "stamina": data["stamina"] = StaminaData(c); break;                 // StageCommands.cs
                     case "training": data["training"] = TrainingDisplay(); break;
                     case "achieve": data["achieve"] = AchieveCounters(c, false); break;
                     case "daily_mission": data["daily_mission"] = AchieveCounters(Visited(c), true); break;

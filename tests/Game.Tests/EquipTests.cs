@@ -9,7 +9,7 @@ public class EquipTests
     public void LevelUp_OpensAfterStage4_TwoSwordsLevelled_TheThirdLevelWantsPowder()
     {
         string log = HostProcess.Run(new[] { "new-user.txt", "jobs/equip-levelup.txt" },
-            environment: new[] { ("GAME_START_GEMS", "50"), ("GAME_START_ITEMS", "100010002,100010002") });
+            environment: new[] { ("GAME_START_GEMS", "50"), ("GAME_START_ITEMS", "100010002,100010002"), ("GAME_WELCOME_MAIL", "2:0:1000,7:0:100") });
 
         HostProcess.NoQuit(log);
         HostProcess.InOrder(log,
@@ -65,7 +65,8 @@ public class EquipTests
     [Fact]
     public void Alchemy_FromTheVillageAlert_SwordAndGlovesMadeForPowder_TheThirdWantsPowder()
     {
-        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/alchemy.txt" }, environment: ("GAME_START_ITEMS", "100410001"));
+        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/alchemy.txt" },
+            environment: new[] { ("GAME_START_ITEMS", "100410001"), ("GAME_WELCOME_MAIL", "7:0:100") });
 
         HostProcess.NoQuit(log);
         HostProcess.InOrder(log,

@@ -23,7 +23,7 @@ public class InventoryTests
             "game server: character 1 wears item 5 (100010002), item 1 back in the bag",
             "game server: character 1 wears item 1 (100010001), item 5 back in the bag",
             "game server: character 1 sold 1 of item 6 (100050001) for 30 gold; gold 330",
-            "-> error 9101: item 1 cannot be sold",
+            "-> error 9701: item 1 cannot be sold",
             "game server: character 1 opened bag page 220110002 for 50 gems; gems 0",
             "game server: character 1 used item 8 (100230001): 10 stamina",
             "game server: character 1 opened box 100240001 with 1 key(s): 2 of 1002",

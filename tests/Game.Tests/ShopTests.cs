@@ -55,7 +55,7 @@ public class ShopTests
         }), false));
 
         account.Cash = 199;
-        Assert.Equal(9102, System.Convert.ToInt32(Draw()["Request"]));
+        Assert.Equal(9702, System.Convert.ToInt32(Draw()["Request"]));
         Assert.Equal(199, account.Cash);
         Assert.Empty(hero.Items);
 

@@ -11,7 +11,7 @@ public class SocialTests
     [Fact]
     public void Mail_TwoTakenOneByOne_TheRestAtOnce_TheGoodsChange()
     {
-        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/mail.txt" });
+        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/mail.txt" }, environment: ("GAME_WELCOME_MAIL", "2:0:1000,3:0:30,4:0:5,7:0:100"));
         HostProcess.NoQuit(log);
         HostProcess.InOrder(log,
             "mail 1 to character 1 'Hero': kind 2 x1000", "Post.InformPosts",

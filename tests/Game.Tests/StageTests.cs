@@ -48,9 +48,9 @@ public class StageTests
             "took 1 of 4 clear reward cards of stage 611010004: 100220003 x3 (item 6; 3 held); gems 0",
             "Stage.RewardStage {\"user_seq\":1, \"server_id\":1, \"character_seq\":1, \"clear_reward\":1",
             "UIStageClearResult/_imgFrameBg/_group/_btnRetry",
-            // The second clear: the stage's cards offered anew, one taken.
+            // The second clear: the stage's cards offered anew, one taken and added to the stack the first gave.
             "started stage 611010004, stamina 57 -> 55",
-            "took 1 of 4 clear reward cards of stage 611010004: 100220003 x3 (item 8; 6 held); gems 0",
+            "took 1 of 4 clear reward cards of stage 611010004: 100220003 x3 (item 6; 6 held); gems 0",
             "UIStageClearResult/_imgFrameBg/_group/_btnRetry");
         // The card tapped past the pick count sent nothing.
         Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(log, "Stage.RewardStage ").Count);
