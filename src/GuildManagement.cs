@@ -102,7 +102,8 @@ public class GuildManagement
 
 	/// <summary>
 	/// Puts the player's guild into effect: a member joins the guild chat under the guild and
-	/// the hero's name; anyone else leaves it.
+	/// the hero's name; for anyone else the guild chat client is shut, as the guild's break-up
+	/// shuts it (UIGuild), so it does not reconnect with the guild left.
 	/// </summary>
 	public void IssueAction()
 	{
@@ -119,8 +120,8 @@ public class GuildManagement
 		else if (!SingletonGameObjectBase<GuildNetClient>.IsRelease())
 		{
 			GuildNetClient guildChat = SingletonGameObjectBase<GuildNetClient>.Instance;
-			if (guildChat._IsInit && guildChat._IsConnected)
-				guildChat.Disconnect();
+			if (guildChat._IsInit)
+				guildChat.Shutdown();
 		}
 	}
 

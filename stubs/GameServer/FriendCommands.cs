@@ -17,6 +17,7 @@ namespace GameServer
         public readonly HashSet<int> FriendRequests = new HashSet<int>();      // asked, not yet answered
         public readonly Dictionary<int, DateTime> StaminaGiven = new Dictionary<int, DateTime>(); // friend -> last given
         public DateTime LastSeen = DateTime.UtcNow;
+        public int GearScore;     // the hero's gear score, as the game last reported it (PartyServer's registration)
     }
 
     public sealed partial class GameState
@@ -168,15 +169,23 @@ namespace GameServer
                 ? Math.Max(0, (int)Math.Ceiling((given + StaminaGiftInterval - DateTime.UtcNow).TotalSeconds)) : 0;
 
         /// <summary> A character as FriendInfo reads it; state 0 for a search or a recommendation. </summary>
-        static Dictionary<string, object> FriendData(GameCharacter c, int state, GameCharacter me)
+        Dictionary<string, object> FriendData(GameCharacter c, int state, GameCharacter me)
+        {
+            var data = PlayerData(c);
+            data["state"] = state;
+            data["invite"] = 0;
+            data["gift_date"] = GiftWait(me, c.Seq);
+            return data;
+        }
+
+        /// <summary> Another player as the friend and guild member lists show it: the character, its account's VIP
+        /// level (table 39), its gear score as the game last reported it, and when it was last seen. </summary>
+        Dictionary<string, object> PlayerData(GameCharacter c)
         {
             var data = CharacterData(c);
             data[ProtocolKey.UserSeq] = c.UserSeq;
-            data["state"] = state;
-            data["vip_code"] = 0;
-            data["character_gs"] = 0;
-            data["invite"] = 0;
-            data["gift_date"] = GiftWait(me, c.Seq);
+            data["vip_code"] = VipCode(_state.AccountOfUser(c.UserSeq));
+            data["character_gs"] = c.GearScore;
             data["login_date"] = c.LastSeen.ToString("yyyy-MM-dd HH:mm:ss");
             return data;
         }

@@ -2,8 +2,9 @@
 // with grades, their applicants and their news; a guild is founded for the gold the table names (800601001)
 // under a free name, others ask to join a guild that is open (the master or the vice master takes them in
 // or turns them away; a closed guild takes no new requests, as the guild screen offers none), members are
-// moved up or down, exiled, leave, and the master breaks up a guild left to the master alone. The ranking
-// orders the guilds by their points: one for each member.
+// moved up or down (the master hands the place over, taking the new master's grade), exiled, leave, and the
+// master breaks up a guild left to the master alone. The ranking orders the guilds by their points: one for
+// each member.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -154,8 +155,10 @@ namespace GameServer
                 if (Member(me, guild).Grade != GuildMember.Master) throw new CommandError(GuildRefused, "only the master changes grades");
                 GuildMember target = Target(guild, r.Int("target_seq"), GuildMember.Joined);
                 int grade = r.Int("grade");
-                if (target.Character == me || grade <= GuildMember.Master || grade > GuildMember.Member)
+                if (target.Character == me || grade < GuildMember.Master || grade > GuildMember.Member)
                     throw new CommandError(GuildRefused, "grade " + grade + " cannot be given to '" + target.Character.Name + "'");
+                // Handing over the master's place: the old master takes the grade the new master held.
+                if (grade == GuildMember.Master) Member(me, guild).Grade = target.Grade;
                 target.Grade = grade;
                 AddNews(guild, NewsGrade, me, target.Character);
                 _log.WriteLine("game server: '" + me.Name + "' gave '" + target.Character.Name + "' grade " + grade + " in guild '" + guild.Name + "'; " + Roster(guild));
@@ -238,18 +241,15 @@ namespace GameServer
         Dictionary<string, object> GuildData(ServerGuild g, int rank) => Map(
             "guild_seq", g.Seq, "guild_name", g.Name, "emblem_code", g.Emblem,
             "master_name", g.Members.First(m => m.Grade == GuildMember.Master).Character.Name,
-            "member_count", g.Points, "guild_gs", g.Points, "rank", rank, "open", g.Open, // the points are the score shown
+            "member_count", g.Points, "rank", rank, "open", g.Open,
+            "guild_gs", g.Members.Where(m => m.State == GuildMember.Joined).Sum(m => m.Character.GearScore), // the members' gear scores
             "description", g.Description ?? "", "welcome", g.Welcome ?? "", "notice", g.Notice ?? "");
 
-        static Dictionary<string, object> MemberData(GameCharacter c, int grade, int state)
+        Dictionary<string, object> MemberData(GameCharacter c, int grade, int state)
         {
-            var data = CharacterData(c);
-            data[ProtocolKey.UserSeq] = c.UserSeq;
+            var data = PlayerData(c);
             data["grade"] = grade;
             data["state"] = state;
-            data["character_gs"] = 0;
-            data["vip_code"] = 0;
-            data["login_date"] = c.LastSeen.ToString("yyyy-MM-dd HH:mm:ss");
             return data;
         }
 
@@ -263,7 +263,7 @@ namespace GameServer
             return Map("guild", GuildData(mine, rank), "member", MemberData(me, member.Grade, member.State), "new_offer", offers);
         }
 
-        static Dictionary<string, object> MemberList(ServerGuild guild, int state)
+        Dictionary<string, object> MemberList(ServerGuild guild, int state)
             => Map("members", new ArrayList(guild.Members.Where(m => m.State == state).Select(m => (object)MemberData(m.Character, m.Grade, m.State)).ToList()));
     }
 }

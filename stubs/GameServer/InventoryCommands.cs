@@ -26,7 +26,6 @@ namespace GameServer
     public sealed partial class GameCharacter
     {
         public readonly Dictionary<int, int> InventoryPages = new Dictionary<int, int>(); // bag kind (2201..2204) -> last open page (table 22 code)
-        public int BonusStamina;  // stamina given by potions, on top of the regular stamina
     }
 
     public sealed partial class GameService
@@ -87,7 +86,7 @@ namespace GameServer
                 return reply;
             });
 
-            // Uses one consumable: a stamina potion gives its use_value of stamina.
+            // Uses one consumable: a stamina potion adds its use_value to the stamina kept, past the level's limit too.
             On(Protocols.Item.Used, r =>
             {
                 GameCharacter c = PlayingCharacter(r);
@@ -96,10 +95,11 @@ namespace GameServer
                 if (Int(row, "use_type") != UseStaminaCharge)
                     throw new CommandError(ItemRefused, "item " + item.Seq + " is not used this way");
                 int stamina = (int)Convert.ToSingle(row["use_value"]);
-                c.BonusStamina += stamina;
+                int before = StaminaOf(c);
+                c.Stamina = before + stamina;
                 var reply = TakeItem(c, item, 1);
                 reply["bonus_stamina"] = stamina;
-                _log.WriteLine("game server: character " + c.Seq + " used item " + item.Seq + " (" + item.Code + "): " + stamina + " stamina");
+                _log.WriteLine("game server: character " + c.Seq + " used item " + item.Seq + " (" + item.Code + "): " + stamina + " stamina, stamina " + before + " -> " + c.Stamina);
                 return reply;
             });
 

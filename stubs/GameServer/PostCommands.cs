@@ -1,7 +1,7 @@
 // Stand-in for the game's server: the mail box (PostProtocol). The server keeps each character's mails,
 // sent by its own rules: the welcome mails of its setting (GAME_WELCOME_MAIL) on a character's first look, and
 // the stamina a friend gives (FriendCommands.cs). Taking a mail gives its attachment to the character
-// once; the mail is then gone.
+// once (stamina to the stamina the server keeps, StageCommands.cs); the mail is then gone.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -28,7 +28,6 @@ namespace GameServer
     {
         public readonly List<ServerPost> Posts = new List<ServerPost>();
         public bool Welcomed;             // the welcome mails were sent
-        public int StaminaTickets;        // stamina taken from mails (StaminaInfo's tickets)
     }
 
     public sealed partial class GameService
@@ -144,7 +143,7 @@ namespace GameServer
                     case GiftGem: session.Account.Cash += p.GiftCount; break;
                     case GiftHeroCoin: c.HeroCoin += p.GiftCount; break;
                     case GiftPowder: c.Powder += p.GiftCount; break;
-                    case GiftStamina: c.StaminaTickets += p.GiftCount; break;
+                    case GiftStamina: c.Stamina = StaminaOf(c) + p.GiftCount; break; // past the level's limit too
                     case GiftItemEquip:
                         for (int i = 0; i < p.GiftCount; i++) added.Add(ItemData(_state.GiveItem(c, p.GiftCode)));
                         break;
@@ -152,7 +151,7 @@ namespace GameServer
                 }
                 c.Posts.Remove(p);
                 _log.WriteLine("game server: character " + c.Seq + " took mail " + p.Seq + " (kind " + p.GiftType + " x" + p.GiftCount
-                               + "): gold " + c.Gold + ", gems " + session.Account.Cash + ", items " + c.Items.Count + ", stamina tickets " + c.StaminaTickets);
+                               + "): gold " + c.Gold + ", gems " + session.Account.Cash + ", items " + c.Items.Count + ", stamina " + StaminaOf(c));
             }
             var data = Map("user_info", Map("cash", session.Account.Cash),
                            "character_info", Map("gold", c.Gold, "hero_coin", c.HeroCoin, "fairy_powder", c.Powder, "luxury_fairy_powder", c.PremiumPowder));

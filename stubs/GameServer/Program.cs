@@ -134,7 +134,7 @@ namespace GameServer
             _channelRelay = new ProudRelay("channel", settings.RelayPort, ProudRelay.Channel(settings.AppVersion), state.IsSessionKey, log);
             _worldChatRelay = new ProudRelay("world chat", settings.WorldChatRelayPort, ProudRelay.WorldChat(settings.AppVersion), state.IsSessionKey, log);
             _partyRelay = new ProudRelay("party", settings.PartyRelayPort, PartyServer.Registration(settings.AppVersion), state.IsSessionKey, log);
-            new PartyServer(_partyRelay, settings.AppVersion, log);
+            new PartyServer(_partyRelay, state, settings.AppVersion, log);
             new ChannelServer(_channelRelay, log);
             new WorldChatServer(_worldChatRelay, state, settings.Notice, log);
             var tables = new DataTablePack(settings.DataDirectory);

@@ -1,8 +1,8 @@
 // Stand-in for the game's ProudNet servers (channel, world chat, party, guild chat): a relay on 127.0.0.1 speaking the
 // ProudNet stand-in's frames (stubs/Plugins/ProudNet/Wire.cs). It gives each client a HostID, puts every
 // client in one P2P group (MemberJoin/MemberLeave to each member, the joiner included; or, where the service
-// groups its clients itself, the group it names: JoinGroup, one a guild for the guild chat), and relays each
-// RMI frame to its targets once the client has registered (RequestRegisterInfo) with the session key
+// groups its clients itself, the group it names: JoinGroup, one a guild for the guild chat, one a party for the
+// party), and relays each RMI frame to its targets once the client has registered (RequestRegisterInfo) with the session key
 // (mac_address) a login handed out; a wrong key is answered with an error and the client is let go.
 // Other RMIs addressed to the server itself are answered by the service's Answer (the channel's is
 // ChannelServer, the world chat's WorldChatServer), or else logged and not answered; Send carries an

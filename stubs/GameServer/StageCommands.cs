@@ -207,7 +207,8 @@ namespace GameServer
             return c.Stamina;
         }
 
-        /// <summary> The stamina as StaminaInfo.SetParseData reads it: the count and the seconds to the next point. </summary>
+        /// <summary> The stamina as StaminaInfo.SetParseData reads it: the count and the seconds to the next point; the
+        /// stamina potions and friends gave is in the count, so no bonus stands apart. </summary>
         Dictionary<string, object> StaminaData(GameCharacter c)
         {
             int stamina = StaminaOf(c);

@@ -15,7 +15,7 @@ public class InventoryTests
     [Fact]
     public void Bag_EquipsSellsGrowsUsesAndOpensBoxes()
     {
-        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/inventory.txt" }, environment: StartSet);
+        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/inventory.txt", "jobs/logout.txt" }, environment: StartSet);
 
         HostProcess.NoQuit(log);
         HostProcess.InOrder(log,
@@ -25,12 +25,14 @@ public class InventoryTests
             "game server: character 1 sold 1 of item 6 (100050001) for 30 gold; gold 330",
             "-> error 9101: item 1 cannot be sold",
             "game server: character 1 opened bag page 220110002 for 50 gems; gems 0",
-            "game server: character 1 used item 8 (100230001): 10 stamina",
+            "game server: character 1 used item 8 (100230001): 10 stamina, stamina 61 -> 71",
             "game server: character 1 opened box 100240001 with 1 key(s): 2 of 1002",
             "UIOpenBox/_btnBg  [BTButton]",
             "UIOpenBoxKeyBuyPopup/_btnPopUpBg  [BTButton]  \"40\"",
             "game server: character 1 bought 1 key(s) 100250001 for 40 gold; gold 290",
-            "game server: character 1 opened box 100240001 with 1 key(s): 2 of 1002");
+            "game server: character 1 opened box 100240001 with 1 key(s): 2 of 1002",
+            // The potion's stamina is kept: the next login shows it past the level's limit.
+            "host> press _btnInBg/_btnLogout", "UIProperty/UIBtnTitleStamina/_btnProperty  [UIButton]  \"71 / 61\"");
     }
 
     [Fact]

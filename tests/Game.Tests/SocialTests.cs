@@ -32,17 +32,19 @@ public class SocialTests
             ("hero", true, new[] { "new-user.txt", "jobs/friends.txt" }),
             ("ally", false, new[] { "jobs/login.txt", "jobs/friends-accept.txt" }),
             ("bard", false, new[] { "jobs/login.txt", "jobs/friends-refuse.txt" }),
-            ("hero", false, new[] { "jobs/login.txt", "jobs/friends-hero.txt" }));
+            ("hero", false, new[] { "jobs/login.txt", "jobs/friends-hero.txt", "jobs/logout.txt" }));
         HostProcess.InOrder(server,
             "'Hero' looked for 'Nobody': nobody has that name",
             "'Hero' asked 'Ally' to be friends", "'Hero' asked 'Bard' to be friends",
             "'Ally' and 'Hero' are friends", "'Ally' gave 'Hero' 1 stamina", "to character 3 'Hero': kind 6 x1",
             "'Bard' refused 'Hero'", "'Bard' asked 'Hero' to be friends",
             "'Hero' and 'Bard' are friends; 'Hero' has [Ally, Bard]",
-            "(kind 6 x1): gold 0, gems 0, items 4, stamina tickets 1",
+            "(kind 6 x1): gold 0, gems 0, items 4, stamina 62",
             "'Hero' deleted 'Ally'; 'Hero' has [Bard]");
         Assert.Contains("\"Nobody has that name.\"", hosts[2]);
         Assert.Contains("_btnStamina  [UIButton]  \"23:5", hosts[3]);  // given: the button waits a day
+        // The stamina taken is kept: the next login shows it past the level's limit.
+        HostProcess.InOrder(hosts[5], "host> press _btnInBg/_btnLogout", "UIProperty/UIBtnTitleStamina/_btnProperty  [UIButton]  \"62 / 61\"");
         // The second tap on the given friend's stamina button sends nothing: the game waits a day.
         Assert.Single(Array.FindAll(server.Split('\n'), l => l.Contains("Friend.GiveStamina {")));
     }
@@ -60,7 +62,7 @@ public class SocialTests
     }
 
     [Fact]
-    public void Guild_Players_AskAcceptRejectGradeCloseLeaveExileBreakUp()
+    public void Guild_Players_AskAcceptRejectGradeHandOverCloseLeaveExileBreakUp()
     {
         var (server, hosts) = Players(new[] { "--guild", "Knights:Rival" },
             ("rival", true, new[] { "jobs/guild-rival.txt" }),
@@ -77,14 +79,21 @@ public class SocialTests
             "'Hero' took back the request", "'Hero' asked to join guild 'Knights'", "Guild.Recommend {",
             "'Bard' asked to join guild 'Knights'; members: Rival (grade 1), Hero (asking), Bard (asking)", "Guild.Offers {",
             "'Rival' took 'Hero' into guild 'Knights'", "'Rival' turned 'Bard' away from guild 'Knights'",
-            "'Rival' gave 'Hero' grade 2 in guild 'Knights'; members: Rival (grade 1), Hero (grade 2)", "Guild.News {",
-            "'Bard' asked to join guild 'Knights'", "'Hero' left guild 'Knights'; members: Rival (grade 1), Bard (asking)",
+            "'Rival' gave 'Hero' grade 2 in guild 'Knights'; members: Rival (grade 1), Hero (grade 2)",
+            "'Rival' gave 'Hero' grade 1 in guild 'Knights'; members: Rival (grade 2), Hero (grade 1)", "Guild.News {",
+            "'Bard' asked to join guild 'Knights'",
+            "'Hero' gave 'Rival' grade 1 in guild 'Knights'; members: Rival (grade 1), Hero (grade 2), Bard (asking)",
+            "'Hero' left guild 'Knights'; members: Rival (grade 1), Bard (asking)",
             "guild ranking for 'Hero': Knights (points 1)",
             "'Rival' changed guild 'Knights': open 0, emblem 361000002, notice 'Apply and wait for the master'",
             "'Rival' took 'Bard' into guild 'Knights'; members: Rival (grade 1), Bard (grade 6)",
             "'Rival' exiled 'Bard' from guild 'Knights'; members: Rival (grade 1)",
             "'Rival' broke up guild 'Knights'; guilds left: 0", "guild ranking for 'Rival': no guild");
         Assert.Contains("[#452E0E] Hero\"", hosts[5]);                     // Hero's own guild lists Hero
+        // A second vice master is the game's own refusal: not sent. Hero, gone, is not let into the guild chat again.
+        Assert.Contains("UISystemPopUp/_btnPopUpBg  [BTButton]  \"Vice master\"", hosts[5]);
+        Assert.Equal(3, Array.FindAll(server.Split('\n'), l => l.Contains("Guild.ChangeGrade {")).Length);
+        Assert.DoesNotContain("refused: guild", server);
         Assert.Contains("_txtNews  [SpriteText]  \"Hero joined the guild.\"", hosts[3]);
         Assert.Contains("_txtNews  [SpriteText]  \"Rival exiled Bard.\"", hosts[6]);
         // The empty search and the master's break-up while Bard is in are the game's own refusals: not sent.
