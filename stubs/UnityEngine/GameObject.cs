@@ -100,9 +100,8 @@ namespace UnityEngine
                     foreach (var req in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
                         if (req != null && !req.IsAbstract && GetComponentNoAdd(req) == null) AddComponent(req);
             var c = (Component)Activator.CreateInstance(type, true);
-            if (c is MonoBehaviour) Serialized(c);
             c.m_gameObject = this;
-            if (m_placeholder) Cloner.EmptySerializedCollections(c);
+            Cloner.EmptySerializedCollections(c);
             m_components.Add(c);
             if (m_inScene) PlayerLoop.Register(c);
             if (Live && activeInHierarchy) c.OnActivated();
@@ -110,19 +109,6 @@ namespace UnityEngine
         }
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
-        // As Unity's serializer leaves them: a script's serialized list and array fields (public or
-        // [SerializeField], not [NonSerialized]) are empty, never null.
-        static void Serialized(Component c)
-        {
-            for (var t = c.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
-                foreach (var f in t.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public
-                                              | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
-                {
-                    if (f.IsInitOnly || f.IsNotSerialized || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || f.GetValue(c) != null) continue;
-                    if (f.FieldType.IsArray && f.FieldType.GetArrayRank() == 1) f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
-                    else if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(System.Collections.Generic.List<>)) f.SetValue(c, Activator.CreateInstance(f.FieldType));
-                }
-        }
         public Component AddComponent(string className)
         {
             var t = PlayerLoop.FindType(className);

@@ -158,8 +158,8 @@ namespace UnityEngine
             }
         }
 
-        // A component of a prefab comes out of Unity's deserialization: its serialized arrays and lists
-        // are empty, never null (a blank prefab's component, made on demand, holds none).
+        // A component comes out of Unity's serializer (AddComponent, a prefab's deserialization): its
+        // serialized arrays and lists are empty, never null (a blank prefab's component, made on demand, holds none).
         internal static void EmptySerializedCollections(Component c)
         {
             for (var t = c.GetType(); t != null && !s_engineBases.Contains(t); t = t.BaseType)
@@ -182,7 +182,7 @@ namespace UnityEngine
             return (t.Attributes & TypeAttributes.Serializable) != 0 && !t.IsAbstract && !t.IsGenericType && !typeof(Delegate).IsAssignableFrom(t)
                    && t.Assembly != typeof(object).Assembly;
         }
-        static bool IsList(Type t) => t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>);
+        internal static bool IsList(Type t) => t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>);
 
         // A copy as Unity's serialization makes it: references to objects of the copied hierarchy point
         // at their copies, arrays, lists and [Serializable] class values are copied (7 levels deep).

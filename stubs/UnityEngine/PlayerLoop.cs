@@ -131,8 +131,10 @@ namespace UnityEngine
             foreach (var d in due) if (!Object.IsNull(d.obj)) d.obj.DestroyNow();
         }
 
+        // A type by its full name; an empty or unknown name gives null.
         internal static Type FindType(string name)
         {
+            if (string.IsNullOrEmpty(name)) return null;
             foreach (var asm in AppDomain.CurrentDomain.GetAssemblies())
             {
                 var t = asm.GetType(name);
