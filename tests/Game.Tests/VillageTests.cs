@@ -21,8 +21,10 @@ public class VillageTests
         // and stays when the mode list sends the hero to a building that is not placed.
         var places = Regex.Matches(log, @"host: PlayerPrefs MyPos([XZ]) = (\S+)").Select(m => m.Groups[1].Value + m.Groups[2].Value).ToArray();
         Assert.Equal(8, places.Length);
-        Assert.NotEqual(places[1], places[3]);
-        Assert.NotEqual(places[2], places[4]);
+        // The village camera looks along +Z: the pad held up walks the hero to a greater Z, held right to a greater X.
+        float At(int i) => float.Parse(places[i].Substring(1), System.Globalization.CultureInfo.InvariantCulture);
+        Assert.True(At(3) > At(1), "held up: " + places[1] + " to " + places[3]);
+        Assert.True(At(4) > At(2), "held right: " + places[2] + " to " + places[4]);
         Assert.Equal(places[4], places[6]);
         Assert.Equal(places[5], places[7]);
 
