@@ -120,7 +120,7 @@ public class RuneTests
             "Pet.PetInven", "_btnBg  [UIButton]  \"30/10\"", "_btnBg  [UIButton]  \"10/10\"",
             "summoned pet 471010001 (idx 1) to grade 1, 20 pieces left", "Pet.PetSummon",
             "summoned pet 471020001 (idx 2) to grade 1, 0 pieces left", "Pet.PetSummon",
-            "_btnBg  [UIButton]  \"0/20\"", "_btnReinforce  [UIButton]  (disabled)",
+            "_btnBg  [UIButton]  \"0/20\"", "_btnReinforce  [UIButton]  \"Enchant\"  (disabled)",
             "pets following: 471010001 in slot 1", "Pet.PetEquip",
             "enchanted pet 471010001 (idx 1) to grade 2, 0 pieces left", "Pet.PetEnchant",
             "_btnBg  [UIButton]  \"0/40\"");
@@ -137,7 +137,7 @@ public class RuneTests
         HostProcess.NoQuit(log);
         int[] at = HostProcess.InOrder(log,
             "pets following: 471010001 in slot 1",
-            "_btnMentBg  [BTButton]  \" Ice Wolf Lv.1\"",
+            "_btnMentBg  [BTButton]  \"Unequip Ice Wolf Lv.1\"",
             "pet 471010001 no longer follows", "Pet.PetUnEquip",
             "host> press _btnEquip#2",
             "pets following: 471020001 in slot 1", "Pet.PetEquip",
