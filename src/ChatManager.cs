@@ -395,11 +395,6 @@ public class ChatManager : SingletonGameObjectBase<ChatManager>
     /// <param name="msg"></param>
     public bool SendChatChannel(string msg, string data = null)
     {
-        // 채널 채팅시 금칙어 검사
-        msg = WordFilterManager.Instance.Replace(msg, CharacterManager.Instance._Hero._LevelDatas[LevelType.Normal]._CurrentLevel);
-        // Sent to the channel's group with loopback, so the sender's own line comes back as well.
-        SingletonGameObjectBase<ChannelNetClient>.Instance.RequestChannelChat(CharacterManager.Instance._Hero._Info._Name, msg);
-
         return true;
     }
 

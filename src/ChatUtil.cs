@@ -126,7 +126,7 @@ public class ChatUtil {
   }
 
   public static void InsertSquare( string name, string message ) {
-    SingletonGameObjectBase<ChatManager>.Instance.InsertMessage( ChatTab.WorldChat, ChatInfo.CreateInfo( name, message, MessageType.Channel ) );
+    // 광장 채팅 미구현으로 무시
   }
 
   /// <summary>

@@ -3,8 +3,9 @@
 // them. Every client is in the channel relay's one P2P group, which is channel 1; the players' moves
 // and looks go between the clients through that group (HSChannelC2C), relayed by ProudRelay, as do
 // their channel chat lines. A whisper (RequestSecret) goes through the server, which knows each client's
-// character by the name it registered with; so does a friend's party invite (RequestPartyFriendInvite) and its
-// answer, routed by the character seq each client registered with.
+// character as the one its registration's session key plays (not the seq and name the client claims); so does a
+// friend's party invite (RequestPartyFriendInvite) and its answer, routed by that character's seq. A join asked
+// before the client registered is answered "register again" (-2), as ChannelNetClient.NotifyJoinChannel reads it.
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -17,19 +18,37 @@ namespace GameServer
         const int Channel = 1;
         readonly TextWriter _log;
         readonly ProudRelay _relay;
-        /// <summary> The character name each registered client gave (RequestRegisterInfo). </summary>
+        /// <summary> The name of the character each registered client's session key plays. </summary>
         readonly Dictionary<HostID, string> _names = new Dictionary<HostID, string>();
-        /// <summary> The character seq each registered client gave. </summary>
+        /// <summary> The seq of that character. </summary>
         readonly Dictionary<HostID, int> _seqs = new Dictionary<HostID, int>();
 
-        public ChannelServer(ProudRelay relay, TextWriter log)
+        public ChannelServer(ProudRelay relay, GameState state, TextWriter log)
         {
             _log = log;
             _relay = relay;
             relay.Answer = Answer;
-            // RequestRegisterInfo(characterSeq, characterName, mac_address), its key checked by the relay.
-            relay.Registered = (host, m) => { Marshaler.Read(m, out int seq); Marshaler.Read(m, out string name); _names[host] = name; _seqs[host] = seq; };
+            relay.AnswerUnregistered = (from, rmi) => ProudRelay.RmiIDOf(rmi) == 2003 ? new[] { JoinAnswer(from, -2) } : null;
+            // RequestRegisterInfo(characterSeq, characterName, mac_address), its key checked by the relay; a key
+            // whose session plays no character gives the client no name.
+            relay.Registered = (host, m) =>
+            {
+                Marshaler.Read(m, out int _);
+                Marshaler.Read(m, out string _);
+                Marshaler.Read(m, out string key);
+                GameCharacter c = state.PlayingCharacterOfKey(key);
+                if (c == null) return;
+                _names[host] = c.Name;
+                _seqs[host] = c.Seq;
+            };
             relay.Left = host => { _names.Remove(host); _seqs.Remove(host); };
+        }
+
+        /// <summary> NotifyJoinChannel(channel, groupID, result): 1 joined, -2 not registered (the client registers again). </summary>
+        Message JoinAnswer(HostID from, int result)
+        {
+            _log.WriteLine("channel server: host " + (int)from + (result == 1 ? " joined channel " : " asked to join before it registered: told to register again for channel ") + Channel);
+            return Reply(3002, w => { Marshaler.Write(w, Channel); Marshaler.Write(w, ProudRelay.Group); Marshaler.Write(w, result); });
         }
 
         public IEnumerable<Message> Answer(HostID from, Message rmi)
@@ -39,9 +58,8 @@ namespace GameServer
             switch ((int)id)
             {
                 // RequestRegisterInfo (2001) is the relay's: it checks the session key (ProudRelay.Register).
-                case 2003: // RequestJoinChannel -> NotifyJoinChannel(channel, groupID, 1 = joined)
-                    _log.WriteLine("channel server: host " + (int)from + " joined channel " + Channel);
-                    yield return Reply(3002, w => { Marshaler.Write(w, Channel); Marshaler.Write(w, ProudRelay.Group); Marshaler.Write(w, 1); });
+                case 2003: // RequestJoinChannel
+                    yield return JoinAnswer(from, 1);
                     break;
                 case 2005: // RequestChangeChannel(channel) -> NotifyChangeChannel: only channel 1 is open (-1 refused)
                     Marshaler.Read(m, out int channel);
@@ -55,10 +73,10 @@ namespace GameServer
                     Marshaler.Read(m, out string toName);
                     Marshaler.Read(m, out string _);
                     Marshaler.Read(m, out string message);
-                    string fromName = _names[from];
+                    string fromName = _names.GetValueOrDefault(from);
                     HostID to = _names.Where(n => n.Value == toName).Select(n => n.Key).FirstOrDefault();
-                    // NotifySecretMessage(fromHostID, fromName, message) to the receiver, under the name the sender registered.
-                    bool delivered = to != HostID.HostID_None && to != from
+                    // NotifySecretMessage(fromHostID, fromName, message) to the receiver, under the sender's character's name.
+                    bool delivered = fromName != null && to != HostID.HostID_None && to != from
                         && _relay.Send(to, Reply(3005, w => { Marshaler.Write(w, from); Marshaler.Write(w, fromName); Marshaler.Write(w, message); }));
                     _log.WriteLine("channel server: whisper from " + fromName + " to " + toName + (delivered ? " delivered to host " + (int)to : ": no such player on the channel"));
                     // NotifySecretResult(toHostID, toName, 1 = delivered, 0 = not online)
@@ -93,6 +111,12 @@ namespace GameServer
                                    + (delivered ? " delivered to host " + (int)to : ": not on the channel"));
                     break;
                 }
+                case 2009: // RequestAnglerList(channel) -> NotifyAnglerList: fishing (RequestFishingStart) is served by no
+                           // stand-in, so the channel has no angler
+                    Marshaler.Read(m, out int anglerChannel);
+                    _log.WriteLine("channel server: host " + (int)from + " asked for channel " + anglerChannel + "'s anglers: none");
+                    yield return Reply(3010, w => global::Proud.Marshaler.Write(w, new List<Angler>()));
+                    break;
                 default:
                     _log.WriteLine("channel server: RMI " + (int)id + " from host " + (int)from + ": not answered");
                     break;

@@ -125,9 +125,12 @@ namespace GameServer
             lock (this) return _characters.FirstOrDefault(c => c.Seq == seq);
         }
 
-        public bool NameTaken(string name)
+        public bool NameTaken(string name) => CharacterNamed(name) != null;
+
+        /// <summary> The character of that name (names are unique, whatever their case); null for none. </summary>
+        public GameCharacter CharacterNamed(string name)
         {
-            lock (this) return _characters.Any(c => string.Equals(c.Name, name, StringComparison.OrdinalIgnoreCase));
+            lock (this) return _characters.FirstOrDefault(c => string.Equals(c.Name, name, StringComparison.OrdinalIgnoreCase));
         }
 
         /// <summary> A new item of a code, with a new item_seq, put in a character's items. </summary>

@@ -135,7 +135,7 @@ namespace GameServer
             _worldChatRelay = new ProudRelay("world chat", settings.WorldChatRelayPort, ProudRelay.WorldChat(settings.AppVersion), state.IsSessionKey, log);
             _partyRelay = new ProudRelay("party", settings.PartyRelayPort, PartyServer.Registration(settings.AppVersion), state.IsSessionKey, log);
             new PartyServer(_partyRelay, settings.AppVersion, log);
-            new ChannelServer(_channelRelay, log);
+            new ChannelServer(_channelRelay, state, log);
             new WorldChatServer(_worldChatRelay, state, settings.Notice, log);
             var tables = new DataTablePack(settings.DataDirectory);
             var game = new GameService(settings, state, tables.Load(), log);

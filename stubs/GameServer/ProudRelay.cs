@@ -75,6 +75,9 @@ namespace GameServer
         /// <summary> The server's own answers to an RMI sent to it by a client (ChannelServer.Answer);
         /// without it such an RMI is logged and not answered. </summary>
         public Func<HostID, Message, IEnumerable<Message>> Answer;
+        /// <summary> The server's answers to an RMI sent to it by a client not yet registered (the channel's
+        /// join, answered "register again"); where it gives null, such an RMI is logged and not relayed. </summary>
+        public Func<HostID, Message, IEnumerable<Message>> AnswerUnregistered;
         /// <summary> Told of each client registered with a good key (its registration's arguments, after the
         /// RmiID), and of each client that leaves; both run under the relay's lock, as Answer does. </summary>
         public Action<HostID, Message> Registered;
@@ -202,15 +205,16 @@ namespace GameServer
                     return Register(from, rmi);
                 if (!_registered.Contains(from))
                 {
-                    _log.WriteLine("proud relay (" + _name + "): RMI " + RmiIDOf(rmi) + " from host " + (int)from + " before it registered: not relayed");
+                    IEnumerable<Message> replies = to.Contains(HostID.HostID_Server) ? AnswerUnregistered?.Invoke(from, rmi) : null;
+                    if (replies != null) AnswerTo(from, encrypt, compress, replies);
+                    else _log.WriteLine("proud relay (" + _name + "): RMI " + RmiIDOf(rmi) + " from host " + (int)from + " before it registered: not relayed");
                     return true;
                 }
                 foreach (HostID target in to)
                 {
                     if (target == HostID.HostID_Server && Answer != null)
                     {
-                        foreach (Message reply in Answer(from, rmi))
-                            TrySend(_clients[from], FrameKind.Rmi, Wire.Rmi(HostID.HostID_Server, new[] { from }, encrypt, compress, reply));
+                        AnswerTo(from, encrypt, compress, Answer(from, rmi));
                         continue;
                     }
                     if (target == HostID.HostID_Server)
@@ -226,6 +230,12 @@ namespace GameServer
                 }
             }
             return true;
+        }
+
+        void AnswerTo(HostID from, EncryptMode encrypt, CompressMode compress, IEnumerable<Message> replies)
+        {
+            foreach (Message reply in replies)
+                TrySend(_clients[from], FrameKind.Rmi, Wire.Rmi(HostID.HostID_Server, new[] { from }, encrypt, compress, reply));
         }
 
         /// <summary> Checks a registration's session key against the keys the logins handed out and
@@ -262,7 +272,7 @@ namespace GameServer
             }
         }
 
-        static int RmiIDOf(Message rmi)
+        public static int RmiIDOf(Message rmi)
         {
             return new Message(rmi.ToArray()).Read(out RmiID id) ? (int)id : 0;
         }

@@ -86,6 +86,9 @@ namespace GameServer
                     yield return n;
                     break;
                 }
+                case 2008: // RequestLeaveChannel: no answer (the protocol has none); the client leaves the relay next
+                    _log.WriteLine("world chat server: host " + (int)from + " left its channel");
+                    break;
                 default:
                     _log.WriteLine("world chat server: RMI " + (int)id + " from host " + (int)from + ": not answered");
                     break;

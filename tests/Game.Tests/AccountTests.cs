@@ -3,7 +3,7 @@ using System.IO;
 using System.Linq;
 using Xunit;
 
-// The account jobs (host/jobs/settings.txt, account.txt, dropout.txt, logout.txt), each played by the host as its
+// The account jobs (host/jobs/settings.txt, account.txt, dropout.txt, logout.txt with logout-rival.txt), each played by the host as its
 // own process after host/new-user.txt. A job that goes on at the next start plays against one stand-in
 // server run apart, as two starts of the game on one device do (--no-server, the same --data).
 public class AccountTests
@@ -69,14 +69,29 @@ public class AccountTests
     }
 
     [Fact]
-    public void Logout_SignsInAgainAndEntersTheVillage()
+    public void Logout_SignsInAgainAndEntersTheVillage_WhereChatWorksAgain()
     {
-        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/logout.txt" });
+        var (server, logs) = HostProcess.AtOnce(new string[0], 4000, new[] { "new-user.txt", "jobs/logout.txt" },
+                                                new[] { "new-user.txt", "jobs/logout-rival.txt" });
+        string log = logs[0];
         HostProcess.NoQuit(log);
+        HostProcess.NoQuit(logs[1]);
         // Back at the intro: the terms and the guest sign-in again, then the same character's village, loaded to its end.
-        HostProcess.InOrder(log, "host> press _btnInBg/_btnLogout", "host> press _btnAgree", "User.UserInfo", "User.Login",
-            "Character.InformLoginCharacter {\"user_seq\":1, \"server_id\":1, \"character_seq\":1", "Character.DisplayData", "Achievement.DailyInform",
-            "Guild.Inform", "host> list", "_txtNick  [SpriteText]  \"RGBA(0.000, 1.000, 0.718, 1.000)Hero\"");
+        HostProcess.InOrder(log, "host> press _btnInBg/_btnLogout", "host> press _btnAgree", "host> press _btnGuest", "host> list",
+            "_txtNick  [SpriteText]  \"RGBA(0.000, 1.000, 0.718, 1.000)Hero\"");
+        HostProcess.InOrder(server, "world chat server: host 2 left its channel", "User.UserInfo", "User.Login",
+            "Character.InformLoginCharacter {\"user_seq\":1, \"server_id\":1, \"character_seq\":1", "Character.DisplayData", "Achievement.DailyInform", "Guild.Inform");
         Assert.DoesNotContain("UICtnLoadingScene3", log.Substring(log.LastIndexOf("host> list")));
+        // The channel client, connected again at the intro with no character, asks to join unregistered: told to
+        // register again, it registers and joins; world chat, which waits for the channel, joins too; the
+        // whisper to Rival after it is delivered and shows on Rival's whisper page.
+        string again = System.Text.RegularExpressions.Regex.Match(server, @"channel server: host (\d+) asked to join before it registered: told to register again").Groups[1].Value;
+        HostProcess.InOrder(server, "world chat server: host 2 left its channel", "channel server: host " + again + " asked to join before it registered",
+            "proud relay (channel): host " + again + " registered with its login's session key", "channel server: host " + again + " joined channel 1",
+            "channel server: whisper from Hero to Rival delivered to host");
+        Assert.Equal(3, server.Split('\n').Count(l => l.StartsWith("world chat server: host") && l.EndsWith("joined channel 1")));
+        Assert.DoesNotContain("not relayed", server);
+        Assert.Contains("_txtChat  [SpriteText]  \" Back again\"", log.Substring(log.LastIndexOf("host> list")));
+        HostProcess.InOrder(logs[1].Substring(logs[1].LastIndexOf("host> list")), "_txtChat  [SpriteText]  \" Back again\"", "_txtName  [SpriteText]  \"[Hero]\"");
     }
 }

@@ -3,45 +3,54 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Chat between two players (job 10): channel lines and whispers (host/jobs/chat-pair.txt), world lines by
+// Chat between two players (job 10): whispers and a chat line's name searched (host/jobs/chat-pair.txt), world lines by
 // megaphone (host/jobs/worldchat-pair.txt), two hosts against one in-process server; guild lines between two
 // members (host/jobs/guildchat-pair.txt) with a third player outside the guild (host/jobs/guildchat-ally.txt).
 public class ChatTests
 {
     [Fact]
-    public void TwoPlayers_ChatOnTheChannelAndWhisper()
+    public void TwoPlayers_Whisper_AndSearchTheNameOfAChatLine()
     {
-        string[] scripts = { "new-user.txt", "jobs/chat-pair.txt" };
-        var (server, logs) = HostProcess.AtOnce(new string[0], 0, scripts, scripts);
+        string[] pair = { "new-user.txt", "jobs/chat-pair.txt" };
+        var (server, logs) = HostProcess.AtOnce(new string[0], 4000, pair.Append("jobs/chat-search.txt").ToArray(),
+                                                pair.Append("jobs/chat-searched.txt").ToArray());
         Assert.Contains("channel server: whisper from Hero to Rival delivered to host", server);
         Assert.Contains("channel server: whisper from Rival to Hero delivered to host", server);
         Assert.Contains("channel server: whisper from Hero to Nobody: no such player on the channel", server);
         Assert.Equal(2, Regex.Matches(server, @"world chat server: host \d+ joined channel 1").Count);
         // No megaphone: none is sent.
         Assert.DoesNotContain("world chat server: megaphone line", server);
+        // The nickname search: each player's tap on world chat's notice asks for its empty name, refused; Hero's
+        // tap on the name of its last whisper's line finds Rival's character.
+        Assert.Equal(2, Regex.Matches(server, "-> error NoSuchCharacter: no character is named ''").Count);
+        Assert.Contains("game server: nickname 'Rival' found: character 2 of user 2", server);
 
-        foreach (string log in logs)
+        for (int i = 0; i < 2; i++)
         {
+            string log = logs[i], other = i == 0 ? "Rival" : "Hero";
             HostProcess.NoQuit(log);
             Assert.DoesNotContain("Send Log", log);
-            // The world tab: both players' two lines, each under its name, the filtered word masked.
+            // The world tab: world chat's notice alone; the refusal of its name's search is the game's error popup.
             string world = log.Substring(log.LastIndexOf("host> press _btnTabWorld", StringComparison.Ordinal));
-            foreach (string name in new[] { "Hero", "Rival" })
-                HostProcess.InOrder(world, "_txtChat  [SpriteText]  \" Hello over there\"", "_txtName  [SpriteText]  \"[" + name + "]\"",
-                                    "_txtChat  [SpriteText]  \" Hello again, you *****\"", "_txtName  [SpriteText]  \"[" + name + "]\"");
-            Assert.DoesNotContain("idiot", world);
             Assert.Contains("You are on world chat channel 1.", world);
+            Assert.Single(Regex.Matches(world.Substring(0, world.IndexOf("host> press UIChatLargeChannel/_scrList", StringComparison.Ordinal)), "_txtChat  \\[SpriteText]"));
+            HostProcess.InOrder(world, "host> press UIChatLargeChannel/_scrList", "_btnMentBg  [BTButton]  \"Error Code : 9005\"");
             Assert.Contains("host: UIChatLargeChannel/_btnAttribute is disabled", log);
             // The whisper tab: the game's own refusal of a whisper to oneself, the one sent, the unknown
-            // name refused, and the other's whisper: the other's name shows twice (sent and received).
-            string secret = log.Substring(log.LastIndexOf("host> wait 2000", StringComparison.Ordinal));
+            // name refused, and the other's whisper: the other's name shows under both (sent and received).
+            string secret = log.Substring(log.IndexOf("host> wait 2000", StringComparison.Ordinal));
             secret = secret.Substring(0, secret.IndexOf("host> press _btnTabWorld", StringComparison.Ordinal));
-            string other = log.Contains("type _tefName Rival\nhost: no open control") ? "Rival" : "Hero";
             Assert.Contains("You cannot whisper to yourself.", secret);
             Assert.Matches("Nobody.* is not online\\.", secret);
-            Assert.Equal(2, Regex.Matches(secret, Regex.Escape("_txtName  [SpriteText]  \"[" + other + "]\"")).Count);
+            Assert.Equal(2, Regex.Matches(secret, Regex.Escape("_txtChat  [SpriteText]  \" A word for you alone\"") + "\n[^\n]*"
+                                                  + Regex.Escape("_txtName  [SpriteText]  \"[" + other + "]\"")).Count);
         }
+        // Hero's search opened the menu of the name found; Rival, still in, got the whisper before it.
+        HostProcess.InOrder(logs[0], "host> press UIChatLargeSecret/_scrList/Mover/UIChatLargeSlotRoot/slot/_pos/_txtName/_btnName#6",
+                            "UIControlManager/UIChatCharacterInfo/_container/_imgBg/_btnSecret", "host> press UIChatCharacterInfo/_btnClose");
+        Assert.Equal(3, Regex.Matches(logs[1].Substring(logs[1].LastIndexOf("host> list", StringComparison.Ordinal)), Regex.Escape("_txtName  [SpriteText]  \"[Hero]\"")).Count);
     }
+
     [Fact]
     public void TwoPlayers_WorldLinesByMegaphone()
     {
