@@ -47,7 +47,7 @@ public class ChatTests
         }
         // Hero's search opened the menu of the name found; Rival, still in, got the whisper before it.
         HostProcess.InOrder(logs[0], "host> press UIChatLargeSecret/_scrList/Mover/UIChatLargeSlotRoot/slot/_pos/_txtName/_btnName#6",
-                            "UIControlManager/UIChatCharacterInfo/_container/_imgBg/_btnSecret", "host> press UIChatCharacterInfo/_btnClose");
+                            "UIChatCharacterInfo/_container/_imgBg/_txtName  [SpriteText]  \"Rival\"", "host> press UIChatCharacterInfo/_btnClose");
         Assert.Equal(3, Regex.Matches(logs[1].Substring(logs[1].LastIndexOf("host> list", StringComparison.Ordinal)), Regex.Escape("_txtName  [SpriteText]  \"[Hero]\"")).Count);
     }
 
