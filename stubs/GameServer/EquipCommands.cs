@@ -10,10 +10,12 @@
 // grade's transfer marks (table 11) and gems for each option chosen (table 80), and uses the material up.
 // Alchemy makes the piece of gear a recipe of the hero's class names (table 21 get_equip_code, get_equip_info)
 // for the recipe's fairy powder (price_powder; luxury fairy powder, price_ccoin, where that is 0). The evolve
-// screen makes a missing evolve material from its recipe's ingredients (table 10 craft_material_itemN_code/_count).
+// screen makes a missing evolve material from its recipe's ingredients (table 10 craft_material_itemN_code/_count),
+// and the shards screen a piece of gear from its pieces the same way (the recipes it lists: table 17).
 // Each answers as ItemProtocol reads it.
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using Constants.Networks;
@@ -186,26 +188,38 @@ namespace GameServer
 
             // Makes an evolve material on the evolve screen (UIEquipEvolve.CreateAndMove) from its recipe (table 10
             // craft_material_itemN_code/_count), the ingredients held in the bag taken; answered as the items changed.
-            On(Protocols.Item.EvolveMatarialCreate, r =>
+            On(Protocols.Item.EvolveMatarialCreate, r => MakeFromIngredients(PlayingCharacter(r), r.Int("item_code"), "evolve material", out _));
+            // The shards screen (UIPieceProducedItemSlotChild) makes a piece of gear from the pieces its recipe
+            // names; the new item's serial opens the result popup (ItemProtocol.ReceivePieceProducedItem).
+            On(Protocols.Item.PieceProducedItem, r =>
             {
                 GameCharacter c = PlayingCharacter(r);
-                int code = r.Int("item_code");
-                DataRow row = ItemRow(code);
-                var ingredients = Enumerable.Range(1, 3).Select(i => (Code: Int(row, "craft_material_item" + i + "_code"), Count: Int(row, "craft_material_item" + i + "_count")))
-                    .TakeWhile(m => m.Code > 0).ToList(); // ItemTableInfo.CraftMaterialItemCount: up to the first empty slot
-                if (ingredients.Count == 0)
-                    throw new CommandError(ItemRefused, "item " + code + " is not made from ingredients");
-                if (ingredients.Any(m => c.Items.Where(i => i.Code == m.Code && !i.Equipped).Sum(i => i.Count) < m.Count))
-                    throw new CommandError(ItemRefused, "item " + code + " needs " + string.Join(", ", ingredients.Select(m => m.Count + " of " + m.Code)));
-                var reply = Map();
-                foreach (var (ingredient, count) in ingredients) Merge(reply, TakeItem(c, c.Items.First(i => i.Code == ingredient && !i.Equipped), count));
-                ServerItem made = Give(c, code, 1);
-                Merge(reply, Changed(made));
-                _log.WriteLine("game server: character " + c.Seq + " made evolve material " + code + " (" + made.Count + " held) from "
-                               + string.Join(", ", ingredients.Select(m => m.Count + " of " + m.Code)) + "; left: "
-                               + string.Join(", ", ingredients.Select(m => m.Code + " x" + c.Items.Where(i => i.Code == m.Code).Sum(i => i.Count))));
+                var reply = MakeFromIngredients(c, r.Int("item_code"), "piece of gear", out ServerItem made);
+                reply["serial_code"] = made.Seq.ToString();
                 return reply;
             });
+        }
+
+        /// <summary> An item made from its recipe's ingredients (table 10 craft_material_itemN_code/_count, up to the
+        /// first empty slot, as ItemTableInfo.CraftMaterialItemCount reads them), the unworn ones held; the items
+        /// changed, as ItemManager.ParseUpdateItemData reads them. </summary>
+        Dictionary<string, object> MakeFromIngredients(GameCharacter c, int code, string what, out ServerItem made)
+        {
+            DataRow row = ItemRow(code);
+            var ingredients = Enumerable.Range(1, 3).Select(i => (Code: Int(row, "craft_material_item" + i + "_code"), Count: Int(row, "craft_material_item" + i + "_count")))
+                .TakeWhile(m => m.Code > 0).ToList();
+            if (ingredients.Count == 0)
+                throw new CommandError(ItemRefused, "item " + code + " is not made from ingredients");
+            if (ingredients.Any(m => c.Items.Where(i => i.Code == m.Code && !i.Equipped).Sum(i => i.Count) < m.Count))
+                throw new CommandError(ItemRefused, "item " + code + " needs " + string.Join(", ", ingredients.Select(m => m.Count + " of " + m.Code)));
+            var reply = Map();
+            foreach (var (ingredient, count) in ingredients) Merge(reply, TakeItem(c, c.Items.First(i => i.Code == ingredient && !i.Equipped), count));
+            made = Give(c, code, 1);
+            Merge(reply, Changed(made));
+            _log.WriteLine("game server: character " + c.Seq + " made " + what + " " + code + " (" + made.Count + " held) from "
+                           + string.Join(", ", ingredients.Select(m => m.Count + " of " + m.Code)) + "; left: "
+                           + string.Join(", ", ingredients.Select(m => m.Code + " x" + c.Items.Where(i => i.Code == m.Code).Sum(i => i.Count))));
+            return reply;
         }
 
         /// <summary> A new piece of gear's options: option_count of them, each drawn from its option groups. </summary>

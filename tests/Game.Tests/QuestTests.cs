@@ -21,14 +21,40 @@ public class QuestTests
     }
 
     [Fact]
-    public void Training_StartsWhenTheVillageAsksAndItsScreenOpens()
+    public void Training_TheDaysDoneJobsAreRewardedAndTheDayUnderWayOffersNone()
     {
-        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/training.txt" });
-        HostProcess.NoQuit(log);
-        HostProcess.InOrder(log,
-            "training started, a day is 86400 s", "Quest.TrainingInforms",
-            "host> press _btnTrainAssigment", "Quest.TrainingInforms",
-            "UITrainingAssignment/_imgBgBase  [BTButton]  \"Train every day");
+        // One server for two runs (a training day of 10 s): day 1's screen, then two days on, the rewards.
+        int port = GameLoop.FreePort();
+        string data = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-tests-training-" + Guid.NewGuid().ToString("N"));
+        var serverLog = new System.IO.StringWriter();
+        string first, second;
+        try
+        {
+            using (new GameServer.Server(GameServer.ServerSettings.Read(new[] { "--port", port.ToString(), "--training-day-seconds", "10" }),
+                                         System.IO.TextWriter.Synchronized(serverLog)))
+            {
+                first = HostProcess.Run(new[] { "new-user.txt", "jobs/training.txt" }, port, data);
+                System.Threading.Thread.Sleep(TimeSpan.FromSeconds(20)); // the training started in the first run
+                second = HostProcess.Run(new[] { "jobs/login.txt", "jobs/training-reward.txt" }, port, data, fresh: false);
+            }
+        }
+        finally
+        {
+            if (System.IO.Directory.Exists(data)) System.IO.Directory.Delete(data, true);
+        }
+        HostProcess.NoQuit(first);
+        HostProcess.NoQuit(second);
+        // Day 1: the course's tab, no reward offered.
+        HostProcess.InOrder(first, "UITrainingAssignment/_imgBgBase/_tab/_btnTab0  [UIStateToggleBtn]",
+            "host> press _btnReward", "host: no open control is named _btnReward");
+        // Day 3: the first two days' rows offer their rewards, taken once each; the gold and hero coins show them.
+        int[] at = HostProcess.InOrder(second, "host> press _btnTrainAssigment", "host> list", "host> press _btnReward",
+            "host> list", "UITrainingListItem/_imgBg/_imgCover", "host> list", "UIBtnTitleHeroCoin/_btnProperty  [UIButton]  \"20\"",
+            "UIBtnTitleGold/_btnProperty  [UIButton]  \"100\"");
+        Assert.Equal(2, second.Split('\n').Skip(at[1]).Take(at[2] - at[1]).Count(l => l.Contains("UITrainingListItem/_imgBg/_btnReward")));
+        HostProcess.InOrder(serverLog.ToString(), "training started, a day is 10 s",
+            "training 515008001 rewarded: type 1 x100", "training 515008002 rewarded: type 3 x20");
+        Assert.Equal(2, serverLog.ToString().Split('\n').Count(l => l.Contains("Quest.TrainingReward")));
     }
 
     [Fact]
