@@ -82,4 +82,25 @@ public class EquipTests
         Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(log, "Item.AlchemyItem ").Count);
         Assert.DoesNotContain("Equipment can be made by alchemy.", log.Substring(log.LastIndexOf("_TooltipHEAD/_btnClose")));
     }
+
+    [Fact]
+    public void Shards_ThreeGradeTabs_SwordAndHelmetMadeFromShards_TheGradeFourSwordWantsMore()
+    {
+        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/shards.txt" }, environment: ("GAME_START_ITEMS", "100410002x25"));
+
+        HostProcess.NoQuit(log);
+        const string Tab = "UIPieceProducedItem/_imgBG/_imgSubBG/_tab/", Row = "/_scrList/Mover/UIPieceProducedItemRoot/slot/";
+        HostProcess.InOrder(log,
+            Tab + "_btnTab0  [UIStateToggleBtn]  (disabled)", Tab + "_btnTab1  [UIStateToggleBtn]", Tab + "_btnTab2  [UIStateToggleBtn]",
+            "_btnTab0" + Row + "_slot0/UIPieceProducedItemSlotChild/_imgPBBG/_progress  [UIProgressBar]  \"25 / 10\"",
+            "_btnTab0" + Row + "_txtTitle  [SpriteText]  \"Shardforged Gear - Made from Knight's Shards\"",
+            "made piece of gear 100010021 (1 held) from 10 of 100410002; left: 100410002 x15",
+            "UIPieceProducedItemResultPopup/_btnBg  [BTButton]  \"Shardforged Sword\"",
+            "made piece of gear 100030021 (1 held) from 10 of 100410002; left: 100410002 x5",
+            "_btnTab0" + Row + "_slot1/UIPieceProducedItemSlotChild/_btnMoveDungeon  [UIButton]",
+            "_btnTab1" + Row + "_slot0/UIPieceProducedItemSlotChild/_imgPBBG/_progress  [UIProgressBar]  \"5 / 30\"",
+            "host> press _btnCreate", "host: no open control is named _btnCreate",
+            Tab + "_btnTab2  [UIStateToggleBtn]  (disabled)");
+        Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(log, "Item.PieceProducedItem ").Count);
+    }
 }

@@ -55,4 +55,25 @@ public class StageTests
         // The card tapped past the pick count sent nothing.
         Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(log, "Stage.RewardStage ").Count);
     }
+
+    [Fact]
+    public void ChooseStage_TheAreasButtonsListItsStages_1_1ChosenAndStarted_TheLastOpenOneRefusedForLevel()
+    {
+        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/choose-stage.txt" },
+            environment: ("GAME_START_STARS", "611010001,611010002"));
+
+        HostProcess.NoQuit(log);
+        const string Stages = "UIWorldmap/_stageAreaContainer/UIArea1/_stages/";
+        HostProcess.InOrder(log,
+            Stages + "_stage1/UIBtnStage1_611010001/_btnStage  [UIButton]  \"1\"",
+            Stages + "_stage2/UIBtnStage2_611010002/_btnStage  [UIButton]  \"2\"",
+            Stages + "_stage3/UIBtnStage3_611010003/_btnStage  [UIButton]",
+            Stages + "_stage4/UIBtnStage4_611010004/_btnStage  [UIButton]",
+            // The last open stage, selected, asks for level 2.
+            "host> press _btnSingle", "UISystemPopUp/_btnPopUpBg/_btnMentBg  [BTButton]  \"Reach level 2 to enter this stage.\"",
+            "host> press UIBtnStage1_611010001/_btnStage", "UIStagePrepare/_imgStageNameBg/_txtStageName  [SpriteText]  \"Forest Path\"",
+            "started stage 611010001, stamina 61 -> 59");
+        Assert.DoesNotContain("started stage 611010003", log);
+    }
 }
+
