@@ -553,6 +553,9 @@ public class MyVillageScene : SceneStateBase
                 {
                     SingletonGameObjectBase<UI3DTouchManager>.Instance.ExecuteOpenUI(UI3DTouchManager.eTOUCH_TYPE.WorldMap);
                 });
+
+            // The store currency the cash shop's prices are read in, as the entries from the intro and the tutorial set it.
+            SingletonGameObjectBase<BillingManager>.Instance.InitCurrencyCode();
         }
         else if(prevSceneType == SceneType.TutorialField){
             // 스태미나 값을 최신으로 업데이트

@@ -45,7 +45,6 @@ namespace GameServer
             var bundles = System.IO.File.ReadAllLines(list)
                 .Select(l => l.Split('#')[0].Split((char[])null, StringSplitOptions.RemoveEmptyEntries))
                 .Where(w => w.Length >= 2 && int.TryParse(w[0], out _))
-                .GroupBy(w => w[0]).Select(g => g.First()) // a key listed twice is one bundle
                 .ToList();
             var stream = new MemoryStream();
             using (var writer = new BinaryWriter(stream, Encoding.UTF8, true))

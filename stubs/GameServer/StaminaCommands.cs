@@ -1,6 +1,6 @@
 // Stand-in for the game's server: stamina charged with gems (Character.StaminaCharge, UIStaminaCharge): the
-// price is table 80's row 800800001, the charges a day the VIP row's stamina_charge; a charge adds a full bar
-// (the level's stamina_max) and answers the gems and stamina left.
+// price is table 80's row 800800001, the charges a day the VIP row's stamina_charge; a charge adds row 800800002's
+// stamina (as the auto-play popup names it) and answers the gems and stamina left.
 using System;
 using System.Data;
 using Constants.Networks;
@@ -15,7 +15,7 @@ namespace GameServer
 
     public sealed partial class GameService
     {
-        public const int ChargePriceCode = 800800001, NoChargesLeft = 9105;
+        public const int ChargePriceCode = 800800001, ChargeStaminaCode = 800800002, NoChargesLeft = 9105;
 
         void AddStaminaCommands()
         {
@@ -34,7 +34,7 @@ namespace GameServer
                 int before = StaminaOf(c);
                 account.Cash -= price;
                 c.StaminaCharges++;
-                c.Stamina = before + StaminaMax(c);
+                c.Stamina = before + (int)Setting(ChargeStaminaCode);
                 _log.WriteLine("game server: character " + c.Seq + " charged stamina " + before + " -> " + c.Stamina + " for " + price
                                + " gems (" + c.StaminaCharges + " of " + perDay + " today), gems " + account.Cash);
                 var data = StaminaData(c);

@@ -1,6 +1,3 @@
-using System;
-using System.IO;
-using System.Linq;
 using Xunit;
 
 // The account jobs (host/jobs/settings.txt, account.txt, dropout.txt, logout.txt), each played by the host as its
@@ -8,36 +5,13 @@ using Xunit;
 // server run apart, as two starts of the game on one device do (--no-server, the same --data).
 public class AccountTests
 {
-    /// <summary> Two starts against one server: the first from a new install, the second with its data kept. </summary>
-    static (string first, string second, string server) TwoStarts(string[] firstScripts, string[] secondScripts)
-    {
-        int port = GameLoop.FreePort();
-        string data = Path.Combine(Path.GetTempPath(), "game-tests-account-" + Guid.NewGuid().ToString("N"));
-        var serverText = new StringWriter();
-        var serverLog = TextWriter.Synchronized(serverText);
-        try
-        {
-            using (new GameServer.Server(GameServer.ServerSettings.Read(new[] { "--port", port.ToString() }), serverLog))
-            {
-                string first = HostProcess.Run(firstScripts, port, data, fresh: true);
-                string second = HostProcess.Run(secondScripts, port, data, fresh: false);
-                return (first, second, serverText.ToString());
-            }
-        }
-        finally
-        {
-            if (Directory.Exists(data)) Directory.Delete(data, true);
-        }
-    }
-
     [Fact]
     public void Settings_AreKeptAcrossARestart()
     {
-        var (first, second, server) = TwoStarts(new[] { "new-user.txt", "jobs/settings.txt" }, new[] { "jobs/settings-again.txt" });
-        HostProcess.NoQuit(first);
-        HostProcess.NoQuit(second);
+        var (server, hosts) = HostProcess.InTurn(new string[0],
+            ("player", true, new[] { "new-user.txt", "jobs/settings.txt" }), ("player", false, new[] { "jobs/settings-again.txt" }));
         // PvP off and push off; night push refused while push is off; closing sends the flags the server keeps.
-        HostProcess.InOrder(first, "press _btnOff#1", "press _btnOff#4", "press _btnOn#5", "press _btnClose");
+        HostProcess.InOrder(hosts[0], "press _btnOff#1", "press _btnOff#4", "press _btnOn#5", "press _btnClose");
         // The next start signs in by itself and the screen reads the options back: PvP is still off.
         HostProcess.InOrder(server, "created character 1 'Hero'", "user 1 options: pvp 0, party 1", "User.Login", "user 1 options: pvp 0, party 1");
     }
@@ -55,9 +29,9 @@ public class AccountTests
     [Fact]
     public void Dropout_StopsTheNextStartUntilItIsCancelled()
     {
-        var (first, second, server) = TwoStarts(new[] { "new-user.txt", "jobs/dropout.txt" }, new[] { "jobs/dropout-cancel.txt" });
-        HostProcess.NoQuit(first);
-        HostProcess.NoQuit(second);
+        var (server, hosts) = HostProcess.InTurn(new string[0],
+            ("player", true, new[] { "new-user.txt", "jobs/dropout.txt" }), ("player", false, new[] { "jobs/dropout-cancel.txt" }));
+        string first = hosts[0], second = hosts[1];
         // A wrong name leaves the dropout screen's OK disabled; the hero's name sends the request.
         HostProcess.InOrder(first, "type _tefInput Villain", "UIDropOut/_btnPopUpBg/_btnOk is disabled", "type _tefInput Hero", "\"The account will be deleted.");
         HostProcess.InOrder(second, "\"This account is waiting to be deleted. Cancel the deletion?\"", "host> press UISystemPopUp/_btnPopUpBg/_btnOk", "_btnStartGame",

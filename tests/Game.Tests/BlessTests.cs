@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using Xunit;
 
 // Stage blessings as a player buys them (host/jobs/bless.txt after host/new-user.txt): the host as its own process
@@ -33,27 +31,10 @@ public class BlessTests
     [Fact]
     public void Ranking_TheSecondCharacterOfALeagueSeesBothInTheLeagueTab_ItselfAloneInTheFriendTab()
     {
-        int port = GameLoop.FreePort();
-        var log = new StringWriter();
-        string root = Path.Combine(Path.GetTempPath(), "game-tests-ranking-" + Guid.NewGuid().ToString("N"));
-        string first, second;
-        try
-        {
-            using (new GameServer.Server(GameServer.ServerSettings.Read(new[] { "--port", port.ToString(), "--start-items", "100010002,100050001" }),
-                                         TextWriter.Synchronized(log)))
-            {
-                first = HostProcess.Run(new[] { "new-user.txt", "jobs/ranking.txt" }, port, Path.Combine(root, "a"));
-                second = HostProcess.Run(new[] { "new-user.txt", "jobs/ranking.txt" }, port, Path.Combine(root, "b"));
-            }
-        }
-        finally
-        {
-            if (Directory.Exists(root)) Directory.Delete(root, true);
-        }
-
-        HostProcess.NoQuit(first);
-        HostProcess.NoQuit(second);
-        HostProcess.InOrder(log.ToString(),
+        var (server, hosts) = HostProcess.InTurn(new[] { "--start-items", "100010002,100050001" },
+            ("a", true, new[] { "new-user.txt", "jobs/ranking.txt" }), ("b", true, new[] { "new-user.txt", "jobs/ranking.txt" }));
+        string first = hosts[0], second = hosts[1];
+        HostProcess.InOrder(server,
             "boss relay ranking of league 1: 1. Hero 0",
             "boss relay ranking of league 1: 1. Hero 0, 1. Rival 0");
         const string row = "UIBossRelay/_btnListOutBg/_btnListInBg/_scrListLeague";

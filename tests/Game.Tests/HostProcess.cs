@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using Xunit;
 
 /// <summary>
@@ -42,7 +44,11 @@ static class HostProcess
             host.StandardInput.Close();
             var output = host.StandardOutput.ReadToEndAsync();
             var errors = host.StandardError.ReadToEndAsync();
-            Assert.True(host.WaitForExit(300_000), "the host did not end in 5 minutes");
+            if (!host.WaitForExit(300_000))
+            {
+                host.Kill(true);
+                Assert.Fail("the host did not end in 5 minutes");
+            }
             return output.Result + errors.Result;
         }
         finally
@@ -51,24 +57,63 @@ static class HostProcess
         }
     }
 
-    /// <summary> The line numbers of the texts in the log, each found after the one before; fails at the first one missing. </summary>
+    /// <summary> A host run against the server of WithServer: its player's --data, kept from run to run (fresh: emptied
+    /// first), and its scripts; the host's output. </summary>
+    public delegate string Player(string name, bool fresh, params string[] scripts);
+
+    /// <summary>
+    /// Hosts against one stand-in server run in this process with the settings given (besides its port): play runs
+    /// them, each a Run against it; the server's log. The players' data is deleted at the end.
+    /// </summary>
+    public static string WithServer(string[] settings, Action<Player> play)
+    {
+        int port = GameLoop.FreePort();
+        string root = Path.Combine(Path.GetTempPath(), "game-tests-players-" + Guid.NewGuid().ToString("N"));
+        var serverLog = new StringWriter();
+        try
+        {
+            using (new GameServer.Server(GameServer.ServerSettings.Read(new[] { "--port", port.ToString() }.Concat(settings).ToArray()), TextWriter.Synchronized(serverLog)))
+                play((name, fresh, scripts) => Run(scripts, port, Path.Combine(root, name), fresh));
+        }
+        finally
+        {
+            if (Directory.Exists(root)) Directory.Delete(root, true);
+        }
+        return serverLog.ToString();
+    }
+
     /// <summary>
     /// Players at once (each host its own process and fresh --data, the i-th started i times stagger ms after the
-    /// first) against one stand-in server run in this process with the settings given (besides its port); the
-    /// server's log and each host's output.
+    /// first) against one server (WithServer); the server's log and each host's output.
     /// </summary>
     public static (string server, string[] hosts) AtOnce(string[] settings, int stagger, params string[][] scripts)
     {
-        int port = GameLoop.FreePort();
-        var serverLog = new StringWriter();
-        using (new GameServer.Server(GameServer.ServerSettings.Read(new[] { "--port", port.ToString() }.Concat(settings).ToArray()), TextWriter.Synchronized(serverLog)))
-        {
-            var runs = scripts.Select((s, i) => System.Threading.Tasks.Task.Delay(i * stagger).ContinueWith(_ => Run(s, port))).ToArray();
-            string[] hosts = System.Threading.Tasks.Task.WhenAll(runs).Result;
-            return (serverLog.ToString(), hosts);
-        }
+        string[] hosts = null;
+        string server = WithServer(settings, player => hosts = Task.WhenAll(scripts.Select((s, i) =>
+            Task.Delay(i * stagger).ContinueWith(_ => player("player" + i, true, s)))).Result);
+        return (server, hosts);
     }
 
+    /// <summary>
+    /// Players one after another (each host its own process; a player's --data kept from run to run, fresh or not)
+    /// against one server (WithServer); the server's log and each host's output, none of which may say the game quit.
+    /// </summary>
+    public static (string server, string[] hosts) InTurn(string[] settings, params (string player, bool fresh, string[] scripts)[] runs)
+    {
+        var hosts = new List<string>();
+        string server = WithServer(settings, player =>
+        {
+            foreach (var run in runs)
+            {
+                string output = player(run.player, run.fresh, run.scripts);
+                NoQuit(output);
+                hosts.Add(output);
+            }
+        });
+        return (server, hosts.ToArray());
+    }
+
+    /// <summary> The line numbers of the texts in the log, each found after the one before; fails at the first one missing. </summary>
     public static int[] InOrder(string log, params string[] texts)
     {
         string[] lines = log.Split('\n');

@@ -77,10 +77,6 @@ public class InventoryTests
     [Fact]
     public void Extract_TakesTwoPiecesForTheirPowder()
     {
-        // The extract screens load under the keys the mends part gives ResourceLoadPool (568316, 568317);
-        // until then UIEquipExtract has no bundle and this job cannot be played.
-        if (ResourceLoadPool.ResPath.UIEquipExtract != 568316)
-            return;
         string log = HostProcess.Run(new[] { "new-user.txt", "jobs/extract.txt" }, environment: StartSet);
 
         HostProcess.NoQuit(log);

@@ -1,5 +1,3 @@
-using System.IO;
-using GameServer;
 using Xunit;
 
 // Issue 18's notices: the notice a server setting adds reaches the game's notice screen.
@@ -10,25 +8,10 @@ public class NoticeTests
     [Fact]
     public void ServerNotice_ShowsInTheNoticeScreen()
     {
-        var settings = ServerSettings.Read(new[] { "--port", GameLoop.FreePort().ToString(), "--relay-port", GameLoop.FreePort().ToString(),
-            "--notice", "Servers restart at noon" });
-        string data = Path.Combine(Path.GetTempPath(), "game-tests-notice-" + System.Guid.NewGuid().ToString("N"));
-        var log = new StringWriter();
-        string hostLog;
-        try
-        {
-            using (new Server(settings, TextWriter.Synchronized(log)))
-            {
-                HostProcess.Run(new[] { "new-user.txt" }, port: settings.Port, data: data);
-                hostLog = HostProcess.Run(new[] { "jobs/notice.txt" }, port: settings.Port, data: data, fresh: false, frames: 20000);
-            }
-        }
-        finally
-        {
-            if (Directory.Exists(data)) Directory.Delete(data, true);
-        }
-        HostProcess.NoQuit(hostLog);
-        Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(log.ToString(), "world chat server: notice to host \\d+: Servers restart at noon").Count);
+        var (server, hosts) = HostProcess.InTurn(new[] { "--notice", "Servers restart at noon" },
+            ("player", true, new[] { "new-user.txt" }), ("player", false, new[] { "jobs/notice.txt" }));
+        string hostLog = hosts[1];
+        Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(server, "world chat server: notice to host \\d+: Servers restart at noon").Count);
         HostProcess.InOrder(hostLog, "UIControlManager/UIGMNotice/_imgBg/_txtNotice  [SpriteText]  \"Servers restart at noon\"", "host> wait 300");
         Assert.DoesNotContain("UIGMNotice", hostLog.Substring(hostLog.IndexOf("host> wait 300")));
     }

@@ -1,4 +1,3 @@
-using System.IO;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Xunit;
@@ -11,21 +10,16 @@ public class PartyTests
     [Fact]
     public void TwoFriends_InviteRefusedThenAccepted_EnterTheStageTogether()
     {
-        int port = GameLoop.FreePort();
-        string root = Path.Combine(Path.GetTempPath(), "game-tests-party-" + System.Guid.NewGuid().ToString("N"));
-        string ally = Path.Combine(root, "ally"), hero = Path.Combine(root, "hero");
-        var serverLog = new StringWriter();
-        string heroLog, allyLog;
-        using (new GameServer.Server(GameServer.ServerSettings.Read(new[] { "--port", port.ToString() }), TextWriter.Synchronized(serverLog)))
+        string heroLog = null, allyLog = null;
+        string server = HostProcess.WithServer(new string[0], player =>
         {
-            HostProcess.NoQuit(HostProcess.Run(new[] { "jobs/friends-ally.txt" }, port, ally));
-            HostProcess.NoQuit(HostProcess.Run(new[] { "new-user.txt", "jobs/party-befriend.txt" }, port, hero));
-            HostProcess.NoQuit(HostProcess.Run(new[] { "jobs/login.txt", "jobs/friends-accept.txt" }, port, ally, false));
-            var allyRun = Task.Run(() => HostProcess.Run(new[] { "jobs/login.txt", "jobs/party-ally.txt" }, port, ally, false));
-            heroLog = HostProcess.Run(new[] { "jobs/login.txt", "jobs/party-hero.txt" }, port, hero, false);
+            HostProcess.NoQuit(player("ally", true, "jobs/friends-ally.txt"));
+            HostProcess.NoQuit(player("hero", true, "new-user.txt", "jobs/party-befriend.txt"));
+            HostProcess.NoQuit(player("ally", false, "jobs/login.txt", "jobs/friends-accept.txt"));
+            var allyRun = Task.Run(() => player("ally", false, "jobs/login.txt", "jobs/party-ally.txt"));
+            heroLog = player("hero", false, "jobs/login.txt", "jobs/party-hero.txt");
             allyLog = allyRun.Result;
-        }
-        string server = serverLog.ToString();
+        });
         HostProcess.InOrder(server,
             "game server: Hero may invite Ally to stage 611010001",
             "channel server: party invite from Hero to character 1 for stage 611010001 delivered",

@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using Xunit;
 
@@ -50,12 +49,8 @@ public class QuestTests
     [Fact]
     public void FirstCharge_IsListedButItsRewardWaitsForAPaidCharge()
     {
-        // The server holds the first-charge package only when its setting names it (the host's
-        // server reads the setting from the environment it inherits).
-        Environment.SetEnvironmentVariable("GAME_SERVER_EVENTS", "261400001");
-        string log;
-        try { log = HostProcess.Run(new[] { "new-user.txt", "jobs/attendance.txt" }); }
-        finally { Environment.SetEnvironmentVariable("GAME_SERVER_EVENTS", null); }
+        // The server holds the first-charge package only when its setting names it.
+        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/attendance.txt" }, environment: ("GAME_SERVER_EVENTS", "261400001"));
         HostProcess.NoQuit(log);
         HostProcess.InOrder(log,
             "host> press _btnHeroEvent", "\"group\":3", "UIHeroEvent/UICommonBase/_upperLeftGroup/_btnPre",

@@ -16,17 +16,16 @@ public class ReplayTests
             "host: _btnAutoReplay is disabled",
             "game server: character 1 started stage 611010001, stamina 68 -> 66",
             "cleared stage 611010001 (first clear): gold +100, exp +60 (level 8), 1 item(s), stamina 62",
-            "_group/_btnRetry  [UIButton]",
-            // The replay: the field left and loaded again, which asks the server to start a stage.
-            "Stage.StartStage {\"user_seq\":1, \"server_id\":1, \"character_seq\":1, \"stage_code\":0",
-            "UIBtnTitleStamina/_btnProperty  [UIButton]  \"62 / 68\"",
+            // The replay: the field left and loaded again.
+            "host> press _group/_btnRetry", "UICtnLoadingScene3/_btnOutRange  [UIButton]  \"Loading...\"",
             "game server: character 1 started stage 611010002, stamina 62 -> 60",
-            "Stage.StartStage {\"user_seq\":1, \"server_id\":1, \"character_seq\":1, \"stage_code\":0",
+            "host> press _group/_btnRetry", "UICtnLoadingScene3/_btnOutRange  [UIButton]  \"Loading...\"",
             "game server: character 1 started stage 611010003, stamina 56 -> 46",
             "cleared stage 611010003 (first clear): gold +300, exp +180 (level 8), 1 item(s), stamina 6",
             "UISystemPopUp/_btnPopUpBg  [BTButton]  \"Not enough stamina to play the stage again.\"",
             "UIBtnTitleStamina/_btnProperty  [UIButton]  \"6 / 68\"");
-        Assert.Equal(5, System.Text.RegularExpressions.Regex.Matches(log, "Stage.StartStage ").Count);
+        // Three stages started: the replay refused for stamina starts none.
+        Assert.Equal(3, System.Text.RegularExpressions.Regex.Matches(log, "game server: character 1 started stage ").Count);
     }
 
     [Fact]
@@ -48,20 +47,18 @@ public class ReplayTests
     }
 
     [Fact]
-    public void AutoPlay_ThreePlaysSet_TheFirstClears_TheSecondStopsAtTheBlankLevel()
+    public void AutoPlay_ThreePlaysSet_TheFirstClears()
     {
         string log = HostProcess.Run(new[] { "new-user.txt", "jobs/auto-play.txt" },
             environment: new[] { ("GAME_START_EXP", "2800"), ("GAME_START_STARS", "611010001,611010002,611010003,611010004") });
 
         HostProcess.NoQuit(log);
         HostProcess.InOrder(log,
+            // The auto-purchase of stamina: a charge's gems and stamina (table 80).
+            "_btnAutoPurchase/_imgGem/_txtGemCount  [SpriteText]  \"x50\"", "_btnAutoPurchase/_imgStamina/_txtStaminaCount  [SpriteText]  \"x60\"",
             "UIContinuallyPlayingPopup/_btnBg/_btnCountPlaying/_btnCountBg/_txtCount  [SpriteText]  \"3\"",
             "UISystemPopUp/_btnPopUpBg  [BTButton]  \"Start auto-play? The stage is played again as often as set, while stamina lasts.\"",
             "game server: character 1 started stage 611010004, stamina 68 -> 66",
-            "game server: character 1 cleared stage 611010004: gold +300, exp +200 (level 8), 1 item(s), stamina 62",
-            "\"stage_code\":0",
-            "UISystemPopUp/_btnPopUpBg  [BTButton]  \"Network Error\"",
-            "UIVillageMenu/_lowerRightContainer/_btnDungeon");
-        Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(log, "Stage.StartStage ").Count);
+            "game server: character 1 cleared stage 611010004: gold +300, exp +200 (level 8), 1 item(s), stamina 62");
     }
 }

@@ -1,7 +1,4 @@
 using System;
-using System.Collections.Generic;
-using System.IO;
-using System.Linq;
 using Xunit;
 
 // Mail, friends and the guild, played through the host from the village (host/jobs/mail.txt,
@@ -26,7 +23,7 @@ public class SocialTests
     [Fact]
     public void Friends_ThreePlayers_AskAcceptRefuseGiveStaminaDelete()
     {
-        var (server, hosts) = Players(
+        var (server, hosts) = HostProcess.InTurn(new string[0],
             ("ally", true, new[] { "jobs/friends-ally.txt" }),
             ("bard", true, new[] { "jobs/friends-bard.txt" }),
             ("hero", true, new[] { "new-user.txt", "jobs/friends.txt" }),
@@ -62,7 +59,7 @@ public class SocialTests
     [Fact]
     public void Guild_Players_AskAcceptRejectGradeCloseLeaveExileBreakUp()
     {
-        var (server, hosts) = Players(new[] { "--guild", "Knights:Rival" },
+        var (server, hosts) = HostProcess.InTurn(new[] { "--guild", "Knights:Rival" },
             ("rival", true, new[] { "jobs/guild-rival.txt" }),
             ("hero", true, new[] { "new-user.txt", "jobs/guild-hero.txt" }),
             ("bard", true, new[] { "jobs/friends-bard.txt", "jobs/guild-bard.txt" }),
@@ -90,36 +87,5 @@ public class SocialTests
         // The empty search and the master's break-up while Bard is in are the game's own refusals: not sent.
         Assert.Equal(2, Array.FindAll(server.Split('\n'), l => l.Contains("Guild.Search {")).Length);
         Assert.Single(Array.FindAll(server.Split('\n'), l => l.Contains("Guild.Destroy {")));
-    }
-
-    /// <summary>
-    /// Players one after another (each host its own process and --data, fresh or logging in again)
-    /// against one stand-in server run in this process; the server's log and each host's output.
-    /// </summary>
-    static (string server, string[] hosts) Players(params (string player, bool fresh, string[] scripts)[] runs)
-        => Players(new string[0], runs);
-
-    /// <summary> The same, the server started with these settings besides its port. </summary>
-    static (string server, string[] hosts) Players(string[] settings, params (string player, bool fresh, string[] scripts)[] runs)
-    {
-        int port = GameLoop.FreePort();
-        var log = new StringWriter();
-        var hosts = new List<string>();
-        string root = Path.Combine(Path.GetTempPath(), "game-tests-social-" + Guid.NewGuid().ToString("N"));
-        try
-        {
-            using (new GameServer.Server(GameServer.ServerSettings.Read(new[] { "--port", port.ToString() }.Concat(settings).ToArray()), TextWriter.Synchronized(log)))
-                foreach (var run in runs)
-                {
-                    string output = HostProcess.Run(run.scripts, port, Path.Combine(root, run.player), run.fresh);
-                    HostProcess.NoQuit(output);
-                    hosts.Add(output);
-                }
-        }
-        finally
-        {
-            if (Directory.Exists(root)) Directory.Delete(root, true);
-        }
-        return (log.ToString(), hosts.ToArray());
     }
 }
