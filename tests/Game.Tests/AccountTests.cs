@@ -1,3 +1,4 @@
+using System.Linq;
 using Xunit;
 
 // The account jobs (host/jobs/settings.txt, account.txt, dropout.txt, logout.txt with logout-rival.txt), each played by the host as its

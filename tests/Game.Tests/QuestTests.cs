@@ -1,3 +1,5 @@
+using System;
+using System.Threading;
 using System.Linq;
 using Xunit;
 
@@ -23,24 +25,13 @@ public class QuestTests
     public void Training_TheDaysDoneJobsAreRewardedAndTheDayUnderWayOffersNone()
     {
         // One server for two runs (a training day of 10 s): day 1's screen, then two days on, the rewards.
-        int port = GameLoop.FreePort();
-        string data = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-tests-training-" + Guid.NewGuid().ToString("N"));
-        var serverLog = new System.IO.StringWriter();
-        string first, second;
-        try
+        string first = null, second = null;
+        string server = HostProcess.WithServer(new[] { "--training-day-seconds", "10" }, player =>
         {
-            using (new GameServer.Server(GameServer.ServerSettings.Read(new[] { "--port", port.ToString(), "--training-day-seconds", "10" }),
-                                         System.IO.TextWriter.Synchronized(serverLog)))
-            {
-                first = HostProcess.Run(new[] { "new-user.txt", "jobs/training.txt" }, port, data);
-                System.Threading.Thread.Sleep(TimeSpan.FromSeconds(20)); // the training started in the first run
-                second = HostProcess.Run(new[] { "jobs/login.txt", "jobs/training-reward.txt" }, port, data, fresh: false);
-            }
-        }
-        finally
-        {
-            if (System.IO.Directory.Exists(data)) System.IO.Directory.Delete(data, true);
-        }
+            first = player("player", true, "new-user.txt", "jobs/training.txt");
+            Thread.Sleep(TimeSpan.FromSeconds(20)); // the training started in the first run
+            second = player("player", false, "jobs/login.txt", "jobs/training-reward.txt");
+        });
         HostProcess.NoQuit(first);
         HostProcess.NoQuit(second);
         // Day 1: the course's tab, no reward offered.
@@ -51,9 +42,9 @@ public class QuestTests
             "host> list", "UITrainingListItem/_imgBg/_imgCover", "host> list", "UIBtnTitleHeroCoin/_btnProperty  [UIButton]  \"20\"",
             "UIBtnTitleGold/_btnProperty  [UIButton]  \"100\"");
         Assert.Equal(2, second.Split('\n').Skip(at[1]).Take(at[2] - at[1]).Count(l => l.Contains("UITrainingListItem/_imgBg/_btnReward")));
-        HostProcess.InOrder(serverLog.ToString(), "training started, a day is 10 s",
+        HostProcess.InOrder(server, "training started, a day is 10 s",
             "training 515008001 rewarded: type 1 x100", "training 515008002 rewarded: type 3 x20");
-        Assert.Equal(2, serverLog.ToString().Split('\n').Count(l => l.Contains("Quest.TrainingReward")));
+        Assert.Equal(2, server.Split('\n').Count(l => l.Contains("Quest.TrainingReward")));
     }
 
     [Fact]
