@@ -149,8 +149,10 @@ public static partial class GameUtil
 	}
 
 	/// <summary>
-	/// The first skill of every evolution line of a class: skill rows (table 32) whose class digit
-	/// matches the class code and that no other skill evolves into.
+	/// The first skill of every evolution line the skill screen offers a class: skill rows (table 32)
+	/// whose class digit matches the class code, that carry a skill number (the line a learned skill
+	/// belongs to, CharacterSkillController.FindOrizinSkill; the slot icon UISkillInfo draws) and that
+	/// no other skill evolves into. The class's attack steps and passives have no number.
 	/// </summary>
 	public static List<int> GetClassBasicSkills(int classCode)
 	{
@@ -172,7 +174,7 @@ public static partial class GameUtil
 			if ((codes[i] / 1000000) % 10 != classDigit)
 				continue;
 
-			if (evolved.Contains(codes[i]))
+			if (evolved.Contains(codes[i]) || GetTableDataToInt(codes[i], "skill_number") <= 0)
 				continue;
 
 			result.Add(codes[i]);

@@ -315,12 +315,14 @@ public class PetManager : SingletonGameObjectBase<PetManager>
 	{
 		UpdatePet(HeroSeq, petInfo);
 		RefreshHero();
+		ShowPet(petInfo);
 	}
 
 	public void PetReinforceComplete(PetInfo petInfo)
 	{
 		UpdatePet(HeroSeq, petInfo);
 		RefreshHero();
+		ShowPet(petInfo);
 	}
 
 	/// <summary>
@@ -331,6 +333,7 @@ public class PetManager : SingletonGameObjectBase<PetManager>
 		UpdatePet(HeroSeq, petInfo);
 		SetItemAmount(itemCode, itemAfter);
 		RefreshHero();
+		ShowPet(petInfo);
 	}
 
 	public void PetEvolveComplete(PetInfo petInfo, int[] itemCodes, int[] itemAfters, int goldAfter, int heroCoinAfter)
@@ -342,6 +345,17 @@ public class PetManager : SingletonGameObjectBase<PetManager>
 		SingletonBase<GameInfo>.Instance.SetMoney(goldAfter);
 		SingletonBase<GameInfo>.Instance.SetHeroCoin(heroCoinAfter);
 		RefreshHero();
+		ShowPet(petInfo);
+	}
+
+	/// <summary>
+	/// The open pet screen is drawn again for the pet a reply changed (UIPetInfo.SetSummonPet).
+	/// </summary>
+	static void ShowPet(PetInfo petInfo)
+	{
+		UIPetInfo ui = SingletonGameObjectBase<UIControlManager>.Instance.GetUIContainer<UIPetInfo>(UIPetInfo.GetDefaultName());
+		if (ui != null)
+			ui.SetSummonPet(petInfo);
 	}
 
 	static void SetItemAmount(int itemCode, int amount)

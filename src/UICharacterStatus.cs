@@ -166,9 +166,9 @@ public class UICharacterStatus : UILItemChildContainerBaseEx
         // to slot BONUS_DAMAGE_REDUCE + i. Critical chance is not scaled by 100; the speeds are
         // shown relative to 100%, e.g. _AddAtkSpeed 0.15 gives 115%.
         float[] amount = new float[] {    hero._DamageReduction * 100f,
-                                          hero._SkillAttack * 100f,
                                           hero._CriProbability,
                                           hero._CriAtkAddRatio * 100f,
+                                          hero._SkillAttack * 100f,
                                           ( 1f + hero._AddAtkSpeed ) * 100f,
                                           ( 1f + hero._AddMoveSpeed ) * 100f,
                                       };

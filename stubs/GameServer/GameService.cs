@@ -100,7 +100,9 @@ namespace GameServer
                     // A request reaches a session only through the link the login handed out.
                     Session = fields.ContainsKey(LinkField) ? _state.SessionOf(Convert.ToInt32(fields[LinkField])) : null,
                 };
+                string status = StatusText(request.Session);
                 reply[ProtocolKey.DataField] = handler(request);
+                AddStatusUpdate(reply, request.Session, status);
                 _log.WriteLine("game server: " + Name(command) + " " + DataTransmuter.GetLogString(fields) + " -> ok");
             }
             catch (Exception e) when (e is CommandError || e is FormatException || e is InvalidCastException || e is OverflowException)

@@ -18,19 +18,31 @@ public class InventoryTests
         string log = HostProcess.Run(new[] { "new-user.txt", "jobs/inventory.txt" }, environment: StartSet);
 
         HostProcess.NoQuit(log);
-        HostProcess.InOrder(log,
+        int[] at = HostProcess.InOrder(log,
+            // The login's status: the level row's 12 attack and 6 defense, the Recruit Sword's 10-14, the helmet's 5 and the armour's 8.
+            "game server: character 1 status Weapon_AtkMin 22, Weapon_AtkMax 26, Armor_Def 19",
             "host> press _btnBag",
+            "_txtDetailStatus_Attack/_txtValue  [SpriteText]  \"22 ~ 26\"", "_txtDetailStatus_Defense/_txtValue  [SpriteText]  \"19\"",
+            "_txtDetailStatus_CriticalChance/_txtValue  [SpriteText]  \"5%\"", "_txtDetailStatus_CriticalDamage/_txtValue  [SpriteText]  \"150%\"",
+            "_txtDetailStatus_SkillDamage/_txtValue  [SpriteText]  \"100%\"",
             "game server: character 1 wears item 5 (100010002), item 1 back in the bag",
+            "_txtDetailStatus_Attack/_txtValue  [SpriteText]  \"27 ~ 33\"",
             "game server: character 1 wears item 1 (100010001), item 5 back in the bag",
-            "game server: character 1 sold 1 of item 6 (100050001) for 30 gold; gold 330",
-            "-> error 9101: item 1 cannot be sold",
+            "game server: character 1 wears item 6 (100050001)",
+            "_txtDetailStatus_Attack/_txtValue  [SpriteText]  \"22 ~ 26\"", "_txtDetailStatus_Defense/_txtValue  [SpriteText]  \"22\"",
+            "game server: character 1 sold 1 of item 5 (100010002) for 120 gold; gold 420",
             "game server: character 1 opened bag page 220110002 for 50 gems; gems 0",
+            "host> press UIBag/_btnBagOutBg/_btnBagInBg/_imgPageBg/_btnRight",
+            "UISystemPopUp/_btnPopUpBg  [BTButton]  \"Not enough gems. Go to the gem shop?\"",
+            "host> press UISystemPopUp/_btnPopUpBg/_btnCancel",
             "game server: character 1 used item 8 (100230001): 10 stamina",
             "game server: character 1 opened box 100240001 with 1 key(s): 2 of 1002",
             "UIOpenBox/_btnBg  [BTButton]",
             "UIOpenBoxKeyBuyPopup/_btnPopUpBg  [BTButton]  \"40\"",
-            "game server: character 1 bought 1 key(s) 100250001 for 40 gold; gold 290",
+            "game server: character 1 bought 1 key(s) 100250001 for 40 gold; gold 380",
             "game server: character 1 opened box 100240001 with 1 key(s): 2 of 1002");
+        // The third page, with too few gems, is refused by the game: nothing is asked of the server.
+        Assert.DoesNotContain("Item.AddInven", string.Join("\n", log.Split('\n')[at[15]..at[17]]));
     }
 
     [Fact]
@@ -46,8 +58,12 @@ public class InventoryTests
             "host> press _btnEnchant",
             "host> press UIEquipEnchant/UICommonBase/_upperLeftGroup/_btnPre",
             "game server: character 1 enchant of item 1 (100010001) succeeded: +1; spent 100 gold and 1 stone(s); gold 100",
+            "game server: character 1 status Weapon_AtkMin 23, Weapon_AtkMax 27, Armor_Def 19",
             "UIEquipEnchant/_imgBG/_groupTargetItem/_imgBG  [BTButton]  \"Recruit Sword+1\"",
+            "_txtDetailStatus_Attack/_txtValue  [SpriteText]  \"23 ~ 27\"",
             "UIEquipEvolve/_btnOutBg  [BTButton]  \"Knight Sword +1\"",
+            // The evolve crystal's quick move: no item row names a place, so the list is empty.
+            "host> press _btnMoveDungeon", "UIMoveDungeon/_btnMoveDungeonBg/_btnOk  [UIButton]  \"Move\"  (disabled)",
             "game server: character 1 evolved item 5 from 100010002 to 100010003; spent 100 gold; gold 0");
         // The second try on the Squire Sword (300 gold, 200 held) is refused by the game: nothing is sent.
         Assert.DoesNotContain("Item.Enchant", string.Join("\n", log.Split('\n')[at[3]..at[4]]));

@@ -11,13 +11,15 @@ public class RuneTests
         string log = HostProcess.Run(new[] { "new-user.txt", "jobs/skills.txt" });
         HostProcess.NoQuit(log);
         HostProcess.InOrder(log,
-            "Skill.InformSkills",
+            "Skill.InformSkills", "UISkillInfoSlotRoot00/slot/_btnInvenSkillSlotBg/_txtSkillName  [SpriteText]  \"Shield Bash  Learnable\"",
             "learned skill 321101001 (skill_idx 1)", "Skill.LearnSkill",
             "learned skill 321102001 (skill_idx 2)", "Skill.LearnSkill",
             "no open control is named _btnLearnSkill",
             "skills equipped: 321101001 in slot 2, 321102001 in slot 3", "Skill.EquipSkill",
             "Skill.InformSkills");
         Assert.DoesNotContain("learned skill 321103001", log);
+        // The list offers the three skills of the class's lines, not its attack steps or passive.
+        Assert.DoesNotContain("UISkillInfoSlotRoot03", log);
     }
 
     [Fact]
@@ -125,6 +127,8 @@ public class RuneTests
             "enchanted pet 471010001 (idx 1) to grade 2, 0 pieces left", "Pet.PetEnchant",
             "_btnBg  [UIButton]  \"0/40\"");
         Assert.DoesNotContain("enchanted pet 471020001", log);
+        // Each reply draws the open screen again: it is opened once.
+        Assert.Equal(1, log.Split("host> press _btnPet").Length - 1);
     }
 
     [Fact]
@@ -168,7 +172,8 @@ public class RuneTests
             "UIBtnTitleGold/_btnProperty  [UIButton]  \"800\"", "_imgMaterialBg_2  [UIButton]  \"2/2\"",
             "evolved pet 471010001 (idx 1) into 471010002, gold 300", "Pet.PetEvolve",
             "UIBtnTitleGold/_btnProperty  [UIButton]  \"300\"", "_txtName  [SpriteText]  \"Frost Wolf\"");
-        // The refused third item sends nothing.
+        // The refused third item sends nothing; the screen, drawn again by each reply, is opened once.
         Assert.Equal(2, log.Split("game server: Pet.PetLevel ").Length - 1);
+        Assert.Equal(1, log.Split("host> press _btnPet").Length - 1);
     }
 }
