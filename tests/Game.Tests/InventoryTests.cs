@@ -15,7 +15,7 @@ public class InventoryTests
     [Fact]
     public void Bag_EquipsSellsGrowsUsesAndOpensBoxes()
     {
-        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/inventory.txt" }, environment: StartSet);
+        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/inventory.txt", "jobs/logout.txt" }, environment: StartSet);
 
         HostProcess.NoQuit(log);
         int[] at = HostProcess.InOrder(log,
@@ -35,12 +35,14 @@ public class InventoryTests
             "host> press UIBag/_btnBagOutBg/_btnBagInBg/_imgPageBg/_btnRight",
             "UISystemPopUp/_btnPopUpBg  [BTButton]  \"Not enough gems. Go to the gem shop?\"",
             "host> press UISystemPopUp/_btnPopUpBg/_btnCancel",
-            "game server: character 1 used item 8 (100230001): 10 stamina",
+            "game server: character 1 used item 8 (100230001): 10 stamina, stamina 61 -> 71",
             "game server: character 1 opened box 100240001 with 1 key(s): 2 of 1002",
             "UIOpenBox/_btnBg  [BTButton]",
             "UIOpenBoxKeyBuyPopup/_btnPopUpBg  [BTButton]  \"40\"",
             "game server: character 1 bought 1 key(s) 100250001 for 40 gold; gold 380",
-            "game server: character 1 opened box 100240001 with 1 key(s): 2 of 1002");
+            "game server: character 1 opened box 100240001 with 1 key(s): 2 of 1002",
+            // The potion's stamina is kept: the next login shows it past the level's limit.
+            "host> press _btnInBg/_btnLogout", "UIProperty/UIBtnTitleStamina/_btnProperty  [UIButton]  \"71 / 61\"");
         // The third page, with too few gems, is refused by the game: nothing is asked of the server.
         Assert.DoesNotContain("Item.AddInven", string.Join("\n", log.Split('\n')[at[15]..at[17]]));
     }
