@@ -1,4 +1,5 @@
 using System;
+using System.Threading;
 using System.Linq;
 using Xunit;
 
@@ -21,14 +22,29 @@ public class QuestTests
     }
 
     [Fact]
-    public void Training_StartsWhenTheVillageAsksAndItsScreenOpens()
+    public void Training_TheDaysDoneJobsAreRewardedAndTheDayUnderWayOffersNone()
     {
-        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/training.txt" });
-        HostProcess.NoQuit(log);
-        HostProcess.InOrder(log,
-            "training started, a day is 86400 s", "Quest.TrainingInforms",
-            "host> press _btnTrainAssigment", "Quest.TrainingInforms",
-            "UITrainingAssignment/_imgBgBase  [BTButton]  \"Train every day");
+        // One server for two runs (a training day of 10 s): day 1's screen, then two days on, the rewards.
+        string first = null, second = null;
+        string server = HostProcess.WithServer(new[] { "--training-day-seconds", "10" }, player =>
+        {
+            first = player("player", true, "new-user.txt", "jobs/training.txt");
+            Thread.Sleep(TimeSpan.FromSeconds(20)); // the training started in the first run
+            second = player("player", false, "jobs/login.txt", "jobs/training-reward.txt");
+        });
+        HostProcess.NoQuit(first);
+        HostProcess.NoQuit(second);
+        // Day 1: the course's tab, no reward offered.
+        HostProcess.InOrder(first, "UITrainingAssignment/_imgBgBase/_tab/_btnTab0  [UIStateToggleBtn]",
+            "host> press _btnReward", "host: no open control is named _btnReward");
+        // Day 3: the first two days' rows offer their rewards, taken once each; the gold and hero coins show them.
+        int[] at = HostProcess.InOrder(second, "host> press _btnTrainAssigment", "host> list", "host> press _btnReward",
+            "host> list", "UITrainingListItem/_imgBg/_imgCover", "host> list", "UIBtnTitleHeroCoin/_btnProperty  [UIButton]  \"20\"",
+            "UIBtnTitleGold/_btnProperty  [UIButton]  \"100\"");
+        Assert.Equal(2, second.Split('\n').Skip(at[1]).Take(at[2] - at[1]).Count(l => l.Contains("UITrainingListItem/_imgBg/_btnReward")));
+        HostProcess.InOrder(server, "training started, a day is 10 s",
+            "training 515008001 rewarded: type 1 x100", "training 515008002 rewarded: type 3 x20");
+        Assert.Equal(2, server.Split('\n').Count(l => l.Contains("Quest.TrainingReward")));
     }
 
     [Fact]
@@ -50,12 +66,8 @@ public class QuestTests
     [Fact]
     public void FirstCharge_IsListedButItsRewardWaitsForAPaidCharge()
     {
-        // The server holds the first-charge package only when its setting names it (the host's
-        // server reads the setting from the environment it inherits).
-        Environment.SetEnvironmentVariable("GAME_SERVER_EVENTS", "261400001");
-        string log;
-        try { log = HostProcess.Run(new[] { "new-user.txt", "jobs/attendance.txt" }); }
-        finally { Environment.SetEnvironmentVariable("GAME_SERVER_EVENTS", null); }
+        // The server holds the first-charge package only when its setting names it.
+        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/attendance.txt" }, environment: ("GAME_SERVER_EVENTS", "261400001"));
         HostProcess.NoQuit(log);
         HostProcess.InOrder(log,
             "host> press _btnHeroEvent", "\"group\":3", "UIHeroEvent/UICommonBase/_upperLeftGroup/_btnPre",
