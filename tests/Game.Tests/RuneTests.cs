@@ -145,7 +145,7 @@ public class RuneTests
             "pet 471010001 no longer follows", "Pet.PetUnEquip",
             "host> press _btnEquip#2",
             "pets following: 471020001 in slot 1", "Pet.PetEquip",
-            "_btnMentBg  [BTButton]  \" Fire Drake Lv.1\"",
+            "_btnMentBg  [BTButton]  \"Unequip Fire Drake Lv.1\"",
             "pet 471020001 no longer follows", "Pet.PetUnEquip");
         // The empty slot's tap asks nothing.
         Assert.DoesNotContain("UISystemPopUp", string.Join("\n", log.Split('\n')[(at[3] + 1)..at[4]]));
