@@ -77,6 +77,9 @@ namespace GameServer
             AddPetGrowCommands();
             AddExtractAllCommands();
             AddClearCardCommands();
+            AddDailyShopCommands();
+            AddCostumeCommands();
+            AddAttendanceCommands();
         }
 
         void On<TCommand>(TCommand command, Func<Request, object> handler) where TCommand : Enum

@@ -35,6 +35,7 @@ namespace GameServer
         public string Notice = string.Empty;    // the notice the server holds (--notice); none by default
         public bool Tutorial;                  // a new character finds the first tutorial open (--tutorial 1); off by default
         public int TrainingDaySeconds = 86400; // a day of hero training by the server's clock (--training-day-seconds)
+        public int AttendanceDaySeconds;       // a day of attendance by the server's clock (--attendance-day-seconds); 0: none is kept
         public readonly System.Collections.Generic.List<int> Events = new System.Collections.Generic.List<int>(); // events held (--event CODE, table 26)
         // What each new character is given besides its class's start set: none by default.
         public int StartGold, StartGems;
@@ -63,6 +64,7 @@ namespace GameServer
             s.BKey = Env("GAME_TRANSMUTER_B_KEY") ?? DefaultBKey;
             s.Tutorial = Env("GAME_TUTORIAL") == "1";
             if (int.TryParse(Env("GAME_TRAINING_DAY_SECONDS"), out var day)) s.TrainingDaySeconds = day;
+            if (int.TryParse(Env("GAME_ATTENDANCE_DAY_SECONDS"), out var attendanceDay)) s.AttendanceDaySeconds = attendanceDay;
             foreach (string code in (Env("GAME_SERVER_EVENTS") ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries)) s.Events.Add(int.Parse(code));
             if (int.TryParse(Env("GAME_START_GOLD"), out var gold)) s.StartGold = gold;
             if (int.TryParse(Env("GAME_START_GEMS"), out var gems)) s.StartGems = gems;
@@ -90,6 +92,7 @@ namespace GameServer
                     case "--notice": s.Notice = args[i + 1]; break;
                     case "--tutorial": s.Tutorial = args[i + 1] == "1"; break;
                     case "--training-day-seconds": s.TrainingDaySeconds = int.Parse(args[i + 1]); break;
+                    case "--attendance-day-seconds": s.AttendanceDaySeconds = int.Parse(args[i + 1]); break;
                     case "--event": s.Events.Add(int.Parse(args[i + 1])); break;
                     case "--start-gold": s.StartGold = int.Parse(args[i + 1]); break;
                     case "--start-gems": s.StartGems = int.Parse(args[i + 1]); break;

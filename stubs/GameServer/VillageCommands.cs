@@ -11,7 +11,11 @@ namespace GameServer
     {
         void AddVillageCommands()
         {
-            On(Protocols.Item.InformCharacterItems, r => Map("character_inven", InventoryData(_state.Character(Playing(r).CharacterSeq))));
+            On(Protocols.Item.InformCharacterItems, r =>
+            {
+                GameCharacter c = PlayingCharacter(r);
+                return Map("character_inven", InventoryData(c), "costume_inven", CostumesData(c, false));
+            });
             On(Protocols.Character.SyncCharStat, r => { Playing(r); return Map(); });
             On(Protocols.Character.DisplayData, r => DisplayData(Playing(r), r.Has("func") ? r.Fields["func"] as ArrayList : null));
             On(Protocols.ChannelUrl.ChannelUrl, r => { Playing(r); return Map("ip", "127.0.0.1", "port", _settings.RelayPort); });
@@ -24,7 +28,7 @@ namespace GameServer
         /// <summary>
         /// The counters of the sections asked for ("func") that the server keeps: the quests given and
         /// complete, the training shown, the achievement and daily mission rewards waiting, whether a held
-        /// event or package has a reward due; no attendance.
+        /// event or package has a reward due; the attendance.
         /// The client skips absent sections.
         /// </summary>
         Dictionary<string, object> DisplayData(Session session, ArrayList sections)
@@ -41,8 +45,7 @@ namespace GameServer
                     case "daily_mission": data["daily_mission"] = AchieveCounters(Visited(c), true); break;
                     case "event": data["event"] = EventsDue(session.Account, 3); break;     // eEventGroup.Event
                     case "package": data["package"] = EventsDue(session.Account, 2); break; // eEventGroup.Package
-                    // Attendance is not kept: no rewards due and no days counted (EventProtocol, AttendanceManager).
-                    case "attend": data["attend"] = Map("reward", new ArrayList(), "attend", new ArrayList()); break;
+                    case "attend": data["attend"] = Attend(session); break; // the day's check-in (AttendanceCommands)
                 }
             }
             return data;
