@@ -139,9 +139,9 @@ public class UIDailyShopSlotBase : UILItemChildContainerBase
 				{
 					case DailyShopManager.eSHOP_TYPE.Luxury:
 					{
-						// Price kind 1 leads to the gem shop, other kinds in Luxury to the gold
+						// A gem price leads to the gem shop, other kinds in Luxury to the gold
 						// shop.
-						if(nPriceKind == 1)
+						if(nPriceKind == (int)Constants.RewardType.Gem)
 						{
 							UISystemPopUp.ShowNotEnoughGem(UICashShop.PopupGemShop);
 						}
@@ -154,7 +154,7 @@ public class UIDailyShopSlotBase : UILItemChildContainerBase
 
 					case DailyShopManager.eSHOP_TYPE.Alchemy:
 					{
-						if (nPriceKind == 4)
+						if (nPriceKind == (int)Constants.RewardType.LuxuryFairyPowder)
 						{
 							UISystemPopUp.ShowNotEnoughCoin(SystemMentTextCode.NotEnoughPowder_Premium,
 								() => SingletonGameObjectBase<ContentsExcuteManager>.Instance.TryExcuteContents(ContentsExcuteManager.ContentsType.EquipExtract));

@@ -28,7 +28,7 @@ namespace GameServer
         /// <summary>
         /// The counters of the sections asked for ("func") that the server keeps: the quests given and
         /// complete, the training shown, the achievement and daily mission rewards waiting, whether a held
-        /// event or package has a reward due; the attendance.
+        /// event or package has a reward due, the day's attendance check-in.
         /// The client skips absent sections.
         /// </summary>
         Dictionary<string, object> DisplayData(Session session, ArrayList sections)

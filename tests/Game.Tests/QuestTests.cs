@@ -47,20 +47,42 @@ public class QuestTests
         Assert.Single(log.Split('\n'), l => l.Contains("Achievement.DailyReward"));
     }
 
+    // host/jobs/attendance-day.txt, attendance.txt and logout.txt, then after the server's day login.txt and
+    // attendance-day.txt again, against a server keeping attendance (a day of 30 s) and holding the first-charge
+    // package: day 1 checked in and its 100 gold given; the same day's second entry answered taken, with no popup;
+    // the hero event and the first charge, whose reward waits for a paid charge; day 2's 10 gems, day 1 shown taken.
     [Fact]
-    public void FirstCharge_IsListedButItsRewardWaitsForAPaidCharge()
+    public void AttendanceJob_ADayRewardedOnce_TheNextDayToo_FirstChargeWaitsForAPaidCharge()
     {
-        // The server holds the first-charge package only when its setting names it (the host's
-        // server reads the setting from the environment it inherits).
-        Environment.SetEnvironmentVariable("GAME_SERVER_EVENTS", "261400001");
-        string log;
-        try { log = HostProcess.Run(new[] { "new-user.txt", "jobs/attendance.txt" }); }
-        finally { Environment.SetEnvironmentVariable("GAME_SERVER_EVENTS", null); }
-        HostProcess.NoQuit(log);
-        HostProcess.InOrder(log,
-            "host> press _btnHeroEvent", "\"group\":3", "UIHeroEvent/UICommonBase/_upperLeftGroup/_btnPre",
-            "host> press _btnFirstCharge", "\"group\":2", "_btnTab  [UIButton]  \"First Charge Gift\"",
-            "UIEventFirstCharge/_imgBg/_btnBuy  [UIButton]  \"Receive\"  (disabled)", "host> press _btnBuy");
-        Assert.DoesNotContain("Event.RewardEvent", log);
+        int port = GameLoop.FreePort();
+        var settings = GameServer.ServerSettings.Read(new[] { "--port", port.ToString(), "--relay-port", GameLoop.FreePort().ToString(),
+                                                              "--attendance-day-seconds", "30", "--event", "261400001" });
+        var serverLog = new System.IO.StringWriter();
+        string data = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-tests-attendance-" + Guid.NewGuid().ToString("N"));
+        string day1, day2;
+        try
+        {
+            using (new GameServer.Server(settings, System.IO.TextWriter.Synchronized(serverLog)))
+            {
+                day1 = HostProcess.Run(new[] { "new-user.txt", "jobs/attendance-day.txt", "jobs/attendance.txt", "jobs/logout.txt" }, port, data);
+                System.Threading.Thread.Sleep(30_000);
+                day2 = HostProcess.Run(new[] { "jobs/login.txt", "jobs/attendance-day.txt" }, port, data, fresh: false);
+            }
+        }
+        finally { if (System.IO.Directory.Exists(data)) System.IO.Directory.Delete(data, true); }
+
+        HostProcess.NoQuit(day1);
+        HostProcess.NoQuit(day2);
+        HostProcess.InOrder(serverLog.ToString(), "checked in, attendance 1; gems 0, gold 100", "\"group\":3", "\"group\":2", "checked in today already, attendance 1",
+                            "checked in, attendance 2; gems 10, gold 100");
+        HostProcess.InOrder(day1, "UIAttendanceReward/_btnPopUpBg/_btnMentBg  [BTButton]  \"Day 1's reward\"", "host> press UIAttendanceReward",
+                            "UIBtnTitleGold/_btnProperty  [UIButton]  \"100\"", "UIBtnAttendanceSlot230010001/_btnBg/_btnCoverBg",
+                            "host> press _btnHeroEvent", "UIHeroEvent/UICommonBase/_upperLeftGroup/_btnPre",
+                            "host> press _btnFirstCharge", "_btnTab  [UIButton]  \"First Charge Gift\"",
+                            "UIEventFirstCharge/_imgBg/_btnBuy  [UIButton]  \"Receive\"  (disabled)", "host> press _btnBuy", "host> press _btnInBg/_btnLogout");
+        Assert.DoesNotContain("UIAttendance", day1.Substring(day1.IndexOf("host> press _btnInBg/_btnLogout")));
+        Assert.DoesNotContain("Event.RewardEvent", serverLog.ToString());
+        HostProcess.InOrder(day2, "UIBtnAttendanceSlot230010001/_btnBg/_btnCoverBg", "\"Day 2's reward\"", "host> press UIAttendanceReward",
+                            "UIBtnAttendanceSlot230010002/_btnBg/_btnCoverBg", "UIBtnTitleGem/_btnProperty  [UIButton]  \"10\"");
     }
 }

@@ -110,14 +110,65 @@ public class ShopTests
         Assert.Single(Regex.Matches(log, @"User\.PurchaseVIP \{"));
     }
 
-    // host/jobs/daily-shop.txt: the today-shop button opens the daily shop without an exception (its tabs are
-    // the art's; see the script).
+    // host/jobs/daily-shop.txt with 200 gold and 50 gems: the luxury shop's goods listed by its tab (a view's list);
+    // the stones bought for 100 gold and the second group's good for 20 gems; the crystal's 300 gold refused by
+    // the game; a refresh for 10 gems; the PvP shop's good leads to PvP, whose mode the server does not serve.
     [Fact]
-    public void DailyShopJob_ScreenOpens()
+    public void DailyShopJob_TwoGoodsBought_OneRefusedForGold_ShopRefreshed()
     {
-        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/daily-shop.txt" });
+        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/daily-shop.txt" }, environment: new[] { ("GAME_START_GOLD", "200"), ("GAME_START_GEMS", "50") });
 
         HostProcess.NoQuit(log);
-        HostProcess.InOrder(log, "host> press _btnTodayShop", "UIControlManager/UIDailyShop/_imgBG/_imgSubBG/_time/_btnReset");
+        HostProcess.InOrder(log, "\"type\":1", "_groupBottom/_btnBuy  [UIButton]  \"300\"",
+                            "bought good 251210001 of shop 1 for 100 of currency 1; gems 50, gold 100", "of currency 2; gems 30, gold 100",
+                            "\"Not enough gold.\"", "\"Refresh for 10 gems? Luxury Shop: 2 of 2 refreshes left today.\"",
+                            "refreshed shop 1 for 10 gems (1 of 2 today), 20 left", "\"The shop was refreshed.\"",
+                            "\"type\":3", "\"Not enough PvP coins. Go to PvP?\"", "Mode.InformPVP", "\"Not enough league coins. Go to the league?\"");
+        Assert.Equal(2, Regex.Matches(log, @"DailyShop\.Buy .* -> ok").Count);
+    }
+
+    // The server's own checks behind the daily shop and the costumes: a good bought today, or a costume set held,
+    // is refused a second time with nothing taken; refreshes stop at the VIP level's count (2 at level 0).
+    [Fact]
+    public void Shops_AGoodBoughtOrASetHeldIsRefusedAgain_RefreshesStopAtTheVipCount()
+    {
+        var (service, account, session, hero) = ServerWithHero();
+        bool Refused(int command, string key, int value) => DataTransmuter.Decrypt(service.Handle(DataTransmuter.Encrypt(new Dictionary<string, object>
+        {
+            ["cmd"] = command, ["c"] = session.Link, ["type"] = 1, ["product"] = 0, [key] = value,
+        }), false)).ContainsKey("Request");
+
+        account.Cash = 100;
+        hero.Gold = 100;
+        Assert.False(Refused(180002, "product", 0)); // the luxury shop's stones, its first good, for 100 gold
+        Assert.True(Refused(180002, "product", 0));
+        Assert.Equal(0, hero.Gold);
+        Assert.False(Refused(180003, "type", 1));    // 10 gems, then 20
+        Assert.False(Refused(180003, "type", 1));
+        Assert.True(Refused(180003, "type", 1));
+        Assert.Equal(70, account.Cash);
+        Assert.False(Refused(4718, "costume_code", 181010001)); // the hat's set, 30 gems
+        Assert.True(Refused(4718, "costume_code", 181010001));
+        Assert.Equal(40, account.Cash);
+        Assert.Single(hero.Costumes);
+    }
+
+    // host/jobs/costumes.txt with 100 gems: the shop's two pages (made by Resize from the view's page tab) and its
+    // wings; the hat and the uniform bought, the sword refused for gems by the game; the closet lists the two, both
+    // worn from its tooltip; the hat hidden.
+    [Fact]
+    public void CostumesJob_TwoBoughtAndWorn_OneRefusedForGems_OneHidden()
+    {
+        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/costumes.txt" }, environment: ("GAME_START_GEMS", "100"));
+
+        HostProcess.NoQuit(log);
+        HostProcess.InOrder(log, "Item.CostumeInformList", "_tabPage/_clone1", "bought costume set 181010001 for 30 of currency 2, 70 gems left",
+                            "bought costume set 181010002 for 50 of currency 2, 20 gems left; costumes 100610001, 100610002",
+                            "\"Not enough gems. Go to the gem shop?\"", "_tabWing/_scr/Mover/UIScrollItemRootEx/slot/_imgBG/_imgIconBG/_btnBuy  [UIButton]  \"300\"",
+                            "_groupHelmet/_imgBG/_txtName  [SpriteText]  \"Student Hat\"", "_groupArmor/_imgBG/_txtName  [SpriteText]  \"Student Uniform\"",
+                            "UICostumeTooltip-UICostumeCloset/_imgBG  [BTButton]  \"Student Hat\"", "wears costume 5 (100610001)",
+                            "wears costume 6 (100610002)", "costume 5 (100610001) hidden");
+        Assert.Equal(2, Regex.Matches(log, @"Item\.CostumePurchase .* -> ok").Count);
+        Assert.DoesNotContain("181020001", log);
     }
 }

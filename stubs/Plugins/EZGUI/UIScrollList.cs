@@ -70,6 +70,13 @@ public class UIScrollList : MonoBehaviour
         position = Mathf.Clamp(position, 0, items.Count);
         item.transform.parent = mover.transform;
         item.SetList(this);
+        // The list clips its contents: an item is hidden as it is listed and shown as it comes into view (every
+        // item does here, nothing being drawn), so the item's OnEnable finds it in its list.
+        if (item.gameObject.activeSelf)
+        {
+            item.gameObject.SetActive(false);
+            item.gameObject.SetActive(true);
+        }
         items.Insert(position, item);
         RepositionItems();
     }
