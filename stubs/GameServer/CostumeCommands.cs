@@ -75,8 +75,6 @@ namespace GameServer
                     }
                 return changed;
             });
-            On(Protocols.Item.CostumeClosetList, r => CostumesData(PlayingCharacter(r), false));
-            On(Protocols.Item.CostumeEquipsInfo, r => CostumesData(PlayingCharacter(r), true));
         }
 
         /// <summary> Whether a set's costume is for the character's class (or for all). </summary>
@@ -135,10 +133,10 @@ namespace GameServer
             return data;
         }
 
-        /// <summary> A character's costumes (only those worn, when asked), as the login's costume_inven lists them. </summary>
-        static ArrayList CostumesData(GameCharacter c, bool worn)
+        /// <summary> A character's costumes, as the login's costume_inven lists them. </summary>
+        static ArrayList CostumesData(GameCharacter c)
         {
-            lock (c) return new ArrayList(c.Costumes.Where(x => x.Equipped || !worn).Select(x => (object)CostumeData(x)).ToList());
+            lock (c) return new ArrayList(c.Costumes.Select(x => (object)CostumeData(x)).ToList());
         }
     }
 }

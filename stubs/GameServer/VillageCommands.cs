@@ -14,7 +14,7 @@ namespace GameServer
             On(Protocols.Item.InformCharacterItems, r =>
             {
                 GameCharacter c = PlayingCharacter(r);
-                return Map("character_inven", InventoryData(c), "costume_inven", CostumesData(c, false));
+                return Map("character_inven", InventoryData(c), "costume_inven", CostumesData(c));
             });
             On(Protocols.Character.SyncCharStat, r => { Playing(r); return Map(); });
             On(Protocols.Character.DisplayData, r => DisplayData(Playing(r), r.Has("func") ? r.Fields["func"] as ArrayList : null));

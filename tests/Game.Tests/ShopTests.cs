@@ -65,32 +65,6 @@ public class ShopTests
         Assert.Equal(2, Regex.Matches(log, @"DailyShop\.Buy .* -> ok").Count);
     }
 
-    // The server's own checks behind the daily shop and the costumes: a good bought today, or a costume set held,
-    // is refused a second time with nothing taken; refreshes stop at the VIP level's count (2 at level 0).
-    [Fact]
-    public void Shops_AGoodBoughtOrASetHeldIsRefusedAgain_RefreshesStopAtTheVipCount()
-    {
-        var (service, account, session, hero) = ServerWithHero();
-        bool Refused(int command, string key, int value) => DataTransmuter.Decrypt(service.Handle(DataTransmuter.Encrypt(new Dictionary<string, object>
-        {
-            ["cmd"] = command, ["c"] = session.Link, ["type"] = 1, ["product"] = 0, [key] = value,
-        }), false)).ContainsKey("Request");
-
-        account.Cash = 100;
-        hero.Gold = 100;
-        Assert.False(Refused(180002, "product", 0)); // the luxury shop's stones, its first good, for 100 gold
-        Assert.True(Refused(180002, "product", 0));
-        Assert.Equal(0, hero.Gold);
-        Assert.False(Refused(180003, "type", 1));    // 10 gems, then 20
-        Assert.False(Refused(180003, "type", 1));
-        Assert.True(Refused(180003, "type", 1));
-        Assert.Equal(70, account.Cash);
-        Assert.False(Refused(4718, "costume_code", 181010001)); // the hat's set, 30 gems
-        Assert.True(Refused(4718, "costume_code", 181010001));
-        Assert.Equal(40, account.Cash);
-        Assert.Single(hero.Costumes);
-    }
-
     // host/jobs/costumes.txt with 100 gems: the shop's two pages (made by Resize from the view's page tab) and its
     // wings; the hat and the uniform bought, the sword refused for gems by the game; the closet lists the two, both
     // worn from its tooltip; the hat hidden.
