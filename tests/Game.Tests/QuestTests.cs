@@ -63,16 +63,33 @@ public class QuestTests
         Assert.Single(log.Split('\n'), l => l.Contains("Achievement.DailyReward"));
     }
 
+    // host/jobs/attendance-day.txt, attendance.txt and logout.txt, then after the server's day login.txt and
+    // attendance-day.txt again, against a server keeping attendance (a day of 30 s) and holding the first-charge
+    // package: day 1 checked in and its 100 gold given; the same day's second entry answered taken, with no popup;
+    // the hero event and the first charge, whose reward waits for a paid charge; day 2's 10 gems, day 1 shown taken.
     [Fact]
-    public void FirstCharge_IsListedButItsRewardWaitsForAPaidCharge()
+    public void AttendanceJob_ADayRewardedOnce_TheNextDayToo_FirstChargeWaitsForAPaidCharge()
     {
-        // The server holds the first-charge package only when its setting names it.
-        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/attendance.txt" }, environment: ("GAME_SERVER_EVENTS", "261400001"));
-        HostProcess.NoQuit(log);
-        HostProcess.InOrder(log,
-            "host> press _btnHeroEvent", "\"group\":3", "UIHeroEvent/UICommonBase/_upperLeftGroup/_btnPre",
-            "host> press _btnFirstCharge", "\"group\":2", "_btnTab  [UIButton]  \"First Charge Gift\"",
-            "UIEventFirstCharge/_imgBg/_btnBuy  [UIButton]  \"Receive\"  (disabled)", "host> press _btnBuy");
-        Assert.DoesNotContain("Event.RewardEvent", log);
+        string day1 = null, day2 = null;
+        string server = HostProcess.WithServer(new[] { "--attendance-day-seconds", "30", "--event", "261400001" }, player =>
+        {
+            day1 = player("player", true, "new-user.txt", "jobs/attendance-day.txt", "jobs/attendance.txt", "jobs/logout.txt");
+            Thread.Sleep(30_000);
+            day2 = player("player", false, "jobs/login.txt", "jobs/attendance-day.txt");
+        });
+
+        HostProcess.NoQuit(day1);
+        HostProcess.NoQuit(day2);
+        HostProcess.InOrder(server, "checked in, attendance 1; gems 0, gold 100", "\"group\":3", "\"group\":2", "checked in today already, attendance 1",
+                            "checked in, attendance 2; gems 10, gold 100");
+        HostProcess.InOrder(day1, "UIAttendanceReward/_btnPopUpBg/_btnMentBg  [BTButton]  \"Day 1's reward\"", "host> press UIAttendanceReward",
+                            "UIBtnTitleGold/_btnProperty  [UIButton]  \"100\"", "UIBtnAttendanceSlot230010001/_btnBg/_btnCoverBg",
+                            "host> press _btnHeroEvent", "UIHeroEvent/UICommonBase/_upperLeftGroup/_btnPre",
+                            "host> press _btnFirstCharge", "_btnTab  [UIButton]  \"First Charge Gift\"",
+                            "UIEventFirstCharge/_imgBg/_btnBuy  [UIButton]  \"Receive\"  (disabled)", "host> press _btnBuy", "host> press _btnInBg/_btnLogout");
+        Assert.DoesNotContain("UIAttendance", day1.Substring(day1.IndexOf("host> press _btnInBg/_btnLogout")));
+        Assert.DoesNotContain("Event.RewardEvent", server);
+        HostProcess.InOrder(day2, "UIBtnAttendanceSlot230010001/_btnBg/_btnCoverBg", "\"Day 2's reward\"", "host> press UIAttendanceReward",
+                            "UIBtnAttendanceSlot230010002/_btnBg/_btnCoverBg", "UIBtnTitleGem/_btnProperty  [UIButton]  \"10\"");
     }
 }
