@@ -1,6 +1,5 @@
 // Stand-in for the game's server: the social part's commands, mail (PostCommands.cs), friends
-// (FriendCommands.cs) and guilds (GuildCommands.cs), registered after the village's, whose empty answers
-// to the post, friend and guild lists they replace; and the nickname search that a tap on a chat line's name sends.
+// (FriendCommands.cs) and guilds (GuildCommands.cs); and the nickname search that a tap on a chat line's name sends.
 using System;
 using System.Collections;
 using Constants.Networks;
