@@ -30,7 +30,6 @@ namespace GameServer
 
     public sealed partial class GameService
     {
-        const int RewardItem = 20; // Constants.RewardType.Item
         // The refresh price settings' shop digit, by shop type (DailyShopManager.GetRefreshGem: the guild's is 4, the friends' 5).
         static readonly int[] RefreshSettingDigit = { 0, 0, 1, 2, 3, 5, 4 };
         readonly Random _goodsRandom = new Random();
@@ -107,7 +106,7 @@ namespace GameServer
                     throw new CommandError(ItemRefused, "shop " + type + " was refreshed " + shop.Renew + " times today, the VIP level allows " + limit);
                 int digit = RefreshSettingDigit[type];
                 int gems = (int)(Setting(800506001 + digit * 100) + Setting(800506007 + digit * 100) * shop.Renew);
-                TakePrice(session, c, RewardGem, gems);
+                TakePrice(session, c, (int)Constants.RewardType.Gem, gems);
                 shop.Goods = DrawGoods(type);
                 shop.Bought.Clear();
                 shop.Renew++;
@@ -119,14 +118,12 @@ namespace GameServer
             }
         }
 
-        const int RewardGem = 2; // Constants.RewardType.Gem
-
         /// <summary> Gives a row's get_count of get_type: an item (get_code_&lt;class&gt;), whose change it answers, or a currency the server keeps (null). </summary>
         Dictionary<string, object> GiveGoods(Session session, GameCharacter c, DataRow row)
         {
             int type = Int(row, "get_type"), count = Int(row, "get_count"), item = Int(row, ClassRewardColumns[c.ClassCode - 300000001]);
-            _log.WriteLine("game server: character " + c.Seq + " given " + count + " of " + (type == RewardItem ? "item " + item : "currency " + type) + " (" + Int(row, "code") + ")");
-            if (type == RewardItem)
+            _log.WriteLine("game server: character " + c.Seq + " given " + count + " of " + (type == (int)Constants.RewardType.Item ? "item " + item : "currency " + type) + " (" + Int(row, "code") + ")");
+            if (type == (int)Constants.RewardType.Item)
                 return Changed(Give(c, item, count));
             GiveReward(session, c, type, count);
             return null;
