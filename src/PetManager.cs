@@ -273,7 +273,7 @@ public class PetManager : SingletonGameObjectBase<PetManager>
 	}
 
 	/// <summary>
-	/// The server's equipped pets: every other pet leaves its slot.
+	/// The server's equipped pets: every other pet leaves its slot; the open pet screen is drawn again.
 	/// </summary>
 	public void PetEquipChange(List<PetInfo> equipPetInfoList)
 	{
@@ -283,6 +283,7 @@ public class PetManager : SingletonGameObjectBase<PetManager>
 			list[i].PetEquipSlot = equiped != null ? equipPetInfoList.IndexOf(equiped) : -1;
 		}
 		RefreshHero();
+		RefreshPetShopPreviewModel();
 	}
 
 	public void SetPetUnEquip(int petSeq)

@@ -13,6 +13,13 @@ namespace GameServer
         public int PvpEnable = 1, PartyEnable = 1; // the options the settings screen sends (User.ChangeOption)
         public long DeleteTime;            // unix time of a dropout request; 0: none pending
         public readonly List<CashBought> CashLog = new List<CashBought>(); // the gems bought or given
+
+        /// <summary> Gems the server gives (start gems, a mail's, a reward's): held, and entered in the cash log as free. </summary>
+        public void GiveFreeGems(int gems)
+        {
+            Cash += gems;
+            if (gems > 0) CashLog.Add(new CashBought { When = DateTime.UtcNow, Cash = gems, Free = true });
+        }
     }
 
     /// <summary> Gems the account got: bought with money, or given free. </summary>
@@ -37,13 +44,15 @@ namespace GameServer
                 return Map();
             });
 
-            // The gems the account got: in all, today, and free (UserProtocol.RecvCashLog).
+            // The gems the account got: in all (bought and free, as UIPurchaseLog.Create's caller keeps it), bought today,
+            // and free (UserProtocol.RecvCashLog).
             On(Protocols.User.CashLog, r =>
             {
                 Account account = r.LoggedIn.Account;
-                return Map("total", account.CashLog.Where(b => !b.Free).Sum(b => b.Cash),
-                           "cash", account.CashLog.Where(b => !b.Free && b.When.Date == DateTime.UtcNow.Date).Sum(b => b.Cash),
-                           "freecash", account.CashLog.Where(b => b.Free).Sum(b => b.Cash));
+                int total = account.CashLog.Sum(b => b.Cash), free = account.CashLog.Where(b => b.Free).Sum(b => b.Cash);
+                int today = account.CashLog.Where(b => !b.Free && b.When.Date == DateTime.UtcNow.Date).Sum(b => b.Cash);
+                _log.WriteLine("game server: user " + account.UserSeq + " cash log: " + total + " gems in all, " + today + " bought today, " + free + " free");
+                return Map("total", total, "cash", today, "freecash", free);
             });
 
             On(Protocols.User.DropoutRequest, r =>

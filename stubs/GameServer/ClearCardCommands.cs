@@ -1,8 +1,9 @@
 // Stand-in for the game's server: a stage clear's reward cards (StageProtocol's clear_reward, UIStageRewardNew,
 // UIStageClearRewardCard, Stage.RewardStage). A stage's start offers the cards its row names (table 61
-// clear_reward<n>_code/_count, n = 1..4, as the reply's clear_reward<n>); once that entry is cleared, the player's
-// picks take the first cards of the offer, as StageClearRewardInfo.GetSelectItem hands them out in list order: as
-// many as table 80's 800405201 allows plus one, each past the first for the gems UIStageClearRewardCard asks.
+// clear_reward<n>_code/_count, n = 1..4), in an order drawn at each start (the reply's clear_reward<n>); once that
+// entry is cleared, the player's picks take the first cards of the offer, as StageClearRewardInfo.GetSelectItem hands
+// them out in list order: as many as table 80's 800405201 allows plus one, each past the first for the gems
+// UIStageClearRewardCard asks.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -29,14 +30,18 @@ namespace GameServer
         public const int ClearCardBonusPicks = 800405201, ClearCardPrice = 800405301, ClearCardLastPrice = 800405302;
         const int ClearCardSlots = 4;             // clear_reward1..4 (StageProtocol.ReceiveStartStage)
 
-        /// <summary> The cards a stage start offers (its row's clear_reward<n>), kept for that entry and put in the start's
-        /// reply (StageProtocol.ReceiveStartStage); the entry's clear (StageCommands.ClearStage) lets them be taken. </summary>
+        /// <summary> The cards a stage start offers (its row's clear_reward<n>, in a drawn order), kept for that entry and put
+        /// in the start's reply (StageProtocol.ReceiveStartStage); the entry's clear (StageCommands.ClearStage) lets them be taken. </summary>
         void OfferClearCards(GameCharacter c, DataRow row, Dictionary<string, object> data)
         {
-            var cards = Enumerable.Range(1, ClearCardSlots).Select(n => (Code: Int(row, "clear_reward" + n + "_code"), Count: Int(row, "clear_reward" + n + "_count")))
-                                  .Where(card => card.Code > 0).ToList();
+            var drawn = Enumerable.Range(1, ClearCardSlots).Select(n => (Code: Int(row, "clear_reward" + n + "_code"), Count: Int(row, "clear_reward" + n + "_count")))
+                                  .Where(card => card.Code > 0).ToArray();
+            Random.Shared.Shuffle(drawn);
+            var cards = drawn.ToList();
             c.ClearCards = new ClearCardOffer { Stage = c.PlayingStage, EnterIndex = c.StageEnterIndex, Cards = cards };
             if (cards.Count == 0) return;
+            _log.WriteLine("game server: character " + c.Seq + " offered the clear reward cards of stage " + c.PlayingStage + ": "
+                           + string.Join(", ", cards.Select(card => card.Code + " x" + card.Count)));
             var offer = new Dictionary<string, object>();
             for (int i = 0; i < cards.Count; i++) offer["clear_reward" + (i + 1)] = Map("reward", cards[i].Code, "reward_count", cards[i].Count);
             data["clear_reward"] = offer;

@@ -132,12 +132,10 @@ namespace GameServer
         /// <summary> Takes a price in a currency the server keeps (a Constants.RewardType, as GiveReward gives it), or refuses when too little is held. </summary>
         static void TakePrice(Session session, GameCharacter c, int type, int price)
         {
-            GiveReward(session, c, type, -price);
-            if (session.Account.Cash < 0 || c.Gold < 0 || c.HeroCoin < 0 || c.Powder < 0 || c.PremiumPowder < 0)
-            {
-                GiveReward(session, c, type, price);
+            ref int held = ref Currency(session, c, type);
+            if (held < price)
                 throw new CommandError(NotEnoughMoney, "the price is " + price + " of currency " + type);
-            }
+            held -= price;
         }
     }
 }

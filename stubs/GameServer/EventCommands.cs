@@ -68,7 +68,7 @@ namespace GameServer
             {
                 if (e == null || p == null || !Products(e).Contains(product) || ProductStatus(a, e, product) != EventStatusDue)
                     throw new CommandError(EventRefused, "event " + code + " product " + product + " is not due");
-                session.Account.Cash += Int(p, "get_gem") + Int(p, "get_bonus_gem");
+                session.Account.GiveFreeGems(Int(p, "get_gem") + Int(p, "get_bonus_gem"));
                 c.Gold += Int(p, "get_gold") + Int(p, "get_bonus_gold");
                 c.HeroCoin += Int(p, "get_herocoin");
                 a.EventProductsRewarded.Add(product);

@@ -276,7 +276,7 @@ namespace GameServer
         {
             if (account.StartGemsGiven) return;
             account.StartGemsGiven = true;
-            account.Cash += _settings.StartGems;
+            account.GiveFreeGems(_settings.StartGems);
         }
 
         /// <summary> Items of a code put in the bag: added to a held stack unless it is equipment, whose options are drawn. </summary>

@@ -133,7 +133,7 @@ namespace GameServer
                 switch (p.GiftType)
                 {
                     case GiftGold: c.Gold += p.GiftCount; break;
-                    case GiftGem: session.Account.Cash += p.GiftCount; break;
+                    case GiftGem: session.Account.GiveFreeGems(p.GiftCount); break;
                     case GiftHeroCoin: c.HeroCoin += p.GiftCount; break;
                     case GiftPowder: c.Powder += p.GiftCount; break;
                     case GiftStamina: c.Stamina = StaminaOf(c) + p.GiftCount; break; // past the level's limit too

@@ -129,7 +129,7 @@ namespace GameServer
                 c.Exp += exp;
                 c.Gold += gold;
                 c.HeroCoin += coin;
-                session.Account.Cash += gem;
+                session.Account.GiveFreeGems(gem);
                 c.QuestsRewarded.Add(code);
                 c.Quests.Remove(code);
                 var reply = Map("quest_code", code, "exp", exp, "cash", gem, "gold", gold, "hero_coin", coin);
@@ -212,16 +212,23 @@ namespace GameServer
             }
         }
 
-        /// <summary> A reward of a Constants.RewardType in currency (gold 1, gems 2, hero coins 3, powder 4, premium powder 5). </summary>
+        /// <summary> A reward of a Constants.RewardType in currency; gems are given free (the cash log). </summary>
         static void GiveReward(Session session, GameCharacter c, int type, int count)
         {
-            switch (type)
+            if (type == (int)Constants.RewardType.Gem) session.Account.GiveFreeGems(count);
+            else Currency(session, c, type) += count;
+        }
+
+        /// <summary> The held currency of a Constants.RewardType the server keeps (gold, gems, hero coins, powder, premium powder). </summary>
+        static ref int Currency(Session session, GameCharacter c, int type)
+        {
+            switch ((Constants.RewardType)type)
             {
-                case 1: c.Gold += count; break;
-                case 2: session.Account.Cash += count; break;
-                case 3: c.HeroCoin += count; break;
-                case 4: c.Powder += count; break;
-                case 5: c.PremiumPowder += count; break;
+                case Constants.RewardType.Gold: return ref c.Gold;
+                case Constants.RewardType.Gem: return ref session.Account.Cash;
+                case Constants.RewardType.HeroCoin: return ref c.HeroCoin;
+                case Constants.RewardType.FairyPowder: return ref c.Powder;
+                case Constants.RewardType.LuxuryFairyPowder: return ref c.PremiumPowder;
                 default: throw new CommandError(ServerError.BadRequest, "reward type " + type + " is not kept");
             }
         }

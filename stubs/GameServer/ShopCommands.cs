@@ -118,7 +118,7 @@ namespace GameServer
                 if (session.Account.VipRewardsTaken.Contains(code))
                     throw new CommandError(ServerError.BadRequest, "the special reward of " + code + " was taken");
                 session.Account.VipRewardsTaken.Add(code);
-                session.Account.Cash += Int(row, "special_reward_gem");
+                session.Account.GiveFreeGems(Int(row, "special_reward_gem"));
             }
             for (int i = 1; i <= 4; i++)
                 if (Int(row, "special_reward_item" + i + "_code") > 0)

@@ -34,7 +34,7 @@ namespace GameServer
                 if (taken[box - 1]) throw new CommandError((ServerError)BoxTaken, "box " + box + " of area " + area + " was taken");
                 taken[box - 1] = true;
                 Account account = r.LoggedIn.Account;
-                account.Cash += Int(row, reward + "gem");
+                account.GiveFreeGems(Int(row, reward + "gem"));
                 c.Gold += Int(row, reward + "gold");
                 c.HeroCoin += Int(row, reward + "herocoin");
                 _log.WriteLine("game server: character " + c.Seq + " took box " + box + " of area " + area + " (" + stars + " stars): gems "

@@ -83,7 +83,7 @@ namespace GameServer
                 GainExp(c, exp);
                 c.Gold += gold;
                 c.HeroCoin += coin;
-                session.Account.Cash += gem;
+                session.Account.GiveFreeGems(gem);
                 c.Tutorials[code] = TutorialCleared;
                 if (c.PlayingStage == TutorialStage) c.PlayingStage = 0;
                 _log.WriteLine("game server: character " + c.Seq + " cleared tutorial " + code + ": exp " + exp + ", gold " + gold + ", gems " + gem + ", hero coins " + coin);

@@ -20,9 +20,10 @@ public class AccountTests
     [Fact]
     public void CashLogAndAccountLink_AnswerFromTheServerAndTheSignInStandIns()
     {
-        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/account.txt" });
+        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/account.txt" }, environment: ("GAME_START_GEMS", "50"));
         HostProcess.NoQuit(log);
-        HostProcess.InOrder(log, "User.CashLog", "UIPurchaseLog/_btnPopUpBg  [BTButton]  \"0\"",
+        // The start gems, the server's gift, count as free; none are bought; the total is both.
+        HostProcess.InOrder(log, "user 1 cash log: 50 gems in all, 0 bought today, 50 free", "User.CashLog", "UIPurchaseLog/_btnPopUpBg  [BTButton]  \"50\"",
             "\"Link this guest account to a sign-in service?\"", "host> press _btnGoogle", "\"Could not sign in. Please try again.\"",
             "FB: no Facebook service, not signed in", "\"Could not sign in. Please try again.\"");
     }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Xunit;
 
 // Job 14 (runes, pets, skills, costumes), each played by its script after a new user's way to the
@@ -144,11 +145,19 @@ public class RuneTests
             "_btnMentBg  [BTButton]  \"Unequip Ice Wolf Lv.1\"",
             "pet 471010001 no longer follows", "Pet.PetUnEquip",
             "host> press _btnEquip#2",
-            "pets following: 471020001 in slot 1", "Pet.PetEquip",
+            "pets following: 471020001 in slot 1", "Pet.PetEquip", "host> list",
             "_btnMentBg  [BTButton]  \"Unequip Fire Drake Lv.1\"",
             "pet 471020001 no longer follows", "Pet.PetUnEquip");
+        string[] lines = log.Split('\n');
         // The empty slot's tap asks nothing.
-        Assert.DoesNotContain("UISystemPopUp", string.Join("\n", log.Split('\n')[(at[3] + 1)..at[4]]));
+        Assert.DoesNotContain("UISystemPopUp", string.Join("\n", lines[(at[3] + 1)..at[4]]));
+        // The equip's reply draws the open screen again: the Ice Wolf's row offers Equip, the Fire Drake's not.
+        string[] equips = lines[at[7]..at[8]].TakeWhile(l => !l.StartsWith("host> press"))
+                                            .Where(l => l.Contains("_btnEquip  [UIButton]")).Select(l => l.Trim()).ToArray();
+        Assert.Equal(2, equips.Length);
+        Assert.EndsWith("_btnEquip  [UIButton]", equips[0]);
+        Assert.EndsWith("(disabled)", equips[1]);
+        Assert.DoesNotContain("host> press _btnPet", string.Join("\n", lines[at[5]..at[8]]));
         Assert.DoesNotContain("_btnEquip  [UIButton]  (disabled)", log.Substring(log.LastIndexOf("host> list")));
     }
 

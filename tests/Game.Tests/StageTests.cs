@@ -1,3 +1,5 @@
+using System.Linq;
+using System.Text.RegularExpressions;
 using Xunit;
 
 // The world map and story stages as a player plays them (host/jobs/stage.txt after host/new-user.txt): the
@@ -39,21 +41,40 @@ public class StageTests
         HostProcess.NoQuit(log);
         HostProcess.InOrder(log,
             "started stage 611010004, stamina 63 -> 61",
+            "offered the clear reward cards of stage 611010004",
             "cleared stage 611010004 (first clear)",
             // The result's four cards, one pick left; after it none, and OK shows.
             "UIStageRewardNew/_btnOutBg  [BTButton]  \"1\"",
             "UIStageRewardNew/_btnOutBg  [BTButton]  \"0\"",
             "UIStageRewardNew/_btnOutBg/_btnOk  [UIButton]",
-            // OK: the first card of the offer taken, once; the result then offers its return.
-            "took 1 of 4 clear reward cards of stage 611010004: 100220003 x3 (item 6; 3 held); gems 0",
+            // OK: a card of the offer taken, once; the result then offers its return.
+            "took 1 of 4 clear reward cards of stage 611010004",
             "Stage.RewardStage {\"user_seq\":1, \"server_id\":1, \"character_seq\":1, \"clear_reward\":1",
             "UIStageClearResult/_imgFrameBg/_group/_btnRetry",
-            // The second clear: the stage's cards offered anew, one taken and added to the stack the first gave.
+            // The second clear: the stage's cards offered anew, one taken.
             "started stage 611010004, stamina 57 -> 55",
-            "took 1 of 4 clear reward cards of stage 611010004: 100220003 x3 (item 6; 6 held); gems 0",
+            "offered the clear reward cards of stage 611010004",
+            "took 1 of 4 clear reward cards of stage 611010004",
             "UIStageClearResult/_imgFrameBg/_group/_btnRetry");
         // The card tapped past the pick count sent nothing.
-        Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(log, "Stage.RewardStage ").Count);
+        Assert.Equal(2, Regex.Matches(log, "Stage.RewardStage ").Count);
+        // Each start offers the row's four cards in a drawn order; the pick takes the offer's first card, added to what
+        // the first clear gave when it is the same item.
+        string[] row = { "100220002 x1", "100220003 x3", "100230001 x1", "100250001 x2" };
+        string[][] offers = Regex.Matches(log, @"offered the clear reward cards of stage 611010004: (.+)")
+                                 .Select(m => m.Groups[1].Value.Trim().Split(", ")).ToArray();
+        Match[] taken = Regex.Matches(log, @"took 1 of 4 clear reward cards of stage 611010004: (\d+ x(\d+)) \(item \d+; (\d+) held\); gems 0").ToArray();
+        Assert.Equal(2, offers.Length);
+        Assert.Equal(2, taken.Length);
+        for (int i = 0; i < 2; i++)
+        {
+            Assert.Equal(row, offers[i].Order());
+            Assert.Equal(offers[i][0], taken[i].Groups[1].Value);
+        }
+        int Count(int i) => int.Parse(taken[i].Groups[2].Value);
+        int Held(int i) => int.Parse(taken[i].Groups[3].Value);
+        Assert.Equal(Count(0), Held(0));
+        Assert.Equal(Count(1) + (offers[1][0] == offers[0][0] ? Count(0) : 0), Held(1));
     }
 
     [Fact]
