@@ -26,6 +26,7 @@ namespace GameServer
         public int WorldChatRelayPort => RelayPort + 1;
         public int PartyRelayPort => RelayPort + 2;    // the party server's relay
         public int GuildChatRelayPort => RelayPort + 3; // the guild chat server's relay
+        public int PvpRelayPort => RelayPort + 4;       // the PvP server's relay
         public string DataDirectory = Path.Combine(AppContext.BaseDirectory, "Data");
         public string AKey;
         public string BKey;
@@ -132,7 +133,7 @@ namespace GameServer
     public sealed class Server : IDisposable
     {
         readonly HttpServer _http;
-        readonly ProudRelay _channelRelay, _worldChatRelay, _partyRelay, _guildChatRelay;
+        readonly ProudRelay _channelRelay, _worldChatRelay, _partyRelay, _guildChatRelay, _pvpRelay;
 
         public Server(ServerSettings settings, TextWriter log)
         {
@@ -145,6 +146,8 @@ namespace GameServer
             _worldChatRelay = new ProudRelay("world chat", settings.WorldChatRelayPort, ProudRelay.WorldChat(settings.AppVersion), state.IsSessionKey, log);
             _partyRelay = new ProudRelay("party", settings.PartyRelayPort, PartyServer.Registration(settings.AppVersion), state.IsSessionKey, log);
             new PartyServer(_partyRelay, state, settings.AppVersion, log);
+            _pvpRelay = new ProudRelay("pvp", settings.PvpRelayPort, PvpServer.Registration(settings.AppVersion), state.IsSessionKey, log);
+            new PvpServer(_pvpRelay, state, settings.AppVersion, log);
             new ChannelServer(_channelRelay, state, log);
             new WorldChatServer(_worldChatRelay, state, settings.Notice, log);
             var tables = new DataTablePack(settings.DataDirectory);
@@ -161,6 +164,7 @@ namespace GameServer
             _worldChatRelay.Dispose();
             _partyRelay.Dispose();
             _guildChatRelay.Dispose();
+            _pvpRelay.Dispose();
         }
     }
 
@@ -172,8 +176,8 @@ namespace GameServer
             using (new Server(settings, Console.Out))
             {
                 Console.WriteLine("game server: http://127.0.0.1:" + settings.Port + "/, ProudNet relays 127.0.0.1:" + settings.RelayPort
-                                  + " (channel), " + settings.WorldChatRelayPort + " (world chat), " + settings.PartyRelayPort + " (party) and "
-                                  + settings.GuildChatRelayPort + " (guild chat)");
+                                  + " (channel), " + settings.WorldChatRelayPort + " (world chat), " + settings.PartyRelayPort + " (party), "
+                                  + settings.GuildChatRelayPort + " (guild chat) and " + settings.PvpRelayPort + " (PvP)");
                 var stop = new ManualResetEventSlim();
                 Console.CancelKeyPress += (_, e) => { e.Cancel = true; stop.Set(); };
                 stop.Wait();

@@ -1,4 +1,4 @@
-// Stand-in for the game's ProudNet servers (channel, world chat, party, guild chat): a relay on 127.0.0.1 speaking the
+// Stand-in for the game's ProudNet servers (channel, world chat, party, guild chat, PvP): a relay on 127.0.0.1 speaking the
 // ProudNet stand-in's frames (stubs/Plugins/ProudNet/Wire.cs). It gives each client a HostID, puts every
 // client in one P2P group (MemberJoin/MemberLeave to each member, the joiner included; or, where the service
 // groups its clients itself, the group it names: JoinGroup, one a guild for the guild chat, one a party for the
