@@ -50,7 +50,7 @@ public class ShopTests
 
     // host/jobs/daily-shop.txt with 200 gold and 50 gems: the luxury shop's goods listed by its tab (a view's list);
     // the stones bought for 100 gold and the second group's good for 20 gems; the crystal's 300 gold refused by
-    // the game; a refresh for 10 gems; the PvP shop's good leads to PvP, whose mode the server does not serve.
+    // the game; a refresh for 10 gems; the PvP shop's good leads to PvP's screen and back (the PvP job's).
     [Fact]
     public void DailyShopJob_TwoGoodsBought_OneRefusedForGold_ShopRefreshed()
     {
