@@ -139,9 +139,9 @@ public class UIDailyShopSlotBase : UILItemChildContainerBase
 				{
 					case DailyShopManager.eSHOP_TYPE.Luxury:
 					{
-						// A gem price leads to the gem shop, other kinds in Luxury to the gold
+						// Price kind 1 leads to the gem shop, other kinds in Luxury to the gold
 						// shop.
-						if(nPriceKind == (int)Constants.RewardType.Gem)
+						if(nPriceKind == 1)
 						{
 							UISystemPopUp.ShowNotEnoughGem(UICashShop.PopupGemShop);
 						}
@@ -154,7 +154,7 @@ public class UIDailyShopSlotBase : UILItemChildContainerBase
 
 					case DailyShopManager.eSHOP_TYPE.Alchemy:
 					{
-						if (nPriceKind == (int)Constants.RewardType.LuxuryFairyPowder)
+						if (nPriceKind == 4)
 						{
 							UISystemPopUp.ShowNotEnoughCoin(SystemMentTextCode.NotEnoughPowder_Premium,
 								() => SingletonGameObjectBase<ContentsExcuteManager>.Instance.TryExcuteContents(ContentsExcuteManager.ContentsType.EquipExtract));

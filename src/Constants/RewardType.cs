@@ -3,16 +3,17 @@ namespace Constants
 	/// <summary>
 	/// Kinds of reward (the get_type column of reward rows). Currencies and counters come first;
 	/// items, pets and runes after them, and their chests last, as UIIconThumbnail compares
-	/// against ItemChest.
+	/// against ItemChest. The first follow Constants.MoneyType (Gem 1, Gold 2, HeroCoin 3) and
+	/// UIDailyShopSlotBase, whose gem price is kind 1 and premium (luxury) powder kind 4.
 	/// </summary>
 	public enum RewardType
 	{
 		None,
-		Gold,
 		Gem,
+		Gold,
 		HeroCoin,
-		FairyPowder,
 		LuxuryFairyPowder,
+		FairyPowder,
 		PVPCoin,
 		AsyncPVPCoin,
 		GuildCoin,

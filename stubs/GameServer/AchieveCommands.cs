@@ -104,7 +104,7 @@ namespace GameServer
         }
 
         /// <summary> The reward types of table 52 (reward_type), in Constants.RewardType's order. </summary>
-        static readonly List<string> RewardTypes = new List<string> { "", "gold", "gem", "herocoin" };
+        static readonly List<string> RewardTypes = new List<string> { "", "gem", "gold", "herocoin" };
 
         /// <summary> The display data's achievement and daily mission counters: rewards waiting. </summary>
         Dictionary<string, object> AchieveCounters(GameCharacter c, bool daily) => Map("count", Achieves(c, daily, null)["count"]);

@@ -3,9 +3,7 @@
 // asset bundles (OBTARIX.AssetBundleManager). The art is not here: Data/Bundles.txt names the bundles
 // the game loads on its way to the village, and each is a blank stand-in bundle: a zip whose one entry
 // is an empty file named as in the list, whose extension gives the asset's type in the stand-in engine
-// (.prefab: a blank placeholder object; .ogg: an audio clip). Where Data/ holds a file of the entry's
-// name (a screen's view: a stand-in .prefab text naming its scripts and the lists its code binds), the
-// entry carries that file's content.
+// (.prefab: a blank placeholder object; .ogg: an audio clip).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -54,7 +52,7 @@ namespace GameServer
                 writer.Write(bundles.Count);
                 foreach (string[] b in bundles)
                 {
-                    byte[] bundle = Bundle(b[1], Path.Combine(Path.GetDirectoryName(list), b[1]));
+                    byte[] bundle = Bundle(b[1]);
                     writer.Write(b[0] + ".dat");
                     writer.Write(bundle.Length);
                     writer.Write(bundle);
@@ -63,12 +61,11 @@ namespace GameServer
             return stream.ToArray();
         }
 
-        static byte[] Bundle(string assetName, string view)
+        static byte[] Bundle(string assetName)
         {
             var bundle = new MemoryStream();
             using (var zip = new ZipArchive(bundle, ZipArchiveMode.Create, true))
-            using (var entry = zip.CreateEntry(assetName).Open())
-                if (System.IO.File.Exists(view)) entry.Write(System.IO.File.ReadAllBytes(view));
+                zip.CreateEntry(assetName);
             return bundle.ToArray();
         }
     }

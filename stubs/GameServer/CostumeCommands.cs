@@ -100,7 +100,7 @@ namespace GameServer
                 TakePrice(session, c, Int(set, "price_money_type"), Int(set, "price_money_value"));
                 var given = new ArrayList(costumes.Where(x => x > 0).Select(x => (object)CostumeData(_state.GiveCostume(c, x))).ToList());
                 _log.WriteLine("game server: character " + c.Seq + " bought costume set " + code + " for " + Int(set, "price_money_value") + " of currency "
-                               + Int(set, "price_money_type") + ", " + session.Account.Cash + " gems left; costumes " + string.Join(", ", c.Costumes.Select(x => x.Code)));
+                               + (Constants.RewardType)Int(set, "price_money_type") + ", " + session.Account.Cash + " gems left; costumes " + string.Join(", ", c.Costumes.Select(x => x.Code)));
                 return Map("property", Property(session, c), "costume", given);
             }
         }

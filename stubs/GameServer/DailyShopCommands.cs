@@ -87,7 +87,7 @@ namespace GameServer
                 var items = GiveGoods(session, c, row);
                 shop.Bought.Add(product);
                 _log.WriteLine("game server: character " + c.Seq + " bought good " + shop.Goods[product] + " of shop " + type + " for " + Int(row, "price_money_value")
-                               + " of currency " + Int(row, "price_money_type") + "; gems " + session.Account.Cash + ", gold " + c.Gold);
+                               + " of currency " + (Constants.RewardType)Int(row, "price_money_type") + "; gems " + session.Account.Cash + ", gold " + c.Gold);
                 return Map("property", Property(session, c), "reward", items == null ? Map() : Map("item", items));
             }
         }
@@ -122,7 +122,7 @@ namespace GameServer
         Dictionary<string, object> GiveGoods(Session session, GameCharacter c, DataRow row)
         {
             int type = Int(row, "get_type"), count = Int(row, "get_count"), item = Int(row, ClassRewardColumns[c.ClassCode - 300000001]);
-            _log.WriteLine("game server: character " + c.Seq + " given " + count + " of " + (type == (int)Constants.RewardType.Item ? "item " + item : "currency " + type) + " (" + Int(row, "code") + ")");
+            _log.WriteLine("game server: character " + c.Seq + " given " + count + " of " + (type == (int)Constants.RewardType.Item ? "item " + item : "currency " + (Constants.RewardType)type) + " (" + Int(row, "code") + ")");
             if (type == (int)Constants.RewardType.Item)
                 return Changed(Give(c, item, count));
             GiveReward(session, c, type, count);
@@ -136,7 +136,7 @@ namespace GameServer
             if (session.Account.Cash < 0 || c.Gold < 0 || c.HeroCoin < 0 || c.Powder < 0 || c.PremiumPowder < 0)
             {
                 GiveReward(session, c, type, price);
-                throw new CommandError(NotEnoughMoney, "the price is " + price + " of currency " + type);
+                throw new CommandError(NotEnoughMoney, "the price is " + price + " of currency " + (Constants.RewardType)type);
             }
         }
     }

@@ -207,21 +207,21 @@ namespace GameServer
                     throw new CommandError(TrainingNotDone, "training " + code + " is not done");
                 GiveReward(session, c, Int(row, "get_type"), Int(row, "get_count"));
                 c.TrainingRewarded.Add(code);
-                _log.WriteLine("game server: character " + c.Seq + " training " + code + " rewarded: type " + Int(row, "get_type") + " x" + Int(row, "get_count"));
+                _log.WriteLine("game server: character " + c.Seq + " training " + code + " rewarded: " + (Constants.RewardType)Int(row, "get_type") + " x" + Int(row, "get_count"));
                 return Map("training", TrainingJob(c, row, TrainingDay(c, out _)), "property", Property(session, c));
             }
         }
 
-        /// <summary> A reward of a Constants.RewardType in currency (gold 1, gems 2, hero coins 3, powder 4, premium powder 5). </summary>
+        /// <summary> A reward of a Constants.RewardType in currency (gems, gold, hero coins, premium powder, powder). </summary>
         static void GiveReward(Session session, GameCharacter c, int type, int count)
         {
-            switch (type)
+            switch ((Constants.RewardType)type)
             {
-                case 1: c.Gold += count; break;
-                case 2: session.Account.Cash += count; break;
-                case 3: c.HeroCoin += count; break;
-                case 4: c.Powder += count; break;
-                case 5: c.PremiumPowder += count; break;
+                case Constants.RewardType.Gem: session.Account.Cash += count; break;
+                case Constants.RewardType.Gold: c.Gold += count; break;
+                case Constants.RewardType.HeroCoin: c.HeroCoin += count; break;
+                case Constants.RewardType.LuxuryFairyPowder: c.PremiumPowder += count; break;
+                case Constants.RewardType.FairyPowder: c.Powder += count; break;
                 default: throw new CommandError(ServerError.BadRequest, "reward type " + type + " is not kept");
             }
         }

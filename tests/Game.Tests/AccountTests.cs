@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-// The account jobs (host/jobs/settings.txt, account.txt, dropout.txt, logout.txt with logout-rival.txt), each played by the host as its
+// The account jobs (host/jobs/settings.txt, account.txt, dropout.txt, logout.txt and logout-whisper.txt with logout-rival.txt), each played by the host as its
 // own process after host/new-user.txt. A job that goes on at the next start plays against one stand-in
 // server run apart, as two starts of the game on one device do (--no-server, the same --data).
 public class AccountTests
@@ -46,7 +46,7 @@ public class AccountTests
     [Fact]
     public void Logout_SignsInAgainAndEntersTheVillage_WhereChatWorksAgain()
     {
-        var (server, logs) = HostProcess.AtOnce(new string[0], 4000, new[] { "new-user.txt", "jobs/logout.txt" },
+        var (server, logs) = HostProcess.AtOnce(new string[0], 4000, new[] { "new-user.txt", "jobs/logout.txt", "jobs/logout-whisper.txt" },
                                                 new[] { "new-user.txt", "jobs/logout-rival.txt" });
         string log = logs[0];
         HostProcess.NoQuit(log);

@@ -35,15 +35,6 @@ static class GameLoop
         }
     }
 
-    /// <summary> Sends a request of the game's protocols and runs frames until its callback answers; the answer. </summary>
-    public static bool Call(Action<Action<bool>> request)
-    {
-        bool? result = null;
-        request(ok => result = ok);
-        RunUntil(() => result.HasValue);
-        return result.Value;
-    }
-
     /// <summary> A free port whose next four are free too: a server takes its HTTP port and the four relays after it. </summary>
     public static int FreePort()
     {

@@ -43,7 +43,7 @@ public class QuestTests
             "UIBtnTitleGold/_btnProperty  [UIButton]  \"100\"");
         Assert.Equal(2, second.Split('\n').Skip(at[1]).Take(at[2] - at[1]).Count(l => l.Contains("UITrainingListItem/_imgBg/_btnReward")));
         HostProcess.InOrder(server, "training started, a day is 10 s",
-            "training 515008001 rewarded: type 1 x100", "training 515008002 rewarded: type 3 x20");
+            "training 515008001 rewarded: Gold x100", "training 515008002 rewarded: HeroCoin x20");
         Assert.Equal(2, server.Split('\n').Count(l => l.Contains("Quest.TrainingReward")));
     }
 

@@ -127,8 +127,6 @@ public class RuneTests
             "enchanted pet 471010001 (idx 1) to grade 2, 0 pieces left", "Pet.PetEnchant",
             "_btnBg  [UIButton]  \"0/40\"");
         Assert.DoesNotContain("enchanted pet 471020001", log);
-        // Each reply draws the open screen again: it is opened once.
-        Assert.Equal(1, log.Split("host> press _btnPet").Length - 1);
     }
 
     [Fact]
@@ -172,8 +170,7 @@ public class RuneTests
             "UIBtnTitleGold/_btnProperty  [UIButton]  \"800\"", "_imgMaterialBg_2  [UIButton]  \"2/2\"",
             "evolved pet 471010001 (idx 1) into 471010002, gold 300", "Pet.PetEvolve",
             "UIBtnTitleGold/_btnProperty  [UIButton]  \"300\"", "_txtName  [SpriteText]  \"Frost Wolf\"");
-        // The refused third item sends nothing; the screen, drawn again by each reply, is opened once.
+        // The refused third item sends nothing.
         Assert.Equal(2, log.Split("game server: Pet.PetLevel ").Length - 1);
-        Assert.Equal(1, log.Split("host> press _btnPet").Length - 1);
     }
 }

@@ -58,7 +58,7 @@ public class ShopTests
 
         HostProcess.NoQuit(log);
         HostProcess.InOrder(log, "\"type\":1", "_groupBottom/_btnBuy  [UIButton]  \"300\"",
-                            "bought good 251210001 of shop 1 for 100 of currency 1; gems 50, gold 100", "of currency 2; gems 30, gold 100",
+                            "bought good 251210001 of shop 1 for 100 of currency Gold; gems 50, gold 100", "of currency Gem; gems 30, gold 100",
                             "\"Not enough gold.\"", "\"Refresh for 10 gems? Luxury Shop: 2 of 2 refreshes left today.\"",
                             "refreshed shop 1 for 10 gems (1 of 2 today), 20 left", "\"The shop was refreshed.\"",
                             "\"type\":3", "\"Not enough PvP coins. Go to PvP?\"", "Mode.InformPVP", "\"Not enough league coins. Go to the league?\"");
@@ -74,8 +74,8 @@ public class ShopTests
         string log = HostProcess.Run(new[] { "new-user.txt", "jobs/costumes.txt" }, environment: ("GAME_START_GEMS", "100"));
 
         HostProcess.NoQuit(log);
-        HostProcess.InOrder(log, "Item.CostumeInformList", "_tabPage/_clone1", "bought costume set 181010001 for 30 of currency 2, 70 gems left",
-                            "bought costume set 181010002 for 50 of currency 2, 20 gems left; costumes 100610001, 100610002",
+        HostProcess.InOrder(log, "Item.CostumeInformList", "_tabPage/_clone1", "bought costume set 181010001 for 30 of currency Gem, 70 gems left",
+                            "bought costume set 181010002 for 50 of currency Gem, 20 gems left; costumes 100610001, 100610002",
                             "\"Not enough gems. Go to the gem shop?\"", "_tabWing/_scr/Mover/UIScrollItemRootEx/slot/_imgBG/_imgIconBG/_btnBuy  [UIButton]  \"300\"",
                             "_groupHelmet/_imgBG/_txtName  [SpriteText]  \"Student Hat\"", "_groupArmor/_imgBG/_txtName  [SpriteText]  \"Student Uniform\"",
                             "UICostumeTooltip-UICostumeCloset/_imgBG  [BTButton]  \"Student Hat\"", "wears costume 5 (100610001)",
