@@ -47,7 +47,7 @@ public class ReplayTests
     }
 
     [Fact]
-    public void AutoPlay_ThreePlaysSet_TheFirstClears()
+    public void AutoPlay_ThreePlaysSet_TheFirstClears_TheSecondIsAsked()
     {
         string log = HostProcess.Run(new[] { "new-user.txt", "jobs/auto-play.txt" },
             environment: new[] { ("GAME_START_EXP", "2800"), ("GAME_START_STARS", "611010001,611010002,611010003,611010004") });
@@ -59,6 +59,8 @@ public class ReplayTests
             "UIContinuallyPlayingPopup/_btnBg/_btnCountPlaying/_btnCountBg/_txtCount  [SpriteText]  \"3\"",
             "UISystemPopUp/_btnPopUpBg  [BTButton]  \"Start auto-play? The stage is played again as often as set, while stamina lasts.\"",
             "game server: character 1 started stage 611010004, stamina 68 -> 66",
-            "game server: character 1 cleared stage 611010004: gold +300, exp +200 (level 8), 1 item(s), stamina 62");
+            "game server: character 1 cleared stage 611010004: gold +300, exp +200 (level 8), 1 item(s), stamina 62",
+            // Auto-play goes on: the second play is asked (its stage code comes a load late, README).
+            "game server: Stage.StartStage {");
     }
 }
