@@ -207,7 +207,7 @@ namespace GameServer
                     throw new CommandError(TrainingNotDone, "training " + code + " is not done");
                 GiveReward(session, c, Int(row, "get_type"), Int(row, "get_count"));
                 c.TrainingRewarded.Add(code);
-                _log.WriteLine("game server: character " + c.Seq + " training " + code + " rewarded: type " + Int(row, "get_type") + " x" + Int(row, "get_count"));
+                _log.WriteLine("game server: character " + c.Seq + " training " + code + " rewarded: " + (Constants.RewardType)Int(row, "get_type") + " x" + Int(row, "get_count"));
                 return Map("training", TrainingJob(c, row, TrainingDay(c, out _)), "property", Property(session, c));
             }
         }
