@@ -169,33 +169,34 @@ public class AssassinBase : Player
 		if(_dicEffectKeyContainer == null)
 			_dicEffectKeyContainer = new Dictionary<string, int>();
 
+		// A name listed again keeps its first key (TryAdd): the container holds one key a name.
 		_dicEffectKeyContainer.Add ("attack", 570100);
-		_dicEffectKeyContainer.Add ("attack", 570101);
-		_dicEffectKeyContainer.Add ("attack", 570102);
-		_dicEffectKeyContainer.Add ("attack", 570103);
-		_dicEffectKeyContainer.Add ("attack", 570104);
-		_dicEffectKeyContainer.Add ("attack", 550126);
-		_dicEffectKeyContainer.Add ("attack", 570113);
-		_dicEffectKeyContainer.Add ("attack", 570114);
-        _dicEffectKeyContainer.Add("attack", 570115);
-        _dicEffectKeyContainer.Add("attack", 570116);
-        _dicEffectKeyContainer.Add("attack", 565713);
+		_dicEffectKeyContainer.TryAdd ("attack", 570101);
+		_dicEffectKeyContainer.TryAdd ("attack", 570102);
+		_dicEffectKeyContainer.TryAdd ("attack", 570103);
+		_dicEffectKeyContainer.TryAdd ("attack", 570104);
+		_dicEffectKeyContainer.TryAdd ("attack", 550126);
+		_dicEffectKeyContainer.TryAdd ("attack", 570113);
+		_dicEffectKeyContainer.TryAdd ("attack", 570114);
+        _dicEffectKeyContainer.TryAdd("attack", 570115);
+        _dicEffectKeyContainer.TryAdd("attack", 570116);
+        _dicEffectKeyContainer.TryAdd("attack", 565713);
 
 		_dicEffectKeyContainer.Add ("attack1_lv1", 570105);
 		_dicEffectKeyContainer.Add ("attack1_lv2", 570106);
 		_dicEffectKeyContainer.Add ("attack1_lv3", 570107);
 
-		_dicEffectKeyContainer.Add ("attack1_lv1", 570125);
-		_dicEffectKeyContainer.Add ("attack1_lv2", 570126);
-		_dicEffectKeyContainer.Add ("attack1_lv3", 570127);
+		_dicEffectKeyContainer.TryAdd ("attack1_lv1", 570125);
+		_dicEffectKeyContainer.TryAdd ("attack1_lv2", 570126);
+		_dicEffectKeyContainer.TryAdd ("attack1_lv3", 570127);
 
-		_dicEffectKeyContainer.Add ("attack1_lv1", 570136);
-		_dicEffectKeyContainer.Add ("attack1_lv2", 570137);
-		_dicEffectKeyContainer.Add ("attack1_lv3", 570138);
+		_dicEffectKeyContainer.TryAdd ("attack1_lv1", 570136);
+		_dicEffectKeyContainer.TryAdd ("attack1_lv2", 570137);
+		_dicEffectKeyContainer.TryAdd ("attack1_lv3", 570138);
 
-		_dicEffectKeyContainer.Add ("attack1_lv1", 570146);
-		_dicEffectKeyContainer.Add ("attack1_lv2", 570147);
-		_dicEffectKeyContainer.Add ("attack1_lv3", 570148);
+		_dicEffectKeyContainer.TryAdd ("attack1_lv1", 570146);
+		_dicEffectKeyContainer.TryAdd ("attack1_lv2", 570147);
+		_dicEffectKeyContainer.TryAdd ("attack1_lv3", 570148);
 
 		_dicEffectKeyContainer.Add ("attack2_lv1", 570108);
 		_dicEffectKeyContainer.Add ("attack2_lv2", 570109);
@@ -236,12 +237,12 @@ public class AssassinBase : Player
 
 
 		_dicEffectKeyContainer.Add ("skill2_lv1", 570121);
-		_dicEffectKeyContainer.Add ("skill2_lv1", 570132);
+		_dicEffectKeyContainer.TryAdd ("skill2_lv1", 570132);
 		_dicEffectKeyContainer.Add ("skill2_lv3", 570123);
 
 		_dicEffectKeyContainer.Add ("skill3", 570121);
-		_dicEffectKeyContainer.Add ("skill3", 570142);
-		_dicEffectKeyContainer.Add ("skill3", 570123);
+		_dicEffectKeyContainer.TryAdd ("skill3", 570142);
+		_dicEffectKeyContainer.TryAdd ("skill3", 570123);
 
 		_dicEffectKeyContainer.Add ("roll_front", 570154);
 		_dicEffectKeyContainer.Add ("roll_back", 570155);
@@ -261,7 +262,7 @@ public class AssassinBase : Player
 		_dicEffectKeyContainer.Add ("skill9_lv1", 570112);
 		_dicEffectKeyContainer.Add ("skill9_lv2", 570135);
 		_dicEffectKeyContainer.Add ("skill9_lv3", 570145);
-		_dicEffectKeyContainer.Add ("skill9_lv3", 570159);
+		_dicEffectKeyContainer.TryAdd ("skill9_lv3", 570159);
 	}
 
 	public override int GetEffectPathKey(string effectName)
