@@ -17,7 +17,7 @@ public class NewUserStartFirst : ITestCollectionOrderer
 }
 
 // The start as a new user plays it (host/new-user.txt): the host's player loop, IntroEntry and the
-// stand-in server, from the intro to the village.
+// stand-in server, from the intro to the village; and a class other than the Knight chosen on the create screen.
 public class NewUserStartTests
 {
     [Fact]
@@ -51,5 +51,20 @@ public class NewUserStartTests
             At("created character 1 'Hero'"), At("Character.InformLoginCharacter"), At("UIControlManager/UIVillageMenu/"),
         };
         Assert.Equal(order.OrderBy(i => i), order);
+
+        // Another class chosen on the create screen (host/jobs/class-archer.txt): the Archer is made and enters the
+        // village in its start set, whose four pieces the character window shows worn, and its skill lines are listed.
+        string archer = HostProcess.Run(new[] { "jobs/new-class.txt", "jobs/class-archer.txt", "jobs/new-class-hero.txt", "jobs/class-village.txt" });
+        HostProcess.NoQuit(archer);
+        HostProcess.InOrder(archer,
+            "UICharacterSelect/_middleCenterContainer/_imgInfoBg/_txtClass  [SpriteText]  \"Archer\"",
+            "game server: created character 1 'Hero' class 300000002",
+            "_slotWeapon/UIItem/_imgComposeBG/_txtComposeLevel  [SpriteText]  \"Lv.1\"",
+            "_slotSubWeapon/UIItem/_imgComposeBG/_txtComposeLevel  [SpriteText]  \"Lv.1\"",
+            "_slotHead/UIItem/_imgComposeBG/_txtComposeLevel  [SpriteText]  \"Lv.1\"",
+            "_slotArmor/UIItem/_imgComposeBG/_txtComposeLevel  [SpriteText]  \"Lv.1\"",
+            "_txtSkillName  [SpriteText]  \"Swift Shot  Learnable\"",
+            "_txtSkillName  [SpriteText]  \"Arrow Rush  Learnable\"",
+            "_txtSkillName  [SpriteText]  \"Multi Shot  Learnable\"");
     }
 }
