@@ -46,6 +46,9 @@ namespace Host
             // Boss relay's level (ModeBossRelayScene): its camera. ModeBossRelayManager makes its own boss spawn
             // point when the level's design holds none.
             ("BossRelay", "Main Camera", new[] { "UnityEngine.Camera" }),
+            // The daily dungeon's level (table 75 scene_name, ModeDailyDungeonScene): its camera. Its ModeController comes with the
+            // dungeon's prefab (prefab_key), not with the level.
+            ("DailyDungeon", "Main Camera", new[] { "UnityEngine.Camera" }),
         };
 
         static readonly Dictionary<string, string> Tags = new Dictionary<string, string> { ["Main Camera"] = "MainCamera" };

@@ -80,6 +80,7 @@ namespace GameServer
             AddDailyShopCommands();
             AddCostumeCommands();
             AddAttendanceCommands();
+            AddDailyDungeonCommands();
         }
 
         void On<TCommand>(TCommand command, Func<Request, object> handler) where TCommand : Enum
