@@ -1,3 +1,4 @@
+using System.Linq;
 using Xunit;
 
 // The bag and the crafting jobs (host/jobs/inventory.txt, crafting.txt, extract.txt, extract-all.txt,
@@ -64,11 +65,41 @@ public class InventoryTests
             "UIEquipEnchant/_imgBG/_groupTargetItem/_imgBG  [BTButton]  \"Recruit Sword+1\"",
             "_txtDetailStatus_Attack/_txtValue  [SpriteText]  \"23 ~ 27\"",
             "UIEquipEvolve/_btnOutBg  [BTButton]  \"Knight Sword +1\"",
-            // The evolve crystal's quick move: no item row names a place, so the list is empty.
+            // The evolve crystal's quick moves: the daily shop and the daily dungeon, OK disabled until one is chosen.
             "host> press _btnMoveDungeon", "UIMoveDungeon/_btnMoveDungeonBg/_btnOk  [UIButton]  \"Move\"  (disabled)",
+            "UIBtnMoveDungeon/_btnDungeon  [UIButton]  \"Daily Shop\"", "UIBtnMoveDungeon/_btnDungeon  [UIButton]  \"Daily Dungeon\"",
+            "host> press UIBtnMoveDungeon/_btnDungeon#1", "UIMoveDungeon/_btnMoveDungeonBg/_btnOk  [UIButton]  \"Move\"",
             "game server: character 1 evolved item 5 from 100010002 to 100010003; spent 100 gold; gold 0");
         // The second try on the Squire Sword (300 gold, 200 held) is refused by the game: nothing is sent.
         Assert.DoesNotContain("Item.Enchant", string.Join("\n", log.Split('\n')[at[3]..at[4]]));
+        // The list names the two places and no other; the chosen one enables OK.
+        string[] lines = log.Split('\n');
+        Assert.Equal(2, lines[at[10]..at[14]].Count(l => l.Contains("UIBtnMoveDungeon/_btnDungeon  [UIButton]")));
+        Assert.EndsWith("\"Move\"", lines[at[15]].TrimEnd());
+    }
+
+    [Fact]
+    public void QuickMoves_AStageLockedUntilOpenThenMovesToTheWorldMap_AContentMoveOpensIt()
+    {
+        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/quick-moves.txt" }, environment: new[]
+        {
+            ("GAME_START_STARS", "611010001,611010002"), ("GAME_START_EXP", "300"), ("GAME_START_ITEMS", "100010004,100220003x4,100270001x2"),
+        });
+
+        HostProcess.NoQuit(log);
+        const string Ok = "UIMoveDungeon/_btnMoveDungeonBg/_btnOk  [UIButton]  \"Move\"";
+        int[] at = HostProcess.InOrder(log,
+            // The enchant stone's stage 1-4, chosen before it is open: OK stays disabled.
+            "host> press UIBtnMoveDungeon/_btnDungeon#1", Ok + "  (disabled)", "UIBtnMoveDungeon/_btnDungeon  [UIButton]  \"Stage 1-4\"",
+            // The evolve crystal's daily shop: its Move opens the shop.
+            "host> press UIBtnMoveDungeon/_btnDungeon#1", Ok, "host> press UIMoveDungeon/_btnMoveDungeonBg/_btnOk",
+            "game server: DailyShop.Info", "UIDailyShop/UICommonBase/_upperLeftGroup/_txtTitle  [SpriteText]  \"Daily Shop\"",
+            // Stage 1-3 cleared opens 1-4: chosen, its Move opens the world map at it.
+            "game server: character 1 cleared stage 611010003", "host> press UIBtnMoveDungeon/_btnDungeon#1", Ok,
+            "host> press UIMoveDungeon/_btnMoveDungeonBg/_btnOk", "UIStagePrepare/_imgStageNameBg/_imgStageGrade/_txtStageNumber  [SpriteText]  \"4\"");
+        string[] lines = log.Split('\n');
+        Assert.EndsWith("\"Move\"", lines[at[4]].TrimEnd());
+        Assert.EndsWith("\"Move\"", lines[at[10]].TrimEnd());
     }
 
     [Fact]

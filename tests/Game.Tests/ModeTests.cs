@@ -5,13 +5,14 @@ using Xunit;
 // host/new-user.txt, its own process, and the screens' text checked in the log. The mode list's open
 // slots walk the hero to buildings the level's design places (none stands here), so a mode's own
 // screens are not reached that way; the locked boss raid is refused at the list with the game's message.
-// Boss relay and infinity are also offered by the crafting screens (no enchant stone, too few hero coins).
+// Boss relay and infinity are also offered by the crafting screens (no enchant stone, too few hero coins), the daily
+// dungeon by an item's quick move (the evolve crystal's).
 public class ModeTests
 {
     [Fact]
     public void ModeList_AnOpenModeClosesTheListForTheWalkToItsBuilding()
     {
-        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/daily-dungeon.txt" });
+        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/mode-list.txt" });
         HostProcess.NoQuit(log);
         int[] at = HostProcess.InOrder(log,
             "host> press _btnModList", "UIModList/_imgBg/_scr/Mover/UIModListSlotRoot/slot/_slot02/_btnMod",
@@ -20,6 +21,34 @@ public class ModeTests
         Assert.Equal(6, log.Split('\n').Skip(at[0]).Take(at[2] - at[0]).Count(l => l.Contains("/_btnMod  [UIButton]")));
         Assert.DoesNotContain("UIModList", string.Join("\n", log.Split('\n').Skip(at[3] + 1).TakeWhile(l => !l.StartsWith("host>"))));
         Assert.DoesNotContain("game server: Mode.", log);
+    }
+
+    [Fact]
+    public void DailyDungeon_FromAQuickMoveEachStartSpendsATicketAndLoadsItsField_LeftWithItsResult_TheThirdIsRefused()
+    {
+        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/daily-dungeon.txt" }, environment: ("GAME_START_ITEMS", "100010002"));
+        HostProcess.NoQuit(log);
+        var steps = new System.Collections.Generic.List<string>
+        {
+            "UIBtnMoveDungeon/_btnDungeon  [UIButton]  \"Daily Dungeon\"", "game server: Mode.InformDailyDungeon",
+            "UIDailyDungeon/_bgDungeonSelect/_slotDungeon_1  [UIButton]  \"Gold Dungeon\"  (disabled)",
+            "UIDailyDungeon/_bgDungeonSelect/_slotDungeon_3  [UIButton]  \"Evolve Dungeon\"",
+            "UIDailyDungeon/_bgDungeonLobby/_btnChallenge  [UIButton]  \"Challenge\"",
+            "UISystemPopUp/_btnPopUpBg/_btnMentBg  [BTButton]  \"Enter the dungeon? One of today's tickets is used.\"",
+        };
+        for (int run = 1; run <= 2; run++)
+            steps.AddRange(new[]
+            {
+                "game server: character 1 started daily dungeon 753010001, tickets used " + run + " of 2",
+                "host> press UIModeDailyDungeonHUD/_btnOption",
+                "game server: character 1 daily dungeon 753010001 left, score 0, exp +0, 0 reward item(s)",
+                "type 3 6 open, tickets used " + run + " of 2", "UIDailyDungeon/_bgDungeonLobby/_btnChallenge  [UIButton]  \"Challenge\"",
+            });
+        steps.AddRange(new[] { "host> press _btnChallenge", "UISystemPopUp/_btnPopUpBg/_btnMentBg  [BTButton]  \"No tickets left today for this dungeon.\"" });
+        int[] at = HostProcess.InOrder(log, steps.ToArray());
+        // Each start loaded the dungeon's field and its HUD, whose option left it; the third start is not sent.
+        Assert.DoesNotContain("host: UIModeDailyDungeonHUD/_btnOption did not open", log);
+        Assert.DoesNotContain("StartDailyDungeon", string.Join("\n", log.Split('\n')[at[^2]..]));
     }
 
     [Fact]
