@@ -98,7 +98,8 @@ namespace GameServer
                     c.DailyDungeonRank[type] = Math.Max(DailyDungeonRank(c, type), Math.Min(difficulty + 1, DungeonsOpenToday(type).Count() - 1));
                 }
                 _log.WriteLine("game server: character " + c.Seq + " daily dungeon " + Int(row, "code") + (cleared ? " cleared" : " left") + ", score " + score
-                    + ", exp +" + exp + ", " + ((ArrayList)reward["receive"]).Count + " reward item(s)");
+                    + ", exp +" + exp + ", items: " + string.Join(", ", ((ArrayList)reward["receive"]).Cast<Dictionary<string, object>>()
+                        .Select(i => i["item_code"] + " x" + i["item_count"]).DefaultIfEmpty("none")));
                 return Map("point", Map("normal_score", score, "special_score", 0),
                     "monsters", Map("normal_monster", normal, "elite_monster", elite, "boss_monster", boss),
                     "exp", exp, "gold", 0, "powder", 0, "reward", reward);

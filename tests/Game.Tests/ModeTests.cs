@@ -24,7 +24,7 @@ public class ModeTests
     }
 
     [Fact]
-    public void DailyDungeon_FromAQuickMoveEachStartSpendsATicketAndLoadsItsField_LeftWithItsResult_TheThirdIsRefused()
+    public void DailyDungeon_FromAQuickMoveEachStartSpendsATicketAndLoadsItsField_TheThirdIsRefused_ARunToItsClockIsCleared()
     {
         string log = HostProcess.Run(new[] { "new-user.txt", "jobs/daily-dungeon.txt" }, environment: ("GAME_START_ITEMS", "100010002"));
         HostProcess.NoQuit(log);
@@ -41,14 +41,20 @@ public class ModeTests
             {
                 "game server: character 1 started daily dungeon 753010001, tickets used " + run + " of 2",
                 "host> press UIModeDailyDungeonHUD/_btnOption",
-                "game server: character 1 daily dungeon 753010001 left, score 0, exp +0, 0 reward item(s)",
+                "game server: character 1 daily dungeon 753010001 left, score 0, exp +0, items: none",
                 "type 3 6 open, tickets used " + run + " of 2", "UIDailyDungeon/_bgDungeonLobby/_btnChallenge  [UIButton]  \"Challenge\"",
             });
-        steps.AddRange(new[] { "host> press _btnChallenge", "UISystemPopUp/_btnPopUpBg/_btnMentBg  [BTButton]  \"No tickets left today for this dungeon.\"" });
+        steps.AddRange(new[]
+        {
+            "host> press _btnChallenge", "UISystemPopUp/_btnPopUpBg/_btnMentBg  [BTButton]  \"No tickets left today for this dungeon.\"",
+            // The crafting stones' dungeon, kept to its clock's end: cleared, its rewards given.
+            "host> press _slotDungeon_4", "game server: character 1 started daily dungeon 754010001, tickets used 1 of 2",
+            "game server: character 1 daily dungeon 754010001 cleared, score 0, exp +50, items: 100310001 x1, 100230002 x1, 100410002 x5",
+        });
         int[] at = HostProcess.InOrder(log, steps.ToArray());
         // Each start loaded the dungeon's field and its HUD, whose option left it; the third start is not sent.
         Assert.DoesNotContain("host: UIModeDailyDungeonHUD/_btnOption did not open", log);
-        Assert.DoesNotContain("StartDailyDungeon", string.Join("\n", log.Split('\n')[at[^2]..]));
+        Assert.DoesNotContain("StartDailyDungeon", string.Join("\n", log.Split('\n')[at[^5]..at[^2]]));
     }
 
     [Fact]
