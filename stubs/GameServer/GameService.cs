@@ -81,6 +81,7 @@ namespace GameServer
             AddCostumeCommands();
             AddAttendanceCommands();
             AddPvpCommands();
+            AddDailyDungeonCommands();
         }
 
         void On<TCommand>(TCommand command, Func<Request, object> handler) where TCommand : Enum
