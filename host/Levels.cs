@@ -46,6 +46,8 @@ namespace Host
             // Boss relay's level (ModeBossRelayScene): its camera. ModeBossRelayManager makes its own boss spawn
             // point when the level's design holds none.
             ("BossRelay", "Main Camera", new[] { "UnityEngine.Camera" }),
+            // Async PvP's arena (AsyncPvpScene): its camera. AsyncPvpManager places both fighters itself.
+            ("Arena", "Main Camera", new[] { "UnityEngine.Camera" }),
         };
 
         static readonly Dictionary<string, string> Tags = new Dictionary<string, string> { ["Main Camera"] = "MainCamera" };

@@ -1,26 +1,26 @@
 using UnityEngine;
 
 /// <summary>
-/// Places the hero, joins the match and builds the opponent; waits for both before the assets.
+/// Creates the hero's actor at its side of the arena, facing the opponent; the scene's next steps ask for
+/// the opponent and join the match once the hero stands.
 /// </summary>
 public class AsyncPvpInitState : AsyncPvpState
 {
 	public override void Enter()
 	{
-		Hero hero = SingletonGameObjectBase<CharacterManager>.Instance._Hero;
-		if (hero != null && hero._ActorRoot != null)
+		_Manager._SetPlayer = false;
+		Vector3 look = _Manager._AsyncPos - _Manager._PlayerPos;
+		SingletonGameObjectBase<CharacterManager>.Instance._Hero.CreateActor(_Manager._PlayerPos, Quaternion.LookRotation(look), () =>
 		{
-			hero._ActorRoot.SetTransform(_Manager._PlayerPos, (_Manager._AsyncPos - _Manager._PlayerPos).normalized);
-		}
-		_Manager._SetPlayer = true;
-
-		_Manager.RequestJoinAsyncPvp();
-		_Manager.RequestAsyncPvpChallenger();
+			SingletonBase<CameraManager>.Instance.Initialize();
+			SingletonBase<CameraManager>.Instance._mainCamera.ChangeMode(Constants.CameraModeState.FieldFollowObject);
+			SingletonGameObjectBase<AsyncPvpManager>.Instance._SetPlayer = true;
+		});
 	}
 
 	public override void Update()
 	{
-		if (_Manager._SetAsyncHero && _Manager._JoingComplete)
+		if (_Manager._SetPlayer)
 		{
 			_Manager.ChangeState(AsyncPvpStateType.WaitAssetBundleLoaded);
 		}

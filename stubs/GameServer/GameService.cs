@@ -70,6 +70,7 @@ namespace GameServer
             AddAccountCommands();
             AddShopCommands();
             AddModeCommands();
+            AddAsyncPvpCommands();
             AddTutorialCommands();
             AddEquipCommands();
             AddInstantCommands();
