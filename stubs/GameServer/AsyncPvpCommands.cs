@@ -5,8 +5,9 @@
 // nearest in points first. A challenge (Mode.JoinAsyncPvp) names one of those offered and spends a ticket, refused
 // with none left; the opponent's gear, costumes, runes, pets and skills (Mode.InformPVPUser) are those the server
 // keeps of that character. The match's result (Mode.ResultAsyncPvp) adds the win's or the loss's points (settings
-// 800306206, 800306207, as the league's reward screen names them) and league coins (800306208, 800306209).
-// List renewals and ticket purchases are not served: the reply offers none (their VIP rows' purchases stay unserved).
+// 800306206, 800306207, as the league's reward screen names them; the winnings the point rewards count, wpoint, are
+// the same points) and league coins (800306208, 800306209). List renewals and ticket purchases are not served: the
+// day's counters offer none.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -84,7 +85,7 @@ namespace GameServer
                         "skill", SkillsData(o));
                 }
             });
-            // The match's result (AsyncPvpManager.ResultType: 1 a win, else a loss): points, rank and league coins, as
+            // The match's result (AsyncPvpManager.ResultType: a win, else a loss): points, rank and league coins, as
             // ModeProtocol.ReceiveResultAsyncPvp reads them (the character's before, and the change).
             On(Protocols.Mode.ResultAsyncPvp, r =>
             {
@@ -93,7 +94,7 @@ namespace GameServer
                 {
                     if (c.AsyncPvpTarget == 0)
                         throw new CommandError(ServerError.BadRequest, "async PvP: no challenge made");
-                    bool win = r.Int("result") == (int)AsyncPvpWin;
+                    bool win = r.Int("result") == (int)AsyncPvpManager.ResultType.Win;
                     int pointsBefore = c.AsyncPvpPoint, rankBefore = AsyncPvpRank(c, AsyncPvpLeague(c));
                     int point = (int)Setting(win ? WinPointCode : LosePointCode), coin = (int)Setting(win ? WinCoinCode : LoseCoinCode);
                     c.AsyncPvpPoint += point;
@@ -108,8 +109,6 @@ namespace GameServer
                 }
             });
         }
-
-        const int AsyncPvpWin = 1; // AsyncPvpManager.ResultType.Win
 
         /// <summary> The characters of the character's server, who share its league's ranking. </summary>
         List<GameCharacter> AsyncPvpLeague(GameCharacter c) => _state.CharactersWhere(o => o.ServerID == c.ServerID);

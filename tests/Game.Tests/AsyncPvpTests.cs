@@ -1,0 +1,32 @@
+using System;
+using Xunit;
+
+// Async PvP (the league) as two players play it against one server: the second only makes its character and
+// logs out; the first reaches the league screen from the daily shop's league good, challenges the stored
+// character, plays the match out and comes back to the village with the result the server answered.
+public class AsyncPvpTests
+{
+    [Fact]
+    public void League_ChallengesAStoredCharacter_TheMatchRunsOutAsALoss_TheNextChallengeIsRefusedWithoutATicket()
+    {
+        var (server, hosts) = HostProcess.InTurn(new string[0],
+            ("ally", true, new[] { "jobs/friends-ally.txt", "jobs/async-pvp-opponent.txt" }),
+            ("hero", true, new[] { "new-user.txt", "jobs/async-pvp.txt" }));
+        HostProcess.InOrder(server,
+            "character 2 async PvP: 0 points, rank 1 of 2; opponents Ally 0", "Mode.InformAsyncPvps {",
+            "Mode.InformPVPUser {\"user_seq\":2, \"server_id\":1, \"character_seq\":1,",
+            "character 2 challenged character 1, async PvP tickets used 1 of 1", "Mode.JoinAsyncPvp {",
+            "character 2 lost against character 1: 2 points (2), rank 1 -> 1, 2 league coins (2)", "Mode.ResultAsyncPvp {\"user_seq\":2, \"server_id\":1, \"character_seq\":2, \"result\":2,",
+            "character 2 async PvP: 2 points, rank 1 of 2; opponents Ally 0");
+        // The scene's steps ask for the opponent and join once each: one ticket spent; the refused challenge sends nothing.
+        Assert.Single(Array.FindAll(server.Split('\n'), l => l.Contains("Mode.JoinAsyncPvp {")));
+        Assert.Single(Array.FindAll(server.Split('\n'), l => l.Contains("Mode.InformPVPUser {")));
+        HostProcess.InOrder(hosts[1],
+            "_scrListLeague1/Mover/UIAsyncPvpChallengeSlotRoot/slot/_btnBg/_txtName  [SpriteText]  \"Ally\"",
+            "host> press _btnChallenge", "UISystemPopUp/_btnPopUpBg/_btnMentBg  [BTButton]  \"Challenge this player? A ticket is spent.\"",
+            "host> until UIAsyncPvpHud", "UIAsyncPvpHud/_upperRightContainer/_btnStateBg",
+            "UIAsyncPvpResult/_btnBg/_btnReturn  [UIButton]  \"Return\"", "host> press _btnReturn", "UIVillageMenu/_upperRightContainer/_btnTodayShop",
+            "UIBtnTitleAsyncLeagueCoin/_btnProperty  [UIButton]  \"2\"", "host> press _btnChallenge",
+            "\"No tickets left today. Raise your VIP level to buy more?\"");
+    }
+}
