@@ -3,11 +3,11 @@
 // ModeCommands.cs), its league points, wins, losses and league coins, its rank among the server's characters (by
 // points, a tie sharing its rank), and the opponents to challenge: other accounts' characters of its server, the
 // nearest in points first. A challenge (Mode.JoinAsyncPvp) names one of those offered and spends a ticket, refused
-// with none left; the opponent's gear, costumes, runes, pets and skills (Mode.InformPVPUser) are those the server
-// keeps of that character. The match's result (Mode.ResultAsyncPvp) adds the win's or the loss's points (settings
-// 800306206, 800306207, as the league's reward screen names them; the winnings the point rewards count, wpoint, are
-// the same points) and league coins (800306208, 800306209). List renewals and ticket purchases are not served: the
-// day's counters offer none.
+// with none left; the opponent's gear, costumes, runes, pets and skills (Mode.InformPVPUser, PartyCommands.cs) are
+// those the server keeps of that character. The match's result (Mode.ResultAsyncPvp) adds the win's or the loss's
+// points (settings 800306206, 800306207, as the league's reward screen names them; the winnings the point rewards
+// count, wpoint, are the same points) and league coins (800306208, 800306209). List renewals and ticket purchases
+// are not served: the day's counters offer none.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -65,24 +65,6 @@ namespace GameServer
                     c.AsyncPvpTarget = target;
                     _log.WriteLine("game server: character " + c.Seq + " challenged character " + target + ", async PvP tickets used " + used + " of " + limit);
                     return Map("daily", AsyncPvpDaily(r, c));
-                }
-            });
-            // Another character's fighting gear as the server keeps it: worn gear and costumes, runes in their sockets,
-            // summoned pets, skills.
-            On(Protocols.Mode.InformPVPUser, r =>
-            {
-                _ = Playing(r);
-                GameCharacter o = _state.Character(r.Int(ProtocolKey.CharacterSeq))
-                    ?? throw new CommandError(ServerError.NoSuchCharacter, "no character " + r.Int(ProtocolKey.CharacterSeq));
-                lock (o)
-                {
-                    _log.WriteLine("game server: character " + o.Seq + " '" + o.Name + "' shown: " + o.Items.Count(i => i.Equipped) + " worn items, "
-                                   + o.Skills.Count + " skills");
-                    return Map("character", CharacterData(o), "equip", WornItems(o),
-                        "costume", new ArrayList(o.Costumes.Where(x => x.Equipped).Select(x => (object)CostumeData(x)).ToList()),
-                        "runes", new ArrayList(o.Runes.Where(x => x.Equipped).Select(x => (object)RuneData(o, x)).ToList()),
-                        "pet", new ArrayList(o.Pets.Where(p => p.Grade > 0).Select(p => (object)PetData(p)).ToList()),
-                        "skill", SkillsData(o));
                 }
             });
             // The match's result (AsyncPvpManager.ResultType: a win, else a loss): points, rank and league coins, as

@@ -1,9 +1,11 @@
 // The party dungeon's commands (job 7): where the party server is (ChannelUrl.PartyServer), and whether a
 // friend may be invited to a stage (Stage.TargetValid), and the partner shown in the waiting room
-// (Mode.InformPVPUser). The invite itself goes through the channel server
+// (Mode.InformPVPUser, also async PvP's opponent). The invite itself goes through the channel server
 // (ChannelServer: RequestPartyFriendInvite and its response), and the two players meet on the party
 // server (PartyServer), whose relay carries their play.
+using System.Collections;
 using System.Data;
+using System.Linq;
 using Constants.Networks;
 
 namespace GameServer
@@ -34,13 +36,19 @@ namespace GameServer
                 return Map();
             });
 
-            // ModeProtocol.RequestInformPVPUser(character_seq = the partner's): the partner and the gear it wears.
+            // ModeProtocol.RequestInformPVPUser(character_seq = the partner's, or async PvP's opponent's): the character
+            // and its fighting gear as the server keeps it: worn gear and costumes, runes in their sockets, summoned pets, skills.
             On(Protocols.Mode.InformPVPUser, r =>
             {
                 Playing(r);
                 GameCharacter c = _state.Character(r.Int(ProtocolKey.CharacterSeq))
                     ?? throw new CommandError(ServerError.NoSuchCharacter, "no character " + r.Int(ProtocolKey.CharacterSeq));
-                return Map("character", CharacterData(c), "equip", WornItems(c));
+                lock (c)
+                    return Map("character", CharacterData(c), "equip", WornItems(c),
+                        "costume", new ArrayList(c.Costumes.Where(x => x.Equipped).Select(x => (object)CostumeData(x)).ToList()),
+                        "runes", new ArrayList(c.Runes.Where(x => x.Equipped).Select(x => (object)RuneData(c, x)).ToList()),
+                        "pet", new ArrayList(c.Pets.Where(p => p.Grade > 0).Select(p => (object)PetData(p)).ToList()),
+                        "skill", SkillsData(c));
             });
         }
     }
