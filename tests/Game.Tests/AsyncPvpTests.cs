@@ -28,5 +28,6 @@ public class AsyncPvpTests
             "UIAsyncPvpResult/_btnBg/_btnReturn  [UIButton]  \"Return\"", "host> press _btnReturn", "UIVillageMenu/_upperRightContainer/_btnTodayShop",
             "UIBtnTitleAsyncLeagueCoin/_btnProperty  [UIButton]  \"2\"", "host> press _btnChallenge",
             "\"No tickets left today. Raise your VIP level to buy more?\"");
+        Assert.DoesNotContain("did not open", hosts[1]);
     }
 }
