@@ -49,6 +49,8 @@ namespace Host
             // The daily dungeon's level (table 75 scene_name, ModeDailyDungeonScene): its camera. Its ModeController comes with the
             // dungeon's prefab (prefab_key), not with the level.
             ("DailyDungeon", "Main Camera", new[] { "UnityEngine.Camera" }),
+            // Async PvP's arena (AsyncPvpScene): its camera. AsyncPvpManager places both fighters itself.
+            ("Arena", "Main Camera", new[] { "UnityEngine.Camera" }),
         };
 
         static readonly Dictionary<string, string> Tags = new Dictionary<string, string> { ["Main Camera"] = "MainCamera" };
