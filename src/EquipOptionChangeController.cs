@@ -19,7 +19,7 @@ public class EquipOptionChangeController
 
 	/// <summary>
 	/// True when the try may be sent: the item's options may change and enough stones are held.
-	/// Otherwise the player is told (and may buy the stones, then retry).
+	/// Otherwise the player is asked to buy stones for gems, and the try is sent again once they are bought.
 	/// </summary>
 	public bool CheckCondition(EquipmentItem target, int lockCount, Action retry)
 	{
@@ -31,9 +31,12 @@ public class EquipOptionChangeController
 		if (held >= need)
 			return true;
 
-		SingletonBase<ItemManager>.Instance.BuyItem(OPTION_CHANGE_MAT, need - held, (bool res) => {
-			if (res && retry != null)
-				retry();
+		// As the material select buys a missing material: the count chosen, at the stone's gem price.
+		UICount.BuyCashItem(UICount.PriceType.Gem, new ItemTableInfo(OPTION_CHANGE_MAT).PriceGem, (int count) => {
+			SingletonBase<ItemManager>.Instance.BuyItem(OPTION_CHANGE_MAT, count, (bool res) => {
+				if (res && retry != null)
+					retry();
+			});
 		});
 		return false;
 	}

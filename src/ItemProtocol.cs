@@ -100,6 +100,7 @@ public class ItemProtocol : ProtocolBase
 			case Constants.Networks.Protocols.Item.Transfer:
 				ReceiveItemTransfer(receivedData);
 				break;
+			case Constants.Networks.Protocols.Item.BuyItem:
 			case Constants.Networks.Protocols.Item.BuyTransferMaterial:
 				ReceiveItemBuyTransferMaterial(receivedData);
 				break;

@@ -7,7 +7,9 @@
 // table 85); the option change draws the unlocked ones again for option change stones, one doubled for each
 // lock, and the revert gives back the options before the last change. The transfer moves a material's enchant
 // and level, where higher, and the options chosen to a piece of gear of the same part, for the material's
-// grade's transfer marks (table 11) and gems for each option chosen (table 80), and uses the material up.
+// grade's transfer marks (table 11; the missing ones paid at the mark's gem price, table 10) and gems for each
+// option chosen (table 80), and uses the material up. An item is bought (Item.BuyItem: the option change's
+// missing stones) at its table 10 price times the count.
 // Alchemy makes the piece of gear a recipe of the hero's class names (table 21 get_equip_code, get_equip_info)
 // for the recipe's fairy powder (price_powder; luxury fairy powder, price_ccoin, where that is 0). The evolve
 // screen makes a missing evolve material from its recipe's ingredients (table 10 craft_material_itemN_code/_count),
@@ -103,6 +105,30 @@ namespace GameServer
                 return reply;
             });
 
+            // Buys a count of an item (Item: [serial, code, count, options...]) at its table 10 gold and gem price
+            // (ItemTableInfo.PriceGold, PriceGem); the option change buys its missing stones so.
+            On(Protocols.Item.BuyItem, r =>
+            {
+                Session session = Playing(r);
+                GameCharacter c = _state.Character(session.CharacterSeq);
+                var bought = (r.Has("Item") ? r.Fields["Item"] as ArrayList : null) ?? throw new CommandError(ServerError.BadRequest, "no Item");
+                int code = bought.Count > 2 ? Convert.ToInt32(bought[1]) : 0, count = bought.Count > 2 ? Convert.ToInt32(bought[2]) : 0;
+                int gold = MaterialPrice(code, "price_gold") * count, gems = MaterialPrice(code, "price_gem") * count;
+                if (count <= 0 || gold + gems <= 0)
+                    throw new CommandError(ItemRefused, "item " + code + " is not sold");
+                if (c.Gold < gold || session.Account.Cash < gems)
+                    throw new CommandError(NotEnoughMoney, count + " of item " + code + " cost " + gold + " gold and " + gems + " gems");
+                c.Gold -= gold;
+                session.Account.Cash -= gems;
+                ServerItem item = Give(c, code, count);
+                var reply = Changed(item);
+                reply["gold"] = c.Gold;
+                reply["cash"] = session.Account.Cash;
+                _log.WriteLine("game server: character " + c.Seq + " bought " + count + " of item " + code + " for " + gold + " gold and " + gems + " gems; "
+                               + item.Count + " held, gold " + c.Gold + ", gems " + session.Account.Cash);
+                return reply;
+            });
+
             // Gives back the options a piece of gear had before its last change.
             On(Protocols.Item.OptionChangeRevert, r =>
             {
@@ -133,13 +159,14 @@ namespace GameServer
                 if (chosen.Count > target.Options.Count(o => o > 0))
                     throw new CommandError(ItemRefused, chosen.Count + " options chosen for item " + target.Seq);
                 int marks = Int(Row(Int(materialRow, "item_grade_code")), "transfer_item_count");
-                int gems = chosen.Count * (int)Setting(TransferOptionGems);
-                if (HeldCount(c, TransferMark) < marks)
+                int missing = Math.Max(marks - HeldCount(c, TransferMark), 0), markGems = missing * MaterialPrice(TransferMark, "price_gem");
+                if (missing > 0 && markGems <= 0)
                     throw new CommandError(ItemRefused, "the transfer needs " + marks + " transfer mark(s)");
+                int gems = chosen.Count * (int)Setting(TransferOptionGems) + markGems;
                 if (session.Account.Cash < gems)
-                    throw new CommandError(NotEnoughMoney, "the options chosen cost " + gems + " gems");
+                    throw new CommandError(NotEnoughMoney, "the options chosen and " + missing + " missing mark(s) cost " + gems + " gems");
                 session.Account.Cash -= gems;
-                var reply = TakeItems(c, TransferMark, marks);
+                var reply = TakeItems(c, TransferMark, marks - missing);
                 if (material.EnchantCode > target.EnchantCode) target.EnchantCode = material.EnchantCode;
                 if (material.Level > target.Level || material.Level == target.Level && material.Exp > target.Exp)
                 {
@@ -152,7 +179,7 @@ namespace GameServer
                 reply["cash"] = session.Account.Cash;
                 _log.WriteLine("game server: character " + c.Seq + " transferred item " + material.Seq + " (" + material.Code + ") to item " + target.Seq
                                + ": +" + (target.EnchantCode - FirstEnchantCode) + ", level " + target.Level + ", options " + string.Join(",", target.Options.Where(o => o > 0))
-                               + "; spent " + marks + " mark(s) and " + gems + " gems; gems " + session.Account.Cash);
+                               + "; spent " + (marks - missing) + " mark(s) and " + gems + " gems (" + markGems + " for " + missing + " missing mark(s)); gems " + session.Account.Cash);
                 return reply;
             });
 

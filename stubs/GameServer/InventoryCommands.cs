@@ -123,7 +123,7 @@ namespace GameServer
                     throw new CommandError(ItemRefused, "box " + boxCode + " holds nothing");
                 // Keys too few are bought first, for the key's gold price (UIOpenBoxKeyBuyPopup sends the box alone).
                 int shortfall = keys - HeldCount(c, keyCode);
-                int price = shortfall * KeyPrice(keyCode);
+                int price = shortfall * MaterialPrice(keyCode, "price_gold");
                 if (shortfall > 0 && (price <= 0 || c.Gold < price))
                     throw new CommandError(NotEnoughMoney, shortfall + " key(s) " + keyCode + " cost " + price + " gold");
                 if (shortfall > 0)
@@ -288,14 +288,14 @@ namespace GameServer
             return held;
         }
 
-        /// <summary> A box key's gold price, as ItemTableInfo.PriceGold reads it: the price of its first material's
-        /// need_item1_code row, or of the material itself. </summary>
-        int KeyPrice(int keyCode)
+        /// <summary> An item's price (price_gold or price_gem), as ItemTableInfo.PriceGold and PriceGem read it: the
+        /// price of its first material's need_item1_code row, or of the material itself. </summary>
+        int MaterialPrice(int code, string column)
         {
-            int material = Int(ItemRow(keyCode), "evolve_material_item1_code");
+            int material = Int(ItemRow(code), "evolve_material_item1_code");
             if (material <= 0) return 0;
             int need = Int(Row(material), "need_item1_code");
-            return Int(Row(need > 0 ? need : material), "price_gold");
+            return Int(Row(need > 0 ? need : material), column);
         }
 
         /// <summary> How many of a code the character holds in the bag, over all its stacks (worn gear left out). </summary>

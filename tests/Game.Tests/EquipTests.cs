@@ -25,10 +25,10 @@ public class EquipTests
     }
 
     [Fact]
-    public void OptionChange_DrawnForStones_RevertedAndLocked_AnItemWithoutOptionsRefused()
+    public void OptionChange_DrawnForStones_RevertedAndLocked_AMissingStoneBoughtForGems_AnItemWithoutOptionsRefused()
     {
         string log = HostProcess.Run(new[] { "new-user.txt", "jobs/option-change.txt" },
-            environment: ("GAME_START_ITEMS", "100050002,100050002,100310001x3"));
+            environment: new[] { ("GAME_START_GEMS", "10"), ("GAME_START_ITEMS", "100050002,100050002,100310001x2") });
 
         HostProcess.NoQuit(log);
         HostProcess.InOrder(log,
@@ -37,18 +37,25 @@ public class EquipTests
             "UIItemOptionChange/_imgBG  [BTButton]  \"Options changed 1 times\"",
             "game server: character 1 reverted the options of item 5 (100050002)",
             "_imgMaterialBG  [BTButton]  \"/ 2\"",
+            // One stone held, two needed: the game offers the other at its gem price, buys it, then sends the change.
+            "UICount/_btnPopUpBg/_btnPriceBg  [BTButton]  \"10\"",
+            "game server: character 1 bought 1 of item 100310001 for 0 gold and 10 gems; 2 held, gold 0, gems 0",
             "game server: character 1 changed the options of item 6 (100050002)",
+            "UIBtnTitleGem/_btnProperty  [UIButton]  \"0\"",
+            // No stone and no gem left: the stones are refused, and no change is sent.
+            "-> error 9702: 1 of item 100310001 cost 0 gold and 10 gems",
             "_txtSystem  [SpriteText]  \"This item has no option to change.\"",
             "host: _btnChange is disabled");
+        Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(log, "Item.OptionChange ").Count);
         // The locked first option stays; the other is drawn again.
         Assert.Matches(@"options of item 6 \(100050002\) from (\d+),\d+ to \1,\d+ \(1 locked\)", log);
     }
 
     [Fact]
-    public void Transfer_TwoGlovesIntoOne_ForMarksAndGems_WornGearRefusedAsMaterial()
+    public void Transfer_ThreeGlovesIntoOne_ForMarksAndGems_AMissingMarkPaidInGems_WornGearRefusedAsMaterial()
     {
         string log = HostProcess.Run(new[] { "new-user.txt", "jobs/transfer.txt" },
-            environment: new[] { ("GAME_START_GEMS", "50"), ("GAME_START_ITEMS", "100050002,100050002,100050002,100230002x2") });
+            environment: new[] { ("GAME_START_GEMS", "50"), ("GAME_START_ITEMS", "100050002,100050002,100050002,100050002,100230002x2") });
 
         HostProcess.NoQuit(log);
         HostProcess.InOrder(log,
@@ -57,9 +64,13 @@ public class EquipTests
             "game server: character 1 transferred item 5 (100050002) to item 6:",
             "UIEquipTransferResult/_imgBG/_txtTitle  [SpriteText]  \"Complete\"",
             "game server: character 1 transferred item 7 (100050002) to item 6:",
-            "_groupMaterial/_imgSubBG  [BTButton]  \"0/0\"");
-        Assert.Matches(@"transferred item 5 \(100050002\) to item 6: .*; spent 1 mark\(s\) and 10 gems; gems 40", log);
-        Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(log, "Item.Transfer ").Count);
+            "_groupMaterial/_imgSubBG  [BTButton]  \"0/0\"",
+            "_btnMentBg  [BTButton]  \"Buy the 1 missing transfer mark(s) for 20 gems?\"",
+            "game server: character 1 transferred item 8 (100050002) to item 6:",
+            "UIBtnTitleGem/_btnProperty  [UIButton]  \"20\"");
+        Assert.Matches(@"transferred item 5 \(100050002\) to item 6: .*; spent 1 mark\(s\) and 10 gems \(0 for 0 missing mark\(s\)\); gems 40", log);
+        Assert.Matches(@"transferred item 8 \(100050002\) to item 6: .*; spent 0 mark\(s\) and 20 gems \(20 for 1 missing mark\(s\)\); gems 20", log);
+        Assert.Equal(3, System.Text.RegularExpressions.Regex.Matches(log, "Item.Transfer ").Count);
     }
 
     [Fact]

@@ -119,5 +119,7 @@ public class InventoryTests
             "UIEquipExtractResult/_imgBG/_imgSubBG/_scr/Mover/UIScrollItemRootEx/slot/_slotStartPos/UIItem/_txtCount  [SpriteText]  \"75\"");
         // With no grade chosen the game refuses before asking the server.
         Assert.DoesNotContain("Item.DecomposeItemAll", string.Join("\n", log.Split('\n')[at[0]..at[2]]));
+        // Neither piece is enchanted or changed from its origin (table 10 original_item_code): no warning first.
+        Assert.DoesNotContain("Some of this gear is enchanted or changed", log);
     }
 }
