@@ -2,7 +2,10 @@
 // the RMIs a client sends it (HSWorldChatC2S), read and written as the game's HSWorldChatS2C stub reads
 // them. Every client is in the world chat relay's one group; a client joins the channel it asks for. A
 // megaphone line (RequestMegaphone) costs the sender's character one megaphone (ChatManager._MegaPhoneCode),
-// which the server takes, and goes to every client, whatever its channel, under the character's name.
+// which the server takes, and goes to every client, whatever its channel, under the character's name. An
+// item's announcement (RequestGetItem) and an enchant's (RequestIntensify) go to every client on the
+// sender's channel, under the character's name, with the item data (and place) the sender sent, the item
+// being one the character holds.
 // The notice the server holds (ServerSettings.Notice, none by default) goes to a client as it joins a
 // channel (NotifyGMMessage).
 using System.Collections.Generic;
@@ -12,7 +15,7 @@ using Nettention.Proud;
 
 namespace GameServer
 {
-    public sealed class WorldChatServer
+    public sealed partial class WorldChatServer
     {
         /// <summary> The megaphone item (table 10) a world line costs. </summary>
         public const int MegaphoneCode = 100210010;
@@ -22,6 +25,8 @@ namespace GameServer
         readonly string _notice;
         /// <summary> The session key each registered client gave (RequestRegisterInfo(mac_address)). </summary>
         readonly Dictionary<HostID, string> _keys = new Dictionary<HostID, string>();
+        /// <summary> The channel each client joined (RequestJoinChannel). </summary>
+        readonly Dictionary<HostID, int> _channels = new Dictionary<HostID, int>();
 
         public WorldChatServer(ProudRelay relay, GameState state, string notice, TextWriter log)
         {
@@ -31,7 +36,7 @@ namespace GameServer
             _state = state;
             relay.Answer = Answer;
             relay.Registered = (host, m) => { Marshaler.Read(m, out string key); _keys[host] = key; };
-            relay.Left = host => _keys.Remove(host);
+            relay.Left = host => { _keys.Remove(host); _channels.Remove(host); };
         }
 
         public IEnumerable<Message> Answer(HostID from, Message rmi)
@@ -68,9 +73,21 @@ namespace GameServer
                                    + " megaphone(s) left) to " + hosts.Count + " host(s): " + message);
                     break;
                 }
+                case 2004: // RequestGetItem(channel, name, itemData, place) -> NotifyGetItem(names, itemDatas, places) to the channel
+                case 2005: // RequestIntensify(channel, name, itemData) -> NotifyIntensify(names, itemDatas) to the channel
+                {
+                    Marshaler.Read(m, out int _);
+                    Marshaler.Read(m, out string _);
+                    Marshaler.Read(m, out string itemData);
+                    string place = null;
+                    if (id == (RmiID)2004) Marshaler.Read(m, out place);
+                    Announce(from, (int)id + 1000, itemData, place);
+                    break;
+                }
                 case 2007: // RequestJoinChannel(channel) -> NotifyJoinChannel(channel, groupID, 0 = joined)
                 {
                     Marshaler.Read(m, out int channel);
+                    _channels[from] = channel;
                     _log.WriteLine("world chat server: host " + (int)from + " joined channel " + channel);
                     var w = new Message();
                     w.Write((RmiID)3007);
@@ -93,6 +110,39 @@ namespace GameServer
                     _log.WriteLine("world chat server: RMI " + (int)id + " from host " + (int)from + ": not answered");
                     break;
             }
+        }
+    }
+
+    public sealed partial class WorldChatServer
+    {
+        /// <summary> An item's or an enchant's announcement (NotifyGetItem 3004, NotifyIntensify 3005; place null for
+        /// the enchant's): the sender's character, on a channel, must hold the item the data names (its sequence and
+        /// code, ProtocolItemInfo's first two fields); then it goes to every client on that channel. </summary>
+        void Announce(HostID from, int notify, string itemData, string place)
+        {
+            string what = notify == 3004 ? "item announcement" : "enchant announcement";
+            GameCharacter c = _state.PlayingCharacterOfKey(_keys[from]);
+            string[] fields = (itemData ?? "").Split('_');
+            int seq = 0, code = 0;
+            bool held = fields.Length > 1 && int.TryParse(fields[0], out seq) && int.TryParse(fields[1], out code) && c != null;
+            lock (_state) held = held && c.Items.Any(i => i.Seq == seq && i.Code == code);
+            string refusal = c == null ? "no character playing" : !_channels.ContainsKey(from) ? c.Name + " is on no channel"
+                           : !held ? c.Name + " holds no item " + seq + " of code " + code : null;
+            if (refusal != null)
+            {
+                _log.WriteLine("world chat server: " + what + " from host " + (int)from + " refused: " + refusal);
+                return;
+            }
+            int channel = _channels[from];
+            var w = new Message();
+            w.Write((RmiID)notify);
+            global::Proud.Marshaler.Write(w, new List<string> { c.Name });
+            global::Proud.Marshaler.Write(w, new List<string> { itemData });
+            if (place != null) global::Proud.Marshaler.Write(w, new List<string> { place });
+            List<HostID> hosts = _channels.Where(h => h.Value == channel).Select(h => h.Key).ToList();
+            foreach (HostID host in hosts) _relay.Send(host, w);
+            _log.WriteLine("world chat server: " + what + " from " + c.Name + " (item " + seq + " of code " + code
+                           + (place == null ? "" : ", place " + place) + ") to " + hosts.Count + " host(s) on channel " + channel);
         }
     }
 
