@@ -4,7 +4,7 @@ using System.Text.RegularExpressions;
 using Xunit;
 
 // Chat between two players (job 10): whispers and a chat line's name searched (host/jobs/chat-pair.txt), world lines by
-// megaphone (host/jobs/worldchat-pair.txt), two hosts against one in-process server; guild lines between two
+// megaphone and a piece of gear's announcement (host/jobs/worldchat-pair.txt), two hosts against one in-process server; guild lines between two
 // members (host/jobs/guildchat-pair.txt) with a third player outside the guild (host/jobs/guildchat-ally.txt).
 public class ChatTests
 {
@@ -55,26 +55,37 @@ public class ChatTests
     public void TwoPlayers_WorldLinesByMegaphone()
     {
         string[] scripts = { "new-user.txt", "jobs/worldchat-pair.txt" };
-        var (server, logs) = HostProcess.AtOnce(new[] { "--start-items", "100210010x2" }, 0, scripts, scripts);
+        var (server, logs) = HostProcess.AtOnce(new[] { "--start-items", "100210010x2,100410002x10" }, 0, scripts, scripts);
         // Each line costs its sender one of its two megaphones and goes to both players; the megaphone
-        // pressed with nothing written sends nothing.
+        // pressed with nothing written, in its rest or with none left sends nothing.
         foreach (string name in new[] { "Hero", "Rival" })
+        {
             HostProcess.InOrder(server, "world chat server: megaphone line from " + name + " (channel 1, 1 megaphone(s) left) to 2 host(s): Hear this, every channel",
                                 "world chat server: megaphone line from " + name + " (channel 1, 0 megaphone(s) left) to 2 host(s): A second word to the world");
+            // The Shardforged Sword each made is announced to both players on its channel.
+            Assert.Matches("world chat server: item announcement from " + name + @" \(item \d+ of code 100010021, place 920600001\) to 2 host\(s\) on channel 1", server);
+        }
         Assert.Equal(4, Regex.Matches(server, "world chat server: megaphone line").Count);
+        Assert.DoesNotMatch("world chat server: [^\n]* refused", server);
 
         foreach (string log in logs)
         {
             HostProcess.NoQuit(log);
             Assert.DoesNotContain("Send Log", log);
-            // The megaphones given are the game's: its button takes the taps. The world tab: both players'
-            // lines, each under its name, once.
-            Assert.DoesNotContain("_btnAttribute is disabled", log);
+            // The world tab: both players' lines, each under its name, once, and both announcements.
             string world = log.Substring(log.LastIndexOf("host> press _btnTabWorld", StringComparison.Ordinal));
-            foreach (string line in new[] { "Hear this, every channel", "A second word to the world" })
-                foreach (string name in new[] { "Hero", "Rival" })
+            world = world.Substring(0, world.IndexOf("host> press _btnOption", StringComparison.Ordinal));
+            foreach (string name in new[] { "Hero", "Rival" })
+            {
+                foreach (string line in new[] { "Hear this, every channel", "A second word to the world" })
                     Assert.Matches(Regex.Escape("_txtChat  [SpriteText]  \" " + line + "\"") + "\n[^\n]*" + Regex.Escape("_txtName  [SpriteText]  \"[" + name + "]\""), world);
+                Assert.Matches("_txtChat  \\[SpriteText]  \"[^\"\n]* went to [^\"\n]*Forest of Beginnings[^\"\n]* came back with [^\"\n]*Shardforged Sword[^\n]*\n[^\n]*_txtName  \\[SpriteText]  \"[^\"]*" + name + "\"", world);
+            }
             Assert.Equal(4, Regex.Matches(world, Regex.Escape("_txtChat  [SpriteText]  \" ")).Count);
+            // The button rests after a line; after the last megaphone, logged in again (the bag read anew), it stays disabled.
+            HostProcess.InOrder(log, "host> write UIChatLargeChannel/_imgInputBg/_txtFieldInput Too soon", "host: UIChatLargeChannel/_btnAttribute is disabled",
+                                "host> write UIChatLargeChannel/_imgInputBg/_txtFieldInput One more word", "host: UIChatLargeChannel/_btnAttribute is disabled",
+                                "UIChatLargeChannel/_btnAttribute  [UIButton]  (disabled)");
         }
     }
 
