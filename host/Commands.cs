@@ -9,7 +9,7 @@
 //                     open while another control is tapped)
 //   wait N            lets N frames pass before the next command
 //   until NAME [N]    lets frames pass until a control (or a label list shows) named NAME is open (at most N
-//                     frames, default 3000)
+//                     frames, default 3000; NAME#N: until N of them are)
 //   hold NAME DX DY N a finger on the control NAME, as EZ GUI hands it over (UIManager.Press/Drag/Release):
 //                     pressed at the control's place on the screen, dragged by (DX, DY) screen pixels and held
 //                     there for N frames (the control gets DRAG, then NO_CHANGE each frame), then let go
@@ -62,7 +62,7 @@ namespace Host
                 _held = null;
                 AsUnity(() => UIManager.Release(let));
             }
-            if (_waitFor != null && (Match(_waitFor).Length > 0 || Labels().Any(l => IsNamed(l.transform, _waitFor))))
+            if (_waitFor != null && Opened(_waitFor))
             {
                 _waitFor = null;
                 _waitFrames = 0;
@@ -139,6 +139,14 @@ namespace Host
             .ToArray();
 
         static bool IsNamed(Transform t, string name) => PathOf(t).Contains("/" + name + "/") || PathOf(t).EndsWith("/" + name);
+
+        /// <summary> Whether a control or a label named NAME is open; NAME#N: N of them (the rows of a list). </summary>
+        static bool Opened(string name)
+        {
+            string[] nth = name.Split('#');
+            int n = nth.Length == 2 && int.TryParse(nth[1], out n) ? n : 1;
+            return Match(nth[0]).Length + Labels().Count(l => IsNamed(l.transform, nth[0])) >= n;
+        }
 
         static IUIObject[] Match(string name)
             => Controls().Where(c => c.name == name || PathOf(c.transform) == name || PathOf(c.transform).EndsWith("/" + name)).ToArray();

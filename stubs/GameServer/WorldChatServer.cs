@@ -15,7 +15,7 @@ using Nettention.Proud;
 
 namespace GameServer
 {
-    public sealed partial class WorldChatServer
+    public sealed class WorldChatServer
     {
         /// <summary> The megaphone item (table 10) a world line costs. </summary>
         public const int MegaphoneCode = 100210010;
@@ -111,10 +111,7 @@ namespace GameServer
                     break;
             }
         }
-    }
 
-    public sealed partial class WorldChatServer
-    {
         /// <summary> An item's or an enchant's announcement (NotifyGetItem 3004, NotifyIntensify 3005; place null for
         /// the enchant's): the sender's character, on a channel, must hold the item the data names (its sequence and
         /// code, ProtocolItemInfo's first two fields); then it goes to every client on that channel. </summary>

@@ -1,11 +1,13 @@
 using System;
 using System.Linq;
 using System.Text.RegularExpressions;
+using System.Threading.Tasks;
 using Xunit;
 
 // Chat between two players (job 10): whispers and a chat line's name searched (host/jobs/chat-pair.txt), world lines by
-// megaphone and a piece of gear's announcement (host/jobs/worldchat-pair.txt), two hosts against one in-process server; guild lines between two
-// members (host/jobs/guildchat-pair.txt) with a third player outside the guild (host/jobs/guildchat-ally.txt).
+// megaphone and a piece of gear's announcement (host/jobs/worldchat-pair.txt, then worldchat-again.txt), two hosts
+// against one in-process server; guild lines between two members (host/jobs/guildchat-pair.txt) with a third player
+// outside the guild (host/jobs/guildchat-ally.txt).
 public class ChatTests
 {
     [Fact]
@@ -55,7 +57,13 @@ public class ChatTests
     public void TwoPlayers_WorldLinesByMegaphone()
     {
         string[] scripts = { "new-user.txt", "jobs/worldchat-pair.txt" };
-        var (server, logs) = HostProcess.AtOnce(new[] { "--start-items", "100210010x2,100410002x10" }, 0, scripts, scripts);
+        string[] logs = null;
+        string again = null;
+        string server = HostProcess.WithServer(new[] { "--start-items", "100210010x2,100410002x10" }, player =>
+        {
+            logs = Task.WhenAll(new[] { 0, 1 }.Select(i => Task.Run(() => player("player" + i, true, scripts)))).Result;
+            again = player("player0", false, "jobs/login.txt", "jobs/worldchat-again.txt");
+        });
         // Each line costs its sender one of its two megaphones and goes to both players; the megaphone
         // pressed with nothing written, in its rest or with none left sends nothing.
         foreach (string name in new[] { "Hero", "Rival" })
@@ -74,7 +82,6 @@ public class ChatTests
             Assert.DoesNotContain("Send Log", log);
             // The world tab: both players' lines, each under its name, once, and both announcements.
             string world = log.Substring(log.LastIndexOf("host> press _btnTabWorld", StringComparison.Ordinal));
-            world = world.Substring(0, world.IndexOf("host> press _btnOption", StringComparison.Ordinal));
             foreach (string name in new[] { "Hero", "Rival" })
             {
                 foreach (string line in new[] { "Hear this, every channel", "A second word to the world" })
@@ -82,11 +89,13 @@ public class ChatTests
                 Assert.Matches("_txtChat  \\[SpriteText]  \"[^\"\n]* went to [^\"\n]*Forest of Beginnings[^\"\n]* came back with [^\"\n]*Shardforged Sword[^\n]*\n[^\n]*_txtName  \\[SpriteText]  \"[^\"]*" + name + "\"", world);
             }
             Assert.Equal(4, Regex.Matches(world, Regex.Escape("_txtChat  [SpriteText]  \" ")).Count);
-            // The button rests after a line; after the last megaphone, logged in again (the bag read anew), it stays disabled.
-            HostProcess.InOrder(log, "host> write UIChatLargeChannel/_imgInputBg/_txtFieldInput Too soon", "host: UIChatLargeChannel/_btnAttribute is disabled",
-                                "host> write UIChatLargeChannel/_imgInputBg/_txtFieldInput One more word", "host: UIChatLargeChannel/_btnAttribute is disabled",
-                                "UIChatLargeChannel/_btnAttribute  [UIButton]  (disabled)");
+            // The button rests after a line: a line written then is not sent.
+            HostProcess.InOrder(log, "host> write UIChatLargeChannel/_imgInputBg/_txtFieldInput Too soon", "host: UIChatLargeChannel/_btnAttribute is disabled");
         }
+        // Logged in again after the last megaphone, the bag read anew: the button stays disabled.
+        HostProcess.NoQuit(again);
+        HostProcess.InOrder(again, "host> write UIChatLargeChannel/_imgInputBg/_txtFieldInput One more word", "host: UIChatLargeChannel/_btnAttribute is disabled",
+                            "UIChatLargeChannel/_btnAttribute  [UIButton]  (disabled)");
     }
 
     [Fact]
