@@ -1,5 +1,6 @@
 /// <summary>
-/// The run is over: reports the result to the server, whose reply fills the result screen.
+/// The run is over: opens the result screen and reports the result to the server, whose reply fills the screen
+/// and then shows it.
 /// </summary>
 public class ModeDailyDungeonGameOver : ModeDailyDungeonStateBase
 {
@@ -7,6 +8,14 @@ public class ModeDailyDungeonGameOver : ModeDailyDungeonStateBase
 	{
 		_Manager.SetGameOver(true);
 		_Manager.SetPlay(false);
-		_Manager.RequestDailyDungeonResult(_Manager._ResultType == ModeDailyDungeonConstants.ResultType.GameSuccess);
+		// No text of the game names a mode-end banner: 0 hides it.
+		UIModeResultDailyDungeon result = UIModeResultDailyDungeon.Create(0);
+		_Manager.RequestDailyDungeonResult(_Manager._ResultType == ModeDailyDungeonConstants.ResultType.GameSuccess, (isSuccess) =>
+		{
+			if (isSuccess)
+			{
+				result.SetResultUI(_Manager._ResultType);
+			}
+		});
 	}
 }

@@ -24,7 +24,7 @@ public class ModeTests
     }
 
     [Fact]
-    public void DailyDungeon_FromAQuickMoveEachStartSpendsATicketAndLoadsItsField_TheThirdIsRefused_ARunToItsClockIsCleared()
+    public void DailyDungeon_FromAQuickMoveEachStartSpendsATicketAndLoadsItsField_TheThirdIsRefused_ARunToItsClockIsClearedAndShowsItsResult()
     {
         string log = HostProcess.Run(new[] { "new-user.txt", "jobs/daily-dungeon.txt" }, environment: ("GAME_START_ITEMS", "100010002"));
         HostProcess.NoQuit(log);
@@ -50,11 +50,16 @@ public class ModeTests
             // The crafting stones' dungeon, kept to its clock's end: cleared, its rewards given.
             "host> press _slotDungeon_4", "game server: character 1 started daily dungeon 754010001, tickets used 1 of 2",
             "game server: character 1 daily dungeon 754010001 cleared, score 0, exp +50, items: 100310001 x1, 100230002 x1, 100410002 x5",
+            // Its result screen, filled by the reply: its Return and the exp won on the level bar; Return back to the lobby.
+            "UIModeResultDailyDungeon/_btnBgResultDetail/_btnReturn  [UIButton]  \"Return\"",
+            "UIModeResultDailyDungeon/_btnBgResultDetail/_trResultDetail/_applyLevel/_imgExpBg/_progressExp  [UIProgressBar]  \"50%\"",
+            "host> press UIModeResultDailyDungeon/_btnBgResultDetail/_btnReturn",
+            "type 4 6 open, tickets used 1 of 2", "UIDailyDungeon/_bgDungeonLobby  [BTButton]  \"Crafting Stones Dungeon\"",
         });
         int[] at = HostProcess.InOrder(log, steps.ToArray());
         // Each start loaded the dungeon's field and its HUD, whose option left it; the third start is not sent.
         Assert.DoesNotContain("host: UIModeDailyDungeonHUD/_btnOption did not open", log);
-        Assert.DoesNotContain("StartDailyDungeon", string.Join("\n", log.Split('\n')[at[^5]..at[^2]]));
+        Assert.DoesNotContain("StartDailyDungeon", string.Join("\n", log.Split('\n')[at[^10]..at[^7]]));
     }
 
     [Fact]
