@@ -43,7 +43,7 @@ namespace GameServer
                     c.AsyncPvpOffered = opponents.Select(o => o.Seq).ToList();
                     _log.WriteLine("game server: character " + c.Seq + " async PvP: " + c.AsyncPvpPoint + " points, rank " + AsyncPvpRank(c, league)
                                    + " of " + league.Count + "; opponents " + string.Join(", ", opponents.Select(o => o.Name + " " + o.AsyncPvpPoint)));
-                    return Map("character", Map("async_pvp_league_coin", c.AsyncLeagueCoin), "daily", AsyncPvpDaily(r, c),
+                    return Map("character", Map("async_pvp_league_coin", c.AsyncLeagueCoin), "daily", AsyncPvpDaily(c),
                         "point", c.AsyncPvpPoint, "wpoint", c.AsyncPvpPoint, "rank", AsyncPvpRank(c, league), "participant", league.Count,
                         "victory", c.AsyncPvpWins, "defeat", c.AsyncPvpLosses, "current_season", Map("remain", SeasonDaysLeft()),
                         "lists", Map("challenge", new ArrayList(opponents.Select((o, i) => (object)Opponent(o, i, league)).ToList())));
@@ -58,13 +58,13 @@ namespace GameServer
                     int target = r.Int("target_seq"), index = r.Int("challenge");
                     if (index < 0 || index >= c.AsyncPvpOffered.Count || c.AsyncPvpOffered[index] != target)
                         throw new CommandError(ServerError.BadRequest, "async PvP: character " + target + " was not offered as challenge " + index);
-                    var (used, limit) = AsyncTicketsToday(r, c);
+                    var (used, limit) = AsyncTicketsToday(c);
                     if (used >= limit)
                         throw new CommandError(NoTicket, "async PvP: the day's " + limit + " tickets are used");
                     c.ModeTicketsUsed[AsyncPvpTickets] = ++used;
                     c.AsyncPvpTarget = target;
                     _log.WriteLine("game server: character " + c.Seq + " challenged character " + target + ", async PvP tickets used " + used + " of " + limit);
-                    return Map("daily", AsyncPvpDaily(r, c));
+                    return Map("daily", AsyncPvpDaily(c));
                 }
             });
             // The match's result (AsyncPvpManager.ResultType: a win, else a loss): points, rank and league coins, as
@@ -95,7 +95,7 @@ namespace GameServer
         /// <summary> The characters of the character's server, who share its league's ranking. </summary>
         List<GameCharacter> AsyncPvpLeague(GameCharacter c) => _state.CharactersWhere(o => o.ServerID == c.ServerID);
 
-        static int AsyncPvpRank(GameCharacter c, List<GameCharacter> league) => 1 + league.Count(o => o.AsyncPvpPoint > c.AsyncPvpPoint);
+        static int AsyncPvpRank(GameCharacter c, List<GameCharacter> league) => RankOf(c, league, o => o.AsyncPvpPoint);
 
         /// <summary> An opponent as AsyncPvpInfo reads it. </summary>
         Dictionary<string, object> Opponent(GameCharacter o, int index, List<GameCharacter> league)
@@ -111,17 +111,13 @@ namespace GameServer
         }
 
         /// <summary> The tickets used today and the day's tickets (setting 800306101). </summary>
-        (int Used, int Limit) AsyncTicketsToday(Request r, GameCharacter c)
-        {
-            TicketsToday(r, c, AsyncPvpTickets); // starts the character's mode day afresh once it has passed
-            return (c.ModeTicketsUsed.TryGetValue(AsyncPvpTickets, out int used) ? used : 0, (int)Setting(AsyncTicketsCode));
-        }
+        (int Used, int Limit) AsyncTicketsToday(GameCharacter c) => (TicketsUsed(c, AsyncPvpTickets), (int)Setting(AsyncTicketsCode));
 
         /// <summary> The day's counters as AsyncPvpDailyInfo reads them: tickets used, the day's, and the seconds until they
         /// come back with the next day; no renewals, no ticket or renewal purchases, no wait before a challenge. </summary>
-        Dictionary<string, object> AsyncPvpDaily(Request r, GameCharacter c)
+        Dictionary<string, object> AsyncPvpDaily(GameCharacter c)
         {
-            var (used, limit) = AsyncTicketsToday(r, c);
+            var (used, limit) = AsyncTicketsToday(c);
             return Map("ticket", used, "ticket_limit", limit, "ticket_remain", (int)(Today.AddDays(1) - DateTime.UtcNow).TotalSeconds,
                 "renew", 0, "renew_limit", 0, "refresh", 0, "refresh_remain", 0,
                 "purchase_ticket", 0, "purchase_ticket_limit", 0, "purchase_renew", 0, "purchase_renew_limit", 0);

@@ -18,8 +18,6 @@ namespace GameServer
 {
     public sealed partial class GameCharacter
     {
-        public DateTime DailyDungeonDay;  // the day DailyDungeonTickets counts
-        public readonly Dictionary<int, int> DailyDungeonTickets = new Dictionary<int, int>(); // tickets used that day, by dungeon type
         public readonly Dictionary<int, int> DailyDungeonRank = new Dictionary<int, int>();    // by type: the highest difficulty open to play
         public int DailyDungeonPlaying;   // the dungeon of the run started and not yet reported, or 0
     }
@@ -62,7 +60,7 @@ namespace GameServer
                 int used = DailyDungeonTicketsUsed(c, type), limit = DailyDungeonTicketLimit(type);
                 if (used >= limit)
                     throw new CommandError(ServerError.BadRequest, "daily dungeon: the day's " + limit + " tickets are used");
-                c.DailyDungeonTickets[type] = ++used;
+                c.ModeTicketsUsed[DailyDungeonTickets(type)] = ++used;
                 c.DailyDungeonPlaying = code;
                 _log.WriteLine("game server: character " + c.Seq + " started daily dungeon " + code + ", tickets used " + used + " of " + limit);
                 return Map("ticket", used, "ticket_limit", limit);
@@ -94,8 +92,8 @@ namespace GameServer
                     }
                     reward["inven"] = inven;
                     int type = Int(row, "dungeon_type");
-                    int difficulty = DungeonsOpenToday(type).Select(d => Int(d, "code")).ToList().IndexOf(Int(row, "code"));
-                    c.DailyDungeonRank[type] = Math.Max(DailyDungeonRank(c, type), Math.Min(difficulty + 1, DungeonsOpenToday(type).Count() - 1));
+                    List<int> open = DungeonsOpenToday(type).Select(d => Int(d, "code")).ToList();
+                    c.DailyDungeonRank[type] = Math.Max(DailyDungeonRank(c, type), Math.Min(open.IndexOf(Int(row, "code")) + 1, open.Count - 1));
                 }
                 _log.WriteLine("game server: character " + c.Seq + " daily dungeon " + Int(row, "code") + (cleared ? " cleared" : " left") + ", score " + score
                     + ", exp +" + exp + ", items: " + string.Join(", ", ((ArrayList)reward["receive"]).Cast<Dictionary<string, object>>()
@@ -117,11 +115,10 @@ namespace GameServer
         int DailyDungeonTicketLimit(int type)
             => Rows(DailyDungeonTable).Where(d => Int(d, "dungeon_type") == type).Select(d => Int(d, "ticket_limit")).DefaultIfEmpty(0).Max();
 
-        int DailyDungeonTicketsUsed(GameCharacter c, int type)
-        {
-            if (c.DailyDungeonDay != Today) { c.DailyDungeonDay = Today; c.DailyDungeonTickets.Clear(); }
-            return c.DailyDungeonTickets.TryGetValue(type, out int used) ? used : 0;
-        }
+        /// <summary> A dungeon type's tickets used today, among the mode tickets (ModeCommands.cs). </summary>
+        static int DailyDungeonTicketsUsed(GameCharacter c, int type) => TicketsUsed(c, DailyDungeonTickets(type));
+
+        static string DailyDungeonTickets(int type) => "daily_dungeon_" + type;
 
         static int DailyDungeonRank(GameCharacter c, int type) => c.DailyDungeonRank.TryGetValue(type, out int rank) ? rank : 0;
     }

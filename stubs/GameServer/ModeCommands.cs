@@ -17,7 +17,7 @@ namespace GameServer
     public sealed partial class GameCharacter
     {
         public DateTime ModeTicketDay; // the day ModeTicketsUsed counts
-        public readonly Dictionary<string, int> ModeTicketsUsed = new Dictionary<string, int>(); // tickets used that day, by mode (its table 39 column)
+        public readonly Dictionary<string, int> ModeTicketsUsed = new Dictionary<string, int>(); // tickets used that day, by mode (its table 39 column, or its own key)
         public bool BossRelayPlaying;  // a run started and not yet reported
         public int BossRelayPoint;     // the season's points
     }
@@ -106,9 +106,15 @@ namespace GameServer
         /// <summary> A mode's tickets today: those the character used, and the day's limit, its user's VIP row's column. </summary>
         (int Used, int Limit) TicketsToday(Request r, GameCharacter c, string column)
         {
-            if (c.ModeTicketDay != Today) { c.ModeTicketDay = Today; c.ModeTicketsUsed.Clear(); }
             DataRow vip = VipRow(r.LoggedIn.Account);
-            return (c.ModeTicketsUsed.TryGetValue(column, out int used) ? used : 0, vip == null ? 0 : Int(vip, column));
+            return (TicketsUsed(c, column), vip == null ? 0 : Int(vip, column));
+        }
+
+        /// <summary> The tickets of a mode (by its key) the character used today; the count starts afresh with a new day. </summary>
+        static int TicketsUsed(GameCharacter c, string mode)
+        {
+            if (c.ModeTicketDay != Today) { c.ModeTicketDay = Today; c.ModeTicketsUsed.Clear(); }
+            return c.ModeTicketsUsed.TryGetValue(mode, out int used) ? used : 0;
         }
     }
 }
