@@ -87,7 +87,8 @@ namespace GameServer
                 var items = GiveGoods(session, c, row);
                 shop.Bought.Add(product);
                 _log.WriteLine("game server: character " + c.Seq + " bought good " + shop.Goods[product] + " of shop " + type + " for " + Int(row, "price_money_value")
-                               + " of currency " + (Constants.RewardType)Int(row, "price_money_type") + "; gems " + session.Account.Cash + ", gold " + c.Gold);
+                               + " of currency " + (Constants.RewardType)Int(row, "price_money_type") + "; gems " + session.Account.Cash + ", gold " + c.Gold
+                               + "; " + Currency(session, c, Int(row, "price_money_type")) + " of it left");
                 return Map("property", Property(session, c), "reward", items == null ? Map() : Map("item", items));
             }
         }

@@ -36,6 +36,7 @@ namespace GameServer
         public int ParagonCode;
         public DateTime Created;
         public int Gold, HeroCoin, Powder, PremiumPowder; // the character's currencies (GameInfo.SetMoney's order after the gems)
+        public int PvpCoin, GuildCoin, FriendPoint; // the daily shops' further currencies (the league's is AsyncLeagueCoin)
         public int Exp, ParagonExp;
         public int EnchantMileage;    // item_enchant_mileage: what enchanting has gathered (ReinforceEquipController._mileage)
         public readonly List<ServerItem> Items = new List<ServerItem>(); // the bag and the gear worn

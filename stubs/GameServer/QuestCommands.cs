@@ -219,7 +219,8 @@ namespace GameServer
             else Currency(session, c, type) += count;
         }
 
-        /// <summary> The held currency of a Constants.RewardType the server keeps (gold, gems, hero coins, powder, premium powder). </summary>
+        /// <summary> The held currency of a Constants.RewardType the server keeps (gold, gems, hero coins, powder, premium powder; the shops'
+        /// PvP coins, league coins (async PvP's), guild coins and friend points). </summary>
         static ref int Currency(Session session, GameCharacter c, int type)
         {
             switch ((Constants.RewardType)type)
@@ -229,6 +230,10 @@ namespace GameServer
                 case Constants.RewardType.HeroCoin: return ref c.HeroCoin;
                 case Constants.RewardType.FairyPowder: return ref c.Powder;
                 case Constants.RewardType.LuxuryFairyPowder: return ref c.PremiumPowder;
+                case Constants.RewardType.PVPCoin: return ref c.PvpCoin;
+                case Constants.RewardType.AsyncPVPCoin: return ref c.AsyncLeagueCoin;
+                case Constants.RewardType.GuildCoin: return ref c.GuildCoin;
+                case Constants.RewardType.FriendPoint: return ref c.FriendPoint;
                 default: throw new CommandError(ServerError.BadRequest, "reward type " + type + " is not kept");
             }
         }

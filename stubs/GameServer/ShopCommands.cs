@@ -1,6 +1,6 @@
 // Stand-in for the game's server: the cash shop (ShopProtocol). The products are the table 25 rows of the
-// asked product type; a box is drawn here from its table 14 item set (the row's get_code_<class>) once its
-// gem or gold price is paid. Real-money products are sold only against a store's receipt, which the
+// asked product type; once its gem or gold price is paid, a product gives its gold or item, or a box is drawn
+// here from its table 14 set (the row's get_code_<class>: items, runes or pets). Real-money products are sold only against a store's receipt, which the
 // billing stand-in never gives, so PayShopItem is not served.
 using System;
 using System.Collections;
@@ -53,40 +53,68 @@ namespace GameServer
             On(Protocols.User.PurchaseVIP, PurchaseDailyVip);
         }
 
-        /// <summary> A box drawn: the price paid, then gacha_count items of the box's set, as ReceivePurchaseShopItem reads them. </summary>
+        /// <summary> A product bought: the price paid, then what it gives, as ReceivePurchaseShopItem reads it: gold (get_gold),
+        /// an item (get_item1_code, get_item1_count a unit), or a box's gacha_count draws of its set, each an item, a rune or a pet's piece. </summary>
         object BuyShopItem(Request r)
         {
             Session session = Playing(r);
             GameCharacter c = _state.Character(session.CharacterSeq);
             int code = r.Int("Gacha"), amount = Math.Max(1, r.Int("Amount"));
             DataRow row = _tables.Tables["25"].Rows.Find(code);
-            if (row == null || Int(row, "buy_able") != 1 || Int(row, "gacha_count") <= 0)
-                throw new CommandError(ServerError.BadRequest, "no box " + code);
+            if (row == null || Int(row, "buy_able") != 1)
+                throw new CommandError(ServerError.BadRequest, "no product " + code);
             if (r.Int("IsFree") != 0)
                 throw new CommandError(ServerError.BadRequest, "no free draw is due");
-            DataRow box = _tables.Tables["14"].Rows.Find(Int(row, ClassRewardColumns[c.ClassCode - 300000001]));
-            if (box == null)
-                throw new CommandError(ServerError.BadRequest, "box " + code + " holds no item set");
+            DataRow box = Int(row, "gacha_count") > 0 ? _tables.Tables["14"].Rows.Find(Int(row, ClassRewardColumns[c.ClassCode - 300000001])) : null;
+            int getGold = Int(row, "get_gold") * amount, itemCode = Int(row, "get_item1_code");
+            if (box == null && getGold <= 0 && itemCode <= 0)
+                throw new CommandError(ServerError.BadRequest, "product " + code + " gives nothing");
             int gems = Int(row, "price_gem") * amount, gold = Int(row, "price_gold") * amount;
             lock (_state)
             {
                 if (session.Account.Cash < gems || c.Gold < gold)
                     throw new CommandError(NotEnoughMoney, "price " + gems + " gems, " + gold + " gold; held " + session.Account.Cash + " gems, " + c.Gold + " gold");
                 session.Account.Cash -= gems;
-                c.Gold -= gold;
+                c.Gold += getGold - gold;
                 c.EquipMileage += Int(row, "get_gacha_mileage") * amount;
             }
+            var reply = Map("tableCode", code, "IsPiece", 0);
+            if (itemCode > 0)
+                reply["item"] = Changed(Give(c, itemCode, Int(row, "get_item1_count") * amount));
             var set = new List<int>();
-            for (int i = 1; i <= 10; i++)
+            for (int i = 1; box != null && i <= 10; i++)
                 if (Int(box, "item" + i + "_code") > 0) set.Add(Int(box, "item" + i + "_code"));
-            var items = new ArrayList();
-            for (int i = 0; i < Int(row, "gacha_count") * amount; i++)
+            ArrayList items = new ArrayList(), runes = new ArrayList(), pets = new ArrayList();
+            for (int i = 0; box != null && i < Int(row, "gacha_count") * amount; i++)
             {
-                ServerItem item = Give(c, set[_draws.Next(set.Count)], 1);
-                _log.WriteLine("game server: box " + code + " drew item " + item.Code + " (item_seq " + item.Seq + ") for character " + c.Seq);
-                items.Add(ItemData(item));
+                int drawn = set[_draws.Next(set.Count)];
+                if (drawn / 10000000 == 35) // table 35: a rune
+                {
+                    ServerRune rune = _state.GiveRune(c, drawn);
+                    _log.WriteLine("game server: box " + code + " drew rune " + rune.Code + " (idx " + rune.Seq + ") for character " + c.Seq);
+                    runes.Add(RuneData(c, rune));
+                }
+                else if (drawn / 10000000 == 47) // table 47: a pet's piece
+                {
+                    ServerPet pet = _state.GivePetPieces(c, drawn, 1);
+                    _log.WriteLine("game server: box " + code + " drew a piece of pet " + pet.Code + " (" + pet.Pieces + " held) for character " + c.Seq);
+                    pets.Add(PetData(pet));
+                }
+                else
+                {
+                    ServerItem item = Give(c, drawn, 1);
+                    _log.WriteLine("game server: box " + code + " drew item " + item.Code + " (item_seq " + item.Seq + ") for character " + c.Seq);
+                    items.Add(ItemData(item));
+                }
             }
-            return Map("tableCode", code, "IsPiece", 0, "item_inven", items, "gem", session.Account.Cash, "gold", c.Gold, "shop_equip_mileage", c.EquipMileage);
+            _log.WriteLine("game server: character " + c.Seq + " bought " + amount + " of product " + code + " for " + gems + " gems, " + gold + " gold; "
+                           + session.Account.Cash + " gems, " + c.Gold + " gold left" + (itemCode > 0 ? "; " + HeldCount(c, itemCode) + " of item " + itemCode + " held" : ""));
+            if (box != null) reply["item_inven"] = items;
+            if (runes.Count > 0) reply["rune"] = runes;
+            if (pets.Count > 0) reply["pets"] = reply["newpets"] = pets;
+            foreach (var kv in Map("gem", session.Account.Cash, "gold", c.Gold, "shop_equip_mileage", c.EquipMileage))
+                reply[kv.Key] = kv.Value;
+            return reply;
         }
 
         /// <summary> The account's VIP row of table 39 (VipCode); none where the table is not shipped. </summary>
