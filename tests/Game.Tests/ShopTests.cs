@@ -4,20 +4,26 @@ using Xunit;
 // Issue 29: the cash shop and its gacha, the daily shops, VIP.
 public class ShopTests
 {
-    // host/jobs/shop.txt against a server that gives 400 gems: the gem product shows its price tier's price and goes to
-    // the billing stand-in, which answers unpaid (no PayShopItem, the gems stay); two equipment box draws are paid and
-    // shown, the third is refused by the game for too few gems.
+    // host/jobs/shop.txt against a server that gives 650 gems: the gem product shows its price tier's price and goes to
+    // the billing stand-in, which answers unpaid (no PayShopItem, the gems stay); 1000 gold bought for 20 gems, a rune drawn
+    // for 100, a stamina potion bought for 30, a pet's piece drawn for 100; two equipment box draws are paid and shown, the
+    // third is refused by the game for too few gems.
     [Fact]
     public void ShopJob_TwoDrawsPaid_ThirdRefusedForGems_StorePurchaseUnpaid()
     {
-        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/shop.txt" }, environment: ("GAME_START_GEMS", "400"));
+        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/shop.txt" }, environment: ("GAME_START_GEMS", "650"));
 
         HostProcess.NoQuit(log);
-        HostProcess.InOrder(log, "UIBtnTitleGem/_btnProperty  [UIButton]  \"400\"", "_buyContainer/_txtPrice  [SpriteText]  \"$1.99\"",
+        HostProcess.InOrder(log, "\"Buy 1,000 Gold?\"", "bought 1 of product 250310001 for 20 gems, 0 gold; 630 gems, 1000 gold left",
+                            "UIBtnTitleGold/_btnProperty  [UIButton]  \"1,000\"", "_txtTitle  [SpriteText]  \"Rune Box\"", "drew rune",
+                            "UIResultBuyRune/_imgBg/_txtTitle  [SpriteText]  \"Runes obtained\"",
+                            "bought 1 of product 250810005 for 30 gems, 0 gold; 500 gems, 1000 gold left; 1 of item 100230001 held",
+                            "_txtTitle  [SpriteText]  \"Pet Box\"", "drew a piece of pet", "UIResultBuyOneItem/_imgBg/_btnFrame/_imgSlot0/_imgGrade/UIPetIcon");
+        HostProcess.InOrder(log, "UIBtnTitleGem/_btnProperty  [UIButton]  \"650\"", "_buyContainer/_txtPrice  [SpriteText]  \"$1.99\"",
                             "UIResultBuyOneItem/_imgBg/_btnFrame",
                             "UIBtnTitleGem/_btnProperty  [UIButton]  \"0\"", "\"Not enough gems. Go to the gem shop?\"");
         HostProcess.InOrder(log, "Shop.ShopItemList {", "\"product_type\":5", "drew item", "Shop.BuyShopItem", "drew item", "Shop.BuyShopItem");
-        Assert.Equal(2, Regex.Matches(log, "Shop.BuyShopItem .* -> ok").Count);
+        Assert.Equal(6, Regex.Matches(log, "Shop.BuyShopItem .* -> ok").Count);
         Assert.DoesNotContain("PayShopItem", log);
     }
 
@@ -48,13 +54,15 @@ public class ShopTests
         Assert.Single(Regex.Matches(log, @"User\.PurchaseVIP \{"));
     }
 
-    // host/jobs/daily-shop.txt with 200 gold and 50 gems: the luxury shop's goods listed by its tab (a view's list);
-    // the stones bought for 100 gold and the second group's good for 20 gems; the crystal's 300 gold refused by
-    // the game; a refresh for 10 gems; the PvP shop's good leads to PvP's screen and back (the PvP job's).
+    // host/jobs/daily-shop.txt with 200 gold, 50 gems and 100 fairy powder mailed: the luxury shop's goods listed by its tab
+    // (a view's list); the stones bought for 100 gold and the second group's good for 20 gems; the crystal's 300 gold refused
+    // by the game; a refresh for 10 gems; the PvP shop's good leads to PvP's screen and back (the PvP job's); the alchemy
+    // shop's stones bought for 50 fairy powder, its crystal refused for luxury powder; the friends' and guild shops' goods.
     [Fact]
     public void DailyShopJob_TwoGoodsBought_OneRefusedForGold_ShopRefreshed()
     {
-        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/daily-shop.txt" }, environment: new[] { ("GAME_START_GOLD", "200"), ("GAME_START_GEMS", "50") });
+        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/daily-shop.txt" },
+                                     environment: new[] { ("GAME_START_GOLD", "200"), ("GAME_START_GEMS", "50"), ("GAME_WELCOME_MAIL", "7:0:100") });
 
         HostProcess.NoQuit(log);
         HostProcess.InOrder(log, "\"type\":1", "_groupBottom/_btnBuy  [UIButton]  \"300\"",
@@ -62,7 +70,10 @@ public class ShopTests
                             "\"Not enough gold.\"", "\"Refresh for 10 gems? Luxury Shop: 2 of 2 refreshes left today.\"",
                             "refreshed shop 1 for 10 gems (1 of 2 today), 20 left", "\"The shop was refreshed.\"",
                             "\"type\":3", "\"Not enough PvP coins. Go to PvP?\"", "Mode.InformPVP", "\"Not enough league coins. Go to the league?\"");
-        Assert.Equal(2, Regex.Matches(log, @"DailyShop\.Buy .* -> ok").Count);
+        HostProcess.InOrder(log, "bought good 251220001 of shop 2 for 50 of currency FairyPowder; gems 20, gold 100; 50 of it left",
+                            "\"Not enough luxury fairy powder. Go to extract?\"", "\"type\":5", "_groupTop/_btnBuy  [UIButton]  \"20\"",
+                            "\"type\":6", "_groupTop/_btnBuy  [UIButton]  \"30\"");
+        Assert.Equal(3, Regex.Matches(log, @"DailyShop\.Buy .* -> ok").Count);
     }
 
     // host/jobs/costumes.txt with 100 gems: the shop's two pages (made by Resize from the view's page tab) and its
