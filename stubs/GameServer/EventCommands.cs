@@ -1,8 +1,9 @@
 // Stand-in for the game's server: the events it holds (table 26 rows named by the setting --event CODE or
 // GAME_SERVER_EVENTS "CODE,CODE"; none by default), listed by group (the hero package and hero event
-// screens) with their products (the event row's product_code1..), and their rewards. A first-charge
-// package's reward (event_type 14) is given once, and only after the account's first paid charge; the
-// billing stand-in never completes a purchase, so it stays refused.
+// screens) with their products (the event row's product_code1..), and their rewards, each given once. A
+// first-charge package's reward (event_type 14) is due only after the account's first paid charge; the
+// billing stand-in never completes a purchase, so it stays refused. Another event's products (the hero
+// event's login gift, event_type 23) are due while the event is held.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -57,7 +58,8 @@ namespace GameServer
                 return HeldEvents().Any(e => Int(e, "event_group") == group && Products(e).Any(p => ProductStatus(a, e, p) == EventStatusDue)) ? 1 : 0;
         }
 
-        /// <summary> A held event's product reward (the product row's gems, gold, hero coins), once, when due. </summary>
+        /// <summary> A held event's product reward (the product row's gems, gold, hero coins, and the rows of its reward_code1..2,
+        /// a login event's slot: LoginDataTable), once, when due. </summary>
         object RewardEvent(Session session, int code, int product)
         {
             Account a = session.Account;
@@ -71,9 +73,14 @@ namespace GameServer
                 session.Account.GiveFreeGems(Int(p, "get_gem") + Int(p, "get_bonus_gem"));
                 c.Gold += Int(p, "get_gold") + Int(p, "get_bonus_gold");
                 c.HeroCoin += Int(p, "get_herocoin");
+                Dictionary<string, object> items = null;
+                foreach (int reward in Enumerable.Range(1, 2).Select(i => Int(p, "reward_code" + i)).Where(x => x > 0))
+                    items = GiveGoods(session, c, Row(reward)) ?? items;
                 a.EventProductsRewarded.Add(product);
-                _log.WriteLine("game server: character " + c.Seq + " event " + code + " product " + product + " rewarded");
-                return Map("event_code", code, "lists", List(Map("code", product, "status", EventStatusTaken, "count", 1)), "property", Property(session, c));
+                _log.WriteLine("game server: character " + c.Seq + " event " + code + " product " + product + " rewarded; gems " + a.Cash + ", gold " + c.Gold + ", hero coins " + c.HeroCoin);
+                var reply = Map("event_code", code, "lists", List(Map("code", product, "status", EventStatusTaken, "count", 1)), "property", Property(session, c));
+                if (items != null) reply["reward"] = Map("item", items);
+                return reply;
             }
         }
     }

@@ -51,17 +51,20 @@ public class InventoryTests
     [Fact]
     public void Blacksmith_EnchantsTwoItemsRefusesWithTooLittleGoldAndEvolves()
     {
-        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/crafting.txt" }, environment: StartSet);
+        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/crafting.txt" }, environment: StartSet.Select(e => e.Item1 == "GAME_START_GOLD" ? (e.Item1, "400") : e).ToArray());
 
         HostProcess.NoQuit(log);
         int[] at = HostProcess.InOrder(log,
+            // The worn armour's +1 (table 81's def_up): the window's defence 19 to 20.
+            "game server: character 1 enchant of item 3 (100040001) succeeded: +1; spent 100 gold and 1 stone(s); gold 300",
+            "UIEquipEnchant/_imgBG/_groupTargetItem/_imgBG  [BTButton]  \"Recruit Armour+1\"", "_txtDetailStatus_Defense/_txtValue  [SpriteText]  \"20\"",
             "UIEquipEnchant/_imgBG/_groupTargetItem/_imgBG  [BTButton]  \"Squire Sword+0\"",
             "game server: character 1 enchant of item 5 (100010002) succeeded: +1; spent 100 gold and 1 stone(s); gold 200",
             "UIEquipEnchant/_imgBG/_groupTargetItem/_imgBG  [BTButton]  \"Squire Sword+1\"",
             "host> press _btnEnchant",
             "host> press UIEquipEnchant/UICommonBase/_upperLeftGroup/_btnPre",
             "game server: character 1 enchant of item 1 (100010001) succeeded: +1; spent 100 gold and 1 stone(s); gold 100",
-            "game server: character 1 status Weapon_AtkMin 23, Weapon_AtkMax 27, Armor_Def 19",
+            "game server: character 1 status Weapon_AtkMin 23, Weapon_AtkMax 27, Armor_Def 20",
             "UIEquipEnchant/_imgBG/_groupTargetItem/_imgBG  [BTButton]  \"Recruit Sword+1\"",
             "_txtDetailStatus_Attack/_txtValue  [SpriteText]  \"23 ~ 27\"",
             "UIEquipEvolve/_btnOutBg  [BTButton]  \"Knight Sword +1\"",
@@ -71,11 +74,11 @@ public class InventoryTests
             "host> press UIBtnMoveDungeon/_btnDungeon#1", "UIMoveDungeon/_btnMoveDungeonBg/_btnOk  [UIButton]  \"Move\"",
             "game server: character 1 evolved item 5 from 100010002 to 100010003; spent 100 gold; gold 0");
         // The second try on the Squire Sword (300 gold, 200 held) is refused by the game: nothing is sent.
-        Assert.DoesNotContain("Item.Enchant", string.Join("\n", log.Split('\n')[at[3]..at[4]]));
+        Assert.DoesNotContain("Item.Enchant", string.Join("\n", log.Split('\n')[at[6]..at[7]]));
         // The list names the two places and no other; the chosen one enables OK.
         string[] lines = log.Split('\n');
-        Assert.Equal(2, lines[at[10]..at[14]].Count(l => l.Contains("UIBtnMoveDungeon/_btnDungeon  [UIButton]")));
-        Assert.EndsWith("\"Move\"", lines[at[15]].TrimEnd());
+        Assert.Equal(2, lines[at[13]..at[17]].Count(l => l.Contains("UIBtnMoveDungeon/_btnDungeon  [UIButton]")));
+        Assert.EndsWith("\"Move\"", lines[at[18]].TrimEnd());
     }
 
     [Fact]

@@ -65,13 +65,14 @@ public class QuestTests
 
     // host/jobs/attendance-day.txt, attendance.txt and logout.txt, then after the server's day login.txt and
     // attendance-day.txt again, against a server keeping attendance (a day of 30 s) and holding the first-charge
-    // package: day 1 checked in and its 100 gold given; the same day's second entry answered taken, with no popup;
-    // the hero event and the first charge, whose reward waits for a paid charge; day 2's 10 gems, day 1 shown taken.
+    // package and the hero event's login gift: day 1 checked in and its 100 gold given; the same day's second entry
+    // answered taken, with no popup; the hero event's gift taken once (its 500 gold), then shown taken by the server's
+    // list; the first charge, whose reward waits for a paid charge; day 2's 10 gems, day 1 shown taken.
     [Fact]
     public void AttendanceJob_ADayRewardedOnce_TheNextDayToo_FirstChargeWaitsForAPaidCharge()
     {
         string day1 = null, day2 = null;
-        string server = HostProcess.WithServer(new[] { "--attendance-day-seconds", "30", "--event", "261400001" }, player =>
+        string server = HostProcess.WithServer(new[] { "--attendance-day-seconds", "30", "--event", "261400001", "--event", "262300001" }, player =>
         {
             day1 = player("player", true, "new-user.txt", "jobs/attendance-day.txt", "jobs/attendance.txt", "jobs/logout.txt");
             Thread.Sleep(30_000);
@@ -80,15 +81,20 @@ public class QuestTests
 
         HostProcess.NoQuit(day1);
         HostProcess.NoQuit(day2);
-        HostProcess.InOrder(server, "checked in, attendance 1; gems 0, gold 100", "\"group\":3", "\"group\":2", "checked in today already, attendance 1",
-                            "checked in, attendance 2; gems 10, gold 100");
+        HostProcess.InOrder(server, "checked in, attendance 1; gems 0, gold 100", "\"group\":3",
+                            "character 1 event 262300001 product 252300001 rewarded; gems 0, gold 600", "\"group\":2", "checked in today already, attendance 1",
+                            "checked in, attendance 2; gems 10, gold 600");
         HostProcess.InOrder(day1, "UIAttendanceReward/_btnPopUpBg/_btnMentBg  [BTButton]  \"Day 1's reward\"", "host> press UIAttendanceReward",
                             "UIBtnTitleGold/_btnProperty  [UIButton]  \"100\"", "UIBtnAttendanceSlot230010001/_btnBg/_btnCoverBg",
-                            "host> press _btnHeroEvent", "UIHeroEvent/UICommonBase/_upperLeftGroup/_btnPre",
+                            "host> press _btnHeroEvent", "_btnTab  [UIButton]  \"Login Gift\"", "_btnConfirm  [UIButton]  \"Receive\"",
+                            "UISystemPopUp/_btnPopUpBg  [BTButton]  \"Reward received.\"", "_btnConfirm  [UIButton]  \"Received\"  (disabled)",
+                            "host: _btnEvnetPackageLoginEventSlot/_btnConfirm is disabled", "host> press _btnHeroEvent",
+                            "_btnConfirm  [UIButton]  \"Received\"  (disabled)", "UIHeroEvent/UICommonBase/_upperLeftGroup/_btnPre",
                             "host> press _btnFirstCharge", "_btnTab  [UIButton]  \"First Charge Gift\"",
                             "UIEventFirstCharge/_imgBg/_btnBuy  [UIButton]  \"Receive\"  (disabled)", "host> press _btnBuy", "host> press _btnInBg/_btnLogout");
         Assert.DoesNotContain("UIAttendance", day1.Substring(day1.IndexOf("host> press _btnInBg/_btnLogout")));
-        Assert.DoesNotContain("Event.RewardEvent", server);
+        // One reward taken in all: the gift's (the first charge's stays unsent).
+        Assert.Single(server.Split('\n'), l => l.Contains("Event.RewardEvent"));
         HostProcess.InOrder(day2, "UIBtnAttendanceSlot230010001/_btnBg/_btnCoverBg", "\"Day 2's reward\"", "host> press UIAttendanceReward",
                             "UIBtnAttendanceSlot230010002/_btnBg/_btnCoverBg", "UIBtnTitleGem/_btnProperty  [UIButton]  \"10\"");
     }
