@@ -1,16 +1,19 @@
 // Stand-in for the game's server: async PvP, the league (Mode.*AsyncPvp*). Its screen (Mode.InformAsyncPvps) is answered
 // from what the server keeps of the character: the day's tickets (setting 800306101 a day, table 80; the mode's day of
-// ModeCommands.cs), its league points, wins, losses and league coins, its rank among the server's characters (by
-// points, a tie sharing its rank), and the opponents to challenge: other accounts' characters of its server, the
-// nearest in points first. A challenge (Mode.JoinAsyncPvp) names one of those offered and spends a ticket, refused
+// ModeCommands.cs) and the ticket purchases and list renewals its VIP level allows (table 39), its league points, wins,
+// losses and league coins, its rank among the server's characters (by points, a tie sharing its rank), the league's
+// ranking and its friends' among them (RankingCommands.cs), and the opponents to challenge: other accounts' characters
+// of its server, the nearest in points first. A challenge (Mode.JoinAsyncPvp) names one of those offered and spends a ticket, refused
 // with none left; the opponent's gear, costumes, runes, pets and skills (Mode.InformPVPUser, PartyCommands.cs) are
 // those the server keeps of that character. The match's result (Mode.ResultAsyncPvp) adds the win's or the loss's
 // points (settings 800306206, 800306207, as the league's reward screen names them; the winnings the point rewards
-// count, wpoint, are the same points) and league coins (800306208, 800306209). List renewals and ticket purchases
-// are not served: the day's counters offer none.
+// count, wpoint, are the same points) and league coins (800306208, 800306209). No list renewal is free (none is kept
+// a day), and no VIP level of table 39 allows a ticket or renewal purchase, so the game offers the VIP levels for both
+// and sends none of Mode.RenewAsyncPvp, PurchaseJoinAsyncPvp, PurchaseRenewAsyncPvp (not served).
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Data;
 using System.Linq;
 using Constants.Networks;
 
@@ -42,11 +45,14 @@ namespace GameServer
                         .OrderBy(o => Math.Abs(o.AsyncPvpPoint - c.AsyncPvpPoint)).ThenBy(o => o.Seq).Take(AsyncPvpOpponents).ToList();
                     c.AsyncPvpOffered = opponents.Select(o => o.Seq).ToList();
                     _log.WriteLine("game server: character " + c.Seq + " async PvP: " + c.AsyncPvpPoint + " points, rank " + AsyncPvpRank(c, league)
-                                   + " of " + league.Count + "; opponents " + string.Join(", ", opponents.Select(o => o.Name + " " + o.AsyncPvpPoint)));
-                    return Map("character", Map("async_pvp_league_coin", c.AsyncLeagueCoin), "daily", AsyncPvpDaily(c),
-                        "point", c.AsyncPvpPoint, "wpoint", c.AsyncPvpPoint, "rank", AsyncPvpRank(c, league), "participant", league.Count,
-                        "victory", c.AsyncPvpWins, "defeat", c.AsyncPvpLosses, "current_season", Map("remain", SeasonDaysLeft()),
-                        "lists", Map("challenge", new ArrayList(opponents.Select((o, i) => (object)Opponent(o, i, league)).ToList())));
+                                   + " of " + league.Count + "; opponents " + string.Join(", ", opponents.Select(o => o.Name + " " + o.AsyncPvpPoint))
+                                   + "; ranking: " + RankingText(league, o => o.AsyncPvpPoint) + "; friends " + FriendNames(c));
+                    var data = Map("character", Map("async_pvp_league_coin", c.AsyncLeagueCoin), "daily", AsyncPvpDaily(r, c),
+                        "point", c.AsyncPvpPoint, "wpoint", c.AsyncPvpPoint,
+                        "victory", c.AsyncPvpWins, "defeat", c.AsyncPvpLosses, "current_season", Map("remain", SeasonDaysLeft()));
+                    Rankings(c, league, league.Where(o => c.Friends.Contains(o.Seq)).ToList(), o => o.AsyncPvpPoint, data);
+                    ((Dictionary<string, object>)data["lists"])["challenge"] = new ArrayList(opponents.Select((o, i) => (object)Opponent(o, i, league)).ToList());
+                    return data;
                 }
             });
             // A challenge of one of the opponents offered: a ticket spent; refused with none left.
@@ -64,7 +70,7 @@ namespace GameServer
                     c.ModeTicketsUsed[AsyncPvpTickets] = ++used;
                     c.AsyncPvpTarget = target;
                     _log.WriteLine("game server: character " + c.Seq + " challenged character " + target + ", async PvP tickets used " + used + " of " + limit);
-                    return Map("daily", AsyncPvpDaily(c));
+                    return Map("daily", AsyncPvpDaily(r, c));
                 }
             });
             // The match's result (AsyncPvpManager.ResultType: a win, else a loss): points, rank and league coins, as
@@ -114,13 +120,15 @@ namespace GameServer
         (int Used, int Limit) AsyncTicketsToday(GameCharacter c) => (TicketsUsed(c, AsyncPvpTickets), (int)Setting(AsyncTicketsCode));
 
         /// <summary> The day's counters as AsyncPvpDailyInfo reads them: tickets used, the day's, and the seconds until they
-        /// come back with the next day; no renewals, no ticket or renewal purchases, no wait before a challenge. </summary>
-        Dictionary<string, object> AsyncPvpDaily(GameCharacter c)
+        /// come back with the next day; the ticket purchases and list renewals the user's VIP level allows a day (table 39
+        /// async_count_refresh, async_list_refresh). No free renewal and no wait before a challenge are kept, nor any
+        /// purchase made: those keys are left out (read as 0). </summary>
+        Dictionary<string, object> AsyncPvpDaily(Request r, GameCharacter c)
         {
             var (used, limit) = AsyncTicketsToday(c);
+            DataRow vip = VipRow(r.LoggedIn.Account);
             return Map("ticket", used, "ticket_limit", limit, "ticket_remain", (int)(Today.AddDays(1) - DateTime.UtcNow).TotalSeconds,
-                "renew", 0, "renew_limit", 0, "refresh", 0, "refresh_remain", 0,
-                "purchase_ticket", 0, "purchase_ticket_limit", 0, "purchase_renew", 0, "purchase_renew_limit", 0);
+                "purchase_ticket_limit", vip == null ? 0 : Int(vip, "async_count_refresh"), "purchase_renew_limit", vip == null ? 0 : Int(vip, "async_list_refresh"));
         }
     }
 }

@@ -2,17 +2,18 @@ using System;
 using Xunit;
 
 // Async PvP (the league) as two players play it against one server: the second only makes its character and
-// logs out; the first reaches the league screen from the daily shop's league good, challenges the stored
-// character, plays the match out and comes back to the village with the result the server answered.
+// logs out; the first, an Archer, reaches the league screen from the daily shop's league good, challenges the
+// stored character, plays the match out on auto and comes back to the village with the result the server
+// answered; the league's ranking then lists both by their points.
 public class AsyncPvpTests
 {
     [Fact]
-    public void League_ChallengesAStoredCharacter_TheMatchRunsOutAsALoss_TheNextChallengeIsRefusedWithoutATicket()
+    public void League_AnArcherChallengesAStoredCharacter_TheMatchRunsOutAsALoss_TheNextChallengeIsRefusedWithoutATicket_TheRankingListsBoth()
     {
         var (server, hosts) = HostProcess.InTurn(new string[0],
             ("ally", true, new[] { "jobs/friends-ally.txt", "jobs/async-pvp-opponent.txt" }),
-            ("hero", true, new[] { "new-user.txt", "jobs/async-pvp.txt" }));
-        HostProcess.InOrder(server,
+            ("hero", true, new[] { "jobs/new-class.txt", "jobs/class-archer.txt", "jobs/new-class-hero.txt", "jobs/async-pvp.txt" }));
+        HostProcess.InOrder(server, "created character 2 'Hero' class 300000002",
             "character 2 async PvP: 0 points, rank 1 of 2; opponents Ally 0", "Mode.InformAsyncPvps {",
             "Mode.InformPVPUser {\"user_seq\":2, \"server_id\":1, \"character_seq\":1,",
             "character 2 challenged character 1, async PvP tickets used 1 of 1", "Mode.JoinAsyncPvp {",
@@ -27,7 +28,9 @@ public class AsyncPvpTests
             "host> until UIAsyncPvpHud", "UIAsyncPvpHud/_upperRightContainer/_btnStateBg",
             "UIAsyncPvpResult/_btnBg/_btnReturn  [UIButton]  \"Return\"", "host> press _btnReturn", "UIVillageMenu/_upperRightContainer/_btnTodayShop",
             "UIBtnTitleAsyncLeagueCoin/_btnProperty  [UIButton]  \"2\"", "host> press _btnChallenge",
-            "\"No tickets left today. Raise your VIP level to buy more?\"");
+            "\"No tickets left today. Raise your VIP level to buy more?\"", "host> press _btnTab2",
+            "_scrListLeague2/Mover/UIAsyncPvpRankSlotRoot/slot/_btnSlotBg/_btnBg/_txtBattlePoint  [SpriteText]  \"2 points\"",
+            "_scrListLeague2/Mover/UIAsyncPvpRankSlotRoot/slot/_btnSlotBg/_btnBg/_txtName  [SpriteText]  \"Ally\"");
         Assert.DoesNotContain("did not open", hosts[1]);
     }
 }
