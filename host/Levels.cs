@@ -49,8 +49,11 @@ namespace Host
             // The daily dungeon's level (table 75 scene_name, ModeDailyDungeonScene): its camera. Its ModeController comes with the
             // dungeon's prefab (prefab_key), not with the level.
             ("DailyDungeon", "Main Camera", new[] { "UnityEngine.Camera" }),
-            // Async PvP's arena (AsyncPvpScene): its camera. AsyncPvpManager places both fighters itself.
+            // Async PvP's arena (AsyncPvpScene): its camera. AsyncPvpManager places both fighters itself. Infinity's
+            // (ModeInfinityScene) also: ModeInfinityManager finds BallSpawnPosition by name, whose ball points (its
+            // children) are the level's design: none; MonsterSpawnPosition it does without.
             ("Arena", "Main Camera", new[] { "UnityEngine.Camera" }),
+            ("Arena", "BallSpawnPosition", null),
         };
 
         static readonly Dictionary<string, string> Tags = new Dictionary<string, string> { ["Main Camera"] = "MainCamera" };

@@ -1,5 +1,6 @@
 /// <summary>
-/// The run ended by death or time: the monsters go and the game-over screen opens.
+/// The run ended by death or time: the monsters go, the game-over banner plays and the result
+/// screen opens, which reports the run to the server.
 /// </summary>
 public class ModeInfinityGameOverState : ModeInfinityState
 {
@@ -8,5 +9,6 @@ public class ModeInfinityGameOverState : ModeInfinityState
 		_Manager.ArenaFloorAtkEnable(false);
 		_Manager.ClearAllActor();
 		_Manager.CreateUIModeGameOver();
+		_Manager.CreateUIModeResultInfinity();
 	}
 }

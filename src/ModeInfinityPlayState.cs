@@ -1,6 +1,7 @@
 /// <summary>
 /// The round: spawns the round's monsters up to their counts while the clock runs; when all of
-/// them are killed the round is cleared. The clock running out is handled by TimeCheck.
+/// them are killed the round is cleared (a round naming none runs on its clock). The clock running
+/// out is handled by TimeCheck.
 /// </summary>
 public class ModeInfinityPlayState : ModeInfinityState
 {
@@ -17,7 +18,7 @@ public class ModeInfinityPlayState : ModeInfinityState
 			_Manager.SpawnSubMonster();
 		}
 
-		if (table._MaxCount + table._SubMaxCount <= _Manager.GetMonsterKillCount() + _Manager.GetSubMonsterKillCount())
+		if (0 < table._MaxCount + table._SubMaxCount && table._MaxCount + table._SubMaxCount <= _Manager.GetMonsterKillCount() + _Manager.GetSubMonsterKillCount())
 		{
 			_Manager.ChangeState(ModeInfinityStateType.NextStageThink);
 			return;

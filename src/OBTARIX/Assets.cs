@@ -1297,8 +1297,7 @@ namespace OBTARIX
 		public void UnloadDynamicStageZoneAssets(System.Action completeAction = null)
 		{
 			// The set is copied and cleared before unloading, so it is already empty when the
-			// callback runs. When the set is empty, nothing happens and the callback is not
-			// called.
+			// callback runs. When the set is empty, nothing is unloaded and the callback runs at once.
 			if (0 < _dynamicStageZoneAssets.Count)
 			{
 				var tempSet = new HashSet<int>();
@@ -1307,6 +1306,8 @@ namespace OBTARIX
 
 				UnloadAssets(tempSet, completeAction);
 			}
+			else if (completeAction != null)
+				completeAction();
 		}
 		private void LoadDynamicStageZoneAssetsAsync(System.Action completeAction)
 		{
