@@ -169,7 +169,6 @@ public class AssassinBase : Player
 		if(_dicEffectKeyContainer == null)
 			_dicEffectKeyContainer = new Dictionary<string, int>();
 
-		// A name listed again keeps its first key (TryAdd): the container holds one key a name.
 		_dicEffectKeyContainer.Add ("attack", 570100);
 		_dicEffectKeyContainer.TryAdd ("attack", 570101);
 		_dicEffectKeyContainer.TryAdd ("attack", 570102);

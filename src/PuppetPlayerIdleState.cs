@@ -19,6 +19,7 @@ public class PuppetPlayerIdleState : PuppetPlayerStateBase
 		{
 			owner.transform.forward = _handler.GetDirection(_handler._CurAct._direction);
 		}
-		owner._AnimationController.Play(Constants.ActorCommonAniName.idle_001.FastToString(), WrapMode.Loop, false);
+		if (owner._AnimationController != null) // none before the model is made: DummyPlayer.SetRenderType plays the act again then
+			owner._AnimationController.Play(Constants.ActorCommonAniName.idle_001.FastToString(), WrapMode.Loop, false);
 	}
 }

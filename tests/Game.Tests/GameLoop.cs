@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -35,16 +36,19 @@ static class GameLoop
         }
     }
 
-    /// <summary> A free port whose next four are free too: a server takes its HTTP port and the four relays after it. </summary>
+    /// <summary>
+    /// A free port whose next five are free too: a server takes its HTTP port and the five relays after it. Drawn
+    /// from below the system's ephemeral range, from which the hosts' outgoing connections take their local ports.
+    /// </summary>
     public static int FreePort()
     {
+        const string range = "/proc/sys/net/ipv4/ip_local_port_range";
+        int low = File.Exists(range) ? int.Parse(File.ReadAllText(range).Split()[0]) : 49152;
+        var random = new System.Random();
         while (true)
         {
-            var l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            int port = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
-            if (port < 65531 && Free(port + 1) && Free(port + 2) && Free(port + 3) && Free(port + 4)) return port;
+            int port = random.Next(low / 2, low - 6);
+            if (Enumerable.Range(port, 6).All(Free)) return port;
         }
     }
 

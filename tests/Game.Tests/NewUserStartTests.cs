@@ -52,19 +52,19 @@ public class NewUserStartTests
         };
         Assert.Equal(order.OrderBy(i => i), order);
 
-        // Another class chosen on the create screen (host/jobs/class-archer.txt): the Archer is made and enters the
+        // Another class chosen on the create screen (host/jobs/class-assassin.txt): the Assassin is made and enters the
         // village in its start set, whose four pieces the character window shows worn, and its skill lines are listed.
-        string archer = HostProcess.Run(new[] { "jobs/new-class.txt", "jobs/class-archer.txt", "jobs/new-class-hero.txt", "jobs/class-village.txt" });
-        HostProcess.NoQuit(archer);
-        HostProcess.InOrder(archer,
-            "UICharacterSelect/_middleCenterContainer/_imgInfoBg/_txtClass  [SpriteText]  \"Archer\"",
-            "game server: created character 1 'Hero' class 300000002",
+        string assassin = HostProcess.Run(new[] { "jobs/new-class.txt", "jobs/class-assassin.txt", "jobs/new-class-hero.txt", "jobs/class-village.txt" });
+        HostProcess.NoQuit(assassin);
+        HostProcess.InOrder(assassin,
+            "UICharacterSelect/_middleCenterContainer/_imgInfoBg/_txtClass  [SpriteText]  \"Assassin\"",
+            "game server: created character 1 'Hero' class 300000005",
             "_slotWeapon/UIItem/_imgComposeBG/_txtComposeLevel  [SpriteText]  \"Lv.1\"",
             "_slotSubWeapon/UIItem/_imgComposeBG/_txtComposeLevel  [SpriteText]  \"Lv.1\"",
             "_slotHead/UIItem/_imgComposeBG/_txtComposeLevel  [SpriteText]  \"Lv.1\"",
             "_slotArmor/UIItem/_imgComposeBG/_txtComposeLevel  [SpriteText]  \"Lv.1\"",
-            "_txtSkillName  [SpriteText]  \"Swift Shot  Learnable\"",
-            "_txtSkillName  [SpriteText]  \"Arrow Rush  Learnable\"",
-            "_txtSkillName  [SpriteText]  \"Multi Shot  Learnable\"");
+            "_txtSkillName  [SpriteText]  \"Shroud Cutter  Learnable\"",
+            "_txtSkillName  [SpriteText]  \"Shadow Step  Learnable\"",
+            "_txtSkillName  [SpriteText]  \"Darkness Wave  Learnable\"");
     }
 }
