@@ -64,8 +64,7 @@ namespace GameServer
                 DataRow vip = VipRow(r.LoggedIn.Account);
                 _log.WriteLine("game server: character " + c.Seq + " infinity tickets used " + used + " of " + limit);
                 var data = Map("point", c.InfinityPoint,
-                    "daily", Map("ticket", used, "ticket_limit", limit,
-                        "refresh_remain", 0, "purchase_ticket", 0, "purchase_ticket_limit", vip == null ? 0 : Int(vip, "infinite_count_refresh")),
+                    "daily", Map("ticket", used, "ticket_limit", limit, "purchase_ticket_limit", vip == null ? 0 : Int(vip, "infinite_count_refresh")),
                     "start_round", 1, "current_season", Map("remain", SeasonDaysLeft()));
                 List<GameCharacter> all = _state.CharactersWhere(o => o.ServerID == c.ServerID);
                 Rankings(c, all, _state.CharactersWhere(o => o == c || c.Friends.Contains(o.Seq)), o => o.InfinityPoint, data);
@@ -83,7 +82,7 @@ namespace GameServer
             // A run's end: the round reached (from 1 to the last, table 72 round_max) and its monsters killed (at most its
             // monster1_max_count). The rounds before it are cleared: their reward_herocoin given, the last one's reward_exp
             // (the game counts exp so, ModeInfinityManager.NextRoundInfinity), their clear_score and round_score the run's
-            // points, with the reached round's round_score shared among its monsters for each killed.
+            // points (the game scores a round as it is cleared, not by its kills).
             On(Protocols.Mode.ResultInfinite, r =>
             {
                 GameCharacter c = PlayingCharacter(r);
@@ -94,15 +93,13 @@ namespace GameServer
                 DataRow reached = Rows(InfinityRounds).FirstOrDefault(row => Int(row, "round") == round);
                 if (reached == null || round < 1 || round > last)
                     throw new CommandError(ServerError.BadRequest, "infinity: round " + round + " is not a round of 1 to " + last);
-                int monsters = Int(reached, "monster1_max_count") + Int(reached, "monster2_max_count");
                 if (killed < 0 || killed > Int(reached, "monster1_max_count"))
                     throw new CommandError(ServerError.BadRequest, "infinity: " + killed + " monsters killed in round " + round);
                 c.InfinityPlaying = false;
                 List<DataRow> cleared = Rows(InfinityRounds).Where(row => Int(row, "round") < round).OrderBy(row => Int(row, "round")).ToList();
                 int coin = cleared.Sum(row => Int(row, "reward_herocoin"));
                 int exp = cleared.Select(row => Int(row, "reward_exp")).LastOrDefault();
-                int point = cleared.Sum(row => Int(row, "clear_score") + Int(row, "round_score"))
-                    + (monsters > 0 ? Int(reached, "round_score") * killed / monsters : 0);
+                int point = cleared.Sum(row => Int(row, "clear_score") + Int(row, "round_score"));
                 List<GameCharacter> all = _state.CharactersWhere(o => o.ServerID == c.ServerID);
                 int rankBefore = RankOf(c, all, o => o.InfinityPoint);
                 c.HeroCoin += coin;
