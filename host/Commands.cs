@@ -2,6 +2,8 @@
 // and carried out between frames:
 //   list              the open screens' controls (EZ GUI), with their text and whether they take input, and
 //                     the labels outside any control (a name tag over a player)
+//   list NAME         the labels under the object named NAME, those inside a control too (a figure on a
+//                     screen's background control, which list shows as one control)
 //   press NAME        taps the control named NAME (its object's name, or the end of its path; NAME#N:
 //                     the N-th control of that name)
 //   type NAME TEXT    taps the text field NAME, types TEXT into it (may be empty) and ends the input
@@ -91,13 +93,14 @@ namespace Host
                         _waitFor = words[1];
                         _waitFrames = words.Length > 2 && long.TryParse(words[2], out long most) ? most : 3000;
                         break;
+                    case "list" when words.Length > 1: ListLabels(words[1]); break;
                     case "list": List(); break;
                     case "press" when words.Length > 1: Press(words[1]); break;
                     case "type" when words.Length > 1: Type(words[1], words.Length > 2 ? words[2] : string.Empty); break;
                     case "write" when words.Length > 2: Type(words[1], words[2], false); break;
                     case "hold" when words.Length > 2: Hold(words[1], words[2]); break;
                     case "pause": Pause(); break;
-                    default: _output.WriteLine("host: commands are list, press NAME, type NAME TEXT, write NAME TEXT, hold NAME DX DY N, pause, wait N, until NAME [N], quit"); break;
+                    default: _output.WriteLine("host: commands are list [NAME], press NAME, type NAME TEXT, write NAME TEXT, hold NAME DX DY N, pause, wait N, until NAME [N], quit"); break;
                 }
             }
             return true;
@@ -129,6 +132,13 @@ namespace Host
                                       + (control is AutoSpriteControlBase c && !c.controlIsEnabled ? "  (disabled)" : ""));
                 }
             }
+        }
+
+        void ListLabels(string name)
+        {
+            foreach (SpriteText label in UnityEngine.Object.FindObjectsOfType(typeof(SpriteText)).Cast<SpriteText>()
+                         .Where(l => l.gameObject.activeInHierarchy && !string.IsNullOrEmpty(l.Text) && PathOf(l.transform).Contains("/" + name + "/")))
+                _output.WriteLine("  " + PathOf(label.transform) + "  [SpriteText]  \"" + label.Text + "\"");
         }
 
         // Labels that belong to no control (a name tag, a message) or are a scroll list's row (a chat line):

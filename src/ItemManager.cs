@@ -869,7 +869,8 @@ public class ItemManager : SingletonBase<ItemManager>
 
 	/// <summary>
 	/// The currency totals of a reply ("cash"/"gem", "gold", "hero_coin", "fairy_powder",
-	/// "luxury_fairy_powder"; also under "property"); an absent one keeps its value.
+	/// "luxury_fairy_powder", and the shops' coins "sync_pvp_coin", "async_pvp_league_coin",
+	/// "guild_coin", "friend_coin"; also under "property"); an absent one keeps its value.
 	/// </summary>
 	public void ParseGoldData(Dictionary<string, object> data)
 	{
@@ -879,7 +880,8 @@ public class ItemManager : SingletonBase<ItemManager>
 		if (data.ContainsKey("property") && data["property"] is Dictionary<string, object>)
 			ParseGoldData(data["property"] as Dictionary<string, object>);
 
-		string[] keys = { "cash", "gem", "gold", "hero_coin", "fairy_powder", "luxury_fairy_powder" };
+		string[] keys = { "cash", "gem", "gold", "hero_coin", "fairy_powder", "luxury_fairy_powder",
+			"sync_pvp_coin", "async_pvp_league_coin", "guild_coin", "friend_coin" };
 		bool found = false;
 		for (int i = 0; i < keys.Length; ++i)
 			found |= data.ContainsKey(keys[i]);
@@ -895,6 +897,10 @@ public class ItemManager : SingletonBase<ItemManager>
 		}
 
 		CharacterInfo info = hero._Info;
+		hero.SetProperty_syncCoin(GetInt(data, "sync_pvp_coin", info._SyncCoin._Value));
+		hero.SetProperty_asyncLeagueCoin(GetInt(data, "async_pvp_league_coin", info._AsyncLeagueCoin._Value));
+		hero.SetProperty_guildCoin(GetInt(data, "guild_coin", info._GuildCoin._Value));
+		hero.SetProperty_friendCoin(GetInt(data, "friend_coin", info._FriendCoin._Value));
 		gameInfo.SetMoney(gem, GetInt(data, "gold", info._Gold._Value), GetInt(data, "hero_coin", info._HeroCoin._Value),
 			GetInt(data, "fairy_powder", info._Powder._Value), GetInt(data, "luxury_fairy_powder", info._PremiumPowder._Value));
 	}

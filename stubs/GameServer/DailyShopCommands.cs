@@ -2,8 +2,8 @@
 // A shop's goods are table 25 rows of its shop_type: each day, and at each refresh, the character's shop offers
 // one row of each group_type, drawn at random. A good is bought once for its price (price_money_value; no row
 // names sale dates, so none is on sale) in the currency of price_money_type, and gives get_count of
-// get_type (an item, get_code_<class>, or a currency the server keeps). A refresh costs gems (settings 8005060t1
-// and 8005060t7 a refresh already made, t the shop's digit as DailyShopManager.GetRefreshGem reads them), as many
+// get_type (an item, get_code_<class>, or a currency the server keeps). A refresh costs gems (settings 800506t01
+// and 800506t07 a refresh already made, t the shop's digit as DailyShopManager.GetRefreshGem reads them), as many
 // a day as the VIP level's today_shop_refresh_count (table 39).
 using System;
 using System.Collections;

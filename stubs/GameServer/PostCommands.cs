@@ -35,7 +35,8 @@ namespace GameServer
         public const int PostGame = 0, PostStamina = 1;
         public const int WelcomeMentCode = 920994101, FriendStaminaMentCode = 920994102; // table 92
         // PostInfo.KindType values the server hands out
-        public const int GiftGold = 2, GiftGem = 3, GiftHeroCoin = 4, GiftStamina = 6, GiftPowder = 7, GiftItemEquip = 14;
+        public const int GiftGold = 2, GiftGem = 3, GiftHeroCoin = 4, GiftGuildCoin = 5, GiftStamina = 6, GiftPowder = 7, GiftPvpCoin = 9, GiftLeagueCoin = 10,
+                         GiftFriendCoin = 12, GiftItemEquip = 14;
         const ServerError NoSuchPost = (ServerError)9601;
         int _lastPostSeq;
 
@@ -136,6 +137,10 @@ namespace GameServer
                     case GiftGem: session.Account.GiveFreeGems(p.GiftCount); break;
                     case GiftHeroCoin: c.HeroCoin += p.GiftCount; break;
                     case GiftPowder: c.Powder += p.GiftCount; break;
+                    case GiftGuildCoin: c.GuildCoin += p.GiftCount; break;
+                    case GiftPvpCoin: c.PvpCoin += p.GiftCount; break;
+                    case GiftLeagueCoin: c.AsyncLeagueCoin += p.GiftCount; break;
+                    case GiftFriendCoin: c.FriendPoint += p.GiftCount; break;
                     case GiftStamina: c.Stamina = StaminaOf(c) + p.GiftCount; break; // past the level's limit too
                     case GiftItemEquip:
                         for (int i = 0; i < p.GiftCount; i++) added.Add(ItemData(Give(c, p.GiftCode, 1)));
@@ -144,10 +149,11 @@ namespace GameServer
                 }
                 c.Posts.Remove(p);
                 _log.WriteLine("game server: character " + c.Seq + " took mail " + p.Seq + " (kind " + p.GiftType + " x" + p.GiftCount
-                               + "): gold " + c.Gold + ", gems " + session.Account.Cash + ", items " + c.Items.Count + ", stamina " + StaminaOf(c));
+                               + "): gold " + c.Gold + ", gems " + session.Account.Cash + ", items " + c.Items.Count + ", stamina " + StaminaOf(c)
+                               + ", PvP coins " + c.PvpCoin + ", league coins " + c.AsyncLeagueCoin + ", guild coins " + c.GuildCoin + ", friend points " + c.FriendPoint);
             }
             var data = Map("user_info", Map("cash", session.Account.Cash),
-                           "character_info", Map("gold", c.Gold, "hero_coin", c.HeroCoin, "fairy_powder", c.Powder, "luxury_fairy_powder", c.PremiumPowder));
+                           "character_info", Property(session, c));
             if (added.Count > 0) data["reward_item"] = Map("item", Map("item_inven", added));
             return data;
         }

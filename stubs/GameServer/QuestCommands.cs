@@ -240,6 +240,7 @@ namespace GameServer
 
         /// <summary> The currencies as ItemManager.ParseGoldData reads a "property" block. </summary>
         static Dictionary<string, object> Property(Session session, GameCharacter c) => Map(
-            "gem", session.Account.Cash, "gold", c.Gold, "hero_coin", c.HeroCoin, "fairy_powder", c.Powder, "luxury_fairy_powder", c.PremiumPowder);
+            "gem", session.Account.Cash, "gold", c.Gold, "hero_coin", c.HeroCoin, "fairy_powder", c.Powder, "luxury_fairy_powder", c.PremiumPowder,
+            "sync_pvp_coin", c.PvpCoin, "async_pvp_league_coin", c.AsyncLeagueCoin, "guild_coin", c.GuildCoin, "friend_coin", c.FriendPoint);
     }
 }

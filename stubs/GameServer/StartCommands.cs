@@ -97,10 +97,7 @@ namespace GameServer
                 session.CharacterSeq = character.Seq;
                 var data = CharacterData(character);
                 data["character_exp"] = character.Exp;
-                data["gold"] = character.Gold;
-                data["hero_coin"] = character.HeroCoin;
-                data["fairy_powder"] = character.Powder;
-                data["luxury_fairy_powder"] = character.PremiumPowder;
+                foreach (var currency in Property(session, character)) data[currency.Key] = currency.Value;
                 data["character_paragonexp"] = character.ParagonExp;
                 data["character_gs"] = 0;
                 data["item_enchant_mileage"] = character.EnchantMileage;

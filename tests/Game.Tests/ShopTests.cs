@@ -54,26 +54,30 @@ public class ShopTests
         Assert.Single(Regex.Matches(log, @"User\.PurchaseVIP \{"));
     }
 
-    // host/jobs/daily-shop.txt with 200 gold, 50 gems and 100 fairy powder mailed: the luxury shop's goods listed by its tab
-    // (a view's list); the stones bought for 100 gold and the second group's good for 20 gems; the crystal's 300 gold refused
-    // by the game; a refresh for 10 gems; the PvP shop's good leads to PvP's screen and back (the PvP job's); the alchemy
-    // shop's stones bought for 50 fairy powder, its crystal refused for luxury powder; the friends' and guild shops' goods.
+    // host/jobs/daily-shop.txt against a server with 200 gold, 50 gems and welcome mails of 100 fairy powder, 60 PvP coins,
+    // 50 league coins, 40 guild coins and 30 friend points: the luxury shop's crystal refused for gold by the game and the shop
+    // refreshed for 10 gems; a good of the PvP, league, friends' and guild shops bought with the mails' coins, each tab's
+    // currency bar showing the total, then what is left; the friends' shop refreshed, its new good refused by the game for the
+    // 10 friend points left; then login.txt and daily-shop-again.txt: the bars show the server's totals.
     [Fact]
-    public void DailyShopJob_TwoGoodsBought_OneRefusedForGold_ShopRefreshed()
+    public void DailyShopJob_CoinGoodsBought_OneRefusedForFriendPoints_ShopsRefreshed_TotalsKeptAtLogin()
     {
-        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/daily-shop.txt" },
-                                     environment: new[] { ("GAME_START_GOLD", "200"), ("GAME_START_GEMS", "50"), ("GAME_WELCOME_MAIL", "7:0:100") });
+        var (server, hosts) = HostProcess.InTurn(new[] { "--start-gold", "200", "--start-gems", "50", "--welcome-mail", "7:0:100,9:0:60,10:0:50,5:0:40,12:0:30" },
+            ("hero", true, new[] { "new-user.txt", "jobs/daily-shop.txt" }), ("hero", false, new[] { "jobs/login.txt", "jobs/daily-shop-again.txt" }));
 
-        HostProcess.NoQuit(log);
-        HostProcess.InOrder(log, "\"type\":1", "_groupBottom/_btnBuy  [UIButton]  \"300\"",
-                            "bought good 251210001 of shop 1 for 100 of currency Gold; gems 50, gold 100", "of currency Gem; gems 30, gold 100",
-                            "\"Not enough gold.\"", "\"Refresh for 10 gems? Luxury Shop: 2 of 2 refreshes left today.\"",
-                            "refreshed shop 1 for 10 gems (1 of 2 today), 20 left", "\"The shop was refreshed.\"",
-                            "\"type\":3", "\"Not enough PvP coins. Go to PvP?\"", "Mode.InformPVP", "\"Not enough league coins. Go to the league?\"");
-        HostProcess.InOrder(log, "bought good 251220001 of shop 2 for 50 of currency FairyPowder; gems 20, gold 100; 50 of it left",
-                            "\"Not enough luxury fairy powder. Go to extract?\"", "\"type\":5", "_groupTop/_btnBuy  [UIButton]  \"20\"",
-                            "\"type\":6", "_groupTop/_btnBuy  [UIButton]  \"30\"");
-        Assert.Equal(3, Regex.Matches(log, @"DailyShop\.Buy .* -> ok").Count);
+        HostProcess.InOrder(server, "PvP coins 60, league coins 50, guild coins 40, friend points 30", "refreshed shop 1 for 10 gems (1 of 2 today), 20 left",
+                            "bought good 251230001 of shop 3 for 50 of currency PVPCoin; gems 20, gold 100; 10 of it left",
+                            "bought good 251240001 of shop 4 for 50 of currency AsyncPVPCoin; gems 20, gold 100; 0 of it left",
+                            "bought good 251250001 of shop 5 for 20 of currency FriendPoint; gems 20, gold 100; 10 of it left",
+                            "refreshed shop 5 for 10 gems (1 of 2 today), 10 left",
+                            "bought good 251260001 of shop 6 for 30 of currency GuildCoin; gems 10, gold 100; 10 of it left");
+        Assert.Equal(7, Regex.Matches(server, @"DailyShop\.Buy .* -> ok").Count);
+        string bar = "_imgProperty_0/_txtValue  [SpriteText]  ";
+        HostProcess.InOrder(hosts[0], "\"Not enough gold.\"", "\"The shop was refreshed.\"", bar + "\"60\"", bar + "\"10\"", bar + "\"50\"", bar + "\"0\"",
+                            "\"Not enough luxury fairy powder. Go to extract?\"", bar + "\"30\"", bar + "\"10\"",
+                            "\"Refresh for 10 gems? Friends' Shop: 2 of 2 refreshes left today.\"", "\"Not enough friend points. Go to the world map?\"",
+                            bar + "\"40\"", bar + "\"10\"");
+        HostProcess.InOrder(hosts[1], bar + "\"10\"", bar + "\"0\"", bar + "\"10\"", bar + "\"10\"");
     }
 
     // host/jobs/costumes.txt with 100 gems: the shop's two pages (made by Resize from the view's page tab) and its
