@@ -133,6 +133,9 @@ namespace GameServer
             return data;
         }
 
+        /// <summary> The costumes a character wears. </summary>
+        static ArrayList WornCostumes(GameCharacter c) => new ArrayList(c.Costumes.Where(x => x.Equipped).Select(x => (object)CostumeData(x)).ToList());
+
         /// <summary> A character's costumes, as the login's costume_inven lists them. </summary>
         static ArrayList CostumesData(GameCharacter c)
         {

@@ -73,9 +73,11 @@ namespace GameServer
         /// <summary> The seq of the guild the character is a member of (not asking to join); 0 for none. </summary>
         public int JoinedGuildSeq(GameCharacter c)
         {
-            lock (_state)
-                return _guilds.FirstOrDefault(g => g.Members.Any(m => m.Character == c && m.State == GuildMember.Joined))?.Seq ?? 0;
+            lock (_state) return JoinedGuild(c)?.Seq ?? 0;
         }
+
+        /// <summary> The guild the character is a member of (not asking to join); null for none. </summary>
+        ServerGuild JoinedGuild(GameCharacter c) => _guilds.FirstOrDefault(g => g.Members.Any(m => m.Character == c && m.State == GuildMember.Joined));
 
         /// <summary> The login's guild section, which the game reads as the player's guild and place in it
         /// (CharacterProtocol: one map for both): the guild's and the member's fields of Guild.Inform's answer. </summary>

@@ -45,7 +45,7 @@ namespace GameServer
                     ?? throw new CommandError(ServerError.NoSuchCharacter, "no character " + r.Int(ProtocolKey.CharacterSeq));
                 lock (c)
                     return Map("character", CharacterData(c), "equip", WornItems(c),
-                        "costume", new ArrayList(c.Costumes.Where(x => x.Equipped).Select(x => (object)CostumeData(x)).ToList()),
+                        "costume", WornCostumes(c),
                         "runes", new ArrayList(c.Runes.Where(x => x.Equipped).Select(x => (object)RuneData(c, x)).ToList()),
                         "pet", new ArrayList(c.Pets.Where(p => p.Grade > 0).Select(p => (object)PetData(p)).ToList()),
                         "skill", SkillsData(c));

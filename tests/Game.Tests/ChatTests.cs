@@ -13,9 +13,9 @@ public class ChatTests
     [Fact]
     public void TwoPlayers_Whisper_AndSearchTheNameOfAChatLine()
     {
-        string[] pair = { "new-user.txt", "jobs/chat-pair.txt" };
-        var (server, logs) = HostProcess.AtOnce(new string[0], 4000, pair.Append("jobs/chat-search.txt").ToArray(),
-                                                pair.Append("jobs/chat-searched.txt").ToArray());
+        // Rival is an Archer (row 3's class scripts).
+        var (server, logs) = HostProcess.AtOnce(new string[0], 4000, new[] { "new-user.txt", "jobs/chat-pair.txt", "jobs/chat-search.txt" },
+                                                new[] { "jobs/new-class.txt", "jobs/class-archer.txt", "jobs/new-class-hero.txt", "jobs/chat-pair.txt", "jobs/chat-searched.txt" });
         Assert.Contains("channel server: whisper from Hero to Rival delivered to host", server);
         Assert.Contains("channel server: whisper from Rival to Hero delivered to host", server);
         Assert.Contains("channel server: whisper from Hero to Nobody: no such player on the channel", server);
@@ -47,9 +47,20 @@ public class ChatTests
             Assert.Equal(2, Regex.Matches(secret, Regex.Escape("_txtChat  [SpriteText]  \" A word for you alone\"") + "\n[^\n]*"
                                                   + Regex.Escape("_txtName  [SpriteText]  \"[" + other + "]\"")).Count);
         }
-        // Hero's search opened the menu of the name found; Rival, still in, got the whisper before it.
+        // Hero's search opened the menu of the name found; Rival, still in, got the whisper before it. The menu's profile
+        // shows Rival's account as the server keeps it: its one character, an Archer of level 1, and the Archer's start
+        // gear worn (weapon, quiver, helmet, armour), Hero free to ask it to be a friend.
+        Assert.Contains("game server: character 2's account shown: 'Rival' class 300000002 level 1 gear score 0 wearing 102010001, 102030001, 102040001, 102020001", server);
         HostProcess.InOrder(logs[0], "host> press UIChatLargeSecret/_scrList/Mover/UIChatLargeSlotRoot/slot/_pos/_txtName/_btnName#6",
-                            "UIChatCharacterInfo/_container/_imgBg/_txtName  [SpriteText]  \"Rival\"", "host> press UIChatCharacterInfo/_btnClose");
+                            "UIChatCharacterInfo/_container/_imgBg/_txtName  [SpriteText]  \"Rival\"", "host> press UIChatCharacterInfo/_container/_imgBg/_btnInfo");
+        string profile = logs[0].Substring(logs[0].LastIndexOf("host> press UIChatCharacterInfo", StringComparison.Ordinal));
+        Assert.Matches("UIOtherPlayerCharactersInfo/_imgBg/_btnRequestFriend  \\[UIButton]  \"Add Friend\"\r?\n", profile);
+        HostProcess.InOrder(profile, "_btnSlotBg/_txtName  [SpriteText]  \"Rival\"", "_btnSlotBg/_txtLevelClass  [SpriteText]  \"[#FFF799]Lv.1 Archer\"",
+                            "UIOtherPlayerEquipInfo/_imgCharacterBg/_imgNameBg/_txtName  [SpriteText]  \"[#FFD146]Lv.1  Rival\"");
+        Assert.Single(Regex.Matches(profile, "UIOtherPlayerCharactersInfoSlotRoot/slot/_btnSlotBg  "));
+        foreach (string slot in new[] { "Weapon", "SubWeapon", "Helmet", "Armor" })
+            Assert.Contains("UIOtherPlayerEquipInfo/_imgCharacterBg/_btnSlot" + slot + "/UIItem/_btnItem", profile);
+        Assert.DoesNotContain("_btnSlotGloves/UIItem", profile);
         Assert.Equal(3, Regex.Matches(logs[1].Substring(logs[1].LastIndexOf("host> list", StringComparison.Ordinal)), Regex.Escape("_txtName  [SpriteText]  \"[Hero]\"")).Count);
     }
 

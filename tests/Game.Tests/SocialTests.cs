@@ -38,6 +38,12 @@ public class SocialTests
             "'Hero' and 'Bard' are friends; 'Hero' has [Ally, Bard]",
             "(kind 6 x1): gold 0, gems 0, items 4, stamina 62",
             "'Hero' deleted 'Ally'; 'Hero' has [Bard]");
+        // The friend list's info on Ally: Ally's account as the server keeps it, a Knight of level 1 in its start gear; a
+        // friend already, so no request is offered.
+        Assert.Contains("game server: character 1's account shown: 'Ally' class 300000001 level 1 gear score 0 wearing 100010001, 100030001, 100040001, 100020001", server);
+        HostProcess.InOrder(hosts[5], "host> press _btnInform", "UIOtherPlayerCharactersInfo/_imgBg/_btnRequestFriend  [UIButton]  \"Add Friend\"  (disabled)",
+            "_btnSlotBg/_txtLevelClass  [SpriteText]  \"[#FFF799]Lv.1 Knight\"", "UIOtherPlayerEquipInfo/_imgCharacterBg/_imgNameBg/_txtName  [SpriteText]  \"[#FFD146]Lv.1  Ally\"",
+            "host> press UIOtherPlayerCharactersInfo/UICommonBase/_upperLeftGroup/_btnPre", "UIFriend/_btnTabBg1");
         Assert.Contains("\"Nobody has that name.\"", hosts[2]);
         Assert.Contains("_btnStamina  [UIButton]  \"23:5", hosts[3]);  // given: the button waits a day
         // The stamina taken is kept: the next login shows it past the level's limit.
