@@ -19,7 +19,7 @@ public class EquipOptionChangeController
 
 	/// <summary>
 	/// True when the try may be sent: the item's options may change and enough stones are held.
-	/// Otherwise the player is asked to buy stones for gems, and the try is sent again once they are bought.
+	/// Otherwise the player is asked to buy stones for gems, and the try is checked again once they are bought.
 	/// </summary>
 	public bool CheckCondition(EquipmentItem target, int lockCount, Action retry)
 	{
@@ -34,7 +34,7 @@ public class EquipOptionChangeController
 		// As the material select buys a missing material: the count chosen, at the stone's gem price.
 		UICount.BuyCashItem(UICount.PriceType.Gem, new ItemTableInfo(OPTION_CHANGE_MAT).PriceGem, (int count) => {
 			SingletonBase<ItemManager>.Instance.BuyItem(OPTION_CHANGE_MAT, count, (bool res) => {
-				if (res && retry != null)
+				if (res && retry != null && CheckCondition(target, lockCount, retry))
 					retry();
 			});
 		});

@@ -54,11 +54,11 @@ public class EquipmentItem : ItemBase, IEquipment
 	}
 
 	/// <summary>
-	/// The row of the enchant table for the current enchant level (0: not enchanted).
+	/// The row of the enchant table for the current enchant level (810110001 at +0).
 	/// </summary>
 	public int _EnchantCode
 	{
-		get { return _EnchantLevel > 0 ? _ItemTableInfo.EnchantCode(_EnchantLevel) : 0; }
+		get { return _ItemTableInfo.EnchantCode(_EnchantLevel); }
 	}
 
 	public void SetEnchantCode(int enchantCode)

@@ -25,13 +25,13 @@ public class EquipTests
     }
 
     [Fact]
-    public void OptionChange_DrawnForStones_RevertedAndLocked_AMissingStoneBoughtForGems_AnItemWithoutOptionsRefused()
+    public void OptionChange_DrawnForStones_RevertedAndLocked_AMissingStoneBoughtForGems_AShortPurchaseAsksAgain_AnItemWithoutOptionsRefused()
     {
         string log = HostProcess.Run(new[] { "new-user.txt", "jobs/option-change.txt" },
-            environment: new[] { ("GAME_START_GEMS", "10"), ("GAME_START_ITEMS", "100050002,100050002,100310001x2") });
+            environment: new[] { ("GAME_START_GEMS", "30"), ("GAME_START_ITEMS", "100050002,100050002,100310001x2") });
 
         HostProcess.NoQuit(log);
-        HostProcess.InOrder(log,
+        int[] at = HostProcess.InOrder(log,
             "UIItemOptionChange/_imgBG  [BTButton]  \"Options changed 0 times\"",
             "(0 locked) for 1 stone(s)",
             "UIItemOptionChange/_imgBG  [BTButton]  \"Options changed 1 times\"",
@@ -39,14 +39,20 @@ public class EquipTests
             "_imgMaterialBG  [BTButton]  \"/ 2\"",
             // One stone held, two needed: the game offers the other at its gem price, buys it, then sends the change.
             "UICount/_btnPopUpBg/_btnPriceBg  [BTButton]  \"10\"",
+            "game server: character 1 bought 1 of item 100310001 for 0 gold and 10 gems; 2 held, gold 0, gems 20",
+            "game server: character 1 changed the options of item 6 (100050002)",
+            "UIBtnTitleGem/_btnProperty  [UIButton]  \"20\"",
+            // None held, the count left at 1: one bought, and the game asks again before it sends the change.
+            "game server: character 1 bought 1 of item 100310001 for 0 gold and 10 gems; 1 held, gold 0, gems 10",
+            "UICount/_btnPopUpBg  [BTButton]  \"How many?\"",
             "game server: character 1 bought 1 of item 100310001 for 0 gold and 10 gems; 2 held, gold 0, gems 0",
             "game server: character 1 changed the options of item 6 (100050002)",
-            "UIBtnTitleGem/_btnProperty  [UIButton]  \"0\"",
             // No stone and no gem left: the stones are refused, and no change is sent.
             "-> error 9702: 1 of item 100310001 cost 0 gold and 10 gems",
             "_txtSystem  [SpriteText]  \"This item has no option to change.\"",
             "host: _btnChange is disabled");
-        Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(log, "Item.OptionChange ").Count);
+        Assert.DoesNotContain("Item.OptionChange ", string.Join("\n", log.Split('\n')[at[9]..at[11]]));
+        Assert.Equal(3, System.Text.RegularExpressions.Regex.Matches(log, "Item.OptionChange ").Count);
         // The locked first option stays; the other is drawn again.
         Assert.Matches(@"options of item 6 \(100050002\) from (\d+),\d+ to \1,\d+ \(1 locked\)", log);
     }

@@ -72,9 +72,13 @@ public class InventoryTests
             "host> press _btnMoveDungeon", "UIMoveDungeon/_btnMoveDungeonBg/_btnOk  [UIButton]  \"Move\"  (disabled)",
             "UIBtnMoveDungeon/_btnDungeon  [UIButton]  \"Daily Shop\"", "UIBtnMoveDungeon/_btnDungeon  [UIButton]  \"Daily Dungeon\"",
             "host> press UIBtnMoveDungeon/_btnDungeon#1", "UIMoveDungeon/_btnMoveDungeonBg/_btnOk  [UIButton]  \"Move\"",
-            "game server: character 1 evolved item 5 from 100010002 to 100010003; spent 100 gold; gold 0");
+            "game server: character 1 evolved item 5 from 100010002 to 100010003; spent 100 gold; gold 0",
+            // No gold left: the gloves' first enchant (100 gold, table 81's +0 row) is refused by the game too.
+            "UIEquipEnchant/_imgBG/_groupTargetItem/_imgBG  [BTButton]  \"Squire Gloves+0\"",
+            "UISystemPopUp/_btnPopUpBg  [BTButton]  \"Not enough gold.\"");
         // The second try on the Squire Sword (300 gold, 200 held) is refused by the game: nothing is sent.
         Assert.DoesNotContain("Item.Enchant", string.Join("\n", log.Split('\n')[at[6]..at[7]]));
+        Assert.DoesNotContain("Item.Enchant", string.Join("\n", log.Split('\n')[at[19]..]));
         // The list names the two places and no other; the chosen one enables OK.
         string[] lines = log.Split('\n');
         Assert.Equal(2, lines[at[13]..at[17]].Count(l => l.Contains("UIBtnMoveDungeon/_btnDungeon  [UIButton]")));
