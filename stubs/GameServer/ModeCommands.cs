@@ -3,12 +3,12 @@
 // limit (its VIP row's bossrelay_count, table 39), and a start spends one (Mode.StartBossRelay); a run's result
 // (Mode.ResultBossRelay) scores the bosses killed by the league's rows of table 74, gives the row reached as a pocket
 // and adds the score to the season's points. Its ranking lists are made in RankingCommands.cs, and the season ends
-// with the month. Infinity's screen (Mode.InformInfinites) is answered likewise (the limit: infinite_count, lowered by
-// the server's setting --infinity-tickets; the purchases its VIP row's infinite_count_refresh allows, none at level 0,
-// so Mode.PurchaseInfinityTicket is not served), with its rankings
-// of every character by its best run; a start spends a ticket (Mode.StartInfinite), and a run's end (Mode.ResultInfinite:
-// the round reached, the monsters killed in it) gives the rounds cleared before it (table 72): their hero coins, the last
-// one's exp, their scores as the run's points, the best run's points kept for the season.
+// with the month. Infinity's screen (Mode.InformInfinites) is answered likewise (the limit: infinite_count; the
+// purchases its VIP row's infinite_count_refresh allows, none at level 0, so Mode.PurchaseInfinityTicket is not
+// served), with its rankings of every character by its best run; a start spends a ticket (Mode.StartInfinite), and a
+// run's end (Mode.ResultInfinite: the round reached, the monsters killed in it) gives the rounds cleared (table 72):
+// their hero coins, the last one's exp, their scores and the reached round's share by its kills as the run's points,
+// the best run's points kept for the season.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -60,7 +60,7 @@ namespace GameServer
             On(Protocols.Mode.InformInfinites, r =>
             {
                 GameCharacter c = PlayingCharacter(r);
-                var (used, limit) = InfinityTicketsToday(r, c);
+                var (used, limit) = TicketsToday(r, c, InfinityTickets);
                 DataRow vip = VipRow(r.LoggedIn.Account);
                 _log.WriteLine("game server: character " + c.Seq + " infinity tickets used " + used + " of " + limit);
                 var data = Map("point", c.InfinityPoint,
@@ -75,14 +75,16 @@ namespace GameServer
             On(Protocols.Mode.StartInfinite, r =>
             {
                 GameCharacter c = PlayingCharacter(r);
-                var reply = SpendModeTicket(c, InfinityTickets, "infinity", InfinityTicketsToday(r, c));
+                var reply = SpendModeTicket(c, InfinityTickets, "infinity", TicketsToday(r, c, InfinityTickets));
                 c.InfinityPlaying = true;
                 return reply;
             });
             // A run's end: the round reached (from 1 to the last, table 72 round_max) and its monsters killed (at most its
-            // monster1_max_count). The rounds before it are cleared: their reward_herocoin given, the last one's reward_exp
-            // (the game counts exp so, ModeInfinityManager.NextRoundInfinity), their clear_score and round_score the run's
-            // points (the game scores a round as it is cleared, not by its kills).
+            // monster1_max_count). The rounds before it are cleared, and the last too when all its first monsters are
+            // killed (ModeInfinityResultState): their reward_herocoin given, the last one's reward_exp (the game counts exp
+            // so, ModeInfinityManager.NextRoundInfinity), their clear_score and round_score the run's points, with an
+            // uncleared reached round's round_score shared among its monsters for each killed (UpdateKillMonsterCount; the
+            // result screen shows _TotalScore + _CurRoundScore).
             On(Protocols.Mode.ResultInfinite, r =>
             {
                 GameCharacter c = PlayingCharacter(r);
@@ -93,13 +95,16 @@ namespace GameServer
                 DataRow reached = Rows(InfinityRounds).FirstOrDefault(row => Int(row, "round") == round);
                 if (reached == null || round < 1 || round > last)
                     throw new CommandError(ServerError.BadRequest, "infinity: round " + round + " is not a round of 1 to " + last);
+                int monsters = Int(reached, "monster1_max_count") + Int(reached, "monster2_max_count");
                 if (killed < 0 || killed > Int(reached, "monster1_max_count"))
                     throw new CommandError(ServerError.BadRequest, "infinity: " + killed + " monsters killed in round " + round);
                 c.InfinityPlaying = false;
-                List<DataRow> cleared = Rows(InfinityRounds).Where(row => Int(row, "round") < round).OrderBy(row => Int(row, "round")).ToList();
+                bool allCleared = round == last && monsters > 0 && killed == Int(reached, "monster1_max_count");
+                List<DataRow> cleared = Rows(InfinityRounds).Where(row => Int(row, "round") < round || allCleared && row == reached).OrderBy(row => Int(row, "round")).ToList();
                 int coin = cleared.Sum(row => Int(row, "reward_herocoin"));
                 int exp = cleared.Select(row => Int(row, "reward_exp")).LastOrDefault();
-                int point = cleared.Sum(row => Int(row, "clear_score") + Int(row, "round_score"));
+                int point = cleared.Sum(row => Int(row, "clear_score") + Int(row, "round_score"))
+                    + (monsters > 0 && !allCleared ? Int(reached, "round_score") * killed / monsters : 0);
                 List<GameCharacter> all = _state.CharactersWhere(o => o.ServerID == c.ServerID);
                 int rankBefore = RankOf(c, all, o => o.InfinityPoint);
                 c.HeroCoin += coin;
@@ -166,13 +171,6 @@ namespace GameServer
             c.ModeTicketsUsed[mode] = ++used;
             _log.WriteLine("game server: character " + c.Seq + " started " + name + ", tickets used " + used + " of " + limit);
             return Map("daily", Map("ticket", used, "ticket_limit", limit));
-        }
-
-        /// <summary> Infinity's tickets today: the VIP row's, or fewer by the server's setting. </summary>
-        (int Used, int Limit) InfinityTicketsToday(Request r, GameCharacter c)
-        {
-            var (used, limit) = TicketsToday(r, c, InfinityTickets);
-            return (used, _settings.InfinityTickets > 0 ? Math.Min(limit, _settings.InfinityTickets) : limit);
         }
 
         /// <summary> The tickets of a mode (by its key) the character used today; the count starts afresh with a new day. </summary>

@@ -38,7 +38,6 @@ namespace GameServer
         public int TrainingDaySeconds = 86400; // a day of hero training by the server's clock (--training-day-seconds)
         public int AttendanceDaySeconds;       // a day of attendance by the server's clock (--attendance-day-seconds); 0: none is kept
         public readonly System.Collections.Generic.List<int> Events = new System.Collections.Generic.List<int>(); // events held (--event CODE, table 26)
-        public int InfinityTickets;            // infinity's tickets a day where fewer than the VIP row's infinite_count (--infinity-tickets); 0: the row's
         // What each new character is given besides its class's start set: none by default.
         public int StartGold, StartGems;
         public List<(int Code, int Count)> StartItems = new List<(int Code, int Count)>();
@@ -68,7 +67,6 @@ namespace GameServer
             s.Tutorial = Env("GAME_TUTORIAL") == "1";
             if (int.TryParse(Env("GAME_TRAINING_DAY_SECONDS"), out var day)) s.TrainingDaySeconds = day;
             if (int.TryParse(Env("GAME_ATTENDANCE_DAY_SECONDS"), out var attendanceDay)) s.AttendanceDaySeconds = attendanceDay;
-            if (int.TryParse(Env("GAME_INFINITY_TICKETS"), out var infinityTickets)) s.InfinityTickets = infinityTickets;
             foreach (string code in (Env("GAME_SERVER_EVENTS") ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries)) s.Events.Add(int.Parse(code));
             if (int.TryParse(Env("GAME_START_GOLD"), out var gold)) s.StartGold = gold;
             if (int.TryParse(Env("GAME_START_GEMS"), out var gems)) s.StartGems = gems;
@@ -98,7 +96,6 @@ namespace GameServer
                     case "--tutorial": s.Tutorial = args[i + 1] == "1"; break;
                     case "--training-day-seconds": s.TrainingDaySeconds = int.Parse(args[i + 1]); break;
                     case "--attendance-day-seconds": s.AttendanceDaySeconds = int.Parse(args[i + 1]); break;
-                    case "--infinity-tickets": s.InfinityTickets = int.Parse(args[i + 1]); break;
                     case "--event": s.Events.Add(int.Parse(args[i + 1])); break;
                     case "--start-gold": s.StartGold = int.Parse(args[i + 1]); break;
                     case "--start-gems": s.StartGems = int.Parse(args[i + 1]); break;

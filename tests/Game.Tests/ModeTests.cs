@@ -108,32 +108,42 @@ public class ModeTests
     }
 
     [Fact]
-    public void Infinity_EachStartSpendsADayTicketAndLoadsTheArena_ARunToItsClockShowsItsResultAndRewards_TheThirdIsRefused()
+    public void Infinity_EachStartSpendsADayTicketAndLoadsTheArena_ARunToItsClockShowsItsResultAndRewards_TheSixthIsRefused()
     {
         string log = HostProcess.Run(new[] { "new-user.txt", "jobs/infinity-entry.txt" }, environment: new[]
         {
-            ("GAME_INFINITY_TICKETS", "2"), ("GAME_START_GOLD", "300"), ("GAME_START_ITEMS", "100030002"),
+            ("GAME_START_GOLD", "300"), ("GAME_START_ITEMS", "100030002"),
         });
         HostProcess.NoQuit(log);
-        HostProcess.InOrder(log,
-            "UISystemPopUp/_btnPopUpBg/_btnMentBg  [BTButton]  \"Not enough hero coins.\"", "game server: character 1 infinity tickets used 0 of 2",
+        var steps = new System.Collections.Generic.List<string>
+        {
+            "UISystemPopUp/_btnPopUpBg/_btnMentBg  [BTButton]  \"Not enough hero coins.\"", "game server: character 1 infinity tickets used 0 of 5",
             "UISystemPopUp/_btnPopUpBg/_btnMentBg  [BTButton]  \"Start? One of today's tickets is used.\"",
-            // The first run: the Arena and its HUD, left from its option back to infinity's screen.
-            "game server: character 1 started infinity, tickets used 1 of 2", "UIModeInfinityHUD/_upperCenterContainer/_imgTimeBg/_txtRound  [SpriteText]  \"Round 1\"",
-            "host> press UIModeInfinityHUD/_upperRightContainer/_btnOption", "game server: character 1 infinity tickets used 1 of 2",
-            // The second, kept to its clock: its result reported and rewarded, its screen, back to the village.
-            "game server: character 1 started infinity, tickets used 2 of 2", "UIModeInfinityHUD/_upperCenterContainer/_imgTimeBg/_txtRound  [SpriteText]  \"Round 1\"",
+        };
+        // Four runs: the Arena and its HUD (listed in the first), each left from its option back to infinity's screen.
+        for (int run = 1; run <= 4; run++)
+        {
+            steps.Add("game server: character 1 started infinity, tickets used " + run + " of 5");
+            if (run == 1) steps.Add("UIModeInfinityHUD/_upperCenterContainer/_imgTimeBg/_txtRound  [SpriteText]  \"Round 1\"");
+            steps.AddRange(new[] { "host> press UIModeInfinityHUD/_upperRightContainer/_btnOption", "game server: character 1 infinity tickets used " + run + " of 5" });
+        }
+        steps.AddRange(new[]
+        {
+            // The fifth, kept to its clock: its result reported and rewarded, its screen, back to the village.
+            "game server: character 1 started infinity, tickets used 5 of 5", "UIModeInfinityHUD/_upperCenterContainer/_imgTimeBg/_txtRound  [SpriteText]  \"Round 1\"",
             "game server: character 1 infinity ended at round 1, 0 monsters, 100 points (season 100), hero coins +5 (5), exp +20",
             "UIModeResultInfinity/_btnBg/_btnReturn  [UIButton]  \"OK\"", "host> press UIModeResultInfinity/_btnBg/_btnReturn",
             "UIProperty/UIBtnTitleHeroCoin/_btnProperty  [UIButton]  \"5\"", "UIVillageMenu/_lowerRightContainer/_btnBag",
-            // In again: the run's points ranked, no ticket left, the start refused by the game.
-            "game server: character 1 infinity tickets used 2 of 2", "_scrListLeague1/Mover/UICommonModeSlotRoot/slot/_btnSlotBg/_txtScore  [SpriteText]  \"100 points\"",
-            "host> press UIInfinity/_btnInfoOutBg/_btnStart", "\"No tickets left today. Raise your VIP level to buy more?\"");
-        // No helmet evolved, no table row missed; two starts sent, the third not; the run left from the HUD reports nothing.
+            // In again: the run's points ranked, no ticket left, the sixth start refused by the game.
+            "game server: character 1 infinity tickets used 5 of 5", "_scrListLeague1/Mover/UICommonModeSlotRoot/slot/_btnSlotBg/_txtScore  [SpriteText]  \"100 points\"",
+            "host> press UIInfinity/_btnInfoOutBg/_btnStart", "\"No tickets left today. Raise your VIP level to buy more?\"",
+        });
+        HostProcess.InOrder(log, steps.ToArray());
+        // No helmet evolved, no table row missed; five starts sent, the sixth not; the runs left from the HUD report nothing.
         Assert.DoesNotContain("game server: Item.EquipEvolve", log);
         Assert.DoesNotContain("The game data is damaged", log);
         Assert.DoesNotContain("did not open", log);
-        Assert.Equal(2, log.Split('\n').Count(l => l.StartsWith("game server: Mode.StartInfinite")));
+        Assert.Equal(5, log.Split('\n').Count(l => l.StartsWith("game server: Mode.StartInfinite")));
         Assert.Equal(1, log.Split('\n').Count(l => l.StartsWith("game server: Mode.ResultInfinite")));
     }
 }
