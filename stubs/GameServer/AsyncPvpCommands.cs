@@ -2,14 +2,14 @@
 // from what the server keeps of the character: the day's tickets (setting 800306101 a day, table 80; the mode's day of
 // ModeCommands.cs) and the ticket purchases and list renewals its VIP level allows (table 39), its league points, wins,
 // losses and league coins, its rank among the server's characters (by points, a tie sharing its rank), the league's
-// ranking and its friends' among them (RankingCommands.cs), and the opponents to challenge: other accounts' characters
-// of its server, the nearest in points first. A challenge (Mode.JoinAsyncPvp) names one of those offered and spends
-// a ticket, refused with none left; the opponent's gear, costumes, runes, pets and skills (Mode.InformPVPUser,
-// PartyCommands.cs) are those the server keeps of that character. The match's result (Mode.ResultAsyncPvp) adds the win's or the loss's
-// points (settings 800306206, 800306207, as the league's reward screen names them; the winnings the point rewards
-// count, wpoint, are the same points) and league coins (800306208, 800306209). No list renewal is free (none is kept
-// a day), and no VIP level of table 39 allows a ticket or renewal purchase, so the game offers the VIP levels for both
-// and sends none of Mode.RenewAsyncPvp, PurchaseJoinAsyncPvp, PurchaseRenewAsyncPvp (not served).
+// ranking and its own and its friends' among them (RankingCommands.cs), and the opponents to challenge: other accounts'
+// characters of its server, the nearest in points first. A challenge (Mode.JoinAsyncPvp) names one of those offered and
+// spends a ticket, refused with none left; the opponent's gear, costumes, runes, pets and skills (Mode.InformPVPUser,
+// PartyCommands.cs) are those the server keeps of that character. The match's result (Mode.ResultAsyncPvp) adds the
+// win's or the loss's points (settings 800306206, 800306207, as the league's reward screen names them; the winnings the
+// point rewards count, wpoint, are the same points) and league coins (800306208, 800306209). No list renewal is free
+// (none is kept a day), and no VIP level of table 39 allows a ticket or renewal purchase, so the game offers the VIP
+// levels for both and sends none of Mode.RenewAsyncPvp, PurchaseJoinAsyncPvp, PurchaseRenewAsyncPvp (not served).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -50,7 +50,7 @@ namespace GameServer
                     var data = Map("character", Map("async_pvp_league_coin", c.AsyncLeagueCoin), "daily", AsyncPvpDaily(r, c),
                         "point", c.AsyncPvpPoint, "wpoint", c.AsyncPvpPoint,
                         "victory", c.AsyncPvpWins, "defeat", c.AsyncPvpLosses, "current_season", Map("remain", SeasonDaysLeft()));
-                    Rankings(c, league, league.Where(o => c.Friends.Contains(o.Seq)).ToList(), o => o.AsyncPvpPoint, data);
+                    Rankings(c, league, league.Where(o => o == c || c.Friends.Contains(o.Seq)).ToList(), o => o.AsyncPvpPoint, data);
                     ((Dictionary<string, object>)data["lists"])["challenge"] = new ArrayList(opponents.Select((o, i) => (object)Opponent(o, i, league)).ToList());
                     return data;
                 }

@@ -4,7 +4,7 @@ using Xunit;
 // Async PvP (the league) as two players play it against one server, made friends as the party job makes them:
 // the first, an Archer, reaches the league screen from the daily shop's league good, challenges the other's
 // stored character, plays the match out on auto and comes back to the village with the result the server
-// answered; the league's ranking then lists both by their points.
+// answered; the league's ranking then lists both by their points, and so does the friends' (the asker and its friend).
 public class AsyncPvpTests
 {
     [Fact]
@@ -33,6 +33,7 @@ public class AsyncPvpTests
             "\"No tickets left today. Raise your VIP level to buy more?\"", "host> press _btnTab2",
             "_scrListLeague2/Mover/UIAsyncPvpRankSlotRoot/slot/_btnSlotBg/_btnBg/_txtBattlePoint  [SpriteText]  \"2 points\"",
             "_scrListLeague2/Mover/UIAsyncPvpRankSlotRoot/slot/_btnSlotBg/_btnBg/_txtName  [SpriteText]  \"Ally\"", "host> press _btnTab3",
+            "_scrListLeague3/Mover/UIAsyncPvpRankSlotRoot/slot/_btnSlotBg/_btnBg/_txtName  [SpriteText]  \"Hero\"",
             "_scrListLeague3/Mover/UIAsyncPvpRankSlotRoot/slot/_btnSlotBg/_btnBg/_txtName  [SpriteText]  \"Ally\"");
         Assert.DoesNotContain("did not open", hosts[3]);
     }
