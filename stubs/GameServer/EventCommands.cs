@@ -73,13 +73,13 @@ namespace GameServer
                 session.Account.GiveFreeGems(Int(p, "get_gem") + Int(p, "get_bonus_gem"));
                 c.Gold += Int(p, "get_gold") + Int(p, "get_bonus_gold");
                 c.HeroCoin += Int(p, "get_herocoin");
-                Dictionary<string, object> items = null;
+                Dictionary<string, object> items = Map();
                 foreach (int reward in Enumerable.Range(1, 2).Select(i => Int(p, "reward_code" + i)).Where(x => x > 0))
-                    items = GiveGoods(session, c, Row(reward)) ?? items;
+                    if (GiveGoods(session, c, Row(reward)) is Dictionary<string, object> given) Merge(items, given);
                 a.EventProductsRewarded.Add(product);
                 _log.WriteLine("game server: character " + c.Seq + " event " + code + " product " + product + " rewarded; gems " + a.Cash + ", gold " + c.Gold + ", hero coins " + c.HeroCoin);
                 var reply = Map("event_code", code, "lists", List(Map("code", product, "status", EventStatusTaken, "count", 1)), "property", Property(session, c));
-                if (items != null) reply["reward"] = Map("item", items);
+                if (items.Count > 0) reply["reward"] = Map("item", items);
                 return reply;
             }
         }
