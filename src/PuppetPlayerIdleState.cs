@@ -19,7 +19,7 @@ public class PuppetPlayerIdleState : PuppetPlayerStateBase
 		{
 			owner.transform.forward = _handler.GetDirection(_handler._CurAct._direction);
 		}
-		if (owner._AnimationController != null) // none before the model is made: DummyPlayer.SetRenderType plays the act again then
+		if (owner._AnimationController != null) // none before the model is made: ObjectBase.CompletePartsControllerProcess enters the state again then
 			owner._AnimationController.Play(Constants.ActorCommonAniName.idle_001.FastToString(), WrapMode.Loop, false);
 	}
 }
