@@ -31,7 +31,7 @@ public class BlessTests
     [Fact]
     public void Ranking_TheSecondCharacterOfALeagueSeesBothInTheLeagueTab_ItselfAloneInTheFriendTab()
     {
-        var (server, hosts) = HostProcess.InTurn(new[] { "--start-items", "100010002,100050001" },
+        var (server, hosts) = HostProcess.InTurn(new[] { "--start-items", "100010002,100050001", "--start-gold", "100" },
             ("a", true, new[] { "new-user.txt", "jobs/ranking.txt" }), ("b", true, new[] { "new-user.txt", "jobs/ranking.txt" }));
         string first = hosts[0], second = hosts[1];
         HostProcess.InOrder(server,
