@@ -1,8 +1,9 @@
 // The party dungeon's commands (job 7): where the party server is (ChannelUrl.PartyServer), and whether a
 // friend may be invited to a stage (Stage.TargetValid), and the partner shown in the waiting room
-// (Mode.InformPVPUser, also async PvP's opponent). The invite itself goes through the channel server
-// (ChannelServer: RequestPartyFriendInvite and its response), and the two players meet on the party
-// server (PartyServer), whose relay carries their play.
+// (Mode.InformPVPUser, also async PvP's opponent), and a friend's AI taken into a stage in place of a partner
+// (Mode.InformRandomAIPlayer; the stage's start spends one of the day's AI invites, StageCommands). The invite
+// itself goes through the channel server (ChannelServer: RequestPartyFriendInvite and its response), and the two
+// players meet on the party server (PartyServer), whose relay carries their play.
 using System.Collections;
 using System.Data;
 using System.Linq;
@@ -13,6 +14,8 @@ namespace GameServer
     public sealed partial class GameService
     {
         public const int NotAFriend = 9301, NotPartyStage = 9302;
+        const string FriendAIInvites = "friend_ai"; // the day's AI invites, counted among the mode tickets (ModeCommands.TicketsUsed)
+        const int FriendAIInvitesCode = 800700401;  // table 80: AI invites a day
 
         void AddPartyCommands()
         {
@@ -24,9 +27,7 @@ namespace GameServer
             {
                 GameCharacter me = PlayingCharacter(r);
                 int stage = r.Int("stage_code");
-                GameCharacter target = _state.Character(r.Int("target_seq"));
-                if (target == null || !me.Friends.Contains(target.Seq))
-                    throw new CommandError((ServerError)NotAFriend, "character " + r.Int("target_seq") + " is not a friend of " + me.Name);
+                GameCharacter target = FriendOf(me, r.Int("target_seq"));
                 DataRow row = StageRow(stage);
                 if (Int(row, "party_able") <= 0)
                     throw new CommandError((ServerError)NotPartyStage, "stage " + stage + " takes no party");
@@ -45,11 +46,40 @@ namespace GameServer
                     ?? throw new CommandError(ServerError.NoSuchCharacter, "no character " + r.Int(ProtocolKey.CharacterSeq));
                 lock (c)
                     return Map("character", CharacterData(c), "equip", WornItems(c),
-                        "costume", new ArrayList(c.Costumes.Where(x => x.Equipped).Select(x => (object)CostumeData(x)).ToList()),
+                        "costume", WornCostumes(c),
                         "runes", new ArrayList(c.Runes.Where(x => x.Equipped).Select(x => (object)RuneData(c, x)).ToList()),
-                        "pet", new ArrayList(c.Pets.Where(p => p.Grade > 0).Select(p => (object)PetData(p)).ToList()),
+                        "pet", SummonedPets(c),
                         "skill", SkillsData(c));
             });
+
+            // ModeProtocol.RequestInformRandomAIPlayer(target_seq): a friend's character, to be the stage's AI partner
+            // (UIStagePrepare.SetAIPlayer): the character, its user's VIP code, its worn gear and costumes, its summoned pets.
+            On(Protocols.Mode.InformRandomAIPlayer, r =>
+            {
+                GameCharacter me = PlayingCharacter(r);
+                GameCharacter friend = FriendOf(me, r.Int("target_seq"));
+                var (used, limit) = AIInvitesToday(me);
+                _log.WriteLine("game server: " + me.Name + " takes " + friend.Name + "'s AI along, AI invites used today " + used + " of " + limit);
+                lock (friend)
+                    return Map("character", PlayerData(friend), "user", Map("vip_code", VipCode(_state.AccountOfUser(friend.UserSeq))),
+                        "equip", WornItems(friend), "costume", WornCostumes(friend), "pet", Map("equips", SummonedPets(friend)));
+            });
         }
+
+        /// <summary> A friend of the character, by its number; any other character is refused. </summary>
+        GameCharacter FriendOf(GameCharacter me, int seq)
+        {
+            GameCharacter friend = _state.Character(seq);
+            if (friend == null || !me.Friends.Contains(friend.Seq))
+                throw new CommandError((ServerError)NotAFriend, "character " + seq + " is not a friend of " + me.Name);
+            return friend;
+        }
+
+        /// <summary> The AI invites the character used today, and the day's (table 80). </summary>
+        (int Used, int Limit) AIInvitesToday(GameCharacter c) => (TicketsUsed(c, FriendAIInvites), (int)Setting(FriendAIInvitesCode));
+
+        static ArrayList WornCostumes(GameCharacter c) => new ArrayList(c.Costumes.Where(x => x.Equipped).Select(x => (object)CostumeData(x)).ToList());
+
+        static ArrayList SummonedPets(GameCharacter c) => new ArrayList(c.Pets.Where(p => p.Grade > 0).Select(p => (object)PetData(p)).ToList());
     }
 }

@@ -57,15 +57,25 @@ namespace GameServer
                 Account account = r.LoggedIn.Account;
                 if (account.Cash < price)
                     throw new CommandError((ServerError)NotEnoughGems, "blessings cost " + price + " gems, the user has " + account.Cash);
+                // A friend's AI taken along (reward_target_seq: the friend; PartyCommands) spends one of the day's AI invites.
+                int aiFriend = r.Has("reward_target_seq") ? r.Int("reward_target_seq") : 0;
+                var (aiUsed, aiLimit) = AIInvitesToday(c);
+                if (aiFriend > 0)
+                {
+                    FriendOf(c, aiFriend);
+                    if (aiUsed >= aiLimit) throw new CommandError(ServerError.BadRequest, "the day's " + aiLimit + " AI invites are used");
+                    c.ModeTicketsUsed[FriendAIInvites] = ++aiUsed;
+                }
                 account.Cash -= price;
                 c.Stamina -= enter;
                 c.PlayingStage = stage;
                 c.StageEnterIndex++;
                 c.Revives = c.FreeRevives = 0;
                 _log.WriteLine("game server: character " + c.Seq + " started stage " + stage + ", stamina " + (c.Stamina + enter) + " -> " + c.Stamina
-                               + (price > 0 ? ", blessings " + string.Join(" ", blessings) + " for " + price + " gems, gems " + (account.Cash + price) + " -> " + account.Cash : ""));
+                               + (price > 0 ? ", blessings " + string.Join(" ", blessings) + " for " + price + " gems, gems " + (account.Cash + price) + " -> " + account.Cash : "")
+                               + (aiFriend > 0 ? ", with character " + aiFriend + "'s AI, AI invites used today " + aiUsed + " of " + aiLimit : ""));
                 Dictionary<string, object> data = Map("stage_enter_idx", c.StageEnterIndex, "clear_gold", Int(row, "clear_gold"),
-                           "clear_xp", Map("normal", Int(row, "clear_xp")), "gold", c.Gold, "cash", account.Cash);
+                           "clear_xp", Map("normal", Int(row, "clear_xp")), "gold", c.Gold, "cash", account.Cash, "friend_ai_limit_count", aiUsed);
                 for (int i = 0; i < blessings.Count; i += 2) data[(string)blessings[i]] = blessings[i + 1];
                 OfferClearCards(c, row, data);
                 return data;

@@ -104,7 +104,7 @@ namespace GameServer
                 data["character_paragonexp"] = character.ParagonExp;
                 data["character_gs"] = 0;
                 data["item_enchant_mileage"] = character.EnchantMileage;
-                data["friend_ai_limit_count"] = 0;
+                data["friend_ai_limit_count"] = AIInvitesToday(character).Used;
                 data["create_date"] = character.Created.ToString("yyyy-MM-dd HH:mm:ss");
                 AddInventoryPages(character, data);
                 // The rune pages bought (RuneManager.SetRunePageUnLocked reads a list of numbers: sent only when there is one).
