@@ -78,8 +78,6 @@ namespace GameServer
         /// <summary> The AI invites the character used today, and the day's (table 80). </summary>
         (int Used, int Limit) AIInvitesToday(GameCharacter c) => (TicketsUsed(c, FriendAIInvites), (int)Setting(FriendAIInvitesCode));
 
-        static ArrayList WornCostumes(GameCharacter c) => new ArrayList(c.Costumes.Where(x => x.Equipped).Select(x => (object)CostumeData(x)).ToList());
-
         static ArrayList SummonedPets(GameCharacter c) => new ArrayList(c.Pets.Where(p => p.Grade > 0).Select(p => (object)PetData(p)).ToList());
     }
 }
