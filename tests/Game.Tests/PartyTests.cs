@@ -62,10 +62,13 @@ public class PartyTests
             Assert.DoesNotContain("did not open", log);
             Assert.DoesNotContain("doesn't exist", log);
         }
-        // The AI button asks with the invites left; the prepare screen shows Ally as the partner; the result.
-        HostProcess.InOrder(aiLog, "_btnMentBg  [BTButton]  \"Take this friend's AI along? AI invites left today: 3 of 3\"",
+        // The invite screen and the AI button's question count the invites left; the prepare screen shows Ally as the
+        // partner; the result; at the next login one fewer is left.
+        HostProcess.InOrder(aiLog, "UIPartyInvite/_btnBg/_txtTip  [SpriteText]  \"AI invites left today: 3 of 3\"",
+            "_btnMentBg  [BTButton]  \"Take this friend's AI along? AI invites left today: 3 of 3\"",
             "_otherCharacter/_imgNameBg/_txtName  [SpriteText]  \"[#C4DF9B]Lv.1  Ally\"", "_group/_btnReturn  [UIButton]  \"Return\"");
-        HostProcess.InOrder(aiAgainLog, "AI invites left today: 2 of 3\"", "AI invites left today: 1 of 3\"",
+        HostProcess.InOrder(aiAgainLog, "_txtTip  [SpriteText]  \"AI invites left today: 2 of 3\"", "_txtTip  [SpriteText]  \"AI invites left today: 1 of 3\"",
+            "_txtTip  [SpriteText]  \"AI invites left today: 0 of 3\"",
             "_btnMentBg  [BTButton]  \"No AI invites are left today.\"");
     }
 }
