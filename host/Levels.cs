@@ -54,6 +54,13 @@ namespace Host
             // children) are the level's design: none; MonsterSpawnPosition it does without.
             ("Arena", "Main Camera", new[] { "UnityEngine.Camera" }),
             ("Arena", "BallSpawnPosition", null),
+            // Real-time PvP's map (PvpFieldScene): the master's choice, the first (PVPNetManager.SendMyInfo2Other). SetActors
+            // places both heroes at HeroSpawnPos's children pos1 and pos2; SetStageObjectSetup finds BallSpawnPosition, whose
+            // ball points (its children) are the level's design: none. Their places are the level's design too: none.
+            ("PVP_Type001_Stage001", "Main Camera", new[] { "UnityEngine.Camera" }),
+            ("PVP_Type001_Stage001", "HeroSpawnPos/pos1", null),
+            ("PVP_Type001_Stage001", "HeroSpawnPos/pos2", null),
+            ("PVP_Type001_Stage001", "BallSpawnPosition", null),
         };
 
         static readonly Dictionary<string, string> Tags = new Dictionary<string, string> { ["Main Camera"] = "MainCamera" };

@@ -149,12 +149,12 @@ namespace GameServer
             _worldChatRelay = new ProudRelay("world chat", settings.WorldChatRelayPort, ProudRelay.WorldChat(settings.AppVersion), state.IsSessionKey, log);
             _partyRelay = new ProudRelay("party", settings.PartyRelayPort, PartyServer.Registration(settings.AppVersion), state.IsSessionKey, log);
             new PartyServer(_partyRelay, state, settings.AppVersion, log);
-            _pvpRelay = new ProudRelay("pvp", settings.PvpRelayPort, PvpServer.Registration(settings.AppVersion), state.IsSessionKey, log);
-            new PvpServer(_pvpRelay, state, settings.AppVersion, log);
             new ChannelServer(_channelRelay, state, log);
             new WorldChatServer(_worldChatRelay, state, settings.Notice, log);
             var tables = new DataTablePack(settings.DataDirectory);
             var game = new GameService(settings, state, tables.Load(), log);
+            _pvpRelay = new ProudRelay("pvp", settings.PvpRelayPort, PvpServer.Registration(settings.AppVersion), state.IsSessionKey, log);
+            new PvpServer(_pvpRelay, state, game, settings.AppVersion, log);
             _guildChatRelay = new ProudRelay("guild chat", settings.GuildChatRelayPort, GuildChatServer.Registration(settings.AppVersion), state.IsSessionKey, log);
             new GuildChatServer(_guildChatRelay, state, game, settings.AppVersion, log);
             _http = new HttpServer(settings, game, tables, new AssetPack(settings.DataDirectory), log);

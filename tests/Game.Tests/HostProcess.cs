@@ -17,7 +17,7 @@ using Xunit;
 /// </summary>
 static class HostProcess
 {
-    public static string Run(string[] scripts, int port = 0, string data = null, bool fresh = true, long frames = 40000,
+    public static string Run(string[] scripts, int port = 0, string data = null, bool fresh = true, long frames = 40000, int minutes = 5,
                              params (string Name, string Value)[] environment)
     {
         bool ownServer = port == 0;
@@ -46,10 +46,10 @@ static class HostProcess
             host.StandardInput.Close();
             var output = host.StandardOutput.ReadToEndAsync();
             var errors = host.StandardError.ReadToEndAsync();
-            if (!host.WaitForExit(300_000))
+            if (!host.WaitForExit(minutes * 60_000))
             {
                 host.Kill(true);
-                Assert.Fail("the host did not end in 5 minutes");
+                Assert.Fail("the host did not end in " + minutes + " minutes");
             }
             string log = output.Result + errors.Result;
             string[] missing = Regex.Matches(log, @"text code doesn't exist (\d+ \(\w+\))").Select(m => m.Groups[1].Value).Distinct().ToArray();
@@ -68,9 +68,9 @@ static class HostProcess
 
     /// <summary>
     /// Hosts against one stand-in server run in this process with the settings given (besides its port): play runs
-    /// them, each a Run against it; the server's log. The players' data is deleted at the end.
+    /// them, each a Run against it (with its frame limit and minutes); the server's log. The players' data is deleted at the end.
     /// </summary>
-    public static string WithServer(string[] settings, Action<Player> play)
+    public static string WithServer(string[] settings, Action<Player> play, long frames = 40000, int minutes = 5)
     {
         int port = GameLoop.FreePort();
         string root = Path.Combine(Path.GetTempPath(), "game-tests-players-" + Guid.NewGuid().ToString("N"));
@@ -78,7 +78,7 @@ static class HostProcess
         try
         {
             using (new GameServer.Server(GameServer.ServerSettings.Read(new[] { "--port", port.ToString() }.Concat(settings).ToArray()), TextWriter.Synchronized(serverLog)))
-                play((name, fresh, scripts) => Run(scripts, port, Path.Combine(root, name), fresh));
+                play((name, fresh, scripts) => Run(scripts, port, Path.Combine(root, name), fresh, frames, minutes));
         }
         finally
         {
