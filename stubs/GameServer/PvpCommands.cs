@@ -89,6 +89,7 @@ namespace GameServer
             On(Protocols.Mode.PVPResult, r =>
             {
                 GameCharacter c = PlayingCharacter(r);
+                PvpMatchLeft?.Invoke(c);
                 Dictionary<string, object> result;
                 lock (_state)
                 {
@@ -100,6 +101,9 @@ namespace GameServer
                 return result;
             });
         }
+
+        /// <summary> The PvP server's judgement of an unjudged match the character is in, as the character's leave (PvpServer.cs). </summary>
+        public Action<GameCharacter> PvpMatchLeft;
 
         /// <summary> The PvP server's judgement of a match between a and b (no winner: a draw), kept for both. </summary>
         public void PvpJudged(GameCharacter a, GameCharacter b, GameCharacter winner)

@@ -12,7 +12,8 @@
 // again with each life lost, RequestDecreaseLife). At the master's RequestJudgement (endType 1 time over, 0 a
 // knock-out) it answers both NotifyJudgement(endType, winner): the one that lost fewer lives, then the one that kept
 // more HP; none on a tie (a draw). A player who leaves an unjudged match loses: the other is answered
-// NotifyJudgement(2, its own character). The judgement goes to the game server (GameService.PvpJudged), which keeps
+// NotifyJudgement(2, its own character); so does one whose game asks for its result before the judgement (Mode.PVPResult:
+// the game ends a match it leaves, SceneManager.PVPDisconnectLose, while it stays on the relay). The judgement goes to the game server (GameService.PvpJudged), which keeps
 // the points and the record. RequestFinishMatch takes the player out of its match.
 using System.Collections.Generic;
 using System.IO;
@@ -64,13 +65,26 @@ namespace GameServer
             relay.Left = host =>
             {
                 if (!_players.Remove(host, out Player p)) return;
-                p.Gone = true;
                 lock (_state) if (p.Character.PvpWaiting == p.Wait) p.Character.PvpWaiting = 0;
                 _log.WriteLine("pvp server: character " + p.Character.Seq + " left " + (p.Match != null ? "match " + p.Match.Number : "the PvP server"));
-                Player other = p.Match?.Players.First(o => o != p);
-                if (p.Match != null && !p.Match.Judged && !other.Gone)
-                    Judge(p.Match, EndDisconnect, other);
+                Leave(p);
             };
+            game.PvpMatchLeft = c =>
+            {
+                Player p = _players.Values.FirstOrDefault(o => o.Character == c && o.Match != null && !o.Match.Judged);
+                if (p == null) return;
+                _log.WriteLine("pvp server: character " + c.Seq + " ended match " + p.Match.Number + " before its judgement");
+                Leave(p);
+            };
+        }
+
+        /// <summary> A player out of its match: an unjudged match is the other's (told), unless both are gone. </summary>
+        void Leave(Player p)
+        {
+            p.Gone = true;
+            Player other = p.Match?.Players.First(o => o != p);
+            if (p.Match != null && !other.Gone)
+                Judge(p.Match, EndDisconnect, other);
         }
 
         void Register(HostID host, Message m)
@@ -165,7 +179,11 @@ namespace GameServer
         /// <summary> Both players told the judgement (endType, the winner's character or 0), and the game server told. </summary>
         void Judge(Match match, int endType, Player winner)
         {
-            match.Judged = true;
+            lock (match)
+            {
+                if (match.Judged) return;
+                match.Judged = true;
+            }
             int winnerSeq = winner?.Character.Seq ?? 0;
             foreach (Player p in match.Players.Where(p => !p.Gone))
             {

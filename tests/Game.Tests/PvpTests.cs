@@ -31,8 +31,8 @@ public class PvpTests
                             "pvp server: character 1 (Hero, 1000 points) registered, waits in match 1 for an opponent",
                             "game server: character 1 left PvP, its wait in match 1 ended", "in match 2, max HP 120 and 120",
                             "Mode.PVPMatched", "Mode.PVPMatched",
-                            "pvp server: match 2 judged (end 1): ", "in match 3", "Ally has no judged PvP match",
-                            "pvp server: character 2 left match 3", "pvp server: match 3 judged (end 2): ", "ranking: 1. Hero 1016, 2. Ally 984");
+                            "pvp server: match 2 judged (end 1): ", "in match 3", "pvp server: character 2 ended match 3 before its judgement",
+                            "pvp server: match 3 judged (end 2): ", "ranking: 1. Hero 1016, 2. Ally 984");
         Assert.Matches(@"match 2 judged \(end 1\): (Hero|Ally) 120 of 120 HP, 0 lives lost, (Hero|Ally) 120 of 120 HP, 0 lives lost; a draw", server);
         Assert.Matches(@"match 3 judged \(end 2\): [^\n]*; Hero wins", server);
         Assert.Contains("Hero draw 1000 points (0), 0 wins 0 losses, PvP coins +10 (10), exp +10", server);
@@ -41,13 +41,13 @@ public class PvpTests
         foreach (string log in new[] { alone, hero, ally })
             HostProcess.NoQuit(log);
         // Each sees the other in the wait room and in the map's bars, its result screen (the draw's points, then Hero's
-        // win); Ally's result, before the server's judgement, is refused; PvP's ranking then lists both by their points.
+        // win, Ally's loss); PvP's ranking then lists both by their points.
         HostProcess.InOrder(hero, "\"An opponent is found. The match starts soon.\"", "_info2/_txtName  [SpriteText]  \"[#FFD146]Lv.1  Ally\"",
                             "_upperRightContainer/_imgClassBg/_imgNickBg/_txtNick  [SpriteText]  \"Ally\"", "_btResultBg  [BTButton]  \"1,000\"",
                             "_btResultBg  [BTButton]  \"1,016\"", "_txtName  [SpriteText]  \"Hero\"", "_txtScore  [SpriteText]  \"1016 points\"",
                             "_txtName  [SpriteText]  \"Ally\"", "_txtScore  [SpriteText]  \"984 points\"");
         HostProcess.InOrder(ally, "_info2/_txtName  [SpriteText]  \"[#FFD146]Lv.1  Hero\"",
                             "_upperRightContainer/_imgClassBg/_imgNickBg/_txtNick  [SpriteText]  \"Hero\"", "_btResultBg  [BTButton]  \"1,000\"",
-                            "\"Error Code : 9002\"", "_txtScore  [SpriteText]  \"1016 points\"", "_txtScore  [SpriteText]  \"984 points\"");
+                            "_btResultBg  [BTButton]  \"984\"", "_txtScore  [SpriteText]  \"1016 points\"", "_txtScore  [SpriteText]  \"984 points\"");
     }
 }
