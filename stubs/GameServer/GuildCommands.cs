@@ -166,8 +166,9 @@ namespace GameServer
             }));
         }
 
-        /// <summary> The guild of the settings (--guild): founded when its master is created, with no gold spent, and
-        /// joined by each member named there as that character is created. </summary>
+        /// <summary> The guild of the settings (--guild): founded when its master is created, with no gold spent and the
+        /// emblem the founding screen picks first (table 36's first row), and joined by each member named there as that
+        /// character is created. </summary>
         void JoinStartGuild(GameCharacter c)
         {
             int place = Array.IndexOf(_settings.GuildMembers, c.Name);
@@ -177,7 +178,8 @@ namespace GameServer
                 ServerGuild guild = _guilds.FirstOrDefault(g => g.Name == _settings.GuildName);
                 if (guild == null && place == 0)
                 {
-                    guild = new ServerGuild { Seq = ++_lastGuildSeq, Name = _settings.GuildName, Open = 1 };
+                    guild = new ServerGuild { Seq = ++_lastGuildSeq, Name = _settings.GuildName, Open = 1,
+                                              Emblem = Rows("36").Select(row => Int(row, "code")).FirstOrDefault() };
                     _guilds.Add(guild);
                     AddNews(guild, NewsFounded, c, null);
                 }

@@ -126,6 +126,9 @@ public class ChatTests
         {
             HostProcess.NoQuit(log);
             Assert.DoesNotContain("Send Log", log);
+            // Each player sees both members' name tags with the guild: the guild the server founds has an emblem.
+            foreach (string name in new[] { "Hero", "Rival" })
+                Assert.Contains("UISquareGuildPlayerName" + name + "/_container/_imgBg/_txtGuildName  [SpriteText]  \"[#FFF568][Knights]\"", log);
         }
         // The guild page of each member: both members' two lines, each under its grade and name.
         foreach (string log in logs.Take(2))
