@@ -41,13 +41,15 @@ public class PvpTests
         foreach (string log in new[] { alone, hero, ally })
             HostProcess.NoQuit(log);
         // Each sees the other in the wait room and in the map's bars, its result screen (the draw's points, then Hero's
-        // win, Ally's loss); PvP's ranking then lists both by their points.
+        // win, Ally's loss); PvP's ranking then lists both by their points, and its league each one's points and record.
         HostProcess.InOrder(hero, "\"An opponent is found. The match starts soon.\"", "_info2/_txtName  [SpriteText]  \"[#FFD146]Lv.1  Ally\"",
                             "_upperRightContainer/_imgClassBg/_imgNickBg/_txtNick  [SpriteText]  \"Ally\"", "_btResultBg  [BTButton]  \"1,000\"",
                             "_btResultBg  [BTButton]  \"1,016\"", "_txtName  [SpriteText]  \"Hero\"", "_txtScore  [SpriteText]  \"1016 points\"",
-                            "_txtName  [SpriteText]  \"Ally\"", "_txtScore  [SpriteText]  \"984 points\"");
+                            "_txtName  [SpriteText]  \"Ally\"", "_txtScore  [SpriteText]  \"984 points\"",
+                            "_txtPointValue  [SpriteText]  \"1,016  points\"", "_txtWinValue  [SpriteText]  \"1 wins\"");
         HostProcess.InOrder(ally, "_info2/_txtName  [SpriteText]  \"[#FFD146]Lv.1  Hero\"",
                             "_upperRightContainer/_imgClassBg/_imgNickBg/_txtNick  [SpriteText]  \"Hero\"", "_btResultBg  [BTButton]  \"1,000\"",
-                            "_btResultBg  [BTButton]  \"984\"", "_txtScore  [SpriteText]  \"1016 points\"", "_txtScore  [SpriteText]  \"984 points\"");
+                            "_btResultBg  [BTButton]  \"984\"", "_txtScore  [SpriteText]  \"1016 points\"", "_txtScore  [SpriteText]  \"984 points\"",
+                            "_txtDefeatValue  [SpriteText]  \"1 losses\"", "_txtPointValue  [SpriteText]  \"984  points\"");
     }
 }
