@@ -21,6 +21,7 @@
 //   quit              ends the run (so does the end of the commands)
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -122,7 +123,7 @@ namespace Host
                 {
                     if (item is SpriteText label)
                     {
-                        _output.WriteLine("  " + PathOf(label.transform) + "  [SpriteText]  \"" + label.Text + "\"");
+                        _output.WriteLine(LabelLine(label));
                         continue;
                     }
                     IUIObject control = (IUIObject)item;
@@ -136,16 +137,20 @@ namespace Host
 
         void ListLabels(string name)
         {
-            foreach (SpriteText label in UnityEngine.Object.FindObjectsOfType(typeof(SpriteText)).Cast<SpriteText>()
-                         .Where(l => l.gameObject.activeInHierarchy && !string.IsNullOrEmpty(l.Text) && PathOf(l.transform).Contains("/" + name + "/")))
-                _output.WriteLine("  " + PathOf(label.transform) + "  [SpriteText]  \"" + label.Text + "\"");
+            foreach (SpriteText label in ShownLabels().Where(l => PathOf(l.transform).Contains("/" + name + "/")))
+                _output.WriteLine(LabelLine(label));
         }
+
+        static string LabelLine(SpriteText label) => "  " + PathOf(label.transform) + "  [SpriteText]  \"" + label.Text + "\"";
+
+        // Every label shown with a text, those inside controls too.
+        static IEnumerable<SpriteText> ShownLabels() => UnityEngine.Object.FindObjectsOfType(typeof(SpriteText)).Cast<SpriteText>()
+            .Where(l => l.gameObject.activeInHierarchy && !string.IsNullOrEmpty(l.Text));
 
         // Labels that belong to no control (a name tag, a message) or are a scroll list's row (a chat line):
         // what a player reads beside the controls.
-        static SpriteText[] Labels() => UnityEngine.Object.FindObjectsOfType(typeof(SpriteText)).Cast<SpriteText>()
-            .Where(l => l.gameObject.activeInHierarchy && !string.IsNullOrEmpty(l.Text)
-                        && (l.GetComponentInParent(typeof(IUIObject)) == null || l.GetComponentInParent(typeof(IUIListObject)) != null))
+        static SpriteText[] Labels() => ShownLabels()
+            .Where(l => l.GetComponentInParent(typeof(IUIObject)) == null || l.GetComponentInParent(typeof(IUIListObject)) != null)
             .ToArray();
 
         static bool IsNamed(Transform t, string name) => PathOf(t).Contains("/" + name + "/") || PathOf(t).EndsWith("/" + name);
