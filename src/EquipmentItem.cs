@@ -28,19 +28,20 @@ public class EquipmentItem : ItemBase, IEquipment
 	{ }
 
 	public EquipmentItem(EquipmentItem rhs)
-		: this(rhs._ItemIdx, rhs._ItemSequence, rhs._ItemSerialCode, rhs._ItemCode, rhs._Amount, rhs._Exp, rhs._Level, rhs._EnchantLevel,
+		: this(rhs._ItemIdx, rhs._ItemSequence, rhs._ItemSerialCode, rhs._ItemCode, rhs._Amount, rhs._Exp, rhs._Level, rhs._EnchantCode,
 			rhs._options, rhs._optionChangeCount, rhs._ofWearing)
 	{
 		_visible = rhs._visible;
 	}
 
-	public EquipmentItem(int idx, int seq, string serial, int code, int amount, int exp, int level, int enchantLevel,
+	/// <summary>enchantCode: the item's row of the enchant table (table 81), or 0 for +0.</summary>
+	public EquipmentItem(int idx, int seq, string serial, int code, int amount, int exp, int level, int enchantCode,
 		int[] options = null, int optionChangeCount = 0, int ofWearing = 0)
 		: base(idx, seq, serial, code, amount)
 	{
 		_Exp = exp;
 		_Level = Mathf.Max(level, 1);
-		_EnchantLevel = enchantLevel;
+		SetEnchantCode(enchantCode);
 		_options = new int[MaxOptionCount];
 		if (options != null)
 			System.Array.Copy(options, _options, Mathf.Min(options.Length, MaxOptionCount));
@@ -266,7 +267,7 @@ public class EquipmentItem : ItemBase, IEquipment
 
 	public override ItemBase Clone()
 	{
-		EquipmentItem clone = new EquipmentItem(_ItemIdx, _ItemSequence, _ItemSerialCode, _ItemCode, _Amount, _Exp, _Level, _EnchantLevel,
+		EquipmentItem clone = new EquipmentItem(_ItemIdx, _ItemSequence, _ItemSerialCode, _ItemCode, _Amount, _Exp, _Level, _EnchantCode,
 			_options, _optionChangeCount, _ofWearing);
 		clone._visible = _visible;
 		return clone;

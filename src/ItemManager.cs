@@ -680,7 +680,7 @@ public class ItemManager : SingletonBase<ItemManager>
 			return new ItemBase(info._ItemIdx, info._ItemSequence, serial, info._ItemCode, info._Amount);
 
 		EquipmentItem equip = new EquipmentItem(info._ItemIdx, info._ItemSequence, serial, info._ItemCode, info._Amount, info._Exp, info._Level,
-			info._EnchantLevel, (int[])info._options.Clone(), info._optionChangeCount, info._ofWearing);
+			info._EnchantCode, (int[])info._options.Clone(), info._optionChangeCount, info._ofWearing);
 		return equip;
 	}
 
@@ -1016,7 +1016,7 @@ public class ItemManager : SingletonBase<ItemManager>
 		if (held == null)
 			return GetRandomItemInfo(string.Empty, itemCode, itemCount);
 
-		return new TempItemInfo(held._ItemIdx, held._ItemSequence, held._ItemSerialCode, itemCode, itemCount, held._Exp, held._Level, held._EnchantLevel,
+		return new TempItemInfo(held._ItemIdx, held._ItemSequence, held._ItemSerialCode, itemCode, itemCount, held._Exp, held._Level, held._EnchantCode,
 			held.GetOptionCode(0), held.GetOptionCode(1), held.GetOptionCode(2), held.GetOptionCode(3), held.GetOptionCode(4), held._optionChangeCount, 0);
 	}
 

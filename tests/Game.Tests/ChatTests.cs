@@ -91,13 +91,14 @@ public class ChatTests
         {
             HostProcess.NoQuit(log);
             Assert.DoesNotContain("Send Log", log);
-            // The world tab: both players' lines, each under its name, once, and both announcements.
+            // The world tab: both players' lines, each under its name, once, and both announcements, the
+            // sword, at +0, named with nothing after its name.
             string world = log.Substring(log.LastIndexOf("host> press _btnTabWorld", StringComparison.Ordinal));
             foreach (string name in new[] { "Hero", "Rival" })
             {
                 foreach (string line in new[] { "Hear this, every channel", "A second word to the world" })
                     Assert.Matches(Regex.Escape("_txtChat  [SpriteText]  \" " + line + "\"") + "\n[^\n]*" + Regex.Escape("_txtName  [SpriteText]  \"[" + name + "]\""), world);
-                Assert.Matches("_txtChat  \\[SpriteText]  \"[^\"\n]* went to [^\"\n]*Forest of Beginnings[^\"\n]* came back with [^\"\n]*Shardforged Sword[^\n]*\n[^\n]*_txtName  \\[SpriteText]  \"[^\"]*" + name + "\"", world);
+                Assert.Matches("_txtChat  \\[SpriteText]  \"[^\"\n]* went to [^\"\n]*Forest of Beginnings[^\"\n]* came back with [^\"\n]*\\)Shardforged SwordRGBA\\([^)\n]*\\)!\"\n[^\n]*_txtName  \\[SpriteText]  \"[^\"]*" + name + "\"", world);
             }
             Assert.Equal(4, Regex.Matches(world, Regex.Escape("_txtChat  [SpriteText]  \" ")).Count);
             // The button rests after a line: a line written then is not sent.
