@@ -11,15 +11,16 @@ namespace UnityEngine
     public class Renderer : Component
     {
         Material[] m_materials = { new Material(Shader.Find("Default")) };
+        [NonSerialized] bool m_instanced; // material(s), as Unity's, are the renderer's copies of its shared materials, made at the first read
         public bool enabled { get; set; } = true;
         public bool isVisible => enabled && m_gameObject.activeInHierarchy;
         public bool castShadows { get; set; }
         public bool receiveShadows { get; set; }
         public int sortingOrder { get; set; }
         public Bounds bounds => new Bounds(transform.position, Vector3.zero);
-        public Material material { get => m_materials.Length > 0 ? m_materials[0] : null; set { if (m_materials.Length == 0) m_materials = new Material[1]; m_materials[0] = value; } }
-        public Material sharedMaterial { get => material; set => material = value; }
-        public Material[] materials { get => m_materials; set => m_materials = value ?? new Material[0]; }
+        public Material material { get => materials.Length > 0 ? m_materials[0] : null; set { if (m_materials.Length == 0) m_materials = new Material[1]; m_materials[0] = value; } }
+        public Material sharedMaterial { get => m_materials.Length > 0 ? m_materials[0] : null; set => material = value; }
+        public Material[] materials { get { if (!m_instanced) { m_materials = Array.ConvertAll(m_materials, m => m == null ? null : new Material(m)); m_instanced = true; } return m_materials; } set => m_materials = value ?? new Material[0]; }
     }
     public class MeshRenderer : Renderer { }
     public class MeshFilter : Component

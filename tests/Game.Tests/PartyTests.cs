@@ -3,28 +3,30 @@ using System.Threading.Tasks;
 using Xunit;
 
 // The party dungeon (job 7): "Ally" and "Hero" made friends (friends-ally.txt, party-befriend.txt,
-// friends-accept.txt), then both at once: Hero invites Ally from the first stage's prepare screen, Ally
-// refuses, then accepts; both meet on the party server and start the stage together. Then Hero takes Ally's AI
-// into the stage from the invite screen (party-ai.txt) and, at the next login, twice more, the third refused by
-// the game (party-ai-again.txt).
+// friends-accept.txt), Ally wearing the Squire Sword from the bag (party-sword.txt; the server's --start-items
+// gives it), then both at once: Hero invites Ally from the first stage's prepare screen, Ally refuses, then
+// accepts; both meet on the party server and start the stage together. Then Hero takes Ally's AI into the stage
+// from the invite screen (party-ai.txt) and, at the next login, twice more, the third refused by the game
+// (party-ai-again.txt).
 public class PartyTests
 {
     [Fact]
     public void TwoFriends_InviteRefusedThenAccepted_EnterTheStageTogether_ThenTheFriendsAITakenAlongThreeTimesADay()
     {
         string heroLog = null, allyLog = null, aiLog = null, aiAgainLog = null;
-        string server = HostProcess.WithServer(new string[0], player =>
+        string server = HostProcess.WithServer(new[] { "--start-items", "100010002" }, player =>
         {
             HostProcess.NoQuit(player("ally", true, "jobs/friends-ally.txt"));
             HostProcess.NoQuit(player("hero", true, "new-user.txt", "jobs/party-befriend.txt"));
-            HostProcess.NoQuit(player("ally", false, "jobs/login.txt", "jobs/friends-accept.txt"));
+            HostProcess.NoQuit(player("ally", false, "jobs/login.txt", "jobs/friends-accept.txt", "jobs/party-sword.txt"));
             var allyRun = Task.Run(() => player("ally", false, "jobs/login.txt", "jobs/party-ally.txt"));
             heroLog = player("hero", false, "jobs/login.txt", "jobs/party-hero.txt");
             allyLog = allyRun.Result;
             aiLog = player("hero", false, "jobs/login.txt", "jobs/party-ai.txt");
             aiAgainLog = player("hero", false, "jobs/login.txt", "jobs/party-ai-again.txt");
         });
-        HostProcess.InOrder(server,
+        // Ally's figure, in Hero's game as its partner and as its AI, wears the sword beside the shield (one prefab, 210002).
+        HostProcess.InOrder(server, "game server: character 1 wears item 5 (100010002)",
             "game server: Hero may invite Ally to stage 611010001",
             "channel server: party invite from Hero to character 1 for stage 611010001 delivered",
             "channel server: party invite answer 1 from character 1 to character 2 delivered",
