@@ -73,6 +73,7 @@ public class InventoryTests
             "UIBtnMoveDungeon/_btnDungeon  [UIButton]  \"Daily Shop\"", "UIBtnMoveDungeon/_btnDungeon  [UIButton]  \"Daily Dungeon\"",
             "host> press UIBtnMoveDungeon/_btnDungeon#1", "UIMoveDungeon/_btnMoveDungeonBg/_btnOk  [UIButton]  \"Move\"",
             "game server: character 1 evolved item 5 from 100010002 to 100010003; spent 100 gold; gold 0",
+            "_txtSystem  [SpriteText]  \"This item cannot be evolved.\"",
             // No gold left: the gloves' first enchant (100 gold, table 81's +0 row) is refused by the game too.
             "UIEquipEnchant/_imgBG/_groupTargetItem/_imgBG  [BTButton]  \"Squire Gloves+0\"",
             "UISystemPopUp/_btnPopUpBg  [BTButton]  \"Not enough gold.\"");

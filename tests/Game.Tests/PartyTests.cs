@@ -16,7 +16,10 @@ public class PartyTests
         string server = HostProcess.WithServer(new string[0], player =>
         {
             HostProcess.NoQuit(player("ally", true, "jobs/friends-ally.txt"));
-            HostProcess.NoQuit(player("hero", true, "new-user.txt", "jobs/party-befriend.txt"));
+            string befriendLog = player("hero", true, "new-user.txt", "jobs/party-befriend.txt");
+            HostProcess.NoQuit(befriendLog);
+            // Before Ally accepts, Hero's party invite screen lists no friend and says so.
+            Assert.Contains("_txtEmpty  [SpriteText]  \"No friends to invite.\"", befriendLog);
             HostProcess.NoQuit(player("ally", false, "jobs/login.txt", "jobs/friends-accept.txt"));
             var allyRun = Task.Run(() => player("ally", false, "jobs/login.txt", "jobs/party-ally.txt"));
             heroLog = player("hero", false, "jobs/login.txt", "jobs/party-hero.txt");

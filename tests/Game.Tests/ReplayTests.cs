@@ -57,6 +57,7 @@ public class ReplayTests
             // The auto-purchase of stamina: a charge's gems and stamina (table 80).
             "_btnAutoPurchase/_imgGem/_txtGemCount  [SpriteText]  \"x50\"", "_btnAutoPurchase/_imgStamina/_txtStaminaCount  [SpriteText]  \"x60\"",
             "UIContinuallyPlayingPopup/_btnBg/_btnCountPlaying/_btnCountBg/_txtCount  [SpriteText]  \"3\"",
+            "UISystemPopUp/_btnPopUpBg  [BTButton]  \"Start auto-play? The stage is played again as often as set, buying stamina with gems when it runs out.\"",
             "UISystemPopUp/_btnPopUpBg  [BTButton]  \"Start auto-play? The stage is played again as often as set, while stamina lasts.\"",
             "game server: character 1 started stage 611010004, stamina 68 -> 66",
             "game server: character 1 cleared stage 611010004: gold +300, exp +200 (level 8), 1 item(s), stamina 62",

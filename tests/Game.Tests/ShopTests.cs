@@ -74,7 +74,7 @@ public class ShopTests
         Assert.Equal(7, Regex.Matches(server, @"DailyShop\.Buy .* -> ok").Count);
         string bar = "_imgProperty_0/_txtValue  [SpriteText]  ";
         HostProcess.InOrder(hosts[0], "\"Not enough gold.\"", "\"The shop was refreshed.\"", bar + "\"60\"", bar + "\"10\"", bar + "\"50\"", bar + "\"0\"",
-                            "\"Not enough luxury fairy powder. Go to extract?\"", bar + "\"30\"", bar + "\"10\"",
+                            "\"Not enough luxury fairy powder. Go to extract?\"", "\"Refresh for 10 gems? Alchemy Shop: 2 of 2 refreshes left today.\"", bar + "\"30\"", bar + "\"10\"",
                             "\"Refresh for 10 gems? Friends' Shop: 2 of 2 refreshes left today.\"", "\"Not enough friend points. Go to the world map?\"",
                             bar + "\"40\"", bar + "\"10\"");
         HostProcess.InOrder(hosts[1], bar + "\"10\"", bar + "\"0\"", bar + "\"10\"", bar + "\"10\"");
