@@ -11,8 +11,10 @@ public class AccountTests
     {
         var (server, hosts) = HostProcess.InTurn(new string[0],
             ("player", true, new[] { "new-user.txt", "jobs/settings.txt" }), ("player", false, new[] { "jobs/settings-again.txt" }));
-        // PvP off and push off; night push refused while push is off; closing sends the flags the server keeps.
-        HostProcess.InOrder(hosts[0], "press _btnOff#1", "press _btnOff#4", "press _btnOn#5", "press _btnClose");
+        // PvP off and push off; night push refused while push is off; Community opens the English page (table 82);
+        // closing sends the flags the server keeps.
+        HostProcess.InOrder(hosts[0], "press _btnOff#1", "press _btnOff#4", "press _btnOn#5", "press _btnCommunity",
+            "Application.OpenURL: https://community.example/us", "press _btnClose");
         // The next start signs in by itself and the screen reads the options back: PvP is still off.
         HostProcess.InOrder(server, "created character 1 'Hero'", "user 1 options: pvp 0, party 1", "User.Login", "user 1 options: pvp 0, party 1");
     }

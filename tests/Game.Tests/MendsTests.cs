@@ -18,13 +18,14 @@ public class MendsTests
     }
 
     // host/jobs/maintenance.txt: the one server under maintenance (a server setting) stops a guest's
-    // sign-in at the game's maintenance screen.
+    // sign-in at the game's maintenance screen, whose button opens the community page.
     [Fact]
     public void ServerUnderMaintenance_ShowsTheMaintenanceScreen()
     {
         string log = HostProcess.Run(new[] { "jobs/maintenance.txt" }, frames: 20000, environment: ("GAME_SERVER_STATE", "2"));
         HostProcess.NoQuit(log);
-        HostProcess.InOrder(log, "User.UserInfo {\"platform_type\":99", "UIControlManager/UIMaintenance/_btnOutBG", "_btnStartGame did not open");
+        HostProcess.InOrder(log, "User.UserInfo {\"platform_type\":99", "UIControlManager/UIMaintenance/_btnOutBG",
+            "Application.OpenURL: https://community.example/us", "_btnStartGame did not open");
         Assert.DoesNotContain("User.Login", log);
     }
 
