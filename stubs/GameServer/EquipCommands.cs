@@ -184,8 +184,8 @@ namespace GameServer
             });
 
             // Makes by alchemy the piece of gear the request names (Item: [seq, code, parts, amount, options...]): the
-            // recipe of the hero's class that is offered and makes it sets the price and the options (its info row's,
-            // else drawn here).
+            // recipe of the hero's class that is offered and makes it sets the price and the options (its info row's;
+            // without one, none).
             On(Protocols.Item.AlchemyItem, r =>
             {
                 GameCharacter c = PlayingCharacter(r);

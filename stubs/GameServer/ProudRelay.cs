@@ -82,6 +82,8 @@ namespace GameServer
         /// RmiID), and of each client that leaves; both run under the relay's lock, as Answer does. </summary>
         public Action<HostID, Message> Registered;
         public Action<HostID> Left;
+        /// <summary> The relay's lock, for a service's own state touched from another thread. </summary>
+        public object Lock => _clients;
         /// <summary> Every client joins the one group as it connects; a service that puts each client in a
         /// group of its own choosing (JoinGroup) sets it false. </summary>
         public bool OneGroup = true;

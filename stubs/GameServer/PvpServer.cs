@@ -69,12 +69,16 @@ namespace GameServer
                 _log.WriteLine("pvp server: character " + p.Character.Seq + " left " + (p.Match != null ? "match " + p.Match.Number : "the PvP server"));
                 Leave(p);
             };
+            // Asked on the HTTP thread (Mode.PVPResult): under the relay's lock, as Register, Left and Serve run.
             game.PvpMatchLeft = c =>
             {
-                Player p = _players.Values.FirstOrDefault(o => o.Character == c && o.Match != null && !o.Match.Judged);
-                if (p == null) return;
-                _log.WriteLine("pvp server: character " + c.Seq + " ended match " + p.Match.Number + " before its judgement");
-                Leave(p);
+                lock (relay.Lock)
+                {
+                    Player p = _players.Values.FirstOrDefault(o => o.Character == c && o.Match != null && !o.Match.Judged);
+                    if (p == null) return;
+                    _log.WriteLine("pvp server: character " + c.Seq + " ended match " + p.Match.Number + " before its judgement");
+                    Leave(p);
+                }
             };
         }
 
