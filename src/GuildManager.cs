@@ -294,8 +294,10 @@ public class GuildManager : SingletonBase<GuildManager>
 	{
 		MemberController members = slotType == GuildUtil.eGuildSlotType.GuildOffer ? _guildOffer : _guildMember;
 		GuildUtil.MemberInfo member = members.GetInfo(userSeq);
-		if (member != null)
-			UIOtherPlayerCharactersInfo.Create(member._userSeq, member._characterSeq, _guildManagement.GetGuildInfo());
+		if (member == null)
+			return;
+		SingletonBase<OtherPlayerManager>.Instance.SetSearchNickInfo(new OtherPlayerManager.SearchNickInfo(member._userSeq, member._characterSeq, member._classCode, member._name));
+		ProtocolManager.Instance.modeProtocol.RequestOtherPlayerList(member._characterSeq);
 	}
 
 	/// <summary>

@@ -92,6 +92,12 @@ public class SocialTests
             "'Rival' took 'Bard' into guild 'Knights'; members: Rival (grade 1), Bard (grade 6)",
             "'Rival' exiled 'Bard' from guild 'Knights'; members: Rival (grade 1)",
             "'Rival' broke up guild 'Knights'; guilds left: 0", "guild ranking for 'Rival': no guild");
+        // The members tab's Info on Hero (Mode.InformOterhPlayerList): Hero's characters, in Knights (two members now), and Hero's gear.
+        Assert.Contains("game server: character 2's account shown: 'Hero' class 300000001 level 1 gear score 0 wearing 100010001, 100030001, 100040001, 100020001", server);
+        HostProcess.InOrder(hosts[3], "host> press _btnInfo#2", "_btnSlotBg/_txtLevelClass  [SpriteText]  \"[#FFF799]Lv.1 Knight\"",
+            "UIOtherPlayerEquipInfo/_imgCharacterBg/_imgNameBg/_txtName  [SpriteText]  \"[#FFD146]Lv.1  Hero\"",
+            "_imgBg/_txtGuildName  [SpriteText]  \"Knights\"", "_imgBg/_txtGuildUserCount  [SpriteText]  \"2/30\"",
+            "host> press UIOtherPlayerCharactersInfo/UICommonBase/_upperLeftGroup/_btnPre", "host> press _btnAgree#2");
         Assert.Contains("[#452E0E] Hero\"", hosts[5]);                     // Hero's own guild lists Hero
         // A second vice master is the game's own refusal: not sent. Hero, gone, is not let into the guild chat again.
         Assert.Contains("UISystemPopUp/_btnPopUpBg  [BTButton]  \"Vice master\"", hosts[5]);
