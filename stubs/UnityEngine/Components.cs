@@ -11,7 +11,7 @@ namespace UnityEngine
     public class Renderer : Component
     {
         Material[] m_materials = { new Material(Shader.Find("Default")) };
-        [NonSerialized] bool m_instanced; // material(s), as Unity's, are the renderer's copies of its shared materials, made at the first read
+        [NonSerialized] bool m_instanced; // material(s), as Unity's, are the renderer's copies of its shared materials, made at the first read and named "<name> (Instance)"
         public bool enabled { get; set; } = true;
         public bool isVisible => enabled && m_gameObject.activeInHierarchy;
         public bool castShadows { get; set; }
@@ -20,7 +20,7 @@ namespace UnityEngine
         public Bounds bounds => new Bounds(transform.position, Vector3.zero);
         public Material material { get => materials.Length > 0 ? m_materials[0] : null; set { if (m_materials.Length == 0) m_materials = new Material[1]; m_materials[0] = value; } }
         public Material sharedMaterial { get => m_materials.Length > 0 ? m_materials[0] : null; set => material = value; }
-        public Material[] materials { get { if (!m_instanced) { m_materials = Array.ConvertAll(m_materials, m => m == null ? null : new Material(m)); m_instanced = true; } return m_materials; } set => m_materials = value ?? new Material[0]; }
+        public Material[] materials { get { if (!m_instanced) { m_materials = Array.ConvertAll(m_materials, m => m == null ? null : new Material(m) { name = m.name + " (Instance)" }); m_instanced = true; } return m_materials; } set => m_materials = value ?? new Material[0]; }
     }
     public class MeshRenderer : Renderer { }
     public class MeshFilter : Component
