@@ -184,8 +184,8 @@ namespace GameServer
             });
 
             // Makes by alchemy the piece of gear the request names (Item: [seq, code, parts, amount, options...]): the
-            // recipe of the hero's class that is offered and makes it sets the price and the options (its info row's;
-            // without one, none).
+            // recipe of the hero's class that is offered and makes it sets the price and the options (drawn from its
+            // option groups, as Give draws any new piece's; replaced by the info row's where the recipe names one).
             On(Protocols.Item.AlchemyItem, r =>
             {
                 GameCharacter c = PlayingCharacter(r);
