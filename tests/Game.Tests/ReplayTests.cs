@@ -50,7 +50,7 @@ public class ReplayTests
     public void AutoPlay_ThreePlaysSet_TheFirstClears_TheSecondIsAsked()
     {
         string log = HostProcess.Run(new[] { "new-user.txt", "jobs/auto-play.txt" },
-            environment: new[] { ("GAME_START_EXP", "2800"), ("GAME_START_STARS", "611010001,611010002,611010003,611010004") });
+            environment: new[] { ("GAME_START_GEMS", "30"), ("GAME_START_EXP", "2800"), ("GAME_START_STARS", "611010001,611010002,611010003,611010004") });
 
         HostProcess.NoQuit(log);
         HostProcess.InOrder(log,
@@ -62,6 +62,24 @@ public class ReplayTests
             "game server: character 1 started stage 611010004, stamina 68 -> 66",
             "game server: character 1 cleared stage 611010004: gold +300, exp +200 (level 8), 1 item(s), stamina 62",
             // Auto-play goes on: the second play is asked (its stage code comes a load late, README).
-            "game server: Stage.StartStage {");
+            "game server: Stage.StartStage {",
+            // A second run, endless, on stage 1-3: its first play leaves 12 stamina, too little for the next, and the
+            // 30 gems buy no charge: the game's stop message, then auto-play's result popup with the run's totals.
+            "UIContinuallyPlayingPopup/_btnBg/_btnCountPlaying/_btnCountBg/_txtCount  [SpriteText]  \"Endless\"",
+            "game server: character 1 started stage 611010003, stamina 62 -> 52",
+            "game server: character 1 cleared stage 611010003: gold +300, exp +180 (level 8), 1 item(s), stamina 12",
+            "UISystemPopUp/_btnPopUpBg  [BTButton]  \"Auto-play stopped: not enough gems to buy stamina.\"",
+            "UIContinuallyPlayingResultPopup/_btnBg/_btnConfirm  [UIButton]  \"OK\"",
+            "UIContinuallyPlayingResultPopup/_btnBg/_txtPopupTitle  [SpriteText]  \"Auto play results\"",
+            "UIContinuallyPlayingResultPopup/_btnBg/_stateItemScrollList/_imgItemScrollListBg/_txtItemScroll  [SpriteText]  \"Items won\"",
+            "UIContinuallyPlayingResultPopup/_btnBg/_stateCharacterEXP/_txtCharacterEXP  [SpriteText]  \"EXP\"",
+            "UIContinuallyPlayingResultPopup/_btnBg/_stateGold/_txtGold  [SpriteText]  \"Gold\"",
+            "UIContinuallyPlayingResultPopup/_btnBg/_stateFairyDust/_txtFairyDust  [SpriteText]  \"Fairy powder\"",
+            "UIContinuallyPlayingResultPopup/_btnBg/_stateStarPieces/_txtStarPiece  [SpriteText]  \"Luxury fairy powder\"",
+            "UIContinuallyPlayingResultPopup/_btnBg/_stateCharacterEXP/_txtCharacterEXP_Count  [SpriteText]  \"180\"",
+            "UIContinuallyPlayingResultPopup/_btnBg/_stateGold/_txtGold_Count  [SpriteText]  \"300\"",
+            // Its OK, then the result's Return: back to the world map, the 30 gems kept.
+            "UIBtnTitleStamina/_btnProperty  [UIButton]  \"12 / 68\"",
+            "UIBtnTitleGem/_btnProperty  [UIButton]  \"30\"");
     }
 }
