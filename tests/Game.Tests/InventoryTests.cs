@@ -73,7 +73,11 @@ public class InventoryTests
             "UIBtnMoveDungeon/_btnDungeon  [UIButton]  \"Daily Shop\"", "UIBtnMoveDungeon/_btnDungeon  [UIButton]  \"Daily Dungeon\"",
             "host> press UIBtnMoveDungeon/_btnDungeon#1", "UIMoveDungeon/_btnMoveDungeonBg/_btnOk  [UIButton]  \"Move\"",
             "game server: character 1 evolved item 5 from 100010002 to 100010003; spent 100 gold; gold 0",
+            // The Knight Sword has no next form: the screen is back at target selection, Evolve disabled.
+            "host> list _btnOutBg", "host> press UIEquipEvolve/UIBag/_btnBagOutBg/_btnBagInBg/UIItem/_btnItem#1",
+            "UIEquipEvolve/_btnOutBg/_btnEvolve  [UIButton]  (disabled)",
             "_txtSystem  [SpriteText]  \"This item cannot be evolved.\"",
+            "_txtSystem  [SpriteText]  \"This item is at its highest evolution.\"",
             // No gold left: the gloves' first enchant (100 gold, table 81's +0 row) is refused by the game too.
             "UIEquipEnchant/_imgBG/_groupTargetItem/_imgBG  [BTButton]  \"Squire Gloves+0\"",
             "UISystemPopUp/_btnPopUpBg  [BTButton]  \"Not enough gold.\"");
@@ -84,6 +88,9 @@ public class InventoryTests
         string[] lines = log.Split('\n');
         Assert.Equal(2, lines[at[13]..at[17]].Count(l => l.Contains("UIBtnMoveDungeon/_btnDungeon  [UIButton]")));
         Assert.EndsWith("\"Move\"", lines[at[18]].TrimEnd());
+        // The names and the evolve crystal's tooltip are hidden: the gone Squire Sword is not shown.
+        Assert.DoesNotContain("Squire Sword", string.Join("\n", lines[at[20]..at[21]]));
+        Assert.DoesNotContain("Evolve Crystal", string.Join("\n", lines[at[20]..at[21]]));
     }
 
     [Fact]
@@ -125,6 +132,8 @@ public class InventoryTests
             "_groupCreate/_btnCreate  [UIButton]  \"Create\"  (disabled)",
             "host: _btnCreate is disabled",
             "game server: character 1 evolved item 5 from 100010004 to 100010005; spent 100 gold; gold 0",
+            // The Guard Sword has no next form: the screen is back at target selection, Evolve disabled.
+            "UIEquipEvolve/_btnOutBg/_btnEvolve  [UIButton]  (disabled)",
             "UIEquipEvolveResultPopup/_btnBg  [BTButton]  \"Guard Sword\"");
         // With both essences held the evolve is offered; the third press, for want of ingredients, sends nothing.
         Assert.DoesNotContain("_btnEvolve  [UIButton]  (disabled)", string.Join("\n", log.Split('\n')[at[3]..at[4]]));
