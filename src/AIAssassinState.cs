@@ -85,9 +85,9 @@ public class AIAssassinAttackState : AIPlayerStateBase {
 
 		if(_owner._SpasticityTime <= 0.0f) {
 			if(_attackAniTime > 0.0f) {
-				// The timer only counts down at clip speed of 1 or more, so slowed or paused
+				// The timer only counts down while the clip speed is above 0, so paused
 				// animation stretches the attack time.
-				if(_aiAssassinRoot._AnimationController.GetAnimaionSpeed() >= 1.0f) {
+				if(_aiAssassinRoot._AnimationController.GetAnimaionSpeed() > 0.0f) {
 					_attackAniTime -= Time.deltaTime;
 				}
 			} else {
