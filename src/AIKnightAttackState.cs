@@ -101,14 +101,14 @@ public class AIKnightAttackState : AIPlayerStateBase
         // "knight_atk02_effect".
         string effectAttackName = string.Format("knight_atk{0}_effect", _owner._CurAttackCount.ToString("00"));
 
-        // Without an Animation component on the effect, this returns early and also skips the
-        // next-combo window and turning to face the target.
-        if (_knight._AttackEffect.animation == null)
-            return;
+        // Without an Animation component on the effect, only the effect clip is skipped.
+        if (_knight._AttackEffect.animation != null)
+        {
         _knight._AttackEffect.animation[effectAttackName].speed = _owner._AtkSpeed;
         _knight._AttackEffect.animation[effectAttackName].wrapMode = WrapMode.Once;
         _knight._AttackEffect.animation.clip = _knight._AttackEffect.animation.GetClip(string.Format("knight_atk{0}_effect", _owner._CurAttackCount.ToString("00")));
         _knight._AttackEffect.animation.Play();
+        }
 
         // The next-combo window is the swing length plus 0.3 s; a 0.8 s swing gives 1.1 s.
         _aiKnightRoot.SetNextComboTime( _attackAniTime + 0.3f );
@@ -134,12 +134,12 @@ public class AIKnightAttackState : AIPlayerStateBase
         }
 
         // The swing timer is frozen while hit-stop is running, and it also stops whenever the
-        // animation plays slower than normal speed.
+        // animation is paused.
         if (_owner._SpasticityTime <= 0.0f)
         {
             if (_attackAniTime > 0.0f)
             {
-                if( _aiKnightRoot._AnimationController.GetAnimaionSpeed() >= 1.0f )
+                if( _aiKnightRoot._AnimationController.GetAnimaionSpeed() > 0.0f )
                     _attackAniTime -= Time.deltaTime;
             }
             else
