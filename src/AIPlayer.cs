@@ -1094,9 +1094,9 @@ public class AIPlayerStoneState : AIPlayerStopState
     public override void SetActionValue(params object[] args)
     {
         base.SetActionValue(args);
-        // If the member is already frozen, the running fade is kept and stretched to the new time
+        // If the member is already turned to stone, the running fade is kept and stretched to the new time
         // instead of starting over.
-        if(GameUtil.IsMarked((int)_owner._CurrentAbnormal, (int)Constants.AbnormalType.Frozen) == true)
+        if(GameUtil.IsMarked((int)_owner._CurrentAbnormal, (int)Constants.AbnormalType.Stone) == true)
         {
             _owner._ColorFader.SetTime(Mathf.Max(_abnormalTime - _fadeInTime, 0f), ColorFader.FadeState.Keep, true);
         }
