@@ -70,7 +70,7 @@ public class Actor : ObjectBase
 
         public void Decrease(float armorBreakPower)
         {
-            if (armorBreakPower <= 0f)
+            if (armorBreakPower <= 0f && armorBreakPower != -1f)
                 return;
 
             if (_max <= 0f)
@@ -1144,7 +1144,7 @@ public class Actor : ObjectBase
         }
 
         // 크리 판정 
-        float rand = UnityEngine.Random.Range(100f, 10001f);
+        float rand = UnityEngine.Random.Range(1f, 101f);
         float res_crirate = GetStatusValue(ObjectStatusType.Total_ResCriticalProbability);
 		critical = rand < (damageEvent._CriProbability - res_crirate) ? true : false;
 
@@ -1157,7 +1157,7 @@ public class Actor : ObjectBase
 		}
 
         // 상대에게 받는 피해 증가, 방어력
-		float val2 = 1000f - GetStatusValue( ObjectStatusType.Total_DamageReduction );
+		float val2 = 1f - GetStatusValue( ObjectStatusType.Total_DamageReduction );
 
         //보스 몬스터 방어 시, 해당 타입의 기본 공격력만큼 피해 감소
         float bossReduceDmg = 0;
@@ -1182,7 +1182,7 @@ public class Actor : ObjectBase
 		}
 
 
-		val = Mathf.Max(100000f, val);
+		val = Mathf.Max(1f, val);
 		float totalReduceDamage = GetStatusValue(ObjectStatusType.Total_Def);
 		if( sender.IsPlayer() )
 		{
@@ -1193,7 +1193,7 @@ public class Actor : ObjectBase
 			totalReduceDamage += vconst + weaponDef * pvpper;
 		}
 
-		val2 = Mathf.Max(100000f, val2);
+		val2 = Mathf.Max(0, val2);
 		float dmg = UnityEngine.Random.Range(damageEvent._NormalAtkMin, damageEvent._NormalAtkMax);
 
 		float trueDmg = sender.GetStatusValue( ObjectStatusType.Total_TrueDamage );
@@ -1357,7 +1357,7 @@ public class Actor : ObjectBase
 		critical = rand < (damageEvent._CriProbability - res_crirate) ? true : false;
 
         // 크리 계수, 방어력
-		float val = 0f;
+		float val = 1f;
 		if( critical )
 		{
 			val += sender.GetStatusValue( ObjectStatusType.Total_CriticalAtk );
@@ -1365,12 +1365,12 @@ public class Actor : ObjectBase
 		}
 
         // 상대에게 받는 피해 증가, 방어력
-		float val2 = 0f - GetStatusValue( ObjectStatusType.Total_DamageReduction );
+		float val2 = 1f - GetStatusValue( ObjectStatusType.Total_DamageReduction );
 
         float totalReduceAtk = sender.GetStatusValue(ObjectStatusType.None);
 		totalReduceAtk -= GetStatusValue( ObjectStatusType.Total_ResSkillAtk );
 		totalReduceAtk = Mathf.Max( 0, totalReduceAtk );
-		val = Mathf.Max(0, val);
+		val = Mathf.Max(1f, val);
 		float totalReduceDamage = GetStatusValue(ObjectStatusType.Total_Def);
 		val2 = Mathf.Max(0, val2);
 
@@ -1711,6 +1711,8 @@ public class Actor : ObjectBase
 		if( !newBuff._IsFinished )
 		{
 			// 새로운 버프의 효과를 실행 (update가 실행되기 전 있는 버프 효과를 제거)
+			float prevMaxHp = _MaxHp;
+			float prevMaxMp = _MaxMp;
 
 			bool canApplyOverlap = false;
 
@@ -1729,11 +1731,11 @@ public class Actor : ObjectBase
 							{
 								if( _MyBuffs[ i ]._BuffOverlap._Key == newBuff._BuffOverlap._Key )
 								{
-									_MyBuffs.Remove( _MyBuffs[ i ] );
+									RemoveBuffProcess( _MyBuffs[ i ] );
 
 
 
-									canApplyOverlap = true;
+									canApplyOverlap = false;
 									break;
 								}
 							}
@@ -1862,12 +1864,12 @@ public class Actor : ObjectBase
 				{
 					case ObjectStatusType.AddConst_MaxHP:
 					case ObjectStatusType.AddPer_MaxHP:
-						prevMaxValue = _MaxHp;
+						prevMaxValue = prevMaxHp;
 						SetHp( (int)( _CurrentHp * ( _MaxHp / prevMaxValue ) ) );
 						break;
 					case ObjectStatusType.AddConst_MaxMP:
 					case ObjectStatusType.AddPer_MaxMP:
-						prevMaxValue = _MaxMp;
+						prevMaxValue = prevMaxMp;
 						SetMp( (int)( _CurrentMp * ( _MaxMp / prevMaxValue ) ) );
 						break;
 				}
@@ -2142,7 +2144,7 @@ public class Actor : ObjectBase
 					continue;
 				}
 
-				_SelfEffects.Add( it.Current.Key, it.Current.Value );
+				_SelfEffects[ it.Current.Key ] = it.Current.Value;
 
 				break;
 			}
