@@ -135,6 +135,17 @@ public class AimShot : ArcherSkillBase
 
         _ArcherRoot.isAttackInputUpdate = false;
 
+        DeleteSkillEffects();
+
+        _attackedTargets.Clear();
+        _prevPosition = null;
+    }
+
+    /// <summary>
+    /// Deletes the shot's front and back effects and forgets the arrow found in them.
+    /// </summary>
+    void DeleteSkillEffects()
+    {
         if (null != _skillEffect01)
         {
             SingletonGameObjectBase<EffectManager>.Instance.DeleteEffect(_skillEffect01.GetHashCode());
@@ -148,8 +159,6 @@ public class AimShot : ArcherSkillBase
             _skillEffect02 = null;
         }
 
-        _attackedTargets.Clear();
-        _prevPosition = null;
         _arrowTrans = null;
     }
 
@@ -172,6 +181,8 @@ public class AimShot : ArcherSkillBase
                                     {
                                         case "skill_006_e":
                                             {
+                                                DeleteSkillEffects();
+
                                                 // Front
                                                 _skillEffect01 = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_ArcherRoot.GetEffectPathKey("skill_006_e01_lv" + _effectLevel), "AssetBundleCacheNoDelete", _ArcherRoot.transform);
                                                 // Owner 설정 전에 이펙트의 애니메이션이 최초 재생되기 때문에 생성과 동시에 설정
@@ -208,7 +219,7 @@ public class AimShot : ArcherSkillBase
                                             if (_arrowTrans == null)
                                             {
                                                 // The arrow transform is looked up once per shot and
-                                                // cached until Leave.
+                                                // cached until new effects spawn or Leave.
                                                 _arrowTrans = GameUtil.FindTransformByName(effect.transform, "arrow_001");
                                             }
 
