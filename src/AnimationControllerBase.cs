@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Text;
 using System;
 using System.IO;
+using System.Globalization;
 
 using TerrainEditor;
 using Holoville.HOTween;
@@ -439,7 +440,7 @@ public class AnimationControllerBase : MonoBehaviour
 
         // A name that already has the prefix as it stands is returned unchanged. An empty prefix
         // also makes every name match here.
-        if (clipName == GameUtil.MakeString(_ClipNamePrefix, clipName))
+        if (string.IsNullOrEmpty(_ClipNamePrefix) || clipName.StartsWith(_ClipNamePrefix, StringComparison.Ordinal))
         {
             return clipName;
         }
@@ -672,10 +673,10 @@ public class AnimationControllerBase : MonoBehaviour
         string[] value = info.Split(',');
         if (value.Length > 3)
         {
-            updown = (float)Convert.ToDouble(value[0]); //0 = Camera Up Down, 1 = Camera Rotation y, 2 = DurationTime, 3 = Camera Revert Time
-            roty = (float)Convert.ToDouble(value[1]);
-            moTime = (float)Convert.ToDouble(value[2]);
-            reTime = (float)Convert.ToDouble(value[3]);
+            updown = (float)Convert.ToDouble(value[0], CultureInfo.InvariantCulture); //0 = Camera Up Down, 1 = Camera Rotation y, 2 = DurationTime, 3 = Camera Revert Time
+            roty = (float)Convert.ToDouble(value[1], CultureInfo.InvariantCulture);
+            moTime = (float)Convert.ToDouble(value[2], CultureInfo.InvariantCulture);
+            reTime = (float)Convert.ToDouble(value[3], CultureInfo.InvariantCulture);
         }
 
         // Each call with a positive revert time increments _CameraControlIndex before starting its
@@ -730,17 +731,17 @@ public class AnimationControllerBase : MonoBehaviour
         // cut-in is skipped.
         if(value.Length > 2)
         {
-            curtime = (float)Convert.ToDouble(value[0]);
-            move = (float)Convert.ToDouble(value[1]);
+            curtime = (float)Convert.ToDouble(value[0], CultureInfo.InvariantCulture);
+            move = (float)Convert.ToDouble(value[1], CultureInfo.InvariantCulture);
             if(value[2] == string.Empty)
                 btime = 0.0f;
             else
-                btime = (float)Convert.ToDouble(value[2]);
+                btime = (float)Convert.ToDouble(value[2], CultureInfo.InvariantCulture);
         }
         else if(value.Length > 1)
         {
-            curtime = (float)Convert.ToDouble(value[0]);
-            move = (float)Convert.ToDouble(value[1]);
+            curtime = (float)Convert.ToDouble(value[0], CultureInfo.InvariantCulture);
+            move = (float)Convert.ToDouble(value[1], CultureInfo.InvariantCulture);
         }
 
         if (_owner != null && _owner.IsAIHero())
@@ -848,8 +849,8 @@ public class AnimationControllerBase : MonoBehaviour
         string[] value = info.Split(',');
         if(value.Length > 2)
         {
-            targetFOV = (float)Convert.ToDouble(value[0]);
-            time = (float)Convert.ToDouble(value[1]);
+            targetFOV = (float)Convert.ToDouble(value[0], CultureInfo.InvariantCulture);
+            time = (float)Convert.ToDouble(value[1], CultureInfo.InvariantCulture);
             ease = (EaseType)Convert.ToInt32(value[2]);
         }
 
@@ -891,8 +892,8 @@ public class AnimationControllerBase : MonoBehaviour
         string[] value = info.Split(',');
         if (value.Length > 2)
         {
-            targetFOV = (float)Convert.ToDouble(value[0]);
-            time = (float)Convert.ToDouble(value[1]);
+            targetFOV = (float)Convert.ToDouble(value[0], CultureInfo.InvariantCulture);
+            time = (float)Convert.ToDouble(value[1], CultureInfo.InvariantCulture);
             ease = (EaseType)Convert.ToInt32(value[2]);
         }
 
@@ -938,8 +939,8 @@ public class AnimationControllerBase : MonoBehaviour
         string[] value = info.Split(',');
         if (value.Length > 2)
         {
-            targetLookAt = (float)Convert.ToDouble(value[0]);
-            time = (float)Convert.ToDouble(value[1]);
+            targetLookAt = (float)Convert.ToDouble(value[0], CultureInfo.InvariantCulture);
+            time = (float)Convert.ToDouble(value[1], CultureInfo.InvariantCulture);
             ease = (EaseType)Convert.ToInt32(value[2]);
         }
 
@@ -990,8 +991,8 @@ public class AnimationControllerBase : MonoBehaviour
         string[] value = info.Split(',');
         if (value.Length > 2)
         {
-            targetLookAt = (float)Convert.ToDouble(value[0]);
-            time = (float)Convert.ToDouble(value[1]);
+            targetLookAt = (float)Convert.ToDouble(value[0], CultureInfo.InvariantCulture);
+            time = (float)Convert.ToDouble(value[1], CultureInfo.InvariantCulture);
             ease = (EaseType)Convert.ToInt32(value[2]);
         }
 
@@ -1035,7 +1036,7 @@ public class AnimationControllerBase : MonoBehaviour
         // ResetCameraLookAtInfo clears the camera's follow speeds.
         if (value.Length > 1)
         {
-            time = (float)Convert.ToDouble(value[0]);
+            time = (float)Convert.ToDouble(value[0], CultureInfo.InvariantCulture);
             ease = (EaseType)Convert.ToInt32(value[1]);
         }
 
@@ -1154,8 +1155,8 @@ public class AnimationControllerBase : MonoBehaviour
         // Expects a slow range and a duration. Anything with fewer than two fields does nothing.
         if (value.Length >= 2)
         {
-            float range = (float)Convert.ToDouble(value[0]);
-            float duration = (float)Convert.ToDouble(value[1]);
+            float range = (float)Convert.ToDouble(value[0], CultureInfo.InvariantCulture);
+            float duration = (float)Convert.ToDouble(value[1], CultureInfo.InvariantCulture);
 
             SingletonGameObjectBase<QTEManager>.Instance.StartQTE(range, duration);
         }
@@ -1183,8 +1184,8 @@ public class AnimationControllerBase : MonoBehaviour
         string[] value = slowInfo.Split(',');
         if (value.Length >= 2)
         {
-            float range = (float)Convert.ToDouble(value[0]);
-            float duration = (float)Convert.ToDouble(value[1]);
+            float range = (float)Convert.ToDouble(value[0], CultureInfo.InvariantCulture);
+            float duration = (float)Convert.ToDouble(value[1], CultureInfo.InvariantCulture);
 
             bool isQte = SingletonGameObjectBase<QTEManager>.Instance.StartPlayerCriticalQTE(range, duration);
             // Effects are spawned only when a critical QTE actually started and the slow range is
