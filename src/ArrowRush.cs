@@ -313,7 +313,7 @@ public class ArrowRush : ArcherSkillBase
                                                 progressLength += boxLength;
 
                                                 List<ObjectBase> targets = SingletonGameObjectBase<ObjectManager>.Instance.SearchBuffsTargets(tempBuffEvents, hitDetectOrigin - (_ArcherRoot.transform.forward * progressLength),
-                                                    _owner.transform.position);
+                                                    _owner.transform.forward);
 
                                                 for (int i = 0; i < targets.Count; ++i)
                                                 {
