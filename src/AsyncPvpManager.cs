@@ -652,8 +652,8 @@ public class AsyncPvpManager : SingletonGameObjectBase<AsyncPvpManager> {
             Debug.LogError("equipedItems is null");
 
         int enchantCount = 0;
-        // This line runs even when items is null; the log above does not return.
-        if (items.ContainsKey(Constants.EquipmentParts.Weapon) == true)
+        // When items is null the enchant count stays 0 and the hero is still created.
+        if (items != null && items.ContainsKey(Constants.EquipmentParts.Weapon) == true)
             enchantCount = items[Constants.EquipmentParts.Weapon]._EnchantLevel;
                
         // The opponent is spawned at _AsyncPos, which SetActorPosition picked on the side opposite
