@@ -136,13 +136,16 @@ public class AsyncPvpScene : SceneStateBase
 				
 				step._CompleteStep++;
 			};
+			bool playerCounted = false;
 			step.UpdateAction = delegate
 			{
-				// This check has no latch, so it adds to _CurrentStep on every frame while
-				// _SetPlayer is true; the step still ends because the controller only needs the
-				// count to reach _CompleteStep.
-				if(SingletonGameObjectBase<AsyncPvpManager>.Instance._SetPlayer)
+				// This check is latched, so _SetPlayer adds to _CurrentStep only once; the step
+				// ends when the count reaches _CompleteStep.
+				if(!playerCounted && SingletonGameObjectBase<AsyncPvpManager>.Instance._SetPlayer)
+				{
+					playerCounted = true;
 					step._CurrentStep++;
+				}
 			};
 			_stepController.AddStep(step);
 		}
