@@ -108,9 +108,8 @@ public class AttendanceManager : SingletonGameObjectBase<AttendanceManager>
 
 									if (updateItemDic != null && updateItemDic.Count > 0)
 									{
-										// Only one reward action is kept per info: a "pets" node
-										// overrides the item action and a "property" node
-										// overrides both.
+										// The "pets" and "property" nodes add their actions to
+										// this one, so every reward in the entry is applied.
 										attendanceInfo.rewardAction = delegate()
 										{
 											ItemManager.Instance.ParseUpdateItemData(updateItemDic);
@@ -121,7 +120,7 @@ public class AttendanceManager : SingletonGameObjectBase<AttendanceManager>
 								// 펫 파싱
 								if (updateRewardItemDic.ContainsKey("pets"))
 								{
-									attendanceInfo.rewardAction = delegate()
+									attendanceInfo.rewardAction += delegate()
 									{
 										PetManager.Instance.SetPetInfoParse(updateRewardItemDic);
 									};
@@ -136,7 +135,7 @@ public class AttendanceManager : SingletonGameObjectBase<AttendanceManager>
 							
 							if (updatePropertyDic != null && updatePropertyDic.Count > 0)
 							{
-								attendanceInfo.rewardAction = delegate()
+								attendanceInfo.rewardAction += delegate()
 								{
 									ItemManager.Instance.ParseGoldData(updatePropertyDic);
 								};
