@@ -25,6 +25,7 @@ public class AutoBattleArcherAttackState : AutoBattlePlayerStateBase
     {
         _attackAniTime = 0.0f;
         _isSpasticity = false;
+        _isLastCombo = false;
     }
 
     public override void Enter()
@@ -90,7 +91,7 @@ public class AutoBattleArcherAttackState : AutoBattlePlayerStateBase
 
         if (0 < _attackAniTime)
         {
-            if (1.0f <= _archerRoot._AnimationController.GetAnimaionSpeed())
+            if (0.0f < _archerRoot._AnimationController.GetAnimaionSpeed())
                 _attackAniTime -= Time.deltaTime;
         }
         else
