@@ -76,9 +76,9 @@ public class AutoBattleAssassinKnockBackAttackState : AutoBattlePlayerKnockBackA
             _tempBuffs = GameUtil.CloneBuffList(_owner._KnockBackAttackBuffs);
 
             // 워프 거리.
-            float warpMovement = Vector3.Distance(_owner.transform.position, GetWarpPos() - _owner.transform.position);
+            float warpMovement = Vector3.Distance(_owner.transform.position, GetWarpPos());
             // 히트 위치.
-            Vector3 targetPos = _owner.transform.position - (_owner.transform.forward * warpMovement);
+            Vector3 targetPos = _owner.transform.position + (_owner.transform.forward * warpMovement);
 
             // 버프 변경
             for (int i = 0; i < _tempBuffs.Count; i++)
