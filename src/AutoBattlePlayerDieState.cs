@@ -97,9 +97,8 @@ public class AutoBattlePlayerDieState : AutoBattlePlayerStateBase
 					SingletonGameObjectBase<ModeInfinityManager>.Instance.ChangeState(ModeInfinityStateType.Death);
 					break;
 				case SceneType.ModeBossRelay:
-					// Left false here, so DieHero is called again on each frame while this state
-					// lasts.
-					_isPopUp = false;
+					// Set here so DieHero is called only once while this state lasts.
+					_isPopUp = true;
 					SingletonGameObjectBase<ModeBossRelayManager>.Instance.DieHero();
 					break;
 				case SceneType.AsyncPvp:
