@@ -127,7 +127,7 @@ public class AutoBattlePlayerMoveStateBase : AutoBattlePlayerStateBase
 	}
 	
 	/// <summary>
-	/// Tests z within [min, max) and x left of the line interpolated by y.
+	/// Tests z within [min, max) and x left of the line interpolated by z.
 	/// </summary>
 	protected bool IsPointOnLine(Vector3 point, Vector3 linePoint1, Vector3 linePoint2)
 	{
@@ -136,7 +136,7 @@ public class AutoBattlePlayerMoveStateBase : AutoBattlePlayerStateBase
 		
 		if (point.z < maxZ && point.z >= minZ)
 		{
-			if (point.x <= linePoint1.x + (linePoint2.x - linePoint1.x) * (point.y - linePoint1.y) / (linePoint2.y - linePoint1.y))
+			if (point.x <= linePoint1.x + (linePoint2.x - linePoint1.x) * (point.z - linePoint1.z) / (linePoint2.z - linePoint1.z))
 			{
 				return true;
 			}
