@@ -105,7 +105,7 @@ public class AutoBattlePlayerMoveToTargetState  : AutoBattlePlayerStateBase
 		{
 			Vector3 dest1 = _owner._TargetObject.transform.position;
 			dest1.y = 0;
-			_owner._NavAgentController.UpdatePath(dest1);
+			_owner._NavAgentController.UpdatePath(dest);
 
 			Vector3 dir = (_owner._NavAgentController._Agent.pathEndPosition - _owner.transform.position).normalized;
 			_owner.transform.LookAt(_owner._NavAgentController._Agent.pathEndPosition + dir * _owner._NavAgentController._Agent.angularSpeed);	
