@@ -288,9 +288,22 @@ public class AutoBattlePlayerNextActionThinkState : AutoBattlePlayerStateBase
 			return false;
 		}
 
-		// The index is drawn from the count of summonable pets but used on the full list, so it
-		// may land on a pet that is not summonable.
-		SlotIndex = Random.Range(0, ableSkillPetCount);
+		// The index is drawn among the summonable pets and mapped back to its position in the
+		// full list.
+		int pick = Random.Range(0, ableSkillPetCount);
+		for (int i=0; i<petList.Count; ++i)
+		{
+			if (petList[i] == null || !SingletonGameObjectBase<PetManager>.Instance.IsSummonAble(petList[i]._petSeq))
+			{
+				continue;
+			}
+
+			if (pick-- == 0)
+			{
+				SlotIndex = i;
+				break;
+			}
+		}
 		petInfo = petList[SlotIndex];
 
 		if (petInfo == null)
