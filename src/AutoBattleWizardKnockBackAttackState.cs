@@ -157,6 +157,10 @@ public class AutoBattleWizardKnockBackAttackState : AutoBattlePlayerKnockBackAtt
 				res = base.CrashProcess();
 			}
 
+			if(res) {
+				_isCrashed = true;
+			}
+
 			return res;
 		}
 		
