@@ -86,6 +86,7 @@ public class AutoBattleHammerlinAttackState : AutoBattlePlayerStateBase
 		_attackAniTime = 0;
 		_isSpasticity = false;
 		_isAddCount = false;
+		_isLastCombo = false;
 	}
 
 	public override void Enter()
@@ -146,9 +147,8 @@ public class AutoBattleHammerlinAttackState : AutoBattlePlayerStateBase
 		{
 			if (0 < _attackAniTime)
 			{
-				// The timer does not count down while the animation plays below normal speed, so a
-				// slowed swing waits for its clip.
-				if ( 1.0f <= _owner._AnimationController.GetAnimaionSpeed() )
+				// The timer does not count down while the animation is frozen.
+				if ( 0.0f < _owner._AnimationController.GetAnimaionSpeed() )
 				{
 					_attackAniTime -= Time.deltaTime;
 				}
