@@ -50,8 +50,8 @@ namespace AutoInvoke
                 {
                     // Attack bounds are copied from the owner's current stats on every trigger, so
                     // buffs applied since the last trigger are included.
-                    damage._NormalAtkMax = _Owner._MinNormalAtk;
-                    damage._NormalAtkMin = _Owner._MaxNormalAtk;
+                    damage._NormalAtkMax = _Owner._MaxNormalAtk;
+                    damage._NormalAtkMin = _Owner._MinNormalAtk;
                 }
             }
 
