@@ -39,6 +39,9 @@ namespace AutoInvoke
 
         public override void Active(params object[] args)
         {
+            if (_player == null)
+                return;
+
             BuffEvent evt = args[1] as BuffEvent;
             if (evt == null)
             {
