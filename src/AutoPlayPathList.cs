@@ -136,10 +136,10 @@ public class AutoPlayPathList : MonoBehaviour
 
     public Vector3 GetCurrentWaypoint(Vector3 userPos, ref bool bMovable)
     {
-        // This does not check for a null entry, unlike GetWaypoint, so a destroyed waypoint at the
-        // cursor throws here.
+        // Like GetWaypoint, a null or destroyed waypoint at the cursor reports not movable.
         if (0 <= _curWaypointIndex
-           && _curWaypointIndex < _wayPoint.Count)
+           && _curWaypointIndex < _wayPoint.Count
+           && _wayPoint[_curWaypointIndex] != null)
         {
             bMovable = true;
             return _wayPoint[_curWaypointIndex].transform.position;
