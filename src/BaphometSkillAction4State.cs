@@ -26,6 +26,7 @@ public class BaphometSkillAction4State : BaphometSkillStateBase
     
     protected UnityEngine.ObstacleAvoidanceType _oriType;
     protected float _oriRadius;
+    private bool _restorePending;
 
     protected Vector3 _targetPos = Vector3.zero;
     protected float _startAniTime;
@@ -78,6 +79,7 @@ public class BaphometSkillAction4State : BaphometSkillStateBase
         _owner._IsDetect = false;
 
         _owner._Shadow.SetActive(false);
+        _restorePending = true;
 
         _state = SkillState.Jumping;
     }
@@ -164,7 +166,7 @@ public class BaphometSkillAction4State : BaphometSkillStateBase
             }
 
             // The saved avoidance settings are restored here. Leaving the state before landing
-            // skips this step.
+            // restores them in Leave instead.
             _owner._NavAgentController.obstacleAvoidanceType = _oriType;
             _owner._NavAgentController.radius = _oriRadius;
 
@@ -196,6 +198,16 @@ public class BaphometSkillAction4State : BaphometSkillStateBase
         if(_warningEffect != null)
         {
             SingletonGameObjectBase<EffectManager>.Instance.DeleteEffect(_warningEffect.GetHashCode(), 0f);
+            _warningEffect = null;
+        }
+
+        if(_restorePending == true)
+        {
+            _restorePending = false;
+            _owner._NavAgentController.obstacleAvoidanceType = _oriType;
+            _owner._NavAgentController.radius = _oriRadius;
+            _owner._Shadow.SetActive(true);
+            _owner._IsDetect = true;
         }
 
         _state = SkillState.Jumping;
