@@ -50,7 +50,10 @@ public class BaphometSkillAction5State : BaphometSkillStateBase {
     {
         // The landing point is captured once, when the targeting delay ends, so the axe flies to
         // where the target stood then rather than homing.
-        _targetPos= _owner._TargetObject.transform.position;
+        if (_owner._TargetObject != null)
+        {
+            _targetPos= _owner._TargetObject.transform.position;
+        }
         base.TargetDelayAfterAction();
     }
 
