@@ -86,6 +86,7 @@ public class BossDirectionMainCameraMode : ControlCameraModeBase
         // Saved before the target check so Leave can always restore the pose.
         _orgPosition = _owner.transform.position;
         _orgRotation = _owner.transform.rotation;
+        _orgFOV = _owner._camera.fieldOfView;
 
         if (_target == null)
         {
@@ -311,6 +312,7 @@ public class BossDirectionMainCameraMode : ControlCameraModeBase
                 {
                     _isPlaying = false;
                     _curMoveType = MoveType.None;
+                    _checkFadeDelay = false;
                     _calcFadeDelayTime = _fadeDelayTime;
                     _cameraFade.SetScreenOverlayColor(new Color(0f, 0f, 0f, 0f));
 
@@ -361,8 +363,7 @@ public class BossDirectionMainCameraMode : ControlCameraModeBase
 
     public override void Leave()
     {
-        // Restores the field of view saved when the intro played; it stays 0 if no intro ever
-        // played.
+        // Restores the field of view saved on Enter or when the intro played.
         _owner._camera.fieldOfView = _orgFOV;
         if (_target != null)
             _target.ChangeState(ObjectState.ActorIdle);
@@ -371,6 +372,7 @@ public class BossDirectionMainCameraMode : ControlCameraModeBase
         _target = null;
         _curMoveType = MoveType.None;
         _afterAction = null;
+        _checkFadeDelay = false;
 
         _calcFadeDelayTime = _fadeDelayTime;
         _cameraFade.SetScreenOverlayColor(new Color(0f, 0f, 0f, 0f));
