@@ -63,8 +63,8 @@ public class BossRaidIntroState : BossRaidStateBase {
 						_cameraMode = SingletonBase<CameraManager>.Instance._mainCamera.GetCurrentStateAsControlCameraModeBase() as BossDirectionMainCameraMode;
 						
 					}
-					// With no boss camera mode found, the step still advances only through the
-					// second increment below.
+					// With no boss camera mode found, the step advances twice here without
+					// waiting for a finish callback.
 					if( _cameraMode != null && _cameraMode._isPlaying == false || _cameraMode == null)
 					{
 						if (_bossDirection != null)
@@ -73,11 +73,18 @@ public class BossRaidIntroState : BossRaidStateBase {
 							{
 								// Advances one step now to 4 and one more when the camera
 								// finishes, reaching 5.
-								_cameraMode.SetFinishState(
-									()=>
-									{
-										_step++;
-									});
+								if (_cameraMode != null)
+								{
+									_cameraMode.SetFinishState(
+										()=>
+										{
+											_step++;
+										});
+								}
+								else
+								{
+									_step++;
+								}
 								_step++;
 							}
 						}
@@ -95,8 +102,8 @@ public class BossRaidIntroState : BossRaidStateBase {
                         _step++;
                     }
                     break;
-                // Step 7 is reached only after the hide callback, and _bossDirection is never
-                // cleared before Leave, so this check decides whether Start is entered here.
+                // Step 7 is reached only after the hide callback; BossRaidHide destroys the panel,
+                // so _bossDirection reads null from the next frame and Start is entered here.
                 case 7:
                     if (_bossDirection == null)
                     {
