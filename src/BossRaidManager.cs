@@ -258,10 +258,10 @@ public class BossRaidManager : SingletonGameObjectBase<BossRaidManager>
     {
         if (_Hp != null)
         {
-            // _HpPercent is scaled by about 10000 before reaching the HP bar; for example 0.5
-            // gives about 5000.005. The success path in SetRaidFromSuccess scales the same field
-            // by 0.01 instead.
-            _Hp.SetHpPercent(_RaidInfo._HpPercent * 10000.009999999776);
+            // _HpPercent is scaled by 0.01 before reaching the HP bar; for example 50
+            // gives 0.5. The success path in SetRaidFromSuccess scales the same field
+            // by 0.01 as well.
+            _Hp.SetHpPercent(_RaidInfo._HpPercent * 0.01f);
         }
     }
 
@@ -331,7 +331,7 @@ public class BossRaidManager : SingletonGameObjectBase<BossRaidManager>
             _Hp = UIBossRaidHp.Create();
             // The scale must match RefreshHp so the first frame shows the same value later
             // refreshes will.
-            _Hp.SetHpPercent(_RaidInfo._HpPercent * 10000.009999999776);
+            _Hp.SetHpPercent(_RaidInfo._HpPercent * 0.01f);
         }
     }
 
@@ -1047,7 +1047,7 @@ public class BossRaidManager : SingletonGameObjectBase<BossRaidManager>
     {
         if (_Hp != null)
         {
-            // This path scales _HpPercent by 0.01, unlike the 10000 factor in RefreshHp.
+            // This path scales _HpPercent by 0.01, the same factor as in RefreshHp.
             _Hp.SetHpPercent(_RaidInfo._HpPercent * 0.01f);
         }
 
