@@ -247,13 +247,19 @@ public class NetBuffEvent : BuffEvent
 	}
 
 	/// <summary>
-	/// _Owner must be non-null because it is dereferenced without a check. A null _Target leaves
-	/// _TargetUniqueCode at 0.
+	/// A null _Owner or _Target keeps the code of a NetBuffEvent source, or leaves it at 0.
 	/// </summary>
 	public NetBuffEvent( BuffEvent rhs )
 		: base( rhs )
 	{
-		this._OwnerUniqueCode = base._Owner._UniqueCode;
+		NetBuffEvent netRhs = rhs as NetBuffEvent;
+		if ( netRhs != null )
+		{
+			this._OwnerUniqueCode = netRhs._OwnerUniqueCode;
+			this._TargetUniqueCode = netRhs._TargetUniqueCode;
+		}
+		if ( base._Owner != null )
+			this._OwnerUniqueCode = base._Owner._UniqueCode;
 		if ( base._Target != null )
 		{
 			this._TargetUniqueCode = base._Target._UniqueCode;
