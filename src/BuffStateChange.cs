@@ -361,7 +361,7 @@ public class OustBuff : Buff
 		}
 
 		// A negative oust resistance means full immunity.
-		if ( _ReceiveActor != null && _ReceiveActor._OustResistance < 0 )
+		if ( _ReceiveActor == null || _ReceiveActor._OustResistance < 0 )
 		{
 			_IsFinished = true;
 			return;
@@ -440,7 +440,7 @@ public class Oust2Buff : Buff
 			return;
 		}
 
-		if ( _ReceiveActor != null && _ReceiveActor._OustResistance < 0 )
+		if ( _ReceiveActor == null || _ReceiveActor._OustResistance < 0 )
 		{
 			_IsFinished = true;
 			return;
