@@ -41,6 +41,7 @@ public class BugbearWizardSkillAction2State : MonsterSkillStateBase
 
 		_IsEndCasting = false;
 		_IsLookAt = true;
+		_projectile = null;
 	}
 
 	public override void Update()
