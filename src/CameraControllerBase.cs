@@ -278,9 +278,9 @@ public class CameraControllerBase : MonoBehaviour
 			* transform.position.y;
 
 		Vector3 landPosition = new Vector3(0, 0, 0);
-		// The yaw is projected onto the ground plane, with cos for x and sin for z.
-		landPosition.x = cameraPosition.x + Mathf.Cos(Mathf.Deg2Rad * transform.rotation.eulerAngles.y) * groundDistance;
-		landPosition.z = cameraPosition.z + Mathf.Sin(Mathf.Deg2Rad * transform.rotation.eulerAngles.y) * groundDistance;
+		// The yaw is projected onto the ground plane, with sin for x and cos for z.
+		landPosition.x = cameraPosition.x + Mathf.Sin(Mathf.Deg2Rad * transform.rotation.eulerAngles.y) * groundDistance;
+		landPosition.z = cameraPosition.z + Mathf.Cos(Mathf.Deg2Rad * transform.rotation.eulerAngles.y) * groundDistance;
 		return landPosition;
 	}
 
