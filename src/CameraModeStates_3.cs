@@ -29,8 +29,8 @@ public class ObjectInterectionMainCameraMode : NoneCameraModeBase
         Vector3 lookAtPosition = Vector3.zero;
 
         Constants.CodeTableCategory category = (Constants.CodeTableCategory)GameUtil.GetCategory(SingletonGameObjectBase<VillageManager>.Instance._InterectionObject._ObjectCode);
-        // Only NPC and Building categories set trans; any other category leaves it null and the
-        // position math below would throw.
+        // Only NPC and Building categories set trans; any other category leaves it null and no
+        // move is started.
         switch (category)
         {
             case Constants.CodeTableCategory.NPC:
@@ -66,6 +66,9 @@ public class ObjectInterectionMainCameraMode : NoneCameraModeBase
                 }
                 break;
         }
+
+        if (trans == null)
+            return;
 
         // The offset is in the target's local axes: for example lookPosition (1, 2, 3) is 3 units
         // forward, 2 up and 1 right of the target.
