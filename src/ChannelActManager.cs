@@ -615,7 +615,9 @@ public class ChannelActManager : SingletonGameObjectBase<ChannelActManager>
 
 		// Creation finishes asynchronously; the puppet is registered, and its tag is made, only in
 		// the callback.
+		_waitCreateUserData.Add(userData);
 		SingletonGameObjectBase<CharacterManager>.Instance.CreatePuppet(info, isNoneItem, userData.userSeq, userData.position, userData.direction, userData.vipLevel, 0, userData.guildName, userData.emblemCode, (Puppet puppet)=> {
+			_waitCreateUserData.Remove(userData);
 			CreateUserSub(puppet, userData.characterSeq);
 			SingletonBase<ItemManager>.Instance.RefreshHeroEquipment(userData.characterSeq);
 		});
