@@ -171,7 +171,9 @@ public class CharacterInventory : Inventory
         }
 
         inventoryCategory = (InventoryCategory)sortType;
-        // Unlike the list version, a category with no items yet makes this indexer throw.
+        // As in the list version, a category with no items yet never counts as full.
+        if (!_inven.ContainsKey(inventoryCategory))
+            return false;
         newCount = _inven[inventoryCategory].Count + newItem;
         if (_InvenInfo[inventoryCategory]._openSlot < newCount)
         {
