@@ -425,16 +425,15 @@ public class CharacterSelectNew : MonoBehaviour
 							 "item10_code"};
 
         List<LobbyCharacterInfo> characters = new List<LobbyCharacterInfo>();
-        // Sized by the class count, so an index into it is valid only for the first that many
-        // slots.
+        // Sized by the class count while reading; replaced below by one entry per shown slot.
         _defaultEquipCodes = new int[heroClassIdList.Count];
+        List<int> slotEquipCodes = new List<int>();
         for (int i = 0; i < heroClassIdList.Count; i++)
         {
 			//30_class_info. start_item_group_code : 초기 장비세트분류(장비세트 js에서 찾기위해)
             _defaultEquipCodes[i] = (int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(heroClassIdList[i], "start_item_group_code");
 
-            // With a zero start set the class is skipped; its entry stays 0, which Rotate reads as
-            // no default gear to restore.
+            // With a zero start set the class is skipped and gets no slot.
             if (_defaultEquipCodes[i] > 0)
             {
                 bool makeAble = Convert.ToBoolean(SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(heroClassIdList[i], "make_able"));
@@ -468,9 +467,12 @@ public class CharacterSelectNew : MonoBehaviour
                     // Sequence 0 marks a hero that does not exist yet; the class code doubles as
                     // its name.
                     characters.Add(new LobbyCharacterInfo(0, heroClassIdList[i], heroClassIdList[i].ToString(), level, equipItemList));
+                    slotEquipCodes.Add(_defaultEquipCodes[i]);
                 }
             }
         }
+
+        _defaultEquipCodes = slotEquipCodes.ToArray();
 
         // VIP level 0 is passed because these heroes belong to no account.
         SetCharacters(characters, 0);
