@@ -30,7 +30,7 @@ public class ChatChecker
             {
                 String word = wordList[i].Trim();
 
-                word = word.Replace(' ', '\0').ToLower();
+                word = word.ToLower();
 
                 // Empty lines and duplicates are skipped, so each word is masked once per pass.
                 if (String.IsNullOrEmpty(word) == false && _swearWords.Contains(word) == false)
