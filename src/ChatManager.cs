@@ -405,7 +405,7 @@ public class ChatManager : SingletonGameObjectBase<ChatManager>
     public bool SendChatSecret(string msg, string toName)
     {
         // Whispering to yourself inserts a notice, sends nothing and returns false.
-        if (toName.Equals(CharacterManager.Instance._Hero._Info._Name) == true)
+        if (toName != null && toName.Equals(CharacterManager.Instance._Hero._Info._Name) == true)
         {
             ChatUtil.InsertSecretForMe();
             return false;
