@@ -310,7 +310,7 @@ public class ColossusSkill3State : ColossusBaseSkillState
             SoulFinishState finishState = new SoulFinishState();
             stateMachine.AddState(Constants.ObjectState.CommonEnd, finishState);
 
-            Vector3 outPos = GetRandomPosition();
+            Vector3 outPos = _owner.transform.position + GetRandomPosition();
             // Souls start at ground height.
             outPos.y = 0f;
 
@@ -319,24 +319,23 @@ public class ColossusSkill3State : ColossusBaseSkillState
 
         protected Vector3 GetRandomPosition()
         {
-            // Uses a private seed chain and restores the global seed so other Random users are
+            // Uses a private seed chain and restores the global state so other Random users are
             // unaffected.
-            int tmpSeed = UnityEngine.Random.seed;
+            UnityEngine.Random.State tmpState = UnityEngine.Random.state;
             UnityEngine.Random.seed = _useSeed;
 
             Vector3 vector = _owner.transform.forward;
-            // Angle range is ±60, passed to RotateTowards as radians.
+            // Angle range is ±60 degrees, turned about the vertical axis.
             float angle = UnityEngine.Random.Range(-60f, 60f);
-            // Distance up to 0.13 units; the result is an offset from the world origin, not from
-            // the stone.
+            // Distance up to 0.13 units; the result is an offset from the stone.
             float shotDistance = UnityEngine.Random.Range(0.001f, 0.130f);
-            Vector3 direction = Vector3.RotateTowards(vector, -vector, angle, 0f);
+            Vector3 direction = Quaternion.AngleAxis(angle, Vector3.up) * vector;
 
             // Next seed comes from this stream, so the sequence of positions repeats for every
             // stone.
             _useSeed = UnityEngine.Random.Range(1, 10000);
 
-            UnityEngine.Random.seed = tmpSeed;
+            UnityEngine.Random.state = tmpState;
             return direction.normalized * shotDistance;
         }
     }

@@ -619,6 +619,10 @@ namespace UnityEngine
         static int s_seed = Environment.TickCount;
         static System.Random rng = new System.Random(s_seed);
         public static int seed { get => s_seed; set { s_seed = value; rng = new System.Random(value); } }
+        /// <summary> The generator in use: setting seed starts a new one, so a State taken before and set back goes on
+        /// where that generator stopped. </summary>
+        public struct State { internal System.Random rng; }
+        public static State state { get => new State { rng = rng }; set => rng = value.rng; }
         public static float value => (float)rng.NextDouble();
         public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
         public static int Range(int min, int max) => max > min ? rng.Next(min, max) : min;
