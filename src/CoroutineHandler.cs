@@ -9,20 +9,27 @@ public class CoroutineHandler : MonoBehaviour
 {
     public IEnumerator _enumerator { get; private set; }
 
+    private bool _finished;
+
     // 코루틴 수행함
     private void Coroutine(IEnumerator coroutine)
     {
         _enumerator = coroutine;
-        StartCoroutine(coroutine);
+        StartCoroutine(Run(coroutine));
     }
 
-    // 마지막으로 코루틴에서 리턴한값이 아무것도 없다면.
+    // 코루틴을 끝까지 수행한 뒤 종료 표시를 함.
+    private IEnumerator Run(IEnumerator coroutine)
+    {
+        yield return StartCoroutine(coroutine);
+        _finished = true;
+    }
+
+    // 코루틴이 끝났다면.
     private void Update()
     {
-        // Current is null both before the first MoveNext and after a plain yield return null. If
-        // Update runs before the first step, or the routine yields null, the object can be
-        // destroyed before the routine ends.
-        if (_enumerator != null && _enumerator.Current == null)
+        // The object is destroyed only once the routine has run to its end.
+        if (_enumerator != null && _finished)
         {
             // 이 스크립트를 가진 게임오브젝트를 삭제함.
             SingletonGameObjectBase<ResourceManager>.Instance.DestroyObject(this.gameObject, 0.0f);
