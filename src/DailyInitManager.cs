@@ -151,7 +151,7 @@ public class DailyInitManager : SingletonGameObjectBase<DailyInitManager>
                                 SingletonGameObjectBase<DailyInitManager>.Instance._isDailyMissionRefresh = false;
                             };
 
-                        VipRefrsh(afterAction);
+                        VipAndDailyMissionRefresh(afterAction);
                     }
                     break;
                 case "UICommonMode":
