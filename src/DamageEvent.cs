@@ -132,7 +132,7 @@ public class NetDamageEvent : DamageEvent
 	}
 
 	/// <summary>
-	/// Like NetBuffEvent, it requires a non-null _Owner. _ApplyDamage is left at its default of
+	/// It requires a non-null _Owner. _ApplyDamage is left at its default of
 	/// true rather than copied.
 	/// </summary>
 	public NetDamageEvent( DamageEvent rhs )
@@ -144,12 +144,20 @@ public class NetDamageEvent : DamageEvent
 			this._TargetUniqueCode = base._Target._UniqueCode;
 		}
 	}
+
+	private NetDamageEvent( NetDamageEvent rhs, bool copyNetFields )
+		: base( rhs )
+	{
+		this._OwnerUniqueCode = rhs._OwnerUniqueCode;
+		this._TargetUniqueCode = rhs._TargetUniqueCode;
+		this._ApplyDamage = rhs._ApplyDamage;
+	}
 	#endregion
 
 	#region Utils
 	public override BuffEvent Clone()
 	{
-		return new NetDamageEvent( this );
+		return new NetDamageEvent( this, true );
 	}
 
 	/// <summary>
