@@ -317,7 +317,8 @@ public class DecayArrow : ArcherSkillBase, IHasLinkedSkill
                 // fields again.
                 if (activeLinkedSkillCall == true)
                 {
-                    ActiveLinkedSkill();
+                    if (_decayGround != null)
+                        ActiveLinkedSkill();
 
                     ResetCheck();
                 }
