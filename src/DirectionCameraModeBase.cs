@@ -143,10 +143,11 @@ public class DirectionCameraModeBase : CameraModeBase
 			switch(_directionEvent._DirectionType)
 			{
 			case CameraDirectionEvent.DirectionType.LookTo:
-				// After the delay, the camera re-aims at the target every frame.
+				// After the delay, the camera aims at the target once and the direction completes.
 				if(_currentDelayTime >= _directionEvent._DelayTime)
 				{
 					_ownerCamera.transform.LookAt(_directionEvent._TargetInfo.GetTargetValue());
+					DirectionComplete();
 				}
 				else
 				    _currentDelayTime += Time.deltaTime;
