@@ -53,8 +53,10 @@ public class DirectionObject_FieldTutorial_Hero_1 : DirectionObject_Base
 	public class Direction_2 : DirectionObject_Base.DirectionBase
 	{
 		public Direction_2(DirectionObject_Base questDirection) : base(questDirection) { }
+		private bool _standUpStarted = false;
 		public override void Enter()
 		{
+			_standUpStarted = false;
             // The same path key is used both for the bundle and for the particle created from it.
             int pathKey = 550109;
             SingletonGameObjectBase<OBTARIX.Assets>.Instance.AddPlayerAsset(pathKey);
@@ -67,6 +69,7 @@ public class DirectionObject_FieldTutorial_Hero_1 : DirectionObject_Base
                 {
                     _owner._ObjectAudioController.SetMute(false);
                     _owner._AnimationController.Play(Constants.ActorCommonAniName.standup_001.FastToString(), 1.0f, WrapMode.Once, false);
+                    _standUpStarted = true;
 
                     Transform pelvis = GameUtil.FindTransformByName(_owner.transform, "Bip001");
 
@@ -91,9 +94,9 @@ public class DirectionObject_FieldTutorial_Hero_1 : DirectionObject_Base
 
 		public override void Update()
 		{
-			// Ends the whole direction once no animation is playing; if the callback is late this
-			// can fire before the stand-up starts.
-			if (_owner._AnimationController._IsPlaying == false)
+			// Ends the whole direction once no animation is playing; it waits until the callback
+			// has started the stand-up.
+			if (_standUpStarted && _owner._AnimationController._IsPlaying == false)
 			{
 				_questDirection.EndDirection();
 			}
