@@ -1,8 +1,8 @@
 using UnityEngine;
 using Holoville.HOTween;
 /// <summary>
-/// Pans the camera to a dying stage object, destroys it, then pans back to the hero; steps 2, 5 and
-/// 6 idle until tween callbacks advance _step.
+/// Pans the camera to a dying stage object, destroys it, then pans back to the hero; steps 2 and 5
+/// idle until tween callbacks advance _step.
 /// </summary>
 public class Direction_StageBossDie : Direction_ChangeStageObjectState {
     public GameObject _bossObj;
@@ -61,7 +61,7 @@ public class Direction_StageBossDie : Direction_ChangeStageObjectState {
 
             case 4:
                 // Reverses the offset so the camera returns to the hero; its OnComplete moves 5 to
-                // 6, and 6 waits for another advance before default ends the direction.
+                // 6, and 6 then advances to default, which ends the direction.
                 pos = player.transform.position - stageObject.transform.position;
                 HOTween.To(SingletonBase<CameraManager>.Instance._mainCamera.transform, 0.5f, new TweenParms().Prop("position", SingletonBase<CameraManager>.Instance._mainCamera.transform.position + pos).
                             Delay(_delayTimeEnd).OnComplete(CamDirectionComplete));
@@ -73,6 +73,7 @@ public class Direction_StageBossDie : Direction_ChangeStageObjectState {
                 break;
 
             case 6:
+                _step++;
                 break;
 
             default:
