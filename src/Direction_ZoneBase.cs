@@ -54,8 +54,8 @@ public class Direction_ZoneBase : DirectionBase
     }
 
     /// <summary>
-    /// Each living actor's force group is saved by unique code before being set to None; adding a
-    /// code already saved throws, as Dictionary.Add does on duplicate keys.
+    /// Each living actor's force group is saved by unique code before being set to None;
+    /// ActorDirectionEnd clears the saved codes again.
     /// </summary>
     protected void ActorDirectionStart()
     {
@@ -112,5 +112,8 @@ public class Direction_ZoneBase : DirectionBase
 
             _ActorList[i].ChangeForceGroup(_dicActorForceGroup[_ActorList[i]._UniqueCode]);
         }
+
+        _ActorList.Clear();
+        _dicActorForceGroup.Clear();
     }
 }
