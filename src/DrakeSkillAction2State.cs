@@ -119,9 +119,7 @@ public class DrakeSkillAction2State : MonsterSkillStateBase
 		_runTime += Time.deltaTime;
 		_curatkTime -= Time.deltaTime;
 
-		// _prevPos is overwritten before the comparison, so the distance check reads as zero.
-		_prevPos = _owner.transform.position;
-
+		// _prevPos holds the previous frame's position and is updated after the comparison.
 		if (Vector3.Distance(_prevPos.Value, _owner.transform.position) <= 0.001f)
 		{
 			_stayTime += Time.deltaTime;
@@ -135,6 +133,8 @@ public class DrakeSkillAction2State : MonsterSkillStateBase
 		{
 			_stayTime = 0.0f;
 		}
+
+		_prevPos = _owner.transform.position;
 
 		// Moves forward at 8 times the run speed, scaled by frame time.
 		_owner._MoveController.Move(_owner.transform.forward * _owner._RunSpeed * _runSpeedRatio * Time.deltaTime);
@@ -247,7 +247,8 @@ public class DrakeSkillAction2State : MonsterSkillStateBase
 		_prevPos = null;
 		_stayTime = 0.0f;
 		// Restores the radius saved in StartSkillAnimation.
-		_owner._NavAgentController.radius = _oriRadius;
+		if (_oriRadius > 0.0f)
+			_owner._NavAgentController.radius = _oriRadius;
 		_oriRadius = 0.0f;
 
         if (null != _bodyAttackHelper)
