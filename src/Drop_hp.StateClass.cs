@@ -36,11 +36,8 @@ public class HpBubbleDropWaitState : HpBubbleDropStateBase
 		if(!_got)
 		{
 			_delayTime -= Time.deltaTime;
-			if(_delayTime <= 0f)
-			{
-				return;
-			}
-			if(Vector3.Distance(_item.transform.position, _item._Player.transform.position) < _item._Radius)
+			if(_delayTime > 0f &&
+			   Vector3.Distance(_item.transform.position, _item._Player.transform.position) >= _item._Radius)
 			{
 				return;
 			}
