@@ -94,11 +94,7 @@ public class ManaBubbleDropWaitState : ManaBubbleDropStateBase
 		if(!_got)
 		{
 			_delayTime -= Time.deltaTime;
-			if(_delayTime <= 0f)
-			{
-				return;
-			}
-			if(Vector3.Distance(_item.transform.position, _item._Player.transform.position) < _item._Radius)
+			if(_delayTime > 0f && Vector3.Distance(_item.transform.position, _item._Player.transform.position) >= _item._Radius)
 			{
 				return;
 			}
