@@ -80,7 +80,7 @@ public class EffectProjectile : Projectile
         SelfBillBoard[] billboards = base.gameObject.GetComponentsInChildren<SelfBillBoard>();
         for (int i = 0; i < billboards.Length; ++i)
         {
-            if (billboards[i]._TraceActor || _ShootingOwner != null)
+            if (billboards[i]._TraceActor && _ShootingOwner != null)
             {
                 billboards[i]._OwnerTransform = _ShootingOwner.transform;
             }
