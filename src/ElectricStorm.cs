@@ -291,10 +291,10 @@ public class ElectricStorm : HammerlinSkillBase
 				_autoSkillTime = (float)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_storm._MyCode, "proj_lifevalue");
 			}
 
-			if( _storm._ownerRoot.IsHero() )
+			if( _storm._ownerRoot.IsHero() || _storm._ownerRoot.IsAIHero() || _storm._ownerRoot.IsAIPuppet() )
 			{
 				// The table value is a percentage: 50 becomes 0.5 times run speed. It is read only
-				// for the hero, so other owners keep whatever ratio was set before.
+				// for owners that can move during the loop, so other owners keep whatever ratio was set before.
 				_moveSpeedRatio = (float)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_storm._MyCode, "proj_spd") * 0.01f;
 			}
 
