@@ -360,18 +360,16 @@ public class ElementalSkill2State : ElementalBaseSkillState
 		//Calculate the distance to the random width
 		float randomDistance = Random.Range(0.001f, 0.13f);
 
-		// RotateTowards takes radians, so the -60 to 60 range turns the forward vector by up to
-		// that many radians toward its reverse.
-		Vector3 dirVec = Vector3.RotateTowards(randomVector, -randomVector, randomAngle, 0);
+		// The forward vector is turned about the vertical axis by up to 60 degrees either way.
+		Vector3 dirVec = Quaternion.AngleAxis(randomAngle, Vector3.up) * randomVector;
 
 		//storage of a new seed
 		_useSeed = Random.Range(1, 10000);
 		//Restore the backup seed
 		Random.seed = backupSeed;
 
-		// The result is a short direction vector of length 0.001 to 0.13 and is not added to the
-		// owner's position.
-		return (dirVec.normalized * randomDistance);
+		// The result is a point 0.001 to 0.13 away from the owner's position.
+		return (_owner.transform.position + dirVec.normalized * randomDistance);
 
 	}
 	/***********************************************************************************
@@ -408,8 +406,11 @@ public class ElementalSkill2State : ElementalBaseSkillState
 			_endEffect = null;
 		}
 
-		// Markers are dropped from the list without a strike and without deleting their particles
-		// here.
+		// Markers are dropped from the list without a strike; their particles are deleted here.
+		foreach (TargetCircle target in _targetCircles)
+		{
+			ParticleManager.Instance.DeleteParticle(target._TargetCircle.GetHashCode(), 0);
+		}
 		_targetCircles.Clear();
 		// Resetting the flag makes the next cast open with a marker on the target.
 		_playerAttack = false;
