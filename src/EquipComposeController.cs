@@ -132,7 +132,7 @@ public class EquipComposeController
 
     protected int CalculateDeltaComposeLevel(int accumulateExp, out int maxAccumulateExp)
     {
-        maxAccumulateExp = 0;
+        maxAccumulateExp = _BaseItem._Exp;
         int level = _BaseItem._Level + 1;
         int comsumeLevel = 0;
 
