@@ -158,6 +158,11 @@ public class FakePartyHero : CharacterBase
                             _spawnCompleteAction(this);
                             SingletonGameObjectBase<FieldPlayManager>.Instance.SetFakePartyHero(this);
                         }
+
+                        if (completeAction != null)
+                        {
+                            completeAction();
+                        }
                     }
 
                     // Runs even if the actor was cleared meanwhile, since nma was captured before
