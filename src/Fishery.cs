@@ -45,7 +45,8 @@ public class Fishery : BuildingBase
 	protected override void BuildingAction2()
 	{
 		// The fish log is closed before the cash shop opens on its Expend tab.
-		FishingManager.Instance._uiFishLog.CloseUI();
+		if (FishingManager.Instance._uiFishLog != null)
+			FishingManager.Instance._uiFishLog.CloseUI();
 
 		UICashShop.Create(UICashShop.CashShopTabType.Expend);
 	}
