@@ -292,7 +292,9 @@ public class FishingManager : SingletonGameObjectBase<FishingManager> {
 		//unknow
 		if(chr == null)
 		{
-			// If the character is unknown, its angler entry is left in the dictionary.
+			// If the character is unknown, its angler entry and any pending puppet entry are dropped.
+			_dicAngler.Remove(charSeq);
+			_listPuppet.RemoveAll(s => s == charSeq);
 			return;
 		}
 
