@@ -68,9 +68,10 @@ public class FriendManager : SingletonGameObjectBase<FriendManager> {
 		// while needSynList has entries.
 		_sysServerTimer = new TimedUpdater(60f, SendSysServerTime);
 		_sysPurchaseTimer = new TimedUpdater(5f, SendSyncPurchaseTime);
-		// The first server sync runs 10 seconds after creation and does not wait for the timer.
-		StartCoroutine(FirstSend());
+		// The first server sync runs 10 seconds after the first Update and does not wait for the timer.
 	}
+
+	private bool _firstSendStarted;
 
 	public IEnumerator FirstSend()
 	{
@@ -80,6 +81,12 @@ public class FriendManager : SingletonGameObjectBase<FriendManager> {
 
 	private void Update()
 	{
+		if(!_firstSendStarted)
+		{
+			_firstSendStarted = true;
+			StartCoroutine(FirstSend());
+		}
+
 		if(_sysServerTimer != null)
 		{
 			_sysServerTimer.Update();
@@ -460,9 +467,8 @@ public class FriendManager : SingletonGameObjectBase<FriendManager> {
 	{
 		bool bCheck = false;
 
-		// Compares the previous two stored counts, not the new one, so a change shows up in the
-		// result only from the next call.
-		if(_OldBluetoothFriendCount != _CurrentBluetoothFriendCount)
+		// Compares the stored count with the new one.
+		if(_CurrentBluetoothFriendCount != count)
 		{
 			bCheck = true;
 		}
