@@ -12,6 +12,7 @@ public class FungusSkillAction2State : MonsterSkillStateBase {
     private          List<BuffEvent>     _tempBuffs;
     private          UnityEngine.ObstacleAvoidanceType  _orgAvoidanceType;
     private          int                    _orgAvoidanceValue;
+    private          bool                   _bAvoidanceChanged;
 
     public FungusSkillAction2State(MonsterRootBase owner) : base(owner) {
     }
@@ -38,14 +39,15 @@ public class FungusSkillAction2State : MonsterSkillStateBase {
             this._owner._AnimationController.Play(this.GetSkillAnimationName(), UnityEngine.WrapMode.Once, false);
         }
         this._bCheckAttack = false;
-        // With no target the state changes at once, but the non-master path returns before the
-        // effects are made, while the master path goes on and still creates them.
+        // With no target the state changes at once, and both paths return before the effects
+        // are made.
         if (this._owner._TargetObject == null) {
             if (!SingletonBase<GameInfo>.Instance.IsMonsterOrderMaster() && !SingletonGameObjectBase<PartyNetManager>.Instance._NetMaster) {
                 this._owner.ChangeState(Constants.ObjectState.ActorReadyOrder, true, new object[0]);
                 return;
             }
             this._owner.ChangeState(Constants.ObjectState.ActorNextActionThink, true, new object[0]);
+            return;
         }
         this._bCheckAttackDelay = 0f;
         // The effects are parented to the monster, so they follow the dash; Leave deletes them by
@@ -59,6 +61,11 @@ public class FungusSkillAction2State : MonsterSkillStateBase {
         this._bCheckAttack = false;
         this._owner._MoveController.Stop();
         this._owner._NavAgentController.Stop(false);
+        if (this._bAvoidanceChanged) {
+            this._owner._NavAgentController.obstacleAvoidanceType = this._orgAvoidanceType;
+            this._owner._NavAgentController.avoidancePriority = this._orgAvoidanceValue;
+            this._bAvoidanceChanged = false;
+        }
         if (this._effect != null) {
             // Deleting with a 0 delay removes the effect right away, so nothing is left behind if
             // the skill is interrupted.
@@ -115,11 +122,12 @@ public class FungusSkillAction2State : MonsterSkillStateBase {
                     string fieldName = animationEvent._KeyName;
                     if (fieldName != null) {
                         // "move" saves the avoidance settings before changing them and "moveend"
-                        // puts them back; if "moveend" never comes, the changed values stay set.
+                        // puts them back; if "moveend" never comes, Leave puts them back.
                         if (!(fieldName == "move")) {
                             if (fieldName == "moveend") {
                                 this._owner._NavAgentController.obstacleAvoidanceType = this._orgAvoidanceType;
                                 this._owner._NavAgentController.avoidancePriority = this._orgAvoidanceValue;
+                                this._bAvoidanceChanged = false;
                                 this._bCheckAttack = false;
                                 flag = true;
                             }
@@ -131,6 +139,7 @@ public class FungusSkillAction2State : MonsterSkillStateBase {
                             // straight through other agents.
                             this._owner._NavAgentController.obstacleAvoidanceType = UnityEngine.ObstacleAvoidanceType.NoObstacleAvoidance;
                             this._owner._NavAgentController.avoidancePriority = 60;
+                            this._bAvoidanceChanged = true;
                             this._bCheckAttack = true;
                             flag = true;
                         }
