@@ -25,6 +25,11 @@ public class FungusSkillAction3State : MonsterSkillStateBase {
     }
 
     public override void Leave() {
+        if (this._bMove) {
+            this._bMove = false;
+            base._owner._NavAgentController.obstacleAvoidanceType = this._orgAvoidanceType;
+            base._owner._NavAgentController.avoidancePriority = this._orgAvoidanceValue;
+        }
         base.Leave();
     }
 
