@@ -87,9 +87,10 @@ public class GoblinWizardSkillAction3State : MonsterSkillStateBase
                                 int magicCircleTargetPathKey = _owner.GetEffectPathKey( "ef_magic-circle_target" ) ;
                                 var simpleEffect2 = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect( magicCircleTargetPathKey , "AssetBundleCacheAutoDelete" , _owner.transform ) ;
                                 simpleEffect2.transform.parent = SingletonGameObjectBase<EffectManager>.Instance.gameObject.transform ;
-                                // This reads the target directly, so it requires _TargetObject to
-                                // be non-null when the casting event fires.
-                                simpleEffect2.transform.position = _owner._TargetObject.transform.position ;
+                                // This reads the target when one is present; otherwise the marker
+                                // stays where it was created on the owner.
+                                if ( _owner._TargetObject != null )
+                                    simpleEffect2.transform.position = _owner._TargetObject.transform.position ;
                                 simpleEffect2.SelfDestroy( 0.5f ) ;
 
                                 // The aim point is taken from the placed marker. The buff
