@@ -38,6 +38,11 @@ public class GreatSeedShooterSkillAction2State : MonsterSkillStateBase {
     /// </summary>
     protected List<int> _attackedActorSeqs = new List<int>();
 
+    /// <summary>
+    /// Actor unique code and buff code pairs already applied during this cast; cleared in Leave.
+    /// </summary>
+    protected List<KeyValuePair<int, int>> _attackedActorBuffs = new List<KeyValuePair<int, int>>();
+
     protected Transform _neck05Trans;
     protected Vector3? _targetPos;
     protected bool _isLookAt;
@@ -243,6 +248,7 @@ public class GreatSeedShooterSkillAction2State : MonsterSkillStateBase {
         _owner._NavAgentController.Stop();
 
         _attackedActorSeqs.Clear();
+        _attackedActorBuffs.Clear();
 
         _owner._IsLookAttacker = true;
     }
@@ -288,12 +294,13 @@ public class GreatSeedShooterSkillAction2State : MonsterSkillStateBase {
                                     {
                                         bool bFounded = false;
                                         // 밀리전에서는 1회의 공격에 다단히트가 가능하므로 예외 처리
-                                        if (_attackedActorSeqs.Contains(finded[k]._UniqueCode)) {
+                                        if (_attackedActorBuffs.Contains(new KeyValuePair<int, int>(finded[k]._UniqueCode, (int)events[i]._BuffCode))) {
                                             bFounded = true;
                                         }
 
                                         if (bFounded == false) {
                                             _attackedActorSeqs.Add(finded[k]._UniqueCode);
+                                            _attackedActorBuffs.Add(new KeyValuePair<int, int>(finded[k]._UniqueCode, (int)events[i]._BuffCode));
                                             SingletonGameObjectBase<ObjectManager>.Instance.DistributionBuffEvent(finded[k], events[i]);
                                         }
                                     }
@@ -335,6 +342,11 @@ public class GreatSeedShooterSkillAction2State : MonsterSkillStateBase {
         /// </summary>
         protected List<int> _attackedActorSeqs = new List<int>();
 
+        /// <summary>
+        /// Actor unique code and buff code pairs already applied by this projectile; cleared in Leave.
+        /// </summary>
+        protected List<KeyValuePair<int, int>> _attackedActorBuffs = new List<KeyValuePair<int, int>>();
+
         public GreatSeedShooterSkillAction2ProjectilePlayState() : base() { }
 
         public GreatSeedShooterSkillAction2ProjectilePlayState( Projectile owner ) : base( owner ) { }
@@ -373,6 +385,7 @@ public class GreatSeedShooterSkillAction2State : MonsterSkillStateBase {
         public override void Leave() {
             base.Leave();
             _attackedActorSeqs.Clear();
+            _attackedActorBuffs.Clear();
         }
 
         public override bool OnMessage( object senderObj, BaseEvent evt ) {
@@ -397,12 +410,13 @@ public class GreatSeedShooterSkillAction2State : MonsterSkillStateBase {
                                         foreach( var target in finded ) {
                                             bool bFounded = false;
                                             // 밀리전에서는 1회의 공격에 다단히트가 가능하므로 예외 처리
-                                            if( _attackedActorSeqs.Contains( target._UniqueCode ) ) {
+                                            if( _attackedActorBuffs.Contains( new KeyValuePair<int, int>( target._UniqueCode, (int)buff._BuffCode ) ) ) {
                                                 bFounded = true;
                                             }
 
                                             if( bFounded == false ) {
                                                 _attackedActorSeqs.Add( target._UniqueCode );
+                                                _attackedActorBuffs.Add( new KeyValuePair<int, int>( target._UniqueCode, (int)buff._BuffCode ) );
                                                 SingletonGameObjectBase<ObjectManager>.Instance.DistributionBuffEvent( target, buff );
                                             }
                                         }
