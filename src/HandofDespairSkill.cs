@@ -15,10 +15,10 @@ public class HandofDespairSkill : AssassinSkillBase
     private static readonly int _MAX_COMBO = 2;
 
     // Shared projectile list
-    private static List<Projectile> _projList = new List<Projectile>();
+    private List<Projectile> _projList = new List<Projectile>();
 
     // Shared target list
-    private static List<int> _targetsList = new List<int>();
+    private List<int> _targetsList = new List<int>();
 
     public HandofDespairSkill()
     {
@@ -196,7 +196,7 @@ public class HandofDespairSkill : AssassinSkillBase
 
         int projectileCount = 8;
 
-        // The static list holds only this cast's blades. Blades from an earlier cast that are
+        // The list holds only this cast's blades. Blades from an earlier cast that are
         // still flying no longer get recall messages.
         _projList.Clear();
 
@@ -218,6 +218,7 @@ public class HandofDespairSkill : AssassinSkillBase
             ProjectileFinishState finishState = new ProjectileFinishState();
 
             moveState.SetMoveParticle(_AssassinRoot.GetEffectPathKey(GetEffectKeyName("skill03_trail")));
+            moveState.SetTargetsList(_targetsList);
 
             sm.AddState(Constants.ObjectState.CommonStart, readyState);
             sm.AddState(Constants.ObjectState.CommonMove, moveState);
@@ -330,6 +331,8 @@ public class HandofDespairSkill : AssassinSkillBase
 
         private int _moveParticlePathKey;
 
+        private List<int> _targetsList;
+
         private float _fStayTime;
 
         private static float[] _AccelerationVelocity = new float[] { 3.0f, 0f, 0.8f };
@@ -348,6 +351,11 @@ public class HandofDespairSkill : AssassinSkillBase
         public void SetMoveParticle(int pathKey)
         {
             _moveParticlePathKey = pathKey;
+        }
+
+        public void SetTargetsList(List<int> targetsList)
+        {
+            _targetsList = targetsList;
         }
 
         public override void Enter()
@@ -436,7 +444,7 @@ public class HandofDespairSkill : AssassinSkillBase
             if (changeStep == eStep.eReturn)
             {
                 // Clearing the hit record lets a HitType.Once blade strike the same foes again on
-                // its way back. Those foes are still in the static _targetsList, so the return hit
+                // its way back. Those foes are still in the shared _targetsList, so the return hit
                 // is halved.
                 _owner._AttackActorSeqs.Clear();
 
@@ -508,12 +516,14 @@ public class HandofDespairSkill : AssassinSkillBase
                         _moveParticle.transform.LookAt(_owner.transform.position + _owner._MoveDirection);
                     }
 
+                    float distToOwner = Vector3.Distance(_owner.transform.position, _owner._ShootingOwner.transform.position);
+
                     Move();
 
-                    // The blade counts as returned within 0.01 units. This depends on the frame's
-                    // step landing that close to the caster; a large step can pass over the caster
-                    // and swing back.
-                    if (Vector3.Distance(_owner.transform.position, _owner._ShootingOwner.transform.position) <= 0.01f)
+                    // The blade counts as returned within 0.01 units, or when the frame's step
+                    // covers the remaining distance to the caster.
+                    if (Vector3.Distance(_owner.transform.position, _owner._PrevPosition) >= distToOwner ||
+                        Vector3.Distance(_owner.transform.position, _owner._ShootingOwner.transform.position) <= 0.01f)
                     {
                         _isLifeEnd = true;
                     }
@@ -646,15 +656,15 @@ public class HandofDespairSkill : AssassinSkillBase
                         List<ObjectBase> targets2 = new List<ObjectBase>();
 
                         // Split the hit foes by whether any blade of this cast has already damaged
-                        // them. _targetsList is static and shared by all eight blades, so a foe
+                        // them. _targetsList is shared by all eight blades, so a foe
                         // touched by one blade and then another lands in targets2.
                         for (int j = 0; j < targets.Count; j++)
                         {
-                            if (false == HandofDespairSkill._targetsList.Contains(targets[j]._UniqueCode))
+                            if (false == _targetsList.Contains(targets[j]._UniqueCode))
                             {
                                 // The first hit is recorded here, so a later hit from any blade of
                                 // the same cast, in either direction, counts as a repeat.
-                                HandofDespairSkill._targetsList.Add(targets[j]._UniqueCode);
+                                _targetsList.Add(targets[j]._UniqueCode);
                                 targets1.Add(targets[j]);
                             }
                             else
