@@ -379,12 +379,20 @@ public class HeroActorPreviewModelPartsController : ObjectPartsControllerBase
 				addFunc(prefabKey);
 			}
 		}
+
+		//ウィング
+		if(equipItemList.ContainsKey(EquipmentParts.Wing)) {
+			prefabKey = GetItemPrefabPathKey(equipItemList[EquipmentParts.Wing]);
+			if(prefabKey > 0) {
+				addFunc(prefabKey);
+			}
+		}
 	}
 
 	private void ResetAssets(Dictionary<EquipmentParts, int> equipItemList, System.Action<int> addFunc, System.Action completeAction = null)
 	{
 		// Slots: 0 armour, 1 helmet, 2 weapon, 3 the extra weapon or sub weapon; a sub weapon
-		// overwrites the 200963 entry. Slot 4 stays -1 here.
+		// overwrites the 200963 entry. Slot 4 is the wing.
 		int[] newAssets = new int[5];
 		for(int i = 0; i < newAssets.Length; i++) {
 			newAssets[i] = -1;
@@ -409,6 +417,11 @@ public class HeroActorPreviewModelPartsController : ObjectPartsControllerBase
 		//サブ武器
 		if(equipItemList.ContainsKey(EquipmentParts.SubWeapon)) {
 			newAssets[3] = (int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(equipItemList[EquipmentParts.SubWeapon], "prefab_key");
+		}
+
+		//ウィング
+		if(equipItemList.ContainsKey(EquipmentParts.Wing)) {
+			newAssets[4] = GetItemPrefabPathKey(equipItemList[EquipmentParts.Wing]);
 		}
 
 		// Unloads assets no longer listed, then queues the new keys; only keys above 0 are added.
