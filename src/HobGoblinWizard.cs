@@ -8,9 +8,9 @@ public class HobGoblinWizard : MonsterRootBase
 
     public override int GetEffectPathKey(string effectName)
     {
-        // The flag passed in is Normal, not Boss, so normal-typed wizards look up the table built
-        // when isBoss is true.
-        int effectKey = HobGoblinWizardEffect.GetEffectPathKey(effectName, GameUtil.IsMarked((int)_ExistType, (int)Constants.ActorExistType.Normal));
+        // The flag passed in is Boss or Elite, so only boss- and elite-typed wizards look up the
+        // table built when isBoss is true.
+        int effectKey = HobGoblinWizardEffect.GetEffectPathKey(effectName, GameUtil.IsMarked((int)_ExistType, (int)(Constants.ActorExistType.Boss | Constants.ActorExistType.Elite)));
 
         if (0 < effectKey)
         {
