@@ -110,8 +110,8 @@ public class HydraBase: RaidMonsterBase
 	{
 		// Any previous stone hydra and its effect are torn down before spawning a new one.
 		DestroyStoneHydra();
-		// DestroyStoneHydra does not null _stoneHydra, so if the field still holds the destroyed
-		// object no new one is spawned here.
+		// DestroyStoneHydra clears _stoneHydra, so a new one is spawned here after any
+		// previous one was destroyed.
 		if(_stoneHydra == null)
 		{
 			_stoneHydra = SingletonGameObjectBase<ObjectManager>.Instance.SpawnMonster(0, 403030205
@@ -144,6 +144,7 @@ public class HydraBase: RaidMonsterBase
 		if(_stoneHydra != null)
 		{
 			SingletonGameObjectBase<ObjectManager>.Instance.DestroyObject(_stoneHydra._UniqueCode);
+			_stoneHydra = null;
 		}
 	}
 }
