@@ -188,9 +188,8 @@ public class Inventory {
 	}
 
 	/// <summary>
-	/// Moves dest from worn gear back to the bag and src from the bag to worn gear. Order matters:
-	/// dest is taken off first, so if src is missing the method returns with dest removed and not
-	/// put back in the bag.
+	/// Moves dest from worn gear back to the bag and src from the bag to worn gear. If src is
+	/// missing, the method returns without changing anything.
 	/// </summary>
 	public void SwapEquip(string destSerial, string srcSerial)
 	{
@@ -198,6 +197,9 @@ public class Inventory {
 		EquipmentItem srcEquip = null;
 
 		if (_inven.ContainsKey(InventoryCategory.CharacterEquip) == false)
+			return;
+
+		if (_inven.ContainsKey(InventoryCategory.Equip) == false || _inven[InventoryCategory.Equip].ContainsKey(srcSerial) == false)
 			return;
 
 		if (_inven[InventoryCategory.CharacterEquip].ContainsKey(destSerial) == true) {
