@@ -151,9 +151,8 @@ public class ItemEquipCraft : SingletonGameObjectBase<ItemEquipCraft>
 		Dictionary<int, List<CraftData>> select_dic = new Dictionary<int, List<CraftData>>();
 
 		Dictionary<int, List<CraftData>> basic_dic = null;
-		// Shared class 0 recipes come first. If the class is itself 0, the second pass adds the
-		// same keys again and Add throws.
-		if(_dic.TryGetValue(0, out basic_dic))
+		// Shared class 0 recipes come first. If the class is itself 0, only the second pass adds them.
+		if(char_class != 0 && _dic.TryGetValue(0, out basic_dic))
 		{
 
 			foreach(var item in basic_dic)
