@@ -345,7 +345,7 @@ public class ItemProtocol : ProtocolBase
 
 		// When the display block has an item list, that same list object is used and the currency
 		// entries below are appended to it.
-		ArrayList itemsList = displayData["items"] as ArrayList;
+		ArrayList itemsList = displayData.ContainsKey("items") ? displayData["items"] as ArrayList : null;
 		if( itemsList != null ) results = itemsList;
 
 		if( data.ContainsKey("item_remove"))
@@ -1000,7 +1000,7 @@ public class ItemProtocol : ProtocolBase
 
 		// When the display block has an item list, that same list object is used and the currency
 		// entries below are appended to it.
-		ArrayList itemsList = displayData["items"] as ArrayList;
+		ArrayList itemsList = displayData.ContainsKey("items") ? displayData["items"] as ArrayList : null;
 		if( itemsList != null ) results = itemsList;
 
 		if( data.ContainsKey("item_remove"))
