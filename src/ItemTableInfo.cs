@@ -153,7 +153,7 @@ public class ItemTableInfo
 	public int MaxRankItemCode
 	{
 		get {
-			Constants.eItemRank level = GetRank.RankValue;
+			Constants.eItemRank level = (GetRank != null) ? GetRank.RankValue : default(Constants.eItemRank);
 
 			int currentCode = _ItemCode;
 
@@ -675,7 +675,7 @@ public class ItemTableInfo
     /// </summary>
     public EquipItemOption GetOption(int idx)
     {
-        string key = "option" + idx + 1 + "code";
+        string key = "option" + (idx + 1) + "_code";
         int code = (int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_ItemCode, key);
 
         if (0 >= code)
@@ -873,7 +873,7 @@ public class ItemTableInfo
 		get {
 			int itemCode = _ItemCode;
 			for (int i=0; i<MaxEvolutionGrade-CurrentEvolutionGrade; ++i) {
-				itemCode = EvolutionItemCode;
+				itemCode = (int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(itemCode, "evolve_item_code");
 			}
 			return itemCode;
 		}
