@@ -91,7 +91,10 @@ public class JudgmentHammer : HammerlinSkillBase
 		base.Enter();
 		
 		_effect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_ownerRoot.GetEffectPathKey("skill5s"+_effectLevel), "AssetBundleCacheNoDelete", _ownerRoot.transform, null);
-		_effect.SetAnimationSpeed(_ownerRoot._AtkSpeed);
+		if(_effect != null)
+		{
+			_effect.SetAnimationSpeed(_ownerRoot._AtkSpeed);
+		}
 		
 		if( _weaponSocket == null )
 		{
