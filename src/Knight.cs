@@ -209,11 +209,11 @@ public class P2PPuppetKnightAttackState : P2PPuppetPlayerAttackState
                 }
             }
         }
-        // The attack timer only counts down while not frozen and while the clip plays at speed 1
-        // or faster, so a frozen or slowed swing lengthens the state instead of cutting it short.
+        // The attack timer only counts down while not frozen and while the clip plays, so a frozen
+        // swing lengthens the state instead of cutting it short.
         if (_knightRoot._SpasticityTime <= 0f && _attackAniTime > 0f)
         {
-            if (_knightRoot._AnimationController.GetAnimaionSpeed() >= 1f)
+            if (_knightRoot._AnimationController.GetAnimaionSpeed() > 0f)
             {
                 _attackAniTime -= Time.deltaTime;
             }
@@ -578,6 +578,7 @@ public class AutoBattleKnightAttackState : AutoBattlePlayerStateBase
         _attackAniTime = 0f;
         _isSpasticity = false;
         _isAddCount = false;
+        _isLastCombo = false;
     }
 
     public override void Enter()
@@ -643,7 +644,7 @@ public class AutoBattleKnightAttackState : AutoBattlePlayerStateBase
         {
             if (_attackAniTime > 0f)
             {                
-                if (_owner._AnimationController.GetAnimaionSpeed() >= 1f)
+                if (_owner._AnimationController.GetAnimaionSpeed() > 0f)
                 {
                     _attackAniTime -= Time.deltaTime;
                 }                
