@@ -405,7 +405,7 @@ public class TornadoSkill : KnightSkillBase
 		
 		// Play time scales as 1/atkSpeed. Example: a 2 s clip at speed 2 gives 1 s, and the
 		// next-state input window opens _skillInputAllowTime before that end.
-		float totalTime = _ownerRoot._AnimationController.GetClipPlayTime(_AnimationFileName) * (1.0f / _ownerRoot._AtkSpeed);
+		float totalTime = _ownerRoot._AnimationController.GetClipPlayTime(_AnimationFileName + _effectLevel) * (1.0f / _ownerRoot._AtkSpeed);
 		StartInputCheckForNextState(totalTime - _skillInputAllowTime, totalTime);
 		
 		// Drops any tornado effect left from the previous cast.
