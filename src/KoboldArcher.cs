@@ -621,9 +621,20 @@ public class KoboldArcherSkillAction3State : MonsterSkillStateBase
 				{
 					case AnimationEventType.MovingEnd:
 						_isLookAt = false;
-						// The fan is fired from where the bow was at MovingEnd. _shootingPos.Value
-						// is read on Attack, so MovingEnd must come first.
-						_shootingPos = _bowTrans.position;
+						// The fan is fired from where the bow (or, without one, the hand) was at
+						// MovingEnd. _shootingPos.Value is read on Attack, so MovingEnd must come first.
+						if (_bowTrans != null)
+						{
+							_shootingPos = _bowTrans.position;
+						}
+						else if (_rightHandTrans != null)
+						{
+							_shootingPos = _rightHandTrans.position;
+						}
+						else
+						{
+							_shootingPos = _owner.transform.position + _owner.transform.forward * 0.5f * 0.01f + Vector3.up * 0.01f;
+						}
 						break;
 
 					case AnimationEventType.SpawnParticle:
