@@ -466,14 +466,14 @@ public class KoboldSoldierSkillAction2State : MonsterSkillStateBase
 	}
 	
 	/// <summary>
-	/// A boss gets super armor and a casting effect on its right weapon bone. If the bone is
+	/// A boss or elite gets super armor and a casting effect on its right weapon bone. If the bone is
 	/// missing, no casting effect is created.
 	/// </summary>
 	public override void StartSkillAnimation()
 	{
 		base.StartSkillAnimation();
 
-		bool isBoss = GameUtil.IsMarked((int)_owner._ExistType, (int)Constants.ActorExistType.Boss);
+		bool isBoss = GameUtil.IsMarked((int)_owner._ExistType, (int)Constants.ActorExistType.Boss) || GameUtil.IsMarked((int)_owner._ExistType, (int)Constants.ActorExistType.Elite);
 		
 		if(isBoss)
 		{
