@@ -45,11 +45,12 @@ public class MagmaJellySkillAction3State : MonsterSkillStateBase
 
     /// <summary>
     /// Stores the target position at this moment, and later uses it to work out the throw speed.
-    /// Note that _TargetObject is read with no null check here.
+    /// If _TargetObject is null here, the previously stored position is kept.
     /// </summary>
     public override void TargetDelayAfterAction()
     {
-        _targetPos = _owner._TargetObject.transform.position;
+        if (_owner._TargetObject != null)
+            _targetPos = _owner._TargetObject.transform.position;
         LookTarget();
         base.TargetDelayAfterAction();
     }
