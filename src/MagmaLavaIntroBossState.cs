@@ -71,10 +71,10 @@ public class MagmaLavaIntroBossState : BaseMonsterState
 			}
 		}
 
-		// _state stays Play, so once the intro clip ends the idle clip is started again on every
-		// frame until the state changes.
+		// Once the intro clip ends the idle clip is started a single time and _state moves to End.
 		if (_state == DirectionState.Play && !_owner._AnimationController._IsPlaying) {
 			_endStartDirection = true;
+			_state = DirectionState.End;
 
 			string _animName = _owner.GetIdleAnimationName ();
 			_owner._AnimationController.Play (_animName, WrapMode.Loop, false);
