@@ -57,8 +57,10 @@ public class MagmaLavaSkillAction5State : MonsterSkillStateBase
 	{
 		// The target position is captured when the target delay ends, so the throw lands where the
 		// target stood then, not where it moves later.
-		_targetPos = _owner._TargetObject.transform.position;
-		_owner.transform.LookAt(_owner._TargetObject.transform);
+		if (_owner._TargetObject != null) {
+			_targetPos = _owner._TargetObject.transform.position;
+			_owner.transform.LookAt(_owner._TargetObject.transform);
+		}
 		base.TargetDelayAfterAction();
 	}
 
@@ -267,8 +269,8 @@ public class MagmaLavaSkillAction5State : MonsterSkillStateBase
 				}
 			}
 			if (!CheckEnd()) {
-				// The whole cloned list is distributed, not only the filtered instant ones.
-				SingletonGameObjectBase<ObjectManager>.Instance.AutoDistributionBuffs (_buffEvents);
+				// Only the filtered instant damage buffs are distributed.
+				SingletonGameObjectBase<ObjectManager>.Instance.AutoDistributionBuffs (_generateEvents);
 			}
 			_isExplosion = true;
 		}
