@@ -140,7 +140,12 @@ public class MandrakeSkillAction2State : MonsterSkillStateBase
 			_hitEffect = null;
 		}
 		
-		// Leave stops the charge, but the avoidance settings are only restored on "moveend".
+		// Leave stops the charge and restores the avoidance settings if "moveend" did not arrive.
+		if (_bMove == true)
+		{
+			_owner._NavAgentController.obstacleAvoidanceType = _orgAvoidanceType;
+			_owner._NavAgentController.avoidancePriority = _orgAvoidanceValue;
+		}
 		_bMove = false;
 
 		_owner._MoveController.Stop();
