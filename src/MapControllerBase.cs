@@ -29,6 +29,7 @@ public class MapControllerBase : MonoBehaviour, IStageCommander
 	public List<int> _useObjectCodeList;
 	public List<string> _useMapObjectPathList;
 	public List<ZoneController> _ZoneControllers = new List<ZoneController>();
+	private HashSet<int> _preparedSummonCodes = new HashSet<int>();
 
 	public ZoneController _curZoneController = null;
 
@@ -160,9 +161,9 @@ public class MapControllerBase : MonoBehaviour, IStageCommander
 			{
 				summonMonsterCode = ( int )SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData( monsterCode, sb.ToString() );
 				// Skips codes already in _useObjectCodeList, since those are prepared by the Awake
-				// loop. Codes outside that list are not tracked, so two monsters that summon each
-				// other would recurse without end.
-				if ( summonMonsterCode > 0 && !_useObjectCodeList.Contains( summonMonsterCode ) )
+				// loop. Codes outside that list are tracked in _preparedSummonCodes and prepared
+				// only once.
+				if ( summonMonsterCode > 0 && !_useObjectCodeList.Contains( summonMonsterCode ) && _preparedSummonCodes.Add( summonMonsterCode ) )
 				{
 					PrepareStaticMonsterAssetInfo( summonMonsterCode );
 				}
@@ -741,10 +742,10 @@ public class MapControllerBase : MonoBehaviour, IStageCommander
 
 	protected virtual IEnumerator StageCompleteProccess()
 	{
-		// The state is set a frame late. A fail arriving in that gap is still accepted.
+		// The state is set a frame late. A fail arriving in that gap takes precedence.
 		yield return new WaitForEndOfFrame();
 
-		if ( _StageState == StageState.Complete )
+		if ( _StageState == StageState.Complete || _StageState == StageState.Fail )
 			yield break;
 
 		_StageState = StageState.Complete;
