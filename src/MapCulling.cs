@@ -61,9 +61,8 @@ public class MapCulling : MonoBehaviour
 
     void OnTriggerEnter(Collider col)
     {
-        // A collider without an attached Rigidbody makes attachedRigidbody null and this line
-        // throws.
-        Player p = col.attachedRigidbody.gameObject.GetComponent<Player>();
+        // A collider without an attached Rigidbody is looked up on its own GameObject.
+        Player p = (col.attachedRigidbody != null ? col.attachedRigidbody.gameObject : col.gameObject).GetComponent<Player>();
         if(p == null || p.IsHero() == false)
             return;
 
@@ -73,7 +72,7 @@ public class MapCulling : MonoBehaviour
 
     void OnTriggerExit(Collider col)
     {
-        Player p = col.attachedRigidbody.gameObject.GetComponent<Player>();
+        Player p = (col.attachedRigidbody != null ? col.attachedRigidbody.gameObject : col.gameObject).GetComponent<Player>();
         if(p == null || p.IsHero() == false)
             return;
 
