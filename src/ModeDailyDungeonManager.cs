@@ -118,6 +118,8 @@ public class ModeDailyDungeonManager : SingletonGameObjectBase<ModeDailyDungeonM
 				MonsterEliteChangeRate[i] = System.Convert.ToInt32(DataTable.Instance.GetData(dungeonCode, rateCode.ToString()));
 			}
 			int easyCircle1Code = 0;
+			SpawnCircleMonsterCodeList.Clear();
+			EliteMonsterCodeList.Clear();
 			int[] easyCircle = new[] { MonsterSpawnCircle1, MonsterSpawnCircle2 };
 			for (int i = 0; i < easyCircle.Length; i++)
 			{
@@ -145,9 +147,8 @@ public class ModeDailyDungeonManager : SingletonGameObjectBase<ModeDailyDungeonM
 					if (code1 <= 0)
 						continue;
 
-					// These lists are never cleared, so every SetData call appends to them.
-					// SetCurrentDungeonCode followed by InitDailyDungeon loads the same codes
-					// twice.
+					// These lists are cleared at the start of each SetData call, so they hold
+					// only the codes of the current dungeon.
 					SpawnCircleMonsterCodeList.Add(code1);
 
 					if (!DataTable.Instance.HasData(code1, "elite_monster_code"))
@@ -1164,11 +1165,9 @@ public class ModeDailyDungeonManager : SingletonGameObjectBase<ModeDailyDungeonM
 			int dayoffData = System.Convert.ToInt32(dailyDungeonData["dayoff"]);
 
 			List<int> dungeonCodeLists = ParseDungeonCodeData(dailyDungeonData["lists"] as System.Collections.ArrayList);
-			// The dictionary key is the running count of groups found, while the TodayDungeonInfo
-			// gets the group number i, so when a group is missing the two differ. Example: groups
-			// 0 and 2 present gives keys 0 and 1, but the second entry stores type 2 and compares
-			// against _dungeonType with 2.
-			_todayDungeonInfo.Add((ModeDailyDungeonConstants.DungeonType)index, new TodayDungeonInfo(i, new DailyDungeonInformProtocolInfo(ticketCountData, ticketLimit, refreshRemainTime, clearMaxRankData, dayoffData, dungeonCodeLists)));
+			// The dictionary key and the TodayDungeonInfo both use the group number i, so a
+			// missing group does not shift later groups.
+			_todayDungeonInfo.Add((ModeDailyDungeonConstants.DungeonType)i, new TodayDungeonInfo(i, new DailyDungeonInformProtocolInfo(ticketCountData, ticketLimit, refreshRemainTime, clearMaxRankData, dayoffData, dungeonCodeLists)));
 			index++;
 		}
 	}
