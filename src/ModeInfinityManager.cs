@@ -334,7 +334,7 @@ public class ModeInfinityManager : SingletonGameObjectBase<ModeInfinityManager>
     #region
     public bool IsLastRound()
     {
-        if (GetCurRound() == _ModeInfinityStage.Count)
+        if (GetCurRound() == _ModeInfinityStage.Count - 1)
         {
             return true;
         }
