@@ -54,12 +54,13 @@ public class MonsterFearState : MonsterAbnormalState
 		if (_startPos != null)
 		{
 			// Flees along the line from the fear source. With no source it backs away from its
-			// facing.
+			// initial facing.
 			fearDir = (_owner.transform.position - _startPos.Value).normalized;
 		}
 		else
 		{
 			fearDir = -_owner.transform.forward;
+			_startPos = _owner.transform.position - fearDir;
 		}
 		
 		// The look target is flattened so the monster only turns horizontally.
