@@ -225,7 +225,10 @@ public class MonsterHandAttackState : MonsterHandBaseState
 
 			// Runs after the tracing step and sets the zone onto the target each frame, so the
 			// traced motion has no lasting effect.
-			_atkzoneLoopParticle.transform.position = _owner._TargetObject.transform.position + (Vector3.up * 0.05f * 0.01f);
+			if (_owner._TargetObject != null)
+			{
+				_atkzoneLoopParticle.transform.position = _owner._TargetObject.transform.position + (Vector3.up * 0.05f * 0.01f);
+			}
 		}
 
 		if (_atk01LoopEffect != null)
