@@ -502,7 +502,7 @@ public class Barrel_LargeDestroyState : Barrel_LargeStateBase
         _destroyEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(effect_path, Constants.AssetCacheType.AssetBundleCacheAutoDelete.ToString(), _owner.transform);
 
         //파티클 실수명을 가져오는 코드
-        ParticleSystem[] ParticleList = _destroyEffect.GetComponentsInChildren<ParticleSystem>();
+        ParticleSystem[] ParticleList = _destroyEffect != null ? _destroyEffect.GetComponentsInChildren<ParticleSystem>() : new ParticleSystem[0];
         // The longest start lifetime among the child particles becomes the time limit for the
         // effect. For example, particles of 0.5s and 1.2s give 1.2s.
         for (int i = 0; i < ParticleList.Length; ++i)
