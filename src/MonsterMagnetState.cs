@@ -120,6 +120,8 @@ public class MonsterMagnetState : BaseMonsterState
 					if (moveEvt._moveEventType == MoveEventType.Complete)
 					{
 						_owner._MoveController.Stop();
+						if (_owner._PartsController != null && _owner._PartsController._MeshObject != null)
+						{
 						// Any running tween on the mesh is killed first so the shake starts from
 						// its own position.
 						HOTween.Kill(_owner._PartsController._MeshObject.transform);
@@ -129,6 +131,7 @@ public class MonsterMagnetState : BaseMonsterState
 							_owner._PartsController._MeshObject.transform, 1f,
 							new TweenParms().Prop("localPosition", new PlugVector3(new Vector3(0.0f, 0.0f, 1f) * 0.01f, true)).TimeScale(1.0f).OnComplete(ResetLocalPosition),
 							1, 10);
+						}
 
 						consumed = true;
 					}
