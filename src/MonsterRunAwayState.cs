@@ -82,7 +82,6 @@ public class MonsterRunAwayState : BaseMonsterState
 				// search stops there.
 				if (oldPos == currentPos)
 				{
-					currentPos *= -1f;
 					break;
 				}
 			}
@@ -90,7 +89,6 @@ public class MonsterRunAwayState : BaseMonsterState
 			{
 				// When a step has no NavMesh point within one step radius, the search stops here
 				// as well.
-				currentPos *= -1f;
 				break;
 			}
 		}
