@@ -81,7 +81,7 @@ public class MonsterSkillStateBase : BaseMonsterState
                 }
             }
 
-            if( isNew && this._skillInfo != null )
+            if( isNew && this._skillInfo != null && !_owner._NpcCalculateValus.ContainsKey(this._typeName) )
             {
                 Constants.NpcCalculateValus tmp_NpcCalVal = new Constants.NpcCalculateValus();
                 _owner._NpcCalculateValus.Add(this._typeName, tmp_NpcCalVal);
@@ -132,14 +132,14 @@ public class MonsterSkillStateBase : BaseMonsterState
         {
             _checkStartDelay = true;
             // Delays are divided by attack speed, so a 2 s delay at speed 2 lasts 1 s.
-            _startDelay = _skillInfo._startDelay / _owner._AtkSpeed;
+            _startDelay = _owner._AtkSpeed > 0f ? _skillInfo._startDelay / _owner._AtkSpeed : _skillInfo._startDelay;
             _owner._AnimationController.Play(_owner.GetIdleAnimationName(), WrapMode.Loop, false);
         }
 
-        // This line reads _skillInfo even when it is null, although the branch above allows null.
-        _checkTargetDelay = true;
-        _targetDelay = _skillInfo._targetDelay;
-        if (_targetDelay > 0f)
+        // The target delay is read only when skill info is set.
+        _checkTargetDelay = _skillInfo != null;
+        _targetDelay = _skillInfo != null ? _skillInfo._targetDelay : 0f;
+        if (_targetDelay > 0f && _owner._AtkSpeed > 0f)
             _targetDelay = _skillInfo._targetDelay / _owner._AtkSpeed;
     }
     public virtual void TargetDelayAfterAction()
