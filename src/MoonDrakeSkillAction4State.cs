@@ -32,6 +32,7 @@ public class MoonDrakeSkillAction4State : MonsterSkillStateBase
         //-----------------------------------------------------------------------
         base.Enter();
         //-----------------------------------------------------------------------
+        _atkPos = null;
         if (_headTrans == null)
         {
             // The head bone is looked up once and cached for later entries; if the rig has no bone
@@ -44,7 +45,8 @@ public class MoonDrakeSkillAction4State : MonsterSkillStateBase
     {
         // Locks the aim point before the base delay handling runs, so the ball lands where the
         // target stood at this moment rather than where it moves to later.
-        _atkPos = _owner._TargetObject.transform.position;
+        if (_owner._TargetObject != null)
+            _atkPos = _owner._TargetObject.transform.position;
         base.TargetDelayAfterAction();
     }
     //--------------------------------------------------------------------------------------------------
