@@ -81,7 +81,10 @@ public class MushroomDestroyState : MushroomStateBase
         }
         _owner.Drop();
 
-        _owner._PartsController.SetVisible(false);
+        if (_owner._PartsController != null)
+        {
+            _owner._PartsController.SetVisible(false);
+        }
 
 		int effectId = _mushroom._CrashEffectFullPathKey;
 
