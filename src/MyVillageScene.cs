@@ -66,7 +66,7 @@ public class MyVillageScene : SceneStateBase
                     // The target count is raised before any asynchronous work starts, so a
                     // callback that returns early cannot push _CurrentStep past a count that is
                     // not yet set.
-                    step._CompleteStep = step._CompleteStep + 1;
+                    step._CompleteStep = step._CompleteStep + 4;
                     // The empty level is loaded first so that the previous scene's objects are
                     // gone before the stage, actor, UI and player assets they use are unloaded
                     // below.
