@@ -138,7 +138,7 @@ public class NetSocketClient : MonoBehaviour {
             {
                 // A waiting header that arrives in pieces shorter than 8 bytes is left until the
                 // next frame.
-                if (clientSocket.Available < messageHeadLen)
+                if (currentPackageLength == 0 && clientSocket.Available < messageHeadLen)
                 {
                     Debug.LogError("[KG_Socket.onRecvPackage]Receive a buffer:Size < " + messageHeadLen);
                     return;
@@ -247,6 +247,8 @@ public class NetSocketClient : MonoBehaviour {
                     callBack = new AsyncCallback(SocketConnectAsyncCallback);
                 }
 
+                clientSocket.Close();
+                clientSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
                 clientSocket.BeginConnect(ipEndPoint, callBack, clientSocket);
                 clientSocket.ReceiveBufferSize = 1024 * 1000; //지정 하지 않으면 8Kbyte.  패킷을 더 큰거 보내면 WSAEMSGSIZE 예외처리가 난다.
 
