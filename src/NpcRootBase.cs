@@ -40,6 +40,9 @@ public class NpcRootBase : Actor
 	}
 	public bool _IsLookAttacker { get; set; }
 
+	//! HP just before the hit being processed; TakeDamageProcess runs after HP is lowered.
+	protected float _hpBeforeHit;
+
 	//! NPC가 TRAP에 의해 강제이동 구속을 받지 않는지 여부
 	public bool _IsIgnoreMovingDebuff { get; protected set; }
 	
@@ -1172,6 +1175,7 @@ public class NpcRootBase : Actor
         // Armor and down values are updated before the base damage handling, so a break triggered
         // here takes effect before the hit is processed.
         SuperArmorProcess(buffEvent);
+		_hpBeforeHit = _CurrentHp;
 		base.TakeDamage(buffEvent, effect);
 	}
 
@@ -1251,11 +1255,11 @@ public class NpcRootBase : Actor
 			// 보스레이드의 경우 티아, 펫이 보스 몬스터에게 가하는 데미지는 모두 텐의 것으로 합산
 			if (isHeroAtk) {
 				float finalDamage = resultDamage;
-				// When the hit exceeds remaining HP, finalDamage becomes resultDamage -
-				// _CurrentHp, the overflow amount, not the HP actually removed. Example: HP 30,
-				// hit 100 gives 70.
-				if ((_CurrentHp - resultDamage) < 0)
-					finalDamage = resultDamage - _CurrentHp;
+				// HP is already lowered here, so the HP before the hit is used: when the hit exceeds
+				// it, finalDamage becomes that HP, the HP actually removed. Example: HP 30, hit 100
+				// gives 30.
+				if ((_hpBeforeHit - resultDamage) < 0)
+					finalDamage = _hpBeforeHit;
 
 				// 증폭 버프 처리
 				List<Buff> myBuffs = _MyBuffs;
@@ -1309,7 +1313,7 @@ public class NpcRootBase : Actor
 				Constants.ObjectType ownerType = owner._ObjectType & Constants.ObjectType.Projectile;
 				if (ownerType != 0) {
 					Projectile check = owner as Projectile;
-					if (check != null && check._ShootingOwner.IsHero()) {
+					if (check != null && check._ShootingOwner != null && check._ShootingOwner.IsHero()) {
 						isComboCount = true;
 					}
 				}
@@ -1357,9 +1361,8 @@ public class NpcRootBase : Actor
 			else 
 			{
                 DamageEvent pDamageEvent = buffEvt as DamageEvent;
-                // pDamageEvent comes from an as cast and is used unchecked, so this branch expects
-                // every non-player hit to carry a DamageEvent.
-                ObjectBase realAttackObject = pDamageEvent.GetRealOwner();
+                // Hits that do not carry a DamageEvent resolve their owner from the buff event.
+                ObjectBase realAttackObject = pDamageEvent != null ? pDamageEvent.GetRealOwner() : buffEvt.GetRealOwner();
                 
                 // Pet damage is attributed to the pet's summoner so that it counts for the owning
                 // hero.
@@ -1412,7 +1415,7 @@ public class NpcRootBase : Actor
                 if (ownerTypes != 0)
                 {
                     Projectile Check = owner1 as Projectile;
-                    if (Check != null && Check._ShootingOwner.IsHero())
+                    if (Check != null && Check._ShootingOwner != null && Check._ShootingOwner.IsHero())
                     {
                         isComboCounts = true;
                     }
@@ -1568,11 +1571,10 @@ public class NpcRootBase : Actor
 
     protected virtual void OnArmorRecoverComplete()
     {
-        // Recovery clears Buff_DownResistance, but knockback and stun are cleared on their Add_
-        // entries, not on the Buff_ entries where the break added them.
+        // Recovery clears the Buff_ entries for down, knockback and stun where the break added them.
         SetStatusValue(ObjectStatusType.Buff_DownResistance, 0);
-        SetStatusValue(ObjectStatusType.Add_KnockBackResistance, 0);
-        SetStatusValue(ObjectStatusType.Add_StunResistance, 0);        
+        SetStatusValue(ObjectStatusType.Buff_KnockBackResistance, 0);
+        SetStatusValue(ObjectStatusType.Buff_StunResistance, 0);        
 
         UpdateArmorProgressBar();
 
