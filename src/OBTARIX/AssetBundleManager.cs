@@ -671,7 +671,7 @@ namespace OBTARIX
         //Quest
         public void LoadQuestAssetbundle(int pathKey)
         {
-            if (SingletonGameObjectBase<ResourcePathManager>.Instance.IsAssetBundle(pathKey) == false)
+            if (SingletonGameObjectBase<ResourcePathManager>.Instance.IsAssetBundle(pathKey) == false || _dictAssetBundles.ContainsKey(pathKey))
                 return;
 
             LoadAssetBundleSync(pathKey, null);
@@ -681,8 +681,14 @@ namespace OBTARIX
         
         public void LoadQuestAssetbundle(int pathKey,Action completeAction)
         {
-            if (SingletonGameObjectBase<ResourcePathManager>.Instance.IsAssetBundle(pathKey) == false)
+            if (SingletonGameObjectBase<ResourcePathManager>.Instance.IsAssetBundle(pathKey) == false || _dictAssetBundles.ContainsKey(pathKey))
+            {
+                if (completeAction != null)
+                {
+                    completeAction();
+                }
                 return;
+            }
 
             LoadAssetBundleSync(pathKey, completeAction);
 
