@@ -1837,6 +1837,7 @@ namespace OBTARIX
 						++i;
 						stringBuilder.Length = 4;
 						stringBuilder.Append( i );
+						stringBuilder.Append("_code");
 					}
 				}
 			}
