@@ -162,6 +162,9 @@ namespace OBTARIX
 
 					System.Data.DataTable table = dataSet.Tables[tableName];
 
+					if (table == null)
+						return;
+
 					DataRow row = table.Rows.Find(uniqueCode);
 					if (row != null)
 					{
@@ -243,7 +246,9 @@ namespace OBTARIX
 			if (dataSet != null)
 			{
 				string tableName = uniqueCode.ToString().Substring(0, 2);
-				return dataSet.Tables[tableName].Rows;
+				System.Data.DataTable table = dataSet.Tables[tableName];
+				if (table != null)
+					return table.Rows;
 			}
 			return null;
 		}
