@@ -137,10 +137,11 @@ namespace OBTARIX
 
 					// Current Step Complete
 					step._CompleteStep++;
+					step._CompleteStep++;
+					step._CompleteStep++;
 
-					// Three completion callbacks match the single target set above; the first
-					// callback to arrive reaches it. With three raises against one target,
-					// _CurrentStep can go past _CompleteStep.
+					// Three completion callbacks match the three targets set above; the step
+					// ends once all three unloads have finished.
 					Assets.Instance.UnloadVillageAssets(() => step._CurrentStep++);
 					Assets.Instance.UnloadSquareAssets(() => step._CurrentStep++);
 					Assets.Instance.UnloadPlayerAssets(() => step._CurrentStep++);
