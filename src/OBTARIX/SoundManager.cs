@@ -111,8 +111,8 @@ namespace OBTARIX
 
         public void SetActiveSound(bool active)
         {
-            // Sounds started while inactive still take a pool slot and a count but never get a
-            // clip or play.
+            // Sounds started while inactive never get a clip or play; their count is released at
+            // once.
             this.isSoundPlay = true;
             if (!active)
             {
@@ -180,10 +180,11 @@ namespace OBTARIX
 
         private void PlayAudioSource(Audio audio)
         {
-            // When sound is off the audio is not added to _playAudioList, so its count and pool
-            // slot are never released by StopAudioSource.
+            // When sound is off the audio is not added to _playAudioList; its count is released
+            // here and its source stays free.
             if (!this.isSoundPlay)
             {
+                this.SubtractAudioCount(audio._pathKey);
                 return;
             }
             audio._audioSource.clip = SingletonGameObjectBase<ResourceManager>.Instance.LoadResource(audio._pathKey, "AssetBundleNoCache", false) as AudioClip;
@@ -213,6 +214,10 @@ namespace OBTARIX
 
         private void StopAudioSource(Audio audio)
         {
+            if (!this._playAudioList.Contains(audio))
+            {
+                return;
+            }
             audio._audioSource.Stop();
             // Clearing the clip returns the source to the pool that Play scans.
             audio._audioSource.clip = null;
