@@ -68,7 +68,7 @@ public class ObdeniaMagmaLava : ObdeniaMonsterRootBase
                     // The base check already covers the body, so the head test only runs when it
                     // misses.
                     isHit = base.IsValidPoint(checkFoward, findingPoint, defalutDistance, findingDistance, findingForceGroup, findingAngle, findingHeight, objType);
-                    if(!isHit)
+                    if(!isHit && enabled && _IsDetect && _IsCompleteCreate && (int)(_ForceGroup & findingForceGroup) != 0 && (int)(_ObjectType & objType) != 0)
                     {
                         // Head centre keeps the actor's own y so the height test compares against
                         // the ground level of the body.
@@ -113,6 +113,8 @@ public class ObdeniaMagmaLava : ObdeniaMonsterRootBase
                 {                    
                     // The bone list is filled here only when empty; a second fill would add
                     // duplicate segments.
+                    if(_Bones == null)
+                        break;
                     if(_Bones.Count == 0)
                     {
                         int[] bonesNum = new int[] { 3, 6, 8, 10};
