@@ -64,9 +64,8 @@ public class ObdeniaMonsterGlobalState : ObdeniaBaseMonsterState
                 _owner._IsLookAttacker==true && 
                 buffEvent._BuffEventType != BuffEventType.ProjectileDamage)
             {
-                // This checks the stored event's target position, but the rotation reads the
-                // position carried by the incoming buff.
-                if (_owner._TempEvent._TargetPos != null)
+                // The rotation reads the position carried by the incoming buff when it has one.
+                if (buffEvent._TargetPos != null)
                 {
                     _owner.transform.LookAt(new Vector3(buffEvent._TargetPos.Value.x, _owner.transform.position.y, buffEvent._TargetPos.Value.z));
                 }
