@@ -108,7 +108,7 @@ public class ObdeniaMonsterRootBase : MonsterRootBase
 			{
 				TakeDamage(damageEvent, resultDamage);
 			}
-			else if (damageEvent._Owner.IsPet())
+			else if (damageEvent._Owner != null && damageEvent._Owner.IsPet())
 			{
 				PetBase petBase = damageEvent._Owner as PetBase;
 				if (petBase != null && petBase._Summoner == SingletonGameObjectBase<CharacterManager>.Instance._Hero._ActorRoot)
