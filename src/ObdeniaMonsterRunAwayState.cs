@@ -42,6 +42,8 @@ public class ObdeniaMonsterRunAwayState : ObdeniaBaseMonsterState
     {
         base.Enter();
 
+        _currentRunAwayTime = 0.0f;
+
         // With no target there is nothing to flee from, so the monster goes straight back to
         // choosing an action or to order-waiting.
         if (_owner._TargetObject == null)
