@@ -422,9 +422,9 @@ public class DragonuteLancer : MonsterRootBase
 {
     public override int GetEffectPathKey(string effectName)
     {
-        // The boss table is chosen only when the Boss flag is set. A lookup that returns 0 falls
-        // back to the base class's keys.
-        int pathKey = DragonuteLancerEffect.GetEffectPathKey(effectName, GameUtil.IsMarked((int)_ExistType, (int)ActorExistType.Boss));
+        // The boss table is chosen when the Boss or Elite flag is set, as the elite's effects are
+        // prepared from it. A lookup that returns 0 falls back to the base class's keys.
+        int pathKey = DragonuteLancerEffect.GetEffectPathKey(effectName, GameUtil.IsMarked((int)_ExistType, (int)(ActorExistType.Boss | ActorExistType.Elite)));
         if (0 < pathKey)
         {
             return pathKey;
