@@ -78,7 +78,7 @@ public class ObdeniaMonsterStunState : ObdeniaMonsterDamagedState
         }
 
         // 넉백 처리가 끝났다면..
-        if (!_isFlying && _stunTime < 0.0f)
+        if (!_isFlying && _stunTime <= 0.0f)
         {
             // 명령 처리를 설정하지 않았다면..
             if (!_owner.IsPlayingByOrder())
