@@ -59,7 +59,7 @@ public class ObdeniaPurpleWorm : ObdeniaMonsterRootBase
 																			defalutDistance, findingDistance,
 																			findingForceGroup,
 																			findingAngle, findingHeight, objType );
-			if ( false == isFind ) {
+			if ( false == isFind && enabled && _IsDetect && _IsCompleteCreate && 0 != ( _ForceGroup & findingForceGroup ) && 0 != ( _ObjectType & objType ) ) {
 				// The second circle is centred on the head bone's XZ position at the root's
 				// height, so a hit near the head counts even if it misses the body circle.
 				Vector3 standardPos = new Vector3( _headBone.position.x, transform.position.y, _headBone.position.z );
@@ -94,7 +94,10 @@ public class ObdeniaPurpleWorm : ObdeniaMonsterRootBase
 
 		case CheckType.Rectangles:
 			// _Bones is filled in InitMeshObjectComponent. This refills it if that found nothing,
-			// but it still throws if _Bones was never created.
+			// and reports no hit if _Bones was never created.
+			if ( null == _Bones ) {
+				break;
+			}
 			if ( 0 == _Bones.Count ) {
 				int[] findKey = new int[4] {
 					3, 6, 8, 10
