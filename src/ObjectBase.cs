@@ -666,8 +666,8 @@ public class ObjectBase : MonoBehaviour
 
 		// 부채꼴의 경계선을 구하는 공식은 '포기식', '점 pos를 center 기준 angle만큼 회전된 점'
 		Vector3[] boundary = new Vector3[2];
-		boundary[0] = Vector3.RotateTowards(checkFoward, myPos, halfAngle * Mathf.Deg2Rad, 0);
-		boundary[1] = Vector3.RotateTowards(checkFoward, myPos, -halfAngle * Mathf.Deg2Rad, 0);
+		boundary[0] = flatFindingPoint + Vector3.RotateTowards(checkFoward, dirToNode, halfAngle * Mathf.Deg2Rad, 0) * findingDistance;
+		boundary[1] = flatFindingPoint + Vector3.RotateTowards(checkFoward, dirToNode, -halfAngle * Mathf.Deg2Rad, 0) * findingDistance;
 
 		Vector2[] result = new Vector2[2];
 
