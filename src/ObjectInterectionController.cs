@@ -62,6 +62,7 @@ public class ObjectInterectionController : MonoBehaviour
 	protected Action _EnableInterectionEffectAction;
 	protected Action _DisableInterectionEffectAction;
 	protected Collider _collider;
+	private bool _isPlayerRegistered;
 	protected Dictionary<Constants.InterectionType, InterectionInfo> _interectionInfoList = new Dictionary<Constants.InterectionType, InterectionInfo>();
 
 	public static ObjectInterectionController Create(ObjectBase owner, Vector3 localPosition, Vector3 localScale, ColliderType colliderType)
@@ -124,6 +125,11 @@ public class ObjectInterectionController : MonoBehaviour
 	{
 		DestroyCollider();
 
+		if (_isPlayerRegistered && GetPossibleInterectionType() == Constants.InterectionType.None) {
+			SingletonGameObjectBase<InterectionObjectSelecter>.Instance.RemoveObject(_owner);
+			_isPlayerRegistered = false;
+		}
+
 		if (_interectionInfoList.Count == 0) return;
 
 		if (GetPossibleInterectionType() == Constants.InterectionType.None) return;
@@ -152,30 +158,32 @@ public class ObjectInterectionController : MonoBehaviour
 	{
 		// With several colliders on one rigidbody only its main collider counts, so one body
 		// enters and leaves once.
-		if (col.attachedRigidbody.collider != null && col != col.attachedRigidbody.collider) {
+		if (col.attachedRigidbody != null && col.attachedRigidbody.collider != null && col != col.attachedRigidbody.collider) {
 			return;
 		}
 
 		if (GetPossibleInterectionType() == Constants.InterectionType.None) return;
 
-		switch (col.attachedRigidbody.tag) {
+		switch ((col.attachedRigidbody != null ? col.attachedRigidbody.gameObject : col.gameObject).tag) {
 		case "Player":
 			SingletonGameObjectBase<InterectionObjectSelecter>.Instance.AddObject(_owner);
+			_isPlayerRegistered = true;
 			break;
 		}
 	}
 
 	void OnTriggerExit(Collider col)
 	{
-		if (col.attachedRigidbody.collider != null && col != col.attachedRigidbody.collider) {
+		if (col.attachedRigidbody != null && col.attachedRigidbody.collider != null && col != col.attachedRigidbody.collider) {
 			return;
 		}
 
 		if (GetPossibleInterectionType() == Constants.InterectionType.None) return;
 
-		switch (col.attachedRigidbody.tag) {
+		switch ((col.attachedRigidbody != null ? col.attachedRigidbody.gameObject : col.gameObject).tag) {
 		case "Player":
 			SingletonGameObjectBase<InterectionObjectSelecter>.Instance.RemoveObject(_owner);
+			_isPlayerRegistered = false;
 			break;
 		}
 	}
