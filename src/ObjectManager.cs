@@ -30,7 +30,7 @@ public class ObjectManager : SingletonGameObjectBase<ObjectManager>
 		get {
 			int count = 0;
 			foreach (Player p in _PlayerList.Values) {
-	       		if( !p._IsDie ) {
+	       		if( p._IsDie ) {
 					count++;
 				}
 			}
@@ -376,7 +376,10 @@ public class ObjectManager : SingletonGameObjectBase<ObjectManager>
 		
 		// Registration happens before the parenting below. AddObject already reparents under this
 		// manager, so a given parent overrides that while keeping the local pose.
-		AddObject(uniqueCode, proj, false);
+		if (proj != null)
+		{
+			AddObject(uniqueCode, proj, false);
+		}
 
 		if (parent != null)
 		{
