@@ -278,7 +278,9 @@ public class ObjectPartsControllerBase
 			()=>{
 				// The flag is cleared on load, so another buff effect may start from then on.
 				_isShowBuffEcffect = false;
+				if (_MeshObject == null) { return; }
 				Transform t = GameUtil.FindTransformByName(_MeshObject.transform, "Bip001");
+				if (t == null) { return; }
 				// The effect sits just under the root bone and then follows it through TraceObject
 				// with the same offset.
 				SimpleParticle particle = SingletonGameObjectBase<ParticleManager>.Instance.CreateParticle(550109, "AssetBundleCacheAutoDelete", t.transform.position + new Vector3(0f, -0.005f, 0f), Quaternion.identity, null, null);
