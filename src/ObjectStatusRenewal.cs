@@ -112,6 +112,9 @@ public class ObjectStatusRenewal
 	{
 		_statusList.Clear();
 		Setup();
+		// Timer buffs still running are applied again so their expiry subtracts from a stat that holds them.
+		for(int i=0; i<_timerStatus.Count; ++i)
+			AddStatus(_timerStatus[i]._Type, _timerStatus[i]._Value);
 	}
 
 	public virtual void SetTestSceneStatus()
