@@ -44,9 +44,8 @@ public class ObjectTrigger : MonoBehaviour
             if (_targetObject._ObjectRoot == null)
                 return;
 
-            // Assumes the collider has an attached Rigidbody; otherwise attachedRigidbody is null
-            // and this throws.
-            ObjectBase objectBase = col.attachedRigidbody.gameObject.GetComponent<ObjectBase>();
+            // A collider without an attached Rigidbody is looked up on its own GameObject.
+            ObjectBase objectBase = (col.attachedRigidbody != null ? col.attachedRigidbody.gameObject : col.gameObject).GetComponent<ObjectBase>();
             if (objectBase == null)
                 return;
 
@@ -57,7 +56,7 @@ public class ObjectTrigger : MonoBehaviour
             return;
         }
         
-        Player playerComp = col.attachedRigidbody.gameObject.GetComponent<Player>();
+        Player playerComp = (col.attachedRigidbody != null ? col.attachedRigidbody.gameObject : col.gameObject).GetComponent<Player>();
         
         // Solo play: the hero, an AI hero or an AI puppet can fire the trigger.
         if (!SingletonGameObjectBase<StageManager>.Instance._IsPartyPlay ) 
@@ -112,7 +111,7 @@ public class ObjectTrigger : MonoBehaviour
 						{
 							NavMeshHit navMeshHit;
 							Player hero = SingletonGameObjectBase<CharacterManager>.Instance._Hero._ActorRoot ;
-							if( NavMesh.SamplePosition( transform.position, out navMeshHit, 1f, NavMesh.AllAreas ) )
+							if( hero != null && NavMesh.SamplePosition( transform.position, out navMeshHit, 1f, NavMesh.AllAreas ) )
 							{
 								hero._NavAgentController.enabled = false ;
 								hero.transform.position = navMeshHit.position ;
