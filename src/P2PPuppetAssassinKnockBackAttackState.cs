@@ -77,9 +77,9 @@ public class P2PPuppetAssassinKnockBackAttackState : P2PPuppetPlayerKnockBackAtt
             _tempBuffs = GameUtil.CloneBuffList(_handler._Owner._KnockBackAttackBuffs);
 
             // 워프 거리.
-            float warpMovement = Vector3.Distance(_handler._Owner.transform.position, GetWarpPos() - _handler._Owner.transform.position);
+            float warpMovement = Vector3.Distance(_handler._Owner.transform.position, GetWarpPos());
             // 히트 위치.
-            Vector3 targetPos = _handler._Owner.transform.position - (_handler._Owner.transform.forward * warpMovement);
+            Vector3 targetPos = _handler._Owner.transform.position + (_handler._Owner.transform.forward * warpMovement);
 
             // 버프 변경
             for (int i = 0; i < _tempBuffs.Count; i++)
