@@ -152,6 +152,7 @@ public class P2PPuppetWizardKnockBackAttackState : P2PPuppetPlayerKnockBackAttac
 					if(false == _owner.IsExistAttackedActor(hitTargets[0]._UniqueCode)) {
 						_owner._AttackActorSeqs.Add(hitTargets[0]._UniqueCode);
 					}
+					_isCrashed = true;
 					return true;
 				}
 			}
