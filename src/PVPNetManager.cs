@@ -1060,7 +1060,7 @@ public class PVPNetManager : RealtimeGroupWorldNetManager<PVPNetManager>
         {
             if (_balls[i] == null || _balls[i]._IsUsed == true)
             {
-                if ( null != this.RemoteP2PPuppet )
+                if ( null != _balls[i] && null != this.RemoteP2PPuppet )
                     this._C2CProxy.DeleteBuff( this._p2pGroupID, _rmiReliable, _balls[i]._ObjectCode, _balls[i]._BuffCode );
                 _balls.Remove(_balls[i]);
             }
