@@ -299,6 +299,7 @@ public class PackDownLoadManager : SingletonGameObjectBase<PackDownLoadManager>
 			.CatchIgnore<PackDownLoadManager, Exception>((Exception ex) =>
 				{
 					Debug.LogError("Error : " + ex.Message);
+					_currentUnpackCount += 1;
 				})
 			.Subscribe((www) =>
 				{
