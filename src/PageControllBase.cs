@@ -106,6 +106,7 @@ public class PageControllBase<T>
     protected void calcPage()
     {
         resetPage();
+        _showStartIndex = 0;
 
         if (_DictionaryContainer.Count <= 0)
         {
