@@ -488,11 +488,11 @@ public class PartyNetManager : RealtimeGroupWorldNetManager<PartyNetManager>
 		List<int> list = new List<int>();
 		Dictionary<int, int> dictionary = new Dictionary<int, int>();
 		// Only item codes and enchant levels are taken from the equipment. Two parts holding the
-		// same item code would make Dictionary.Add throw.
+		// same item code share one enchant entry.
 		for (int i = 0; i < characterEquipItems.Count; i++)
 		{
 			list.Add(characterEquipItems.ElementAt(i).Value._ItemCode);
-			dictionary.Add(characterEquipItems.ElementAt(i).Value._ItemCode, characterEquipItems.ElementAt(i).Value._EnchantLevel);
+			dictionary[characterEquipItems.ElementAt(i).Value._ItemCode] = characterEquipItems.ElementAt(i).Value._EnchantLevel;
 		}
 		int[] levels = new int[]
 		{
@@ -762,11 +762,11 @@ public class PartyNetManager : RealtimeGroupWorldNetManager<PartyNetManager>
 	}
 
 	/// <summary>
-	/// Goes straight to Field; the Loading value is not set here.
+	/// Marks the Loading scene; Field is set once loading completes.
 	/// </summary>
 	public void StartLoading()
 	{
-		this._sceneStatus = PartyNetManager.SceneStatus.Field;
+		this._sceneStatus = PartyNetManager.SceneStatus.Loading;
 	}
 
 	/// <summary>
@@ -803,6 +803,7 @@ public class PartyNetManager : RealtimeGroupWorldNetManager<PartyNetManager>
 			this.SetP2PPuppetSkills();
 			// Users who left while assets were loading are replaced by AI once loading finishes.
 			// The copy keeps the loop stable while ChangeAI changes state.
+			this._sceneStatus = PartyNetManager.SceneStatus.Field;
 			List<P2PUserInfo> list = new List<P2PUserInfo>(this._UserInfos);
 			for (int i = 0; i < list.Count; i++)
 			{
