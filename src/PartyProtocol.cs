@@ -40,8 +40,8 @@ public class PartyProtocol : ProtocolBase
 
     #region Join
     /// <summary>
-    /// Shows the loading indicator before sending; it is hidden again through the after-event, so
-    /// the callback given here runs only when it is stored, not when the indicator closes.
+    /// Shows the loading indicator before sending; it is hidden again through the after-event. The
+    /// callback given here runs once the join reply has started the party server connection.
     /// </summary>
     public void RequestJoin(int minStageCode, int maxStageCode, Action registerPartyAfterAction = null)
     {
@@ -81,6 +81,12 @@ public class PartyProtocol : ProtocolBase
                 // The party number arrives unsigned but is passed on as int, so a value above
                 // int.MaxValue would overflow.
                 SingletonGameObjectBase<PartyNetManager>.Instance.Connect(serverIP, serverPort, Convert.ToInt32(partyNumber), null);
+
+                if (_registerPartyAfterAction != null)
+                {
+                    _registerPartyAfterAction();
+                    _registerPartyAfterAction = null;
+                }
             }
         }
     }
