@@ -117,6 +117,8 @@ public class Passive
             {
                 if ((int)x._AbnormalProbType > (int)y._AbnormalProbType)
                     return 1;
+                if ((int)x._AbnormalProbType == (int)y._AbnormalProbType)
+                    return 0;
                 return -1;
             }
             return 0;
@@ -198,8 +200,10 @@ public class ValueCondition : Condition
         _value = value;
         _value2 = value2;
 
-        // Value conditions are re-checked every ManualUpdate instead of only on events.
-        _IsConsistentlyCheck = true;
+        // Own value conditions are re-checked every ManualUpdate instead of only on events. Enemy
+        // value conditions need a target, so they are checked on events.
+        _IsConsistentlyCheck = type != ConditionType.EnemyHpBelow && type != ConditionType.EnemyHpAbove &&
+                               type != ConditionType.EnemyMpBelow && type != ConditionType.EnemyMpAbove;
     }
 
     public override bool IsValidCondition(ObjectBase checkTarget = null, DamageEvent evt = null)
