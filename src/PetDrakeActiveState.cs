@@ -89,9 +89,9 @@ public class PetDrakeActiveState : PetActiveState
 		_owner._MoveController.Stop();
 		_owner._NavAgentController.Stop();
 
-		// viewAngle is clamped to at least 0.08 but is not used after that. Note that this line
-		// requires _Summoner to be non-null.
-		float viewAngle = _owner._Summoner._NotifySight;
+		// viewAngle is clamped to at least 0.08 but is not used after that. Without a summoner it
+		// falls back to the clamped value.
+		float viewAngle = _owner._Summoner != null ? _owner._Summoner._NotifySight : 0f;
 		if(viewAngle <= 0)
 		{
 			viewAngle = 0.08f;
@@ -99,7 +99,10 @@ public class PetDrakeActiveState : PetActiveState
 		
 		// The pet looks at a point 0.01 ahead of the summoner, so it faces roughly along the
 		// summoner's position offset.
-		_owner.transform.LookAt(_owner._Summoner.transform.position + _owner._Summoner.transform.forward * 0.01f);
+		if (_owner._Summoner != null)
+		{
+			_owner.transform.LookAt(_owner._Summoner.transform.position + _owner._Summoner.transform.forward * 0.01f);
+		}
 		_startFoward = _owner.transform.forward;
 
 		_SpawnBuffEvents = GameUtil.GetBuffs(_owner.GetPetActiveSkillCode(Constants.enumPetActiveSkillType.Active_2), _owner, null);
