@@ -480,9 +480,10 @@ void ReceivePetUnEquip(Dictionary<string, System.Object> receivedData)
 
     List<PetInfo> inventoryPetList = SingletonGameObjectBase<PetManager>.Instance.GetEquipedPets();
 
-    // The code is looked up among equipped pets only. If it is not found, Find returns null and
-    // the next line throws.
+    // The code is looked up among equipped pets only. If it is not found, the reply is ignored.
     PetInfo changedPetInfo = inventoryPetList.Find(x => x._petCode == petCode);
+    if (changedPetInfo == null)
+        return;
     // Setting slot -1 marks the pet as unequipped before the manager is told, then the pet info
     // screen is redrawn.
     changedPetInfo.PetEquipSlot = -1;
