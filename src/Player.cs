@@ -1750,7 +1750,7 @@ public class Player : Actor
 
         // If the state cannot change now, the control-type idle state is stored for later.
         // Otherwise it is applied at once.
-        if (CheckChangeDirectionState())
+        if (!CheckChangeDirectionState())
         {
             if (SingletonBase<GameInfo>.Instance._ControlTtype == GameControlType.MoveController)
             {
