@@ -140,7 +140,7 @@ public class PlayerStatusRenewal : ObjectStatusRenewal
 
 		SetStatus(ObjectStatusType.Total_DownResistance,
 		          new FORMULA.HERO.Total_DownResistance(_owner));
-		SetStatus(ObjectStatusType.Basic_MPRecovery,
+		SetStatus(ObjectStatusType.Basic_DownResistance,
 		          new FORMULA.StatusBase(1.0f));
 
 		SetStatus(ObjectStatusType.Total_OustDistance,
