@@ -27,6 +27,8 @@ public class PoisonMandrakeDieState : MonsterDieState
 
 	private bool _isElite = false;
 
+	private bool _isRewarded = false;
+
 	/// <summary>
 	/// Only a List&lt;BuffEvent&gt; argument is kept; other arguments are ignored, and a later list
 	/// replaces an earlier one.
@@ -79,6 +81,7 @@ public class PoisonMandrakeDieState : MonsterDieState
 			// 아이템드랍
 			if ( _owner._IsMinion == false ) {
 				if ( SingletonGameObjectBase<SceneManager>.Instance._CurrentSceneType == SceneType.Field ) {
+					_isRewarded = true;
 					SingletonGameObjectBase<ItemDropManager>.Instance.Drop( _owner, Drop.DropOption.All );
 					if ( SingletonGameObjectBase<StageManager>.Instance._IsHardMode )
 						SingletonGameObjectBase<CharacterManager>.Instance._Hero.AddDelayUpdateExp( _owner, LevelType.Paragon );
@@ -166,7 +169,7 @@ public class PoisonMandrakeDieState : MonsterDieState
 			DestroySelfByTime destroyTime = _dieEffect._RootObject.AddComponent<DestroySelfByTime>();
 			destroyTime.lifeTime = 1f;
 
-			if ( _owner._IsMinion == false ) {
+			if ( _owner._IsMinion == false && !_isRewarded ) {
 				if ( SingletonGameObjectBase<SceneManager>.Instance._CurrentSceneType == SceneType.Field ) {
 					SingletonGameObjectBase<ItemDropManager>.Instance.Drop( _owner, Drop.DropOption.All );
 					if ( SingletonGameObjectBase<StageManager>.Instance._IsHardMode )
