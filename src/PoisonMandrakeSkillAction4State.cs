@@ -115,6 +115,12 @@ public class PoisonMandrakeSkillAction4State : MonsterSkillStateBase
             _hitEffect = null;
         }
         
+        if(_bMove)
+        {
+            _owner._NavAgentController.obstacleAvoidanceType = _orgAvoidanceType;
+            _owner._NavAgentController.avoidancePriority = _orgAvoidanceValue;
+        }
+
         _bMove = false;
         _owner._MoveController.Stop();
         _owner._NavAgentController.Stop(false);
