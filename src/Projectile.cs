@@ -166,6 +166,8 @@ public class Projectile : ObjectBase
 			_ModelObject = modelObject;
 
 			_IsFinished = false;
+			_TotalLifeTime = 0f;
+			_TotalMoveLength = 0f;
 
 			_isInit = true;
 		}
