@@ -6,6 +6,8 @@ using Constants;
 public class ProjectileMoveState : BaseProjectileState
 {
 	protected bool _isLifeEnd = false;
+	protected float _skippedTime = 0f;
+	protected float _skippedLength = 0f;
 	
 	public ProjectileMoveState() {}
 	
@@ -72,6 +74,18 @@ public class ProjectileMoveState : BaseProjectileState
 			}
 			
 			_owner._CurAttackTickTime = _owner._AttackTickTime;
+		}
+		else
+		{
+			// Frames without a check are counted, so the next check takes their time and travel
+			// off the life value too.
+			_skippedTime += Time.deltaTime;
+			if (_owner._MoveType == Proj.MoveType.Straight)
+			{
+				Vector3 flatStep = _owner.transform.position - _owner._PrevPosition;
+				flatStep.y = 0;
+				_skippedLength += flatStep.magnitude;
+			}
 		}
 	}
 
@@ -261,7 +275,8 @@ public class ProjectileMoveState : BaseProjectileState
 		// the value is below zero.
 		if (_owner._LifeValue > 0f)
 		{
-			_owner._LifeValue -= Time.deltaTime;
+			_owner._LifeValue -= Time.deltaTime + _skippedTime;
+			_skippedTime = 0f;
 			
 			result = CrashProcess();
 		}
@@ -287,7 +302,8 @@ public class ProjectileMoveState : BaseProjectileState
 			Vector3 prevPos = _owner._PrevPosition;
 			prevPos.y = 0;
 			
-			_owner._LifeValue -= Vector3.Distance(currentPos, prevPos);
+			_owner._LifeValue -= Vector3.Distance(currentPos, prevPos) + _skippedLength;
+			_skippedLength = 0f;
 			
 			result = CrashProcess();
 		}
@@ -338,6 +354,8 @@ public class ProjectileMoveState : BaseProjectileState
 		// Clears the life-end flag so the state can be entered again.
 		base.Leave();
 		_isLifeEnd = false;
+		_skippedTime = 0f;
+		_skippedLength = 0f;
 	}
 
 }
