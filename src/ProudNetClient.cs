@@ -286,6 +286,9 @@ public class ProudNetClient
     private void OnLeaveServer(ErrorInfo errorInfo)
     {
         string message = "OnLeaveServer!! type : " + errorInfo.errorType.ToString() + "  comment : " + errorInfo.ToString();
+
+        channelGroupID = 0;
+        hostInfos.Clear();
     }
 
     private void OnError(ErrorInfo errorInfo)
