@@ -306,6 +306,10 @@ public class PurpleWormSkillAction4State : MonsterSkillStateBase
 			_breathEffect = null;
 		}
 				
+		for(int i = 0 ; i < _targetCircles.Count ; ++i)
+		{
+			SingletonGameObjectBase<ParticleManager>.Instance.DeleteParticle(_targetCircles[i]._TargetCircle.GetHashCode() , 0);
+		}
 		_targetCircles.Clear();
 	}
 
