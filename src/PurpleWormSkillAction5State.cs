@@ -61,8 +61,10 @@ public class PurpleWormSkillAction5State : MonsterSkillStateBase
 	/// </summary>
 	public override void TargetDelayAfterAction ()
 	{
-		_targetPos = _owner._TargetObject.transform.position;
-		_owner.transform.LookAt(_owner._TargetObject.transform);
+		if (_owner._TargetObject != null) {
+			_targetPos = _owner._TargetObject.transform.position;
+			_owner.transform.LookAt(_owner._TargetObject.transform);
+		}
 		
 		base.TargetDelayAfterAction ();
 	}
@@ -356,7 +358,7 @@ public class PurpleWormSkillAction5State : MonsterSkillStateBase
 			
 			if(CheckEnd() == false)
 			{
-				SingletonGameObjectBase<ObjectManager>.Instance.AutoDistributionBuffs(buffs, null);
+				SingletonGameObjectBase<ObjectManager>.Instance.AutoDistributionBuffs(damageBuffs, null);
 			}
 			
 			SingletonGameObjectBase<EffectManager>.Instance.CreateEffect (_explosionEffectPathKey, Constants.AssetCacheType.AssetBundleCacheAutoDelete, _owner.transform.position);
