@@ -129,7 +129,7 @@ public class QuestBase : MonoBehaviour
             _questGlobalStep.OnMessage( sender, evt );
         }
 
-        if ( _CurrentStepIndex < _questStepList.Length )
+        if ( _CurrentStepIndex >= 0 && _CurrentStepIndex < _questStepList.Length )
         {
             _questStepList[_CurrentStepIndex].OnMessage( sender, evt );
         }
@@ -186,7 +186,7 @@ public class QuestBase : MonoBehaviour
             _questGlobalStep.HandleUpdate();
         }
 
-        if ( _CurrentStepIndex >= _questStepList.Length )
+        if ( _CurrentStepIndex < 0 || _CurrentStepIndex >= _questStepList.Length )
         {
             return;
         }
