@@ -100,6 +100,11 @@ public class QuestTriggerCondition_ClickUIButton : QuestTriggerConditionBase
 		SingletonGameObjectBase<QuestManager>.Instance.OnMessage(this, evt);
 	}
 
+	private void OnDestroy()
+	{
+		OnDestory();
+	}
+
 	protected void OnDestory()
 	{
 		if (_targetButton != null)
