@@ -22,15 +22,15 @@ public class QuestTriggerCondition_CompleteQuestConditionFlag : QuestTriggerCond
     {
 		if(_parentQuest != null)
 		{
-			// The index must be in range; the flag is resolved only here, so CheckCondition needs
-			// StartProcess to have run first.
+			// The index must be in range; the flag is resolved only here, so CheckCondition does
+			// nothing until StartProcess has run.
 			_targetQuestConditionFlag = _parentQuest._QuestConditionFlag[_targetFlagIndex];
 		}
     }
 
 	protected override void CheckCondition()
     {
-		if(_targetQuestConditionFlag._IsComplete == _isCompleteConditionFlag)
+		if(_targetQuestConditionFlag != null && _targetQuestConditionFlag._IsComplete == _isCompleteConditionFlag)
 		{
 			_InTimeChecker.Start();
 		}
