@@ -40,6 +40,7 @@ public class QuestTriggerCondition_ExistInvenSlot : QuestTriggerConditionBase
 	{
 		UIBag targetInventory		= null;
 		bool isEquippedAllRuneSlot	= false;
+		bool isRuneEquipInfoOpened	= false;
 
 		// Only one UI source is read per check; an unopened or differently typed screen leaves
 		// targetInventory null, so the slot search is skipped.
@@ -76,6 +77,7 @@ public class QuestTriggerCondition_ExistInvenSlot : QuestTriggerConditionBase
 				// For rune info no bag is searched; only the all-slots-not-equipped flag is taken,
 				// and it stays false when the screen is absent.
 				isEquippedAllRuneSlot	= uiRuneEquipInfoList.AllSlotsAreNotEquiped();
+				isRuneEquipInfoOpened	= true;
 			}	
 			break;
 		}
@@ -95,8 +97,8 @@ public class QuestTriggerCondition_ExistInvenSlot : QuestTriggerConditionBase
 
 		// The rune branch acts on the inverted flag: while some slot is equipped, the parent
 		// quest's reward is requested and any focus is released instead of starting the timer.
-		// This also runs when the rune screen is absent, since the flag then stays false.
-		if( _invenUIType == InvenUIType.RuneEquipInfo )
+		// Nothing is done when the rune screen is absent.
+		if( _invenUIType == InvenUIType.RuneEquipInfo && isRuneEquipInfoOpened )
 		{
 			if( isEquippedAllRuneSlot == false )
 			{
