@@ -659,13 +659,14 @@ public class RenewalQuest : MonoBehaviour
 
             if (_CompleteConditionList[i]._CompleteValue <= _CompleteConditionList[i]._CurrentProgress)
             {
+                int index = i;
                 SendInfo(
                 (isSuccess) =>
                 {
                     if(isSuccess == false)
                         return;
 
-                    _CompleteConditionList[i].SetCompleteCondition(true);
+                    _CompleteConditionList[index].SetCompleteCondition(true);
                 });
             }
         }
@@ -682,6 +683,9 @@ public class RenewalQuest : MonoBehaviour
                 continue;
 
             if(_CompleteConditionList[i]._IsCompleteCondition)
+                continue;
+
+            if(_CompleteConditionList[i]._FirstCompleteCode != stageCode)
                 continue;
 
             // Stage progress is checked only in the village. The first unmet requirement ends the
