@@ -100,7 +100,8 @@ public class ResourceManager : SingletonGameObjectBase<ResourceManager>
 						
 						if (gameObject != null)
 						{
-							gameObject.tag = tag;
+							if (tag != null)
+								gameObject.tag = tag;
 							gameObject.name = resourcePathKey.ToString();
 							
 							if (gameObject.CompareTag("AssetBundleCacheNoDelete"))
