@@ -607,13 +607,13 @@ public class ResourcePathGenerator : SingletonGameObjectBase<ResourcePathGenerat
         CreaetTableResourceKeyFile(405, "icon", "UI/Textures/Stage/", string.Empty, string.Empty);
         CreaetTableResourceKeyFile(480, "icon", "UI/Textures/Stage/", string.Empty, string.Empty);
 
-        CreaetTableResourceKeyFile(400, "icon", "UI/Textures/Monster/illust_", string.Empty, string.Empty);
-        CreaetTableResourceKeyFile(401, "icon", "UI/Textures/Monster/illust_", string.Empty, string.Empty);
-        CreaetTableResourceKeyFile(402, "icon", "UI/Textures/Monster/illust_", string.Empty, string.Empty);
-        CreaetTableResourceKeyFile(403, "icon", "UI/Textures/Monster/illust_", string.Empty, string.Empty);
-        CreaetTableResourceKeyFile(404, "icon", "UI/Textures/Monster/illust_", string.Empty, string.Empty);
-        CreaetTableResourceKeyFile(405, "icon", "UI/Textures/Monster/illust_", string.Empty, string.Empty);
-        CreaetTableResourceKeyFile(480, "icon", "UI/Textures/Monster/illust_", string.Empty, string.Empty);
+        CreaetTableResourceKeyFile(400, "icon", "UI/Textures/Monster/illust_", string.Empty, "_illust");
+        CreaetTableResourceKeyFile(401, "icon", "UI/Textures/Monster/illust_", string.Empty, "_illust");
+        CreaetTableResourceKeyFile(402, "icon", "UI/Textures/Monster/illust_", string.Empty, "_illust");
+        CreaetTableResourceKeyFile(403, "icon", "UI/Textures/Monster/illust_", string.Empty, "_illust");
+        CreaetTableResourceKeyFile(404, "icon", "UI/Textures/Monster/illust_", string.Empty, "_illust");
+        CreaetTableResourceKeyFile(405, "icon", "UI/Textures/Monster/illust_", string.Empty, "_illust");
+        CreaetTableResourceKeyFile(480, "icon", "UI/Textures/Monster/illust_", string.Empty, "_illust");
 
         CreaetTableResourceKeyFile(400, "prefab_key", string.Empty, string.Empty, string.Empty);
         CreaetTableResourceKeyFile(401, "prefab_key", string.Empty, string.Empty, string.Empty);
