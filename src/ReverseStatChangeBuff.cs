@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -15,7 +16,7 @@ public class ReverseStatChangeBuff : StatChangeBuff
 
     protected override void SignSet()
     {
-        int sign = int.Parse((_BuffCode * 0.0001f).ToString("0.0000").Split('.')[0]) % 10;
+        int sign = int.Parse((_BuffCode * 0.0001f).ToString("0.0000", CultureInfo.InvariantCulture).Split('.')[0], CultureInfo.InvariantCulture) % 10;
         if (sign == 2)
         {
             _tickValue = _BuffValue;
