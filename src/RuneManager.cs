@@ -851,10 +851,16 @@ public class RuneManager : SingletonBase<RuneManager>
 	/// </summary>
 	public bool IsBonus(int page)
 	{
-		if (_RuneInventory.IsContainsPage(page) == false)
+		return IsBonus(CharacterManager.Instance._HeroSeq, page);
+	}
+
+	private bool IsBonus(int characterSeq, int page)
+	{
+		var inventory = GetRuneList(characterSeq);
+		if (inventory == null || inventory.IsContainsPage(page) == false)
 			return false;
 
-		var equipRuneList = _RuneInventory.GetEquipInventoryRuneList(page);
+		var equipRuneList = inventory.GetEquipInventoryRuneList(page);
 
 		if (equipRuneList.Count <= 0)
 			return false;
@@ -912,7 +918,7 @@ public class RuneManager : SingletonBase<RuneManager>
 		_runeDesignTable.Keys.CopyTo(keys, 0);
 		for (var i = 0; i < keys.Length; i++)
 		{
-			if (_runeDesignTable.ContainsKey(keys[i]))
+			if (_runeDesignTable.ContainsKey(keys[i]) && _runeDesignTable[keys[i]] != null && _runeDesignTable[keys[i]]._ItemCode == itemCode)
 				result = _runeDesignTable[keys[i]];
 		}
 
@@ -1165,7 +1171,7 @@ public class RuneManager : SingletonBase<RuneManager>
 			equipedRuns.Keys.CopyTo(keys, 0);
 			for (var i = 0; i < keys.Length; i++)
 			{
-				var isBonus = IsBonus(keys[i]);
+				var isBonus = IsBonus(characterSeq, keys[i]);
 
 				// 보너스 수치가 잇으면
 				if (isBonus)
@@ -1198,7 +1204,7 @@ public class RuneManager : SingletonBase<RuneManager>
 			equipedRuns.Keys.CopyTo(keys, 0);
 			for (var i = 0; i < keys.Length; i++)
 			{
-				var isBonus = IsBonus(keys[i]);
+				var isBonus = IsBonus(characterSeq, keys[i]);
 
 				// 보너스 수치가 잇으면
 				if (isBonus)
