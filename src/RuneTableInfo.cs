@@ -193,7 +193,7 @@ public class RuneTableInfo
     /// </summary>
     public string GetOptionMentNoValue()
     {
-        string sendValue = LocalizationUtil.FindName(_TableCode);
+        string sendValue = LocalizationUtil.FindName(GetOptionCode());
 		
         if (!string.IsNullOrEmpty(sendValue))
         {
