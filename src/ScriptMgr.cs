@@ -6,6 +6,7 @@ using System.Runtime.Serialization;
 using System.IO;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using Debug = UnityEngine.Debug;
 
 public class ScriptMgr
@@ -586,14 +587,14 @@ public class ScriptMgr
         {
             return GetTransformID(((GameObject)obj).transform, m_curRoot) + ":" + (int)ScriptData.DataType.MonoBehaviour;
         }
-        if (obj is Behaviour)
+        if (obj is Component)
         {
-            return GetTransformID(((Behaviour)obj).transform, m_curRoot) + ":" + (int)ScriptData.DataType.MonoBehaviour;
+            return GetTransformID(((Component)obj).transform, m_curRoot) + ":" + (int)ScriptData.DataType.MonoBehaviour;
         }
         if (obj is Vector3)
         {
             Vector3 num = (Vector3)obj;
-            return num.x + "_" + num.y + "_" + num.z + ":" + (int)ScriptData.DataType.Vector3;
+            return num.x.ToString(CultureInfo.InvariantCulture) + "_" + num.y.ToString(CultureInfo.InvariantCulture) + "_" + num.z.ToString(CultureInfo.InvariantCulture) + ":" + (int)ScriptData.DataType.Vector3;
         }
         // Flat list of x_y_z triples. For example, two vectors give "1_2_3_4_5_6", and loading
         // reads them back three numbers at a time.
@@ -605,7 +606,7 @@ public class ScriptMgr
                 string result = string.Empty;
                 for (int i = 0; i < sa.Length; i++)
                 {
-                    result += sa[i].x + "_" + sa[i].y + "_" + sa[i].z;
+                    result += sa[i].x.ToString(CultureInfo.InvariantCulture) + "_" + sa[i].y.ToString(CultureInfo.InvariantCulture) + "_" + sa[i].z.ToString(CultureInfo.InvariantCulture);
                     if (i != sa.Length - 1)
                     {
                         result += "_";
@@ -620,7 +621,7 @@ public class ScriptMgr
         if (obj is Vector2)
         {
             Vector2 num = (Vector2)obj;
-            return num.x + "_" + num.y + ":" + (int)ScriptData.DataType.Vector2;
+            return num.x.ToString(CultureInfo.InvariantCulture) + "_" + num.y.ToString(CultureInfo.InvariantCulture) + ":" + (int)ScriptData.DataType.Vector2;
         }
         string result1 = string.Empty;
         IFormatter format = new BinaryFormatter();
@@ -799,12 +800,12 @@ public class ScriptMgr
             if (field.FieldType == typeof(Vector3))
             {
                 string[] arrValue = dic.Value.Split('_');
-                field.SetValue(objCom, new Vector3(float.Parse(arrValue[0]), float.Parse(arrValue[1]), float.Parse(arrValue[2])));
+                field.SetValue(objCom, new Vector3(float.Parse(arrValue[0], CultureInfo.InvariantCulture), float.Parse(arrValue[1], CultureInfo.InvariantCulture), float.Parse(arrValue[2], CultureInfo.InvariantCulture)));
             }
             else if (field.FieldType == typeof(Vector2))
             {
                 string[] arrValue = dic.Value.Split('_');
-                field.SetValue(objCom, new Vector2(float.Parse(arrValue[0]), float.Parse(arrValue[1])));
+                field.SetValue(objCom, new Vector2(float.Parse(arrValue[0], CultureInfo.InvariantCulture), float.Parse(arrValue[1], CultureInfo.InvariantCulture)));
             }
             else if (field.FieldType == typeof(Vector3[]))
             {
@@ -813,7 +814,7 @@ public class ScriptMgr
                 // Integer division, so a trailing group of fewer than three numbers is ignored.
                 for (int i = 0; i < arrValue.Length / 3; i++)
                 {
-                    listValue.Add(new Vector3(float.Parse(arrValue[0 + i * 3]), float.Parse(arrValue[1 + i * 3]), float.Parse(arrValue[2 + i * 3])));
+                    listValue.Add(new Vector3(float.Parse(arrValue[0 + i * 3], CultureInfo.InvariantCulture), float.Parse(arrValue[1 + i * 3], CultureInfo.InvariantCulture), float.Parse(arrValue[2 + i * 3], CultureInfo.InvariantCulture)));
                 }
                 field.SetValue(objCom, listValue.ToArray());
             }
