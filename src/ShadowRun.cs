@@ -172,7 +172,7 @@ public class ShadowRun : WizardSkillBase
 			{
 				// 한 프레임에서 처리 안된 것 바로 처리시킴
 				int loopCount = (int)(dist / _FloorOffset);
-				for(int i=0;i<loopCount;i++)
+				for(int i=0;i<loopCount && _markedIndex < _floorPositions.Count;i++)
 					MakeFloor(_floorPositions[_markedIndex]);
 				_prevPos = _owner.transform.position;
 			}
