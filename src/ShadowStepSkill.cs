@@ -66,8 +66,8 @@ public class ShadowStepSkill : AssassinSkillBase
 	{
 		base.Leave();
 
-		// Unlike Enter, this does not check _PartsController for null.
-		if (_ownerRoot._PartsController._MeshObject)
+		// Like Enter, this checks _PartsController for null.
+		if (_ownerRoot._PartsController != null && _ownerRoot._PartsController._MeshObject)
 		{
 			_ownerRoot._PartsController._MeshObject.transform.localScale = _prevScale;
 		}
@@ -180,7 +180,7 @@ public class ShadowStepSkill : AssassinSkillBase
 
 			_AnimationFileName = _atkAnimName;
 
-			if (_ownerRoot._PartsController._MeshObject)
+			if (_ownerRoot._PartsController != null && _ownerRoot._PartsController._MeshObject)
 			{
 				_ownerRoot._PartsController._MeshObject.transform.localScale = _prevScale;
 			}
