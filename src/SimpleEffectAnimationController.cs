@@ -54,7 +54,7 @@ public class SimpleEffectAnimationController : MonoBehaviour
 		{
 			yield return null;
 
-			if(true == this._root.IsPlayer())
+			if(true == this._root.IsPlayer() && 0f != this._root._AnimationController.GetAnimaionSpeed())
 			{
 				// On recovery the clip resumes at the actor's attack speed, not its speed before
 				// it was frozen.
