@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -203,7 +204,7 @@ public class StatChangeBuff : Buff
     /// </summary>
     protected virtual void SignSet()
     {
-        int sign = int.Parse((_BuffCode * 0.0001f).ToString("0.0000").Split('.')[0]) % 10;
+        int sign = int.Parse((_BuffCode * 0.0001f).ToString("0.0000", CultureInfo.InvariantCulture).Split('.')[0], CultureInfo.InvariantCulture) % 10;
         if (sign == 2)
         {
             _tickValue = -_BuffValue;
