@@ -137,9 +137,9 @@ public class AutoBattleWizardAttackState : AutoBattlePlayerStateBase {
 		}
 
 		if (_attackAniTime > 0f) {
-			// The clip timer pauses while the animation speed is below 1, for example during
-			// hit-stop, so the state is not left early.
-			if (_wizardRoot._AnimationController.GetAnimaionSpeed() >= 1f) {
+			// The clip timer pauses while the animation is frozen, for example during hit-stop, so
+			// the state is not left early.
+			if (_wizardRoot._AnimationController.GetAnimaionSpeed() > 0f) {
 				_attackAniTime -= Time.deltaTime;
 			}
 		}
