@@ -25,6 +25,7 @@ public class AutoBattleAssassinAttackState : AutoBattlePlayerStateBase
     {
         _attackAniTime = 0;
         _isAddCount = false;
+        _isLastCombo = false;
     }
 
     public override void Enter()
@@ -71,7 +72,7 @@ public class AutoBattleAssassinAttackState : AutoBattlePlayerStateBase
         {
             if (_attackAniTime > 0)
             {
-                if (_owner._AnimationController.GetAnimaionSpeed() >= 1f)
+                if (_owner._AnimationController.GetAnimaionSpeed() > 0f)
                     _attackAniTime -= Time.deltaTime;
             }
             else
