@@ -127,9 +127,9 @@ public class AIArcherAttackState : AIPlayerStateBase
 
         if (_attackAniTime > 0.0f)
         {
-            // The timer only runs at normal or faster animation speed, so slowed or frozen
-            // animation stretches the attack.
-            if (_aiArcherRoot._AnimationController.GetAnimaionSpeed() >= 1)
+            // The timer only runs while the animation is not frozen, so frozen animation
+            // stretches the attack.
+            if (_aiArcherRoot._AnimationController.GetAnimaionSpeed() > 0)
             {
                 _attackAniTime -= Time.deltaTime;
             }
