@@ -149,9 +149,9 @@ public class AIWizardAttackState : AIPlayerStateBase
 		
 		if(_attackAniTime > 0)
 		{
-			// The timer pauses while the animation is slowed below normal speed, so hit stun holds
-			// the state in place.
-			if( _aiWizardRoot._AnimationController.GetAnimaionSpeed() >= 1 )
+			// The timer pauses while the animation is frozen, so hit stun holds the state in
+			// place.
+			if( _aiWizardRoot._AnimationController.GetAnimaionSpeed() > 0 )
 			{
 				_attackAniTime -= Time.deltaTime;
 			}
