@@ -176,9 +176,9 @@ public class UserKnightAttackState : UserPlayerAttackState
         {
             if ( _attackAniTime > 0.0f )
             {
-                // The remaining time counts down only at speed 1 or higher, so slowed playback
-                // delays the switch to the delay state.
-                if ( _owner._AnimationController.GetAnimaionSpeed() >= 1.0f )
+                // The remaining time counts down only while playback is not frozen, so frozen
+                // playback delays the switch to the delay state.
+                if ( _owner._AnimationController.GetAnimaionSpeed() > 0.0f )
                 {
                     _attackAniTime -= Time.deltaTime;
                 }
