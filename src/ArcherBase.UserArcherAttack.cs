@@ -132,9 +132,9 @@ public class UserArcherAttackState : UserPlayerAttackState
 
 		if(_attackAniTime > 0.0f)		//공격 동작 진행시간
 		{	
-			// Slowed animation, as in hit-stop or spasticity, pauses the countdown so the state
+			// Frozen animation, as in hit-stop or spasticity, pauses the countdown so the state
 			// does not end before the clip does.
-			if( _archerRoot._AnimationController.GetAnimaionSpeed() >= 1.0f )
+			if( _archerRoot._AnimationController.GetAnimaionSpeed() > 0.0f )
 			{
 				_attackAniTime -= Time.deltaTime;
 			}
