@@ -327,9 +327,9 @@ public class UserWizardAttackState : UserPlayerAttackState
 
         if (0.0f < _attackAniTime)
         {
-            // The clip timer only runs down at normal or faster animation speed. A slowed or
-            // paused animation holds the state.
-            if (_wizardRoot._AnimationController.GetAnimaionSpeed() >= 1.0f)
+            // The clip timer only runs down while the animation is not paused. A paused
+            // animation holds the state.
+            if (_wizardRoot._AnimationController.GetAnimaionSpeed() > 0.0f)
                 _attackAniTime -= Time.deltaTime;
         }
         else
@@ -900,6 +900,9 @@ public class UserWizardKnockBackAttackState : UserPlayerKnockBackAttackState
                 
                 _prevPosition = _owner.gameObject.transform.position;                
             }            
+
+            if (isCrashed)
+                _isCrashed = true;
 
             return isCrashed;
         }
