@@ -109,11 +109,11 @@ public class UserAssassinAttackState : UserPlayerAttackState
 
         if(0 >= _owner._SpasticityTime)
         {
-            // The timer only runs at normal or faster anim speed, so slowed clips do not end the
+            // The timer only runs while the anim is not frozen, so frozen clips do not end the
             // state early.
             if(0f < _attackAniTime)
             {
-                if(1.0f <= _owner._AnimationController.GetAnimaionSpeed())
+                if(0.0f < _owner._AnimationController.GetAnimaionSpeed())
                    _attackAniTime -= Time.deltaTime;
             }
             else
