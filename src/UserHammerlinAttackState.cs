@@ -174,9 +174,9 @@ public class UserHammerlinAttackState : UserPlayerAttackState
 		{
 			if (_attackAniTime > 0f)
 			{
-				// The clip timer runs only at full animation speed, so slowed or frozen frames do
+				// The clip timer runs only while the animation is not frozen, so frozen frames do
 				// not use up attack time.
-				if(_owner._AnimationController.GetAnimaionSpeed() >= 1f)
+				if(_owner._AnimationController.GetAnimaionSpeed() > 0f)
 				{
 					_attackAniTime -= Time.deltaTime;
 				}
