@@ -55,11 +55,11 @@ public class P2PPuppetArcherAttackState : P2PPuppetPlayerAttackState
     {
         base.Update();
 
-        // The timer counts down only while the animation speed is at least 1, so a slowed
+        // The timer counts down only while the animation is not frozen, so a frozen
         // animation keeps the state alive longer.
         if (0 < _attackAniTime)
         {
-            if (1.0f <= _archerRoot._AnimationController.GetAnimaionSpeed())
+            if (0.0f < _archerRoot._AnimationController.GetAnimaionSpeed())
                 _attackAniTime -= Time.deltaTime;
         }
         else
