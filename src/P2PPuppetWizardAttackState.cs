@@ -75,11 +75,11 @@ public class P2PPuppetWizardAttackState : P2PPuppetPlayerAttackState
 	{
 		base.Update();
 
-		// Time counts down only while the animation plays at speed 1.0 or higher, so a slowed clip
-		// holds the state longer.
+		// Time counts down only while the animation is not frozen, so a frozen clip holds the
+		// state longer.
 		if(_attackAniTime > 0)
 		{
-			if(_wizardRoot._AnimationController.GetAnimaionSpeed() >= 1.0f)
+			if(_wizardRoot._AnimationController.GetAnimaionSpeed() > 0.0f)
 			{
 				_attackAniTime -= Time.deltaTime;
 			}
