@@ -93,9 +93,9 @@ public class P2PPuppetAssassinAttackState : P2PPuppetPlayerAttackState
             _AssassinRoot._AnimationController.SetCureentClipSpeed(_AssassinRoot._AtkSpeed);
         }
 
-        // A clip running below speed 1 does not use up attack time, so slowed frames are not
-        // counted as real time.
-        if (_AssassinRoot._SpasticityTime <= 0f && _attackAniTime > 0f && _AssassinRoot._AnimationController.GetAnimaionSpeed() >= 1f)
+        // A frozen clip does not use up attack time, so frozen frames are not counted as real
+        // time.
+        if (_AssassinRoot._SpasticityTime <= 0f && _attackAniTime > 0f && _AssassinRoot._AnimationController.GetAnimaionSpeed() > 0f)
         {
             // 경직의 영향을 받아 애니메이션 스피드가 바뀔 경우엔 따로 modify
             _attackAniTime -= Time.deltaTime;
