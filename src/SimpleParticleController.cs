@@ -45,8 +45,8 @@ public class SimpleParticleController : MonoBehaviour
     }
 
     /// <summary>
-    /// Restores particle speed to the owner's attack speed on the next frame the root is still a
-    /// player, so the pause lasts at least one frame.
+    /// Restores particle speed to the owner's attack speed once the player's animation speed is no
+    /// longer 0.
     /// </summary>
     IEnumerator RecoverySpasticity()
     {
@@ -54,7 +54,7 @@ public class SimpleParticleController : MonoBehaviour
         {
             yield return null;
 
-            if (_root.IsPlayer())
+            if (_root.IsPlayer() && _root._AnimationController.GetAnimaionSpeed() != 0)
             {
                 _ParticleController.SetPlaySpeed(_root._AtkSpeed);
                 break;
