@@ -94,6 +94,11 @@ public class AsyncPvpHero : CharacterBase
 							{
 								_spawnCompleteAction(this);
 							}
+
+							if (null != completeAction)
+							{
+								completeAction();
+							}
 						}
 
 						if (null != nma)
