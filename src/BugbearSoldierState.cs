@@ -375,7 +375,8 @@ public class BugbearSoldierSkillAction2State : MonsterSkillStateBase
             SingletonGameObjectBase<EffectManager>.Instance.DeleteEffect(_startEffect.GetHashCode());
             _startEffect = null;
         }
-        _owner._NavAgentController.radius = _oriRadius;
+        if (_oriRadius > 0.0f)
+            _owner._NavAgentController.radius = _oriRadius;
         _oriRadius = 0.0f;
         if (null != _bodyAttackHelper)
             _bodyAttackHelper.Reset();
