@@ -18,6 +18,7 @@ public class SpikedFungusSkillAction3State : MonsterSkillStateBase
 	private SimpleEffect _groundEffect = null;
 	private UnityEngine.ObstacleAvoidanceType _orgAvoidanceType;
     private int _orgAvoidanceValue;
+	private bool _bAvoidanceChanged = false;
 	public SpikedFungusSkillAction3State(MonsterRootBase owner)
 	: base(owner)
 	{
@@ -90,6 +91,12 @@ public class SpikedFungusSkillAction3State : MonsterSkillStateBase
 		
 		_bCheckAttackDelay = 0.0f;
 		_bCheckAttack = false;
+		if(_bAvoidanceChanged)
+		{
+			_owner._NavAgentController.obstacleAvoidanceType = _orgAvoidanceType;
+			_owner._NavAgentController.avoidancePriority = _orgAvoidanceValue;
+			_bAvoidanceChanged = false;
+		}
 		
         // Stops movement on leave so the spin's movement does not carry into the next state.
         _owner._MoveController.Stop();
@@ -138,6 +145,7 @@ public class SpikedFungusSkillAction3State : MonsterSkillStateBase
 							
 								_owner._NavAgentController.obstacleAvoidanceType = UnityEngine.ObstacleAvoidanceType.NoObstacleAvoidance;
 								_owner._NavAgentController.avoidancePriority = 60;
+								_bAvoidanceChanged = true;
 								_bCheckAttack = true;
 							
 								bTreatment = true;
@@ -147,6 +155,7 @@ public class SpikedFungusSkillAction3State : MonsterSkillStateBase
 							{
 								_owner._NavAgentController.obstacleAvoidanceType = _orgAvoidanceType;
                                 _owner._NavAgentController.avoidancePriority = _orgAvoidanceValue;
+                                _bAvoidanceChanged = false;
                                 _bCheckAttack = false;
 							
 								bTreatment = true;
