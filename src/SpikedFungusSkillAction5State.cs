@@ -32,6 +32,11 @@ public class SpikedFungusSkillAction5State : MonsterSkillStateBase
 	
 	public override void Leave()
 	{
+		if( _bMove == true ) {
+			_bMove = false;
+			_owner._NavAgentController.obstacleAvoidanceType	= _orgAvoidanceType;
+			_owner._NavAgentController.avoidancePriority		= _orgAvoidanceValue;
+		}
 		base.Leave();
 	}
 	
