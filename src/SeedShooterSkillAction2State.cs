@@ -49,7 +49,7 @@ public class SeedShooterSkillAction2State : MonsterSkillStateBase
 	protected Transform						_neck05Trans;
 	
 	// 공격 Actor 목록
-	protected System.Collections.Generic.List<int>		_attackedActorSeqs 	= new System.Collections.Generic.List<int>();
+	protected System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<int, int>>		_attackedActorSeqs 	= new System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<int, int>>();
 	
 	//-------------------------------------------------------------------------------------------------------------------
 	public SeedShooterSkillAction2State( MonsterRootBase owner )
@@ -340,11 +340,11 @@ public class SeedShooterSkillAction2State : MonsterSkillStateBase
 						for( int i=0;  i<seqsCount;  i++ )
 						{
 							bool iseSame = false;
-							// Each target is hit at most once per cast: after being added to
-							// _attackedActorSeqs, later ticks skip it until Leave.
+							// Each target takes each of these buffs at most once per cast: after being
+							// added to _attackedActorSeqs with the buff, later ticks skip it until Leave.
 							for( int n=0;  n<_attackedActorSeqs.Count;  n++ )
 							{							
-								if( _attackedActorSeqs[n] == enemies[i]._UniqueCode )
+								if( _attackedActorSeqs[n].Key == enemies[i]._UniqueCode && _attackedActorSeqs[n].Value == temp[j]._BuffCode )
 								{
 									iseSame = true;
 									break;
@@ -353,7 +353,7 @@ public class SeedShooterSkillAction2State : MonsterSkillStateBase
 							
 							if( iseSame == false )
 							{
-								_attackedActorSeqs.Add( enemies[i]._UniqueCode );								
+								_attackedActorSeqs.Add( new System.Collections.Generic.KeyValuePair<int, int>( enemies[i]._UniqueCode, temp[j]._BuffCode ) );								
 								SingletonGameObjectBase<ObjectManager>.Instance.DistributionBuffEvent( enemies[i], temp[j] );
 							}
 						}
@@ -392,7 +392,7 @@ public class SeedShooterSkillAction2State : MonsterSkillStateBase
 		protected float							_totalTick = 0.1f;
 		
 		// 공격 Actor 목록
-		protected System.Collections.Generic.List<int>		_attackedActorSeqs 	= new System.Collections.Generic.List<int>();
+		protected System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<int, int>>		_attackedActorSeqs 	= new System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<int, int>>();
 		
 		//-------------------------------------------------------------------------------------------------------------------
 		public SeedShooterSkillAction2ProjectilePlayState()
@@ -484,11 +484,11 @@ public class SeedShooterSkillAction2State : MonsterSkillStateBase
 							foreach( ObjectBase enemy in enemies )
 							{
 								bool iseSame = false;
-								// Like the monster-side list, this keeps each enemy to one hit for
-								// this projectile's whole life.
-								foreach( int seq in _attackedActorSeqs )
+								// Like the monster-side list, this keeps each enemy to one hit by each
+								// of these buffs for this projectile's whole life.
+								foreach( System.Collections.Generic.KeyValuePair<int, int> seq in _attackedActorSeqs )
 								{
-									if( seq == enemy._UniqueCode )
+									if( seq.Key == enemy._UniqueCode && seq.Value == buff._BuffCode )
 									{
 										iseSame = true;
 										break;
@@ -497,7 +497,7 @@ public class SeedShooterSkillAction2State : MonsterSkillStateBase
 								
 								if( iseSame == false )
 								{
-									_attackedActorSeqs.Add( enemy._UniqueCode );
+									_attackedActorSeqs.Add( new System.Collections.Generic.KeyValuePair<int, int>( enemy._UniqueCode, buff._BuffCode ) );
 									SingletonGameObjectBase<ObjectManager>.Instance.DistributionBuffEvent( enemy, buff );
 								}
 							}
