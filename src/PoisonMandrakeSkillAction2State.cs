@@ -24,10 +24,10 @@ public class PoisonMandrakeSkillAction2State : MonsterSkillStateBase
     protected float _curDelayTime;
     protected bool _isAttack;
     /// <summary>
-    /// Unique codes already hit by the area buffs; each actor is hit only once per cast, and the
-    /// list is cleared on leave.
+    /// Unique codes and area buff codes already hit; each actor takes each area buff only once per
+    /// cast, and the list is cleared on leave.
     /// </summary>
-    protected List<int> _attackedActorSeqs = new List<int>();
+    protected List<KeyValuePair<int, int>> _attackedActorSeqs = new List<KeyValuePair<int, int>>();
     protected Transform _spineTrans;
     protected bool _isLookAt;
 
@@ -289,7 +289,7 @@ public class PoisonMandrakeSkillAction2State : MonsterSkillStateBase
                                     switch(buffAreaCode)
                                     {
                                         // For these two area buffs, each target is hit once per
-                                        // cast and later ticks skip actors already hit; other
+                                        // cast by each and later ticks skip actors already hit; other
                                         // buffs are handed to automatic distribution on every
                                         // tick.
                                         case 330130010:
@@ -301,7 +301,7 @@ public class PoisonMandrakeSkillAction2State : MonsterSkillStateBase
                                             for (int j = 0; j < targetCount; j++)
                                             {
                                                 var isContinue = false;
-                                                if (_attackedActorSeqs.Contains(targetList[j]._UniqueCode))
+                                                if (_attackedActorSeqs.Contains(new KeyValuePair<int, int>(targetList[j]._UniqueCode, buffAreaCode)))
                                                 {
                                                     isContinue = true;
                                                 }
@@ -309,7 +309,7 @@ public class PoisonMandrakeSkillAction2State : MonsterSkillStateBase
                                                 if (isContinue)
                                                     continue;
 
-                                                _attackedActorSeqs.Add(targetList[j]._UniqueCode);
+                                                _attackedActorSeqs.Add(new KeyValuePair<int, int>(targetList[j]._UniqueCode, buffAreaCode));
 
                                                 SingletonGameObjectBase<ObjectManager>.Instance.DistributionBuffEvent(targetList[j], buffs[i]);
                                             }
