@@ -96,11 +96,11 @@ public class PurpleWormIntroBossState : BaseMonsterState
 			}
 		}
 		
-		// _state is not set to End, so this block runs again on every later frame; replaying the
-		// idle loop is harmless.
+		// Once the intro clip ends the idle clip is started a single time and _state moves to End.
 		if(_state == DirectionState.Play && _owner._AnimationController._IsPlaying == false)
 		{
 			_endStartDirection = true;
+			_state = DirectionState.End;
 			
 			string aniName = _owner.GetIdleAnimationName();
 			
