@@ -40,9 +40,10 @@ public class BaphometIntroBossState : BaseMonsterState
         {
             if (_owner._AnimationController._IsPlaying == false)
             {
-                // This marks the intro as finished. The state stays Play, so the idle Play call
-                // repeats each frame while that clip is not playing.
+                // This marks the intro as finished; the idle clip is started a single time and
+                // the state moves to End.
                 _endStartDirection = true;
+                _state = DirectionState.End;
                 string aniName = _owner.GetIdleAnimationName();
                 _owner._AnimationController.Play(aniName, WrapMode.Loop, false);
 
