@@ -38,14 +38,14 @@ public class SpiderOrcIntroBossState : BaseMonsterState
 	public override void Update ()
 	{
 		base.Update ();
-		// The state stays Play after the intro ends, so this block runs again every frame while
-		// the animation is not playing.
+		// Once the intro ends the idle clip is started a single time and the state moves to End.
 		if(_state == DirectionState.Play)
 		{
 			if (_owner._AnimationController._IsPlaying == false)
 			{
 
 				_endStartDirection = true;
+				_state = DirectionState.End;
 				string idleAnimationName = _owner.GetIdleAnimationName();
 				_owner._AnimationController.Play(idleAnimationName, WrapMode.Loop);
 
