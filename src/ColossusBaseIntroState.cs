@@ -21,11 +21,12 @@ public class ColossusBaseIntroState : BaseMonsterState
     {
         base.Update();
 
-        // Once the intro clip stops, switches to looping idle; _state stays Play, so this repeats
-        // every update.
+        // Once the intro clip stops, switches to looping idle a single time and _state moves to
+        // End.
         if (_state == DirectionState.Play && !_owner._AnimationController._IsPlaying)
         {
             _endStartDirection = true;
+            _state = DirectionState.End;
             string aniName = _owner.GetIdleAnimationName();
             _owner._AnimationController.Play(aniName, WrapMode.Loop);
         }
