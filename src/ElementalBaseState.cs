@@ -109,13 +109,14 @@ public class ElementalBaseIntroState : BaseMonsterState
 
 	public override void Update()
 	{
-		// Once the intro animation stops, the idle loop starts; this runs every frame while the
-		// state stays Play.
+		// Once the intro animation stops, the idle loop starts a single time and the state moves
+		// to End.
 		base.Update();
 		//Monster appearance when the direction ends
 		if (_state == DirectionState.Play && !_owner._AnimationController._IsPlaying)
 		{
 			_endStartDirection = true;
+			_state = DirectionState.End;
 
 			string animationName = _owner.GetIdleAnimationName();
 			_owner._AnimationController.Play(animationName, WrapMode.Loop, true);
