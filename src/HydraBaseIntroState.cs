@@ -38,6 +38,7 @@ public class HydraBaseIntroState : BaseMonsterState
 			if ( !_owner._AnimationController._IsPlaying )
 			{
 				_endStartDirection = true;
+				_state = DirectionState.End;
 
 				string idleAniName = _owner.GetIdleAnimationName();
 				_owner._AnimationController.Play( idleAniName , WrapMode.Loop , true );
