@@ -46,8 +46,9 @@ public class BugbearWizardSkillActionState : MonsterSkillStateBase
 	public override void TargetDelayAfterAction()
 	{
 		// Locks the cast point to where the target stands now, so a target that moves away later
-		// does not carry the circle with it.
-		_spawnPosition = _owner._TargetObject.transform.position;
+		// does not carry the circle with it. Without a target the point is left as it is.
+		if (_owner._TargetObject != null)
+			_spawnPosition = _owner._TargetObject.transform.position;
 		base.TargetDelayAfterAction();
 	}
 
