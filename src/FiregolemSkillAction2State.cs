@@ -88,10 +88,13 @@ public class FiregolemSkillAction2State : MonsterSkillStateBase
 
 	public override void TargetDelayAfterAction()
 	{
-		// The target must be set when this runs; the owner turns to face where the target is at
-		// this moment.
-		_owner._TargetPosition = _owner._TargetObject.transform.position;
-		_owner.transform.LookAt(_owner._TargetPosition);
+		// The owner turns to face where the target is at this moment; without a target it keeps
+		// its facing.
+		if (_owner._TargetObject != null)
+		{
+			_owner._TargetPosition = _owner._TargetObject.transform.position;
+			_owner.transform.LookAt(_owner._TargetPosition);
+		}
 
 		base.TargetDelayAfterAction();
 	}
