@@ -95,10 +95,13 @@ public class FlameElementalSkillAction3State : MonsterSkillStateBase
 
     public override void TargetDelayAfterAction()
     {
-        // _TargetObject must be set when this is called; its position is stored for the distance
-        // limit applied at EndAni.
-        this._targetPos = this._owner._TargetObject.transform.position;
-        this._owner.transform.LookAt(this._owner._TargetObject.transform);
+        // The target's position is stored for the distance limit applied at EndAni, which is
+        // skipped without a target.
+        if (this._owner._TargetObject != null)
+        {
+            this._targetPos = this._owner._TargetObject.transform.position;
+            this._owner.transform.LookAt(this._owner._TargetObject.transform);
+        }
         base.TargetDelayAfterAction();
     }
 
