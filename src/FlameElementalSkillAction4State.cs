@@ -66,8 +66,11 @@ public class FlameElementalSkillAction4State : MonsterSkillStateBase
 	{        
         // The landing point is frozen here; later Attack events aim at this point, not at the live
         // target.
-        _targetPos = _owner._TargetObject.transform.position;
-        _owner.transform.LookAt(_owner._TargetObject.transform);
+        if (_owner._TargetObject != null)
+        {
+            _targetPos = _owner._TargetObject.transform.position;
+            _owner.transform.LookAt(_owner._TargetObject.transform);
+        }
         base.TargetDelayAfterAction();
     }
 
