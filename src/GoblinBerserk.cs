@@ -647,7 +647,8 @@ public class GoblinBerserkSkillAction3State : MonsterSkillStateBase
     {
         // The target position is a snapshot taken at this moment. The axe does not follow later
         // target movement.
-        _targetPos = _owner._TargetObject.transform.position;
+        if (_owner._TargetObject != null)
+            _targetPos = _owner._TargetObject.transform.position;
         base.TargetDelayAfterAction();
     }
 
