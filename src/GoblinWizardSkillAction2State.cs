@@ -57,12 +57,13 @@ public class GoblinWizardSkillAction2State : MonsterSkillStateBase
     }
 
     /// <summary>
-    /// The aim point is fixed here, so a target that moves afterwards is not followed. This
-    /// override assumes a target exists at this moment.
+    /// The aim point is fixed here, so a target that moves afterwards is not followed. Without a
+    /// target at this moment the point is left as it is.
     /// </summary>
     public override void TargetDelayAfterAction()
     {
-        _spawnPosition = _owner._TargetObject.transform.position ;
+        if ( _owner._TargetObject != null )
+            _spawnPosition = _owner._TargetObject.transform.position ;
 
         base.TargetDelayAfterAction() ;
     }
