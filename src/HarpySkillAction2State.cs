@@ -118,8 +118,11 @@ public class HarpySkillAction2State : MonsterSkillStateBase
         base.TargetDelayAfterAction();
         // The target point is fixed here and not updated afterwards, so the charge runs to where
         // the target stood at this moment.
-        _targetPos = _owner._TargetObject.transform.position;
-        _owner.transform.LookAt(_owner._TargetObject.transform);
+        if (_owner._TargetObject != null)
+        {
+            _targetPos = _owner._TargetObject.transform.position;
+            _owner.transform.LookAt(_owner._TargetObject.transform);
+        }
     }
 
     /// <summary>
