@@ -40,11 +40,14 @@ public class ImpSkillAction2State : MonsterSkillStateBase
 	{
 		// Position and facing are captured once here, so the second leg of the projectile aims
 		// where the target stood at aim time, not where it stands on release.
-		_targetPos = _owner._TargetObject.transform.position;
-		_targetDir = _owner._TargetObject.transform.forward;
-		
-		// 캐릭터를 대상으로 회전
-		_owner.transform.LookAt(_owner._TargetObject.transform);
+		if(_owner._TargetObject != null)
+		{
+			_targetPos = _owner._TargetObject.transform.position;
+			_targetDir = _owner._TargetObject.transform.forward;
+			
+			// 캐릭터를 대상으로 회전
+			_owner.transform.LookAt(_owner._TargetObject.transform);
+		}
 		base.TargetDelayAfterAction();
 	}
 	
