@@ -30,10 +30,13 @@ public class ImpSkillAction3State : MonsterSkillStateBase
 	{
 		// Only the position is captured; the projectile aims at this point even if the target
 		// moves.
-		_targetposition = _owner._TargetObject.transform.position;
-		
-		// 캐릭터를 대상으로 회전
-		_owner.transform.LookAt(_owner._TargetObject.transform);
+		if(_owner._TargetObject != null)
+		{
+			_targetposition = _owner._TargetObject.transform.position;
+			
+			// 캐릭터를 대상으로 회전
+			_owner.transform.LookAt(_owner._TargetObject.transform);
+		}
 		base.TargetDelayAfterAction();
 	}
 	
