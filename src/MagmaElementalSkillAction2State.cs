@@ -92,9 +92,12 @@ public class MagmaElementalSkillAction2State : MonsterSkillStateBase
 	{
 		// The target position is locked in before facing it; the charge then runs straight along
 		// this heading and never steers.
-		_owner._TargetPosition = _owner._TargetObject.transform.position;		
-		
-		_owner.transform.LookAt(_owner._TargetObject.transform);
+		if (_owner._TargetObject != null)
+		{
+			_owner._TargetPosition = _owner._TargetObject.transform.position;		
+			
+			_owner.transform.LookAt(_owner._TargetObject.transform);
+		}
 		
 		base.TargetDelayAfterAction();
 	}
