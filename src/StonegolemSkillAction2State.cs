@@ -114,9 +114,13 @@ public class StonegolemSkillAction2State : MonsterSkillStateBase
 
     public override void TargetDelayAfterAction()
     {
-        // Faces the target's position at the moment the delay ends, fixing the charge direction.
-        _owner._TargetPosition = _owner._TargetObject.transform.position;
-        _owner.transform.LookAt(_owner._TargetPosition);
+        // Faces the target's position at the moment the delay ends, fixing the charge direction;
+        // without a target the facing is kept.
+        if (_owner._TargetObject != null)
+        {
+            _owner._TargetPosition = _owner._TargetObject.transform.position;
+            _owner.transform.LookAt(_owner._TargetPosition);
+        }
         base.TargetDelayAfterAction();
     }
 
