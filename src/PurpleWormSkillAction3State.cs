@@ -70,11 +70,14 @@ public class PurpleWormSkillAction3State : MonsterSkillStateBase
 	{
 		// Fixes the destination once, so the worm heads where the target stood, not where it moves
 		// later.
-		_prevOwnerPosition = _targetPos = _owner._TargetObject.transform.position;
+		// Without a target the point is a short way ahead of the owner.
+		_prevOwnerPosition = _targetPos = _owner.transform.position + (_owner.transform.forward * 5f * GameUtil._100GridTo1PointPositionRatio);
+		if(_owner._TargetObject != null)
+			_prevOwnerPosition = _targetPos = _owner._TargetObject.transform.position;
 		
 		NavMeshHit navMeshHit;
 		// Snaps to the NavMesh only within 0.01; otherwise the raw position is used as is.
-		if(NavMesh.SamplePosition(_owner._TargetObject.transform.position , out navMeshHit , 0.01f , -1))
+		if(NavMesh.SamplePosition(_targetPos.Value , out navMeshHit , 0.01f , -1))
 		{
 			_prevOwnerPosition = _targetPos = navMeshHit.position;
 		}
