@@ -35,6 +35,7 @@ public class DrakeSkillAction4State : MonsterSkillStateBase
 	{
 		base.Enter();
 		
+		_atkPos = null;
 		if(_headTrans == null)
 		{
 			_headTrans = GameUtil.FindTransformByName(_owner.transform, "Bip001 Head");
@@ -45,7 +46,8 @@ public class DrakeSkillAction4State : MonsterSkillStateBase
 	{
 		// The target's position at the end of the delay is stored so the fireball flies to where
 		// the target was then standing.
-		_atkPos = _owner._TargetObject.transform.position;
+		if(_owner._TargetObject != null)
+			_atkPos = _owner._TargetObject.transform.position;
 		base.TargetDelayAfterAction();
 	}
 
