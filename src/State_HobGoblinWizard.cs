@@ -238,8 +238,9 @@ public class HobGoblinWizardSkillAction2State : MonsterSkillStateBase
 	public override void TargetDelayAfterAction()
 	{
 		// The target's position is copied before the base call, so the spot is fixed at that
-		// moment and does not follow the target later.
-		_spawnPosition = _owner._TargetObject.transform.position;
+		// moment and does not follow the target later. Without a target the spot is left as it is.
+		if (_owner._TargetObject != null)
+			_spawnPosition = _owner._TargetObject.transform.position;
 		base.TargetDelayAfterAction();
 	}
 
@@ -481,10 +482,11 @@ public class HobGoblinWizardSkillAction3State : MonsterSkillStateBase
 											if (effect != null)
 											{
 												effect.transform.parent = SingletonGameObjectBase<EffectManager>.Instance.gameObject.transform;
-												// This reads _owner._TargetObject with no null
-												// check, so the target must still exist when the
-												// casting event fires.
-												effect.transform.position = _owner._TargetObject.transform.position;
+												// This reads the target when one is present;
+												// otherwise the effect stays where it was
+												// created on the owner.
+												if (_owner._TargetObject != null)
+													effect.transform.position = _owner._TargetObject.transform.position;
 												effect.SelfDestroy(0.4f);
 
 												// The Attack event uses this spot. If no casting
@@ -541,7 +543,8 @@ public class HobGoblinWizardSkillAction3State : MonsterSkillStateBase
 											if (effect != null)
 											{
 												effect.transform.parent = SingletonGameObjectBase<EffectManager>.Instance.gameObject.transform;
-												effect.transform.position = _owner._TargetObject.transform.position;
+												if (_owner._TargetObject != null)
+													effect.transform.position = _owner._TargetObject.transform.position;
 												effect.SelfDestroy(0.5f);
 											}
 										}
