@@ -122,7 +122,10 @@ public class PotDestroyState : PotStateBase
         _owner.Drop();
 
         // 5. 비주얼 숨김
-        _owner._PartsController.SetVisible(false);
+        if(_owner._PartsController != null)
+        {
+            _owner._PartsController.SetVisible(false);
+        }
 
         // 6. 파괴 이펙트 재생
         var fullPathKey = _pot._CrashEffectFullPathKey;
