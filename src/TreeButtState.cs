@@ -90,8 +90,10 @@ public class TreeButtDestroyState : TreeButtStateBase
 
         _owner.Drop();
 
-        // This runs even when the null check above failed, so a null _PartsController throws here.
-        _owner._PartsController.SetVisible(false);
+        if (_owner._PartsController != null)
+        {
+            _owner._PartsController.SetVisible(false);
+        }
 
         // 이펙트 .
         int effectKey = 566306;
