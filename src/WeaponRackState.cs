@@ -87,7 +87,10 @@ public class WeaponRackDestroyState : WeaponRackStateBase
 
         _owner.Drop();
 
-        _owner._PartsController.SetVisible(false);
+        if( _owner._PartsController != null )
+        {
+            _owner._PartsController.SetVisible(false);
+        }
 
         // 이펙트 .
         int effectKey = 566307;
