@@ -87,7 +87,10 @@ public class WoodBarrier002DestroyState : WoodBarrier002StateBase
 
 		_owner.Drop();
 
-		_owner._PartsController.SetVisible(false);
+		if (_owner._PartsController != null)
+		{
+			_owner._PartsController.SetVisible(false);
+		}
 
 		// The effect is parented to the owner, so it is destroyed together with the owner.
 		_destroyEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_woodBarrier002._CrashEffectFullPathKey, "AssetBundleCacheAutoDelete", _owner.transform);
