@@ -86,7 +86,10 @@ public class WoodBarrierDestroyState : WoodBarrierStateBase
 		_owner.Drop();
 
 		// The mesh is hidden right away, so only the crash effect stays visible.
-		_owner._PartsController.SetVisible(false);
+		if (_owner._PartsController != null)
+		{
+			_owner._PartsController.SetVisible(false);
+		}
 
 		// The key comes from the WoodBarrier owner. WoodBarrier_Region006 sets it to 1307.
 		_destroyEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_woodBarrier._CrashEffectFullPathKey, "AssetBundleCacheAutoDelete", _owner.transform);
