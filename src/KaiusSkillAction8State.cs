@@ -10,6 +10,7 @@ using ActorState = Constants.ObjectState;
 public class KaiusSkillAction8State : MonsterSkillStateBase
 {
   private float _oriRadius;
+  private bool _restorePending;
   private VolcanoGroupHandler _volcanoGroupHandler;
   private ObstacleAvoidanceType _orgAvoidanceType;
   private SimpleEffect _roarEffect;
@@ -74,6 +75,14 @@ public class KaiusSkillAction8State : MonsterSkillStateBase
   public override void Leave()
   {
     this._owner._IsDetect = true;
+    // Left in the air: the landing's restore is done here instead.
+    if (this._restorePending)
+    {
+      this._restorePending = false;
+      this._owner._Shadow.gameObject.SetActive(true);
+      this._owner._NavAgentController.obstacleAvoidanceType = this._orgAvoidanceType;
+      this._owner._NavAgentController.radius = this._oriRadius;
+    }
     this._owner._ThreatLevelList.SetRange(new float?());
     this._owner._AnimationController.Stop();
     this._volcanoGroupHandler = (VolcanoGroupHandler) null;
@@ -183,6 +192,7 @@ public class KaiusSkillAction8State : MonsterSkillStateBase
     this._oriRadius = this._owner._NavAgentController.radius;
     this._owner._NavAgentController.obstacleAvoidanceType = ObstacleAvoidanceType.NoObstacleAvoidance;
     this._owner._NavAgentController.radius = 0.0f;
+    this._restorePending = true;
   }
 
   private void ExcuteWaitState()
@@ -201,6 +211,7 @@ public class KaiusSkillAction8State : MonsterSkillStateBase
     this._owner._Shadow.gameObject.SetActive(true);
     this._owner._NavAgentController.obstacleAvoidanceType = this._orgAvoidanceType;
     this._owner._NavAgentController.radius = this._oriRadius;
+    this._restorePending = false;
   }
 
   private void ApplyPhase()
