@@ -31,10 +31,9 @@ public class QuestTriggerCondition_QuestState : QuestTriggerConditionBase
 	{
 		if( _questCode == 0 )
 		{
-			// A code of zero reads the assigned _parentQuest, which must be set since it isn't
-			// null-checked. Otherwise the quest is looked up by code and a missing quest never
-			// matches.
-			if( _parentQuest._CurrentQuestState == _questState )
+			// A code of zero reads the assigned _parentQuest; an unassigned one never matches.
+			// Otherwise the quest is looked up by code and a missing quest never matches.
+			if( _parentQuest != null && _parentQuest._CurrentQuestState == _questState )
 			{
 				_InTimeChecker.Start();
 			}
