@@ -28,9 +28,8 @@ public class PropTransparentController : MonoBehaviour
 
     private void OnTriggerEnter(Collider col)
     {
-        // attachedRigidbody is null for colliders without a rigidbody, so such colliders throw
-        // here.
-        switch (col.attachedRigidbody.tag)
+        // A collider without an attached Rigidbody is looked up on its own GameObject.
+        switch ((col.attachedRigidbody != null ? col.attachedRigidbody.gameObject : col.gameObject).tag)
         {
             case "BuildingArea":
                 Invislble();
@@ -40,7 +39,7 @@ public class PropTransparentController : MonoBehaviour
 
     private void OnTriggerExit(Collider col)
     {
-        switch (col.attachedRigidbody.tag)
+        switch ((col.attachedRigidbody != null ? col.attachedRigidbody.gameObject : col.gameObject).tag)
         {
             case "BuildingArea":
                 Visible();
