@@ -15,9 +15,8 @@ public class ZoneBlockOnTrigger : MonoBehaviour
 
     protected void OnTriggerEnter(Collider col)
     {
-        // This assumes the collider has a rigidbody attached; a collider without one would throw
-        // here.
-        Player player = col.attachedRigidbody.gameObject.GetComponent<Player>();
+        // A collider without an attached Rigidbody is looked up on its own GameObject.
+        Player player = (col.attachedRigidbody != null ? col.attachedRigidbody.gameObject : col.gameObject).GetComponent<Player>();
         if (player == null)
             return;
 
