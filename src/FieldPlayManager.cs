@@ -522,7 +522,7 @@ public class FieldPlayManager : SingletonGameObjectBase<FieldPlayManager>
 			Debug.LogError("equipedItems is null");
 		}
 		int enchantLevel = 0;
-		if (equipedItems.ContainsKey(Constants.EquipmentParts.Weapon))
+		if (equipedItems != null && equipedItems.ContainsKey(Constants.EquipmentParts.Weapon))
 		{
 			enchantLevel = equipedItems[Constants.EquipmentParts.Weapon]._EnchantLevel;
 		}
