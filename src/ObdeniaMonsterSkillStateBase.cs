@@ -59,7 +59,7 @@ public class ObdeniaMonsterSkillStateBase : ObdeniaBaseMonsterState
 			}
 		}
 		// Cool-time entry is created once per state type, on the first skill info.
-		if (isFirstSkillInfo && _skillInfo != null)
+		if (isFirstSkillInfo && _skillInfo != null && !_owner._NpcCalculateValus.ContainsKey(_typeName))
 		{
 			Constants.NpcCalculateValus value = new Constants.NpcCalculateValus();
 			_owner._NpcCalculateValus.Add(_typeName, value);
