@@ -262,9 +262,9 @@ public class MonsterGlobalState : BaseMonsterState
 
                     if (_owner._IsLookAttacker && buffEvent._BuffEventType != BuffEventType.ProjectileDamage)
                     {
-                        // The check reads the owner's stored event while the position comes from
-                        // the incoming buff.
-                        if (_owner._TempEvent._TargetPos != null)
+                        // The rotation reads the position carried by the incoming buff when it
+                        // has one.
+                        if (buffEvent._TargetPos != null)
                         {
                             _owner.transform.LookAt(new UnityEngine.Vector3(buffEvent._TargetPos.Value.x, _owner.transform.position.y, buffEvent._TargetPos.Value.z));
                         }
