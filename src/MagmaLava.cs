@@ -64,7 +64,7 @@ public class MagmaLava : MonsterRootBase
 				isInPoint = base.IsValidPoint(checkFoward, findingPoint, defalutDistance, findingDistance, findingForceGroup, findingAngle, findingHeight, objType); 
 				// The head circle is tried only if the body check already failed, so it can only
 				// widen the hit area.
-				if (false == isInPoint)
+				if (false == isInPoint && enabled && _IsDetect && _IsCompleteCreate && 0 != (_ForceGroup & findingForceGroup) && 0 != (_ObjectType & objType))
 				{
 					// The head position takes the owner's ground height so the height test below
 					// compares against the body's level, not the raised head.
@@ -104,7 +104,9 @@ public class MagmaLava : MonsterRootBase
 			break;
 			case CheckType.Rectangles :	
 				// Refills the list only if it is empty; InitMeshObjectComponent normally fills it
-				// first, and calling this before that would hit a null list.
+				// first, and before that the list is null and no hit is reported.
+				if (_Bones == null)
+					break;
 				if (_Bones.Count == 0)
 				{
 					int []	array = new int[] {3, 6, 8, 10};
