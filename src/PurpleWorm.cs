@@ -83,7 +83,7 @@ public class PurpleWorm : MonsterRootBase {
 
                     // Second circle. It is tried only when the body circle missed, so a hit on
                     // either circle counts.
-                    if (result == false) {
+                    if (result == false && enabled && _IsDetect && _IsCompleteCreate && 0 != (_ForceGroup & findingForceGroup) && 0 != (_ObjectType & objType)) {
                         Vector3 ownerHeadPos = new Vector3(_headBone.position.x, transform.position.y, _headBone.position.z);
                         Vector3 toOtherVec;
                         Vector3 findingPointTemp = findingPoint;
@@ -118,7 +118,9 @@ public class PurpleWorm : MonsterRootBase {
             case CheckType.Rectangles: {
                     // _Bones is normally filled in InitMeshObjectComponent. This refill covers the
                     // case where it is still empty. If IsValidPoint runs before that method has
-                    // created the list, _Bones is null here.
+                    // created the list, _Bones is null and no hit is reported.
+                    if (_Bones == null)
+                        break;
                     if (_Bones.Count == 0) {
                         int[] boneNameStrings = { 3, 6, 8, 10 };
 
