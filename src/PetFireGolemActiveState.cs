@@ -19,8 +19,11 @@ public class PetFireGolemActiveState : PetActiveState
 	{
 		base.Enter();
 
-		// This requires a summoner, since Enter dereferences _Summoner without checking it.
-		_owner.transform.LookAt(_owner._Summoner.transform.position + _owner._Summoner.transform.forward * 0.01f);
+		// Without a summoner the pet keeps its facing.
+		if (_owner._Summoner != null)
+		{
+			_owner.transform.LookAt(_owner._Summoner.transform.position + _owner._Summoner.transform.forward * 0.01f);
+		}
 
 		_owner._AnimationController.Play("skill1", WrapMode.Once, false);
 		_effect = EffectManager.Instance.CreateEffect(_owner.GetEffectPathKey("effect"), "AssetBundleCacheNoDelete", _owner.transform);
