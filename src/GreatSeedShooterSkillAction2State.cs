@@ -33,15 +33,10 @@ public class GreatSeedShooterSkillAction2State : MonsterSkillStateBase {
     protected bool _isAttack;
 
     /// <summary>
-    /// Unique codes of actors already hit during this cast; cleared in Leave, so each actor takes
-    /// the listed buffs at most once per cast.
+    /// Actor unique code and buff code pairs already applied during this cast; cleared in Leave, so
+    /// each actor takes each listed buff at most once per cast.
     /// </summary>
-    protected List<int> _attackedActorSeqs = new List<int>();
-
-    /// <summary>
-    /// Actor unique code and buff code pairs already applied during this cast; cleared in Leave.
-    /// </summary>
-    protected List<KeyValuePair<int, int>> _attackedActorBuffs = new List<KeyValuePair<int, int>>();
+    protected List<KeyValuePair<int, int>> _attackedActorSeqs = new List<KeyValuePair<int, int>>();
 
     protected Transform _neck05Trans;
     protected Vector3? _targetPos;
@@ -248,7 +243,6 @@ public class GreatSeedShooterSkillAction2State : MonsterSkillStateBase {
         _owner._NavAgentController.Stop();
 
         _attackedActorSeqs.Clear();
-        _attackedActorBuffs.Clear();
 
         _owner._IsLookAttacker = true;
     }
@@ -294,13 +288,12 @@ public class GreatSeedShooterSkillAction2State : MonsterSkillStateBase {
                                     {
                                         bool bFounded = false;
                                         // 밀리전에서는 1회의 공격에 다단히트가 가능하므로 예외 처리
-                                        if (_attackedActorBuffs.Contains(new KeyValuePair<int, int>(finded[k]._UniqueCode, (int)events[i]._BuffCode))) {
+                                        if (_attackedActorSeqs.Contains(new KeyValuePair<int, int>(finded[k]._UniqueCode, (int)events[i]._BuffCode))) {
                                             bFounded = true;
                                         }
 
                                         if (bFounded == false) {
-                                            _attackedActorSeqs.Add(finded[k]._UniqueCode);
-                                            _attackedActorBuffs.Add(new KeyValuePair<int, int>(finded[k]._UniqueCode, (int)events[i]._BuffCode));
+                                            _attackedActorSeqs.Add(new KeyValuePair<int, int>(finded[k]._UniqueCode, (int)events[i]._BuffCode));
                                             SingletonGameObjectBase<ObjectManager>.Instance.DistributionBuffEvent(finded[k], events[i]);
                                         }
                                     }
@@ -337,15 +330,10 @@ public class GreatSeedShooterSkillAction2State : MonsterSkillStateBase {
         protected float _totalTick = 0.1f;
 
         /// <summary>
-        /// Kept per projectile and cleared in Leave, so each projectile hits an actor once for the
-        /// listed buff codes.
+        /// Actor unique code and buff code pairs, kept per projectile and cleared in Leave, so each
+        /// projectile hits an actor once with each listed buff code.
         /// </summary>
-        protected List<int> _attackedActorSeqs = new List<int>();
-
-        /// <summary>
-        /// Actor unique code and buff code pairs already applied by this projectile; cleared in Leave.
-        /// </summary>
-        protected List<KeyValuePair<int, int>> _attackedActorBuffs = new List<KeyValuePair<int, int>>();
+        protected List<KeyValuePair<int, int>> _attackedActorSeqs = new List<KeyValuePair<int, int>>();
 
         public GreatSeedShooterSkillAction2ProjectilePlayState() : base() { }
 
@@ -385,7 +373,6 @@ public class GreatSeedShooterSkillAction2State : MonsterSkillStateBase {
         public override void Leave() {
             base.Leave();
             _attackedActorSeqs.Clear();
-            _attackedActorBuffs.Clear();
         }
 
         public override bool OnMessage( object senderObj, BaseEvent evt ) {
@@ -410,13 +397,12 @@ public class GreatSeedShooterSkillAction2State : MonsterSkillStateBase {
                                         foreach( var target in finded ) {
                                             bool bFounded = false;
                                             // 밀리전에서는 1회의 공격에 다단히트가 가능하므로 예외 처리
-                                            if( _attackedActorBuffs.Contains( new KeyValuePair<int, int>( target._UniqueCode, (int)buff._BuffCode ) ) ) {
+                                            if( _attackedActorSeqs.Contains( new KeyValuePair<int, int>( target._UniqueCode, (int)buff._BuffCode ) ) ) {
                                                 bFounded = true;
                                             }
 
                                             if( bFounded == false ) {
-                                                _attackedActorSeqs.Add( target._UniqueCode );
-                                                _attackedActorBuffs.Add( new KeyValuePair<int, int>( target._UniqueCode, (int)buff._BuffCode ) );
+                                                _attackedActorSeqs.Add( new KeyValuePair<int, int>( target._UniqueCode, (int)buff._BuffCode ) );
                                                 SingletonGameObjectBase<ObjectManager>.Instance.DistributionBuffEvent( target, buff );
                                             }
                                         }
