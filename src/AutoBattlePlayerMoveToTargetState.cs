@@ -103,8 +103,6 @@ public class AutoBattlePlayerMoveToTargetState  : AutoBattlePlayerStateBase
 		// Without a target the state drops back to idle.
 		if ( _owner._TargetObject != null)
 		{
-			Vector3 dest1 = _owner._TargetObject.transform.position;
-			dest1.y = 0;
 			_owner._NavAgentController.UpdatePath(dest);
 
 			Vector3 dir = (_owner._NavAgentController._Agent.pathEndPosition - _owner.transform.position).normalized;
