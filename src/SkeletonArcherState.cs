@@ -113,7 +113,7 @@ public class SkeletonArcherStartState : BaseMonsterState
         if (_owner._IsAbleCombat
             || _owner._DirectionTrigger)
         {
-            _owner._AnimationController.Play(EnumHelper.FastToString(Constants.ActorCommonAniName.start_001), WrapMode.Loop, false);
+            _owner._AnimationController.Play(EnumHelper.FastToString(Constants.ActorCommonAniName.start_001), WrapMode.Once, false);
             _startEff = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_owner.GetEffectPathKey("start"),
                                                                         "AssetBundleCacheAutoDelete",
                                                                         _owner.transform);
