@@ -1046,9 +1046,8 @@ public class SkillInfoModeController
 		float table3 = Constants.GenericTable<Constants.SkillColum>.GetTable<float>(skillCode, Constants.SkillColum.need_mp_value3);
 		// Mana falls with level: the power term is subtracted from the base.
 		float num = table - table2 * Mathf.Pow(level - 1, table3);
-		// The rounded result is the divisor times the nearest whole multiple of num over it; the
-		// divisor is read from the code as it stands.
-		return Mathf.Round(num / 9.89898e+06f) * 9.89898e+06f;
+		// The curve value is returned as computed.
+		return num;
 	}
 
 	protected float CalSkillCoolTime(int skillCode, int level)
@@ -1058,7 +1057,7 @@ public class SkillInfoModeController
 		float table3 = Constants.GenericTable<Constants.SkillColum>.GetTable<float>(skillCode, Constants.SkillColum.cooltime_value3);
 		// Cool time also falls with level, using the same curve shape as mana.
 		float num = table - table2 * Mathf.Pow(level - 1, table3);
-		return Mathf.Round(num / 0f) * 0f;
+		return num;
 	}
 
 	protected string GetPassiveEffectName(int skillCode)
