@@ -59,7 +59,7 @@ public class SmoothCalculator
 		float temp2			= (this.startVelocity + omega * delta) * this.elapsedTime;
 		
 		// step 3
-		this.startVelocity	= (this.startVelocity - omega * temp2) * temp;
+		float currentVelocity	= (this.startVelocity - omega * temp2) * temp;
 
 		// step 4
 		delta				= (delta + temp2) * temp;
