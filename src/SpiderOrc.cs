@@ -732,9 +732,12 @@ public class SpiderOrcSkillAction3State : MonsterSkillStateBase
 		base.StartSkillAnimation();
 
         // target point 설정
-        SimpleParticle targetEffect = SingletonGameObjectBase<ParticleManager>.Instance.CreateParticle(_owner.GetEffectPathKey("target_circle"), "AssetBundleCacheAutoDelete", _owner._TargetObject.transform.position);
-        _targetParticles.Add(targetEffect);
-        _targetPositions.Add(targetEffect.transform.position);
+        if (_owner._TargetObject != null)
+        {
+            SimpleParticle targetEffect = SingletonGameObjectBase<ParticleManager>.Instance.CreateParticle(_owner.GetEffectPathKey("target_circle"), "AssetBundleCacheAutoDelete", _owner._TargetObject.transform.position);
+            _targetParticles.Add(targetEffect);
+            _targetPositions.Add(targetEffect.transform.position);
+        }
 	}
 	
 	public override void Leave()
