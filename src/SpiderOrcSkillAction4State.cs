@@ -149,7 +149,7 @@ public class SpiderOrcSkillAction4State : MonsterSkillStateBase
 
 			if (_owner._StatusRenewal != null)
 			{
-				if (_owner._Target != null && _owner._IsDie)
+				if (_owner._Target != null && _owner._Target._IsDie)
 					_owner.SetTarget(null);
 			}
 			if (_owner._Target == null)
@@ -261,6 +261,16 @@ public class SpiderOrcSkillAction4State : MonsterSkillStateBase
 			_castingParticle = null;
 		}
 		_isLoopParticle = false;
+		// Storms that were spawned but not yet released by MovingStart are ended.
+		if (_storms != null)
+		{
+			for (int iCount = 0; iCount < _storms.Count; iCount++)
+			{
+				if (_storms[iCount] != null)
+					_storms[iCount].ChangeState(Constants.ObjectState.CommonEnd);
+			}
+			_storms.Clear();
+		}
 	}
 
 	// 폭풍은 하나만 만들어내지만. 
@@ -350,6 +360,7 @@ public class SpiderOrcSkillAction4State : MonsterSkillStateBase
 						// The second argument is passed to ChangeState as true.
 						_storms[iCount].ChangeState(Constants.ObjectState.CommonMove, true);
 					}
+					_storms.Clear();
 				}
 				break;
 			}
