@@ -654,7 +654,9 @@ public class StageManager : SingletonGameObjectBase<StageManager>
         else
         {
             // Clearing the auto player does not reset _GuestPlayerSequence.
-            _AutoPlayer.Reset();
+            PartyMatchedPlayerInfo clearedPlayer = _AutoPlayer;
+            clearedPlayer.Reset();
+            _AutoPlayer = clearedPlayer;
             _AutoPlayerSequence = 0;
         }
     }
@@ -769,13 +771,13 @@ public class StageManager : SingletonGameObjectBase<StageManager>
     public int GetStageClearCount( int areaCode, int rank = 1 )
     {
         int clearCount = 0;
-        // Counts every record in the area whether cleared or not; the rank argument is not used.
+        // Counts records in the area whose Clear value reaches the given rank.
         foreach( var item in _stageClearInfoList )
         {
             StageInfo stageInfo = item.Value;
 
             int currAreaCode = Constants.StageTable.GetArea( stageInfo.Code );
-            if( currAreaCode == 0 || currAreaCode != areaCode )
+            if( currAreaCode == 0 || currAreaCode != areaCode || stageInfo.Clear < rank )
             {
                 continue;
             }
@@ -1216,9 +1218,9 @@ public class StageManager : SingletonGameObjectBase<StageManager>
             if( _IsPartyPlay == true )
             {
                 List<int> participants = PartyNetManager.Instance._CharacterSequences;
-                // Each participant overwrites the flag, so only the last one in
-                // _CharacterSequences decides the result: a missing actor sets it false, otherwise
-                // it follows whether that actor is alive.
+                // The flag is true when any participant in _CharacterSequences has a living
+                // actor; missing actors do not count as alive.
+                bDisableShowRevive = false;
                 for( int i = 0 ; i < participants.Count ; ++i )
                 {
                     Actor actor = ObjectManager.Instance.GetActor( participants[i] );
@@ -1226,11 +1228,12 @@ public class StageManager : SingletonGameObjectBase<StageManager>
                     // 살아있는 사람이 있다면 되살리기를 보여주자.
                     if( actor == null )
                     {
-                        bDisableShowRevive = false;                      
+                        continue;
                     }
-                    else
+                    else if( actor._IsDie == false )
                     {
-                        bDisableShowRevive = !actor._IsDie;                        
+                        bDisableShowRevive = true;
+                        break;
                     }
                 }
             }
