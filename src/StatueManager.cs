@@ -63,6 +63,18 @@ public class StatueManager : SingletonBase<StatueManager>
 			return;
 		}
 
+		_statueInfoList.Clear();
+
+		for( int i = 0; i < _statueList.Count; ++i )
+		{
+			if( null != _statueList[ i ] )
+			{
+				_statueList[ i ].DestroyActor();
+			}
+		}
+
+		_statueList.Clear();
+
 		// One statue per class key; classes the server leaves out are filled from StatueController
 		// defaults.
 		for( int i = 0; i < Constants.Networks.StatueProtocolKey.StatueClasses.Length; ++i )
@@ -129,8 +141,7 @@ public class StatueManager : SingletonBase<StatueManager>
 			}
 		}
 
-		// New statues are added on top of existing entries; lists are not cleared before
-		// rebuilding.
+		// Existing entries and actors are cleared above before rebuilding.
 		CreateStatue();
 	}
 
