@@ -438,7 +438,12 @@ public class ThreatLevel
 	private ObjectBase _curSelectTarget = null;
 	public ObjectBase GetTargetByRandom()
 	{
-		RefreshTargetRandom();
+		_checkTargetChangeTime -= Time.deltaTime;
+		if (_checkTargetChangeTime <= 0f)
+			_ableChangeTarget = true;
+
+		if (_ableChangeTarget == true || _curSelectTarget == null)
+			RefreshTargetRandom();
 
 		return _curSelectTarget;
     }
@@ -475,10 +480,17 @@ public class ThreatLevel
         if (_range != null)
             radius = (float)_range;
 
-		// Walks from nearest to farthest; each entry is chosen with a chance of _targetRate out of
-		// 100, so nearer targets are favoured. If none is chosen, the farthest is the fallback.
+		// Walks from nearest to farthest; each living, in-range entry is chosen with a chance of
+		// _targetRate out of 100, so nearer targets are favoured. If none is chosen, the farthest
+		// valid entry is the fallback.
+		ObjectBase lastValid = null;
 		for (int i = 0; i < max; ++i)
 		{
+			ObjectBase obj = _threatList[i]._Object;
+			if (obj._IsDie == true || Vector3.Distance(_owner.transform.position, obj.transform.position) > radius + obj._Radius)
+				continue;
+
+			lastValid = obj;
 			float value = GetRandomValue();
 			if (_targetRate >= value)
 			{
@@ -487,7 +499,7 @@ public class ThreatLevel
 			}
 		}
 
-		_curSelectTarget = _threatList[max - 1]._Object;
+		_curSelectTarget = (lastValid != null) ? lastValid : _threatList[max - 1]._Object;
     }
 
 	protected void SortTargetListUniqueCode()
