@@ -23,9 +23,13 @@ public class Thumbnail
 	{
 		// The file name is everything after the last slash; the thumbnail name also drops the
 		// extension, e.g. "a/b/pic.png" gives "pic.png" and "pic". A URL without a dot after its
-		// last slash would give a negative length.
+		// last slash keeps the whole file name as the thumbnail name.
 		int num = url.LastIndexOf("/");
 		int num2 = url.LastIndexOf(".");
+		if (num2 <= num)
+		{
+			num2 = url.Length;
+		}
 		this._fileName = url.Substring(num + 1);
 		StringBuilder stringBuilder = new StringBuilder();
 		stringBuilder.Append(Application.persistentDataPath);
