@@ -93,7 +93,10 @@ public class ThumbnailLoader : SingletonGameObjectBase<ThumbnailLoader>
 		yield return this._www;
 		thumbNail._ThumbnailTexture = this._www.texture;
 		// Saved as PNG under the URL's file name, so the next request finds it on disk.
-		this.SaveThumbnailImage(thumbNail);
+		if (string.IsNullOrEmpty(this._www.error))
+		{
+			this.SaveThumbnailImage(thumbNail);
+		}
 		SingletonGameObjectBase<OBTARIX.WWW>.Instance.ReleaseLock();
 		while (SingletonGameObjectBase<OBTARIX.WWW>.Instance.IsLocked())
 		{
