@@ -198,7 +198,10 @@ public class TooltipManager : SingletonGameObjectBase<TooltipManager>
 
             case eUI_TYPE.BAG:
             {
-                UIBag.BagState curState = parentUI.GetComponent<UIBag>()._curBagState;                
+                if (parentUI != null)
+                {
+                    UIBag.BagState curState = parentUI.GetComponent<UIBag>()._curBagState;
+                }
             }
             break;
 
