@@ -66,9 +66,8 @@ public class TrainingAssignmentManager : SingletonGameObjectBase<TrainingAssignm
                 newData.sort = Convert.ToInt32(info["num"]);
                 _dicTrainingData[iCategory].Add(newData);
 
-                // Indexing by iData assumes no earlier entry in this category was skipped. If a
-                // null entry came before, this sets the badge on a different mission.
-                _dicTrainingData[iCategory][iData].badge = (( newData.state == TrainingAssignment.MissionState.complete) ? true : false );
+                // Sets the badge on the mission just added, whatever entries were skipped before it.
+                newData.badge = (( newData.state == TrainingAssignment.MissionState.complete) ? true : false );
             }
         }
         
