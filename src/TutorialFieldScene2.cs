@@ -206,6 +206,7 @@ public partial class TutorialFieldScene : SceneStateBase
         // Battle
         {
             Step step = new Step();
+            bool heroActorCounted = false;
             step.EnterAction = delegate()
             {
                 // Two completions: the static zone load callback and the hero-actor check in
@@ -225,10 +226,10 @@ public partial class TutorialFieldScene : SceneStateBase
             };
             step.UpdateAction = delegate()
             {
-                // Each frame this is true it raises _CurrentStep again, so the count can go past
-                // the target unless the controller moves on at once.
-                if (SingletonGameObjectBase<CharacterManager>.Instance.IsCompleteHeroActorCreate() == true)
+                // The hero actor is counted once, on the first frame it is found created.
+                if (!heroActorCounted && SingletonGameObjectBase<CharacterManager>.Instance.IsCompleteHeroActorCreate() == true)
                 {
+                    heroActorCounted = true;
                     ++step._CurrentStep;
                 }
             };
