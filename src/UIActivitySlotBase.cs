@@ -105,6 +105,8 @@ public class UIActivitySlotBase : UILItemChildContainerBase
         }
 
         _uiIconSlot.Clear();
+        _covers.Clear();
+        _numTxts.Clear();
 
         //아이템 보상칸이 5칸 안넘게끔 처리를 예외적으로 해둔 케이스가 있어 각각 만들어준다.
         for (int i = 0; i < 5; ++i)
@@ -141,6 +143,8 @@ public class UIActivitySlotBase : UILItemChildContainerBase
         {
             _symbols = new List<SpriteText>();
         }
+
+        _symbols.Clear();
 
         for (int i = 0; i < 4; ++i)
         {
