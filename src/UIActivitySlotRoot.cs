@@ -6,6 +6,8 @@ public class UIActivitySlotRoot : UILItemRoot
 
     private int z;
 
+    private static int _pendingZ;
+
     public UIActivitySlotRoot()
         : base()
     {
@@ -22,7 +24,9 @@ public class UIActivitySlotRoot : UILItemRoot
     /// </summary>
     public static UIActivitySlotRoot Create(UIActivity parentUI, UIActivityButtonSlotRoot button, ActivityRewardInfo activityRewardInfo, UIScrollList targetScroll, int width = 0, int height = 0, int z = -10)
     {
+        _pendingZ = z;
         UIActivitySlotRoot root = UILItemRoot.Create<UIActivitySlotRoot>(GetDefaultName(), targetScroll, width, height);
+        _pendingZ = 0;
         root.z = z;
         root.GetItemSlot().data = activityRewardInfo;
         root.GetItemSlot().parentUI = parentUI;
@@ -38,6 +42,7 @@ public class UIActivitySlotRoot : UILItemRoot
     protected override void _Awake()
     {
         // The slot's depth comes from z, so z must hold its value before this runs to take effect.
+        this.z = _pendingZ;
         _itemSlot = new UIActivitySlotBase("slot", this, new Vector3(0, 0, this.z));
     }
 
