@@ -234,7 +234,7 @@ public class UIAsyncPvp : UIContainerBase
 		SetDefaultCharInfo();
 
 		//Request Server
-		RequestAsyncInfo(AsyncPvpInfo.InfoType.Challenge, (bool isSuccess) => {
+		RequestAsyncInfo(tabState, (bool isSuccess) => {
 			if (isSuccess == true)
 			{
 				Constants.StringReplace txt = new Constants.StringReplace(LocalizationUtil.GetMent(920291010), SingletonGameObjectBase<AsyncPvpManager>.Instance._RemainDay.ToString());
