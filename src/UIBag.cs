@@ -339,8 +339,8 @@ public class UIBag : UIContainerRoot
 
     private void RefreshCheckItem()
     {
-        // With nothing selected, the marks on the slots are left as they are.
-        if (_selectedItems == null || _selectedItems.Count <= 0)
+        // With no selected list, the marks on the slots are left as they are.
+        if (_selectedItems == null)
             return;
 
         int count = _slotList.Count;
@@ -632,7 +632,9 @@ public class UIBag : UIContainerRoot
             GetItemList();
         // Any open tooltip is closed before the page changes, since its slot may now hold another
         // item.
+        ItemBase curItem = _curItem;
         CloseToolTip();
+        _curItem = curItem;
 
         StringBuilder builder = new StringBuilder();
         builder.Append(_pageNum);
