@@ -302,7 +302,7 @@ public class UIBossDirection : UIContainerBase
 	}
 
 	/// <summary>
-	/// Callback is cleared after it runs so one sequence fires it at most once.
+	/// Callback is cleared before it runs so one sequence fires it at most once.
 	/// </summary>
 	private void OnComplete()
 	{
@@ -310,8 +310,9 @@ public class UIBossDirection : UIContainerBase
 
 		if(_completeAction != null)
 		{
-			_completeAction();
+			System.Action action = _completeAction;
 			_completeAction = null;
+			action();
 		}
 	}
 
