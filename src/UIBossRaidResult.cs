@@ -308,13 +308,13 @@ public class UIBossRaidResult : UIContainerBase
 		case BossRaidManager.ResultState.Fail:
 			// Raid fail
 			SingletonGameObjectBase<BossRaidManager>.Instance.SetRaidFromFail();
-			_imgRaidResult.controlIsEnabled	= false;
+			_imgRaidResult2.controlIsEnabled	= false;
 			_txtRaidResult2.Text		= LocalizationUtil.GetMent( 920278404 );
 			break;
 		case BossRaidManager.ResultState.Success:
 			// Raid success
 			SingletonGameObjectBase<BossRaidManager>.Instance.SetRaidFromSuccess();
-			_imgRaidResult.controlIsEnabled	= true;
+			_imgRaidResult2.controlIsEnabled	= true;
 
 			SingletonGameObjectBase<SoundManager>.Instance.PlayBGM( 454112, 4f, false );
 
