@@ -32,6 +32,7 @@ public class UIBossRelay : UICommonMode
 	public	void	Setup( System.Action loadedComplete )
 	{
 		_curMode = ModeInfoManager.ModeType.BossRelay;
+		_loadedComplete = loadedComplete;
 		
 		DisplayUpEffect( false );
 		DisplayDownEffect( false );
