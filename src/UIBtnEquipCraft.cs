@@ -136,7 +136,10 @@ public class UIBtnEquipCraft : UIContainerRoot
 					for(int i = 0; i < curListCount-wantListCount; i++)
 					{
 						if(_btnList.Count > 0)
+						{
+							GameObject.Destroy(_btnList[_btnList.Count-1].gameObject);
 							_btnList.RemoveAt(_btnList.Count-1);
+						}
 					}
 				}
 				else if(curListCount < wantListCount)
@@ -150,6 +153,10 @@ public class UIBtnEquipCraft : UIContainerRoot
 		}
 		else
 		{
+			for(int i = 0; i < _btnList.Count; i++)
+			{
+				GameObject.Destroy(_btnList[i].gameObject);
+			}
 			_btnList.Clear();
 		}
 	}
