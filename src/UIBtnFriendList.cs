@@ -63,6 +63,8 @@ public class UIBtnFriendList : UIBtnFriendBase
 		_maxPage = _myFriendList.Count % _parent._maxSlotCount == 0 ? _myFriendList.Count / _parent._maxSlotCount : (_myFriendList.Count / _parent._maxSlotCount) + 1;
 		if(_maxPage == 0)
 			_maxPage = 1;
+		if(_pageNum > _maxPage)
+			_pageNum = _maxPage;
 		
 		_remainCount = _parent._maxSlotCount <= (_myFriendList.Count - ((_pageNum - 1) * _parent._maxSlotCount))
 						? _parent._maxSlotCount : (_myFriendList.Count - ((_pageNum - 1) * _parent._maxSlotCount));
@@ -95,8 +97,7 @@ public class UIBtnFriendList : UIBtnFriendBase
 			}
 			else if (_remainCount < scrollCount)
 			{
-				// Removes from the front until the count matches; a negative _remainCount never
-				// matches and does not stop this loop.
+				// Removes from the front until the count matches.
 				while(_remainCount != _scrList.Count)
 				{
 					_scrList.RemoveItem(0, true);
