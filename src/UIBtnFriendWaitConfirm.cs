@@ -64,6 +64,10 @@ public class UIBtnFriendWaitConfirm : UIBtnFriendBase
 		{
 			_maxPage = 1;
 		}
+		if (_pageNum > _maxPage)
+		{
+			_pageNum = _maxPage;
+		}
 		// Number of slots on the current page, e.g. page 3 of 25 with 10 slots gives 25 - 20 = 5.
 		_remainCount = (_parent._maxSlotCount > ((_waitFriendList.Count) - (_pageNum - 1) * _parent._maxSlotCount)) ? ((_waitFriendList.Count) - (_pageNum - 1) * _parent._maxSlotCount) : _parent._maxSlotCount;
 
