@@ -100,7 +100,7 @@ public class UIBtnStage : UIContainerRoot {
 	/// </summary>
 	public void Setup(int stageCode)
     {
-        _stageCode = stageCode;
+        _stageCode = Constants.StageTable.IsHardModeCode( stageCode ) ? stageCode - 1000000 : stageCode;
         StageType curType = (StageType)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_stageCode, "stage_type");
         switch ( curType ) {
         case StageType.MIDBOSS :
