@@ -113,6 +113,14 @@ public class UIBtnStorage : UIContainerRoot
             SetCompose( _curItem );
             
             SetEvolve( _curItem._ItemCode );
+        } else {
+            if ( _imgState != null ) {
+                _imgState.gameObject.SetActive( false );
+            }
+
+            if ( _imgEvolveBg != null ) {
+                _imgEvolveBg.gameObject.SetActive( false );
+            }
         }
     }
 
@@ -356,6 +364,7 @@ public class UIBtnStorage : UIContainerRoot
                 float maxProgressValue = equipItem._ItemTableInfo.MaxLevel - 1f;
                 
                 if ( _barCompose != null ) {
+                    _barCompose.gameObject.SetActive( true );
                     if ( equipItem._Level == equipItem._ItemTableInfo.MaxLevel ) {
                         _barCompose.SetColor( new Color( 0.9294f, 0.0745f, 0.3647f ) );
                         _barCompose.Value = 1f;
