@@ -142,7 +142,7 @@ public class UIBuildingEntrance : UIContainerBase
 			// stay in the list and the index could point past the new first page.
 			_mentIdx = 0;
 			_mentList.Clear();
-			ShowMent(LocalizationUtil.GetMent(mentCode));
+			ShowMent(LocalizationUtil.GetMent(mentCode), _isDynamic);
 		}
 		
 		// 버튼 셋팅
@@ -169,7 +169,7 @@ public class UIBuildingEntrance : UIContainerBase
 		SetBuildingName(buildingName);
 		SetNpcName(npcName);
 		
-		ShowMent(ment);
+		ShowMent(ment, _isDynamic);
 
 		_actionButtonClickEvents = btnActions;
 		_exitButtonClickEvent = exitAction;
@@ -233,8 +233,7 @@ public class UIBuildingEntrance : UIContainerBase
 		}
 		else
 		{
-			// Always writes the non-dynamic label, even when _isDynamic is set.
-			_uitxtName.Text = "?????";
+			(_isDynamic ? _uitxtName_dynamic : _uitxtName).Text = "?????";
 			_uiImgNpc.SetTexture((Texture2D)null);
 		}
 	}
@@ -304,6 +303,8 @@ public class UIBuildingEntrance : UIContainerBase
 						.Ease(Holoville.HOTween.EaseType.EaseOutCubic));
 			_hotweenList.Add(t);
 			_uitxtNext.gameObject.SetActive(true);
+			_uiBtnMentBackground_1.RemoveInputDelegate(ClickMentButton);
+			_uiBtnMentBackground_1.AddInputDelegate(ClickMentButton);
 		}
 		else
 		{
@@ -311,8 +312,8 @@ public class UIBuildingEntrance : UIContainerBase
 			NoMoreMentProcess();
 		}
 		
-		// Callers never pass isDynamic here, so this always defaults to false and writes the
-		// non-dynamic label; nextMent checks _isDynamic instead.
+		// Callers pass _isDynamic here, so this writes the same label that nextMent
+		// later writes.
 		if (!isDynamic)
 		{
 			// Throws if _mentList is still empty at this point, because index _mentIdx would be
