@@ -170,9 +170,14 @@ public class UICashShop : UIContainerBase
 			uICashShop = UIContainerBase.Create<UICashShop>(UICashShop.GetDefaultName(), 351063, false, null);
 			uICashShop.Setup(tabType, buyAction, false);
 		}
-		// This behaves exactly like CreateForBuyGem: it also disables every tab except Gem,
-		// whatever tabType is passed.
+		// The title bar shows gems only, as for CreateForBuyGem, and only the requested tab stays
+		// selected; every other tab is disabled.
 		uICashShop.CreateForBuyGem();
+		if (tabType != UICashShop.CashShopTabType.Gem)
+		{
+			uICashShop.SetTabDisable(UICashShop.CashShopTabType.Gem);
+			uICashShop.SetTabSelect(tabType);
+		}
 		return uICashShop;
 	}
 
