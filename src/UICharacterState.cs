@@ -801,6 +801,12 @@ public class UICharacterState : UIContainerBase
 		Dictionary<Constants.EquipmentParts, EquipmentItem> equipList = SingletonBase<ItemManager>.Instance.GetCharacterEquipItems(SingletonGameObjectBase<CharacterManager>.Instance._HeroSeq);
 		Dictionary<Constants.EquipmentParts, EquipmentItem>.Enumerator it = equipList.GetEnumerator();
 
+		for (int i = 0; i < (int)CharacterEquip.HpPotion; i++)
+		{
+			_uiEquip[i].SetData((ItemBase)null);
+			_uiEquip[i].SetNewBadge(false);
+		}
+
 		while (it.MoveNext())
 		{
 			Constants.EquipmentParts parts = it.Current.Value._ItemTableInfo.EquipParts;
