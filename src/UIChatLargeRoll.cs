@@ -131,7 +131,7 @@ public class UIChatLargeRoll : UIChatLargeBase
 		// The byte count depends on the platform default encoding, so multibyte text can exceed
 		// maxLength in bytes while staying under it in characters.
 		int byteCount = System.Text.Encoding.Default.GetBytes(_txtFieldInput.Text.ToCharArray()).Length;
-		if( byteCount <= _txtFieldInput.maxLength )	// length를 넘지 않는 경우
+		if( byteCount <= _txtFieldInput.maxLength || GetTimeCD() > 0 )	// length를 넘지 않는 경우
 		{
 				SetMegaPhoneCount();
 		}
