@@ -100,7 +100,7 @@ public class UIChatLargeSecret : UIChatLargeBase
 	protected override void
 	OnClickEnter()
 	{
-		if (string.IsNullOrEmpty(_txtFieldAttribute.Text))
+		if (string.IsNullOrEmpty(_txtFieldAttribute.Text) || _txtFieldAttribute.Text == _emptyFromNick)
 		{
 			return;
 		}
