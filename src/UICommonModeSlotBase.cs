@@ -297,6 +297,11 @@ public class UICommonModeSlotBase : UILItemChildContainerBase
                         break;
                     default:
                         _imgLeague.gameObject.SetActive(false);
+                        _txtScore.transform.localPosition = new Vector3(-200f, -20f, -10f);
+                        sb.Append(_curRankInfo._score.ToString("N0"));
+                        sb.Append(LocalizationUtil.GetMent(920235007));
+                        _txtScore.Text = sb.ToString();
+                        sb.Length = 0;
                         break;
                 }
 
@@ -555,6 +560,10 @@ public class UICommonModeSlotBase : UILItemChildContainerBase
             switch (_modeType)
             {
                 case ModeInfoManager.ModeType.Pvp:
+                    if (_curGuildRankInfo != null || _pvpRankerInfo == null)
+                    {
+                        goto default;
+                    }
                     // PvP rows look up the player by name first, then request the character list
                     // for the sequence the search filled in.
                     ProtocolManager.Instance.characterProtocol.RequestSearchNick(_pvpRankerInfo._name, isResult =>
