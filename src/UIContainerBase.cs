@@ -167,8 +167,8 @@ public abstract class UIContainerBase : UIContainerRoot
             container._name = containerName;
         }
 
-        // Overwrites the tag with the argument, including null, after instantiation.
-        container.tag = tag;
+        // Overwrites the tag with the argument, when one is given, after instantiation.
+        if (!string.IsNullOrEmpty(tag)) { container.tag = tag; }
         UIContainerInfo nowInfo = container.GetComponent<UIContainerInfo>();
         if (nowInfo == null)
         {
