@@ -277,13 +277,13 @@ public class UIContainerRoot : MonoBehaviour, IPrefabPoolObject, IUIObjectBase
         //자식 만듬
         GameObject childGo = UnityEngine.Object.Instantiate(resourcePrefab) as GameObject;
 
-        // The clone is parented only when a name is given; with a null or empty name it stays at
-        // the scene root.
+        // The clone is renamed only when a name is given; it is parented either way.
         if (string.IsNullOrEmpty(childName) == false && childGo != null)
         {
             childGo.name = childName;
-            AddChild(parentTransform, childGo.transform, position);
         }
+        if (childGo != null)
+            AddChild(parentTransform, childGo.transform, position);
 
         return childGo;
     }
@@ -490,7 +490,7 @@ public class UIContainerRoot : MonoBehaviour, IPrefabPoolObject, IUIObjectBase
         {
             // Restart then Kill puts the target back at its tween's start value before the tween
             // is removed, so a new tween does not begin from a mid-animation scale.
-            HOTween.Restart((bool)target);
+            HOTween.Restart(target);
             HOTween.Kill(target);
         }
 
@@ -512,7 +512,7 @@ public class UIContainerRoot : MonoBehaviour, IPrefabPoolObject, IUIObjectBase
 
         if (HOTween.IsTweening(target))
         {
-            HOTween.Restart((bool)target);
+            HOTween.Restart(target);
             HOTween.Kill(target);
         }
 
@@ -533,7 +533,7 @@ public class UIContainerRoot : MonoBehaviour, IPrefabPoolObject, IUIObjectBase
         // the 0.9 shrink is never applied twice and the scale cannot keep shrinking.
         if (HOTween.IsTweening(target))
         {
-            HOTween.Restart((bool)target);
+            HOTween.Restart(target);
             return;
         }
         else
@@ -558,7 +558,7 @@ public class UIContainerRoot : MonoBehaviour, IPrefabPoolObject, IUIObjectBase
 
         if (HOTween.IsTweening(target))
         {
-            HOTween.Restart((bool)target);
+            HOTween.Restart(target);
             HOTween.Kill(target);
         }
 
@@ -575,7 +575,7 @@ public class UIContainerRoot : MonoBehaviour, IPrefabPoolObject, IUIObjectBase
 
         if (HOTween.IsTweening(target))
         {
-            HOTween.Restart((bool)target);
+            HOTween.Restart(target);
             HOTween.Kill(target);
         }
 
@@ -676,7 +676,7 @@ public class UIContainerRoot : MonoBehaviour, IPrefabPoolObject, IUIObjectBase
         DestroyContainerProccess();
 
         //하위 container도 정리
-        UIContainerRoot[] arrUIConatinerRoot = gameObject.GetComponentsInChildren<UIContainerRoot>();
+        UIContainerRoot[] arrUIConatinerRoot = gameObject.GetComponentsInChildren<UIContainerRoot>(true);
         for (int i = 0; i < arrUIConatinerRoot.Length; i++)
         {
             arrUIConatinerRoot[i].TryUnloadPathKey();
