@@ -104,6 +104,8 @@ public class UIContentsGuide : UIContainerBase
 
         this._uiBtnMentBackground_1 = this._mentContainer.FindChildComponent<UIButton>("_uiBtnMentBackground_1");
         this._uiBtnMentBackground_2 = this._mentContainer.FindChildComponent<UIButton>("_uiBtnMentBackground_2");
+        this._uiBtnMentBackground_1.AddInputDelegate(this.ClickMentButton);
+        this._uiBtnMentBackground_2.AddInputDelegate(this.ClickMentButton);
 
         this._uiImgNext = this._mentContainer.FindChildComponent<PackedSprite>("_uiImgNext");
         this._uitxtNext = this._mentContainer.FindChildComponent<SpriteText>("_uitxtNext");
@@ -209,9 +211,12 @@ public class UIContentsGuide : UIContainerBase
         {
             if (splitMents[i] == string.Empty)
             {
-                eachMent = eachMent.Remove(eachMent.Length - 1);
-                this._mentList.Add(eachMent);
-                eachMent = string.Empty;
+                if (eachMent != string.Empty)
+                {
+                    eachMent = eachMent.Remove(eachMent.Length - 1);
+                    this._mentList.Add(eachMent);
+                    eachMent = string.Empty;
+                }
             }
             else
             {
