@@ -168,11 +168,25 @@ public class UICostumeBuyEquip : UILItemChildContainerBaseEx
 
     private void SetItem(List<CostumePurcharseData> datas)
     {
-        // Entries beyond the data count keep their previous contents, since only the first
-        // datas.Count slots are written.
+        // Only the first datas.Count slots are written; the remaining slots are hidden.
         for (int i = 0; i < datas.Count; i++)
         {
+            _groupItems[i]._uiItem.gameObject.SetActive(true);
+            _groupItems[i]._txtName.gameObject.SetActive(true);
             _groupItems[i].SetData(_parent, datas[i]._itemCode, datas[i]._isSale);
+        }
+
+        for (int i = datas.Count; i < _groupItems.Length; i++)
+        {
+            _groupItems[i]._uiItem.gameObject.SetActive(false);
+            _groupItems[i]._txtName.gameObject.SetActive(false);
+            _groupItems[i]._btnBuy.gameObject.SetActive(false);
+            _groupItems[i]._imgPossession.gameObject.SetActive(false);
+            for (int j = 0; j < _groupItems[i]._imgOptions.Length; j++)
+            {
+                _groupItems[i]._imgOptions[j].gameObject.SetActive(false);
+                _groupItems[i]._txtOptions[j].gameObject.SetActive(false);
+            }
         }
     }
 
