@@ -142,6 +142,11 @@ public class UICtnHpBarBoss : UICtnHpBarBase
 		SetBossName();
 			
 		_imgNumber.PlayAnim(_remainHealth.ToString());
+		// A reused bar may still show the last boss's red gauge with its number hidden.
+		_imgNumber.gameObject.SetActive(true);
+		_imgPrefix.gameObject.SetActive(true);
+		_barBoss.SetColor(this._Gauge1);
+		_barBossBg.SetColor(this._Gauge1);
 
 		// Gauge = 100%
 		_barBoss.Value = 1;
@@ -368,6 +373,7 @@ public class UICtnHpBarBoss : UICtnHpBarBase
 			_imgArmorBarBg.gameObject.SetActive( false ); //방어게이지 감춤
 			return;
 		}
+		_imgArmorBarBg.gameObject.SetActive( true );
 		// Skips restarting the tween when armor has not changed since the last call; the -1 start
 		// value makes the first call always run.
 		if( _progressTargetVal == _actor.armor.Cur )
