@@ -93,13 +93,13 @@ public class UICtnHpBarBossRelay : UICtnHpBarBase
 
 		_targetProgress = HealthBarCount;
 		_currentProgress = HealthBarCount;
-		_remainHealth = HealthBarCount;
+		_remainHealth = -1;
 		
 		_uiProgressBar = _barHp;
 		
 		SetBossName();
 
-		_imgNumber.PlayAnim(_remainHealth.ToString());
+		_imgNumber.PlayAnim(HealthBarCount.ToString());
 
 		// Gauge = 100%
 		_barHp.Value = 1;
@@ -230,9 +230,8 @@ public class UICtnHpBarBossRelay : UICtnHpBarBase
 		}
 		else
 		{
-			// At exactly 5.0 this gives 0, so a full boss shows an empty bar until some HP is
-			// lost.
-			_barHp.Value = _currentProgress - _remainHealth;
+			// At exactly 5.0 the last bar is shown full.
+			_barHp.Value = (_remainHealth == HealthBarCount) ? 1 : _currentProgress - _remainHealth;
 		}
 	}
 
