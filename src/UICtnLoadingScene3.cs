@@ -212,9 +212,10 @@ public class UICtnLoadingScene3 : UIContainerBase
     {
         // Keeps the raw value the earlier load reached as the new base for the bar. _lastProgress
         // goes back to 0 so the next load's values count again. The close callback passed in here
-        // is not stored.
+        // is added to any callback already waiting.
         _previousProgress = _lastProgress;
         _lastProgress = 0f;
+        _closeEvent += closeEvent;
 
         SetLoadingMent(sceneType);
     }
