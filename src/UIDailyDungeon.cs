@@ -484,6 +484,11 @@ public class UIDailyDungeon : UIContainerBase
 		else
 		{
 			remianText = string.Empty;
+			if (!_btnChallenge.controlIsEnabled)
+			{
+				ResfreshDifficultyInfo();
+				return;
+			}
 		}
 		_txtRemainValue.Text = remianText;
 	}
