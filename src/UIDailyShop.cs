@@ -302,12 +302,11 @@ public class UIDailyShop : UIContainerBase
 	private void UpdateRefreshTime()
 	{
 		// The server's remaining seconds are counted from the realtime mark at which they were
-		// received. Once that deadline has passed, this returns early and the label stops
-		// updating.
+		// received. Once that deadline has passed, it is treated as no time remaining.
 		float num = this._currentData._remain + this._currentData._remainStartTime;
 		if (num <= Time.realtimeSinceStartup)
 		{
-			return;
+			num = Time.realtimeSinceStartup;
 		}
 		int num2 = Convert.ToInt32(num - Time.realtimeSinceStartup);
 		// Convert.ToInt32 rounds, so under half a second left gives 0. That triggers one reload,
