@@ -293,9 +293,9 @@ public class UIDailyShopSlotBase : UILItemChildContainerBase
 			return;
 		}
 
-		// Widgets are bound once; a pooled child already set up is not bound again, which would
-		// register the click handlers twice.
-		if (_root != null)
+		// Widgets are bound once per child; the child already bound here is not bound again, which
+		// would register the click handlers twice.
+		if (_root != null && _root == _child.GetComponent<UIDailyShopSlot>())
 		{
 			return;
 		}
