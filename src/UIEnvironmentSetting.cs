@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Text;
 using System;
+using System.Globalization;
 
 public class UIEnvironmentSetting : UIContainerBase
 {
@@ -187,11 +188,10 @@ public class UIEnvironmentSetting : UIContainerBase
 		{
 			switch(i)
 			{
-			// Convert.ToSingle parses with the current culture. StringBuilder.Append(float) in
-			// SetEnvironmentSetting also writes with it, so the pair only round-trips on the same
-			// culture settings.
-			case 0: _Bgm = Convert.ToSingle(res[i]);	break;
-			case 1: _Effect = Convert.ToSingle(res[i]);	break;
+			// Convert.ToSingle parses with the invariant culture. SetEnvironmentSetting also writes
+			// with it, so the pair round-trips on any device culture.
+			case 0: _Bgm = Convert.ToSingle(res[i], CultureInfo.InvariantCulture);	break;
+			case 1: _Effect = Convert.ToSingle(res[i], CultureInfo.InvariantCulture);	break;
 			case 2: _GameAlarm = Convert.ToInt32(res[i]);	break;
 			case 3: _PushAlarm = Convert.ToInt32(res[i]);	break;
 			case 4: _MidnightPush = Convert.ToInt32(res[i]);break;
@@ -255,8 +255,8 @@ public class UIEnvironmentSetting : UIContainerBase
 		// The field order here is the one Setup parses by index. Reordering or inserting a field
 		// shifts every value after it.
 		StringBuilder sb = new StringBuilder();
-		sb.Append(_Bgm);sb.Append(",");
-		sb.Append(_Effect);sb.Append(",");
+		sb.Append(_Bgm.ToString(CultureInfo.InvariantCulture));sb.Append(",");
+		sb.Append(_Effect.ToString(CultureInfo.InvariantCulture));sb.Append(",");
 		sb.Append(_GameAlarm);sb.Append(",");
 		sb.Append(_PushAlarm);sb.Append(",");
 		sb.Append(_MidnightPush);sb.Append(",");
