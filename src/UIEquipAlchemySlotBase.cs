@@ -276,14 +276,17 @@ public class UIEquipAlchemySlotBase : UILItemChildContainerBase
 
 			if (salePrice1 > 0) {
 				slotUI._txtItemOriginValue.Text = origValue.ToString ();
-				slotUI._txtItemValue.Text = data._powder.ToString ();
+				slotUI._txtItemValue.Text = salePrice1.ToString ();
 				slotUI._iconSaleItemPowder.PlayAnim (0);
 				slotUI._imgItemSaleMark.gameObject.SetActive (true);
-			} else {
+			} else if (salePrice2 > 0) {
 				slotUI._txtItemOriginValue.Text = origValue.ToString ();
 				slotUI._txtItemValue.Text = salePrice2.ToString ();
 				slotUI._iconSaleItemPowder.PlayAnim (1);
 				slotUI._imgItemSaleMark.gameObject.SetActive (true);
+			} else {
+				slotUI._txtItemValue.Text = origValue.ToString ();
+				slotUI._imgItemSaleMark.gameObject.SetActive (false);
 			}
 
 			// SlotData is a struct, so the filled copy has to be written back or the table values
