@@ -254,6 +254,7 @@ public class UIEquipCraft : UIContainerBase
 					{
 						if (_btnList.Count > 0)
 						{
+							UnityEngine.Object.Destroy(_btnList[_btnList.Count - 1].gameObject);
 							_btnList.RemoveAt(_btnList.Count - 1);
 						}
 					}
@@ -270,6 +271,10 @@ public class UIEquipCraft : UIContainerBase
 		else
 		{
 			// A null or empty craft list empties the button list.
+			for (int i = 0; i < _btnList.Count; i++)
+			{
+				UnityEngine.Object.Destroy(_btnList[i].gameObject);
+			}
 			_btnList.Clear();
 		}
 	}
