@@ -287,8 +287,8 @@ public class UIEquipEnchant : UIContainerBase
       this.ResetMaterialData(UIEquipEnchant.eMATERIAL_SLOT.ENCHANT);
     }
     // This recomputes disable from the enchant stone slot, overriding the stone-count result
-    // above. The carried value then feeds the helper slots. Once any of them lacks stock it stays
-    // disabled, and so does every later slot in the loop.
+    // above. That value then feeds the helper slots, and a helper slot that lacks stock is
+    // disabled on its own.
     ItemBase obj1 = this._material[0]._uiItem._item;
     if (obj1 != null)
       disable = obj1._Amount <= 0;
@@ -297,9 +297,7 @@ public class UIEquipEnchant : UIContainerBase
     for (int index = 0; index < 2; ++index)
     {
       ItemBase obj2 = SingletonBase<ItemManager>.Instance.FindItem(SingletonGameObjectBase<CharacterManager>.Instance._HeroSeq, this.MATERIAL_INDEX[index]);
-      if (obj2 == null || obj2._Amount <= 0)
-        disable = true;
-      this.SetMaterialData((UIEquipEnchant.eMATERIAL_SLOT) (index + 1), this.MATERIAL_INDEX[index], disable);
+      this.SetMaterialData((UIEquipEnchant.eMATERIAL_SLOT) (index + 1), this.MATERIAL_INDEX[index], disable || obj2 == null || obj2._Amount <= 0);
     }
     if (equipmentItemArray[0] == null)
       this._btnEnchant.controlIsEnabled = false;
@@ -507,7 +505,7 @@ public class UIEquipEnchant : UIContainerBase
 
   /// <summary>
   /// A checked mileage disables both helper slots. Unchecked, each slot is rebuilt from stock, and
-  /// a missing item disables it and every later slot.
+  /// a missing item disables that slot.
   /// </summary>
   protected void OnMileageChange(IUIObject obj)
   {
@@ -522,9 +520,8 @@ public class UIEquipEnchant : UIContainerBase
       for (int index = 0; index < 2; ++index)
       {
         ItemBase obj1 = SingletonBase<ItemManager>.Instance.FindItem(SingletonGameObjectBase<CharacterManager>.Instance._HeroSeq, this.MATERIAL_INDEX[index]);
-        if (obj1 == null || obj1._Amount <= 0)
-          flag = true;
-        this.SetMaterialData((UIEquipEnchant.eMATERIAL_SLOT) (index + 1), this.MATERIAL_INDEX[index], flag);
+        bool disable = obj1 == null || obj1._Amount <= 0;
+        this.SetMaterialData((UIEquipEnchant.eMATERIAL_SLOT) (index + 1), this.MATERIAL_INDEX[index], disable);
       }
     }
   }
