@@ -239,6 +239,7 @@ public class UIEquipExtract : UIContainerBase
 				continue;
 
 			_listItems[i].SetData(item);
+			_listItems[i]._count = count;
 
 			Rearrange();
 
@@ -264,6 +265,7 @@ public class UIEquipExtract : UIContainerBase
 		}
 
 		slot.SetData(item);
+		slot._count = count;
 
 		this._listItems.Add(slot);
 
