@@ -159,8 +159,10 @@ public class UIEquipReinforce : UIContainerBase
 		_imgOutput = FindChildComponent<PackedSprite>(_btnOutBg.transform, "_imgOutput");
 
 		_imgProtectBg = FindChildComponent<PackedSprite>(_btnTargetBg.transform, "_imgProtectBg");
+		_btnProtectIn = FindChildComponent<UIButton>(_imgProtectBg.transform, "_btnProtectIn");
 		_imgProtectIn = FindChildComponent<PackedSprite>(_btnProtectIn.transform, "_imgProtectIn");
 		_txtProtectIn = FindChildComponent<SpriteText>(_btnProtectIn.transform, "_txtProtectIn");
+		_btnProtectOut = FindChildComponent<UIButton>(_imgProtectBg.transform, "_btnProtectOut");
 		_imgProtectGrade = FindChildComponent<PackedSprite>(_btnProtectOut.transform, "_imgProtectGrade");
 		_txtProtectItemCount = FindChildComponent<SpriteText>(_imgProtectGrade.transform, "_txtProtectItemCount");
 		_imgProtectItem = FindChildComponent<SimpleSprite>(_imgProtectGrade.transform, "_imgProtectItem");
