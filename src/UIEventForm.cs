@@ -146,7 +146,10 @@ public class UIEventForm
 				{
 					eventInfo = SingletonGameObjectBase<EventManager>.Instance._listPackage.GetInfo(this._eventCode);
 				}
-				this._npc.SetRemainTime(eventInfo._remianTime);
+				if (eventInfo != null)
+				{
+					this._npc.SetRemainTime(eventInfo._remianTime);
+				}
 			}
 			this.ActiveNPC(true);
 		}
