@@ -72,7 +72,7 @@ public class UIEventPackage : UIEventBase
 		_tabBtns.Clear();
 
 		// Tab index i matches the button's position in _tabBtns, not the package list index,
-		// because expired packages are skipped; CmdSelectTab still receives the list index i.
+		// because expired packages are skipped; CmdSelectTab receives that button position.
 		int listSize = SingletonGameObjectBase<EventManager>.Instance._listPackage._arrList.Count;
 		int eventCode = 0;
 		for (int i = 0; i < listSize; i++)
@@ -81,7 +81,7 @@ public class UIEventPackage : UIEventBase
 				continue;
 
 			UIBtnEventPackageTab item = _tabList.AddItem<UIBtnEventPackageTab>();
-			UIEventBase.CmdSelectTab cmd = new UIEventBase.CmdSelectTab(this, i);
+			UIEventBase.CmdSelectTab cmd = new UIEventBase.CmdSelectTab(this, _tabBtns.Count);
 			eventCode = SingletonGameObjectBase<EventManager>.Instance._listPackage._arrList[i]._code;
 			item.SetData(eventCode, cmd.execute);
 			_tabBtns.Add(item);
