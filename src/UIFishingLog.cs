@@ -215,7 +215,7 @@ public class UIFishingLog : UIContainerBase
 	public void SetFishRodBuff(int code, int durability)
 	{
 		if (code <= 0) return;
-		_imgFish.transform.gameObject.SetActive(false);
+		_imgFish.transform.gameObject.SetActive(true);
 		int keyHash = (int)SingletonGameObjectBase<DataTable>.Instance.GetData(code, "prefab_key");
 		ChangeSimpleSprite(_imgFishRod, 4244, 56, 56, false, null, false);
 		_txtFishRod.Text	= LocalizationUtil.FindName(code);
