@@ -62,12 +62,17 @@ public class UIGetItemInStageSlot : UILItemChildContainerBase
         _btnBackground = UIContainerRoot.FindChildComponent<UIButton>(_child.transform, "_btnBackground");
         _imgItemLock = UIContainerRoot.FindChildComponent<PackedSprite>(_child.transform, "_imgItemLock");
 
-        // The icon is created once per slot and reused when the pooled child is attached again.
+        // The icon is created once per slot and moved onto whichever pooled child is attached.
         if (_uiItem == null)
         {
             _uiItem = UIIconHelper.Create(_btnBackground.transform, Vector2.zero);
-            _uiLitemRoot.AddChildren(_uiItem.gameObject);
         }
+        else
+        {
+            _uiItem.transform.parent = _btnBackground.transform;
+            _uiItem.transform.localPosition = new Vector3(0f, 0f, -10f);
+        }
+        _uiLitemRoot.AddChildren(_uiItem.gameObject);
 
         Reset();
     }
@@ -88,6 +93,10 @@ public class UIGetItemInStageSlot : UILItemChildContainerBase
         // The child may be detached before SetChildObject cached its component.
         if (_uiRoot == null)
             _uiRoot = _child.GetComponent<UIGetItemInStageSlotObj>();
+
+        // The icon stays with this slot, not with the pooled child that another slot may take.
+        if (_uiItem != null)
+            _uiItem.transform.parent = _uiLitemRoot.transform;
 
         if (_uiRoot != null)
         {
