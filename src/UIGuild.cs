@@ -106,6 +106,8 @@ public class UIGuild : UIContainerBase
     /// yet, which lets the list builders select their first slot automatically.
     /// </summary>
     private UIGuildSlotBase[] _selectSlot = new UIGuildSlotBase[3];
+    // True while the search tab lists search results, false while it lists recommendations.
+    private bool _isSearchResult = false;
     #endregion
     #region Common UI API
     public static string GetDefaultName()
@@ -732,6 +734,7 @@ public class UIGuild : UIContainerBase
         if (_currentTab != GuildUtil.eGuildTab.GuildSearch)
             return;
 
+        _isSearchResult = true;
         SetGuildScroll(GuildUtil.eGuildTab.GuildSearch, GuildUtil.eGuildSlotType.SearchGuild, 920875042);
         SetPageButton(SingletonBase<GuildManager>.Instance._guildSearch._curPage, SingletonBase<GuildManager>.Instance._guildSearch._totalPage);
 
@@ -749,6 +752,7 @@ public class UIGuild : UIContainerBase
         if (_currentTab != GuildUtil.eGuildTab.GuildSearch)
             return;
 
+        _isSearchResult = false;
         SetGuildScroll(GuildUtil.eGuildTab.GuildSearch, GuildUtil.eGuildSlotType.RecommendGuild, 920875042);
         SetPageButton(SingletonBase<GuildManager>.Instance._guildRecommend._curPage, SingletonBase<GuildManager>.Instance._guildRecommend._totalPage);
         // No count is substituted here, so the result text is used as is.
@@ -783,8 +787,8 @@ public class UIGuild : UIContainerBase
 
         SetGuildMemberScroll();
 
-        int currentPage = SingletonBase<GuildManager>.Instance._guildRank._curPage;
-        int totalPage = SingletonBase<GuildManager>.Instance._guildRank._totalPage;
+        int currentPage = SingletonBase<GuildManager>.Instance._guildMember._curPage;
+        int totalPage = SingletonBase<GuildManager>.Instance._guildMember._totalPage;
         SetPageButton(currentPage, totalPage);
         SetMemberCount(guildInfo._memberCount, SingletonBase<GuildManager>.Instance.GetMaxMemberCount(), 920275305);
     }
@@ -1080,8 +1084,15 @@ public class UIGuild : UIContainerBase
                     break;
 
                 case GuildUtil.eGuildTab.GuildSearch:
-                    // On the search tab, paging always moves through the recommendation list.
-                    if (SingletonBase<GuildManager>.Instance._guildRecommend.PrevPage() == true)
+                    // On the search tab, paging moves through whichever list is shown.
+                    if (_isSearchResult == true)
+                    {
+                        if (SingletonBase<GuildManager>.Instance._guildSearch.PrevPage() == true)
+                        {
+                            RefreshSearchGuild();
+                        }
+                    }
+                    else if (SingletonBase<GuildManager>.Instance._guildRecommend.PrevPage() == true)
                     {
                         RefreshRecommendGuild();
                     }
@@ -1116,7 +1127,14 @@ public class UIGuild : UIContainerBase
                     break;
 
                 case GuildUtil.eGuildTab.GuildSearch:
-                    if (SingletonBase<GuildManager>.Instance._guildRecommend.NextPage() == true)
+                    if (_isSearchResult == true)
+                    {
+                        if (SingletonBase<GuildManager>.Instance._guildSearch.NextPage() == true)
+                        {
+                            RefreshSearchGuild();
+                        }
+                    }
+                    else if (SingletonBase<GuildManager>.Instance._guildRecommend.NextPage() == true)
                     {
                         RefreshRecommendGuild();
                     }
