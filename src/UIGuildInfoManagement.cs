@@ -497,9 +497,11 @@ public class UIGuildInfoManagement : UIContainerBase
         if (String.IsNullOrEmpty(inputWord))
             return;
 
-        // The target is the field whose value-change handler ran last, not necessarily the field
-        // passed in as obj. The value-change handlers must keep setting both _currentInputFormType
+        // The target is the field whose value-change handler ran last; a commit from any other
+        // field is ignored. The value-change handlers must keep setting both _currentInputFormType
         // and _currentInputTextField.
+        if (!ReferenceEquals(obj, _currentInputTextField))
+            return;
         switch (_currentInputFormType)
         {
             case GuildUtil.InputFormType.Name:
@@ -638,6 +640,7 @@ public class UIGuildInfoManagement : UIContainerBase
 			UIContainerRoot.PlayUISound(UIConstants.UISound.button_return, 1f, false);
 			// Revert reloads the stored guild data, which also resets the join toggle and all four
 			// text fields.
+			iuiGuildManagement.SetEmblem();
 			iuiGuildManagement.Initialize();
 		}
 	}
