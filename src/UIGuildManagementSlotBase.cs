@@ -168,6 +168,9 @@ public class UIGuildManagementSlotBase : UILItemChildContainerBase
                 _txtAgree.Text = LocalizationUtil.GetMent(920275915);         // 수락
                 _txtDeny.Text = LocalizationUtil.GetMent(920275916);         // 거절
                 _imgGrade.gameObject.SetActive(false);
+                _btnAgree.controlIsEnabled = true;
+                _btnDeny.controlIsEnabled = true;
+                _btnInfo.controlIsEnabled = true;
                 break;
             // For any other tab only the thumbnail is cleared, but the info fields below still
             // read _memberInfo.
