@@ -79,11 +79,12 @@ public class UIGuildNews : UIContainerBase {
     }
 
     /// <summary>
-    /// Rows are appended to whatever the list already holds, so a second call adds every entry
+    /// The list is cleared first, so a second call rebuilds every entry rather than adding them
     /// again.
     /// </summary>
     public void SetNews()
     {
+        _scrList.ClearList(true);
         List<GuildUtil.NewsInfo> newsList = SingletonBase<GuildManager>.Instance._guildManagement.GetNewsList();
         // Starts at DateTime's default value, so the first entry always differs and always gets a
         // header.
