@@ -234,10 +234,11 @@ public class UIGuildSelectEmblem : UIContainerBase {
         _txtEmblemPage.Text = _currentPage.ToString();
 
         SetEmblems();
-        // Changing page always moves the selection to slot 0, but _selectedEmblemCode keeps the
-        // previous choice until a slot is tapped.
+        // Changing page always moves the selection to slot 0, and _selectedEmblemCode follows it.
         SetEmblemSelector(_emblemSlotInfos[0]._imgEmblem.transform.position);
         SetBigEmblem(_emblemSlotInfos[0]._emblemCode);
+        _selectedEmblemCode = _emblemSlotInfos[0]._emblemCode;
+        checkSignUpBtn();
     }
 
     #endregion;
@@ -275,7 +276,7 @@ public class UIGuildSelectEmblem : UIContainerBase {
             // button.
             UIContainerRoot.PlayClickAction(ptr.targetObj.transform, new Vector3(-0.9f,0.9f,1.0f) , new Vector3(-1.0f,1.0f,1.0f));
 
-            if (_currentPage >= EmblemMaxPage)
+            if (_currentPage >= EmblemMaxPage || _emblemCodeTable.ContainsKey(_currentPage + 1) == false)
             {
                 return;
             }
