@@ -284,7 +284,10 @@ public class UIIconHelper : UIContainerRoot
 			_uiItem.Clear();
 			
 		if( _uiPet != null )
-			GameObject.DestroyObject( _uiPet );
+		{
+			GameObject.DestroyObject( _uiPet.gameObject );
+			_uiPet = null;
+		}
 			
 		if( _uiRune != null )
 			_uiRune.Clear();
