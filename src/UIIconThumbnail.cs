@@ -116,9 +116,9 @@ public class UIIconThumbnail : UIContainerRoot
 
 	private void SetPiece(RewardType t, int code, HeroClass heroClass)
 	{
-		// This relies on enum order: every type declared before ItemChest never shows the piece
+		// This relies on enum order: every type declared before Item never shows the piece
 		// marker.
-		if (t < RewardType.ItemChest)
+		if (t < RewardType.Item)
 		{
 			_imgPiece.gameObject.SetActive(false);
 			return;
@@ -143,8 +143,7 @@ public class UIIconThumbnail : UIContainerRoot
 
 		bool show = false;
 
-		// Only Item, Pet and Rune are tested, and every type reaching this point is ItemChest or
-		// later, so the marker stays hidden.
+		// Item, Pet and Rune are the types tested; the chests declared after them show no marker.
 		switch (t)
 		{
 			case RewardType.Item:
