@@ -34,6 +34,7 @@ public class UIInfinity : UICommonMode
 	
 	public void Setup(Action loadedComplete)
 	{
+		_loadedComplete = loadedComplete;
 		_curMode = ModeInfoManager.ModeType.Infinity;
 		
 		DisplayUpEffect(false);
@@ -438,8 +439,8 @@ public class UIInfinity : UICommonMode
 
 	private void SetPageBtn()
 	{
-		// Clamps the current page to the range 1..maxPage. With zero entries maxPage is 0, so this
-		// sets page 0 and the label reads "0 / 0".
+		// Clamps the current page to the range 1..maxPage. With zero entries maxPage is 0, so the
+		// page stays 1 and the label reads "1 / 0".
 		if (_uiTab[(int)_curState]._curPage <= 1)
 		{
 			_uiTab[(int)_curState]._curPage = 1;
@@ -452,7 +453,7 @@ public class UIInfinity : UICommonMode
 		
 		if (_uiTab[(int)_curState]._curPage >= _uiTab[(int)_curState]._maxPage)
 		{
-			_uiTab[(int)_curState]._curPage = _uiTab[(int)_curState]._maxPage;
+			_uiTab[(int)_curState]._curPage = Mathf.Max(1, _uiTab[(int)_curState]._maxPage);
 			_btnRight.controlIsEnabled = false;
 		}
 		else
