@@ -200,10 +200,9 @@ public class UIItemOptionChangeResult : UIContainerBase
 			return;
 
 		EquipmentItem result = _item[(int)eGROUP.RESULT];
-		UIOptionListContainer optList = _optionList[(int)eGROUP.RESULT];
+		UIOptionListContainer optList = _optionList[(int)eGROUP.TARGET];
 
-		// The cost is checked against the RESULT list's lock count, while the locks sent come from
-		// the TARGET list.
+		// The cost is checked against the TARGET list's lock count, matching the locks that are sent.
 		bool check = SingletonBase<ItemManager>.Instance._EquipOptionChangeController.CheckCondition(result, optList.GetLockCount(), CmdSendOptionChange);
 		
 		if(check == false)
