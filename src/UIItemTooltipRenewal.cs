@@ -338,6 +338,7 @@ public class UIItemTooltipRenewal : UIContainerBase
             return;
 
         this._item = null;
+        this._isInvenItem = false;
         this.Setup(rune._Code, 1, parent);
     }
 
@@ -347,6 +348,7 @@ public class UIItemTooltipRenewal : UIContainerBase
             return;
 
         this._item = null;
+        this._isInvenItem = false;
         this.Setup(pet._petCode, pet._count, parent);
     }
 
@@ -635,10 +637,9 @@ public class UIItemTooltipRenewal : UIContainerBase
             // 2-3 greyed and 4 hidden.
             if (i < openOptionCount)
             {
-                // Slots from hasOptionCount+1 upward show as empty, so slot index hasOptionCount
-                // itself still reads an option code. With 2 options held, slots 0, 1 and 2 call
-                // GetOptionCode and slot 3 onward pass code 0.
-                if (i > hasOptionCount)
+                // Slots from hasOptionCount upward show as empty. With 2 options held, slots 0
+                // and 1 call GetOptionCode and slot 2 onward pass code 0.
+                if (i >= hasOptionCount)
                 {
                     _options[i].Disable(item, 0);
                 }
@@ -650,7 +651,7 @@ public class UIItemTooltipRenewal : UIContainerBase
             }
             else if (i < maxOptionCount)
             {
-                if (i > hasOptionCount)
+                if (i >= hasOptionCount)
                 {
                     _options[i].Disable(item, 0);
                 }
@@ -730,17 +731,19 @@ public class UIItemTooltipRenewal : UIContainerBase
         {
             if (this._item._ItemTableInfo.SortType == (int)Item.eType.EQUIP)
             {
-                // Equipment hides its description. Other items set the text but never re-activate
-                // the object, so it stays as earlier calls left it.
+                // Equipment hides its description. Other items re-activate the object and set
+                // the text.
                 this._txtDescription.gameObject.SetActive(false);
             }
             else
             {
+                this._txtDescription.gameObject.SetActive(true);
                 this._txtDescription.Text = this._item._ItemTableInfo.Description;
             }
         }
         else if (this._iconCode > 0)
         {
+            this._txtDescription.gameObject.SetActive(true);
             int descCode = (int)OBTARIX.DataTable.Instance.GetData(_iconCode, "description_code");
 
             if (_uiIcon.GetIconType() == eIconType.eRune)
@@ -795,9 +798,13 @@ public class UIItemTooltipRenewal : UIContainerBase
             return;
         }
 
-        // Option lines hidden by an earlier empty-set tooltip are not re-activated here, because
+        // Option lines hidden by an earlier empty-set tooltip are re-activated here, because
         // the container is reused.
         container._txtEmptyMent.gameObject.SetActive(false);
+        for (int i = 0; i < container._txtOptions.Length && i < optionCodes.Count; ++i)
+        {
+            container._txtOptions[i].gameObject.SetActive(true);
+        }
 
         StringBuilder sb = new StringBuilder();
         int setCount;
@@ -906,6 +913,10 @@ public class UIItemTooltipRenewal : UIContainerBase
         }
 
         container._txtEmptyMent.gameObject.SetActive(false);
+        for (int i = 0; i < container._txtOptions.Length && i < optionCodes.Count; ++i)
+        {
+            container._txtOptions[i].gameObject.SetActive(true);
+        }
 
         StringBuilder sb = new StringBuilder();
         int setCount;
@@ -961,6 +972,10 @@ public class UIItemTooltipRenewal : UIContainerBase
         }
 
         container._txtEmptyMent.gameObject.SetActive(false);
+        for (int i = 0; i < container._txtOptions.Length && i < optionCodes.Count; ++i)
+        {
+            container._txtOptions[i].gameObject.SetActive(true);
+        }
 
         var activeOptionInfo = ItemManager.instance.GetActiveOptionInfo(CharacterManager.Instance._HeroSeq, item);
 
@@ -1018,6 +1033,10 @@ public class UIItemTooltipRenewal : UIContainerBase
         }
 
         container._txtEmptyMent.gameObject.SetActive(false);
+        for (int i = 0; i < container._txtOptions.Length && i < optionCodes.Count; ++i)
+        {
+            container._txtOptions[i].gameObject.SetActive(true);
+        }
 
         for (int i = 0; i < optionCodes.Count; ++i)
         {
@@ -1113,9 +1132,8 @@ public class UIItemTooltipRenewal : UIContainerBase
             btnText = LocalizationUtil.GetMent(920242010);
         }
 
-        // The buy button is switched off here on both paths while its callback, label and colour
-        // are still set. That includes the unbought path that just took _buyCmd.
-        _bottomBtns[(int)btnType].SetActive(false, btnText);
+        // The buy button is switched on here on both paths with its label and colour set.
+        _bottomBtns[(int)btnType].SetActive(true, btnText);
 
         if (!isBuy)
             _bottomBtns[(int)btnType].SetIcon(moneyType - 1);
@@ -1625,8 +1643,8 @@ public class UIItemTooltipRenewal : UIContainerBase
             this._container.gameObject.SetActive(true);
             this._imgActive.PlayAnim(0);
 
-            // Concatenating a Color uses its ToString output as the prefix, not a colour markup
-            // tag.
+            // The Color's text form, RGBA(r, g, b, a), is the colour tag, as ChatUtil.DeleteColorTag
+            // expects of chat lines.
             this._txt.Text = disableTextColor + LocalizationUtil.GetMent(920204126);
         }
 
