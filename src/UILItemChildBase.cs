@@ -174,7 +174,7 @@ public class UILItemChildBase : UIContainerRoot
         for (int i = 0; i < go.transform.childCount; i++)
         {
             childGo = go.transform.GetChild(i).gameObject;
-            _uiLitemRoot._ListItemContainer.AddChild(childGo);
+            AddChildren(childGo);
         }
     }
 
@@ -189,7 +189,7 @@ public class UILItemChildBase : UIContainerRoot
             for (int i = 0; i < go.transform.childCount; i++)
             {
                 childGo = go.transform.GetChild(i).gameObject;
-                _uiLitemRoot._ListItemContainer.RemoveChild(childGo);
+                RemoveChildren(childGo);
             }
         }
 
