@@ -703,14 +703,17 @@ public class UILastSeasonReward : UIContainerBase
         else if (0 < _curReward._Gold)
         {
             _rewardSlots[index]._uiItem.SetData(150021, 0, 1, null); //소지금
+            _rewardSlots[index]._txtRewardValue.Text = ItemTableInfo.GetItemInfo(100210001).ItemName + " " + _curReward._Gold.ToString("N0") + LocalizationUtil.GetMent(920233312);
         }
         else if (0 < _curReward._HeroCoin)
         {
             _rewardSlots[index]._uiItem.SetData(150026, 0, 1, null); //영웅주화
+            _rewardSlots[index]._txtRewardValue.Text = ItemTableInfo.GetItemInfo(100210003).ItemName + " " + _curReward._HeroCoin.ToString("N0") + LocalizationUtil.GetMent(920233312);
         }
         else if (0 < _curReward._Powder)
         {
             _rewardSlots[index]._uiItem.SetData(160004, 0, 1, null); //가루
+            _rewardSlots[index]._txtRewardValue.Text = ItemTableInfo.GetItemInfo(100210020).ItemName + " " + _curReward._Powder.ToString("N0") + LocalizationUtil.GetMent(920233312);
         }
         else
         {            
