@@ -161,6 +161,7 @@ public class UIMaterialSelectSlotBase : UILItemChildContainerBase
 		if (itemAmount > 0)
 		{
 			_btnRegister.gameObject.SetActive(true);
+			_btnRegister.controlIsEnabled = true;
 			_txtRegister.Text = LocalizationUtil.GetMent(920244106);
 		}
 		else
