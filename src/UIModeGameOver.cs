@@ -113,10 +113,10 @@ public class UIModeGameOver : UIContainerBase
         //잠시 기다렸다가
         seq.AppendInterval(0.1f);
 
-        // This closes the UIModeGameOverTxt container, not this one, so this banner ends by
-        // removing the text banner.
+        // This closes this container, so this banner ends by
+        // removing itself.
         seq.AppendCallback(()=> {
-            SingletonGameObjectBase<UIControlManager>.Instance.DestroyUIContainer(UIModeGameOverTxt.GetDefaultName(), null);
+            SingletonGameObjectBase<UIControlManager>.Instance.DestroyUIContainer(GetDefaultName(), null);
         });
         
         // Total length with 0.5 s steps: 0.1 + 0.5 + 0.8 (0.4 yoyo twice) + 0.5 + 0.5 + 0.1 = 2.5
