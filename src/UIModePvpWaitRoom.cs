@@ -367,11 +367,10 @@ public class UIModePvpWaitRoom : UIContainerBase
         // info, the countdown does not advance.
         if (this._isPopup == false && PVPNetManager.Instance.AllInfoReady())
         {
-            // Time.fixedTime is the elapsed time since startup, not a per-frame delta, so _delay
-            // passes 1.0 after one or two frames once the game has run a second. The 0.1 step to
-            // _curTime therefore comes about once per frame or two, not once per second.
-            this._delay += Time.fixedTime;
-            if (this._delay > 1.0f)
+            // _delay gathers the per-frame delta, so it passes 0.1 about ten times a second, and
+            // each pass adds a 0.1 step to _curTime, which so counts seconds.
+            this._delay += Time.deltaTime;
+            if (this._delay > 0.1f)
             {
                 this._curTime += 0.1f;
                 this._delay = 0.0f;
