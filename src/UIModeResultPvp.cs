@@ -238,6 +238,7 @@ public class UIModeResultPvp : UIContainerBase
 			_myElo					= hero._Score;
 			_myReward				= 0;
 			_deltaElo				= 0;
+			_eloIndex				= GameUtil.ELOIndex( _myElo );
 			
 			RunResultHotween();
 		}
