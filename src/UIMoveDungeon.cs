@@ -140,9 +140,9 @@ public class UIMoveDungeon : UIContainerBase
 				break;
 			
 			isLocked = false;
-			// Codes in 830110001 to 830110056 are content entries that are never locked; any other
+			// Codes in 830110001 to 830110059 are content entries that are never locked; any other
 			// code is a stage locked until it is cleared or unlocked.
-			if (stageCode < 830110001 || stageCode > 830110056)	// 일반 스테이지.
+			if (stageCode < 830110001 || stageCode > 830110059)	// 일반 스테이지.
 			{
 				StageInfo stageInfo = SingletonGameObjectBase<StageManager>.Instance.FindStageClearInfo(stageCode);
 				isLocked = stageInfo == null && SingletonGameObjectBase<StageManager>.Instance.IsExistUnlockStage(stageCode) == false ? true : false;
@@ -227,7 +227,7 @@ public class UIMoveDungeon : UIContainerBase
 
         
 
-        // Content range here reaches 830110059, wider than the lock check in Setup; codes in it
+        // Content range here reaches 830110059, the same as the lock check in Setup; codes in it
         // are cast straight to ContentsType.
         if (areacode >= 830110001 && areacode <= 830110059)
         {
