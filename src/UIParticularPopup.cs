@@ -229,9 +229,9 @@ public class UIParticularPopup : UIContainerBase
 			UIEnvironmentSetting.Create();
 			break;
 		case PopupType.Recommend:
-			// The name is read from _txtCoupon, the field's text child. On failure the popup stays
+			// The name is read from _tfCoupon, the input field. On failure the popup stays
 			// open.
-			ProtocolManager.Instance.characterProtocol.RequestRecommendFriend(_txtCoupon.Text, delegate(bool isSuccess)
+			ProtocolManager.Instance.characterProtocol.RequestRecommendFriend(_tfCoupon.Text, delegate(bool isSuccess)
 				{
 					if(isSuccess)
 					{
