@@ -34,6 +34,7 @@ public class UIPieceProducedItemBase : UILItemChildContainerBase
 			// back out for the next row.
 			SingletonGameObjectBase<PrefabPoolManager>.Instance.AddPrefab( typeof(UIPieceProducedItemSlot).ToString(),	_root );
 			_root.TryUnloadPathKey();
+			_root = null;
 		}
 	}
 	//==========================================
