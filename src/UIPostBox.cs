@@ -279,11 +279,11 @@ public class UIPostBox : UIContainerBase
 	{
 		UIPostBoxSlotBase slot = null;
 
-		// The map entry is kept after removal, so the same info cannot be inserted again until
-		// ClearPosts.
+		// The map entry is dropped on removal, so the same info can be inserted again.
 		if (_posts.ContainsKey(info))
 		{
 			slot = _posts[info];
+			_posts.Remove(info);
 		}
 
 		if (slot == null)
@@ -308,6 +308,7 @@ public class UIPostBox : UIContainerBase
 		if (_posts.ContainsKey(info))
 		{
 			slot = _posts[info];
+			_posts.Remove(info);
 		}
 
 		if (slot == null)
