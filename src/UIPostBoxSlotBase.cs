@@ -198,9 +198,9 @@ public class UIPostBoxSlotBase : UILItemChildContainerBase
 		}
 		// Hides the claim button for posts with no amount and for kinds whose numeric value is 0
 		// or 1; those keep no handler path through the button.
-		if (_btnGet != null && (_info._Amount <= 0 || (int)_info._Type <= 1))
+		if (_btnGet != null)
 		{
-			_btnGet.gameObject.SetActive(false);
+			_btnGet.gameObject.SetActive(!(_info._Amount <= 0 || (int)_info._Type <= 1));
 		}
 		SetRemainTime();
 		switch (_info._Type)
@@ -663,9 +663,9 @@ public class UIPostBoxSlotBase : UILItemChildContainerBase
 		flag = SingletonBase<RuneManager>.Instance.IsEnoughRuneInven(rank, num);
 		if (!flag)
 		{
-			// Unlike the other checks, a full rune inventory does not re-arm the handler, so the
-			// button stays inert until the slot is reset.
+			// Like the other checks, a full rune inventory re-arms the handler for another tap.
 			UISystemFadeOutPopUp.Warning(920854104);
+			_getAction = GetRune;
 		}
 		else
 		{
