@@ -30,6 +30,7 @@ public class UIPvp : UICommonMode
     {
         //common property
         this._curMode = ModeInfoManager.ModeType.Pvp;
+        this._loadedComplete = loadedComplete;
         DisplayUpEffect(false);
         DisplayDownEffect(false);
 
