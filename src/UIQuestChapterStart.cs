@@ -166,8 +166,8 @@ public class UIQuestChapterStart : UIContainerBase
 
         int nTextCode = Constants.AreaTable.GetChapterIntroText(_chapterCode);
 
-        _uitxtChapterName.Text = LocalizationUtil.GetMent(nTextCode);
-        _uitxtChapterDiscription.Text = LocalizationUtil.GetName(nTextCode);
+        _uitxtChapterName.Text = LocalizationUtil.GetName(nTextCode);
+        _uitxtChapterDiscription.Text = LocalizationUtil.GetMent(nTextCode);
 
         // Width is the description plus 140, with a floor of 500: 300 gives 500, 420 gives 560.
         float fCalcWidth = _uitxtChapterDiscription.TotalWidth + 140f;
