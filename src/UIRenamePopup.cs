@@ -195,8 +195,8 @@ public class UIRenamePopup : UIContainerBase
     }
 
     /// <summary>
-    /// Null, empty or whitespace-only names are rejected; any other text passes here, since spaces
-    /// are only swapped for NUL characters and the result is never empty.
+    /// Null, empty or whitespace-only names are rejected; otherwise the name passes only if nothing
+    /// is left once the strict pattern's characters are removed.
     /// </summary>
     bool IsValidCharacterName(string name)
     {
@@ -207,7 +207,10 @@ public class UIRenamePopup : UIContainerBase
 
             validateStr = validateStr.ToLower();
 
-            return !string.IsNullOrEmpty(validateStr);
+            if (string.IsNullOrEmpty(validateStr))
+                return false;
+
+            return string.IsNullOrEmpty(_regexCheckValidate.Replace(validateStr, string.Empty));
         }
 
         return false;
