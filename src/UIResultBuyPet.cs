@@ -99,6 +99,7 @@ public class UIResultBuyPet : UIContainerBase
         _imgTitle = UIContainerRoot.FindChildComponent<SpriteText>(_btnFrame.transform, "_imgTitle");
         _scrList1 = UIContainerRoot.FindChildComponent<UIScrollList>(_btnFrame.transform, "_scrList1");
         _scrList2 = UIContainerRoot.FindChildComponent<UIScrollList>(_btnFrame.transform, "_scrList2");
+        _scrInitLocalPosition = _scrList1.transform.localPosition;
 
         _btnRetry = UIContainerRoot.AddInputDelegate<UIButton>(_imgBg.transform, "_btnRetry", OnClickRetry);
         _txtRetry = UIContainerRoot.FindChildComponent<SpriteText>(_btnRetry.transform, "_txtRetry");
