@@ -161,9 +161,9 @@ public class UIResultBuyRune : UIContainerBase
         UILoadingIndicator.Show();
 
         this._currPage = 1;
-        // Ten runes per page with integer division. 25 runes give 2 pages, so runes 21 to 25 are
-        // never shown.
-        this._lastPage = _runes.Count / 10;
+        // Ten runes per page, rounded up. 25 runes give 3 pages, the last holding runes 21 to
+        // 25.
+        this._lastPage = (_runes.Count + 9) / 10;
         if (_lastPage == 0) _lastPage = 1;
         
         gameObject.SetActive(true);
@@ -177,7 +177,7 @@ public class UIResultBuyRune : UIContainerBase
     private void SetScrList(int startIndex)
     {
         StopCoroutine("InsertSlots");
-        StartCoroutine(InsertSlots(startIndex));
+        StartCoroutine("InsertSlots", startIndex);
     }
 
     private IEnumerator InsertSlots(int startIndex)
@@ -189,12 +189,12 @@ public class UIResultBuyRune : UIContainerBase
 
         if ((_runes.Count - startIndex) < 6)
         {
-            // Width covers the whole rune list, e.g. four runes at 220 give 880.
-            _scrList1.viewableArea = new Vector2(_runes.Count * _SlotW, _scrList1.viewableArea.y);
+            // Width covers the runes from startIndex on, e.g. four runes at 220 give 880.
+            _scrList1.viewableArea = new Vector2((_runes.Count - startIndex) * _SlotW, _scrList1.viewableArea.y);
 
             yield return null;
 
-            for (int i = 0; i < _runes.Count; i++)
+            for (int i = startIndex; i < _runes.Count; i++)
             {
                 InsertSlot(_runes[i], _scrList1, i == 0 ? true : false);
                 
