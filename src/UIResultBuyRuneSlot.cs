@@ -184,15 +184,15 @@ public class UIResultBuyItemBase : UILItemChildContainerBase
     }
 
     /// <summary>
-    /// _effectGradeKey is never reset, so once a grade effect has played, a later card of a rank
-    /// outside 2 to 4 still passes the check with an empty path; ranks 4, 3 and 2 map to effects A,
-    /// B and C.
+    /// _effectGradeKey is cleared first, so a card of a rank outside 2 to 4 plays no grade effect;
+    /// ranks 4, 3 and 2 map to effects A, B and C.
     /// </summary>
     void PlayGradeEffect()
     {
         _effectKey = 4013;
         _effect = UIContainerRoot.CreateChild<UIParticleController>(_child.transform, _effectKey, "UIResultBuyRuneSlotEffect", new Vector3(0f, 0f, -20f));
         _effect.Play();
+        _effectGradeKey = 0;
 
         if(_item != null)
         {
@@ -263,6 +263,9 @@ public class UIResultBuyItemBase : UILItemChildContainerBase
     {
         if( _uiItem != null )   {
             _uiItem.Close();
+        }
+        if( _uiPet != null )   {
+            Object.Destroy(_uiPet.gameObject);
         }
     }
 }
