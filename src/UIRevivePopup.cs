@@ -267,7 +267,7 @@ public class UIRevivePopup : UIContainerBase
                 if (!SingletonGameObjectBase<FieldPlayManager>.Instance._IsBossDirection && SingletonBase<GameInfo>.Instance._FieldPlayType == FieldPlayType.Party)
                 {
                     if (null == SingletonGameObjectBase<PartyNetManager>.Instance._Puppets)
-                        return;
+                        break;
 
                     foreach (var item in SingletonGameObjectBase<PartyNetManager>.Instance._Puppets)
                     {
