@@ -125,6 +125,7 @@ public class UIRewardResultPopup : UIContainerBase
     public void SetData(ItemBase item)
     {
         this._rewardMultiItem.gameObject.SetActive(false);
+        this._rewardOneItem.gameObject.SetActive(true);
         this.InsertSlot(item, this._pos);
 		this.CreateEffect (this._pos.transform, 20.0f);
     }
@@ -132,6 +133,7 @@ public class UIRewardResultPopup : UIContainerBase
     public void SetData(PetInfo pet)
     {
         this._rewardMultiItem.gameObject.SetActive(false);
+        this._rewardOneItem.gameObject.SetActive(true);
         this.InsertSlot(pet, this._pos);
 		this.CreateEffect (this._pos.transform, 20.0f);
     }
@@ -139,6 +141,7 @@ public class UIRewardResultPopup : UIContainerBase
     public void SetData(Rune rune)
     {
         this._rewardMultiItem.gameObject.SetActive(false);
+        this._rewardOneItem.gameObject.SetActive(true);
         this.InsertSlot(rune, this._pos);
 		this.CreateEffect (this._pos.transform, 20.0f);
     }
@@ -150,30 +153,33 @@ public class UIRewardResultPopup : UIContainerBase
     public void SetData(List<ItemBase> itemList)
     {
         this._rewardOneItem.gameObject.SetActive(false);
+        this._rewardMultiItem.gameObject.SetActive(true);
 
         this._txtTitle.Text = LocalizationUtil.GetName(920254802);
         // The string overload of StopCoroutine only stops coroutines started by name. This one is
-        // started from an IEnumerator, so an earlier run may keep going.
+        // started by name, so an earlier run is stopped.
         this.StopCoroutine("InsertEquipSlots");
-        this.StartCoroutine(this.InsertEquipSlots(itemList));
+        this.StartCoroutine("InsertEquipSlots", itemList);
     }
 
     public void SetData(List<PetInfo> petList)
     {
         this._rewardOneItem.gameObject.SetActive(false);
+        this._rewardMultiItem.gameObject.SetActive(true);
 
         this._txtTitle.Text = LocalizationUtil.GetName(920254803);
         this.StopCoroutine("InsertPetSlots");
-        this.StartCoroutine(this.InsertPetSlots(petList));
+        this.StartCoroutine("InsertPetSlots", petList);
     }
 
     public void SetData(List<Rune> runeList)
     {
         this._rewardOneItem.gameObject.SetActive(false);
+        this._rewardMultiItem.gameObject.SetActive(true);
 
         this._txtTitle.Text = LocalizationUtil.GetName(920254801);
         this.StopCoroutine("InsertRuneSlots");
-        this.StartCoroutine(this.InsertRuneSlots(runeList));
+        this.StartCoroutine("InsertRuneSlots", runeList);
     }
 
     private void InsertSlot(ItemBase item, UIScrollList scrList)
