@@ -134,9 +134,9 @@ public class UIRewardWindow : UIContainerBase
                     break;
             }
 
-            // The name sits 63 units above the icon's grid point, since 60 +
+            // The name sits 63 units below the icon's grid point, since 60 +
             // SpaceBetweenItemAndText is 63.
-            Vector2 itemTextPosition = itemPositions[i] + new Vector2(offsetX, 60.0f + SpaceBetweenItemAndText + offsetY);
+            Vector2 itemTextPosition = itemPositions[i] + new Vector2(offsetX, -(60.0f + SpaceBetweenItemAndText) + offsetY);
 
             GameObject go = new GameObject();
             UIText itemName = go.AddComponent<UIText>();
