@@ -947,10 +947,11 @@ public class UIRuneInven : UIContainerBase
                 {
                     return -1;
                 }
-                else
+                else if(swapPowerY < swapPowerX)
                 {
                     return 1;
                 }
+                return 0;
             }
             else
             {
@@ -978,10 +979,11 @@ public class UIRuneInven : UIContainerBase
                 {
                     return -1;
                 }
-                else
+                else if(swapPowerY < swapPowerX)
                 {
                     return 1;
                 }
+                return 0;
             }
             else
             {
