@@ -298,12 +298,12 @@ public class UIServerList : UIContainerBase
             UIServerListSlotRoot _lowerSlot = UIServerListSlotRoot.Create(this._lowerLeftContainer);
 
             // Groups count down from the total. For example, with 25 servers and _groupCount 10:
-            // group 0 is 15..25 and group 1 is 5..15. The width is fixed at 10 here, separate from
-            // _groupCount, so neighbouring ranges share an end number.
+            // group 0 is 16..25 and group 1 is 6..15. Each range spans _groupCount servers, so
+            // neighbouring ranges do not overlap.
             int maxServerName = SingletonBase<ServerListManager>.Instance._serverInfoList.Count - (i * SingletonBase<ServerListManager>.Instance._groupCount);
             // The lower bound is clamped to 1 because server numbers are 1-based. With 8 servers,
-            // 8-10 gives -2, so the range becomes 1..8.
-            int minServerName = maxServerName -10 > 1 ? maxServerName-10 : 1;
+            // 8-10+1 gives -1, so the range becomes 1..8.
+            int minServerName = maxServerName - SingletonBase<ServerListManager>.Instance._groupCount + 1 > 1 ? maxServerName - SingletonBase<ServerListManager>.Instance._groupCount + 1 : 1;
 
             _lowerSlot._itemSlot.SetServerRange(minServerName, maxServerName);
 
@@ -401,8 +401,7 @@ public class UIServerList : UIContainerBase
             }
         }
 
-        // For example, a range of 15..25 gives 11 entries. Widgets beyond _groupCount are never
-        // shown, and slots past the range are hidden.
+        // For example, a range of 16..25 gives 10 entries. Slots past the range are hidden.
         int compareRange = maxServer - minServer + 1;
 
         for (int i = 0; i < SingletonBase<ServerListManager>.Instance._groupCount; i++)
