@@ -1440,8 +1440,12 @@ public class UISkillBar : UIContainerBase
 
 			_isEnableSummon			= false;
 			SetPetImage(false);
+			SetSummon(false);
+			_particleActiveEffect.Stop();
 
 			PetManager.Instance.ActivateBuffSkill(_petInfo);
+
+			PetManager.Instance._isEnableSummon[_nSlotIndex] = false;
 		}
 
 		/// <summary>
