@@ -231,8 +231,8 @@ public class UISkillInfoSlotBase : UILItemChildContainerBase
                         _parentUI.ChangeMode(false, null);
                     }
 
-                    // Slot state 0 is reset to true whether or not equipping went ahead.
-                    _parentUI.ChangeSkillSlotState(0, true);
+                    // This slot's state is reset to true whether or not equipping went ahead.
+                    _parentUI.ChangeSkillSlotState(_slotIdx, true);
                 };
                 _parentUI.ChangeMode(true, action);
             }
