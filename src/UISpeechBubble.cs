@@ -112,6 +112,10 @@ public class UISpeechBubble : UIContainerBase
 				temp.z = _txtContents.transform.localPosition.z;
 				_txtContents.transform.localPosition = temp;
 			}
+			else
+			{
+				_balloonType = eBalloonType.NORMAL;
+			}
 		}
 		else
 		{
