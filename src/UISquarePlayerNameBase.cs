@@ -235,6 +235,9 @@ public class PlayerNameUICompare : IComparer<IUISort>
 		if( itemDistance2 < itemDistance1 )
 			return 1;
 
-		return -1;
+		if( itemDistance1 < itemDistance2 )
+			return -1;
+
+		return 0;
 	}
 }
