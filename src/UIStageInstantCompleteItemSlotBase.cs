@@ -56,10 +56,11 @@ public class UIStageInstantCompleteItemSlotBase : UILItemChildContainerBase
 		}
 		this._uiRoot = this._child.GetComponent<UIStageInstantCompleteItemSlot>();
 		this._imgLock = UIContainerRoot.FindChildComponent<PackedSprite>(this._child.transform, "_imgLock");
+		this._uiItem = UIContainerRoot.FindChildComponent<UIIconHelper>(this._child.transform, UIIconHelper.GetDefaultName());
 		if (this._uiItem == null)
 		{
-			// The icon is created once and reused; its scale is a tenth of the lock image width,
-			// e.g. a width of 90 gives 9.
+			// The icon is created once per child and found again when the pooled child is reused;
+			// its scale is a tenth of the lock image width, e.g. a width of 90 gives 9.
 			this._uiItem = UIIconHelper.Create(this._child.transform, Vector2.zero, this._imgLock.ImageSize.x * 10f / 100f);
 		}
 		// Clears leftover lock state and icon data from a pooled child before new data is applied.
