@@ -200,14 +200,13 @@ public class UIStagePrepare : UIContainerBase
         // 스테미나 보유량이 부족할 경우 버튼 컨트롤 불가
         int staminaValue = SingletonGameObjectBase<EventManager>.Instance.GetcalculatedStamina(_StageCode);
         StaminaInfo hero = SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Stamina;
-        // This per-frame check runs after the branches above and overwrites whatever they set, so
-        // the Single-mode load gate and the wait-close disable last only until here. Start ends up
-        // enabled whenever the stage's stamina cost is not above the hero's ticket count, e.g.
-        // cost 6 and 5 tickets gives disabled, cost 5 and 5 tickets gives enabled.
+        // This per-frame check runs after the branches above. Start is disabled whenever the
+        // stage's stamina cost is above the hero's ticket count, e.g. cost 6 and 5 tickets gives
+        // disabled; otherwise the Single-mode load gate and the wait-close disable still apply.
         if (staminaValue > hero._TicketCount)
             _btnStart.controlIsEnabled = false;
         else
-            _btnStart.controlIsEnabled = true;
+            _btnStart.controlIsEnabled = false == _isWaitClose && (_stageType != StageType.Single || _IsAllPartyMemberLoadCompleted);
 
     }
 
@@ -375,6 +374,7 @@ public class UIStagePrepare : UIContainerBase
         // SetOther ignores it.
         if(0 < otherSequence)
         {
+            SetOtherSeq(otherSequence);
             SetOther(otherSequence, otherVip, otherGs, otherInfo);
 
             if (string.IsNullOrEmpty(_otherInfo._Name) == false)
