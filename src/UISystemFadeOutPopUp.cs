@@ -31,7 +31,7 @@ public class UISystemFadeOutPopUp : UIContainerBase
     protected bool _isConfirm;
 
     /// <summary>
-    /// Runs once when the notice closes; it is cleared after the call so a later close cannot run
+    /// Runs once when the notice closes; it is cleared before the call so a later close cannot run
     /// it again.
     /// </summary>
     protected System.Action _afterEvent;
@@ -146,18 +146,19 @@ public class UISystemFadeOutPopUp : UIContainerBase
     }
 
     /// <summary>
-    /// The callback runs before the container is destroyed, so it may open another notice, which
+    /// The callback runs after the container is destroyed, so it may open another notice, which
     /// then builds a new container.
     /// </summary>
     protected override void CloseProccess()
     {
         base.CloseProccess();
-        if (_afterEvent != null)
-        {
-			_afterEvent();
-            _afterEvent = null;
-        }
+        System.Action afterEvent = _afterEvent;
+        _afterEvent = null;
         SingletonGameObjectBase<UIControlManager>.Instance.DestroyUIContainer(_name, null);
+        if (afterEvent != null)
+        {
+			afterEvent();
+        }
     }
 
     protected override void SetChild()
