@@ -119,7 +119,7 @@ public class UITable : MonoBehaviour
             else
             {
                 startPosX = (lineCnt-1) * _halfPaddingX;
-                startPosY = (-_padding.y * _column) * 0.5f + (-_halfPaddingY);
+                startPosY = (_padding.y * _column) * 0.5f + (-_halfPaddingY);
             }
             
         }
