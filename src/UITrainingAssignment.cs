@@ -118,13 +118,18 @@ public class UITrainingAssignment : UIContainerBase
         // Reads vec[i] for every slot, so the data for a tab needs at least MISSION_MAX entries.
         for(i = 0 ; i < _uiTrainingLists.Length ; i++)
         {
-            // Entries with a code of zero or less get no list item, and their slot is left as it
-            // is.
+            // Entries with a code of zero or less get no list item, and any list item already in
+            // their slot is hidden.
             if(vec[i].code <= 0)
+            {
+                if(_uiTrainingLists[i] != null)
+                    _uiTrainingLists[i].gameObject.SetActive(false);
                 continue;
+            }
 
             if(_uiTrainingLists[i] != null)
             {
+                _uiTrainingLists[i].gameObject.SetActive(true);
                 _uiTrainingLists[i].Setup(vec[i]);
             }
             else
