@@ -1008,6 +1008,7 @@ public class UIVip : UIContainerBase
 			if(rGem > 0)
 			{
 				isGem = true;
+				_rewardSlot[0]._btnSlot.gameObject.SetActive(true);
 				_rewardSlot[0].Setup(rGem);
 			}
 			string icode = string.Empty;
@@ -1030,7 +1031,7 @@ public class UIVip : UIContainerBase
 						iCount = string.Format("special_reward_item{0}_count", i);
 						int equipInfo = (int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(itemCode, "sort_type" );
 						
-						if(SingletonGameObjectBase<OBTARIX.DataTable>.Instance.HasData(_vipCode, iCount))
+						if(SingletonGameObjectBase<OBTARIX.DataTable>.Instance.HasData(_vipCode, iCount) && (isGem == false || k + 1 < _slotCount))
 						{
 							int count = (int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_vipCode, iCount);
 							
