@@ -24,6 +24,7 @@ public class UIVipSlotBase : UILItemChildContainerBase
 		{
 			SingletonGameObjectBase<PrefabPoolManager>.Instance.AddPrefab(typeof(UIVipSlot).ToString(), this._uiRoot);
 			this._uiRoot.TryUnloadPathKey();
+			this._uiRoot = null;
 		}
 	}
 
