@@ -66,7 +66,7 @@ public struct UniWebViewMessage {
 			string path_args = string.Empty;
 			for (int i = 1; i < scheme_result.Length; i++)
 			{
-				path_args += scheme_result[i];
+				path_args += (i > 1 ? "://" : "") + scheme_result[i];
 			}
 			
 			// The path is the text before the first '?', and arguments come only from the text
