@@ -167,7 +167,8 @@ public class UserHammerlinAttackState : UserPlayerAttackState
 			_isSpasticity = false;
 			
 			_owner._AnimationController.SetCureentClipSpeed(_hammerlin._AtkSpeed);
-			_hammerlin._AttackEffect.SetAnimationSpeed(_hammerlin._AtkSpeed);
+			if(_hammerlin._AttackEffect != null)
+				_hammerlin._AttackEffect.SetAnimationSpeed(_hammerlin._AtkSpeed);
 		}
 
 		if(_owner._SpasticityTime <= 0f)
@@ -365,9 +366,9 @@ public class UserHammerlinAttackState : UserPlayerAttackState
 							_owner._SpasticityTime = Constants.HammerlinDefaultAttack.ObjectSpasticityTime;
 
 							_owner._AnimationController.SetCureentClipSpeed(0f);
-							// Assumes the shared attack effect exists, which is not the case in
-							// MyVillage.
-							_hammerlin._AttackEffect.SetAnimationSpeed(0f);
+							// The shared attack effect may be absent, as in MyVillage.
+							if(_hammerlin._AttackEffect != null)
+								_hammerlin._AttackEffect.SetAnimationSpeed(0f);
 						}
 					}
 				}
