@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 //=====================================
 // 이름 : 유저 정보
@@ -162,12 +163,12 @@ public class UserInfo
         }
 
         // This runs after the guild_seq block, so the guild sequence ends up holding the
-        // guild_info value, or -1 when that key is absent.
+        // guild_info value, or -1 when neither key is present.
         if (receivedData.ContainsKey("guild_info"))
         {
             SetGuildSeq(Convert.ToInt32(receivedData["guild_info"]));
         }
-        else
+        else if (receivedData.ContainsKey("guild_seq") == false)
         {
             SetGuildSeq(-1);
         }
@@ -462,12 +463,12 @@ public class UserInfo
                 case 0:
                     // A failed TryParse leaves the result at 0, so an unreadable entry sets the
                     // value to 0 rather than skipping it.
-                    float.TryParse(setSettingArr[i], out floatResult);
+                    float.TryParse(setSettingArr[i], NumberStyles.Float, CultureInfo.InvariantCulture, out floatResult);
                     SetBgm(floatResult);
                     break;
 
                 case 1:
-                    float.TryParse(setSettingArr[i], out floatResult);
+                    float.TryParse(setSettingArr[i], NumberStyles.Float, CultureInfo.InvariantCulture, out floatResult);
                     SetSfx(floatResult);
                     break;
 
