@@ -70,9 +70,9 @@ public class UserPlayerAutomaticMove2PosState : UserPlayerStateBase
             return;
         }
         Vector3 toNext = _path[0] - _owner.transform.position;
-        _owner._NavAgentController.Move(GameUtil.CorrectMoveDelta(toNext.normalized * _owner._RunSpeed * (1f + _dashRatio) * Time.deltaTime, 0.5f));
+        _owner._NavAgentController.Move(GameUtil.CorrectMoveDelta(Vector3.ClampMagnitude(toNext.normalized * _owner._RunSpeed * (1f + _dashRatio) * Time.deltaTime, toNext.magnitude), 0.5f));
         toNext.y = 0f;
-        _owner.transform.LookAt(toNext.normalized);
+        _owner.transform.LookAt(_owner.transform.position + toNext);
         // A waypoint counts as reached within 0.01 units. It is then dropped, and the next point
         // becomes the heading.
         if (Vector3.Distance(_owner.transform.position, _path[0]) <= 0.01f)
@@ -83,7 +83,10 @@ public class UserPlayerAutomaticMove2PosState : UserPlayerStateBase
     public override void Leave()
     {
         base.Leave();
-        _path.Clear();
+        if (_path != null)
+        {
+            _path.Clear();
+        }
         _owner._AnimationController.Stop();
         _owner._NavAgentController.Stop(false);
         SingletonBase<AutomaticMovingManager>.Instance._automaticMove = false;

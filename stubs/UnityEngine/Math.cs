@@ -155,6 +155,8 @@ namespace UnityEngine
             var q = Quaternion.AngleAxis(angle * t * Mathf.Rad2Deg, axis);
             return q * na * Mathf.Lerp(ma, mb, t);
         }
+        public static Vector3 ClampMagnitude(Vector3 v, float maxLength)
+            => v.sqrMagnitude > maxLength * maxLength ? v.normalized * maxLength : v;
         public static Vector3 MoveTowards(Vector3 cur, Vector3 target, float maxDelta)
         {
             var d = target - cur; float m = d.magnitude;
