@@ -712,6 +712,11 @@ public class UserProtocol : ProtocolBase
         //해당 보상은 받았다.
         SingletonGameObjectBase<VipBenefitInfo>.Instance.UpdateRewardInfo(SingletonGameObjectBase<VipBenefitInfo>.Instance._sendRewardCode, false);
 
+        if (!receivedData.ContainsKey(ProtocolKey.DataField))
+        {
+            return;
+        }
+
         Dictionary<string, object> dataField = receivedData[ProtocolKey.DataField] as Dictionary<string, object>;
         if (dataField == null)
         {
