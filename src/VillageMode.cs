@@ -108,7 +108,10 @@ public class ActiveVillageMode : VillageMode
 
         SingletonGameObjectBase<ChannelActManager>.Instance.SetActiveDummyPlayers(true);
 
-        SingletonGameObjectBase<CharacterManager>.Instance._Hero._ActorRoot._uiPlayerStateBar.IsVisible = true;
+        if(SingletonGameObjectBase<CharacterManager>.Instance._Hero._ActorRoot != null)
+        {
+            SingletonGameObjectBase<CharacterManager>.Instance._Hero._ActorRoot._uiPlayerStateBar.IsVisible = true;
+        }
 
         if (SingletonGameObjectBase<UIControlManager>.Instance.IsExistUIContainer(UIPlayerStateBar.GetDefaultName()))
         {
@@ -135,7 +138,10 @@ public class ActiveVillageMode : VillageMode
         // base.Leave resets the camera first. After that, the UI that Enter created is torn down.
         base.Leave();
         SingletonGameObjectBase<InputController>.Instance.DestroyUIInterection();
-        SingletonGameObjectBase<CharacterManager>.Instance._Hero._ActorRoot._uiPlayerStateBar.IsVisible = false;
+        if(SingletonGameObjectBase<CharacterManager>.Instance._Hero._ActorRoot != null)
+        {
+            SingletonGameObjectBase<CharacterManager>.Instance._Hero._ActorRoot._uiPlayerStateBar.IsVisible = false;
+        }
         SingletonGameObjectBase<UIControlManager>.Instance.CloseUIContainer(UIProperty.GetDefaultName());
         SingletonGameObjectBase<UIControlManager>.Instance.DestroyUIContainer(UIVillageMenu.GetDefaultName());
         SingletonGameObjectBase<UIControlManager>.Instance.DestroyUIContainer(UIRecord.GetDefaultName());
