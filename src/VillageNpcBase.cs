@@ -13,9 +13,9 @@ public class VillageNpcBase : Actor
 		get
 		{
 			// Reads the data table on every access. The NPC has a body only if its row has a
-			// non-empty prefab key.
-			string prefab_key = (string)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_UniqueCode, "prefab_key");
-			if (string.IsNullOrEmpty(prefab_key))
+			// non-zero prefab key.
+			int prefab_key = System.Convert.ToInt32(SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_ObjectCode, "prefab_key"));
+			if (0 == prefab_key)
 				return false;
 			return true;
 		}
