@@ -171,7 +171,7 @@ public class VolcanoLoop_Kaius : Volcano_Region006
 	public void WakeUp()
 	{
 		// Waking goes through ChangeState, so in group play the same net-master rules apply.
-		ChangeState(Constants.ObjectState.ActorStart);
+		ChangeState(Constants.ObjectState.CommonStart);
 	}
 
 	public void Sleep()
