@@ -96,7 +96,7 @@ public class WeaponRackDestroyState : WeaponRackStateBase
         int effectKey = 566307;
 		// Loaded with no cache, unlike the stump's effect. That is why it is deleted in Update.
 		_destroyEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect( effectKey , "AssetBundleNoCache" , _owner.transform );
-		ParticleSystem[] particleSystemArray = _destroyEffect.GetComponentsInChildren<ParticleSystem>();
+		ParticleSystem[] particleSystemArray = _destroyEffect != null ? _destroyEffect.GetComponentsInChildren<ParticleSystem>() : new ParticleSystem[0];
 
 		for( int i = 0; i < particleSystemArray.Length; ++i )
         {
