@@ -28,7 +28,7 @@ public class WildTornado : KnightSkillBase
     }
 
     /// <summary>
-    /// Level 3 registers 565706 again where the other levels register a wind blade asset.
+    /// Each level registers its start, loop and wind blade assets.
     /// </summary>
     public override void PrepareAssets()
     {
@@ -47,7 +47,7 @@ public class WildTornado : KnightSkillBase
              case 3:
                  SingletonGameObjectBase<OBTARIX.Assets>.Instance.AddSharingCombatAsset(565706); // tornado_start03
                  SingletonGameObjectBase<OBTARIX.Assets>.Instance.AddSharingCombatAsset(565707); // tornado_loop03
-                 SingletonGameObjectBase<OBTARIX.Assets>.Instance.AddSharingCombatAsset(565706);
+                 SingletonGameObjectBase<OBTARIX.Assets>.Instance.AddSharingCombatAsset(565708); // wind_blade03
                  break;
              case 4:
                  SingletonGameObjectBase<OBTARIX.Assets>.Instance.AddSharingCombatAsset(565719); // tornado_start04
