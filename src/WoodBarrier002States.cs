@@ -97,7 +97,7 @@ public class WoodBarrier002DestroyState : WoodBarrier002StateBase
 
 		// The timeout is set to the longest particle startLifetime. For example, particles of 0.5
 		// s and 1.2 s give a 1.2 s timeout.
-		ParticleSystem[] particles = _destroyEffect.GetComponentsInChildren<ParticleSystem>();
+		ParticleSystem[] particles = _destroyEffect != null ? _destroyEffect.GetComponentsInChildren<ParticleSystem>() : new ParticleSystem[0];
 
 		for (int i = 0; i < particles.Length; ++i)
 		{
