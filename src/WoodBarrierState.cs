@@ -94,7 +94,7 @@ public class WoodBarrierDestroyState : WoodBarrierStateBase
 		// The key comes from the WoodBarrier owner. WoodBarrier_Region006 sets it to 1307.
 		_destroyEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_woodBarrier._CrashEffectFullPathKey, "AssetBundleCacheAutoDelete", _owner.transform);
 
-		ParticleSystem[] particles = _destroyEffect.GetComponentsInChildren<ParticleSystem>();
+		ParticleSystem[] particles = _destroyEffect != null ? _destroyEffect.GetComponentsInChildren<ParticleSystem>() : new ParticleSystem[0];
 
 		// The timeout is the largest startLifetime across all particle systems. It starts at 0 and
 		// is only ever raised.
