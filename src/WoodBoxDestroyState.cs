@@ -26,7 +26,7 @@ public class WoodBoxDestroyState : WoodBoxStateBase
         // The crash effect is parented to the owner, so destroying the owner in Update also
         // removes the effect.
         _destroyEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_woodBox._CrashEffectFullPathKey, "AssetBundleCacheAutoDelete", _owner.transform, null);
-        var particles = _destroyEffect.GetComponentsInChildren<ParticleSystem>();
+        var particles = null != _destroyEffect ? _destroyEffect.GetComponentsInChildren<ParticleSystem>() : new ParticleSystem[0];
         for (int i = 0; i < particles.Length; i++)
         {
             if (_lifeTime < particles[i].startLifetime)
