@@ -26,7 +26,7 @@ public class WoodCoffinDestroyState : WoodCoffinStateBase
         _destroyEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_woodcoffin._CrashEffectFullPathKey, "AssetBundleCacheAutoDelete", _owner.transform, null);
         // The longest start lifetime is the upper bound on how long the object waits before
         // removal.
-        var particles = _destroyEffect.GetComponentsInChildren<ParticleSystem>();
+        var particles = null != _destroyEffect ? _destroyEffect.GetComponentsInChildren<ParticleSystem>() : new ParticleSystem[0];
         for (int i = 0; i < particles.Length; i++)
         {
             if (_lifeTime < particles[i].startLifetime)
