@@ -87,9 +87,9 @@ public class WordFilterManager:SingletonBase<WordFilterManager> {
             return str;
         }
         int count = _chatRepxs.Count;
-        // The lowercase copy is trimmed but str is not, so with leading spaces the index found in
-        // pureWord is off by that many characters in str.
-        string pureWord = str.Trim();
+        // The lowercase copy is not trimmed, so an index found in pureWord matches the same
+        // characters in str.
+        string pureWord = str;
         pureWord = pureWord.ToLower();
         if (!string.IsNullOrEmpty(pureWord)) {
             for (int i = 0; i < count; i++) {
