@@ -170,6 +170,7 @@ public class ZoneBlockTrigger : ObjectTrigger
             if (_targetPlayer == player)
             {
                 _isAlertTime = false;
+                CloseNotice();
                 return;
             }
         }
