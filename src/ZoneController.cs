@@ -276,12 +276,12 @@ public class ZoneController : MonoBehaviour, IStageCommander
     }
 
     /// <summary>
-    /// The if statement waits at most one frame; it does not loop until _ReadyWakeUp is true. The
+    /// The loop waits one frame at a time until _ReadyWakeUp is true. The
     /// ready count is cleared after this zone wakes.
     /// </summary>
     IEnumerator WaitOtherPlayerReadyToMonsterGroupWakeUp()
     {
-        if (SingletonGameObjectBase<StageManager>.Instance._IsPartyPlay && !SingletonGameObjectBase<PartyNetManager>.Instance._ReadyWakeUp)
+        while (SingletonGameObjectBase<StageManager>.Instance._IsPartyPlay && !SingletonGameObjectBase<PartyNetManager>.Instance._ReadyWakeUp)
         {
             yield return null;
         }
