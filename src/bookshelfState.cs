@@ -93,7 +93,7 @@ public class BookshelfDestroyState : BookshelfStateBase
 
 		_destroyEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(destroyEffectKey, "AssetBundleCacheAutoDelete", _owner.transform);
 
-		ParticleSystem[] particles = _destroyEffect.GetComponentsInChildren<ParticleSystem>();
+		ParticleSystem[] particles = _destroyEffect != null ? _destroyEffect.GetComponentsInChildren<ParticleSystem>() : new ParticleSystem[0];
 
 		// The timeout is the maximum startLifetime, 0 if there are no particle systems.
 		for (int i = 0; i < particles.Length; ++i)
