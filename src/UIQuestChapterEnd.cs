@@ -237,8 +237,8 @@ public class UIQuestChapterEnd : UIContainerBase
 
         int nTextCode = Constants.AreaTable.GetChapterIntroText(_chapterCode);
 
-        _uitxtChapterName.Text = LocalizationUtil.GetMent(nTextCode);
-        _uitxtChapterDiscription.Text = LocalizationUtil.GetName(nTextCode);
+        _uitxtChapterName.Text = LocalizationUtil.GetName(nTextCode);
+        _uitxtChapterDiscription.Text = LocalizationUtil.GetMent(nTextCode);
 
         _uitxtReward.Text = LocalizationUtil.GetMent(920214001);
         _uitxtExplain.Text = LocalizationUtil.GetMent(920214002);
