@@ -19,6 +19,8 @@ public class ChatTests
         Assert.Contains("channel server: whisper from Hero to Rival delivered to host", server);
         Assert.Contains("channel server: whisper from Rival to Hero delivered to host", server);
         Assert.Contains("channel server: whisper from Hero to Nobody: no such player on the channel", server);
+        // A whisper with its name left empty goes nowhere, not to the name field's hint.
+        Assert.DoesNotMatch("whisper from \\w+ to Name", server);
         Assert.Equal(2, Regex.Matches(server, @"world chat server: host \d+ joined channel 1").Count);
         // No megaphone: none is sent.
         Assert.DoesNotContain("world chat server: megaphone line", server);
