@@ -83,7 +83,7 @@ public class EggDestroyState : EggStateBase
         _destroyEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(1303, Constants.AssetCacheType.AssetBundleNoCache.ToString(), _owner.transform);
 
         //파티클 실수명을 가져오는 코드
-        ParticleSystem[] ParticleList = _destroyEffect.GetComponentsInChildren<ParticleSystem>();
+        ParticleSystem[] ParticleList = _destroyEffect != null ? _destroyEffect.GetComponentsInChildren<ParticleSystem>() : new ParticleSystem[0];
         // The egg is removed after its longest particle lifetime. If there are no particles, the
         // timer is 0 and the egg is removed on the first Update.
         for (int i = 0; i < ParticleList.Length; ++i)
