@@ -97,7 +97,7 @@ public class CartDestroyState : CartStateBase
 		// The mesh stays visible because the cart shows a destroy clip and then fades out.
 		_destroyEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_cart._CrashEffectFullPathKey, "AssetBundleCacheAutoDelete", _owner.transform);
 
-		ParticleSystem[] particles = _destroyEffect.GetComponentsInChildren<ParticleSystem>();
+		ParticleSystem[] particles = _destroyEffect != null ? _destroyEffect.GetComponentsInChildren<ParticleSystem>() : new ParticleSystem[0];
 
 		for (int i = 0; i < particles.Length; ++i)
 		{
