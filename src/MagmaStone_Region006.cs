@@ -94,7 +94,7 @@ public class MagmaStoneDestroyState : MagmaStoneStateBase
 
 		// The wait time is the longest start lifetime among the effect's particle systems, e.g.
 		// systems of 0.8 s and 1.5 s give 1.5 s.
-		ParticleSystem[] particles = _destroyEffect.GetComponentsInChildren<ParticleSystem>();
+		ParticleSystem[] particles = _destroyEffect != null ? _destroyEffect.GetComponentsInChildren<ParticleSystem>() : new ParticleSystem[0];
 
 		for (int i = 0; i < particles.Length; i++)
 		{
