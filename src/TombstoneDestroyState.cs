@@ -22,9 +22,12 @@ public class TombstoneDestroyState : TombstoneStateBase
 			ShakeSupporter.ShakeStop(_owner._PartsController._MeshObject);
 		}
 		_owner.Drop();
-		_owner._PartsController.SetVisible(false);
+		if (_owner._PartsController != null)
+		{
+			_owner._PartsController.SetVisible(false);
+		}
 		_destroyEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_Tombstone._CrashEffectFullPathKey, "AssetBundleCacheAutoDelete", _owner.transform, null);
-		ParticleSystem[] componentsInChildren = _destroyEffect.GetComponentsInChildren<ParticleSystem>();
+		ParticleSystem[] componentsInChildren = _destroyEffect != null ? _destroyEffect.GetComponentsInChildren<ParticleSystem>() : new ParticleSystem[0];
 		ParticleSystem[] array = componentsInChildren;
 		// _lifeTime ends up as the longest start lifetime among the effect's particle systems. It
 		// is a fallback deadline in case the particle controller never reports the effect as
