@@ -98,7 +98,7 @@ public class TreeButtDestroyState : TreeButtStateBase
         // 이펙트 .
         int effectKey = 566306;
         _destroyEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(effectKey, "AssetBundleCacheAutoDelete", _owner.transform);
-        ParticleSystem[] particleSystemArray = _destroyEffect.GetComponentsInChildren<ParticleSystem>();
+        ParticleSystem[] particleSystemArray = _destroyEffect != null ? _destroyEffect.GetComponentsInChildren<ParticleSystem>() : new ParticleSystem[0];
 
         // The wait time is the longest start lifetime among the effect's particle systems. For
         // lifetimes 0.8 and 1.5, the object lives 1.5 s.
