@@ -93,8 +93,7 @@ public class MushroomDestroyState : MushroomStateBase
 			"AssetBundleCacheAutoDelete",
 			_owner.transform);
 
-        // Reads _destroyEffect right away, so CreateEffect must return an effect here.
-        ParticleSystem[] particles = _destroyEffect.GetComponentsInChildren<ParticleSystem>();
+        ParticleSystem[] particles = _destroyEffect != null ? _destroyEffect.GetComponentsInChildren<ParticleSystem>() : new ParticleSystem[0];
 
         for (int i = 0; i < particles.Length; i++)
         {
