@@ -138,7 +138,7 @@ public class PotDestroyState : PotStateBase
 
         //23415 이펙트 종료때까지 기다렸다 제거.
         {
-            ParticleSystem[] pss = _destroyEffect.GetComponentsInChildren<ParticleSystem>();
+            ParticleSystem[] pss = _destroyEffect != null ? _destroyEffect.GetComponentsInChildren<ParticleSystem>() : new ParticleSystem[0];
 
             // The longest particle start lifetime sets how long the pot waits before removal.
             for (int i = 0; i < pss.Length; i++)
