@@ -13,6 +13,8 @@ public class RuneTests
         HostProcess.NoQuit(log);
         HostProcess.InOrder(log,
             "Skill.InformSkills", "UISkillInfoSlotRoot00/slot/_btnInvenSkillSlotBg/_txtSkillName  [SpriteText]  \"Shield Bash  Learnable\"",
+            // Shield Bash's info at level 1: the table's MP cost and cooldown as they stand.
+            "_txtConsumMana  [SpriteText]  \"20\"", "_txtCooltime  [SpriteText]  \"6\"",
             "learned skill 321101001 (skill_idx 1)", "Skill.LearnSkill",
             "learned skill 321102001 (skill_idx 2)", "Skill.LearnSkill",
             "no open control is named _btnLearnSkill",
