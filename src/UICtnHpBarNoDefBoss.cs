@@ -117,6 +117,11 @@ public class UICtnHpBarNoDefBoss : UICtnHpBarBase
         SetBossName();
         
         _imgNumber.PlayAnim(_remainHealth.ToString());
+        // A reused bar may still show the last boss's red gauge with its number hidden.
+        _imgNumber.gameObject.SetActive(true);
+        _imgPrefix.gameObject.SetActive(true);
+        _barBoss.SetColor( _Gauge1 );
+        _barBossBg.SetColor( _Gauge1 );
         
         _barBoss.Value      = 1.0f;
 		_barBossEffect.Value= 1.0f;
@@ -128,8 +133,6 @@ public class UICtnHpBarNoDefBoss : UICtnHpBarBase
         
         _shakeSupporter = gameObject.AddComponent< ShakeSupporter >();
 
-		// Only the effect bar colour is set here. The main and background colours are set on the
-		// first stage change.
 		_barBossEffect.SetColor( new Color(245.0f/255.0f, 1.0f, 65.0f/255.0f) );
 	}
 	
