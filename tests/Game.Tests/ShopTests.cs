@@ -82,7 +82,8 @@ public class ShopTests
 
     // host/jobs/costumes.txt with 100 gems: the shop's two pages (made by Resize from the view's page tab) and its
     // wings; the hat and the uniform bought, the sword refused for gems by the game; the closet lists the two, both
-    // worn from its tooltip; the hat hidden.
+    // worn from its tooltip; the hat hidden. A page's slots past its sets (the student page has two, the party page one)
+    // show no buy button.
     [Fact]
     public void CostumesJob_TwoBoughtAndWorn_OneRefusedForGems_OneHidden()
     {
@@ -97,5 +98,6 @@ public class ShopTests
                             "wears costume 6 (100610002)", "costume 5 (100610001) hidden");
         Assert.Equal(2, Regex.Matches(log, @"Item\.CostumePurchase .* -> ok").Count);
         Assert.DoesNotContain("181020001", log);
+        Assert.DoesNotContain("_groupSlot_2/_btnBuy", log);
     }
 }
