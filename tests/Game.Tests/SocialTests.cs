@@ -105,6 +105,8 @@ public class SocialTests
         Assert.DoesNotContain("refused: guild", server);
         Assert.Contains("_txtNews  [SpriteText]  \"Hero joined the guild.\"", hosts[3]);
         Assert.Contains("_txtNews  [SpriteText]  \"Rival exiled Bard.\"", hosts[6]);
+        // The emblem picker's next page, with both emblems on the first page, keeps the picker there: the second is picked.
+        HostProcess.InOrder(hosts[6], "host> press _btnNextPage", "host> press _btnEmblemSlot2", "host> press _btnSave");
         // The empty search and the master's break-up while Bard is in are the game's own refusals: not sent.
         Assert.Equal(2, Array.FindAll(server.Split('\n'), l => l.Contains("Guild.Search {")).Length);
         Assert.Single(Array.FindAll(server.Split('\n'), l => l.Contains("Guild.Destroy {")));
