@@ -188,12 +188,14 @@ namespace RuneConstant
             RuneDesignItemGroupInfo a = x;
             RuneDesignItemGroupInfo b = y;
 
-            // Sorts ascending by _order. This never returns 0: equal orders give 1 in either
-            // argument order.
+            // Sorts ascending by _order; equal orders give 0.
             if (a._order < b._order)
                 return -1;
 
-            return 1;
+            if (b._order < a._order)
+                return 1;
+
+            return 0;
         }
     }
 
