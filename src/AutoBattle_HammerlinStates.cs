@@ -62,7 +62,7 @@ public class AutoBattleHammerlinAttackState : AutoBattlePlayerStateBase
 		}
 		
 		// Outside the village it makes the shared attack effect once. In the village it stays
-		// null, and Update and OnMessage would then throw on spasticity.
+		// null, which Update and OnMessage allow for on spasticity.
 		switch ( SingletonGameObjectBase<SceneManager>.Instance._CurrentSceneType )
 		{
 		case SceneType.MyVillage:
@@ -140,7 +140,8 @@ public class AutoBattleHammerlinAttackState : AutoBattlePlayerStateBase
 		{
 			_isSpasticity = false;
 			_owner._AnimationController.SetCureentClipSpeed(_hammerlin._AtkSpeed);
-			_hammerlin._AttackEffect.SetAnimationSpeed(_hammerlin._AtkSpeed);
+			if ( null != _hammerlin._AttackEffect )
+				_hammerlin._AttackEffect.SetAnimationSpeed(_hammerlin._AtkSpeed);
 		}
 		
 		if(0 >= _owner._SpasticityTime)
@@ -282,7 +283,8 @@ public class AutoBattleHammerlinAttackState : AutoBattlePlayerStateBase
 							_isSpasticity = true;
 							_owner._SpasticityTime = Constants.HammerlinDefaultAttack.ObjectSpasticityTime;
 							_owner._AnimationController.SetCureentClipSpeed(0);
-							_hammerlin._AttackEffect.SetAnimationSpeed(0);
+							if ( null != _hammerlin._AttackEffect )
+								_hammerlin._AttackEffect.SetAnimationSpeed(0);
 						}
 					}
 				}
