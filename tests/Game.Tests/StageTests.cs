@@ -92,7 +92,10 @@ public class StageTests
             Stages + "_stage4/UIBtnStage4_611010004/_btnStage  [UIButton]",
             // The last open stage, selected, asks for level 2.
             "host> press _btnSingle", "UISystemPopUp/_btnPopUpBg/_btnMentBg  [BTButton]  \"Reach level 2 to enter this stage.\"",
-            "host> press UIBtnStage1_611010001/_btnStage", "UIStagePrepare/_imgStageNameBg/_txtStageName  [SpriteText]  \"Forest Path\"",
+            "host> press UIBtnStage1_611010001/_btnStage",
+            // Start tapped before the hero's preview is made is disabled; tapped again once it is, it starts.
+            "host> press _btnStart", "host: _btnStart is disabled",
+            "UIStagePrepare/_imgStageNameBg/_txtStageName  [SpriteText]  \"Forest Path\"",
             "started stage 611010001, stamina 61 -> 59");
         Assert.DoesNotContain("started stage 611010003", log);
     }
