@@ -36,8 +36,7 @@ public class UserKnightAttackState : UserPlayerAttackState
             // KnightBase this leaves null and later member access throws.
             _knight = ( ( object ) owner ) as KnightBase;
         }
-        // In MyVillage no attack effect is created, so the effect access in Enter relies on one
-        // being set elsewhere.
+        // In MyVillage no attack effect is created; Enter and the hit-stop skip a missing one.
         if ( SingletonGameObjectBase< SceneManager >.Instance._CurrentSceneType == SceneType.MyVillage ) return;
         if ( _knight._AttackEffect == null )
         {
@@ -124,7 +123,7 @@ public class UserKnightAttackState : UserPlayerAttackState
         
         // player effect
         string attackEffectClip = GameUtil.MakeString( "knight_atk", _owner._CurAttackCount.ToString( "00" ), "_effect" );
-        if ( _knight._AttackEffect.animation != null )
+        if ( _knight._AttackEffect != null && _knight._AttackEffect.animation != null )
         {
             _knight._AttackEffect.animation[attackEffectClip].speed = _owner._AtkSpeed;
             _knight._AttackEffect.animation[attackEffectClip].wrapMode = WrapMode.Once;
@@ -349,7 +348,10 @@ public class UserKnightAttackState : UserPlayerAttackState
                            SingletonGameObjectBase< InputController >.Instance.StopInputCheck();
                            _owner._SpasticityTime = Constants.KnightDefaultAttack.ObjectSpasticityTime;
                            _owner._AnimationController.SetCureentClipSpeed( 0.0f );
-                           _knight._AttackEffect.SetAnimationSpeed( 0.0f );
+                           if ( _knight._AttackEffect != null )
+                           {
+                               _knight._AttackEffect.SetAnimationSpeed( 0.0f );
+                           }
                        }
 
                    }
