@@ -64,7 +64,7 @@ public class MagmaLava : MonsterRootBase
 				isInPoint = base.IsValidPoint(checkFoward, findingPoint, defalutDistance, findingDistance, findingForceGroup, findingAngle, findingHeight, objType); 
 				// The head circle is tried only if the body check already failed, so it can only
 				// widen the hit area.
-				if (false == isInPoint && enabled && _IsDetect && _IsCompleteCreate && 0 != (_ForceGroup & findingForceGroup) && 0 != (_ObjectType & objType))
+				if (false == isInPoint && enabled && IsSearchable(findingForceGroup, objType))
 				{
 					// The head position takes the owner's ground height so the height test below
 					// compares against the body's level, not the raised head.

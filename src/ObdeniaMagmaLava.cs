@@ -68,7 +68,7 @@ public class ObdeniaMagmaLava : ObdeniaMonsterRootBase
                     // The base check already covers the body, so the head test only runs when it
                     // misses.
                     isHit = base.IsValidPoint(checkFoward, findingPoint, defalutDistance, findingDistance, findingForceGroup, findingAngle, findingHeight, objType);
-                    if(!isHit && enabled && _IsDetect && _IsCompleteCreate && (int)(_ForceGroup & findingForceGroup) != 0 && (int)(_ObjectType & objType) != 0)
+                    if(!isHit && enabled && IsSearchable(findingForceGroup, objType))
                     {
                         // Head centre keeps the actor's own y so the height test compares against
                         // the ground level of the body.

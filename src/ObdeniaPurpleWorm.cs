@@ -59,7 +59,7 @@ public class ObdeniaPurpleWorm : ObdeniaMonsterRootBase
 																			defalutDistance, findingDistance,
 																			findingForceGroup,
 																			findingAngle, findingHeight, objType );
-			if ( false == isFind && enabled && _IsDetect && _IsCompleteCreate && 0 != ( _ForceGroup & findingForceGroup ) && 0 != ( _ObjectType & objType ) ) {
+			if ( false == isFind && enabled && IsSearchable( findingForceGroup, objType ) ) {
 				// The second circle is centred on the head bone's XZ position at the root's
 				// height, so a hit near the head counts even if it misses the body circle.
 				Vector3 standardPos = new Vector3( _headBone.position.x, transform.position.y, _headBone.position.z );

@@ -613,6 +613,15 @@ public class ObjectBase : MonoBehaviour
 	}
 
 	#region Interaction Node Setting
+	/// <summary>
+	/// The attribute checks IsValidPoint starts with: the force group and the object type match,
+	/// and the object is detectable and fully created.
+	/// </summary>
+	protected bool IsSearchable(Constants.ForceGroupType findingForceGroup, Constants.ObjectType objType)
+	{
+		return (_ForceGroup & findingForceGroup) != 0 && _IsDetect && _IsCompleteCreate && (_ObjectType & objType) != 0;
+	}
+
 	public virtual bool IsValidPoint(
 		Vector3 checkFoward,
 		Vector3 findingPoint,
@@ -627,22 +636,8 @@ public class ObjectBase : MonoBehaviour
 		float halfAngle = findingAngle * 0.5f;
 
 		// 속성 검사
-		Constants.ForceGroupType isValidForceGroup = _ForceGroup & findingForceGroup;
-		if (isValidForceGroup == 0)
+		if (IsSearchable(findingForceGroup, objType) == false)
 			return false;
-
-		if (_IsDetect == false)
-		{
-			return false;
-		}
-
-		if (_IsCompleteCreate == false)
-		{
-			return false;
-		}
-
-		Constants.ObjectType isValidType = _ObjectType & objType;
-		if (isValidType == 0) return false;
 
 		Vector3 myPos = transform.position;
 		myPos.y = 0f;

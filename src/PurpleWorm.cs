@@ -83,7 +83,7 @@ public class PurpleWorm : MonsterRootBase {
 
                     // Second circle. It is tried only when the body circle missed, so a hit on
                     // either circle counts.
-                    if (result == false && enabled && _IsDetect && _IsCompleteCreate && 0 != (_ForceGroup & findingForceGroup) && 0 != (_ObjectType & objType)) {
+                    if (result == false && enabled && IsSearchable(findingForceGroup, objType)) {
                         Vector3 ownerHeadPos = new Vector3(_headBone.position.x, transform.position.y, _headBone.position.z);
                         Vector3 toOtherVec;
                         Vector3 findingPointTemp = findingPoint;
