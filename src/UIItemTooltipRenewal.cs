@@ -800,11 +800,7 @@ public class UIItemTooltipRenewal : UIContainerBase
 
         // Option lines hidden by an earlier empty-set tooltip are re-activated here, because
         // the container is reused.
-        container._txtEmptyMent.gameObject.SetActive(false);
-        for (int i = 0; i < container._txtOptions.Length && i < optionCodes.Count; ++i)
-        {
-            container._txtOptions[i].gameObject.SetActive(true);
-        }
+        container.ShowOptionLines(optionCodes.Count);
 
         StringBuilder sb = new StringBuilder();
         int setCount;
@@ -912,11 +908,7 @@ public class UIItemTooltipRenewal : UIContainerBase
             return;
         }
 
-        container._txtEmptyMent.gameObject.SetActive(false);
-        for (int i = 0; i < container._txtOptions.Length && i < optionCodes.Count; ++i)
-        {
-            container._txtOptions[i].gameObject.SetActive(true);
-        }
+        container.ShowOptionLines(optionCodes.Count);
 
         StringBuilder sb = new StringBuilder();
         int setCount;
@@ -971,11 +963,7 @@ public class UIItemTooltipRenewal : UIContainerBase
             return;
         }
 
-        container._txtEmptyMent.gameObject.SetActive(false);
-        for (int i = 0; i < container._txtOptions.Length && i < optionCodes.Count; ++i)
-        {
-            container._txtOptions[i].gameObject.SetActive(true);
-        }
+        container.ShowOptionLines(optionCodes.Count);
 
         var activeOptionInfo = ItemManager.instance.GetActiveOptionInfo(CharacterManager.Instance._HeroSeq, item);
 
@@ -1032,11 +1020,7 @@ public class UIItemTooltipRenewal : UIContainerBase
             return;
         }
 
-        container._txtEmptyMent.gameObject.SetActive(false);
-        for (int i = 0; i < container._txtOptions.Length && i < optionCodes.Count; ++i)
-        {
-            container._txtOptions[i].gameObject.SetActive(true);
-        }
+        container.ShowOptionLines(optionCodes.Count);
 
         for (int i = 0; i < optionCodes.Count; ++i)
         {
@@ -1699,6 +1683,19 @@ public class UIItemTooltipRenewal : UIContainerBase
             }
 
             this._txtEmptyMent = FindChildComponent<UIText>(this._imgBg.transform, "_txtEmptyMent");
+        }
+
+        /// <summary>
+        /// Hides the empty message and shows the first count option lines again, since the
+        /// container is reused after an empty set may have hidden them.
+        /// </summary>
+        public void ShowOptionLines(int count)
+        {
+            this._txtEmptyMent.gameObject.SetActive(false);
+            for (int i = 0; i < this._txtOptions.Length && i < count; ++i)
+            {
+                this._txtOptions[i].gameObject.SetActive(true);
+            }
         }
     }
 
