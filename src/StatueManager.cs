@@ -64,15 +64,7 @@ public class StatueManager : SingletonBase<StatueManager>
 		}
 
 		_statueInfoList.Clear();
-
-		for( int i = 0; i < _statueList.Count; ++i )
-		{
-			if( null != _statueList[ i ] )
-			{
-				_statueList[ i ].DestroyActor();
-			}
-		}
-
+		DestroyStatueActors();
 		_statueList.Clear();
 
 		// One statue per class key; classes the server leaves out are filled from StatueController
@@ -250,6 +242,15 @@ public class StatueManager : SingletonBase<StatueManager>
 		_statueInfoList = null;
 
 		// Actors are destroyed before the list reference is dropped.
+		DestroyStatueActors();
+		
+		_statueList = null;
+
+		base.Release();
+	}
+
+	private void DestroyStatueActors()
+	{
 		for( int i = 0; i < _statueList.Count; ++i )
 		{
 			if( null != _statueList[ i ] )
@@ -257,9 +258,5 @@ public class StatueManager : SingletonBase<StatueManager>
 				_statueList[ i ].DestroyActor();
 			}
 		}
-		
-		_statueList = null;
-
-		base.Release();
 	}
 }
