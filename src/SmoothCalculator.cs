@@ -58,8 +58,8 @@ public class SmoothCalculator
 		float delta			= this.fromValue - this.toValue;
 		float temp2			= (this.startVelocity + omega * delta) * this.elapsedTime;
 		
-		// step 3
-		float currentVelocity	= (this.startVelocity - omega * temp2) * temp;
+		// step 3: the start velocity stays as it is, since each update works the curve out again
+		// from fromValue over the whole elapsed time.
 
 		// step 4
 		delta				= (delta + temp2) * temp;
