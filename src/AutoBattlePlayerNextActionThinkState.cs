@@ -269,7 +269,7 @@ public class AutoBattlePlayerNextActionThinkState : AutoBattlePlayerStateBase
 
 		PetInfo petInfo = null;
 
-		int ableSkillPetCount = 0;
+		List<int> ableSkillPetSlots = new List<int>();
 		for (int i=0; i<petList.Count; ++i)
 		{
 			if (petList[i] == null)
@@ -279,31 +279,17 @@ public class AutoBattlePlayerNextActionThinkState : AutoBattlePlayerStateBase
 
 			if (SingletonGameObjectBase<PetManager>.Instance.IsSummonAble(petList[i]._petSeq))
 			{
-				ableSkillPetCount++;
+				ableSkillPetSlots.Add(i);
 			}
 		}
 
-		if (ableSkillPetCount <= 0)
+		if (ableSkillPetSlots.Count <= 0)
 		{
 			return false;
 		}
 
-		// The index is drawn among the summonable pets and mapped back to its position in the
-		// full list.
-		int pick = Random.Range(0, ableSkillPetCount);
-		for (int i=0; i<petList.Count; ++i)
-		{
-			if (petList[i] == null || !SingletonGameObjectBase<PetManager>.Instance.IsSummonAble(petList[i]._petSeq))
-			{
-				continue;
-			}
-
-			if (pick-- == 0)
-			{
-				SlotIndex = i;
-				break;
-			}
-		}
+		// The index is drawn among the summonable pets' positions in the full list.
+		SlotIndex = ableSkillPetSlots[Random.Range(0, ableSkillPetSlots.Count)];
 		petInfo = petList[SlotIndex];
 
 		if (petInfo == null)
