@@ -473,7 +473,7 @@ public class KoboldSoldierSkillAction2State : MonsterSkillStateBase
 	{
 		base.StartSkillAnimation();
 
-		bool isBoss = GameUtil.IsMarked((int)_owner._ExistType, (int)Constants.ActorExistType.Boss) || GameUtil.IsMarked((int)_owner._ExistType, (int)Constants.ActorExistType.Elite);
+		bool isBoss = GameUtil.IsMarked((int)_owner._ExistType, (int)(Constants.ActorExistType.Boss | Constants.ActorExistType.Elite));
 		
 		if(isBoss)
 		{
