@@ -303,7 +303,7 @@ public class UIServerList : UIContainerBase
             int maxServerName = SingletonBase<ServerListManager>.Instance._serverInfoList.Count - (i * SingletonBase<ServerListManager>.Instance._groupCount);
             // The lower bound is clamped to 1 because server numbers are 1-based. With 8 servers,
             // 8-10+1 gives -1, so the range becomes 1..8.
-            int minServerName = maxServerName - SingletonBase<ServerListManager>.Instance._groupCount + 1 > 1 ? maxServerName - SingletonBase<ServerListManager>.Instance._groupCount + 1 : 1;
+            int minServerName = Mathf.Max(maxServerName - SingletonBase<ServerListManager>.Instance._groupCount + 1, 1);
 
             _lowerSlot._itemSlot.SetServerRange(minServerName, maxServerName);
 
