@@ -67,9 +67,10 @@ public class MagmaLavaSkillAction3State : MonsterSkillStateBase
 		// The destination is fixed once, after the target delay. Later movement by the target does
 		// not change it.
 		// Without a target the point is a short way ahead of the owner.
-		_prevOwnerPosition = _targetPos = _owner.transform.position + (_owner.transform.forward * 5f * GameUtil._100GridTo1PointPositionRatio);
 		if(_owner._TargetObject != null)
 			_prevOwnerPosition = _targetPos = _owner._TargetObject.transform.position;
+		else
+			_prevOwnerPosition = _targetPos = _owner.transform.position + (_owner.transform.forward * 5f * GameUtil._100GridTo1PointPositionRatio);
 		NavMeshHit hit;
 		// Snaps to the NavMesh only if a point is found within 0.01. Otherwise the raw target
 		// position is used.

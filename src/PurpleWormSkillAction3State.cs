@@ -71,9 +71,10 @@ public class PurpleWormSkillAction3State : MonsterSkillStateBase
 		// Fixes the destination once, so the worm heads where the target stood, not where it moves
 		// later.
 		// Without a target the point is a short way ahead of the owner.
-		_prevOwnerPosition = _targetPos = _owner.transform.position + (_owner.transform.forward * 5f * GameUtil._100GridTo1PointPositionRatio);
 		if(_owner._TargetObject != null)
 			_prevOwnerPosition = _targetPos = _owner._TargetObject.transform.position;
+		else
+			_prevOwnerPosition = _targetPos = _owner.transform.position + (_owner.transform.forward * 5f * GameUtil._100GridTo1PointPositionRatio);
 		
 		NavMeshHit navMeshHit;
 		// Snaps to the NavMesh only within 0.01; otherwise the raw position is used as is.
