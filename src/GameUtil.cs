@@ -41,6 +41,14 @@ public static partial class GameUtil
 		return (value & flag) != 0;
 	}
 
+	/// <summary>
+	/// The GameObject of the collider's attached Rigidbody, or of the collider itself when it has none.
+	/// </summary>
+	public static GameObject GetBodyObject(Collider col)
+	{
+		return col.attachedRigidbody != null ? col.attachedRigidbody.gameObject : col.gameObject;
+	}
+
 	public static int SetMarked(int value, int flag, bool set)
 	{
 		return set ? (value | flag) : (value & ~flag);

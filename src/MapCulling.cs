@@ -62,7 +62,7 @@ public class MapCulling : MonoBehaviour
     void OnTriggerEnter(Collider col)
     {
         // A collider without an attached Rigidbody is looked up on its own GameObject.
-        Player p = (col.attachedRigidbody != null ? col.attachedRigidbody.gameObject : col.gameObject).GetComponent<Player>();
+        Player p = GameUtil.GetBodyObject(col).GetComponent<Player>();
         if(p == null || p.IsHero() == false)
             return;
 
@@ -72,7 +72,7 @@ public class MapCulling : MonoBehaviour
 
     void OnTriggerExit(Collider col)
     {
-        Player p = (col.attachedRigidbody != null ? col.attachedRigidbody.gameObject : col.gameObject).GetComponent<Player>();
+        Player p = GameUtil.GetBodyObject(col).GetComponent<Player>();
         if(p == null || p.IsHero() == false)
             return;
 

@@ -164,7 +164,7 @@ public class ObjectInterectionController : MonoBehaviour
 
 		if (GetPossibleInterectionType() == Constants.InterectionType.None) return;
 
-		switch ((col.attachedRigidbody != null ? col.attachedRigidbody.gameObject : col.gameObject).tag) {
+		switch (GameUtil.GetBodyObject(col).tag) {
 		case "Player":
 			SingletonGameObjectBase<InterectionObjectSelecter>.Instance.AddObject(_owner);
 			_isPlayerRegistered = true;
@@ -180,7 +180,7 @@ public class ObjectInterectionController : MonoBehaviour
 
 		if (GetPossibleInterectionType() == Constants.InterectionType.None) return;
 
-		switch ((col.attachedRigidbody != null ? col.attachedRigidbody.gameObject : col.gameObject).tag) {
+		switch (GameUtil.GetBodyObject(col).tag) {
 		case "Player":
 			SingletonGameObjectBase<InterectionObjectSelecter>.Instance.RemoveObject(_owner);
 			_isPlayerRegistered = false;

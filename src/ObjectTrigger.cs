@@ -45,7 +45,7 @@ public class ObjectTrigger : MonoBehaviour
                 return;
 
             // A collider without an attached Rigidbody is looked up on its own GameObject.
-            ObjectBase objectBase = (col.attachedRigidbody != null ? col.attachedRigidbody.gameObject : col.gameObject).GetComponent<ObjectBase>();
+            ObjectBase objectBase = GameUtil.GetBodyObject(col).GetComponent<ObjectBase>();
             if (objectBase == null)
                 return;
 
@@ -56,7 +56,7 @@ public class ObjectTrigger : MonoBehaviour
             return;
         }
         
-        Player playerComp = (col.attachedRigidbody != null ? col.attachedRigidbody.gameObject : col.gameObject).GetComponent<Player>();
+        Player playerComp = GameUtil.GetBodyObject(col).GetComponent<Player>();
         
         // Solo play: the hero, an AI hero or an AI puppet can fire the trigger.
         if (!SingletonGameObjectBase<StageManager>.Instance._IsPartyPlay ) 

@@ -29,7 +29,7 @@ public class PropTransparentController : MonoBehaviour
     private void OnTriggerEnter(Collider col)
     {
         // A collider without an attached Rigidbody is looked up on its own GameObject.
-        switch ((col.attachedRigidbody != null ? col.attachedRigidbody.gameObject : col.gameObject).tag)
+        switch (GameUtil.GetBodyObject(col).tag)
         {
             case "BuildingArea":
                 Invislble();
@@ -39,7 +39,7 @@ public class PropTransparentController : MonoBehaviour
 
     private void OnTriggerExit(Collider col)
     {
-        switch ((col.attachedRigidbody != null ? col.attachedRigidbody.gameObject : col.gameObject).tag)
+        switch (GameUtil.GetBodyObject(col).tag)
         {
             case "BuildingArea":
                 Visible();

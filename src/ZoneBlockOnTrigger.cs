@@ -16,7 +16,7 @@ public class ZoneBlockOnTrigger : MonoBehaviour
     protected void OnTriggerEnter(Collider col)
     {
         // A collider without an attached Rigidbody is looked up on its own GameObject.
-        Player player = (col.attachedRigidbody != null ? col.attachedRigidbody.gameObject : col.gameObject).GetComponent<Player>();
+        Player player = GameUtil.GetBodyObject(col).GetComponent<Player>();
         if (player == null)
             return;
 

@@ -144,7 +144,7 @@ public class ZoneBlockTrigger : ObjectTrigger
 
     protected override void OnTriggerEnter(Collider col)
     {
-        Player player = (col.attachedRigidbody != null ? col.attachedRigidbody.gameObject : col.gameObject).GetComponent<Player>();
+        Player player = GameUtil.GetBodyObject(col).GetComponent<Player>();
         if (player == null)
             return;
         // Players not fully created are skipped and may enter later.
