@@ -145,7 +145,10 @@ public class NetDamageEvent : DamageEvent
 		}
 	}
 
-	private NetDamageEvent( NetDamageEvent rhs, bool copyNetFields )
+	/// <summary>
+	/// Clone's copy: the network codes and the apply flag are kept.
+	/// </summary>
+	private NetDamageEvent( NetDamageEvent rhs )
 		: base( rhs )
 	{
 		this._OwnerUniqueCode = rhs._OwnerUniqueCode;
@@ -157,7 +160,7 @@ public class NetDamageEvent : DamageEvent
 	#region Utils
 	public override BuffEvent Clone()
 	{
-		return new NetDamageEvent( this, true );
+		return new NetDamageEvent( this );
 	}
 
 	/// <summary>
