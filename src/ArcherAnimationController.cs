@@ -52,8 +52,7 @@ public class ArcherAnimationController : AnimationControllerBase
             {
                 break;
             }
-            object obj = SingletonGameObjectBase<ResourceManager>.Instance.LoadResource(animKeyBody[i], null, false);
-            clip = obj as AnimationClip;
+            clip = SingletonGameObjectBase<ResourceManager>.Instance.LoadResource(animKeyBody[i], null, false) as AnimationClip;
             if (clip == null)
             {
                 continue;
@@ -73,8 +72,7 @@ public class ArcherAnimationController : AnimationControllerBase
             {
                 break;
             }
-            object obj2 = SingletonGameObjectBase<ResourceManager>.Instance.LoadResource(animKeyBow[j], null, false);
-            clip = obj2 as AnimationClip;
+            clip = SingletonGameObjectBase<ResourceManager>.Instance.LoadResource(animKeyBow[j], null, false) as AnimationClip;
             if (clip == null)
             {
                 continue;
