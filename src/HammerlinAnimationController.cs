@@ -49,13 +49,13 @@ public class HammerlinAnimationController : AnimationControllerBase
 
     public override void LoadAnimations(bool isStatue = false)
     {
-        bool flag = false;
+        bool isLimited = false;
 		// In village and character select, only the first DEFAULT_ANIM_COUNT clips load, or 1 for
 		// a statue.
 		if(SingletonGameObjectBase<SceneManager>.Instance._CurrentSceneType == SceneType.MyVillage ||
 			SingletonGameObjectBase<SceneManager>.Instance._CurrentSceneType == SceneType.CharacterSelect)
         {
-            flag = true;
+            isLimited = true;
         }
 
         int DefaulCount = DEFAULT_ANIM_COUNT;
@@ -70,7 +70,7 @@ public class HammerlinAnimationController : AnimationControllerBase
         // index and reload earlier clips.
         for(int i = animation.GetClipCount(); i < animKeyBody.Length; i++)
         {
-            if(flag && i >= DefaulCount) break;
+            if(isLimited && i >= DefaulCount) break;
             
             ac = SingletonGameObjectBase<ResourceManager>.Instance.LoadResource(animKeyBody[i]) as AnimationClip;
             if(null == ac)
@@ -86,7 +86,7 @@ public class HammerlinAnimationController : AnimationControllerBase
 
         for(int i = _hairAnimation.GetClipCount(); i < animKeyHair.Length; i++)
         {
-            if(flag && i >= DefaulCount) break;
+            if(isLimited && i >= DefaulCount) break;
             
             ac = SingletonGameObjectBase<ResourceManager>.Instance.LoadResource(animKeyHair[i]) as AnimationClip;
             if(null == ac)
