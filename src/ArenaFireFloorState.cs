@@ -35,34 +35,34 @@ public class ArenaFireFloorAttackState : ArenaFireFloorStateBase
 	{
 		// The true argument also collects inactive children, so disabled particles get switched to
 		// looping too.
-		ParticleSystem[] componentsInChildren = _owner.GetComponentsInChildren<ParticleSystem>(true);
-		if (componentsInChildren != null)
+		ParticleSystem[] particles = _owner.GetComponentsInChildren<ParticleSystem>(true);
+		if (particles != null)
 		{
-			for (int i = 0; i < componentsInChildren.Length; i++)
+			for (int i = 0; i < particles.Length; i++)
 			{
-				componentsInChildren[i].loop = true;
-				if ((bool)componentsInChildren[i].renderer.material)
+				particles[i].loop = true;
+				if ((bool)particles[i].renderer.material)
 				{
-					Texture texture = componentsInChildren[i].renderer.material.GetTexture("_MainTex");
-					Color color = componentsInChildren[i].renderer.material.GetColor("_Color");
+					Texture texture = particles[i].renderer.material.GetTexture("_MainTex");
+					Color color = particles[i].renderer.material.GetColor("_Color");
 					Shader shader = null;
 					// The shader is chosen by whether the object name contains "alpha". Texture
 					// and color are read before the shader swap and written back after it, so the
 					// new shader keeps them.
-					shader = ((!componentsInChildren[i].gameObject.name.ToLower().Contains("alpha")) ? Shader.Find("BRARANO/Particles/Additive Color +1") : Shader.Find("BRARANO/Particles/Alpha Blended Color +1"));
-					componentsInChildren[i].renderer.material.shader = shader;
-					componentsInChildren[i].renderer.material.SetTexture("_MainTex", texture);
-					componentsInChildren[i].renderer.material.SetColor("_Color", color);
+					shader = ((!particles[i].gameObject.name.ToLower().Contains("alpha")) ? Shader.Find("BRARANO/Particles/Additive Color +1") : Shader.Find("BRARANO/Particles/Alpha Blended Color +1"));
+					particles[i].renderer.material.shader = shader;
+					particles[i].renderer.material.SetTexture("_MainTex", texture);
+					particles[i].renderer.material.SetColor("_Color", color);
 				}
 			}
 		}
 		// The timer starts at the full delay, so the first hit comes one interval after entering.
 		_curTick = (_totalTick = _owner._Delay);
-		string text = "fire_floor";
+		string namePrefix = "fire_floor";
 		// Expects children named fire_floor1 to fire_floor4. One transform is kept per plate.
 		for (int j = 1; j <= 4; j++)
 		{
-			_checkTrans.Add(GameUtil.FindTransformByName(_owner.transform, text + j.ToString()));
+			_checkTrans.Add(GameUtil.FindTransformByName(_owner.transform, namePrefix + j.ToString()));
 		}
 	}
 
@@ -84,24 +84,24 @@ public class ArenaFireFloorAttackState : ArenaFireFloorStateBase
 			// all four plates.
 			if (_owner._OnSound != null)
 			{
-				bool flag = false;
-				if (!flag && SingletonGameObjectBase<CharacterManager>.Instance._Hero._ActorRoot == null)
+				bool stopSound = false;
+				if (!stopSound && SingletonGameObjectBase<CharacterManager>.Instance._Hero._ActorRoot == null)
 				{
-					flag = true;
+					stopSound = true;
 				}
-				if (!flag)
+				if (!stopSound)
 				{
-					flag = true;
+					stopSound = true;
 					for (int i = 0; i < _checkTrans.Count; i++)
 					{
 						if (GameUtil.IsInthePlaneCenter(SingletonGameObjectBase<CharacterManager>.Instance._Hero._ActorRoot.transform.position, _checkTrans[i].transform.position, _checkTrans[i].up, 0.09f, 0.025f, 0f, 0.05f))
 						{
-							flag = false;
+							stopSound = false;
 							break;
 						}
 					}
 				}
-				if (flag)
+				if (stopSound)
 				{
 					_owner.ClearOnSound();
 				}
@@ -112,42 +112,42 @@ public class ArenaFireFloorAttackState : ArenaFireFloorStateBase
 				return;
 			}
 			_curTick = _totalTick;
-			List<BuffEvent> list = GameUtil.CloneBuffList(_owner._BuffEvents);
-			List<ObjectBase> list2 = new List<ObjectBase>();
+			List<BuffEvent> buffs = GameUtil.CloneBuffList(_owner._BuffEvents);
+			List<ObjectBase> hitTargets = new List<ObjectBase>();
 			// Reach is 0.24 and the search origin is moved back by half of it (0.12), so the
 			// rectangle is centred on the plate.
-			float num = 0.24f;
+			float reach = 0.24f;
 			for (int j = 0; j < _checkTrans.Count; j++)
 			{
-				for (int k = 0; k < list.Count; k++)
+				for (int k = 0; k < buffs.Count; k++)
 				{
-					list[k]._BuffAreaType = BuffAreaType.Rectangle;
-					list[k]._BuffScope = 0.025f;
-					list[k]._BuffReach = num;
+					buffs[k]._BuffAreaType = BuffAreaType.Rectangle;
+					buffs[k]._BuffScope = 0.025f;
+					buffs[k]._BuffReach = reach;
 				}
-				List<ObjectBase> list3 = SingletonGameObjectBase<ObjectManager>.Instance.SearchBuffsTargets(list, _checkTrans[j].position - _checkTrans[j].up * num * 0.5f, _checkTrans[j].up);
-				for (int l = 0; l < list3.Count; l++)
+				List<ObjectBase> targets = SingletonGameObjectBase<ObjectManager>.Instance.SearchBuffsTargets(buffs, _checkTrans[j].position - _checkTrans[j].up * reach * 0.5f, _checkTrans[j].up);
+				for (int l = 0; l < targets.Count; l++)
 				{
-					// Only the first hero found on each plate counts. Because list2 skips
+					// Only the first hero found on each plate counts. Because hitTargets skips
 					// duplicates, a hero covering two plates still receives one set of buffs.
-					if (list3[l].IsHero())
+					if (targets[l].IsHero())
 					{
 						_owner.MakeOnSound();
-						for (int m = 0; m < list.Count; m++)
+						for (int m = 0; m < buffs.Count; m++)
 						{
-							list[m]._Target = list3[l];
+							buffs[m]._Target = targets[l];
 						}
-						if (!list2.Contains(list3[l]))
+						if (!hitTargets.Contains(targets[l]))
 						{
-							list2.Add(list3[l]);
+							hitTargets.Add(targets[l]);
 						}
 						break;
 					}
 				}
 			}
-			if (0 < list2.Count)
+			if (0 < hitTargets.Count)
 			{
-				SingletonGameObjectBase<ObjectManager>.Instance.DistributionBuffEvents(list2, list);
+				SingletonGameObjectBase<ObjectManager>.Instance.DistributionBuffEvents(hitTargets, buffs);
 			}
 		}
 	}
@@ -186,7 +186,7 @@ public class ArenaFireFloorCloseState : ArenaFireFloorStateBase
 
 	public override void Update()
 	{
-		bool flag = true;
+		bool noneAlive = true;
 		if (_systems != null)
 		{
 			for (int i = 0; i < _systems.Length; i++)
@@ -195,12 +195,12 @@ public class ArenaFireFloorCloseState : ArenaFireFloorStateBase
 				// the array.
 				if (_systems[i].IsAlive(false))
 				{
-					flag = false;
+					noneAlive = false;
 					break;
 				}
 			}
 		}
-		if (flag)
+		if (noneAlive)
 		{
 			SingletonGameObjectBase<ResourceManager>.Instance.DestroyObject(_owner.gameObject, 0f);
 		}
