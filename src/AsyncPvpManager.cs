@@ -296,9 +296,9 @@ public class AsyncPvpManager : SingletonGameObjectBase<AsyncPvpManager> {
             info._ParagonLvCode = UnityEngine.Random.Range(0, 99);            
         }        
 
-        int index = SingletonGameObjectBase<CharacterManager>.Instance._HeroSeq;
+        int heroSeq = SingletonGameObjectBase<CharacterManager>.Instance._HeroSeq;
         // Redraws until the char seq is nonzero and differs from the player's own hero.
-        while (info._CharSeq == 0 || info._CharSeq == index)
+        while (info._CharSeq == 0 || info._CharSeq == heroSeq)
         {
             info._CharSeq = UnityEngine.Random.Range(0, 100000);
         }
