@@ -179,11 +179,11 @@ namespace AutoInvoke
                                                 {
                                                     // The key index picks child "particle01" to
                                                     // "particle03" of the sending effect.
-                                                    int num = animEvent._KeyIndex;
+                                                    int particleNumber = animEvent._KeyIndex;
 
                                                     var particleInfo = sender as SimpleEffect;
 
-                                                    Transform parTrs = GameUtil.FindTransformByName(particleInfo.transform, "particle" + num.ToString("00"));
+                                                    Transform parTrs = GameUtil.FindTransformByName(particleInfo.transform, "particle" + particleNumber.ToString("00"));
                                                     Transform colEffect = GameUtil.FindTransformByName(parTrs, "Particle-crack01");
 
 
