@@ -30,9 +30,9 @@ public class CameraManager : SingletonBase<CameraManager>
 				_cameraController = null;
 			}
 
-			var obj = new GameObject("MainCameraController");
-			_mainCamera = obj.AddComponent<MainCameraController>();
-			_cameraController = obj;
+			var controllerObject = new GameObject("MainCameraController");
+			_mainCamera = controllerObject.AddComponent<MainCameraController>();
+			_cameraController = controllerObject;
 
 			_StandardResolution = new Vector2(1280, 800);
 			// The ratio is reference over actual: on a 2560x1600 screen it is (0.5, 0.5).
