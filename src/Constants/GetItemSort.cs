@@ -8,22 +8,22 @@ namespace Constants
 		{
 			// Orders by inventory type from GetTypeByIndex first; grade only breaks ties within
 			// one type.
-			int num = (int)InventoryInfo.GetTypeByIndex(x._ItemTableInfo._ItemCode);
-			int num2 = (int)InventoryInfo.GetTypeByIndex(y._ItemTableInfo._ItemCode);
-			if (num < num2)
+			int xType = (int)InventoryInfo.GetTypeByIndex(x._ItemTableInfo._ItemCode);
+			int yType = (int)InventoryInfo.GetTypeByIndex(y._ItemTableInfo._ItemCode);
+			if (xType < yType)
 			{
 				return -1;
 			}
-			if (num == num2)
+			if (xType == yType)
 			{
-				int gradeInt = x._ItemTableInfo.GradeInt;
-				int gradeInt2 = y._ItemTableInfo.GradeInt;
+				int xGrade = x._ItemTableInfo.GradeInt;
+				int yGrade = y._ItemTableInfo.GradeInt;
 				// Higher GradeInt sorts earlier, so grades 5 and 3 give -1.
-				if (gradeInt2 < gradeInt)
+				if (yGrade < xGrade)
 				{
 					return -1;
 				}
-				if (gradeInt == gradeInt2)
+				if (xGrade == yGrade)
 				{
 					return 0;
 				}
