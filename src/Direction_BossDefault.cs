@@ -165,8 +165,8 @@ public class Direction_BossDefault : Direction_StageBossBase
             case 4:
                 // 이후 연출 시작.
                 
-                var b = _bossObject[_bossStep]._ObjectRoot as MonsterRootBase;
-                b.Direction();
+                var bossRoot = _bossObject[_bossStep]._ObjectRoot as MonsterRootBase;
+                bossRoot.Direction();
                 _step++;
                 // With more bosses left, _bossStep advances and _step jumps back to 2; with 3
                 // bosses steps 2 to 4 run three times before step 5.
