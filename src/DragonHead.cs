@@ -101,21 +101,21 @@ public class DragonHead : TrapBase
 	/// </summary>
 	public override int GetEffectPathKey(string effectName)
 	{
-		int num = 0;
+		int pathKey = 0;
 		switch (effectName.ToLower())
 		{
 		case "fire":
-			num = DragonHeadEffect.GetEffectPaths()[0];
+			pathKey = DragonHeadEffect.GetEffectPaths()[0];
 			break;
 		case "smog":
-			num = DragonHeadEffect.GetEffectPaths()[1];
+			pathKey = DragonHeadEffect.GetEffectPaths()[1];
 			break;
 		}
-		if (num == 0)
+		if (pathKey == 0)
 		{
 			return base.GetEffectPathKey(effectName);
 		}
-		return num;
+		return pathKey;
 	}
 
 	protected override void Update()

@@ -10,10 +10,10 @@ public class DragonuteMinion : MonsterRootBase
 	{
 		// Bit 10 of the exist type picks the boss table; a 0 result falls through to the base
 		// lookup.
-		int num = DragonuteMinionEffect.GetEffectPathKey(effectName, GameUtil.IsMarked((int)this._ExistType, 10));
-		if (0 < num)
+		int pathKey = DragonuteMinionEffect.GetEffectPathKey(effectName, GameUtil.IsMarked((int)this._ExistType, 10));
+		if (0 < pathKey)
 		{
-			return num;
+			return pathKey;
 		}
 		return base.GetEffectPathKey(effectName);
 	}
