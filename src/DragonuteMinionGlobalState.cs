@@ -12,7 +12,7 @@ public class DragonuteMinionGlobalState : MonsterGlobalState
 
 	public override bool OnMessage(object senderObj, BaseEvent evt)
 	{
-		bool flag = false;
+		bool handled = false;
 		switch (evt._commonEventType)
 		{
 		case CommonEventType.AnimationEvent:
@@ -22,13 +22,13 @@ public class DragonuteMinionGlobalState : MonsterGlobalState
 			{
 			case AnimationEventType.PlaySound:
 				this._owner._ObjectAudioController.PlaySound(animationEvent);
-				flag = true;
+				handled = true;
 				break;
 			}
 			break;
 		}
 		}
 		// A handled sound event returns true without reaching the base handler.
-		return flag || base.OnMessage(senderObj, evt);
+		return handled || base.OnMessage(senderObj, evt);
 	}
 }

@@ -43,7 +43,7 @@ public class DragonuteMinionSkillAction2State : MonsterSkillStateBase
 
 	public override bool OnMessage(object senderObj, BaseEvent evt)
 	{
-		bool flag = false;
+		bool handled = false;
 		switch (evt._commonEventType)
 		{
 		case CommonEventType.AnimationEvent:
@@ -65,6 +65,6 @@ public class DragonuteMinionSkillAction2State : MonsterSkillStateBase
 			break;
 		}
 		}
-		return flag || base.OnMessage(senderObj, evt);
+		return handled || base.OnMessage(senderObj, evt);
 	}
 }

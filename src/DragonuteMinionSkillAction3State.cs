@@ -37,7 +37,7 @@ public class DragonuteMinionSkillAction3State : MonsterSkillStateBase
 
 	public override bool OnMessage(object senderObj, BaseEvent evt)
 	{
-		bool flag = false;
+		bool handled = false;
 		switch (evt._commonEventType)
 		{
 		case CommonEventType.AnimationEvent:
@@ -57,6 +57,6 @@ public class DragonuteMinionSkillAction3State : MonsterSkillStateBase
 			break;
 		}
 		}
-		return flag || base.OnMessage(senderObj, evt);
+		return handled || base.OnMessage(senderObj, evt);
 	}
 }

@@ -39,7 +39,7 @@ public class DragonuteMinionSkillActionState : MonsterSkillStateBase
 
 	public override bool OnMessage(object senderObj, BaseEvent evt)
 	{
-		bool flag = false;
+		bool handled = false;
 		switch (evt._commonEventType)
 		{
 		case CommonEventType.AnimationEvent:
@@ -60,6 +60,6 @@ public class DragonuteMinionSkillActionState : MonsterSkillStateBase
 			break;
 		}
 		}
-		return flag || base.OnMessage(senderObj, evt);
+		return handled || base.OnMessage(senderObj, evt);
 	}
 }

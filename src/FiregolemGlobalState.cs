@@ -10,16 +10,16 @@ public class FiregolemGlobalState : MonsterGlobalState
 	/// </summary>
 	public override bool OnMessage(object senderObj, BaseEvent evt)
 	{
-		bool flag = false;
+		bool handled = false;
 		if (evt._commonEventType == CommonEventType.AnimationEvent)
 		{
 			AnimationEvent animationEvent = evt as AnimationEvent;
 			if (animationEvent._AniEventType == AnimationEventType.PlaySound)
 			{
 				this._owner._ObjectAudioController.PlaySound(animationEvent);
-				flag = true;
+				handled = true;
 			}
 		}
-		return flag || base.OnMessage(senderObj, evt);
+		return handled || base.OnMessage(senderObj, evt);
 	}
 }
