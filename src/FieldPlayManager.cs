@@ -262,10 +262,10 @@ public class FieldPlayManager : SingletonGameObjectBase<FieldPlayManager>
 		UIBtnPause.Create();
 		SingletonGameObjectBase<InputController>.Instance.CreateInputButtons();
 		SingletonGameObjectBase<InputController>.Instance.CreateMoveController();
-		UICtnCombo uICtnCombo = UICtnCombo.Create();
-		if (uICtnCombo != null)
+		UICtnCombo combo = UICtnCombo.Create();
+		if (combo != null)
 		{
-			uICtnCombo.IsVisible = false;
+			combo.IsVisible = false;
 		}
 		UIStageMissionPopUp.Create(SingletonGameObjectBase<StageManager>.Instance._CurrentStageCode);
 		if (!SingletonGameObjectBase<QuestManager>.Instance.IsExistFirstTutorial())
@@ -306,12 +306,12 @@ public class FieldPlayManager : SingletonGameObjectBase<FieldPlayManager>
 		{
 			UIFieldMissionPopup.Create();
 		}
-		UIStageAchieve uIStageAchieve = UIStageAchieve.Create();
-		if (uIStageAchieve != null)
+		UIStageAchieve stageAchieve = UIStageAchieve.Create();
+		if (stageAchieve != null)
 		{
-			uIStageAchieve.SetUpdateStageAchieveInfo();
+			stageAchieve.SetUpdateStageAchieveInfo();
 			// The achievement panel is maximized with a value of 5.
-			uIStageAchieve.MaximizeUI(5f);
+			stageAchieve.MaximizeUI(5f);
 		}
 	}
 
@@ -332,11 +332,10 @@ public class FieldPlayManager : SingletonGameObjectBase<FieldPlayManager>
 	{
 		if (this._FieldMissionManager != null)
 		{
-			bool flag = this._FieldMissionManager.SetFieldMission(seed);
-			if (flag)
+			if (this._FieldMissionManager.SetFieldMission(seed))
 			{
-				UIBtnFieldMission uIBtnFieldMission = UIBtnFieldMission.Create();
-				uIBtnFieldMission.SetMissionImage(0);
+				UIBtnFieldMission missionButton = UIBtnFieldMission.Create();
+				missionButton.SetMissionImage(0);
 			}
 		}
 	}
@@ -846,8 +845,8 @@ public class FieldPlayManager : SingletonGameObjectBase<FieldPlayManager>
 		SingletonGameObjectBase<CharacterManager>.Instance._Hero.CreateOffscreenEnemyTracker();
 		this.SettingCamera();
 		SingletonGameObjectBase<InputController>.Instance.CreateInputButtons();
-		GameObject gameObject = new GameObject("StageController");
-		this._currentStageController = gameObject.AddComponent<StageController>();
+		GameObject stageControllerObject = new GameObject("StageController");
+		this._currentStageController = stageControllerObject.AddComponent<StageController>();
 		this._currentStageController.SetStageMonsterData(SingletonGameObjectBase<StageManager>.Instance._CurrentStageCode);
 		this._StagePlayingInfo.SetStageCode(SingletonGameObjectBase<StageManager>.Instance._CurrentStageCode);
 	}
@@ -887,12 +886,12 @@ public class FieldPlayManager : SingletonGameObjectBase<FieldPlayManager>
 	/// </summary>
 	public int GetSyncedSeed()
 	{
-		int seed = UnityEngine.Random.seed;
-		int seed2 = this._spawnCheckSeed;
-		UnityEngine.Random.seed = seed2;
+		int previousSeed = UnityEngine.Random.seed;
+		int syncedSeed = this._spawnCheckSeed;
+		UnityEngine.Random.seed = syncedSeed;
 		this._spawnCheckSeed = UnityEngine.Random.Range(10000, 60000);
-		UnityEngine.Random.seed = seed;
-		return seed2;
+		UnityEngine.Random.seed = previousSeed;
+		return syncedSeed;
 	}
 
 	public string GetCurrentZoneCompleteQualificationInfos()
@@ -927,8 +926,8 @@ public class FieldPlayManager : SingletonGameObjectBase<FieldPlayManager>
 		}
 		if (SingletonGameObjectBase<UIControlManager>.Instance.IsExistUIContainer(UIRevivePopup.GetDefaultName()))
 		{
-			UIRevivePopup uIRevivePopup = SingletonGameObjectBase<UIControlManager>.Instance.GetUIContainerBase(UIRevivePopup.GetDefaultName()) as UIRevivePopup;
-			if (uIRevivePopup.gameObject.activeInHierarchy)
+			UIRevivePopup revivePopup = SingletonGameObjectBase<UIControlManager>.Instance.GetUIContainerBase(UIRevivePopup.GetDefaultName()) as UIRevivePopup;
+			if (revivePopup.gameObject.activeInHierarchy)
 			{
 				return;
 			}
@@ -936,10 +935,10 @@ public class FieldPlayManager : SingletonGameObjectBase<FieldPlayManager>
 		string defaultName = UIBtnPause.GetDefaultName();
 		if (SingletonGameObjectBase<UIControlManager>.Instance.IsExistUIContainer(defaultName))
 		{
-			UIBtnPause uIBtnPause = SingletonGameObjectBase<UIControlManager>.Instance.GetUIContainerBase(defaultName) as UIBtnPause;
-			if (uIBtnPause.gameObject.activeInHierarchy)
+			UIBtnPause pauseButton = SingletonGameObjectBase<UIControlManager>.Instance.GetUIContainerBase(defaultName) as UIBtnPause;
+			if (pauseButton.gameObject.activeInHierarchy)
 			{
-				uIBtnPause.OnClickPause();
+				pauseButton.OnClickPause();
 			}
 		}
 	}
