@@ -37,15 +37,15 @@ public class FireGolemStartState : BaseMonsterState
 	{
 		if (this._owner._IsAbleCombat && this._owner._ThreatLevelList.GetTargetByRank(0) != null)
 		{
-			bool flag = true;
+			bool callChangeTarget = true;
 			// In party play only the net master starts combat and picks the target. Other clients
 			// only turn to face the target.
 			if (SingletonBase<GameInfo>.Instance._FieldPlayType == FieldPlayType.Party && !SingletonGameObjectBase<PartyNetManager>.Instance._NetMaster)
 			{
-				flag = false;
+				callChangeTarget = false;
 			}
 			this._owner.transform.LookAt(new Vector3(this._owner._ThreatLevelList.GetTargetByRank(0).transform.position.x, this._owner.transform.position.y, this._owner._ThreatLevelList.GetTargetByRank(0).transform.position.z));
-			if (flag)
+			if (callChangeTarget)
 			{
 				this._owner.StartCombat(true);
 				this._owner.ChangeTarget(this._owner._ThreatLevelList.GetTargetByRank(0));
@@ -56,10 +56,10 @@ public class FireGolemStartState : BaseMonsterState
 		{
 			this._startEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(this._owner.GetEffectPathKey("start"), "AssetBundleCacheAutoDelete", this._owner.transform, null);
 			// The link effects attach to the forearm bones and need these bone names in the rig.
-			Transform transform = GameUtil.FindTransformByName(this._owner.transform, "Bip001 L lowerarm");
-			Transform transform2 = GameUtil.FindTransformByName(this._owner.transform, "Bip001 R lowerarm");
-			this._startLink_L_Effect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(this._owner.GetEffectPathKey("start_link_l"), "AssetBundleCacheAutoDelete", transform, null);
-			this._startLink_R_Effect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(this._owner.GetEffectPathKey("start_link_r"), "AssetBundleCacheAutoDelete", transform2, null);
+			Transform leftLowerArm = GameUtil.FindTransformByName(this._owner.transform, "Bip001 L lowerarm");
+			Transform rightLowerArm = GameUtil.FindTransformByName(this._owner.transform, "Bip001 R lowerarm");
+			this._startLink_L_Effect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(this._owner.GetEffectPathKey("start_link_l"), "AssetBundleCacheAutoDelete", leftLowerArm, null);
+			this._startLink_R_Effect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(this._owner.GetEffectPathKey("start_link_r"), "AssetBundleCacheAutoDelete", rightLowerArm, null);
 			this._owner._AnimationController.Play(EnumHelper.FastToString<Constants.ActorCommonAniName>(Constants.ActorCommonAniName.start_001), WrapMode.Once, false);
 			this._state = FireGolemStartState.State.Play;
 		}
