@@ -64,74 +64,74 @@ public class FlameElemental : MonsterRootBase
 
     public override void InitStateMachine()
     {
-        // The global state is set before any regular state so that it exists when the first
+        // The global idleState is set before any regular idleState so that it exists when the first
         // ChangeState at the end runs.
         this._StateMachine.SetGlobalState(new FlameElementalGlobalState(this));
-        FlameElementalIdleState state = new FlameElementalIdleState(this);
-        this._StateMachine.AddState(Constants.ObjectState.ActorIdle, state);
-        FlameElementalPatrolState state2 = new FlameElementalPatrolState(this);
-        this._StateMachine.AddState(Constants.ObjectState.ActorPatrol, state2);
-        FlameElementalPrepareCombatState state3 = new FlameElementalPrepareCombatState(this);
-        this._StateMachine.AddState(Constants.ObjectState.ActorPrepareCombat, state3);
-        FlameElementalMoveToPositionState state4 = new FlameElementalMoveToPositionState(this);
-        this._StateMachine.AddState(Constants.ObjectState.ActorMoveToPosition, state4);
-        FlameElementalChaseState state5 = new FlameElementalChaseState(this);
-        this._StateMachine.AddState(Constants.ObjectState.ActorChase, state5);
-        MonsterDetourChaseState state6 = new MonsterDetourChaseState(this);
-        this._StateMachine.AddState(Constants.ObjectState.ActorDetourChase, state6);
-        FlameElementalNextActionThinkState state7 = new FlameElementalNextActionThinkState(this);
-        this._StateMachine.AddState(Constants.ObjectState.ActorNextActionThink, state7);
-        // Each skill state is added only if its table code is valid; its action value is the skill
+        FlameElementalIdleState idleState = new FlameElementalIdleState(this);
+        this._StateMachine.AddState(Constants.ObjectState.ActorIdle, idleState);
+        FlameElementalPatrolState patrolState = new FlameElementalPatrolState(this);
+        this._StateMachine.AddState(Constants.ObjectState.ActorPatrol, patrolState);
+        FlameElementalPrepareCombatState prepareCombatState = new FlameElementalPrepareCombatState(this);
+        this._StateMachine.AddState(Constants.ObjectState.ActorPrepareCombat, prepareCombatState);
+        FlameElementalMoveToPositionState moveToPositionState = new FlameElementalMoveToPositionState(this);
+        this._StateMachine.AddState(Constants.ObjectState.ActorMoveToPosition, moveToPositionState);
+        FlameElementalChaseState chaseState = new FlameElementalChaseState(this);
+        this._StateMachine.AddState(Constants.ObjectState.ActorChase, chaseState);
+        MonsterDetourChaseState detourChaseState = new MonsterDetourChaseState(this);
+        this._StateMachine.AddState(Constants.ObjectState.ActorDetourChase, detourChaseState);
+        FlameElementalNextActionThinkState nextActionThinkState = new FlameElementalNextActionThinkState(this);
+        this._StateMachine.AddState(Constants.ObjectState.ActorNextActionThink, nextActionThinkState);
+        // Each skill idleState is added only if its table code is valid; its action value is the skill
         // info followed by the buffs built from the same code.
         if (base.IsVaildSkillCode(this._ObjectCode, "monster_skill1_code"))
         {
-            FlameElementalSkillActionState state8 = new FlameElementalSkillActionState(this);
-            this._StateMachine.AddState(Constants.ObjectState.ActorSkillAction, state8);
-            state8.SetActionValue(new object[] { base.GetSkillInfo("monster_skill1_code"), GameUtil.GetBuffs((int) OBTARIX.DataTable.Instance.GetData(this._ObjectCode, "monster_skill1_code"), this, null) });
+            FlameElementalSkillActionState skillActionState = new FlameElementalSkillActionState(this);
+            this._StateMachine.AddState(Constants.ObjectState.ActorSkillAction, skillActionState);
+            skillActionState.SetActionValue(new object[] { base.GetSkillInfo("monster_skill1_code"), GameUtil.GetBuffs((int) OBTARIX.DataTable.Instance.GetData(this._ObjectCode, "monster_skill1_code"), this, null) });
         }
         if (base.IsVaildSkillCode(this._ObjectCode, "monster_skill2_code"))
         {
-            FlameElementalSkillAction2State state9 = new FlameElementalSkillAction2State(this);
-            this._StateMachine.AddState(Constants.ObjectState.ActorSkillAction2, state9);
-            state9.SetActionValue(new object[] { base.GetSkillInfo("monster_skill2_code"), GameUtil.GetBuffs((int) OBTARIX.DataTable.Instance.GetData(this._ObjectCode, "monster_skill2_code"), this, null) });
+            FlameElementalSkillAction2State skillActionState2 = new FlameElementalSkillAction2State(this);
+            this._StateMachine.AddState(Constants.ObjectState.ActorSkillAction2, skillActionState2);
+            skillActionState2.SetActionValue(new object[] { base.GetSkillInfo("monster_skill2_code"), GameUtil.GetBuffs((int) OBTARIX.DataTable.Instance.GetData(this._ObjectCode, "monster_skill2_code"), this, null) });
         }
         if (base.IsVaildSkillCode(this._ObjectCode, "monster_skill3_code"))
         {
-            FlameElementalSkillAction3State state10 = new FlameElementalSkillAction3State(this);
-            this._StateMachine.AddState(Constants.ObjectState.ActorSkillAction3, state10);
-            state10.SetActionValue(new object[] { base.GetSkillInfo("monster_skill3_code"), GameUtil.GetBuffs((int) OBTARIX.DataTable.Instance.GetData(this._ObjectCode, "monster_skill3_code"), this, null) });
+            FlameElementalSkillAction3State skillActionState3 = new FlameElementalSkillAction3State(this);
+            this._StateMachine.AddState(Constants.ObjectState.ActorSkillAction3, skillActionState3);
+            skillActionState3.SetActionValue(new object[] { base.GetSkillInfo("monster_skill3_code"), GameUtil.GetBuffs((int) OBTARIX.DataTable.Instance.GetData(this._ObjectCode, "monster_skill3_code"), this, null) });
         }
         if (base.IsVaildSkillCode(this._ObjectCode, "monster_skill4_code"))
         {
-            FlameElementalSkillAction4State state11 = new FlameElementalSkillAction4State(this);
-            this._StateMachine.AddState(Constants.ObjectState.ActorSkillAction4, state11);
-            state11.SetActionValue(new object[] { base.GetSkillInfo("monster_skill4_code"), GameUtil.GetBuffs((int) OBTARIX.DataTable.Instance.GetData(this._ObjectCode, "monster_skill4_code"), this, null) });
+            FlameElementalSkillAction4State skillActionState4 = new FlameElementalSkillAction4State(this);
+            this._StateMachine.AddState(Constants.ObjectState.ActorSkillAction4, skillActionState4);
+            skillActionState4.SetActionValue(new object[] { base.GetSkillInfo("monster_skill4_code"), GameUtil.GetBuffs((int) OBTARIX.DataTable.Instance.GetData(this._ObjectCode, "monster_skill4_code"), this, null) });
         }
-        FlameElementalAttackDelayState state12 = new FlameElementalAttackDelayState(this);
-        this._StateMachine.AddState(Constants.ObjectState.ActorAttackDelay, state12);
-        FlameElementalDamagedState state13 = new FlameElementalDamagedState(this);
-        this._StateMachine.AddState(Constants.ObjectState.ActorDamaged, state13);
-        FlameElementalReturnToSpawnPosState state14 = new FlameElementalReturnToSpawnPosState(this);
-        this._StateMachine.AddState(Constants.ObjectState.ActorReturnPosition, state14);
-        FlameElementalStunState state15 = new FlameElementalStunState(this);
-        this._StateMachine.AddState(Constants.ObjectState.ActorStun, state15);
-        FlameElementalKnockBackState state16 = new FlameElementalKnockBackState(this);
-        this._StateMachine.AddState(Constants.ObjectState.ActorKnockBack, state16);
-        FlameElementalDieState state17 = new FlameElementalDieState(this);
-        this._StateMachine.AddState(Constants.ObjectState.ActorDie, state17);
-        MonsterMagnetState state18 = new MonsterMagnetState(this);
-        this._StateMachine.AddState(Constants.ObjectState.ActorMagnet, state18);
-        MonsterStoneState state19 = new MonsterStoneState(this);
-        this._StateMachine.AddState(Constants.ObjectState.ActorStone, state19);
-        MonsterFrozenState state20 = new MonsterFrozenState(this);
-        this._StateMachine.AddState(Constants.ObjectState.ActorFrozen, state20);
-        MonsterFearState state21 = new MonsterFearState(this);
-        this._StateMachine.AddState(Constants.ObjectState.ActorFear, state21);
-        MonsterSleepState state22 = new MonsterSleepState(this);
-        this._StateMachine.AddState(Constants.ObjectState.ActorSleep, state22);
-        MonsterArmorBreaked state23 = new MonsterArmorBreaked(this);
-        this._StateMachine.AddState(Constants.ObjectState.ActorArmorBreak, state23);
-        // Idle is entered last, after every state it might transition to has been registered.
+        FlameElementalAttackDelayState attackDelayState = new FlameElementalAttackDelayState(this);
+        this._StateMachine.AddState(Constants.ObjectState.ActorAttackDelay, attackDelayState);
+        FlameElementalDamagedState damagedState = new FlameElementalDamagedState(this);
+        this._StateMachine.AddState(Constants.ObjectState.ActorDamaged, damagedState);
+        FlameElementalReturnToSpawnPosState returnToSpawnPosState = new FlameElementalReturnToSpawnPosState(this);
+        this._StateMachine.AddState(Constants.ObjectState.ActorReturnPosition, returnToSpawnPosState);
+        FlameElementalStunState stunState = new FlameElementalStunState(this);
+        this._StateMachine.AddState(Constants.ObjectState.ActorStun, stunState);
+        FlameElementalKnockBackState knockBackState = new FlameElementalKnockBackState(this);
+        this._StateMachine.AddState(Constants.ObjectState.ActorKnockBack, knockBackState);
+        FlameElementalDieState dieState = new FlameElementalDieState(this);
+        this._StateMachine.AddState(Constants.ObjectState.ActorDie, dieState);
+        MonsterMagnetState magnetState = new MonsterMagnetState(this);
+        this._StateMachine.AddState(Constants.ObjectState.ActorMagnet, magnetState);
+        MonsterStoneState stoneState = new MonsterStoneState(this);
+        this._StateMachine.AddState(Constants.ObjectState.ActorStone, stoneState);
+        MonsterFrozenState frozenState = new MonsterFrozenState(this);
+        this._StateMachine.AddState(Constants.ObjectState.ActorFrozen, frozenState);
+        MonsterFearState fearState = new MonsterFearState(this);
+        this._StateMachine.AddState(Constants.ObjectState.ActorFear, fearState);
+        MonsterSleepState sleepState = new MonsterSleepState(this);
+        this._StateMachine.AddState(Constants.ObjectState.ActorSleep, sleepState);
+        MonsterArmorBreaked armorBreakState = new MonsterArmorBreaked(this);
+        this._StateMachine.AddState(Constants.ObjectState.ActorArmorBreak, armorBreakState);
+        // Idle is entered last, after every idleState it might transition to has been registered.
         this.ChangeState(Constants.ObjectState.ActorIdle, true, new object[0]);
     }
 
@@ -146,7 +146,7 @@ public class FlameElemental : MonsterRootBase
     /// </summary>
     public override string GetSkillAnimationName(int num)
     {
-        string str = string.Empty;
+        string animationName = string.Empty;
         switch (num)
         {
             case 1:
@@ -161,7 +161,7 @@ public class FlameElemental : MonsterRootBase
             case 4:
                 return MonsterRootBase._atk04;
         }
-        return str;
+        return animationName;
     }
 }
 
