@@ -235,15 +235,15 @@ public class Gagoyle : MonsterRootBase
     /// </summary>
     public override string GetSkillAnimationName(int skillNum)
     {
-        string temp = string.Empty;
+        string animationName = string.Empty;
         switch (skillNum)
         {
-            case 1: temp = MonsterRootBase._atk01; break;
-            case 2: temp = MonsterRootBase._atk02; break;
-            case 3: temp = MonsterRootBase._atk03; break;
-            case 4: temp = MonsterRootBase._atk01; break;
+            case 1: animationName = MonsterRootBase._atk01; break;
+            case 2: animationName = MonsterRootBase._atk02; break;
+            case 3: animationName = MonsterRootBase._atk03; break;
+            case 4: animationName = MonsterRootBase._atk01; break;
         }
 
-        return temp;
+        return animationName;
     }
 }
