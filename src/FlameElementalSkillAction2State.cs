@@ -36,12 +36,12 @@ public class FlameElementalSkillAction2State : MonsterSkillStateBase
 
     public override bool OnMessage(object senderObj, BaseEvent evt)
     {
-        bool flag = false;
+        bool handled = false;
         if (evt._commonEventType == CommonEventType.AnimationEvent)
         {
-            AnimationEvent event2 = evt as AnimationEvent;
+            AnimationEvent animationEvent = evt as AnimationEvent;
             // The ring is spawned when the animation ends, not when the skill starts.
-            if (event2._AniEventType == AnimationEventType.EndAni)
+            if (animationEvent._AniEventType == AnimationEventType.EndAni)
             {
                 Proj.EffectProjectileInfo projInfo = GameUtil.GetDefaultEffectProjectileInfo(this._owner, this._BuffEvents);
                 // Tick time and lifetime come from the skill's own table row, read in
@@ -57,10 +57,10 @@ public class FlameElementalSkillAction2State : MonsterSkillStateBase
                 stateMachine.AddState(Constants.ObjectState.CommonMove, new FireElementalRingMoveState(this._owner));
                 stateMachine.AddState(Constants.ObjectState.CommonEnd, new EffectProjectileFinishState());
                 SingletonGameObjectBase<ObjectManager>.Instance.CreateProjectile(0, null, this._owner.transform.position, projInfo, stateMachine, null, true, 0);
-                flag = true;
+                handled = true;
             }
         }
-        return (flag || base.OnMessage(senderObj, evt));
+        return (handled || base.OnMessage(senderObj, evt));
     }
 
     public override void StartSkillAnimation()
@@ -122,11 +122,11 @@ public class FlameElementalSkillAction2State : MonsterSkillStateBase
         {
             if (evt._commonEventType == CommonEventType.AnimationEvent)
             {
-                AnimationEvent event2 = evt as AnimationEvent;
-                if (event2._AniEventType == AnimationEventType.EndAni)
+                AnimationEvent animationEvent = evt as AnimationEvent;
+                if (animationEvent._AniEventType == AnimationEventType.EndAni)
                 {
-                    List<BuffEvent> list = GameUtil.CloneBuffList(this._owner._Buffs);
-                    SingletonGameObjectBase<ObjectManager>.Instance.AutoDistributionBuffs(list, null, null);
+                    List<BuffEvent> buffs = GameUtil.CloneBuffList(this._owner._Buffs);
+                    SingletonGameObjectBase<ObjectManager>.Instance.AutoDistributionBuffs(buffs, null, null);
                 }
             }
             // Always returns false, so the projectile's other handlers still see every event.

@@ -42,11 +42,11 @@ public class FlameElementalSkillAction3State : MonsterSkillStateBase
 
     public override bool OnMessage(object senderObj, BaseEvent evt)
     {
-        bool flag = false;
+        bool handled = false;
         if (evt._commonEventType == CommonEventType.AnimationEvent)
         {
-            AnimationEvent event2 = evt as AnimationEvent;
-            switch (event2._AniEventType)
+            AnimationEvent animationEvent = evt as AnimationEvent;
+            switch (animationEvent._AniEventType)
             {
                 // The Attack event stops the charge, even if the maximum distance has not been
                 // reached.
@@ -63,18 +63,18 @@ public class FlameElementalSkillAction3State : MonsterSkillStateBase
                     {
                         // The charge is limited to the distance to the target position captured
                         // earlier, so the monster stops at that point instead of passing it.
-                        float num = Vector3.Distance(this._owner.transform.position, this._targetPos);
-                        if (num < this._maxLength)
+                        float targetDistance = Vector3.Distance(this._owner.transform.position, this._targetPos);
+                        if (targetDistance < this._maxLength)
                         {
-                            this._maxLength = num;
+                            this._maxLength = targetDistance;
                         }
                     }
-                    flag = true;
+                    handled = true;
                     break;
                 }
             }
         }
-        return (flag || base.OnMessage(senderObj, evt));
+        return (handled || base.OnMessage(senderObj, evt));
     }
 
     public override void StartSkillAnimation()
@@ -82,10 +82,10 @@ public class FlameElementalSkillAction3State : MonsterSkillStateBase
         base.StartSkillAnimation();
         this._isMove = false;
         this._moveLength = 0f;
-        int num = (int) OBTARIX.DataTable.Instance.GetData(this._owner._ObjectCode, "monster_skill3_code");
+        int skillCode = (int) OBTARIX.DataTable.Instance.GetData(this._owner._ObjectCode, "monster_skill3_code");
         // The table value is in hundredths, e.g. 300 gives a 3-unit charge; a value of zero or
         // below gives a minimum of about 0.1.
-        this._maxLength = ((float) OBTARIX.DataTable.Instance.GetData(num, "proj_lifevalue")) * 0.01f;
+        this._maxLength = ((float) OBTARIX.DataTable.Instance.GetData(skillCode, "proj_lifevalue")) * 0.01f;
         if (this._maxLength <= 0f)
         {
             this._maxLength = 0.099999994f;
