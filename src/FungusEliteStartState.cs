@@ -36,14 +36,14 @@ public class FungusEliteStartState : BaseMonsterState {
         // Facing the top-threat target runs on every client, but StartCombat and ChangeTarget run
         // only on the party net master or outside party play, so only one peer drives targeting.
         if (this._owner._IsAbleCombat && this._owner._ThreatLevelList.GetTargetByRank(0) != null) {
-            bool flag = true;
+            bool callChangeTarget = true;
             if (SingletonBase<GameInfo>.Instance._FieldPlayType == FieldPlayType.Party && !SingletonGameObjectBase<PartyNetManager>.Instance._NetMaster) {
-                flag = false;
+                callChangeTarget = false;
             }
             // Uses the monster's own height so the turn is only about the vertical axis and never
             // tilts the model.
             this._owner.transform.LookAt(new UnityEngine.Vector3(this._owner._ThreatLevelList.GetTargetByRank(0).transform.position.x, this._owner.transform.position.y, this._owner._ThreatLevelList.GetTargetByRank(0).transform.position.z));
-            if (flag) {
+            if (callChangeTarget) {
                 this._owner.StartCombat(true);
                 this._owner.ChangeTarget(this._owner._ThreatLevelList.GetTargetByRank(0));
             }
@@ -82,18 +82,18 @@ public class FungusEliteStartState : BaseMonsterState {
     }
 
     public override bool OnMessage(object senderObj, BaseEvent evt) {
-        bool flag = false;
+        bool handled = false;
         switch (evt._commonEventType) {
             case CommonEventType.AnimationEvent: {
-                AnimationEvent animationEvent = (object) evt as AnimationEvent;
+                AnimationEvent animationEvent = evt as AnimationEvent;
                 if (animationEvent._AniEventType == AnimationEventType.StartAni) {
                     base._owner._Shadow.SetActive(true);
-                    flag = true;
+                    handled = true;
                 }
                 break;
             }
         }
-        if (flag) {
+        if (handled) {
             return true;
         }
         return base.OnMessage(senderObj, evt);

@@ -95,12 +95,12 @@ public class FungusSkillAction2State : MonsterSkillStateBase {
                     this._tempBuffs[i]._BuffScope = this._owner._Radius;
                     this._tempBuffs[i]._BuffAngle = 360f;
                 }
-                List<ObjectBase> list = SingletonGameObjectBase<ObjectManager>.Instance.SearchBuffsTargets(this._tempBuffs, new UnityEngine.Vector3?(this._owner.transform.position), new UnityEngine.Vector3?(this._owner.transform.forward));
+                List<ObjectBase> targets = SingletonGameObjectBase<ObjectManager>.Instance.SearchBuffsTargets(this._tempBuffs, new UnityEngine.Vector3?(this._owner.transform.position), new UnityEngine.Vector3?(this._owner.transform.forward));
                 // When the search finds nothing, checking goes on; a hit sends and distributes the
                 // buffs once, then checking stops.
-                if (list.Count > 0) {
+                if (targets.Count > 0) {
                     this._owner.SetSendBuffEvents(this._tempBuffs);
-                    list = SingletonGameObjectBase<ObjectManager>.Instance.AutoDistributionBuffs(this._tempBuffs, null, null);
+                    targets = SingletonGameObjectBase<ObjectManager>.Instance.AutoDistributionBuffs(this._tempBuffs, null, null);
                     this._bCheckAttack = false;
                 }
                 // Check again after 0.01 s; at 60 fps that is about every frame.
@@ -110,26 +110,26 @@ public class FungusSkillAction2State : MonsterSkillStateBase {
     }
 
     public override bool OnMessage(object senderObj, BaseEvent evt) {
-        bool flag = false;
+        bool handled = false;
         if (evt._commonEventType == CommonEventType.AnimationEvent) {
-            AnimationEvent animationEvent = (object) evt as AnimationEvent;
+            AnimationEvent animationEvent = evt as AnimationEvent;
             switch (animationEvent._AniEventType) {
                 case AnimationEventType.Attack: {
-                    flag = true;
+                    handled = true;
                     break;
                 }
                 case AnimationEventType.Other: {
-                    string fieldName = animationEvent._KeyName;
-                    if (fieldName != null) {
+                    string keyName = animationEvent._KeyName;
+                    if (keyName != null) {
                         // "move" saves the avoidance settings before changing them and "moveend"
                         // puts them back; if "moveend" never comes, Leave puts them back.
-                        if (!(fieldName == "move")) {
-                            if (fieldName == "moveend") {
+                        if (!(keyName == "move")) {
+                            if (keyName == "moveend") {
                                 this._owner._NavAgentController.obstacleAvoidanceType = this._orgAvoidanceType;
                                 this._owner._NavAgentController.avoidancePriority = this._orgAvoidanceValue;
                                 this._bAvoidanceChanged = false;
                                 this._bCheckAttack = false;
-                                flag = true;
+                                handled = true;
                             }
                         }
                         else {
@@ -141,14 +141,14 @@ public class FungusSkillAction2State : MonsterSkillStateBase {
                             this._owner._NavAgentController.avoidancePriority = 60;
                             this._bAvoidanceChanged = true;
                             this._bCheckAttack = true;
-                            flag = true;
+                            handled = true;
                         }
                     }
                     break;
                 }
             }
         }
-        if (flag) {
+        if (handled) {
             return true;
         }
         return base.OnMessage(senderObj, evt);

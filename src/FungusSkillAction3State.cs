@@ -43,16 +43,16 @@ public class FungusSkillAction3State : MonsterSkillStateBase {
     }
 
     public override bool OnMessage(object senderObj, BaseEvent evt) {
-        bool flag = false;
+        bool handled = false;
         if (evt._commonEventType == CommonEventType.AnimationEvent) {
-            AnimationEvent animationEvent = (object) evt as AnimationEvent;
+            AnimationEvent animationEvent = evt as AnimationEvent;
             if (animationEvent._AniEventType == AnimationEventType.Other) {
-                string fieldName = animationEvent._KeyName;
-                if (fieldName != null) {
+                string keyName = animationEvent._KeyName;
+                if (keyName != null) {
                     // "lookatend" is only consumed, so the base state never sees it.
-                    if (!(fieldName == "lookatend")) {
-                        if (!(fieldName == "move")) {
-                            if (fieldName == "moveend") {
+                    if (!(keyName == "lookatend")) {
+                        if (!(keyName == "move")) {
+                            if (keyName == "moveend") {
                                 if (this._bMove) {
                                     this._bMove = false;
                                 }
@@ -61,7 +61,7 @@ public class FungusSkillAction3State : MonsterSkillStateBase {
                                 // an earlier use.
                                 base._owner._NavAgentController.obstacleAvoidanceType = this._orgAvoidanceType;
                                 base._owner._NavAgentController.avoidancePriority = this._orgAvoidanceValue;
-                                flag = true;
+                                handled = true;
                             }
                         }
                         else {
@@ -70,16 +70,16 @@ public class FungusSkillAction3State : MonsterSkillStateBase {
                             base._owner._NavAgentController.obstacleAvoidanceType = UnityEngine.ObstacleAvoidanceType.NoObstacleAvoidance;
                             base._owner._NavAgentController.avoidancePriority = 60;
                             this._bMove = true;
-                            flag = true;
+                            handled = true;
                         }
                     }
                     else {
-                        flag = true;
+                        handled = true;
                     }
                 }
             }
         }
-        if (flag) {
+        if (handled) {
             return true;
         }
         return base.OnMessage(senderObj, evt);

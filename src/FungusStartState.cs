@@ -55,16 +55,16 @@ public class FungusStartState : BaseMonsterState {
     }
 
     public override bool OnMessage(object senderObj, BaseEvent evt) {
-        bool flag = false;
+        bool handled = false;
         if (evt._commonEventType == CommonEventType.AnimationEvent) {
-            AnimationEvent animationEvent = (object) evt as AnimationEvent;
+            AnimationEvent animationEvent = evt as AnimationEvent;
             // Consuming StartAni here keeps the base state from handling it as well.
             if (animationEvent._AniEventType == AnimationEventType.StartAni) {
                 base._owner._Shadow.SetActive(true);
-                flag = true;
+                handled = true;
             }
         }
-        if (flag) {
+        if (handled) {
             return true;
         }
         return base.OnMessage(senderObj, evt);
