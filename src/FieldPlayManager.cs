@@ -183,10 +183,10 @@ public class FieldPlayManager : SingletonGameObjectBase<FieldPlayManager>
 		}
 		else
 		{
-			UnityEngine.Object x = UnityEngine.Object.FindObjectOfType(typeof(AutoPlayPathList));
-			if (x != null)
+			UnityEngine.Object pathListObject = UnityEngine.Object.FindObjectOfType(typeof(AutoPlayPathList));
+			if (pathListObject != null)
 			{
-				this._autoPlayPathList = (AutoPlayPathList)x;
+				this._autoPlayPathList = (AutoPlayPathList)pathListObject;
 				if (this._autoPlayPathList != null)
 				{
 					this._autoPlayPathList.UpdatePath(actorRoot.transform.position);
@@ -205,16 +205,16 @@ public class FieldPlayManager : SingletonGameObjectBase<FieldPlayManager>
 	public void InitFieldPlay()
 	{
 		this._isEndResultProcess = false;
-		List<int> list = null;
+		List<int> characterSeqs = null;
 		if (SingletonGameObjectBase<StageManager>.Instance._IsPartyPlay)
 		{
-			list = SingletonGameObjectBase<PartyNetManager>.Instance._CharacterSequences;
+			characterSeqs = SingletonGameObjectBase<PartyNetManager>.Instance._CharacterSequences;
 		}
 		else
 		{
-			list = new List<int>();
+			characterSeqs = new List<int>();
 		}
-		list.Add(SingletonGameObjectBase<CharacterManager>.Instance._HeroSeq);
+		characterSeqs.Add(SingletonGameObjectBase<CharacterManager>.Instance._HeroSeq);
 		SingletonGameObjectBase<ObjectManager>.Instance.InitUniqueCode();
 		if (SingletonGameObjectBase<CharacterManager>.Instance._Hero != null)
 		{
@@ -512,8 +512,8 @@ public class FieldPlayManager : SingletonGameObjectBase<FieldPlayManager>
 	/// </summary>
 	public void CreateFakePartyHero()
 	{
-		int[] array = new int[2];
-		CharacterInfo characterInfo = new CharacterInfo(SingletonGameObjectBase<StageManager>.Instance._AutoPlayer._CharacterSeq, SingletonGameObjectBase<StageManager>.Instance._AutoPlayer._ClassCode, SingletonGameObjectBase<StageManager>.Instance._AutoPlayer._Name, SingletonGameObjectBase<StageManager>.Instance._AutoPlayer._Levels, array, 0, 0, 0);
+		int[] exps = new int[2];
+		CharacterInfo characterInfo = new CharacterInfo(SingletonGameObjectBase<StageManager>.Instance._AutoPlayer._CharacterSeq, SingletonGameObjectBase<StageManager>.Instance._AutoPlayer._ClassCode, SingletonGameObjectBase<StageManager>.Instance._AutoPlayer._Name, SingletonGameObjectBase<StageManager>.Instance._AutoPlayer._Levels, exps, 0, 0, 0);
 		int vip = SingletonGameObjectBase<StageManager>.Instance._AutoPlayer._Vip;
 		Dictionary<Constants.EquipmentParts, EquipmentItem> equipedItems = SingletonBase<ItemManager>.Instance.GetCharacterEquipItems(SingletonGameObjectBase<StageManager>.Instance._AutoPlayer._CharacterSeq);
 		if (equipedItems == null)
