@@ -882,13 +882,13 @@ public class BossRaidManager : SingletonGameObjectBase<BossRaidManager>
                 ment = 920878002;
             }
 
-            Constants.StringReplace b = new Constants.StringReplace(
+            Constants.StringReplace notice = new Constants.StringReplace(
                 LocalizationUtil.GetMent(ment),
                 name);
 
-            SingletonGameObjectBase<ChatManager>.Instance.ReceiveSystemBoardcast(b._NewText);
-            SingletonGameObjectBase<ChatManager>.Instance.ReceiveSystemBoardcast(b._NewText);
-            SingletonGameObjectBase<ChatManager>.Instance.ReceiveSystemBoardcast(b._NewText);
+            SingletonGameObjectBase<ChatManager>.Instance.ReceiveSystemBoardcast(notice._NewText);
+            SingletonGameObjectBase<ChatManager>.Instance.ReceiveSystemBoardcast(notice._NewText);
+            SingletonGameObjectBase<ChatManager>.Instance.ReceiveSystemBoardcast(notice._NewText);
 
             ProtocolManager.Instance.modeProtocol.RequestInformRaid();
         }
@@ -1945,8 +1945,8 @@ public class BossRaidManager : SingletonGameObjectBase<BossRaidManager>
         if (receivedData.ContainsKey("settlement_time"))
         {
             Dictionary<string, object> time = receivedData["settlement_time"] as Dictionary<string, object>;
-            _RaidInfo._SettlementStartTime = GameUtil.ServerTimeStamp2LocalDateTime((long)Convert.ToInt64(time["start"]));
-            _RaidInfo._SettlementEndTime = GameUtil.ServerTimeStamp2LocalDateTime((long)Convert.ToInt64(time["end"]));
+            _RaidInfo._SettlementStartTime = GameUtil.ServerTimeStamp2LocalDateTime(Convert.ToInt64(time["start"]));
+            _RaidInfo._SettlementEndTime = GameUtil.ServerTimeStamp2LocalDateTime(Convert.ToInt64(time["end"]));
         }
 
         if (receivedData.ContainsKey("available_time"))
@@ -1954,12 +1954,12 @@ public class BossRaidManager : SingletonGameObjectBase<BossRaidManager>
             Dictionary<string, object> time = receivedData["available_time"] as Dictionary<string, object>;
 
             // 레이드 배너에 표시될 시간 값 셋팅
-            _RaidInfo._availableStartTime = GameUtil.ServerTimeStamp2LocalDateTime((long)Convert.ToInt64(time["start"]));
-            _RaidInfo._availableEndTime = GameUtil.ServerTimeStamp2LocalDateTime((long)Convert.ToInt64(time["end"]));
+            _RaidInfo._availableStartTime = GameUtil.ServerTimeStamp2LocalDateTime(Convert.ToInt64(time["start"]));
+            _RaidInfo._availableEndTime = GameUtil.ServerTimeStamp2LocalDateTime(Convert.ToInt64(time["end"]));
 
             // 실제 게임 플레이 시간값 셋팅
-            _RaidInfo._OpenTime = GameUtil.ServerTimeStamp2UTCDateTime((long)Convert.ToInt64(time["start"]));
-            _RaidInfo._CloseTime = GameUtil.ServerTimeStamp2UTCDateTime((long)Convert.ToInt64(time["end"]));
+            _RaidInfo._OpenTime = GameUtil.ServerTimeStamp2UTCDateTime(Convert.ToInt64(time["start"]));
+            _RaidInfo._CloseTime = GameUtil.ServerTimeStamp2UTCDateTime(Convert.ToInt64(time["end"]));
 
             DateTime nowTime = DateTime.UtcNow;
 
