@@ -305,10 +305,10 @@ public class ElementalSkill2State : ElementalBaseSkillState
 						// boss moves or turns.
 						circle.transform.position = GetRandomPosition();
 
-						TargetCircle tmp = new TargetCircle();
-						tmp._TargetCircle = circle;
-						tmp._WarningTime = _warningTime;
-						_targetCircles.Add(tmp);
+						TargetCircle targetCircle = new TargetCircle();
+						targetCircle._TargetCircle = circle;
+						targetCircle._WarningTime = _warningTime;
+						_targetCircles.Add(targetCircle);
 
 						retValue = true;
 						break;
