@@ -127,12 +127,12 @@ public class GoblinWizardSkillAction2State : MonsterSkillStateBase
                         // The buff list is cloned so that the buffs sent and distributed are
                         // separate from the template kept in _BuffEvents, which is reused by later
                         // casts.
-                        List<BuffEvent> clonasdaBuffList = GameUtil.CloneBuffList( _BuffEvents ) ;
-                        _owner.SetSendBuffEvents( clonasdaBuffList ) ;
+                        List<BuffEvent> clonedBuffs = GameUtil.CloneBuffList( _BuffEvents ) ;
+                        _owner.SetSendBuffEvents( clonedBuffs ) ;
 
                         // The buffs are applied around the captured spawn position, not around the
                         // caster.
-                        SingletonGameObjectBase<ObjectManager>.Instance.AutoDistributionBuffs( clonasdaBuffList , _spawnPosition ) ;
+                        SingletonGameObjectBase<ObjectManager>.Instance.AutoDistributionBuffs( clonedBuffs , _spawnPosition ) ;
                         isProcess = true ;
                         break ;
                     }
