@@ -114,8 +114,8 @@ public class BugbearWizardSkillActionState : MonsterSkillStateBase
 								_pillarEffect.SetParent(SingletonGameObjectBase<EffectManager>.Instance.gameObject.transform);
 								
 								// The Elite flag is read here, not the Boss flag.
-								bool IsBoss = GameUtil.IsMarked((int)_owner._ExistType, (int)Constants.ActorExistType.Elite);
-								if(IsBoss)
+								bool isElite = GameUtil.IsMarked((int)_owner._ExistType, (int)Constants.ActorExistType.Elite);
+								if(isElite)
 								{
 									// Elite pillars are drawn 1.65 times larger.
 									_pillarEffect.transform.localScale = _pillarEffect.transform.localScale * 1.65f;
@@ -140,11 +140,11 @@ public class BugbearWizardSkillActionState : MonsterSkillStateBase
 
 						// Each hit gets a cloned list, so sending and distribution never change
 						// the skill's template buffs.
-						List<BuffEvent> clonedBuffs2 = GameUtil.CloneBuffList(_BuffEvents);
-						_owner.SetSendBuffEvents(clonedBuffs2);
+						List<BuffEvent> clonedBuffs = GameUtil.CloneBuffList(_BuffEvents);
+						_owner.SetSendBuffEvents(clonedBuffs);
 
 						// Buffs go out around the locked cast point, not around the wizard.
-						SingletonGameObjectBase<ObjectManager>.Instance.AutoDistributionBuffs(clonedBuffs2, _spawnPosition);
+						SingletonGameObjectBase<ObjectManager>.Instance.AutoDistributionBuffs(clonedBuffs, _spawnPosition);
 						isPassChild = true;
 						break;
 				}
