@@ -28,7 +28,7 @@ namespace Constants
 		/// <summary>
 		/// Sets every bit except the sign bit, so the value stays a positive int.
 		/// </summary>
-		Everything = (int)( 0x7fffffff ),
+		Everything = 0x7fffffff,
 
 		/// <summary>
 		/// Monster and Player share the same mask, covering bits 0 to 3 and 5 to 9, so both leave
@@ -613,7 +613,7 @@ namespace Constants
 		/// <summary>
 		/// Sets the low 28 bits, enough to cover every defined dot flag.
 		/// </summary>
-		All = (int)(0xfffffff << 0)
+		All = 0xfffffff << 0
 	}
 
 	/// <summary>
@@ -639,7 +639,7 @@ namespace Constants
 		/// <summary>
 		/// Same 28-bit mask as in DotDamagelType, covering all nine flags defined above.
 		/// </summary>
-		All = (int)(0xfffffff << 0)
+		All = 0xfffffff << 0
 	}
 
 	public enum ObjectType
@@ -655,8 +655,8 @@ namespace Constants
 		/// <summary>
 		/// Other sits at bit 15 so new object kinds can take bits 5 to 14 below it.
 		/// </summary>
-		Other = (int)(1 << 15),
-		All = (int)(0xffff << 0)
+		Other = 1 << 15,
+		All = 0xffff << 0
 	}
 
 	public enum ObjectStatValueType
