@@ -179,13 +179,13 @@ public class Direction_BossDefault : Direction_StageBossBase
 
             case 5:
 
-                var boss1 = _bossObject[_bossStep]._ObjectRoot as MonsterRootBase;
+                var lastBoss = _bossObject[_bossStep]._ObjectRoot as MonsterRootBase;
                 // _bossStep now indexes the last boss, so this offset brings the camera from that
                 // boss back to the player.
-                Vector3 mov2 = _player.transform.position - boss1.transform.position;
+                Vector3 toPlayer = _player.transform.position - lastBoss.transform.position;
                 // 카메라 다시 플레이어 추적.
                 HOTween.To(SingletonBase<CameraManager>.Instance._mainCamera.transform, 1.5f, new TweenParms()
-                    .Prop("position", SingletonBase<CameraManager>.Instance._mainCamera.transform.position + mov2)
+                    .Prop("position", SingletonBase<CameraManager>.Instance._mainCamera.transform.position + toPlayer)
                     );
                 _step++;
                 break;
