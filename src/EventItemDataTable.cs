@@ -94,19 +94,19 @@ public class EventItemDataTable
 	{
 		get
 		{
-			int num = 0;
+			int count = 0;
 			// Only reward_code1 and reward_code2 are counted; the result is 0 to 2, and any
 			// non-zero code counts.
 			for (int i = 0; i < 2; i++)
 			{
-				int rewardCount = GameUtil.GetTableDataToInt(_code, string.Format("reward_code{0}", i + 1));
-				if (rewardCount != 0)
+				int rewardCode = GameUtil.GetTableDataToInt(_code, string.Format("reward_code{0}", i + 1));
+				if (rewardCode != 0)
 				{
-					num++;
+					count++;
 				}
 			}
 
-			return num;
+			return count;
 		}
 	}
 }
