@@ -24,8 +24,8 @@ public class UIEventPackage_TreasureChestEvent : UIContainerRoot, INewBadgeCheck
 
     public static UIEventPackage_TreasureChestEvent Create(UIEventBase parent, int eventCode)
     {
-        GameObject obj = SingletonGameObjectBase<ResourceManager>.Instance.LoadResource(351410, null, true) as GameObject;
-        UIEventPackage_TreasureChestEvent ui = obj.AddComponent<UIEventPackage_TreasureChestEvent>();
+        GameObject prefab = SingletonGameObjectBase<ResourceManager>.Instance.LoadResource(351410, null, true) as GameObject;
+        UIEventPackage_TreasureChestEvent ui = prefab.AddComponent<UIEventPackage_TreasureChestEvent>();
         ui.Setup(parent, eventCode);
         return ui;
     }
