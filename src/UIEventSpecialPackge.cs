@@ -60,8 +60,8 @@ public class UIEventSpecialPackge : UIContainerRoot
 
     public static UIEventSpecialPackge Create(Transform parent, int EventCode)
     {
-        GameObject obj = SingletonGameObjectBase<ResourceManager>.Instance.LoadResource(351409, null, true) as GameObject;
-        UIEventSpecialPackge ui = obj.AddComponent<UIEventSpecialPackge>();
+        GameObject prefab = SingletonGameObjectBase<ResourceManager>.Instance.LoadResource(351409, null, true) as GameObject;
+        UIEventSpecialPackge ui = prefab.AddComponent<UIEventSpecialPackge>();
         ui.Setup(parent, EventCode);
         return ui;
     }
