@@ -118,9 +118,9 @@ public class UIEventSlotAttendanceEvent : UILItemChildContainerBaseEx
 		if (key == string.Empty) return;
 		// The shared icon object is added only once per list root.
 		if (_uiLitemRoot.transform.FindChild(key) != null) return;
-		GameObject obj = icon.GetIcon();
-		if (obj == null) return;
-		_uiLitemRoot.AddChildren(obj);
+		GameObject clone = icon.GetIcon();
+		if (clone == null) return;
+		_uiLitemRoot.AddChildren(clone);
 	}
 
 	private void SetBtn(int state)
