@@ -152,10 +152,10 @@ public class UIEventSlotSpecialPackage : UILItemChildContainerBaseEx
 				this._btnBuy.gameObject.SetActive(false);
 				this._btnBuyGem.gameObject.SetActive(false);
 				this._btnVipLock.gameObject.SetActive(true);
-				int num = (int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(ShopItemDataTable.GetData(this._productCode).NeedVipCode, "vip_value");
+				int neededVipLevel = (int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(ShopItemDataTable.GetData(this._productCode).NeedVipCode, "vip_value");
 				this._txtVipText.Text = new Constants.StringReplace(LocalizationUtil.GetMent(920205104), new string[]
 				{
-					num.ToString()
+					neededVipLevel.ToString()
 				})._NewText;
 			}
 			else
