@@ -28,9 +28,9 @@ public class UIFieldMissionPopup : UIContainerBase
 
 	public static UIFieldMissionPopup Create()
 	{
-		UIFieldMissionPopup uIFieldMissionPopup = UIContainerBase.Create<UIFieldMissionPopup>(UIFieldMissionPopup.GetDefaultName(), 351115, false, null);
-		uIFieldMissionPopup.Setup();
-		return uIFieldMissionPopup;
+		UIFieldMissionPopup ui = UIContainerBase.Create<UIFieldMissionPopup>(UIFieldMissionPopup.GetDefaultName(), 351115, false, null);
+		ui.Setup();
+		return ui;
 	}
 
 	protected override void SetActivatedInputBack()
@@ -117,13 +117,13 @@ public class UIFieldMissionPopup : UIContainerBase
 	private string InsertName(string str, string insert)
 	{
 		string value = "[NAME]";
-		int num = str.IndexOf(value);
-		if (num == -1)
+		int markerIndex = str.IndexOf(value);
+		if (markerIndex == -1)
 		{
 			return str;
 		}
-		str = str.Remove(num, value.Length);
-		str = str.Insert(num, insert);
+		str = str.Remove(markerIndex, value.Length);
+		str = str.Insert(markerIndex, insert);
 		return str;
 	}
 }
