@@ -22,9 +22,9 @@ public class UIFieldTitle : UIContainerBase
 
 	public static UIFieldTitle Create(int stageCode)
 	{
-		UIFieldTitle uIFieldTitle = UIContainerBase.Create<UIFieldTitle>(UIFieldTitle.GetDefaultName(), 351117, false, null);
-		uIFieldTitle.Setup(stageCode);
-		return uIFieldTitle;
+		UIFieldTitle ui = UIContainerBase.Create<UIFieldTitle>(UIFieldTitle.GetDefaultName(), 351117, false, null);
+		ui.Setup(stageCode);
+		return ui;
 	}
 
 	protected override void SetActivatedInputBack()
@@ -80,8 +80,8 @@ public class UIFieldTitle : UIContainerBase
 	{
 		// The "description_code" column of the stage holds the text code for the stage number
 		// line, while the stage name comes from the stage code itself.
-		int num = (int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(stageCode, "description_code");
-		this._txtStageNumber.Text = LocalizationUtil.GetMent(num);
+		int descriptionCode = (int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(stageCode, "description_code");
+		this._txtStageNumber.Text = LocalizationUtil.GetMent(descriptionCode);
 		this._txtStageName.Text = LocalizationUtil.FindName(stageCode);
 		this.Open();
 	}
