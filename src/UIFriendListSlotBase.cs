@@ -77,12 +77,12 @@ public class UIFriendListSlotBase : UILItemChildContainerBase
 
 	protected override GameObject GetChildResource()
 	{
-		UIFriendListSlot uIFriendListSlot = SingletonGameObjectBase<PrefabPoolManager>.Instance.GetResource(typeof(UIFriendListSlot).ToString()) as UIFriendListSlot;
-		if (uIFriendListSlot == null)
+		UIFriendListSlot slot = SingletonGameObjectBase<PrefabPoolManager>.Instance.GetResource(typeof(UIFriendListSlot).ToString()) as UIFriendListSlot;
+		if (slot == null)
 		{
 			return null;
 		}
-		return uIFriendListSlot.gameObject;
+		return slot.gameObject;
 	}
 
 	protected override void SetChildObject()
@@ -204,8 +204,8 @@ public class UIFriendListSlotBase : UILItemChildContainerBase
 			StringBuilder stringBuilder = new StringBuilder();
 			stringBuilder.Append(LocalizationUtil.GetMent(920250011));
 			stringBuilder.Append(_curFriend._Levels[0]);
-			int num = Convert.ToInt32((float)SingletonGameObjectBase<DataTable>.Instance.GetData(800204011, "value"));
-			if (_curFriend._Levels[0] >= num)
+			int levelLimit = Convert.ToInt32((float)SingletonGameObjectBase<DataTable>.Instance.GetData(800204011, "value"));
+			if (_curFriend._Levels[0] >= levelLimit)
 			{
 				stringBuilder.Append("(");
 				stringBuilder.Append(_curFriend._Levels[1].ToString("N0"));
@@ -219,10 +219,10 @@ public class UIFriendListSlotBase : UILItemChildContainerBase
 			_txtGs.Text = _curFriend._HS.ToString();
 			stringBuilder.Append(LocalizationUtil.GetMent(920215009));
 			stringBuilder.Append(" ");
-			int num2 = Convert.ToInt32(_curFriend._PassedLoginDay);
-			if (num2 > 0)
+			int passedLoginDay = Convert.ToInt32(_curFriend._PassedLoginDay);
+			if (passedLoginDay > 0)
 			{
-				stringBuilder.Append(num2);
+				stringBuilder.Append(passedLoginDay);
 				stringBuilder.Append(" ");
 				stringBuilder.Append(LocalizationUtil.GetMent(920215010));
 			}
@@ -254,10 +254,10 @@ public class UIFriendListSlotBase : UILItemChildContainerBase
 			stringBuilder.Length = 0;
 			if (_curFriend._ClassCode > 0 && SingletonGameObjectBase<DataTable>.Instance.HasData(_curFriend._ClassCode, "thumbnail_key"))
 			{
-				int num3 = (int)SingletonGameObjectBase<DataTable>.Instance.GetData(_curFriend._ClassCode, "thumbnail_key");
-				if (num3 > 0)
+				int thumbnailKey = (int)SingletonGameObjectBase<DataTable>.Instance.GetData(_curFriend._ClassCode, "thumbnail_key");
+				if (thumbnailKey > 0)
 				{
-					_uiRoot.ChangeSimpleSprite(_imgThumbnail, num3, 70, 70, false, delegate(bool obj)
+					_uiRoot.ChangeSimpleSprite(_imgThumbnail, thumbnailKey, 70, 70, false, delegate(bool obj)
 					{
 						if (obj)
 						{
