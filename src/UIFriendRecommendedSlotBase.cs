@@ -62,12 +62,12 @@ public class UIFriendRecommendedSlotBase : UILItemChildContainerBase
 
 	protected override GameObject GetChildResource()
 	{
-		UIFriendRecommendedSlot uIFriendRecommendedSlot = SingletonGameObjectBase<PrefabPoolManager>.Instance.GetResource(typeof(UIFriendRecommendedSlot).ToString()) as UIFriendRecommendedSlot;
-		if (uIFriendRecommendedSlot == null)
+		UIFriendRecommendedSlot slot = SingletonGameObjectBase<PrefabPoolManager>.Instance.GetResource(typeof(UIFriendRecommendedSlot).ToString()) as UIFriendRecommendedSlot;
+		if (slot == null)
 		{
 			return null;
 		}
-		return uIFriendRecommendedSlot.gameObject;
+		return slot.gameObject;
 	}
 
 	protected override void SetChildObject()
@@ -128,43 +128,43 @@ public class UIFriendRecommendedSlotBase : UILItemChildContainerBase
 
 	public void SetRewardFromIndex()
 	{
-		int num = 0;
+		int rewardImgKey = 0;
 		switch (_curIndex)
 		{
 		case 0:
 			_itemType = 1;
 			_itemCode = 0;
 			_itemAmount = 30;
-			num = 160001;
+			rewardImgKey = 160001;
 			break;
 		case 1:
 			_itemType = 1;
 			_itemCode = 0;
 			_itemAmount = 50;
-			num = 160001;
+			rewardImgKey = 160001;
 			break;
 		case 2:
 			_itemType = 12;
 			_itemCode = 140510913;
 			_itemAmount = 1;
-			num = (int)SingletonGameObjectBase<DataTable>.Instance.GetData(140510913, "item_img_key");
+			rewardImgKey = (int)SingletonGameObjectBase<DataTable>.Instance.GetData(140510913, "item_img_key");
 			break;
 		case 3:
 			_itemType = 12;
 			_itemCode = 140510905;
 			_itemAmount = 1;
-			num = (int)SingletonGameObjectBase<DataTable>.Instance.GetData(140510905, "item_img_key");
+			rewardImgKey = (int)SingletonGameObjectBase<DataTable>.Instance.GetData(140510905, "item_img_key");
 			break;
 		case 4:
 			_itemType = 12;
 			_itemCode = 140510906;
 			_itemAmount = 1;
-			num = (int)SingletonGameObjectBase<DataTable>.Instance.GetData(140510906, "item_img_key");
+			rewardImgKey = (int)SingletonGameObjectBase<DataTable>.Instance.GetData(140510906, "item_img_key");
 			break;
 		}
-		if (num > 0)
+		if (rewardImgKey > 0)
 		{
-			_uiRoot.ChangeSimpleSprite(_imgReward, num, -1, 60, false, delegate(bool obj)
+			_uiRoot.ChangeSimpleSprite(_imgReward, rewardImgKey, -1, 60, false, delegate(bool obj)
 			{
 				if (obj)
 				{
@@ -196,7 +196,7 @@ public class UIFriendRecommendedSlotBase : UILItemChildContainerBase
 
 	public bool CheckGetReward(out bool isIndemnity)
 	{
-		bool num = SingletonBase<GameInfo>.Instance._userInfo._TotalRecommend >= (_curIndex + 1) * 10;
+		bool enoughRecommends = SingletonBase<GameInfo>.Instance._userInfo._TotalRecommend >= (_curIndex + 1) * 10;
 		string recommendRewardState = SingletonBase<GameInfo>.Instance._userInfo._RecommendRewardState;
 		if (!string.IsNullOrEmpty(recommendRewardState) && _curIndex < recommendRewardState.Length && recommendRewardState[_curIndex] == '0')
 		{
@@ -206,7 +206,7 @@ public class UIFriendRecommendedSlotBase : UILItemChildContainerBase
 		{
 			isIndemnity = false;
 		}
-		return num && isIndemnity;
+		return enoughRecommends && isIndemnity;
 	}
 
 	public void ResetBtnState()
@@ -235,27 +235,27 @@ public class UIFriendRecommendedSlotBase : UILItemChildContainerBase
 		{
 			SingletonGameObjectBase<UIControlManager>.Instance._uiManager.DetargetAllExcept(ptr.id);
 			string recommendRewardState = SingletonBase<GameInfo>.Instance._userInfo._RecommendRewardState;
-			bool flag = false;
-			recommendRewardState = GameUtil.ChangeIndemnity(recommendRewardState, _curIndex, out flag);
-			if (flag)
+			bool changed = false;
+			recommendRewardState = GameUtil.ChangeIndemnity(recommendRewardState, _curIndex, out changed);
+			if (changed)
 			{
 				_btnReward.controlIsEnabled = false;
-				string text = new Constants.StringReplace(LocalizationUtil.GetSubTitle(920910021), ((_curIndex + 1) * 10).ToString("N0"))._NewText;
-				string text2 = null;
+				string textTitle = new Constants.StringReplace(LocalizationUtil.GetSubTitle(920910021), ((_curIndex + 1) * 10).ToString("N0"))._NewText;
+				string itemName = null;
 				switch (_itemType)
 				{
 				case 1:
-					text2 = LocalizationUtil.GetMent(920254101);
+					itemName = LocalizationUtil.GetMent(920254101);
 					break;
 				case 12:
-					text2 = ItemTableInfo.GetItemInfo(_itemCode).ItemName;
+					itemName = ItemTableInfo.GetItemInfo(_itemCode).ItemName;
 					break;
 				default:
-					text2 = string.Empty;
+					itemName = string.Empty;
 					break;
 				}
-				string text3 = new Constants.StringReplace(LocalizationUtil.GetMent(920910021), text2, _itemAmount.ToString("N0"))._NewText;
-				ProtocolManager.Instance.characterProtocol.RequestRewardRecommend(recommendRewardState, text, text3, _itemType, _itemCode, _itemAmount, _isAccumulated, delegate(bool obj)
+				string textMent = new Constants.StringReplace(LocalizationUtil.GetMent(920910021), itemName, _itemAmount.ToString("N0"))._NewText;
+				ProtocolManager.Instance.characterProtocol.RequestRewardRecommend(recommendRewardState, textTitle, textMent, _itemType, _itemCode, _itemAmount, _isAccumulated, delegate(bool obj)
 				{
 					if (obj)
 					{
