@@ -47,7 +47,7 @@ public class UIGuideText : UIContainerBase
 	public static UIGuideText Create(int width, int mentCode, Transform targetObj, Vector3 offset, float aliveTime, string uidName, BGType bgType = BGType.Scroll)
 	{
 		// Container name is "UIGuideText_" plus uidName, so a repeated uid gives a repeated name.
-		UIGuideText uiGuideText = (UIGuideText)UIContainerBase.Create<UIGuideText>(GetDefaultName(uidName), 351123, false);
+		UIGuideText uiGuideText = UIContainerBase.Create<UIGuideText>(GetDefaultName(uidName), 351123, false);
 		uiGuideText.Init(width, mentCode, targetObj, offset, aliveTime, bgType);
 		return uiGuideText ;
 	}
