@@ -50,11 +50,11 @@ public class UIItemRune : UIContainerRoot {
     /// resource cannot be loaded, so callers must check the result.
     /// </summary>
     public static UIItemRune Create(Transform parent, Vector2 pos, float scale = 1f) {
-        GameObject obj = SingletonGameObjectBase<ResourceManager>.Instance.LoadResource(351231, null, true) as GameObject;
-		if (obj == null)
+        GameObject prefab = SingletonGameObjectBase<ResourceManager>.Instance.LoadResource(351231, null, true) as GameObject;
+		if (prefab == null)
 			return null;
 
-		UIItemRune ui = obj.GetComponent<UIItemRune>();
+		UIItemRune ui = prefab.GetComponent<UIItemRune>();
 		ui.transform.parent = parent;
 		ui.transform.localPosition = new Vector3(pos.x, pos.y, -10f);
 		// A quaternion of all zeros is not the identity rotation; it is passed as given.
