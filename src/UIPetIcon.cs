@@ -48,12 +48,12 @@ public class UIPetIcon : UIContainerRoot
 
     public static UIPetIcon Create(Transform parent, Vector2 pos = default(Vector2), float scale = 1.0f)
     {
-        GameObject obj =
+        GameObject prefab =
             SingletonGameObjectBase<ResourceManager>.Instance.LoadResource(568312, null, true) as GameObject;
-        if (obj == null)
+        if (prefab == null)
             return null;
 
-        UIPetIcon ui = obj.GetComponent<UIPetIcon>();
+        UIPetIcon ui = prefab.GetComponent<UIPetIcon>();
         ui.transform.parent = parent;
         ui.transform.localPosition = new Vector3(pos.x, pos.y, -10.0f);
         ui.transform.localRotation = new Quaternion(0, 0, 0, 0);
