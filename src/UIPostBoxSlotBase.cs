@@ -76,12 +76,12 @@ public class UIPostBoxSlotBase : UILItemChildContainerBase
 
 	protected override GameObject GetChildResource()
 	{
-		UIPostBoxSlot uIPostBoxSlot = SingletonGameObjectBase<PrefabPoolManager>.Instance.GetResource(typeof(UIPostBoxSlot).ToString()) as UIPostBoxSlot;
-		if (uIPostBoxSlot == null)
+		UIPostBoxSlot slot = SingletonGameObjectBase<PrefabPoolManager>.Instance.GetResource(typeof(UIPostBoxSlot).ToString()) as UIPostBoxSlot;
+		if (slot == null)
 		{
 			return null;
 		}
-		return uIPostBoxSlot.gameObject;
+		return slot.gameObject;
 	}
 
 	protected override void SetChildObject()
@@ -176,25 +176,25 @@ public class UIPostBoxSlotBase : UILItemChildContainerBase
 			_txtGet.Text = LocalizationUtil.GetMent(920262002);
 		}
 		string[] mentReplaceValues = _info._MentReplaceValues;
-		string text = LocalizationUtil.GetSubTitle(_info._MentCode);
-		string text2 = LocalizationUtil.GetMent(_info._MentCode);
+		string title = LocalizationUtil.GetSubTitle(_info._MentCode);
+		string contents = LocalizationUtil.GetMent(_info._MentCode);
 		// Length >= 0 is always true, so any non-null array, even an empty one, goes through the
 		// replace step.
 		if (mentReplaceValues != null && mentReplaceValues.Length >= 0)
 		{
 			Constants.StringReplace stringReplace = new Constants.StringReplace();
-			string[] oriTexts = new string[2] { text, text2 };
-			string[] array = stringReplace.ChangeOriTexts(oriTexts, mentReplaceValues);
-			text = array[0];
-			text2 = array[1];
+			string[] oriTexts = new string[2] { title, contents };
+			string[] replacedTexts = stringReplace.ChangeOriTexts(oriTexts, mentReplaceValues);
+			title = replacedTexts[0];
+			contents = replacedTexts[1];
 		}
 		if (_txtTitle != null)
 		{
-			_txtTitle.Text = text;
+			_txtTitle.Text = title;
 		}
 		if (_txtContents != null)
 		{
-			_txtContents.Text = text2;
+			_txtContents.Text = contents;
 		}
 		// Hides the claim button for posts with no amount and for kinds whose numeric value is 0
 		// or 1; those keep no handler path through the button.
@@ -246,31 +246,31 @@ public class UIPostBoxSlotBase : UILItemChildContainerBase
 	{
 		string text = LocalizationUtil.GetMent(920262008);
 		text += '\n';
-		DateTime dateTime = new DateTime(1970, 1, 1, 0, 0, 0, 0);
-		DateTime time = dateTime.AddSeconds(_info._LimitTime);
-		TimeSpan timeSpan = time.Subtract(DateTime.UtcNow);
-		if (1.0 <= timeSpan.TotalDays)
+		DateTime epoch = new DateTime(1970, 1, 1, 0, 0, 0, 0);
+		DateTime time = epoch.AddSeconds(_info._LimitTime);
+		TimeSpan remainTime = time.Subtract(DateTime.UtcNow);
+		if (1.0 <= remainTime.TotalDays)
 		{
-			string ment = LocalizationUtil.GetMent(920262005);
+			string dayMent = LocalizationUtil.GetMent(920262005);
 			if (_txtRemainTime != null)
 			{
-				_txtRemainTime.Text = text + (int)timeSpan.TotalDays + ment;
+				_txtRemainTime.Text = text + (int)remainTime.TotalDays + dayMent;
 			}
 		}
-		else if (1.0 <= timeSpan.TotalHours)
+		else if (1.0 <= remainTime.TotalHours)
 		{
-			string ment2 = LocalizationUtil.GetMent(920262006);
+			string hourMent = LocalizationUtil.GetMent(920262006);
 			if (_txtRemainTime != null)
 			{
-				_txtRemainTime.Text = text + (int)timeSpan.TotalHours + ment2;
+				_txtRemainTime.Text = text + (int)remainTime.TotalHours + hourMent;
 			}
 		}
-		else if (0.0 <= timeSpan.TotalMinutes)
+		else if (0.0 <= remainTime.TotalMinutes)
 		{
-			string ment3 = LocalizationUtil.GetMent(920262007);
+			string minuteMent = LocalizationUtil.GetMent(920262007);
 			if (_txtRemainTime != null)
 			{
-				_txtRemainTime.Text = text + (((int)timeSpan.TotalMinutes == 0) ? 1 : (int)timeSpan.TotalMinutes) + ment3;
+				_txtRemainTime.Text = text + (((int)remainTime.TotalMinutes == 0) ? 1 : (int)remainTime.TotalMinutes) + minuteMent;
 			}
 		}
 		else
@@ -471,10 +471,10 @@ public class UIPostBoxSlotBase : UILItemChildContainerBase
 			{
 				return;
 			}
-			int num = (int)SingletonGameObjectBase<DataTable>.Instance.GetData(code, "icon_thumbnail_key");
-			if (num > 0 && !(_uiRoot == null) && !(_imgPicture == null))
+			int thumbnailKey = (int)SingletonGameObjectBase<DataTable>.Instance.GetData(code, "icon_thumbnail_key");
+			if (thumbnailKey > 0 && !(_uiRoot == null) && !(_imgPicture == null))
 			{
-				_uiRoot.ChangeSimpleSprite(_imgPicture, num, 108, 108, false, delegate(bool obj)
+				_uiRoot.ChangeSimpleSprite(_imgPicture, thumbnailKey, 108, 108, false, delegate(bool obj)
 				{
 					if (obj)
 					{
@@ -500,13 +500,13 @@ public class UIPostBoxSlotBase : UILItemChildContainerBase
 		{
 			StaminaInfo stamina = SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Stamina;
 			int ticketCount = stamina._TicketCount;
-			float num = (float)SingletonGameObjectBase<DataTable>.Instance.GetData(800401010, "value");
-			if (ticketCount >= (int)num)
+			float maxTicketCount = (float)SingletonGameObjectBase<DataTable>.Instance.GetData(800401010, "value");
+			if (ticketCount >= (int)maxTicketCount)
 			{
 				UISystemFadeOutPopUp.Warning(920854304);
 				_getAction = GetMoney;
 			}
-			else if (ticketCount + _info._Amount > (int)num)
+			else if (ticketCount + _info._Amount > (int)maxTicketCount)
 			{
 				UISystemPopUp.Show(new SystemPopupInfo(920854305, delegate
 				{
@@ -623,36 +623,36 @@ public class UIPostBoxSlotBase : UILItemChildContainerBase
 
 	private void GetRune()
 	{
-		bool flag = false;
+		bool hasSpace = false;
 		RuneConstant.RuneRank rank = RuneConstant.RuneRank.D;
-		int num = 0;
+		int runeCount = 0;
 		// Rune gift codes map to rank and count for the space check; any other code is accepted
 		// without the check.
 		switch (_Info._ItemCode)
 		{
 		case 250410001:
 			rank = RuneConstant.RuneRank.D;
-			num = 1;
+			runeCount = 1;
 			break;
 		case 250410002:
 			rank = RuneConstant.RuneRank.D;
-			num = 10;
+			runeCount = 10;
 			break;
 		case 250410101:
 			rank = RuneConstant.RuneRank.C;
-			num = 1;
+			runeCount = 1;
 			break;
 		case 250410102:
 			rank = RuneConstant.RuneRank.C;
-			num = 10;
+			runeCount = 10;
 			break;
 		case 250410201:
 			rank = RuneConstant.RuneRank.B;
-			num = 1;
+			runeCount = 1;
 			break;
 		case 250410202:
 			rank = RuneConstant.RuneRank.B;
-			num = 10;
+			runeCount = 10;
 			break;
 		default:
 			GetResult(true, delegate(bool isSuccess)
@@ -660,8 +660,8 @@ public class UIPostBoxSlotBase : UILItemChildContainerBase
 			});
 			return;
 		}
-		flag = SingletonBase<RuneManager>.Instance.IsEnoughRuneInven(rank, num);
-		if (!flag)
+		hasSpace = SingletonBase<RuneManager>.Instance.IsEnoughRuneInven(rank, runeCount);
+		if (!hasSpace)
 		{
 			// Like the other checks, a full rune inventory re-arms the handler for another tap.
 			UISystemFadeOutPopUp.Warning(920854104);
