@@ -28,12 +28,12 @@ public class UIPieceProducedItemSlotChild : UIContainerRoot
 	//===============================================================
 	static public UIPieceProducedItemSlotChild	Create(Transform parent, Vector3 pos)
 	{
-		GameObject obj = SingletonGameObjectBase<ResourceManager>.Instance.LoadResource(568310) as GameObject;
+		GameObject prefab = SingletonGameObjectBase<ResourceManager>.Instance.LoadResource(568310) as GameObject;
 
-		if ( null == obj )
+		if ( null == prefab )
 			return null;
 
-		UIPieceProducedItemSlotChild root = obj.GetComponent<UIPieceProducedItemSlotChild>();
+		UIPieceProducedItemSlotChild root = prefab.GetComponent<UIPieceProducedItemSlotChild>();
 		root.transform.parent = parent;
 		root.transform.localPosition = pos;
 		root.transform.localScale = new Vector3(1f, 1f, 1f);
