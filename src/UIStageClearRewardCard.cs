@@ -57,8 +57,7 @@ public class UIStageClearRewardCard : UIContainerRoot
 
 	public static UIStageClearRewardCard Create(Transform parent, Vector3 position)
 	{
-		UIStageClearRewardCard uIStageClearRewardCard = UIContainerRoot.CreateChild<UIStageClearRewardCard>(parent, 351258, UIStageClearRewardCard.GetDefaultName(), position);
-		return uIStageClearRewardCard;
+		return UIContainerRoot.CreateChild<UIStageClearRewardCard>(parent, 351258, UIStageClearRewardCard.GetDefaultName(), position);
 	}
 
 	public bool IsSelected()
@@ -104,23 +103,23 @@ public class UIStageClearRewardCard : UIContainerRoot
 	/// </summary>
 	public void ChangeState(UIStageClearRewardCard.eCardState eState)
 	{
-		bool flag = false;
+		bool succeeded = false;
 		switch (eState)
 		{
 		case UIStageClearRewardCard.eCardState.None:
-			flag = this.Hide();
+			succeeded = this.Hide();
 			break;
 		case UIStageClearRewardCard.eCardState.Show:
-			flag = this.Show();
+			succeeded = this.Show();
 			break;
 		case UIStageClearRewardCard.eCardState.Selected:
-			flag = this.Select();
+			succeeded = this.Select();
 			break;
 		case UIStageClearRewardCard.eCardState.OneMoreChance:
-			flag = this.OneMore();
+			succeeded = this.OneMore();
 			break;
 		}
-		if (flag)
+		if (succeeded)
 		{
 			this._CardState = eState;
 		}
@@ -291,21 +290,21 @@ public class UIStageClearRewardCard : UIContainerRoot
 	/// </summary>
 	private int GetBonusPrice()
 	{
-		int num = SingletonGameObjectBase<ItemDropManager>.Instance._StageClearRewardInfo.GetRemainSelectCount();
-		float num2 = 0f;
-		if (num >= 2)
+		int remainSelectCount = SingletonGameObjectBase<ItemDropManager>.Instance._StageClearRewardInfo.GetRemainSelectCount();
+		float price = 0f;
+		if (remainSelectCount >= 2)
 		{
-			num2 = (float)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(800405301, "value");
+			price = (float)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(800405301, "value");
 		}
-		else if (num == 1)
+		else if (remainSelectCount == 1)
 		{
-			num2 = (float)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(800405302, "value");
+			price = (float)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(800405302, "value");
 		}
-		else if (num <= 0)
+		else if (remainSelectCount <= 0)
 		{
-			num2 = 0f;
+			price = 0f;
 		}
-		return (int)num2;
+		return (int)price;
 	}
 
 	/// <summary>
@@ -318,15 +317,15 @@ public class UIStageClearRewardCard : UIContainerRoot
 		{
 			return;
 		}
-		int num = Grade - 1;
-		if (num < 0 || num >= this._imgRewardGrade.animations.Length)
+		int gradeIndex = Grade - 1;
+		if (gradeIndex < 0 || gradeIndex >= this._imgRewardGrade.animations.Length)
 		{
 			this._imgRewardGrade.gameObject.SetActive(false);
 		}
 		else
 		{
 			this._imgRewardGrade.gameObject.SetActive(true);
-			this._imgRewardGrade.PlayAnim(num);
+			this._imgRewardGrade.PlayAnim(gradeIndex);
 		}
 	}
 
