@@ -20,9 +20,9 @@ public class UIStageInstantCompleteItemSlotRoot : UILItemRoot
 	public static UIStageInstantCompleteItemSlotRoot Create(UIScrollList targetScroll)
 	{
 		// Each entry is 95 by 92 units; the single slot is created right away rather than on wake.
-		UIStageInstantCompleteItemSlotRoot uIStageInstantCompleteItemSlotRoot = UILItemRoot.Create<UIStageInstantCompleteItemSlotRoot>(UIStageInstantCompleteItemSlotRoot.GetDefaultName(), targetScroll, 95f, 92f);
-		uIStageInstantCompleteItemSlotRoot.Setup();
-		return uIStageInstantCompleteItemSlotRoot;
+		UIStageInstantCompleteItemSlotRoot root = UILItemRoot.Create<UIStageInstantCompleteItemSlotRoot>(UIStageInstantCompleteItemSlotRoot.GetDefaultName(), targetScroll, 95f, 92f);
+		root.Setup();
+		return root;
 	}
 
 	public void Setup()
@@ -33,8 +33,8 @@ public class UIStageInstantCompleteItemSlotRoot : UILItemRoot
 	protected override void EnableChildObject()
 	{
 		int i = 0;
-		int num = this._slot.Length;
-		while (i < num)
+		int slotCount = this._slot.Length;
+		while (i < slotCount)
 		{
 			// Slots left unset are skipped.
 			if (this._slot[i] != null)
@@ -48,8 +48,8 @@ public class UIStageInstantCompleteItemSlotRoot : UILItemRoot
 	protected override void ReleaseChildObject()
 	{
 		int i = 0;
-		int num = this._slot.Length;
-		while (i < num)
+		int slotCount = this._slot.Length;
+		while (i < slotCount)
 		{
 			if (this._slot[i] != null)
 			{
