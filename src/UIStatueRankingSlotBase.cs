@@ -64,12 +64,12 @@ public class UIStatueRankingSlotBase : UILItemChildContainerBase
 
 	protected override GameObject GetChildResource()
 	{
-		UIStatueRankingSlot uIStatueRankingSlot = SingletonGameObjectBase<PrefabPoolManager>.Instance.GetResource(typeof(UIStatueRankingSlot).ToString()) as UIStatueRankingSlot;
-		if (uIStatueRankingSlot == null)
+		UIStatueRankingSlot slot = SingletonGameObjectBase<PrefabPoolManager>.Instance.GetResource(typeof(UIStatueRankingSlot).ToString()) as UIStatueRankingSlot;
+		if (slot == null)
 		{
 			return null;
 		}
-		return uIStatueRankingSlot.gameObject;
+		return slot.gameObject;
 	}
 
 	/// <summary>
@@ -148,11 +148,11 @@ public class UIStatueRankingSlotBase : UILItemChildContainerBase
 
 	private void SetClass(int classCode)
 	{
-		int num = (int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(classCode, "thumbnail_key");
+		int thumbnailKey = (int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(classCode, "thumbnail_key");
 		// A zero or negative thumbnail key clears the class image instead of loading one.
-		if (num > 0)
+		if (thumbnailKey > 0)
 		{
-			this._uiRoot.ChangeSimpleSprite(this._imgClass, num, 72, 72, false, delegate(bool obj)
+			this._uiRoot.ChangeSimpleSprite(this._imgClass, thumbnailKey, 72, 72, false, delegate(bool obj)
 			{
 				if (obj)
 				{
@@ -186,8 +186,8 @@ public class UIStatueRankingSlotBase : UILItemChildContainerBase
 		{
 			return;
 		}
-		int num = (int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(vipCode, "vip_value");
-		this._txtVip.Text = num.ToString();
+		int vipLevel = (int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(vipCode, "vip_value");
+		this._txtVip.Text = vipLevel.ToString();
 	}
 
 	private void OnClickInfo(ref POINTER_INFO ptr)
