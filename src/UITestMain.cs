@@ -10,22 +10,22 @@ public class UITestMain : MonoBehaviour
 			return;
 		}
 		// Buttons are placed side by side, each 100 units to the right of the last.
-		int num = 0;
-		Rect position = new Rect((float)num, 0f, 100f, 50f);
+		int posX = 0;
+		Rect position = new Rect((float)posX, 0f, 100f, 50f);
 		if (GUI.Button(position, "create popup"))
 		{
 			GamePopupInfoBase popupInfo = new RootPopupInfo("aa", 1, 1, 1);
 			UIUppercenterPopupBase.AddGamePopupInfo(popupInfo);
 		}
-		num += 100;
-		position = new Rect((float)num, 0f, 100f, 50f);
+		posX += 100;
+		position = new Rect((float)posX, 0f, 100f, 50f);
 		if (GUI.Button(position, string.Empty))
 		{
-			GamePopupInfoBase popupInfo2 = new EnterStagePopupInfo("aa");
-			UIUppercenterPopupBase.AddGamePopupInfo(popupInfo2);
+			GamePopupInfoBase popupInfo = new EnterStagePopupInfo("aa");
+			UIUppercenterPopupBase.AddGamePopupInfo(popupInfo);
 		}
-		num += 100;
-		position = new Rect((float)num, 0f, 100f, 50f);
+		posX += 100;
+		position = new Rect((float)posX, 0f, 100f, 50f);
 		if (GUI.Button(position, string.Empty))
 		{
 			// Shows a normal level-up popup for level 3.
