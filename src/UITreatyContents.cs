@@ -71,20 +71,20 @@ public class UITreatyContents : UILItemChildContainerBaseEx
 	{
 		if (contents != null && contents._MainString != null)
 		{
-			UIText uIText = this.CreateUIText();
-			this.SetTextOption(uIText, depth, parent);
-			uIText.Text = contents._MainString;
+			UIText uiText = this.CreateUIText();
+			this.SetTextOption(uiText, depth, parent);
+			uiText.Text = contents._MainString;
 			// Node height is the text height plus a fixed 45 units of spacing.
-			contents.SetHeight(this._baseHeight + uIText.GetTotalHeight());
+			contents.SetHeight(this._baseHeight + uiText.GetTotalHeight());
 			this._basePos.y = -startPosY;
-			uIText.transform.localPosition = this._basePos;
+			uiText.transform.localPosition = this._basePos;
 			if (contents._SubStrings != null)
 			{
 				int count = contents._SubStrings.Count;
 				for (int i = 0; i < count; i++)
 				{
 					// Each child is offset by the parent's total height.
-					this.SetContents(contents._SubStrings[i], depth + 1, uIText.transform, contents.GetTotalHeight());
+					this.SetContents(contents._SubStrings[i], depth + 1, uiText.transform, contents.GetTotalHeight());
 				}
 			}
 		}
@@ -92,19 +92,18 @@ public class UITreatyContents : UILItemChildContainerBaseEx
 
 	private UIText CreateUIText()
 	{
-		GameObject gameObject = new GameObject("_uiText", new Type[]
+		GameObject textObject = new GameObject("_uiText", new Type[]
 		{
 			typeof(UIText)
 		});
-		return gameObject.GetComponent<UIText>();
+		return textObject.GetComponent<UIText>();
 	}
 
 	private void SetTextOption(UIText uiText, int depth, Transform parent)
 	{
 		// Depth 1 is attached to the entry at 30 size; deeper levels attach to their parent text
 		// at 25 size.
-		int num = depth;
-		if (num != 1)
+		if (depth != 1)
 		{
 			uiText.SetCharacterSize(25f);
 			uiText.transform.parent = parent;
