@@ -246,9 +246,9 @@ public class UIVillageMenu : UIContainerBase
 
 	public static UIVillageMenu Create()
 	{
-		UIVillageMenu uIVillageMenu = UIContainerBase.Create<UIVillageMenu>(GetDefaultName(), 351195, false);
-		uIVillageMenu.Setup();
-		return uIVillageMenu;
+		UIVillageMenu ui = UIContainerBase.Create<UIVillageMenu>(GetDefaultName(), 351195, false);
+		ui.Setup();
+		return ui;
 	}
 
 	protected override void SetActivatedInputBack()
@@ -284,10 +284,10 @@ public class UIVillageMenu : UIContainerBase
 			// other buttons too, so _focusBtn may stay null.
 			if (i != 8)
 			{
-				PackedSprite packedSprite = UIContainerRoot.FindChildComponent<PackedSprite>(_lowerRightMenu[i]._btnMenu.transform, "_focusBtn");
-				if (packedSprite != null)
+				PackedSprite focusSprite = UIContainerRoot.FindChildComponent<PackedSprite>(_lowerRightMenu[i]._btnMenu.transform, "_focusBtn");
+				if (focusSprite != null)
 				{
-					_lowerRightMenu[i]._focusBtn = packedSprite;
+					_lowerRightMenu[i]._focusBtn = focusSprite;
 					_lowerRightMenu[i]._focusBtn.gameObject.SetActive(false);
 				}
 			}
@@ -407,10 +407,10 @@ public class UIVillageMenu : UIContainerBase
 	{
 		if (SingletonGameObjectBase<UIControlManager>.Instance.IsExistUIContainer(GetDefaultName()))
 		{
-			UIVillageMenu uIVillageMenu = SingletonGameObjectBase<UIControlManager>.Instance.GetUIContainerBase(GetDefaultName()) as UIVillageMenu;
-			if (uIVillageMenu != null)
+			UIVillageMenu villageMenu = SingletonGameObjectBase<UIControlManager>.Instance.GetUIContainerBase(GetDefaultName()) as UIVillageMenu;
+			if (villageMenu != null)
 			{
-				uIVillageMenu.SetEventImg();
+				villageMenu.SetEventImg();
 			}
 		}
 	}
@@ -713,12 +713,12 @@ public class UIVillageMenu : UIContainerBase
 
 	public void RefreshNewShop()
 	{
-		bool flag = SingletonBase<InGamePurchaseManager>.Instance.IsUseAbleFreeTicket();
+		bool hasFreeTicket = SingletonBase<InGamePurchaseManager>.Instance.IsUseAbleFreeTicket();
 		// Badge and fx are set straight away and then set again through SetSubMenuBlinkIcon, which
 		// skips them when the button is inactive in the hierarchy.
-		_upperRightMenu[0]._imgBadge.gameObject.SetActive(flag);
-		_upperRightMenu[0]._imgFx.gameObject.SetActive(flag);
-		if (flag)
+		_upperRightMenu[0]._imgBadge.gameObject.SetActive(hasFreeTicket);
+		_upperRightMenu[0]._imgFx.gameObject.SetActive(hasFreeTicket);
+		if (hasFreeTicket)
 		{
 			SetSubMenuBlinkIcon(UIConstants.Anchor.Upper_Right, 0, true);
 		}
@@ -733,11 +733,11 @@ public class UIVillageMenu : UIContainerBase
 	/// </summary>
 	public void RefreshNewDailyShop()
 	{
-		bool flag = SingletonGameObjectBase<DailyShopManager>.Instance.GetNBadgeState();
-		bool flag2 = SingletonGameObjectBase<ContentsExcuteManager>.Instance.IsLevelLock(ContentsExcuteManager.ContentsType.DailyShop);
-		if (!flag2)
+		bool isBlink = SingletonGameObjectBase<DailyShopManager>.Instance.GetNBadgeState();
+		bool isLevelLock = SingletonGameObjectBase<ContentsExcuteManager>.Instance.IsLevelLock(ContentsExcuteManager.ContentsType.DailyShop);
+		if (!isLevelLock)
 		{
-			SetSubMenuBlinkIcon(UIConstants.Anchor.Upper_Right, 1, flag);
+			SetSubMenuBlinkIcon(UIConstants.Anchor.Upper_Right, 1, isBlink);
 		}
 	}
 
@@ -861,22 +861,22 @@ public class UIVillageMenu : UIContainerBase
 		{
 			return;
 		}
-		UIImgNewBadge uIImgNewBadge = UIContainerRoot.FindChildComponent<UIImgNewBadge>(_btnRaid.transform, "UIImgNewBadge");
+		UIImgNewBadge newBadge = UIContainerRoot.FindChildComponent<UIImgNewBadge>(_btnRaid.transform, "UIImgNewBadge");
 		bool isNBadged = isRaidTime;
 		// With no playable time the badge also shows while a raid reward waits to be confirmed.
 		if (!isNBadged && SingletonGameObjectBase<BossRaidManager>.Instance._RaidInfo != null)
 		{
 			isNBadged = SingletonGameObjectBase<BossRaidManager>.Instance._RaidInfo._isRewardConfirm;
 		}
-		if (uIImgNewBadge != null)
+		if (newBadge != null)
 		{
-			uIImgNewBadge.Enable(isNBadged);
+			newBadge.Enable(isNBadged);
 		}
 		else if (isNBadged)
 		{
 			// The badge is created only when needed; once it exists it is toggled with Enable
 			// instead of being rebuilt.
-			uIImgNewBadge = UIImgNewBadge.Create(_btnRaid.transform, new Vector3(-30f, 35f, -20f), UIImgNewBadge.eBADGE_IMG_KEY.NBadge);
+			newBadge = UIImgNewBadge.Create(_btnRaid.transform, new Vector3(-30f, 35f, -20f), UIImgNewBadge.eBADGE_IMG_KEY.NBadge);
 		}
 	}
 
@@ -895,14 +895,14 @@ public class UIVillageMenu : UIContainerBase
 			});
 			return;
 		}
-		bool flag = SingletonGameObjectBase<TrainingAssignmentManager>.Instance.IsDisplayTraining();
+		bool isDisplay = SingletonGameObjectBase<TrainingAssignmentManager>.Instance.IsDisplayTraining();
 		// Upper-right index 4 is TrainAssigment; its visibility follows IsDisplayTraining, and the
 		// blink is set only while it is shown.
-		_upperRightMenu[4]._btnMenu.gameObject.SetActive(flag);
-		if (flag)
+		_upperRightMenu[4]._btnMenu.gameObject.SetActive(isDisplay);
+		if (isDisplay)
 		{
-			bool flag2 = SingletonGameObjectBase<TrainingAssignmentManager>.Instance.IsDisplayTrainReward();
-			SetSubMenuBlinkIcon(UIConstants.Anchor.Upper_Right, 4, flag2);
+			bool isBlink = SingletonGameObjectBase<TrainingAssignmentManager>.Instance.IsDisplayTrainReward();
+			SetSubMenuBlinkIcon(UIConstants.Anchor.Upper_Right, 4, isBlink);
 		}
 	}
 
@@ -920,17 +920,17 @@ public class UIVillageMenu : UIContainerBase
 			{
 				// Convert.ToInt32 rounds to the nearest whole number, so 0.4 s left shows as
 				// 00:00:00; negatives are clamped to 0. For example 3725 s gives 01:02:05.
-				int num = Convert.ToInt32(_raidTime - Time.realtimeSinceStartup);
-				if (num <= 0)
+				int remainSeconds = Convert.ToInt32(_raidTime - Time.realtimeSinceStartup);
+				if (remainSeconds <= 0)
 				{
-					num = 0;
+					remainSeconds = 0;
 				}
 				StringBuilder stringBuilder = new StringBuilder();
-				stringBuilder.Append((num / 3600).ToString("00"));
+				stringBuilder.Append((remainSeconds / 3600).ToString("00"));
 				stringBuilder.Append(":");
-				stringBuilder.Append((num % 3600 / 60).ToString("00"));
+				stringBuilder.Append((remainSeconds % 3600 / 60).ToString("00"));
 				stringBuilder.Append(":");
-				stringBuilder.Append((num % 60).ToString("00"));
+				stringBuilder.Append((remainSeconds % 60).ToString("00"));
 				_txtTime.Text = stringBuilder.ToString();
 				stringBuilder.Length = 0;
 			}
@@ -958,10 +958,10 @@ public class UIVillageMenu : UIContainerBase
 	{
 		if (SingletonGameObjectBase<UIControlManager>.Instance.IsExistUIContainer(GetDefaultName()))
 		{
-			UIVillageMenu uIVillageMenu = SingletonGameObjectBase<UIControlManager>.Instance.GetUIContainerBase(GetDefaultName()) as UIVillageMenu;
-			if (uIVillageMenu != null)
+			UIVillageMenu villageMenu = SingletonGameObjectBase<UIControlManager>.Instance.GetUIContainerBase(GetDefaultName()) as UIVillageMenu;
+			if (villageMenu != null)
 			{
-				uIVillageMenu.RefreshFriend();
+				villageMenu.RefreshFriend();
 			}
 		}
 	}
@@ -1006,10 +1006,10 @@ public class UIVillageMenu : UIContainerBase
 
 	public void RefreshContentsLock()
 	{
-		bool flag = SingletonGameObjectBase<ContentsExcuteManager>.Instance.IsLevelLock(ContentsExcuteManager.ContentsType.DailyShop);
+		bool isLevelLock = SingletonGameObjectBase<ContentsExcuteManager>.Instance.IsLevelLock(ContentsExcuteManager.ContentsType.DailyShop);
 		// The daily shop button is disabled while level locked; RefreshNewDailyShop checks the
 		// same lock.
-		_upperRightMenu[1]._btnMenu.controlIsEnabled = !flag;
+		_upperRightMenu[1]._btnMenu.controlIsEnabled = !isLevelLock;
 	}
 
 	public void SetMainMenuBlinkIcon(LowerRightMenuType type, bool isBlink)
@@ -1097,10 +1097,10 @@ public class UIVillageMenu : UIContainerBase
 			ctnMenu._imgFx.gameObject.SetActive(isBlink);
 			if (isBlink)
 			{
-				Tweener value = HOTween.To(ctnMenu._imgFx, 0.8f, new TweenParms().Prop("Color", new PlugColor(new Color(1f, 1f, 1f, 0.3f))).Ease(EaseType.Linear).Loops(-1, LoopType.Restart));
+				Tweener tweener = HOTween.To(ctnMenu._imgFx, 0.8f, new TweenParms().Prop("Color", new PlugColor(new Color(1f, 1f, 1f, 0.3f))).Ease(EaseType.Linear).Loops(-1, LoopType.Restart));
 				// Each blink adds a tween to the list without removing killed ones; ResetBlink
 				// plays every entry in it.
-				_hotweenList.Add(value);
+				_hotweenList.Add(tweener);
 			}
 		}
 	}
