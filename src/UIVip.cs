@@ -315,8 +315,8 @@ public class UIVip : UIContainerBase
 			{
 				// Each digit is passed as its character string, which must match the animation
 				// names.
-				string num = vipLevel[i].ToString();
-				_imgVipLevels[i].PlayAnim( num );
+				string digit = vipLevel[i].ToString();
+				_imgVipLevels[i].PlayAnim( digit );
 			}
 		}
 	}
