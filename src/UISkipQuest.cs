@@ -81,14 +81,14 @@ public class UISkipQuest : UIContainerBase
 
     protected void Skip()
     {
-        SkipQuestEvent @event = new SkipQuestEvent(_questSeq);
+        SkipQuestEvent skipEvent = new SkipQuestEvent(_questSeq);
 
         // The skip event is sent only when the sequence is a known tutorial; otherwise nothing
         // happens.
         if (SingletonGameObjectBase<QuestManager>.Instance.IsExistTutorial(_questSeq))
         {
             Quest quest = SingletonGameObjectBase<QuestManager>.Instance.GetTutorial(_questSeq);
-            quest.OnMessage(this, @event);
+            quest.OnMessage(this, skipEvent);
         }
     }
 }
