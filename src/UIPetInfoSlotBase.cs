@@ -484,7 +484,7 @@ public class UIPetInfoSlotBase : UILItemChildContainerBase
             // If needPieceCount is 0, the float division gives infinity or NaN instead of
             // throwing. Infinity is clamped to 1, but NaN fails both comparisons and passes
             // through unchanged.
-            float progress = (float)((float)haveCount / (float)needPieceCount);
+            float progress = (float)haveCount / (float)needPieceCount;
             // Clamped to 0..1, so having more pieces than needed still shows a full bar; for
             // example, 7 of 5 gives 1.
             progress = (progress < 0) ? 0 : (progress > 1 ? 1 : progress);
