@@ -228,8 +228,8 @@ public class UIFriendListSlotBase : UILItemChildContainerBase
 			}
 			else
 			{
-				TimeSpan timeSpan = DateTime.Now - _curFriend._LoginTime.ToLocalTime();
-				int hours = timeSpan.Hours;
+				TimeSpan sinceLogin = DateTime.Now - _curFriend._LoginTime.ToLocalTime();
+				int hours = sinceLogin.Hours;
 				if (hours > 0)
 				{
 					stringBuilder.Append(hours);
@@ -237,10 +237,10 @@ public class UIFriendListSlotBase : UILItemChildContainerBase
 				}
 				else
 				{
-					int minutes = timeSpan.Minutes;
+					int minutes = sinceLogin.Minutes;
 					if (minutes > 0)
 					{
-						stringBuilder.Append(timeSpan.Minutes);
+						stringBuilder.Append(sinceLogin.Minutes);
 					}
 					else
 					{
