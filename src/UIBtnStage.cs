@@ -58,12 +58,12 @@ public class UIBtnStage : UIContainerRoot {
     /// </summary>
     public static UIBtnStage Create(Transform target, int stageCode)
     {
-        GameObject obj = (GameObject)SingletonGameObjectBase<ResourceManager>.Instance.LoadResource(351026);
+        GameObject prefab = (GameObject)SingletonGameObjectBase<ResourceManager>.Instance.LoadResource(351026);
                
-        obj.transform.parent = target;
-        obj.transform.localPosition = new Vector3( 0f,0f,0f );
+        prefab.transform.parent = target;
+        prefab.transform.localPosition = new Vector3( 0f,0f,0f );
                 
-        UIBtnStage ret = obj.GetComponent<UIBtnStage>();
+        UIBtnStage ret = prefab.GetComponent<UIBtnStage>();
         ret.Setup( stageCode );
 
         return ret;

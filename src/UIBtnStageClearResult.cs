@@ -37,8 +37,8 @@ public class UIBtnStageClearResult : UIContainerRoot {
     /// </summary>
     public static UIBtnStageClearResult Create( Transform paret, int index, BonusState state, params string[] values )
     {
-        GameObject obj = (GameObject)SingletonGameObjectBase<ResourceManager>.Instance.LoadResource(351027);
-        UIBtnStageClearResult ret = obj.GetComponent<UIBtnStageClearResult>();
+        GameObject prefab = (GameObject)SingletonGameObjectBase<ResourceManager>.Instance.LoadResource(351027);
+        UIBtnStageClearResult ret = prefab.GetComponent<UIBtnStageClearResult>();
 
         ret.Setup( index, state, paret, values );
 

@@ -43,8 +43,8 @@ public class UIBtnStorage : UIContainerRoot
     
     public static UIBtnStorage Create(int index, Transform target, Transform parent)
     {
-        GameObject obj = (GameObject)SingletonGameObjectBase<ResourceManager>.Instance.LoadResource(351028);
-        UIBtnStorage ret = obj.GetComponent<UIBtnStorage>();
+        GameObject prefab = (GameObject)SingletonGameObjectBase<ResourceManager>.Instance.LoadResource(351028);
+        UIBtnStorage ret = prefab.GetComponent<UIBtnStorage>();
         ret.Setup( index, target, parent );
 
         return ret;
@@ -383,8 +383,8 @@ public class UIBtnStorage : UIContainerRoot
     
     public void CreateImgCheck()
     {
-        GameObject obj = (GameObject)SingletonGameObjectBase<ResourceManager>.Instance.LoadResource(351005);
-        PackedSprite img = obj.GetComponent<PackedSprite>();
+        GameObject prefab = (GameObject)SingletonGameObjectBase<ResourceManager>.Instance.LoadResource(351005);
+        PackedSprite img = prefab.GetComponent<PackedSprite>();
 
         if ( img != null ) {
             _imgCheck = img;
@@ -397,8 +397,8 @@ public class UIBtnStorage : UIContainerRoot
 
     public void CreateImgDisable()
     {
-        GameObject obj = (GameObject)SingletonGameObjectBase<ResourceManager>.Instance.LoadResource(351006);
-        PackedSprite img = obj.GetComponent<PackedSprite>();
+        GameObject prefab = (GameObject)SingletonGameObjectBase<ResourceManager>.Instance.LoadResource(351006);
+        PackedSprite img = prefab.GetComponent<PackedSprite>();
 
         if ( img != null ) {
             _imgDisableBg = img;
@@ -413,8 +413,8 @@ public class UIBtnStorage : UIContainerRoot
 
     public void CreateImgEvolve()
     {
-        GameObject obj = (GameObject)SingletonGameObjectBase<ResourceManager>.Instance.LoadResource(351007);
-        PackedSprite img = obj.GetComponent<PackedSprite>();
+        GameObject prefab = (GameObject)SingletonGameObjectBase<ResourceManager>.Instance.LoadResource(351007);
+        PackedSprite img = prefab.GetComponent<PackedSprite>();
 
         if ( img != null ) {
             _imgEvolveBg = img;
@@ -447,8 +447,8 @@ public class UIBtnStorage : UIContainerRoot
 
     public void CreateImgState()
     {
-        GameObject obj = (GameObject)SingletonGameObjectBase<ResourceManager>.Instance.LoadResource(351010);
-        PackedSprite img = obj.GetComponent<PackedSprite>();
+        GameObject prefab = (GameObject)SingletonGameObjectBase<ResourceManager>.Instance.LoadResource(351010);
+        PackedSprite img = prefab.GetComponent<PackedSprite>();
 
         if ( img != null ) {
             _imgState = img;
