@@ -27,9 +27,9 @@ public class UIBtnModePvpWaitRoom : UIContainerRoot
 	public static UIBtnModePvpWaitRoom Create( Transform target, Vector3 position, string state, bool isPlayer)
 	{
 		//  static 변수이므로 직접 LoadResource를 사용해서 관리해줌.
-		GameObject obj = SingletonGameObjectBase<ResourceManager>.Instance.LoadResource(349998)as GameObject;
+		GameObject prefab = SingletonGameObjectBase<ResourceManager>.Instance.LoadResource(349998)as GameObject;
 		
-		UIBtnModePvpWaitRoom script = obj.GetComponent<UIBtnModePvpWaitRoom>();
+		UIBtnModePvpWaitRoom script = prefab.GetComponent<UIBtnModePvpWaitRoom>();
 		script.Setup(target, position, state, isPlayer);
 		return script;
 	}

@@ -43,9 +43,9 @@ public class UIBtnMoveDungeon : UIContainerRoot
 	public static UIBtnMoveDungeon Create(int index, int moveCode, bool isLocked, UIMoveDungeon parent, Transform target)
     {
 		//  static 변수이므로 직접 LoadResource를 사용해서 관리해줌.
-		GameObject obj = SingletonGameObjectBase<ResourceManager>.Instance.LoadResource(351023)as GameObject;
+		GameObject prefab = SingletonGameObjectBase<ResourceManager>.Instance.LoadResource(351023)as GameObject;
 		
-		UIBtnMoveDungeon script = obj.GetComponent<UIBtnMoveDungeon>();
+		UIBtnMoveDungeon script = prefab.GetComponent<UIBtnMoveDungeon>();
 		script.Setup(index, moveCode, isLocked, parent, target);
         return script;
     }
