@@ -34,9 +34,9 @@ public class UIBattleTicketCharge : UIContainerRoot
     /// </summary>
     public static UIBattleTicketCharge Create()
     {
-        GameObject obj = SingletonGameObjectBase<ResourceManager>.Instance.LoadResource(351057) as GameObject;
+        GameObject prefab = SingletonGameObjectBase<ResourceManager>.Instance.LoadResource(351057) as GameObject;
 
-        UIBattleTicketCharge ui = obj.AddComponent<UIBattleTicketCharge>();
+        UIBattleTicketCharge ui = prefab.AddComponent<UIBattleTicketCharge>();
 
         ui.Setup();
 
