@@ -19,8 +19,8 @@ public class UIEventPackage_LoginEvent : UIContainerRoot, INewBadgeChecker
 
     public static UIEventPackage_LoginEvent Create(UIEventBase parent, int eventCode)
     {
-        GameObject obj = SingletonGameObjectBase<ResourceManager>.Instance.LoadResource(351413, null, true) as GameObject;
-        UIEventPackage_LoginEvent ui = obj.AddComponent<UIEventPackage_LoginEvent>();
+        GameObject prefab = SingletonGameObjectBase<ResourceManager>.Instance.LoadResource(351413, null, true) as GameObject;
+        UIEventPackage_LoginEvent ui = prefab.AddComponent<UIEventPackage_LoginEvent>();
         ui.Setup(parent, eventCode);
         return ui;
     }
