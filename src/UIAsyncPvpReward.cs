@@ -162,8 +162,8 @@ public class UIAsyncPvpReward : UIContainerBase
 		_txtTip.transform.localPosition = new Vector3(-330f, -285f, -10f);
 		_txtTip.Text = stringReplace._NewText;
 
-		Constants.StringReplace stringReplace2 = new Constants.StringReplace(LocalizationUtil.GetMent(920291039), new string[]{SingletonGameObjectBase<AsyncPvpManager>.Instance._WinPoint.ToString()});
-		_txtMyScore.Text = stringReplace2._NewText;
+		Constants.StringReplace myScoreReplace = new Constants.StringReplace(LocalizationUtil.GetMent(920291039), new string[]{SingletonGameObjectBase<AsyncPvpManager>.Instance._WinPoint.ToString()});
+		_txtMyScore.Text = myScoreReplace._NewText;
 
 		List<int> dataList = SingletonGameObjectBase<AsyncPvpManager>.Instance.GetRewardBattlePointCodeList();
 		if (dataList != null && dataList.Count > 0)
@@ -174,11 +174,11 @@ public class UIAsyncPvpReward : UIContainerBase
 
 			for (int i = 0; i < dataCount; i++)
 			{
-				UIAsyncPvpRewardSlotRoot obj = _uiTab[0]._scrList.GetItem(i).gameObject.GetComponent<UIAsyncPvpRewardSlotRoot>();
+				UIAsyncPvpRewardSlotRoot slotRoot = _uiTab[0]._scrList.GetItem(i).gameObject.GetComponent<UIAsyncPvpRewardSlotRoot>();
 				// Slots without the root component are skipped silently.
-				if (obj != null)
+				if (slotRoot != null)
 				{
-					obj._itemSlot.InsertItem(_curState, dataList[i]);
+					slotRoot._itemSlot.InsertItem(_curState, dataList[i]);
 				}
 			}
 		}
@@ -205,10 +205,10 @@ public class UIAsyncPvpReward : UIContainerBase
 			
 			for (int i = 0; i < dataCount; i++)
 			{
-				UIAsyncPvpRewardSlotRoot obj = _uiTab[1]._scrList.GetItem(i).gameObject.GetComponent<UIAsyncPvpRewardSlotRoot>();
-				if (obj != null)
+				UIAsyncPvpRewardSlotRoot slotRoot = _uiTab[1]._scrList.GetItem(i).gameObject.GetComponent<UIAsyncPvpRewardSlotRoot>();
+				if (slotRoot != null)
 				{
-					obj._itemSlot.InsertItem(_curState, dataList[i]);
+					slotRoot._itemSlot.InsertItem(_curState, dataList[i]);
 				}
 			}
 		}
