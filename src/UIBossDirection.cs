@@ -139,15 +139,15 @@ public class UIBossDirection : UIContainerBase
 		{
 			string scriptname = (string)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_bossObj._ObjectCode, "script_name");
 			int key = (int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_bossObj._ObjectCode, "camera_key");
-			Object obj = null;
+			Object cameraMover = null;
 			if(key > 0)
 			{
-				obj = SingletonGameObjectBase<ResourceManager>.Instance.LoadResource(key);
+				cameraMover = SingletonGameObjectBase<ResourceManager>.Instance.LoadResource(key);
 			}
 
-			if(obj != null)
+			if(cameraMover != null)
 			{
-				_cameraMover = obj as GameObject;				
+				_cameraMover = cameraMover as GameObject;				
 				
 				// Drops the last underscore part of the script name, e.g. "boss_a_01" becomes
 				// "boss_a"; an underscore at index 0 is kept.
@@ -384,15 +384,15 @@ public class UIBossDirection : UIContainerBase
 		if(_bossObj != null)
 		{
 			int key = (int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_bossObj._ObjectCode, "camera_key");
-			Object obj = null;
+			Object cameraMover = null;
 			if(key > 0)
 			{
-				obj = SingletonGameObjectBase<ResourceManager>.Instance.LoadResource(key);
+				cameraMover = SingletonGameObjectBase<ResourceManager>.Instance.LoadResource(key);
 			}
 
-			if(obj != null)
+			if(cameraMover != null)
 			{
-				_cameraMover = obj as GameObject;				
+				_cameraMover = cameraMover as GameObject;				
 
 				SingletonBase<CameraManager>.Instance._mainCamera.ChangeMode(Constants.CameraModeState.BossDirectionMode, _bossObj, _cameraMover, cameraName);
 			}
