@@ -160,10 +160,10 @@ public class UIBossRaidSlotBase : UILItemChildContainerBase
 		// A path key of zero or below leaves the previous portrait in place.
 		if(pathKey > 0)
 		{
-			_uiRoot.ChangeSimpleSprite(_imgThumbnail, pathKey, 70, 70, false, (bool obj) => { 
+			_uiRoot.ChangeSimpleSprite(_imgThumbnail, pathKey, 70, 70, false, (bool isSuccess) => { 
 				
 				// The clip rect is refreshed only when the sprite load reports success.
-				if(obj) _uiLitemRoot.RefreshClipedRect();  
+				if(isSuccess) _uiLitemRoot.RefreshClipedRect();  
 				
 			}, false);
 		}

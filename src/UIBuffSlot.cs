@@ -185,8 +185,8 @@ public class UIBuffSlotBase : UILItemChildContainerBase
 				villageSmallIconKey = (int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_BuffCode, "village_icon_img_key");
 				
 				if(villageSmallIconKey>0)
-					_uiRoot.ChangeSimpleSprite(_imgBuff, villageSmallIconKey, 46, 49, false, (bool obj) => {
-						if(obj && _uiLitemRoot != null) _uiLitemRoot.RefreshClipedRect();
+					_uiRoot.ChangeSimpleSprite(_imgBuff, villageSmallIconKey, 46, 49, false, (bool isSuccess) => {
+						if(isSuccess && _uiLitemRoot != null) _uiLitemRoot.RefreshClipedRect();
 					}, false);
 			}
 			else
@@ -204,8 +204,8 @@ public class UIBuffSlotBase : UILItemChildContainerBase
 				}
 				
 				if(itemIconKey>0)
-					_uiRoot.ChangeSimpleSprite(_imgBuff, itemIconKey, 42, 42, false, (bool obj) => {
-						if(obj && _uiLitemRoot != null) _uiLitemRoot.RefreshClipedRect();
+					_uiRoot.ChangeSimpleSprite(_imgBuff, itemIconKey, 42, 42, false, (bool isSuccess) => {
+						if(isSuccess && _uiLitemRoot != null) _uiLitemRoot.RefreshClipedRect();
 					}, false);
 			}
 			break;
@@ -227,8 +227,8 @@ public class UIBuffSlotBase : UILItemChildContainerBase
 				SetBuffText(_Count.ToString());
 			
 			if(itemSmallIconKey>0)
-				_uiRoot.ChangeSimpleSprite(_imgBuff, itemSmallIconKey, 42, 42, false, (bool obj) => {
-					if(obj && _uiLitemRoot != null) _uiLitemRoot.RefreshClipedRect();
+				_uiRoot.ChangeSimpleSprite(_imgBuff, itemSmallIconKey, 42, 42, false, (bool isSuccess) => {
+					if(isSuccess && _uiLitemRoot != null) _uiLitemRoot.RefreshClipedRect();
 				}, false);
 			break;			
 		}

@@ -368,9 +368,9 @@ private static readonly string[] PRICE_COLUMNS =
 
         // The item image is requested at 206x190. The clip rect is refreshed only when the sprite
         // change reports success.
-        _uiRoot.ChangeSimpleSprite(_imgItem, pathKey, 206, 190, false, delegate (bool obj)
+        _uiRoot.ChangeSimpleSprite(_imgItem, pathKey, 206, 190, false, delegate (bool isSuccess)
             {
-                if (obj && _uiLitemRoot != null)
+                if (isSuccess && _uiLitemRoot != null)
                 {
                     _uiLitemRoot.RefreshClipedRect();
                 }
