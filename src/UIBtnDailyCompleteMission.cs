@@ -37,9 +37,7 @@ public class UIBtnDailyCompleteMission : UIContainerRoot
 
 	public static UIBtnDailyCompleteMission Create( UnityEngine.Transform parent, Vector3 position)
 	{
-		UIBtnDailyCompleteMission obj = UIContainerRoot.CreateChild< UIBtnDailyCompleteMission >( parent, 567788, GetDefaultName(), position );
-
-		return obj;
+		return UIContainerRoot.CreateChild< UIBtnDailyCompleteMission >( parent, 567788, GetDefaultName(), position );
 	}
 
 	/// <summary>

@@ -41,9 +41,7 @@ public class UIBtnDailyMission : UIContainerRoot
 
 	public static UIBtnDailyMission Create( UnityEngine.Transform parent, Vector3 position)
 	{
-		UIBtnDailyMission obj = UIContainerRoot.CreateChild< UIBtnDailyMission >( parent, 567787, GetDefaultName(), position );
-
-		return obj;
+		return UIContainerRoot.CreateChild< UIBtnDailyMission >( parent, 567787, GetDefaultName(), position );
 	}
 
 	protected void Awake()
