@@ -131,54 +131,54 @@ public class UICashShop : UIContainerBase
 		SingletonGameObjectBase<IgaworksManager>.Instance.AdBrix_Retention("EnterCashShop");
 		if (SingletonGameObjectBase<UIControlManager>.Instance.IsExistUIContainer(UICashShop.GetDefaultName()))
 		{
-			UICashShop uICashShop = SingletonGameObjectBase<UIControlManager>.Instance.GetUIContainerBase(UICashShop.GetDefaultName()) as UICashShop;
-			uICashShop.ReSetup(tabType, buyAction, true);
-			return uICashShop;
+			UICashShop shop = SingletonGameObjectBase<UIControlManager>.Instance.GetUIContainerBase(UICashShop.GetDefaultName()) as UICashShop;
+			shop.ReSetup(tabType, buyAction, true);
+			return shop;
 		}
-		UICashShop uICashShop2 = UIContainerBase.Create<UICashShop>(UICashShop.GetDefaultName(), 351063, false, null);
-		uICashShop2.Setup(tabType, buyAction, true);
-		return uICashShop2;
+		UICashShop newShop = UIContainerBase.Create<UICashShop>(UICashShop.GetDefaultName(), 351063, false, null);
+		newShop.Setup(tabType, buyAction, true);
+		return newShop;
 	}
 
 	public static UICashShop CreateForBuyGem(UICashShop.CashShopTabType tabType, Action buyAction = null)
 	{
-		UICashShop uICashShop;
+		UICashShop shop;
 		if (SingletonGameObjectBase<UIControlManager>.Instance.IsExistUIContainer(UICashShop.GetDefaultName()))
 		{
-			uICashShop = (SingletonGameObjectBase<UIControlManager>.Instance.GetUIContainerBase(UICashShop.GetDefaultName()) as UICashShop);
-			uICashShop.ReSetup(tabType, buyAction, false);
+			shop = (SingletonGameObjectBase<UIControlManager>.Instance.GetUIContainerBase(UICashShop.GetDefaultName()) as UICashShop);
+			shop.ReSetup(tabType, buyAction, false);
 		}
 		else
 		{
-			uICashShop = UIContainerBase.Create<UICashShop>(UICashShop.GetDefaultName(), 351063, false, null);
-			uICashShop.Setup(tabType, buyAction, false);
+			shop = UIContainerBase.Create<UICashShop>(UICashShop.GetDefaultName(), 351063, false, null);
+			shop.Setup(tabType, buyAction, false);
 		}
-		uICashShop.CreateForBuyGem();
-		return uICashShop;
+		shop.CreateForBuyGem();
+		return shop;
 	}
 
 	public static UICashShop CreateAndActiveSelectTabOnly(UICashShop.CashShopTabType tabType, Action buyAction = null)
 	{
-		UICashShop uICashShop;
+		UICashShop shop;
 		if (SingletonGameObjectBase<UIControlManager>.Instance.IsExistUIContainer(UICashShop.GetDefaultName()))
 		{
-			uICashShop = (SingletonGameObjectBase<UIControlManager>.Instance.GetUIContainerBase(UICashShop.GetDefaultName()) as UICashShop);
-			uICashShop.ReSetup(tabType, buyAction, false);
+			shop = (SingletonGameObjectBase<UIControlManager>.Instance.GetUIContainerBase(UICashShop.GetDefaultName()) as UICashShop);
+			shop.ReSetup(tabType, buyAction, false);
 		}
 		else
 		{
-			uICashShop = UIContainerBase.Create<UICashShop>(UICashShop.GetDefaultName(), 351063, false, null);
-			uICashShop.Setup(tabType, buyAction, false);
+			shop = UIContainerBase.Create<UICashShop>(UICashShop.GetDefaultName(), 351063, false, null);
+			shop.Setup(tabType, buyAction, false);
 		}
 		// The title bar shows gems only, as for CreateForBuyGem, and only the requested tab stays
 		// selected; every other tab is disabled.
-		uICashShop.CreateForBuyGem();
+		shop.CreateForBuyGem();
 		if (tabType != UICashShop.CashShopTabType.Gem)
 		{
-			uICashShop.SetTabDisable(UICashShop.CashShopTabType.Gem);
-			uICashShop.SetTabSelect(tabType);
+			shop.SetTabDisable(UICashShop.CashShopTabType.Gem);
+			shop.SetTabSelect(tabType);
 		}
-		return uICashShop;
+		return shop;
 	}
 
 	protected override void SetActivatedInputBack()
@@ -217,7 +217,7 @@ public class UICashShop : UIContainerBase
 		this._tabs = new UICashShop.CashShopTab[6];
 		// Handler order must match the enum: index 3 is EquipMent and index 4 is Expend, even
 		// though Expend's item start code is numerically larger than Pet's.
-		EZInputDelegate[] array = new EZInputDelegate[]
+		EZInputDelegate[] tabHandlers = new EZInputDelegate[]
 		{
 			new EZInputDelegate(this.OnClickGem),
 			new EZInputDelegate(this.OnClickGold),
@@ -226,7 +226,7 @@ public class UICashShop : UIContainerBase
 			new EZInputDelegate(this.OnClickExpend),
 			new EZInputDelegate(this.OnClickPet)
 		};
-		int num = 0;
+		int tabIndex = 0;
 		for (int i = 0; i < this._tabs.Length; i++)
 		{
 			// Tab objects are looked up as "_imgTab0".."_imgTab5", so index i must match the
@@ -234,7 +234,7 @@ public class UICashShop : UIContainerBase
 			// above.
 			this._tabs[i]._imgTab = UIContainerRoot.FindChildComponent<PackedSprite>(this._middleCenterContainer, "_imgTab" + i);
 			this._tabs[i]._txtTab = UIContainerRoot.FindChildComponent<SpriteText>(this._tabs[i]._imgTab.transform, "_txtTab");
-			this._tabs[i]._btnTab = UIContainerRoot.AddInputDelegate<UIButton>(this._tabs[i]._imgTab.transform, "_btnTab", array[i]);
+			this._tabs[i]._btnTab = UIContainerRoot.AddInputDelegate<UIButton>(this._tabs[i]._imgTab.transform, "_btnTab", tabHandlers[i]);
 			this._tabs[i]._imgBadge = UIContainerRoot.FindChildComponent<PackedSprite>(this._tabs[i]._imgTab.transform, "_imgBadge");
 			if (this._tabs[i]._imgBadge != null)
 			{
@@ -244,11 +244,11 @@ public class UICashShop : UIContainerBase
 			{
 				Vector3 localPosition = this._tabs[i]._imgTab.transform.localPosition;
 				// Tabs are laid out left to right from x = -515 in steps of 163, keeping each
-				// tab's y and z; for example tab 2 lands at -515 + 163*2 = -189. num always equals
+				// tab's y and z; for example tab 2 lands at -515 + 163*2 = -189. tabIndex always equals
 				// i here.
-				this._tabs[i]._imgTab.transform.localPosition = new Vector3(-515f + 163f * (float)num, localPosition.y, localPosition.z);
+				this._tabs[i]._imgTab.transform.localPosition = new Vector3(-515f + 163f * (float)tabIndex, localPosition.y, localPosition.z);
 			}
-			num++;
+			tabIndex++;
 		}
 	}
 
@@ -371,14 +371,14 @@ public class UICashShop : UIContainerBase
 
 	private void SetTabNames()
 	{
-		int num = 920254102;
+		int tabNameCode = 920254102;
 		for (int i = 0; i < this._tabs.Length; i++)
 		{
 			if (this._tabs[i]._txtTab != null)
 			{
 				// Tab labels come from consecutive localization codes starting at 920254102, one
 				// per tab index, so the string table must list them in enum order.
-				this._tabs[i]._txtTab.Text = LocalizationUtil.GetMent(num + i);
+				this._tabs[i]._txtTab.Text = LocalizationUtil.GetMent(tabNameCode + i);
 			}
 		}
 	}
@@ -398,8 +398,7 @@ public class UICashShop : UIContainerBase
 
 	private void SetLock()
 	{
-		bool flag = SingletonGameObjectBase<ContentsExcuteManager>.Instance.IsLevelLock(ContentsExcuteManager.ContentsType.BuyRun);
-		if (flag)
+		if (SingletonGameObjectBase<ContentsExcuteManager>.Instance.IsLevelLock(ContentsExcuteManager.ContentsType.BuyRun))
 		{
 			UIImgContentsLock.Create(this._tabs[2]._btnTab.transform, UIImgContentsLock.LockType.CashShop, 800204006);
 			this._tabs[2]._isLock = true;
@@ -407,15 +406,13 @@ public class UICashShop : UIContainerBase
 			// badge object.
 			this._tabs[2]._imgBadge.gameObject.SetActive(false);
 		}
-		bool flag2 = SingletonGameObjectBase<ContentsExcuteManager>.Instance.IsLevelLock(ContentsExcuteManager.ContentsType.GachaShop);
-		if (flag2)
+		if (SingletonGameObjectBase<ContentsExcuteManager>.Instance.IsLevelLock(ContentsExcuteManager.ContentsType.GachaShop))
 		{
 			UIImgContentsLock.Create(this._tabs[3]._btnTab.transform, UIImgContentsLock.LockType.CashShop, 800204010);
 			this._tabs[3]._isLock = true;
 			this._tabs[3]._imgBadge.gameObject.SetActive(false);
 		}
-		bool flag3 = SingletonGameObjectBase<ContentsExcuteManager>.Instance.IsLevelLock(ContentsExcuteManager.ContentsType.SummonShop);
-		if (flag3)
+		if (SingletonGameObjectBase<ContentsExcuteManager>.Instance.IsLevelLock(ContentsExcuteManager.ContentsType.SummonShop))
 		{
 			UIImgContentsLock.Create(this._tabs[5]._btnTab.transform, UIImgContentsLock.LockType.CashShop, 800204025);
 			this._tabs[5]._isLock = true;
@@ -472,10 +469,10 @@ public class UICashShop : UIContainerBase
 			IUIListObject item = this._scrList.GetItem(i);
 			if (item != null)
 			{
-				UICashShopSlotRoot component = item.gameObject.GetComponent<UICashShopSlotRoot>();
-				if (!(component == null))
+				UICashShopSlotRoot slotRoot = item.gameObject.GetComponent<UICashShopSlotRoot>();
+				if (!(slotRoot == null))
 				{
-					UICashShopSlotBase slot = component._Slot;
+					UICashShopSlotBase slot = slotRoot._Slot;
 					if (slot != null)
 					{
 						if (slot._TableCode == code)
@@ -516,10 +513,10 @@ public class UICashShop : UIContainerBase
 		}
 		// On refresh the scroll position is saved before ClearList and restored after the new
 		// slots are inserted, so a purchase refresh does not jump back to the top.
-		float num = 0f;
+		float scrollPosition = 0f;
 		if (isRefresh && this._scrList != null)
 		{
-			num = this._scrList.ScrollPosition;
+			scrollPosition = this._scrList.ScrollPosition;
 		}
 		this.ClearList();
 		// The previously selected tab is returned to its normal look before _curTabType is
@@ -529,24 +526,24 @@ public class UICashShop : UIContainerBase
 		{
 			this._attributeUI.Close();
 		}
-		int num2 = 0;
+		int noticeCode = 0;
 		switch (tabType)
 		{
 		case UICashShop.CashShopTabType.Gem:
 			this.InsertSlot(tabType, UICashShop.CashShopTabItemStartCode.Gem, new Action<List<int>>(this.InsertGemSlot));
-			num2 = 920254502;
+			noticeCode = 920254502;
 			break;
 		case UICashShop.CashShopTabType.Gold:
 			this.InsertSlot(tabType, UICashShop.CashShopTabItemStartCode.Gold, new Action<List<int>>(this.InsertGoldSlot));
-			num2 = 920254503;
+			noticeCode = 920254503;
 			break;
 		case UICashShop.CashShopTabType.Rune:
 			this.InsertSlot(tabType, UICashShop.CashShopTabItemStartCode.Rune, new Action<List<int>>(this.InsertRuneSlot));
-			num2 = 920254504;
+			noticeCode = 920254504;
 			break;
 		case UICashShop.CashShopTabType.EquipMent:
 			this.InsertSlot(tabType, UICashShop.CashShopTabItemStartCode.EquipMent, new Action<List<int>>(this.InsertEquipMentSlot));
-			// EquipMent and Pet attach a mileage panel instead of a notice, so num2 stays 0 and
+			// EquipMent and Pet attach a mileage panel instead of a notice, so noticeCode stays 0 and
 			// the lower-right notice is hidden for them.
 			this._attributeUI = UIBlackMarketMileage.Create(this._attributeContainer);
 			break;
@@ -556,34 +553,34 @@ public class UICashShop : UIContainerBase
 			break;
 		case UICashShop.CashShopTabType.Expend:
 			this.InsertSlot(tabType, UICashShop.CashShopTabItemStartCode.Expend, new Action<List<int>>(this.InsertExpendSlot));
-			num2 = 920254505;
+			noticeCode = 920254505;
 			break;
 		}
-		if (num2 == 0)
+		if (noticeCode == 0)
 		{
 			if (this._txtLowerRightNotice != null)
 			{
 				this._txtLowerRightNotice.gameObject.SetActive(false);
 			}
 		}
-		else if (SingletonGameObjectBase<OBTARIX.DataTable>.Instance.HasCode(num2))
+		else if (SingletonGameObjectBase<OBTARIX.DataTable>.Instance.HasCode(noticeCode))
 		{
 			if (this._txtLowerRightNotice != null)
 			{
 				this._txtLowerRightNotice.gameObject.SetActive(true);
-				this._txtLowerRightNotice.Text = LocalizationUtil.GetMent(num2);
-				BoxCollider component = this._btnLowerRightNotice.GetComponent<BoxCollider>();
+				this._txtLowerRightNotice.Text = LocalizationUtil.GetMent(noticeCode);
+				BoxCollider noticeCollider = this._btnLowerRightNotice.GetComponent<BoxCollider>();
 				// The hit box is sized to the text and shifted left and up by half its size, which
 				// assumes the text is anchored at its lower-right corner.
-				component.size = this._txtLowerRightNotice.Size;
-				component.center = new Vector3(-this._txtLowerRightNotice.Size.x * 0.5f, this._txtLowerRightNotice.Size.y * 0.5f, 0f);
+				noticeCollider.size = this._txtLowerRightNotice.Size;
+				noticeCollider.center = new Vector3(-this._txtLowerRightNotice.Size.x * 0.5f, this._txtLowerRightNotice.Size.y * 0.5f, 0f);
 			}
 		}
 		this._curTabType = tabType;
 		this.SetTabSelect(this._curTabType);
 		if (this._scrList != null)
 		{
-			this._scrList.ScrollPosition = num;
+			this._scrList.ScrollPosition = scrollPosition;
 		}
 	}
 
@@ -648,7 +645,7 @@ public class UICashShop : UIContainerBase
 		}
 		ProductListConstants.ProductType key = SingletonGameObjectBase<ProductListManager>.Instance.ConvertType(tabType);
 		ShopProductList productList = SingletonGameObjectBase<ProductListManager>.Instance.GetProductList(key);
-		SortedDictionary<int, int> sortedDictionary = new SortedDictionary<int, int>();
+		SortedDictionary<int, int> insertCodes = new SortedDictionary<int, int>();
 		if (productList == null)
 		{
 			return;
@@ -659,22 +656,22 @@ public class UICashShop : UIContainerBase
 		{
 			while (enumerator.MoveNext())
 			{
-				int key2 = enumerator.Current.Key;
-				int num = Convert.ToInt32(SingletonGameObjectBase<ProductListManager>.Instance.GetData(key, key2, "need_min_cha_level"));
-				int num2 = Convert.ToInt32(SingletonGameObjectBase<ProductListManager>.Instance.GetData(key, key2, "need_max_cha_level"));
+				int productCode = enumerator.Current.Key;
+				int minLevel = Convert.ToInt32(SingletonGameObjectBase<ProductListManager>.Instance.GetData(key, productCode, "need_min_cha_level"));
+				int maxLevel = Convert.ToInt32(SingletonGameObjectBase<ProductListManager>.Instance.GetData(key, productCode, "need_max_cha_level"));
 				// A product with both level bounds at 0 is shown at every level. Otherwise the
 				// hero's level must lie within min..max inclusive; for example min 10 and max 20
 				// shows it at levels 10 through 20. With no hero, level is 0, so only unbounded
 				// products pass.
-				if ((num == 0 && num2 == 0) || (num <= level && level <= num2))
+				if ((minLevel == 0 && maxLevel == 0) || (minLevel <= level && level <= maxLevel))
 				{
-					int key3 = Convert.ToInt32(SingletonGameObjectBase<ProductListManager>.Instance.GetData(key, key2, "sort_order"));
+					int sortOrder = Convert.ToInt32(SingletonGameObjectBase<ProductListManager>.Instance.GetData(key, productCode, "sort_order"));
 					// Slots are ordered by the sort_order column through the SortedDictionary.
 					// When two products share a sort_order, only the first one enumerated is kept
 					// and the rest are logged and dropped.
-					if (!sortedDictionary.ContainsKey(key3))
+					if (!insertCodes.ContainsKey(sortOrder))
 					{
-						sortedDictionary.Add(key3, key2);
+						insertCodes.Add(sortOrder, productCode);
 					}
 					else
 					{
@@ -684,7 +681,7 @@ public class UICashShop : UIContainerBase
 			}
 		}
 		List<int> list = new List<int>();
-		list.AddRange(sortedDictionary.Values);
+		list.AddRange(insertCodes.Values);
 		insertAction(list);
 	}
 
@@ -704,11 +701,11 @@ public class UICashShop : UIContainerBase
 		}
 		for (int i = 0; i < insertCodes.Count; i++)
 		{
-			UICashShopSlotRoot uICashShopSlotRoot = UICashShopSlotRoot.Create(this._scrList, UICashShopSlotRoot.SlotType.Gem, i, string.Empty);
-			UICashShopGemSlotBase uICashShopGemSlotBase = uICashShopSlotRoot.GetEmptySlot() as UICashShopGemSlotBase;
-			if (uICashShopGemSlotBase != null)
+			UICashShopSlotRoot slotRoot = UICashShopSlotRoot.Create(this._scrList, UICashShopSlotRoot.SlotType.Gem, i, string.Empty);
+			UICashShopGemSlotBase slot = slotRoot.GetEmptySlot() as UICashShopGemSlotBase;
+			if (slot != null)
 			{
-				this.InsertSlot(uICashShopGemSlotBase, insertCodes[i]);
+				this.InsertSlot(slot, insertCodes[i]);
 			}
 		}
 	}
@@ -721,11 +718,11 @@ public class UICashShop : UIContainerBase
 		}
 		for (int i = 0; i < insertCodes.Count; i++)
 		{
-			UICashShopSlotRoot uICashShopSlotRoot = UICashShopSlotRoot.Create(this._scrList, UICashShopSlotRoot.SlotType.Gold, i, string.Empty);
-			UICashShopGoldSlotBase uICashShopGoldSlotBase = uICashShopSlotRoot.GetEmptySlot() as UICashShopGoldSlotBase;
-			if (uICashShopGoldSlotBase != null)
+			UICashShopSlotRoot slotRoot = UICashShopSlotRoot.Create(this._scrList, UICashShopSlotRoot.SlotType.Gold, i, string.Empty);
+			UICashShopGoldSlotBase slot = slotRoot.GetEmptySlot() as UICashShopGoldSlotBase;
+			if (slot != null)
 			{
-				this.InsertSlot(uICashShopGoldSlotBase, insertCodes[i]);
+				this.InsertSlot(slot, insertCodes[i]);
 			}
 		}
 	}
@@ -738,11 +735,11 @@ public class UICashShop : UIContainerBase
 		}
 		for (int i = 0; i < insertCodes.Count; i++)
 		{
-			UICashShopSlotRoot uICashShopSlotRoot = UICashShopSlotRoot.Create(this._scrList, UICashShopSlotRoot.SlotType.Summon, i, "Summon");
-			UICashShopSummonSlotBase uICashShopSummonSlotBase = uICashShopSlotRoot.GetEmptySlot() as UICashShopSummonSlotBase;
-			if (uICashShopSummonSlotBase != null)
+			UICashShopSlotRoot slotRoot = UICashShopSlotRoot.Create(this._scrList, UICashShopSlotRoot.SlotType.Summon, i, "Summon");
+			UICashShopSummonSlotBase slot = slotRoot.GetEmptySlot() as UICashShopSummonSlotBase;
+			if (slot != null)
 			{
-				this.InsertSlot(uICashShopSummonSlotBase, insertCodes[i]);
+				this.InsertSlot(slot, insertCodes[i]);
 			}
 		}
 	}
@@ -755,11 +752,11 @@ public class UICashShop : UIContainerBase
 		}
 		for (int i = 0; i < insertCodes.Count; i++)
 		{
-			UICashShopSlotRoot uICashShopSlotRoot = UICashShopSlotRoot.Create(this._scrList, UICashShopSlotRoot.SlotType.Rune, i, "Rune");
-			UICashShopRuneSlotBase uICashShopRuneSlotBase = uICashShopSlotRoot.GetEmptySlot() as UICashShopRuneSlotBase;
-			if (uICashShopRuneSlotBase != null)
+			UICashShopSlotRoot slotRoot = UICashShopSlotRoot.Create(this._scrList, UICashShopSlotRoot.SlotType.Rune, i, "Rune");
+			UICashShopRuneSlotBase slot = slotRoot.GetEmptySlot() as UICashShopRuneSlotBase;
+			if (slot != null)
 			{
-				this.InsertSlot(uICashShopRuneSlotBase, insertCodes[i]);
+				this.InsertSlot(slot, insertCodes[i]);
 			}
 		}
 	}
@@ -772,11 +769,11 @@ public class UICashShop : UIContainerBase
 		}
 		for (int i = 0; i < insertCodes.Count; i++)
 		{
-			UICashShopSlotRoot uICashShopSlotRoot = UICashShopSlotRoot.Create(this._scrList, UICashShopSlotRoot.SlotType.EquipMent, i, "EquipMent");
-			UICashShopBlackMarcketSlotBase uICashShopBlackMarcketSlotBase = uICashShopSlotRoot.GetEmptySlot() as UICashShopBlackMarcketSlotBase;
-			if (uICashShopBlackMarcketSlotBase != null)
+			UICashShopSlotRoot slotRoot = UICashShopSlotRoot.Create(this._scrList, UICashShopSlotRoot.SlotType.EquipMent, i, "EquipMent");
+			UICashShopBlackMarcketSlotBase slot = slotRoot.GetEmptySlot() as UICashShopBlackMarcketSlotBase;
+			if (slot != null)
 			{
-				this.InsertSlot(uICashShopBlackMarcketSlotBase, insertCodes[i]);
+				this.InsertSlot(slot, insertCodes[i]);
 			}
 		}
 	}
@@ -789,13 +786,13 @@ public class UICashShop : UIContainerBase
 		}
 		for (int i = 0; i < insertCodes.Count; i++)
 		{
-			UICashShopSlotRoot uICashShopSlotRoot = UICashShopSlotRoot.Create(this._scrList, UICashShopSlotRoot.SlotType.Expend, i, string.Empty);
-			UICashShopExpendSlotBase uICashShopExpendSlotBase = uICashShopSlotRoot.GetEmptySlot() as UICashShopExpendSlotBase;
-			if (uICashShopExpendSlotBase != null)
+			UICashShopSlotRoot slotRoot = UICashShopSlotRoot.Create(this._scrList, UICashShopSlotRoot.SlotType.Expend, i, string.Empty);
+			UICashShopExpendSlotBase slot = slotRoot.GetEmptySlot() as UICashShopExpendSlotBase;
+			if (slot != null)
 			{
 				// Slot indices follow the filtered and sorted order built by InsertSlot, not the
 				// product codes.
-				this.InsertSlot(uICashShopExpendSlotBase, insertCodes[i]);
+				this.InsertSlot(slot, insertCodes[i]);
 			}
 		}
 	}
