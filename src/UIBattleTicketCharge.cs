@@ -86,8 +86,8 @@ public class UIBattleTicketCharge : UIContainerRoot
             return;
         }
 
-		UIBuildingEntrance uIBuildingEntrance = SingletonGameObjectBase<UIControlManager>.Instance.GetUIContainerBase(UIBuildingEntrance.GetDefaultName()) as UIBuildingEntrance;
-        transform.parent = uIBuildingEntrance.transform;
+		UIBuildingEntrance entrance = SingletonGameObjectBase<UIControlManager>.Instance.GetUIContainerBase(UIBuildingEntrance.GetDefaultName()) as UIBuildingEntrance;
+        transform.parent = entrance.transform;
         transform.localPosition = new Vector3(0, 0, 0);
         transform.localScale = new Vector3(1, 1, 1);
 
