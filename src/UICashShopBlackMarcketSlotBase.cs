@@ -57,7 +57,7 @@ public class UICashShopBlackMarcketSlotBase : UICashShopSlotBase
 		{
 			// Splits seconds into hours, minutes and seconds; 3725 gives 1, 2 and 5, padded below
 			// to "01:02:05".
-			string[] timeInfo = new String[]{((int)remainTime/(60*60)).ToString(), ((int)remainTime%(60*60)/60).ToString(), ((int)remainTime%60).ToString()};
+			string[] timeInfo = new String[]{(remainTime/(60*60)).ToString(), (remainTime%(60*60)/60).ToString(), (remainTime%60).ToString()};
 			for (int index = 0; index < timeInfo.Length; ++index)
 			{
 				if (timeInfo[index].Length < 2)

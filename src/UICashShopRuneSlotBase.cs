@@ -49,7 +49,7 @@ public class UICashShopRuneSlotBase : UICashShopSlotBase
 		}
 		else
 		{
-			string[] timeInfo = new String[]{((int)remainTime/(60*60)).ToString(), ((int)remainTime%(60*60)/60).ToString(), ((int)remainTime%60).ToString()};
+			string[] timeInfo = new String[]{(remainTime/(60*60)).ToString(), (remainTime%(60*60)/60).ToString(), (remainTime%60).ToString()};
 			for (int index = 0; index < timeInfo.Length; ++index)
 			{
 				if (timeInfo[index].Length < 2)
