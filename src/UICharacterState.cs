@@ -547,13 +547,13 @@ public class UICharacterState : UIContainerBase
 		
 		if (_heroActorUIModel == null)
 		{
-			GameObject obj = (new GameObject("heroObject"));
-			obj.transform.parent				= this._heroModel.transform;
+			GameObject heroObject = (new GameObject("heroObject"));
+			heroObject.transform.parent				= this._heroModel.transform;
 			// The model is scaled by the camera aspect ratio so it keeps a steady on-screen size
 			// across screen shapes.
-			obj.transform.localScale			= (Vector3.one * this._heroCamera.aspect);
+			heroObject.transform.localScale			= (Vector3.one * this._heroCamera.aspect);
 			
-			_heroActorUIModel					= obj.AddComponent<HeroActorPreviewModel>();
+			_heroActorUIModel					= heroObject.AddComponent<HeroActorPreviewModel>();
 			_heroActorUIModel.transform.localRotation = Quaternion.Euler(0.0f, 180.0f, 0.0f);
 			_heroActorUIModel.Init(SingletonGameObjectBase<CharacterManager>.Instance._HeroSeq,
 				SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._CharacterClassCode, SingletonGameObjectBase<VipBenefitInfo>.Instance._VipLevel);
@@ -566,7 +566,7 @@ public class UICharacterState : UIContainerBase
 			Vector3 pos = SingletonGameObjectBase<UIControlManager>.Instance._uiCamera.WorldToScreenPoint(target.position);
 			pos.z = 0.45f;
 			Vector3 localDestPos = this._heroCamera.ScreenToWorldPoint(pos);
-			obj.transform.position = localDestPos;
+			heroObject.transform.position = localDestPos;
 
 			Dictionary<Constants.EquipmentParts, EquipmentItem> list = SingletonBase<ItemManager>.Instance.GetCharacterDisplayEquips(SingletonGameObjectBase<CharacterManager>.Instance._HeroSeq);
 			_heroActorUIModel.SetEquipItemList(list);
@@ -997,7 +997,7 @@ public class UICharacterState : UIContainerBase
 
 		if( characterClassCode > 0 )
 		{
-			float baseSpd = (float)((OBTARIX.DataTable)SingletonGameObjectBase<OBTARIX.DataTable>.Instance).GetData(characterClassCode, "move_spd");
+			float baseSpd = (float)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(characterClassCode, "move_spd");
 			// Move speed is shown relative to the class base speed from the "move_spd" table
 			// column: 100 plus ten times the difference. For example, a run speed of 0.52 with a
 			// base of 50 gives 100 + (52 - 50) * 10 = 120. Without a class code it stays at 100.
@@ -1063,7 +1063,7 @@ public class UICharacterState : UIContainerBase
 
 			if( characterClassCode > 0 )
 			{
-				float baseSpd = (float)((OBTARIX.DataTable)SingletonGameObjectBase<OBTARIX.DataTable>.Instance).GetData(characterClassCode, "move_spd");
+				float baseSpd = (float)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(characterClassCode, "move_spd");
 				// Must use the same formula as SavePlayerInfo, or an unchanged speed would show up
 				// as a change.
 				curMovSpd = 100f + (target._RunSpeed * 100f - baseSpd) * 10f;
