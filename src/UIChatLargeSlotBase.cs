@@ -114,7 +114,7 @@ public class UIChatLargeSlotBase : UILItemChildContainerBase
 		if (this._info._Type < Chat.MessageType.RankSpeaker)
 		{
 			// Names the local hero's own lines; these get no nickname button.
-			bool flag = string.Compare(this._info._Name, CharacterManager.Instance._Hero._Info._Name) == 0;
+			bool isMyChat = string.Compare(this._info._Name, CharacterManager.Instance._Hero._Info._Name) == 0;
 			switch (this._info._Type)
 			{
 			case Chat.MessageType.Secret:
@@ -180,7 +180,7 @@ public class UIChatLargeSlotBase : UILItemChildContainerBase
 				}
 				// Hands over the coloured string, so the button width includes the tag text as
 				// measured by TotalWidth.
-				if (!flag)
+				if (!isMyChat)
 				{
 					this.SetNicknameButton(this._btnName, str, false);
 				}
@@ -296,8 +296,8 @@ public class UIChatLargeSlotBase : UILItemChildContainerBase
 		float x = this._txtChat.TotalWidth + size.x * 0.5f;
 		this._btnItem.transform.localPosition = new Vector3(x, this._btnItem.transform.localPosition.y - 3f, this._btnItem.transform.localPosition.z);
 		this._btnItem.SetSize(size.x, size.y);
-		BoxCollider component = this._btnItem.GetComponent<BoxCollider>();
-		component.size = size;
+		BoxCollider itemCollider = this._btnItem.GetComponent<BoxCollider>();
+		itemCollider.size = size;
 	}
 
 	/// <summary>
@@ -314,8 +314,8 @@ public class UIChatLargeSlotBase : UILItemChildContainerBase
 		Vector3 localPosition = this._btnName.transform.localPosition;
 		localPosition.x += this._txtName.TotalWidth * 0.5f;
 		this._btnName.transform.localPosition = localPosition;
-		BoxCollider component = this._btnName.GetComponent<BoxCollider>();
-		component.size = size;
+		BoxCollider nameCollider = this._btnName.GetComponent<BoxCollider>();
+		nameCollider.size = size;
 	}
 
 	private void OnClickName(ref POINTER_INFO ptr)
