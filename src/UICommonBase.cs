@@ -27,22 +27,22 @@ public class UICommonBase : UIContainerRoot, IUIProperty
 
   public static UICommonBase Create(UIConstants.TitleUI curUI, UIConstants.Property lastFirst = UIConstants.Property.None, UIConstants.Property lastSecond = UIConstants.Property.None, UIConstants.Property lastThird = UIConstants.Property.None, UIConstants.Property lastFourth = UIConstants.Property.None, System.Action closeAction = null)
   {
-    UnityEngine.GameObject gameObject = SingletonGameObjectBase<ResourceManager>.Instance.LoadResource(351038, null, true) as UnityEngine.GameObject;
-    UICommonBase component = gameObject.GetComponent<UICommonBase>();
-    component.Setup(curUI, lastFirst, lastSecond, lastThird, lastFourth, closeAction);
+    UnityEngine.GameObject prefab = SingletonGameObjectBase<ResourceManager>.Instance.LoadResource(351038, null, true) as UnityEngine.GameObject;
+    UICommonBase ui = prefab.GetComponent<UICommonBase>();
+    ui.Setup(curUI, lastFirst, lastSecond, lastThird, lastFourth, closeAction);
     // Registration lets the UI manager refresh the counters through IRefreshProperty. Close
     // removes this entry again.
-    SingletonGameObjectBase<UIControlManager>.Instance.AddPropertyList((IUIProperty) component);
-    return component;
+    SingletonGameObjectBase<UIControlManager>.Instance.AddPropertyList((IUIProperty) ui);
+    return ui;
   }
 
   public static UICommonBase CreateFromCode(UIConstants.TitleUI curUI, int titleCode, UIConstants.Property lastFirst, UIConstants.Property lastSecond, UIConstants.Property lastThird = UIConstants.Property.None, UIConstants.Property lastFourth = UIConstants.Property.None, System.Action closeAction = null)
   {
-    UnityEngine.GameObject gameObject = SingletonGameObjectBase<ResourceManager>.Instance.LoadResource(351038, null, true) as UnityEngine.GameObject;
-    UICommonBase component = gameObject.GetComponent<UICommonBase>();
-    component.SetupCode(curUI, titleCode, lastFirst, lastSecond, lastThird, lastFourth, closeAction);
-    SingletonGameObjectBase<UIControlManager>.Instance.AddPropertyList((IUIProperty) component);
-    return component;
+    UnityEngine.GameObject prefab = SingletonGameObjectBase<ResourceManager>.Instance.LoadResource(351038, null, true) as UnityEngine.GameObject;
+    UICommonBase ui = prefab.GetComponent<UICommonBase>();
+    ui.SetupCode(curUI, titleCode, lastFirst, lastSecond, lastThird, lastFourth, closeAction);
+    SingletonGameObjectBase<UIControlManager>.Instance.AddPropertyList((IUIProperty) ui);
+    return ui;
   }
 
   public static string GetDefaultName()
@@ -109,10 +109,10 @@ public class UICommonBase : UIContainerRoot, IUIProperty
   {
     // The parent is first looked up as a registered container named after the TitleUI value. If
     // none is registered, it falls back to a scene object with that same name.
-    UIContainerBase UIcontainerBase = SingletonGameObjectBase<UIControlManager>.Instance.GetUIContainerBase(this._curUI.ToString());
-    if ((UnityEngine.Object) UIcontainerBase != (UnityEngine.Object) null)
+    UIContainerBase parentContainer = SingletonGameObjectBase<UIControlManager>.Instance.GetUIContainerBase(this._curUI.ToString());
+    if ((UnityEngine.Object) parentContainer != (UnityEngine.Object) null)
     {
-      this._parentUIObj = ((UnityEngine.Component) UIcontainerBase).gameObject;
+      this._parentUIObj = ((UnityEngine.Component) parentContainer).gameObject;
     }
     else
     {
@@ -182,9 +182,9 @@ public class UICommonBase : UIContainerRoot, IUIProperty
     if (titleCode > 0)
     {
       if (column.Contains("description"))
-        this._txtTitle.Text = LocalizationUtil.GetMent((int) titleCode);
+        this._txtTitle.Text = LocalizationUtil.GetMent(titleCode);
       else if (column.Contains("title"))
-        this._txtTitle.Text = LocalizationUtil.GetName((int) titleCode);
+        this._txtTitle.Text = LocalizationUtil.GetName(titleCode);
       else
         this._txtTitle.Text = (string) SingletonGameObjectBase<DataTable>.Instance.GetData(titleCode, column);
     }
