@@ -190,7 +190,7 @@ public class UICommonMode : UIContainerBase
         // Guild, Special.
         this._tabCount = 4;
         this._uiTab = new ModeTab[this._tabCount];
-        EZInputDelegate[] array = new EZInputDelegate[]
+        EZInputDelegate[] tabHandlers = new EZInputDelegate[]
         {
             new EZInputDelegate(this.OnClickLeague),
             new EZInputDelegate(this.OnClickFriend),
@@ -213,7 +213,7 @@ public class UICommonMode : UIContainerBase
             stringBuilder.Append((i + 1).ToString());
             this._uiTab[i]._scrListLeague = UIContainerRoot.FindChildComponent<UIScrollList>(this._btnListInBg.transform, stringBuilder.ToString());
             stringBuilder.Length = 0;
-            this._uiTab[i]._btnTab.SetInputDelegate(array[i]);
+            this._uiTab[i]._btnTab.SetInputDelegate(tabHandlers[i]);
         }
         this._txtWarning = UIContainerRoot.FindChildComponent<SpriteText>(this._btnListInBg.transform, "_txtWarning");
         this._btnStart.controlIsEnabled = true;
@@ -289,8 +289,8 @@ public class UICommonMode : UIContainerBase
             }
         }
         this._txtName.Text = guildReward._Name;
-        string text = LocalizationUtil.GetMent(920233503);
-        string text2 = LocalizationUtil.GetMent(920233505);
+        string rankSuffix = LocalizationUtil.GetMent(920233503);
+        string scoreSuffix = LocalizationUtil.GetMent(920233505);
         this._txtPvpRank.Text = LocalizationUtil.GetMent(920233502);
         this._txtPvpRankPercent.Text = string.Empty;
         // A rank of 0 shows a dedicated text in place of a number.
@@ -300,13 +300,13 @@ public class UICommonMode : UIContainerBase
         }
         else
         {
-            this._txtPvpRankValue.Text = guildReward._Rank + text;
+            this._txtPvpRankValue.Text = guildReward._Rank + rankSuffix;
         }
         this._txtMyRank.Text = LocalizationUtil.GetMent(920233504);
         this._txtMyRankPercent.Text = string.Empty;
-        this._txtMyRankValue.Text = guildReward._Score + text2;
+        this._txtMyRankValue.Text = guildReward._Score + scoreSuffix;
         this._txtTotalScore.Text = LocalizationUtil.GetMent(920233506);
-        this._txtTotalScoreValue.Text = guildReward._MyScore + text2;
+        this._txtTotalScoreValue.Text = guildReward._MyScore + scoreSuffix;
     }
     public virtual void SetupFromModeType()
     {
@@ -370,7 +370,7 @@ public class UICommonMode : UIContainerBase
         SingletonGameObjectBase<UIControlManager>.Instance._uiManager.DetargetAllExcept(ptr.id);
         UIContainerRoot.PlayClickAction(ptr.targetObj.transform, null);
         UIContainerRoot.PlayUISound(UIConstants.UISound.button_arrow, 1f, false);
-        int num = this._uiTab[(int)this._curState]._curPage;
+        int page = this._uiTab[(int)this._curState]._curPage;
         string name = ptr.targetObj.name;
         if (name != null)
         {
@@ -378,15 +378,15 @@ public class UICommonMode : UIContainerBase
             {
                 if (name == "_btnRight")
                 {
-                    num++;
+                    page++;
                 }
             }
             else
             {
-                num--;
+                page--;
             }
         }
-        this._uiTab[(int)this._curState]._curPage = num;
+        this._uiTab[(int)this._curState]._curPage = page;
         this.SetPageBtn();
         this.GetRankList();
     }
