@@ -124,7 +124,7 @@ public class UICostumeBuyEquip : UILItemChildContainerBaseEx
         for (int i = 0; i < datas.Count; i++)
         {
             setCode = (int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(datas[i]._itemCode, "get_code1");
-            Constants.EquipmentParts parts = (Constants.EquipmentParts)ItemTableInfo.GetItemInfo(setCode).EquipParts;
+            Constants.EquipmentParts parts = ItemTableInfo.GetItemInfo(setCode).EquipParts;
             if(parts != Constants.EquipmentParts.Weapon)
             {
                 continue;
@@ -139,7 +139,7 @@ public class UICostumeBuyEquip : UILItemChildContainerBaseEx
             return;
         }
 
-        SingletonGameObjectBase<UIControlManager>.Instance.ChangeSimpleSprite(_imgCostumeSetIcon, (int)icon, 202, 310, false, null, false);
+        SingletonGameObjectBase<UIControlManager>.Instance.ChangeSimpleSprite(_imgCostumeSetIcon, icon, 202, 310, false, null, false);
     }
 
     private void SetTitle(int setCode)
@@ -163,7 +163,7 @@ public class UICostumeBuyEquip : UILItemChildContainerBaseEx
         }
 
         _imgTitleState.gameObject.SetActive(true);
-        SingletonGameObjectBase<UIControlManager>.Instance.ChangeSimpleSprite(_imgTitleState, (int)bannerKey, 746, 120, false, null, false);
+        SingletonGameObjectBase<UIControlManager>.Instance.ChangeSimpleSprite(_imgTitleState, bannerKey, 746, 120, false, null, false);
     }
 
     private void SetItem(List<CostumePurcharseData> datas)
