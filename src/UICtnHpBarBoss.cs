@@ -312,8 +312,8 @@ public class UICtnHpBarBoss : UICtnHpBarBase
 				_imgNumber.gameObject.SetActive(true);
 				// The number shows the bar being drained as well, so one full bar under the
 				// current one reads "2"; at 5.0 the value is capped at "5".
-				string num = (_remainHealth == _healthbarCount) ? "5" : (_remainHealth + 1).ToString();
-				_imgNumber.PlayAnim(num);
+				string barNumber = (_remainHealth == _healthbarCount) ? "5" : (_remainHealth + 1).ToString();
+				_imgNumber.PlayAnim(barNumber);
 				_imgPrefix.gameObject.SetActive(true);
 			}
 			else

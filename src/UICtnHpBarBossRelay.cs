@@ -210,8 +210,8 @@ public class UICtnHpBarBossRelay : UICtnHpBarBase
 				_imgNumber.gameObject.SetActive(true);
 				// Shows the bar being drained, one more than the number of full bars below it,
 				// capped at 5.
-				string num = (_remainHealth == HealthBarCount) ? "5" : (_remainHealth + 1).ToString();
-				_imgNumber.PlayAnim(num);
+				string barNumber = (_remainHealth == HealthBarCount) ? "5" : (_remainHealth + 1).ToString();
+				_imgNumber.PlayAnim(barNumber);
 				_imgPrefix.gameObject.SetActive(true);
 			}
 			else
