@@ -80,18 +80,18 @@ public class UIDailyShop : UIContainerBase
 	protected override void SetChild()
 	{
 		base.SetChild();
-		Transform transform = UIContainerRoot.FindChildComponent<BTButton>(base.transform, "_imgBG").transform;
-		Transform transform2 = UIContainerRoot.FindChildComponent<BTButton>(transform, "_imgSubBG").transform;
-		Transform transform3 = UIContainerRoot.FindChildComponent<Transform>(transform2, "_time");
-		this._txtRefreshTime = UIContainerRoot.FindChildComponent<UIText>(transform3, "_txtRefreshTime");
-		this._btnRefresh = UIContainerRoot.SetInputDelegate<UIButton>(transform3, "_btnReset", new EZInputDelegate(this.OnClickRenewal));
-		this._tab = UIContainerRoot.FindChildComponent<UITabButton>(transform2, "_tab");
-		this._scr = UIContainerRoot.FindChildComponent<UIScrollList>(transform2, "_scrList");
+		Transform bgTransform = UIContainerRoot.FindChildComponent<BTButton>(base.transform, "_imgBG").transform;
+		Transform subBgTransform = UIContainerRoot.FindChildComponent<BTButton>(bgTransform, "_imgSubBG").transform;
+		Transform timeTransform = UIContainerRoot.FindChildComponent<Transform>(subBgTransform, "_time");
+		this._txtRefreshTime = UIContainerRoot.FindChildComponent<UIText>(timeTransform, "_txtRefreshTime");
+		this._btnRefresh = UIContainerRoot.SetInputDelegate<UIButton>(timeTransform, "_btnReset", new EZInputDelegate(this.OnClickRenewal));
+		this._tab = UIContainerRoot.FindChildComponent<UITabButton>(subBgTransform, "_tab");
+		this._scr = UIContainerRoot.FindChildComponent<UIScrollList>(subBgTransform, "_scrList");
 		this._property = new GroupProperty[this.PROPERTY_MAX];
 		for (int i = 0; i < this.PROPERTY_MAX; i++)
 		{
 			this._property[i] = new GroupProperty();
-			this._property[i]._group = UIContainerRoot.FindChildComponent<PackedSprite>(transform2, "_imgProperty_" + i).transform;
+			this._property[i]._group = UIContainerRoot.FindChildComponent<PackedSprite>(subBgTransform, "_imgProperty_" + i).transform;
 			this._property[i]._imgIcon = UIContainerRoot.FindChildComponent<PackedSprite>(this._property[i]._group, "_imgIcon");
 			this._property[i]._txtValue = UIContainerRoot.FindChildComponent<UIText>(this._property[i]._group, "_txtValue");
 		}
@@ -111,16 +111,16 @@ public class UIDailyShop : UIContainerBase
 		this._tab.SetCmdChangeTab(new EZInputDelegate(this.OnChangeTab));
 		// Explicit shop types are converted to zero-based tab indices, so Luxury-style value 1
 		// selects tab 0.
-		int num = (int)t;
-		if (num == 0)
+		int tabIndex = (int)t;
+		if (tabIndex == 0)
 		{
-			num = this.GetNBadgeTab();
+			tabIndex = this.GetNBadgeTab();
 		}
 		else
 		{
-			num--;
+			tabIndex--;
 		}
-		this._tab.ChangeTab(num);
+		this._tab.ChangeTab(tabIndex);
 	}
 
 	/// <summary>
@@ -147,14 +147,14 @@ public class UIDailyShop : UIContainerBase
 		}
 		for (int i = 0; i < this._tab.GetTabCount(); i++)
 		{
-			UIImgNewBadge uIImgNewBadge = UIContainerRoot.FindChildComponent<UIImgNewBadge>(this._tab.GetTabBtn(i).transform, "UIImgNewBadge");
+			UIImgNewBadge badge = UIContainerRoot.FindChildComponent<UIImgNewBadge>(this._tab.GetTabBtn(i).transform, "UIImgNewBadge");
 			// Badges are created on first use and reused after that, so calling this on every data
 			// refresh never stacks duplicate badges.
-			if (uIImgNewBadge == null)
+			if (badge == null)
 			{
-				uIImgNewBadge = UIImgNewBadge.Create(this._tab.GetTabBtn(i).transform, new Vector3(-50f, 40f, -10f), UIImgNewBadge.eBADGE_IMG_KEY.NBadge);
+				badge = UIImgNewBadge.Create(this._tab.GetTabBtn(i).transform, new Vector3(-50f, 40f, -10f), UIImgNewBadge.eBADGE_IMG_KEY.NBadge);
 			}
-			uIImgNewBadge.Enable(SingletonGameObjectBase<DailyShopManager>.Instance.GetNBadgeState((DailyShopManager.eSHOP_TYPE)(i + 1)));
+			badge.Enable(SingletonGameObjectBase<DailyShopManager>.Instance.GetNBadgeState((DailyShopManager.eSHOP_TYPE)(i + 1)));
 		}
 	}
 
@@ -179,7 +179,7 @@ public class UIDailyShop : UIContainerBase
 
 	/// <summary>
 	/// Lays the items out in two rows per slot. Top row i holds item i and bottom row i holds item
-	/// num + i, so the list is split into a front half and a back half.
+	/// slotCount + i, so the list is split into a front half and a back half.
 	/// </summary>
 	public void SetShopData()
 	{
@@ -199,34 +199,34 @@ public class UIDailyShop : UIContainerBase
 			return;
 		}
 		int count = this._listSlot.Count;
-		int num = data._data.Count;
+		int slotCount = data._data.Count;
 		// Rounding up, 5 items give 3 slots: the tops hold items 0, 1 and 2, the bottoms hold
 		// items 3 and 4, and the third bottom is disabled.
-		if (num > 0)
+		if (slotCount > 0)
 		{
-			num /= 2;
+			slotCount /= 2;
 			if (data._data.Count % 2 != 0)
 			{
-				num++;
+				slotCount++;
 			}
 		}
-		int num2 = 0;
-		for (int i = 0; i < num; i++)
+		int bottomIndex = 0;
+		for (int i = 0; i < slotCount; i++)
 		{
 			// Slots are created only as they are needed and never destroyed. Surplus slots are
 			// hidden below so they can be reused for a longer list.
 			if (i >= count)
 			{
-				UIDailyShopSlotRoot uIDailyShopSlotRoot = UIDailyShopSlotRoot.Create(this._scr);
-				UIDailyShopSlotBase item = uIDailyShopSlotRoot._itemSlot;
+				UIDailyShopSlotRoot slotRoot = UIDailyShopSlotRoot.Create(this._scr);
+				UIDailyShopSlotBase item = slotRoot._itemSlot;
 				this._listSlot.Add(item);
 			}
 			this._listSlot[i].SetActive(true);
 			this._listSlot[i].SetDataTopCont(data._data[i], selectTab);
-			num2 = num + i;
-			if (num2 < data._data.Count)
+			bottomIndex = slotCount + i;
+			if (bottomIndex < data._data.Count)
 			{
-				this._listSlot[i].SetDataBottomCont(data._data[num2], selectTab);
+				this._listSlot[i].SetDataBottomCont(data._data[bottomIndex], selectTab);
 			}
 			else
 			{
@@ -236,11 +236,11 @@ public class UIDailyShop : UIContainerBase
 		this.SetProperty((DailyShopManager.eSHOP_TYPE)(selectTab + 1));
 		this.SetNBadge();
 		// When the list grew or stayed the same size, there are no extra slots left over to hide.
-		if (count < num)
+		if (count < slotCount)
 		{
 			return;
 		}
-		for (int j = num; j < count; j++)
+		for (int j = slotCount; j < count; j++)
 		{
 			this._listSlot[j].SetActive(false);
 		}
@@ -264,34 +264,34 @@ public class UIDailyShop : UIContainerBase
 			return;
 		case DailyShopManager.eSHOP_TYPE.Alchemy:
 		{
-			int myProperty = SingletonGameObjectBase<DailyShopManager>.Instance.GetMyProperty(Constants.RewardType.FairyPowder);
-			int myProperty2 = SingletonGameObjectBase<DailyShopManager>.Instance.GetMyProperty(Constants.RewardType.LuxuryFairyPowder);
-			this._property[0].SetData(4, myProperty);
-			this._property[1].SetData(5, myProperty2);
+			int fairyPowder = SingletonGameObjectBase<DailyShopManager>.Instance.GetMyProperty(Constants.RewardType.FairyPowder);
+			int luxuryFairyPowder = SingletonGameObjectBase<DailyShopManager>.Instance.GetMyProperty(Constants.RewardType.LuxuryFairyPowder);
+			this._property[0].SetData(4, fairyPowder);
+			this._property[1].SetData(5, luxuryFairyPowder);
 			return;
 		}
 		case DailyShopManager.eSHOP_TYPE.SyncPvp:
 		{
-			int myProperty3 = SingletonGameObjectBase<DailyShopManager>.Instance.GetMyProperty(Constants.RewardType.PVPCoin);
-			this._property[0].SetData(6, myProperty3);
+			int pvpCoin = SingletonGameObjectBase<DailyShopManager>.Instance.GetMyProperty(Constants.RewardType.PVPCoin);
+			this._property[0].SetData(6, pvpCoin);
 			return;
 		}
 		case DailyShopManager.eSHOP_TYPE.ASyncPvp:
 		{
-			int myProperty4 = SingletonGameObjectBase<DailyShopManager>.Instance.GetMyProperty(Constants.RewardType.AsyncPVPCoin);
-			this._property[0].SetData(7, myProperty4);
+			int asyncPvpCoin = SingletonGameObjectBase<DailyShopManager>.Instance.GetMyProperty(Constants.RewardType.AsyncPVPCoin);
+			this._property[0].SetData(7, asyncPvpCoin);
 			return;
 		}
 		case DailyShopManager.eSHOP_TYPE.Friend:
 		{
-			int myProperty5 = SingletonGameObjectBase<DailyShopManager>.Instance.GetMyProperty(Constants.RewardType.FriendPoint);
-			this._property[0].SetData(9, myProperty5);
+			int friendPoint = SingletonGameObjectBase<DailyShopManager>.Instance.GetMyProperty(Constants.RewardType.FriendPoint);
+			this._property[0].SetData(9, friendPoint);
 			return;
 		}
 		case DailyShopManager.eSHOP_TYPE.Guild:
 		{
-			int myProperty6 = SingletonGameObjectBase<DailyShopManager>.Instance.GetMyProperty(Constants.RewardType.GuildCoin);
-			this._property[0].SetData(8, myProperty6);
+			int guildCoin = SingletonGameObjectBase<DailyShopManager>.Instance.GetMyProperty(Constants.RewardType.GuildCoin);
+			this._property[0].SetData(8, guildCoin);
 			return;
 		}
 		default:
@@ -303,18 +303,18 @@ public class UIDailyShop : UIContainerBase
 	{
 		// The server's remaining seconds are counted from the realtime mark at which they were
 		// received. Once that deadline has passed, it is treated as no time remaining.
-		float num = this._currentData._remain + this._currentData._remainStartTime;
-		if (num <= Time.realtimeSinceStartup)
+		float endTime = this._currentData._remain + this._currentData._remainStartTime;
+		if (endTime <= Time.realtimeSinceStartup)
 		{
-			num = Time.realtimeSinceStartup;
+			endTime = Time.realtimeSinceStartup;
 		}
-		int num2 = Convert.ToInt32(num - Time.realtimeSinceStartup);
+		int remainSeconds = Convert.ToInt32(endTime - Time.realtimeSinceStartup);
 		// Convert.ToInt32 rounds, so under half a second left gives 0. That triggers one reload,
 		// and _refresh stays false until the reload succeeds, which blocks repeated requests every
 		// frame.
-		if (num2 <= 0)
+		if (remainSeconds <= 0)
 		{
-			num2 = 0;
+			remainSeconds = 0;
 			this._refresh = false;
 			int selectTab = this._tab.GetSelectTab();
 			ProtocolManager.Instance.dailyShopProtocol.ReqInform(selectTab + 1, delegate(bool res)
@@ -329,11 +329,11 @@ public class UIDailyShop : UIContainerBase
 		}
 		StringBuilder stringBuilder = new StringBuilder();
 		// Formats the value as hh:mm:ss. For example, 3725 seconds becomes 01:02:05.
-		stringBuilder.Append((num2 / 3600).ToString("00"));
+		stringBuilder.Append((remainSeconds / 3600).ToString("00"));
 		stringBuilder.Append(":");
-		stringBuilder.Append((num2 % 3600 / 60).ToString("00"));
+		stringBuilder.Append((remainSeconds % 3600 / 60).ToString("00"));
 		stringBuilder.Append(":");
-		stringBuilder.Append((num2 % 60).ToString("00"));
+		stringBuilder.Append((remainSeconds % 60).ToString("00"));
 		this._txtRefreshTime.Text = stringBuilder.ToString();
 		stringBuilder.Length = 0;
 	}
@@ -378,20 +378,20 @@ public class UIDailyShop : UIContainerBase
 		}
 		int curTab = this._tab.GetSelectTab() + 1;
 		float needGem = SingletonGameObjectBase<DailyShopManager>.Instance.GetRefreshGem((DailyShopManager.eSHOP_TYPE)curTab, this._currentData._renew);
-		int num = this._currentData._renewLimit - this._currentData._renew;
-		int num2 = curTab;
+		int remainRenewCount = this._currentData._renewLimit - this._currentData._renew;
+		int shopNameIndex = curTab;
 		// Shop type 5 takes its name text from the next code along, so the name lookup skips one
 		// entry.
 		if (curTab == 5)
 		{
-			num2++;
+			shopNameIndex++;
 		}
-		string ment = LocalizationUtil.GetMent(920254700 + num2);
+		string ment = LocalizationUtil.GetMent(920254700 + shopNameIndex);
 		string bodyText = GameUtil.InsertName(LocalizationUtil.GetMent(920842008), new string[]
 		{
 			needGem.ToString(),
 			ment,
-			num.ToString(),
+			remainRenewCount.ToString(),
 			this._currentData._renewLimit.ToString()
 		});
 		SystemPopupInfo refreshPopupInfo = new SystemPopupInfo(ment, bodyText, delegate
