@@ -53,9 +53,9 @@ public class UIDebuff : UIContainerBase
 
 	public static UIDebuff Create(Actor actor)
 	{
-		UIDebuff uIDebuff = UIContainerBase.Create<UIDebuff>(UIDebuff.GetDefaultName(), 351103, false);
-		uIDebuff.Setup(actor);
-		return uIDebuff;
+		UIDebuff ui = UIContainerBase.Create<UIDebuff>(UIDebuff.GetDefaultName(), 351103, false);
+		ui.Setup(actor);
+		return ui;
 	}
 
 	protected override void SetChild()
@@ -84,41 +84,41 @@ public class UIDebuff : UIContainerBase
 	/// </summary>
 	public void SetDebuff()
 	{
-		int num = 0;
+		int buffCode = 0;
 		switch (this._curAbnormal)
 		{
 		case Constants.AbnormalType.Slow:
-			num = 330130003;
+			buffCode = 330130003;
 			break;
 		case Constants.AbnormalType.Slow_Ice:
-			num = 330130017;
+			buffCode = 330130017;
 			break;
 		case Constants.AbnormalType.Slow_Tree:
-			num = 330130018;
+			buffCode = 330130018;
 			break;
 		case Constants.AbnormalType.Stun:
-			num = 330130001;
+			buffCode = 330130001;
 			break;
 		case Constants.AbnormalType.Sleep:
-			num = 330130004;
+			buffCode = 330130004;
 			break;
 		case Constants.AbnormalType.Fear:
-			num = 330130007;
+			buffCode = 330130007;
 			break;
 		case Constants.AbnormalType.Stone:
-			num = 330130008;
+			buffCode = 330130008;
 			break;
 		case Constants.AbnormalType.Frozen:
-			num = 330130019;
+			buffCode = 330130019;
 			break;
 		case Constants.AbnormalType.Magnet:
-			num = 330130009;
+			buffCode = 330130009;
 			break;
 		}
 		// States that have no mapping hide the label.
-		if (num > 0)
+		if (buffCode > 0)
 		{
-			if (this._setBuffCode != num)
+			if (this._setBuffCode != buffCode)
 			{
 				switch (this._curAbnormal)
 				{
@@ -152,15 +152,15 @@ public class UIDebuff : UIContainerBase
 				}
 				this._imgBg.SetColor(new Color(1f, 1f, 1f, 1f));
 				this._imgBg.gameObject.SetActive(true);
-				int data = (int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(num, "name_code");
-				this._txtDebuffName.Text = LocalizationUtil.GetMent(data);
+				int nameCode = (int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(buffCode, "name_code");
+				this._txtDebuffName.Text = LocalizationUtil.GetMent(nameCode);
 				this._txtDebuffTimeValue.Text = this._curAbnormalTime.ToString("0.0");
-				int data2 = (int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(num, "icon_img_key");
-				if (data2 > 0)
+				int iconKey = (int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(buffCode, "icon_img_key");
+				if (iconKey > 0)
 				{
-					ChangeSimpleSprite(this._imgDebuff, data2, 60, 60, false, null, false);
+					ChangeSimpleSprite(this._imgDebuff, iconKey, 60, 60, false, null, false);
 				}
-				this._setBuffCode = num;
+				this._setBuffCode = buffCode;
 				return;
 			}
 		}
