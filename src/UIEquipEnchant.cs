@@ -106,9 +106,9 @@ public class UIEquipEnchant : UIContainerBase
 
   public static UIEquipEnchant Create(string serial, bool isBlackSmith = false)
   {
-    UIEquipEnchant childUiContainer = UIContainerBase.Create<UIEquipEnchant>(UIEquipEnchant.GetDefaultName(), 568307, false, (string) null);
-    childUiContainer.Setup(serial, isBlackSmith);
-    return childUiContainer;
+    UIEquipEnchant ui = UIContainerBase.Create<UIEquipEnchant>(UIEquipEnchant.GetDefaultName(), 568307, false, (string) null);
+    ui.Setup(serial, isBlackSmith);
+    return ui;
   }
 
   protected override void SetActivatedInputBack()
@@ -153,59 +153,59 @@ public class UIEquipEnchant : UIContainerBase
   protected override void SetChild()
   {
     base.SetChild();
-    BTButton child = UIContainerRoot.FindChildComponent<BTButton>(this.transform, "_imgBG");
-    this._txtDesc = UIContainerRoot.FindChildComponent<UIText>(child.transform, "_txtDesc");
-    string[] strArray = new string[2]{ "_groupTargetItem", "_groupResultItem" };
+    BTButton imgBg = UIContainerRoot.FindChildComponent<BTButton>(this.transform, "_imgBG");
+    this._txtDesc = UIContainerRoot.FindChildComponent<UIText>(imgBg.transform, "_txtDesc");
+    string[] groupNames = new string[2]{ "_groupTargetItem", "_groupResultItem" };
     this._enchantItem = new UIEquipEnchant.EnchantItem[2];
     for (int index = 0; index < this._enchantItem.Length; ++index)
     {
-      this._enchantItem[index]._group = UIContainerRoot.FindChildComponent<Transform>(child.transform, strArray[index]);
-      BTButton btButton1 = UIContainerRoot.FindChildComponent<BTButton>(this._enchantItem[index]._group.transform, "_imgBG");
-      BTButton btButton2 = UIContainerRoot.FindChildComponent<BTButton>(btButton1.transform, "_btNameBG");
-      this._enchantItem[index]._txtName = UIContainerRoot.FindChildComponent<UIText>(btButton2.transform, "_txtName");
-      BTButton btButton3 = UIContainerRoot.FindChildComponent<BTButton>(btButton1.transform, "_imgSubBG");
-      this._enchantItem[index]._txtMent = UIContainerRoot.FindChildComponent<UIText>(btButton3.transform, "_txtMent");
-      this._enchantItem[index]._txtValue = UIContainerRoot.FindChildComponent<UIText>(btButton3.transform, "_txtValue");
-      Transform childs = UIContainerRoot.FindChildComponent<Transform>(btButton3.transform, "_slotItem");
-      this._enchantItem[index]._uiItem = UIItem.Create(childs, Vector2.zero, 1.1f);
+      this._enchantItem[index]._group = UIContainerRoot.FindChildComponent<Transform>(imgBg.transform, groupNames[index]);
+      BTButton itemBg = UIContainerRoot.FindChildComponent<BTButton>(this._enchantItem[index]._group.transform, "_imgBG");
+      BTButton nameBg = UIContainerRoot.FindChildComponent<BTButton>(itemBg.transform, "_btNameBG");
+      this._enchantItem[index]._txtName = UIContainerRoot.FindChildComponent<UIText>(nameBg.transform, "_txtName");
+      BTButton subBg = UIContainerRoot.FindChildComponent<BTButton>(itemBg.transform, "_imgSubBG");
+      this._enchantItem[index]._txtMent = UIContainerRoot.FindChildComponent<UIText>(subBg.transform, "_txtMent");
+      this._enchantItem[index]._txtValue = UIContainerRoot.FindChildComponent<UIText>(subBg.transform, "_txtValue");
+      Transform slotItem = UIContainerRoot.FindChildComponent<Transform>(subBg.transform, "_slotItem");
+      this._enchantItem[index]._uiItem = UIItem.Create(slotItem, Vector2.zero, 1.1f);
     }
     // The result preview stays hidden until a target is chosen. Its visibility also drives whether
     // the description text is shown.
     this._enchantItem[1]._group.gameObject.SetActive(false);
-    Transform child1 = UIContainerRoot.FindChildComponent<Transform>(child.transform, "_groupMaterial");
+    Transform materialGroup = UIContainerRoot.FindChildComponent<Transform>(imgBg.transform, "_groupMaterial");
     this._material = new UIEquipEnchant.MaterialSlot[3];
     for (int index = 0; index < this._material.Length; ++index)
     {
-      Transform child2 = UIContainerRoot.FindChildComponent<Transform>(child1, "_groupMaterialSlot" + (object) index);
-      Transform childs = UIContainerRoot.FindChildComponent<Transform>(child2, "_slotItem");
-      this._material[index]._uiItem = UIItem.Create(childs, Vector2.zero, 0.8f);
+      Transform materialSlot = UIContainerRoot.FindChildComponent<Transform>(materialGroup, "_groupMaterialSlot" + (object) index);
+      Transform slotItem = UIContainerRoot.FindChildComponent<Transform>(materialSlot, "_slotItem");
+      this._material[index]._uiItem = UIItem.Create(slotItem, Vector2.zero, 0.8f);
       this._material[index]._uiItem.SetSlot(true);
       Transform trans;
       // Only the enchant stone slot has no use/check toggle. Its _btnUsed and _btnCheck stay null,
       // and UpdateBtnState returns early for it.
       if (index == 0)
       {
-        PackedSprite child3 = UIContainerRoot.FindChildComponent<PackedSprite>(child2, "_imgBG");
-        trans = child3.transform;
+        PackedSprite slotBg = UIContainerRoot.FindChildComponent<PackedSprite>(materialSlot, "_imgBG");
+        trans = slotBg.transform;
       }
       else
       {
-        this._material[index]._btnUsed = UIContainerRoot.FindChildComponent<UIStateToggleBtn>(child2, "_btnItemUsed");
+        this._material[index]._btnUsed = UIContainerRoot.FindChildComponent<UIStateToggleBtn>(materialSlot, "_btnItemUsed");
         trans = this._material[index]._btnUsed.transform;
         this._material[index]._btnCheck = UIContainerRoot.FindChildComponent<UIStateToggleBtn>(trans, "_btnCheck");
       }
       this._material[index]._txtName = UIContainerRoot.FindChildComponent<UIText>(trans, "_txtItemName");
       this._material[index]._txtCount = UIContainerRoot.FindChildComponent<UIText>(trans, "_txtItemCount");
     }
-    Transform child4 = UIContainerRoot.FindChildComponent<Transform>(child.transform, "_groupMileage");
-    BTButton child5 = UIContainerRoot.FindChildComponent<BTButton>(child4, "_imgBG");
-    this._mileage._pb = UIContainerRoot.FindChildComponent<UIProgressBar>(child5.transform, "_pbMileage");
-    this._mileage._btnUsed = UIContainerRoot.FindChildComponent<UIStateToggleBtn>(child5.transform, "_btnItemUsed");
+    Transform mileageGroup = UIContainerRoot.FindChildComponent<Transform>(imgBg.transform, "_groupMileage");
+    BTButton mileageBg = UIContainerRoot.FindChildComponent<BTButton>(mileageGroup, "_imgBG");
+    this._mileage._pb = UIContainerRoot.FindChildComponent<UIProgressBar>(mileageBg.transform, "_pbMileage");
+    this._mileage._btnUsed = UIContainerRoot.FindChildComponent<UIStateToggleBtn>(mileageBg.transform, "_btnItemUsed");
     // The mileage used button is display only. The player interacts through its check child.
     this._mileage._btnUsed.controlIsEnabled = false;
     this._mileage._btnCheck = UIContainerRoot.FindChildComponent<UIStateToggleBtn>(this._mileage._btnUsed.transform, "_btnCheck");
     this._mileage._btnCheck.SetValueChangedDelegate(new EZValueChangedDelegate(this.OnMileageChange));
-    this._btnEnchant = UIContainerRoot.AddInputDelegate<UIButton>(child.transform, "_btnEnchant", new EZInputDelegate(this.OnItemEnchant));
+    this._btnEnchant = UIContainerRoot.AddInputDelegate<UIButton>(imgBg.transform, "_btnEnchant", new EZInputDelegate(this.OnItemEnchant));
     this._txtEnchant = UIContainerRoot.FindChildComponent<UIText>(this._btnEnchant.transform, "_txtEnchant");
     this._imgGold = UIContainerRoot.FindChildComponent<PackedSprite>(this._btnEnchant.transform, "_imgGold");
     this._txtGold = UIContainerRoot.FindChildComponent<UIText>(this._btnEnchant.transform, "_txtGold");
@@ -244,11 +244,11 @@ public class UIEquipEnchant : UIContainerBase
     if (equipmentItemArray[0] != null)
     {
       bool isWarrior = equipmentItemArray[0]._ItemTableInfo.StatusCode == ObjectStatusType.Weapon_AtkBasic;
-      int num1 = (int) equipmentItemArray[0]._ItemTableInfo.MaxEnchant();
+      int maxEnchant = equipmentItemArray[0]._ItemTableInfo.MaxEnchant();
       int enchantLevel = equipmentItemArray[0]._EnchantLevel;
       // The preview, description hiding and stone slot are only filled while the item is below its
       // max enchant level. Gold is still read from the table at max level.
-      if (enchantLevel < num1)
+      if (enchantLevel < maxEnchant)
       {
         for (int index = 0; index < this._enchantItem.Length; ++index)
         {
@@ -266,14 +266,14 @@ public class UIEquipEnchant : UIContainerBase
         }
         if ((Object) this._txtDesc != (Object) null)
           ((Component) this._txtDesc).gameObject.SetActive(false);
-        int Index = (int) equipmentItemArray[0]._ItemTableInfo.UpgradeStoneIndex(equipmentItemArray[0]._EnchantLevel);
-        ItemBase obj = SingletonBase<ItemManager>.Instance.FindItem(SingletonGameObjectBase<CharacterManager>.Instance._HeroSeq, Index);
+        int stoneIndex = equipmentItemArray[0]._ItemTableInfo.UpgradeStoneIndex(equipmentItemArray[0]._EnchantLevel);
+        ItemBase stone = SingletonBase<ItemManager>.Instance.FindItem(SingletonGameObjectBase<CharacterManager>.Instance._HeroSeq, stoneIndex);
         // The stone is disabled unless the owned amount reaches the table's material_item_count.
         // For example, holding 3 stones when 5 are needed leaves it disabled. With no stone or no
         // enchant code it stays disabled.
-        if (obj != null && equipmentItemArray[0]._EnchantCode > 0)
-          disable = obj._Amount < (int) SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(equipmentItemArray[0]._EnchantCode, "material_item_count");
-        this.SetMaterialData(UIEquipEnchant.eMATERIAL_SLOT.ENCHANT, Index, disable);
+        if (stone != null && equipmentItemArray[0]._EnchantCode > 0)
+          disable = stone._Amount < (int) SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(equipmentItemArray[0]._EnchantCode, "material_item_count");
+        this.SetMaterialData(UIEquipEnchant.eMATERIAL_SLOT.ENCHANT, stoneIndex, disable);
       }
       if (equipmentItemArray[0]._EnchantCode > 0)
         this._needGold = (int) SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(equipmentItemArray[0]._EnchantCode, "price_gold");
@@ -289,15 +289,15 @@ public class UIEquipEnchant : UIContainerBase
     // This recomputes disable from the enchant stone slot, overriding the stone-count result
     // above. That value then feeds the helper slots, and a helper slot that lacks stock is
     // disabled on its own.
-    ItemBase obj1 = this._material[0]._uiItem._item;
-    if (obj1 != null)
-      disable = obj1._Amount <= 0;
+    ItemBase slotStone = this._material[0]._uiItem._item;
+    if (slotStone != null)
+      disable = slotStone._Amount <= 0;
     // Index 0 maps to the ASSIST slot and index 1 to PROTECTED, matching the order of
     // MATERIAL_INDEX.
     for (int index = 0; index < 2; ++index)
     {
-      ItemBase obj2 = SingletonBase<ItemManager>.Instance.FindItem(SingletonGameObjectBase<CharacterManager>.Instance._HeroSeq, this.MATERIAL_INDEX[index]);
-      this.SetMaterialData((UIEquipEnchant.eMATERIAL_SLOT) (index + 1), this.MATERIAL_INDEX[index], disable || obj2 == null || obj2._Amount <= 0);
+      ItemBase materialItem = SingletonBase<ItemManager>.Instance.FindItem(SingletonGameObjectBase<CharacterManager>.Instance._HeroSeq, this.MATERIAL_INDEX[index]);
+      this.SetMaterialData((UIEquipEnchant.eMATERIAL_SLOT) (index + 1), this.MATERIAL_INDEX[index], disable || materialItem == null || materialItem._Amount <= 0);
     }
     if (equipmentItemArray[0] == null)
       this._btnEnchant.controlIsEnabled = false;
@@ -314,12 +314,12 @@ public class UIEquipEnchant : UIContainerBase
     if (this._enchantItem == null)
       return;
     int index = (int) type;
-    ItemBase obj = SingletonBase<ItemManager>.Instance.FindItem(SingletonGameObjectBase<CharacterManager>.Instance._HeroSeq, itemIndex);
+    ItemBase ownedItem = SingletonBase<ItemManager>.Instance.FindItem(SingletonGameObjectBase<CharacterManager>.Instance._HeroSeq, itemIndex);
     ((Component) this._material[index]._txtName).gameObject.SetActive(true);
     ((Component) this._material[index]._txtCount).gameObject.SetActive(true);
     // An item not in the bag still shows its table icon and name, with a zero count in red. An
     // owned item shows its count in green.
-    if (obj == null)
+    if (ownedItem == null)
     {
       ItemTableInfo itemTableInfo = new ItemTableInfo(itemIndex);
       this._material[index]._uiItem.SetData(itemTableInfo.IconPathKey, 0, itemTableInfo.GradeInt, (System.Action<bool>) null);
@@ -329,12 +329,12 @@ public class UIEquipEnchant : UIContainerBase
     }
     else
     {
-      this._material[index]._uiItem.SetData(obj);
+      this._material[index]._uiItem.SetData(ownedItem);
       // The count is drawn in the text below, so the icon's own count is cleared.
       this._material[index]._uiItem.SetItemCount(0);
-      this._material[index]._txtName.SetText(obj._ItemTableInfo.ItemNameCode);
+      this._material[index]._txtName.SetText(ownedItem._ItemTableInfo.ItemNameCode);
       this._material[index]._txtCount.SetFontColor((byte) 6, byte.MaxValue, (byte) 0, byte.MaxValue);
-      this._material[index]._txtCount.Text = GameUtil.InsertName(LocalizationUtil.GetMent(920244307), new string[1]{ obj._Amount.ToString() });
+      this._material[index]._txtCount.Text = GameUtil.InsertName(LocalizationUtil.GetMent(920244307), new string[1]{ ownedItem._Amount.ToString() });
     }
     EquipmentItem equipmentItem = this._enchantItem[0]._uiItem._item as EquipmentItem;
     // The helper item can only be used from enchant level 6 upward, and the protection item from
@@ -352,23 +352,23 @@ public class UIEquipEnchant : UIContainerBase
   /// </summary>
   private void SetMileage(int mileage)
   {
-    int num = (int) SingletonBase<ItemManager>.Instance._ReinforceEquipController._useMileage;
-    if (num > 0)
-      this._mileage._pb.Value = (float) mileage / (float) num;
+    int maxMileage = SingletonBase<ItemManager>.Instance._ReinforceEquipController._useMileage;
+    if (maxMileage > 0)
+      this._mileage._pb.Value = (float) mileage / (float) maxMileage;
     else
       this._mileage._pb.Value = 0.0f;
-    this._mileage._pb.Text = mileage + " / " + num;
-    bool flag = true;
+    this._mileage._pb.Text = mileage + " / " + maxMileage;
+    bool isFull = true;
     // The mileage check is only shown once the mileage reaches the maximum. The used button shows
     // state 1 until then.
-    if (mileage < num)
-      flag = false;
-    ((Component) this._mileage._btnCheck).gameObject.SetActive(flag);
-    this._mileage._btnUsed.SetState(!flag ? 1 : 0);
+    if (mileage < maxMileage)
+      isFull = false;
+    ((Component) this._mileage._btnCheck).gameObject.SetActive(isFull);
+    this._mileage._btnUsed.SetState(!isFull ? 1 : 0);
     // Called without a source so the helper slot states match the current mileage check after
     // every refresh.
     this.OnMileageChange((IUIObject) null);
-    this.CreateEffect((float) mileage, (float) num);
+    this.CreateEffect((float) mileage, (float) maxMileage);
   }
 
   private void CreateEffect(float _mileageValue, float _mileageMax)
@@ -398,9 +398,9 @@ public class UIEquipEnchant : UIContainerBase
     // For example, text at x=100 with width 60 puts the icon at x=20.
     localPosition.x = ((Component) this._txtGold).transform.localPosition.x - (float) (int) this._txtGold.TotalWidth - 20f;
     ((Component) this._imgGold).transform.localPosition = localPosition;
-    Vector3 vector3 = ((Component) this._txtEnchant).transform.localPosition;
-    vector3.x = ((Component) this._imgGold).transform.localPosition.x - this._imgGold.width;
-    ((Component) this._txtEnchant).transform.localPosition = vector3;
+    Vector3 enchantPosition = ((Component) this._txtEnchant).transform.localPosition;
+    enchantPosition.x = ((Component) this._imgGold).transform.localPosition.x - this._imgGold.width;
+    ((Component) this._txtEnchant).transform.localPosition = enchantPosition;
   }
 
   private void ResetMaterialData(UIEquipEnchant.eMATERIAL_SLOT type)
@@ -461,11 +461,11 @@ public class UIEquipEnchant : UIContainerBase
   {
     // Slot order in this array is fixed: ASSIST check, PROTECTED check, mileage check. Only the
     // mileage flag is copied into _IsProtectItem. All three go to the request in the same order.
-    bool[] flagArray = new bool[3]{ this.IsCheck(this._material[1]._btnCheck), this.IsCheck(this._material[2]._btnCheck), this.IsCheck(this._mileage._btnCheck) };
-    SingletonBase<ItemManager>.Instance._ReinforceEquipController._IsProtectItem = flagArray[2];
+    bool[] isChecked = new bool[3]{ this.IsCheck(this._material[1]._btnCheck), this.IsCheck(this._material[2]._btnCheck), this.IsCheck(this._mileage._btnCheck) };
+    SingletonBase<ItemManager>.Instance._ReinforceEquipController._IsProtectItem = isChecked[2];
     // The callback only refreshes the hero's gear score. The screen is refreshed elsewhere through
     // Refresh.
-    ProtocolManager.Instance.itemProtocol.RequestItemEnchant(this._enchantItem[0]._uiItem._item._ItemIdx, flagArray[0], flagArray[1], flagArray[2], (System.Action<bool>) (res =>
+    ProtocolManager.Instance.itemProtocol.RequestItemEnchant(this._enchantItem[0]._uiItem._item._ItemIdx, isChecked[0], isChecked[1], isChecked[2], (System.Action<bool>) (res =>
     {
       if (SingletonGameObjectBase<CharacterManager>.Instance._Hero == null)
         return;
@@ -487,7 +487,7 @@ public class UIEquipEnchant : UIContainerBase
   {
     // Only items with sort type 1 that can be enchanted are accepted. Items already at max enchant
     // only show a warning.
-    if (item == null || !((Component) this).gameObject.activeInHierarchy || (int) item._ItemTableInfo.SortType != 1 || !item._ItemTableInfo.EnchantAble)
+    if (item == null || !((Component) this).gameObject.activeInHierarchy || item._ItemTableInfo.SortType != 1 || !item._ItemTableInfo.EnchantAble)
       return;
     EquipmentItem equipmentItem = item as EquipmentItem;
     if (equipmentItem == null)
@@ -509,18 +509,18 @@ public class UIEquipEnchant : UIContainerBase
   /// </summary>
   protected void OnMileageChange(IUIObject obj)
   {
-    bool flag = this.IsCheck(this._mileage._btnCheck);
-    if (flag)
+    bool isMileageChecked = this.IsCheck(this._mileage._btnCheck);
+    if (isMileageChecked)
     {
-      this._material[1].UpdateBtnState(flag);
-      this._material[2].UpdateBtnState(flag);
+      this._material[1].UpdateBtnState(isMileageChecked);
+      this._material[2].UpdateBtnState(isMileageChecked);
     }
     else
     {
       for (int index = 0; index < 2; ++index)
       {
-        ItemBase obj1 = SingletonBase<ItemManager>.Instance.FindItem(SingletonGameObjectBase<CharacterManager>.Instance._HeroSeq, this.MATERIAL_INDEX[index]);
-        bool disable = obj1 == null || obj1._Amount <= 0;
+        ItemBase materialItem = SingletonBase<ItemManager>.Instance.FindItem(SingletonGameObjectBase<CharacterManager>.Instance._HeroSeq, this.MATERIAL_INDEX[index]);
+        bool disable = materialItem == null || materialItem._Amount <= 0;
         this.SetMaterialData((UIEquipEnchant.eMATERIAL_SLOT) (index + 1), this.MATERIAL_INDEX[index], disable);
       }
     }
