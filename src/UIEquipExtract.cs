@@ -418,38 +418,38 @@ public class UIEquipExtract : UIContainerBase
 			if (y._item == null)
 				return -1;
 
-			int num = 0;
+			int result = 0;
 			if (x._item._ItemTableInfo.IsEquipmentItem
 				&& y._item._ItemTableInfo.IsEquipmentItem)
 			{
 				// 등급 높은 순
-				num = y._item._ItemTableInfo.Grade.CompareTo(x._item._ItemTableInfo.Grade);
+				result = y._item._ItemTableInfo.Grade.CompareTo(x._item._ItemTableInfo.Grade);
 
-				if (num != 0)
-					return num;
+				if (result != 0)
+					return result;
 
 				// 장비 부위 낮은 순
-				num = x._item._ItemTableInfo.EquipParts.CompareTo(
+				result = x._item._ItemTableInfo.EquipParts.CompareTo(
 					y._item._ItemTableInfo.EquipParts);
 
-				if (num != 0)
-					return num;
+				if (result != 0)
+					return result;
 			}
 			else
 			{
 				// 장비 먼저
-				num = y._item._ItemTableInfo.IsEquipmentItem.CompareTo(
+				result = y._item._ItemTableInfo.IsEquipmentItem.CompareTo(
 					x._item._ItemTableInfo.IsEquipmentItem);
 
-				if (num != 0)
-					return num;
+				if (result != 0)
+					return result;
 
 				// 등급 높은 순
-				num = y._item._ItemTableInfo.Grade.CompareTo(
+				result = y._item._ItemTableInfo.Grade.CompareTo(
 					x._item._ItemTableInfo.Grade);
 			}
 
-			return num;
+			return result;
 		}
 	}
 	#endregion
