@@ -162,24 +162,23 @@ public class UIEventBase : UIContainerBase
 		{
 			return ShopItemDataTable.GetData(productCode).PriceGemValue.ToString();
 		}
-		string empty = string.Empty;
+		string priceText = string.Empty;
 		UICashShopSlotBase.PriceType priceType = UICashShopSlotBase.PriceType.None;
-		float num = 0f;
-		UICashShopSlotBase.GetPriceInfo(productCode, ref priceType, ref num);
+		float price = 0f;
+		UICashShopSlotBase.GetPriceInfo(productCode, ref priceType, ref price);
 		if (priceType == UICashShopSlotBase.PriceType.Cash)
 		{
 			string moneySymbol = LocalizationUtil.GetMoneySymbol();
-			string text = GameUtil.InsertName(moneySymbol, new string[]
+			priceText = GameUtil.InsertName(moneySymbol, new string[]
 			{
-				num.ToString()
+				price.ToString()
 			});
-			empty = text;
 		}
 		else
 		{
-			empty = UIEventBase.SetPriceText(num.ToString(), 0);
+			priceText = UIEventBase.SetPriceText(price.ToString(), 0);
 		}
-		return empty;
+		return priceText;
 	}
 
 	/// <summary>
@@ -189,8 +188,7 @@ public class UIEventBase : UIContainerBase
 	/// </summary>
 	public static string SetPriceText(string price, int stopIndex = 0)
 	{
-		int num = price.Length - 3;
-		for (int i = num; stopIndex < i; i -= 3)
+		for (int i = price.Length - 3; stopIndex < i; i -= 3)
 		{
 			price = price.Insert(i, ",");
 		}
