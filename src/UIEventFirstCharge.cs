@@ -140,8 +140,8 @@ public class UIEventFirstCharge : UIContainerRoot, INewBadgeChecker
 		}
 		// Index of the next free icon; rewards with zero amount take no slot, so icons fill from
 		// the left without gaps.
-		int num = 0;
-		string[] array = new string[]
+		int iconIndex = 0;
+		string[] rewardColumns = new string[]
 		{
 			"get_gem",
 			"get_gold",
@@ -152,7 +152,7 @@ public class UIEventFirstCharge : UIContainerRoot, INewBadgeChecker
 		};
 		// Matches the entries above by index; only the three item rewards have a count column, the
 		// others stay empty.
-		string[] array2 = new string[]
+		string[] countColumns = new string[]
 		{
 			string.Empty,
 			string.Empty,
@@ -161,7 +161,7 @@ public class UIEventFirstCharge : UIContainerRoot, INewBadgeChecker
 			"get_item2_count",
 			"get_item3_count"
 		};
-		Constants.RewardType[] array3 = new Constants.RewardType[]
+		Constants.RewardType[] rewardTypes = new Constants.RewardType[]
 		{
 			Constants.RewardType.Gem,
 			Constants.RewardType.Gold,
@@ -170,43 +170,43 @@ public class UIEventFirstCharge : UIContainerRoot, INewBadgeChecker
 			Constants.RewardType.Item,
 			Constants.RewardType.Item
 		};
-		for (int j = 0; j < array.Length; j++)
+		for (int j = 0; j < rewardColumns.Length; j++)
 		{
-			int num2 = (int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(this._productCode, array[j]);
-			if (array3[j] == Constants.RewardType.Gem)
+			int rewardValue = (int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(this._productCode, rewardColumns[j]);
+			if (rewardTypes[j] == Constants.RewardType.Gem)
 			{
 				// Bonus amounts are added to the base gem and gold amounts, so each appears as one
 				// icon.
-				num2 += (int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(this._productCode, "get_bonus_gem");
+				rewardValue += (int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(this._productCode, "get_bonus_gem");
 			}
-			else if (array3[j] == Constants.RewardType.Gold)
+			else if (rewardTypes[j] == Constants.RewardType.Gold)
 			{
-				num2 += (int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(this._productCode, "get_bonus_gold");
+				rewardValue += (int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(this._productCode, "get_bonus_gold");
 			}
-			if (num2 > 0)
+			if (rewardValue > 0)
 			{
-				if (array3[j] == Constants.RewardType.Item)
+				if (rewardTypes[j] == Constants.RewardType.Item)
 				{
-					int num3 = (int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(this._productCode, array2[j]);
-					this._icons[num].SetData(num2, num3);
+					int itemCount = (int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(this._productCode, countColumns[j]);
+					this._icons[iconIndex].SetData(rewardValue, itemCount);
 				}
 				else
 				{
-					int pathKey = UIIconHelper.GetPathKey(array3[j]);
-					this._icons[num].SetData(pathKey, num2, 0);
+					int pathKey = UIIconHelper.GetPathKey(rewardTypes[j]);
+					this._icons[iconIndex].SetData(pathKey, rewardValue, 0);
 				}
-				num++;
+				iconIndex++;
 				// At most four icons exist; any further rewards are dropped.
-				if (num >= 4)
+				if (iconIndex >= 4)
 				{
 					break;
 				}
 			}
 		}
 		// Clears the icons that were not filled, so rewards from an earlier product do not linger.
-		if (num < 4)
+		if (iconIndex < 4)
 		{
-			for (int k = num; k < 4; k++)
+			for (int k = iconIndex; k < 4; k++)
 			{
 				this._icons[k].Clear();
 			}
