@@ -48,26 +48,26 @@ public class UIEventForm
 			this._contentsInfo = new ContentsInfo();
 		}
 		this._contentsInfo.Clear();
-		string text = LocalizationUtil.GetMent(EventDataTable.GetData(this._eventCode).NpcMentCode);
+		string npcMent = LocalizationUtil.GetMent(EventDataTable.GetData(this._eventCode).NpcMentCode);
 		// A localized text of "0" counts as no text.
-		if (text == "0")
+		if (npcMent == "0")
 		{
-			text = string.Empty;
+			npcMent = string.Empty;
 		}
-		string text2 = LocalizationUtil.GetMent(EventDataTable.GetData(this._eventCode).NameCode);
-		if (text2 == "0")
+		string bannerTitle = LocalizationUtil.GetMent(EventDataTable.GetData(this._eventCode).NameCode);
+		if (bannerTitle == "0")
 		{
-			text2 = string.Empty;
+			bannerTitle = string.Empty;
 		}
 		// The banner ment is read with GetName rather than GetMent.
-		string text3 = LocalizationUtil.GetName(EventDataTable.GetData(this._eventCode).MentCode);
-		if (text3 == "0")
+		string bannerMent = LocalizationUtil.GetName(EventDataTable.GetData(this._eventCode).MentCode);
+		if (bannerMent == "0")
 		{
-			text3 = string.Empty;
+			bannerMent = string.Empty;
 		}
-		this._contentsInfo._npcMent = text;
-		this._contentsInfo._bannerTitle = text2;
-		this._contentsInfo._bannerMent = text3;
+		this._contentsInfo._npcMent = npcMent;
+		this._contentsInfo._bannerTitle = bannerTitle;
+		this._contentsInfo._bannerMent = bannerMent;
 		this._contentsInfo._bannerImgCode = EventDataTable.GetData(this._eventCode).ImgBannerKey;
 		switch (EventDataTable.GetData(this._eventCode).Type)
 		{
