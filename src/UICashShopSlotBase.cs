@@ -148,14 +148,14 @@ private static readonly string[] PRICE_COLUMNS =
     /// </summary>
     protected override GameObject GetChildResource()
     {
-        UICashShopSlot obj = SingletonGameObjectBase<PrefabPoolManager>.Instance.GetResource(typeof(UICashShopSlot).ToString()) as UICashShopSlot;
+        UICashShopSlot uiRoot = SingletonGameObjectBase<PrefabPoolManager>.Instance.GetResource(typeof(UICashShopSlot).ToString()) as UICashShopSlot;
 
-        if (obj == null)
+        if (uiRoot == null)
         {
             return null;
         }
 
-        return obj.gameObject;
+        return uiRoot.gameObject;
     }
 
     protected override void SetChildObject()
