@@ -47,9 +47,9 @@ public class UIDailyShop : UIContainerBase
 	/// </summary>
 	public static UIDailyShop Create(DailyShopManager.eSHOP_TYPE t = DailyShopManager.eSHOP_TYPE.None)
 	{
-		UIDailyShop uIDailyShop = UIContainerBase.Create<UIDailyShop>(UIDailyShop.GetDefaultName(), 568321, false);
-		uIDailyShop.Setup(t);
-		return uIDailyShop;
+		UIDailyShop ui = UIContainerBase.Create<UIDailyShop>(UIDailyShop.GetDefaultName(), 568321, false);
+		ui.Setup(t);
+		return ui;
 	}
 
 	protected override void CloseProccess()
