@@ -25,10 +25,10 @@ public class UIEventFirstCharge : UIContainerRoot, INewBadgeChecker
 
 	public static UIEventFirstCharge Create(Transform parent, int EventCode)
 	{
-		GameObject original = SingletonGameObjectBase<ResourceManager>.Instance.LoadResource(351405, null, true) as GameObject;
-		UIEventFirstCharge uIEventFirstCharge = original.AddComponent<UIEventFirstCharge>();
-		uIEventFirstCharge.Setup(parent, EventCode);
-		return uIEventFirstCharge;
+		GameObject prefab = SingletonGameObjectBase<ResourceManager>.Instance.LoadResource(351405, null, true) as GameObject;
+		UIEventFirstCharge newObject = prefab.AddComponent<UIEventFirstCharge>();
+		newObject.Setup(parent, EventCode);
+		return newObject;
 	}
 
 	protected void Awake()
