@@ -643,8 +643,8 @@ public class UICashShop : UIContainerBase
 		{
 			level = 0;
 		}
-		ProductListConstants.ProductType key = SingletonGameObjectBase<ProductListManager>.Instance.ConvertType(tabType);
-		ShopProductList productList = SingletonGameObjectBase<ProductListManager>.Instance.GetProductList(key);
+		ProductListConstants.ProductType productType = SingletonGameObjectBase<ProductListManager>.Instance.ConvertType(tabType);
+		ShopProductList productList = SingletonGameObjectBase<ProductListManager>.Instance.GetProductList(productType);
 		SortedDictionary<int, int> insertCodes = new SortedDictionary<int, int>();
 		if (productList == null)
 		{
@@ -657,15 +657,15 @@ public class UICashShop : UIContainerBase
 			while (enumerator.MoveNext())
 			{
 				int productCode = enumerator.Current.Key;
-				int minLevel = Convert.ToInt32(SingletonGameObjectBase<ProductListManager>.Instance.GetData(key, productCode, "need_min_cha_level"));
-				int maxLevel = Convert.ToInt32(SingletonGameObjectBase<ProductListManager>.Instance.GetData(key, productCode, "need_max_cha_level"));
+				int minLevel = Convert.ToInt32(SingletonGameObjectBase<ProductListManager>.Instance.GetData(productType, productCode, "need_min_cha_level"));
+				int maxLevel = Convert.ToInt32(SingletonGameObjectBase<ProductListManager>.Instance.GetData(productType, productCode, "need_max_cha_level"));
 				// A product with both level bounds at 0 is shown at every level. Otherwise the
 				// hero's level must lie within min..max inclusive; for example min 10 and max 20
 				// shows it at levels 10 through 20. With no hero, level is 0, so only unbounded
 				// products pass.
 				if ((minLevel == 0 && maxLevel == 0) || (minLevel <= level && level <= maxLevel))
 				{
-					int sortOrder = Convert.ToInt32(SingletonGameObjectBase<ProductListManager>.Instance.GetData(key, productCode, "sort_order"));
+					int sortOrder = Convert.ToInt32(SingletonGameObjectBase<ProductListManager>.Instance.GetData(productType, productCode, "sort_order"));
 					// Slots are ordered by the sort_order column through the SortedDictionary.
 					// When two products share a sort_order, only the first one enumerated is kept
 					// and the rest are logged and dropped.
