@@ -34,9 +34,9 @@ public class UIBattleTicketCharge : UIContainerRoot
     /// </summary>
     public static UIBattleTicketCharge Create()
     {
-        GameObject obj = SingletonGameObjectBase<ResourceManager>.Instance.LoadResource(351057) as GameObject;
+        GameObject prefab = SingletonGameObjectBase<ResourceManager>.Instance.LoadResource(351057) as GameObject;
 
-        UIBattleTicketCharge ui = obj.AddComponent<UIBattleTicketCharge>();
+        UIBattleTicketCharge ui = prefab.AddComponent<UIBattleTicketCharge>();
 
         ui.Setup();
 
@@ -86,8 +86,8 @@ public class UIBattleTicketCharge : UIContainerRoot
             return;
         }
 
-		UIBuildingEntrance uIBuildingEntrance = SingletonGameObjectBase<UIControlManager>.Instance.GetUIContainerBase(UIBuildingEntrance.GetDefaultName()) as UIBuildingEntrance;
-        transform.parent = uIBuildingEntrance.transform;
+		UIBuildingEntrance entrance = SingletonGameObjectBase<UIControlManager>.Instance.GetUIContainerBase(UIBuildingEntrance.GetDefaultName()) as UIBuildingEntrance;
+        transform.parent = entrance.transform;
         transform.localPosition = new Vector3(0, 0, 0);
         transform.localScale = new Vector3(1, 1, 1);
 

@@ -148,14 +148,14 @@ private static readonly string[] PRICE_COLUMNS =
     /// </summary>
     protected override GameObject GetChildResource()
     {
-        UICashShopSlot obj = SingletonGameObjectBase<PrefabPoolManager>.Instance.GetResource(typeof(UICashShopSlot).ToString()) as UICashShopSlot;
+        UICashShopSlot uiRoot = SingletonGameObjectBase<PrefabPoolManager>.Instance.GetResource(typeof(UICashShopSlot).ToString()) as UICashShopSlot;
 
-        if (obj == null)
+        if (uiRoot == null)
         {
             return null;
         }
 
-        return obj.gameObject;
+        return uiRoot.gameObject;
     }
 
     protected override void SetChildObject()
@@ -368,9 +368,9 @@ private static readonly string[] PRICE_COLUMNS =
 
         // The item image is requested at 206x190. The clip rect is refreshed only when the sprite
         // change reports success.
-        _uiRoot.ChangeSimpleSprite(_imgItem, pathKey, 206, 190, false, delegate (bool obj)
+        _uiRoot.ChangeSimpleSprite(_imgItem, pathKey, 206, 190, false, delegate (bool isSuccess)
             {
-                if (obj && _uiLitemRoot != null)
+                if (isSuccess && _uiLitemRoot != null)
                 {
                     _uiLitemRoot.RefreshClipedRect();
                 }
