@@ -24,19 +24,19 @@ public class Thumbnail
 		// The file name is everything after the last slash; the thumbnail name also drops the
 		// extension, e.g. "a/b/pic.png" gives "pic.png" and "pic". A URL without a dot after its
 		// last slash keeps the whole file name as the thumbnail name.
-		int num = url.LastIndexOf("/");
-		int num2 = url.LastIndexOf(".");
-		if (num2 <= num)
+		int lastSlash = url.LastIndexOf("/");
+		int nameEnd = url.LastIndexOf(".");
+		if (nameEnd <= lastSlash)
 		{
-			num2 = url.Length;
+			nameEnd = url.Length;
 		}
-		this._fileName = url.Substring(num + 1);
+		this._fileName = url.Substring(lastSlash + 1);
 		StringBuilder stringBuilder = new StringBuilder();
 		stringBuilder.Append(Application.persistentDataPath);
 		stringBuilder.Append("/");
 		stringBuilder.Append(this._fileName);
 		this._localPath = stringBuilder.ToString();
-		this._thumbnailName = url.Substring(num + 1, num2 - num - 1);
+		this._thumbnailName = url.Substring(lastSlash + 1, nameEnd - lastSlash - 1);
 		this._bInit = true;
 	}
 }
