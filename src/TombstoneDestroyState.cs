@@ -27,12 +27,11 @@ public class TombstoneDestroyState : TombstoneStateBase
 			_owner._PartsController.SetVisible(false);
 		}
 		_destroyEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_Tombstone._CrashEffectFullPathKey, "AssetBundleCacheAutoDelete", _owner.transform, null);
-		ParticleSystem[] componentsInChildren = _destroyEffect != null ? _destroyEffect.GetComponentsInChildren<ParticleSystem>() : new ParticleSystem[0];
-		ParticleSystem[] array = componentsInChildren;
+		ParticleSystem[] particleSystems = _destroyEffect != null ? _destroyEffect.GetComponentsInChildren<ParticleSystem>() : new ParticleSystem[0];
 		// _lifeTime ends up as the longest start lifetime among the effect's particle systems. It
 		// is a fallback deadline in case the particle controller never reports the effect as
 		// finished.
-		foreach (ParticleSystem particleSystem in array)
+		foreach (ParticleSystem particleSystem in particleSystems)
 		{
 			if (_lifeTime < particleSystem.startLifetime)
 			{
