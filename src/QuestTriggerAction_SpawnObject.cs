@@ -16,11 +16,11 @@ public class QuestTriggerAction_SpawnObject : QuestTriggerActionBase
 		// A code of zero or below spawns nothing and leaves the parameter unchanged.
 		if (_objectCode > 0)
 		{
-			ObjectBase obj = SingletonGameObjectBase<ObjectManager>.Instance.SpawnObject(0, _objectCode, transform.position, transform.rotation, true, false, 0f);
+			ObjectBase spawnedObject = SingletonGameObjectBase<ObjectManager>.Instance.SpawnObject(0, _objectCode, transform.position, transform.rotation, true, false, 0f);
 			if (_questTriggerObjectParamers != null)
 			{
 				// Stores the spawned object so other triggers reading this parameter get it.
-				_questTriggerObjectParamers.SetParameter(obj);
+				_questTriggerObjectParamers.SetParameter(spawnedObject);
 			}
 		}
 	}
