@@ -21,11 +21,11 @@ public class QuestTriggerCondition_ActorState : QuestTriggerConditionBase
 			return;
 		
 		// Only the first parameter is checked.
-		ObjectBase obj = _questTriggerPrameters.GetFirstParameter() as ObjectBase;
-        if (obj == null)
+		ObjectBase actor = _questTriggerPrameters.GetFirstParameter() as ObjectBase;
+        if (actor == null)
 			return;
 		
-		if(obj._StateMachine._CurrentKey == _targetState)
+		if(actor._StateMachine._CurrentKey == _targetState)
 		{	
 			_InTimeChecker.Start();
 		}
