@@ -272,11 +272,11 @@ public class QuestProtocol : ProtocolBase
 
 			if (data.ContainsKey ("training"))
 			{
-				System.Collections.ArrayList array = data ["training"] as System.Collections.ArrayList;
+				System.Collections.ArrayList trainingList = data ["training"] as System.Collections.ArrayList;
 
 				// An empty or missing training list returns before remain and daily are read, so
 				// the remaining time and day keep their old values.
-				if (array == null || array.Count <= 0)
+				if (trainingList == null || trainingList.Count <= 0)
 				{
 					return;
 				}
@@ -290,7 +290,7 @@ public class QuestProtocol : ProtocolBase
 					SingletonGameObjectBase<TrainingAssignmentManager>.Instance.SetRemainTime (_remain);
 					SingletonGameObjectBase<TrainingAssignmentManager>.Instance.SetToday (_daily);
 				}
-				SingletonGameObjectBase<TrainingAssignmentManager>.Instance.InitTrainingData (array);
+				SingletonGameObjectBase<TrainingAssignmentManager>.Instance.InitTrainingData (trainingList);
 			}
 		}
 	}
