@@ -109,10 +109,10 @@ public class QuestManager : SingletonGameObjectBase<QuestManager>
 			this._NewQuestCount--;
 			if (this._NewQuestCount <= 0)
 			{
-				UIVillageMenu uIVillageMenu = SingletonGameObjectBase<UIControlManager>.Instance.GetUIContainerBase(UIVillageMenu.GetDefaultName()) as UIVillageMenu;
-				if (uIVillageMenu != null)
+				UIVillageMenu villageMenu = SingletonGameObjectBase<UIControlManager>.Instance.GetUIContainerBase(UIVillageMenu.GetDefaultName()) as UIVillageMenu;
+				if (villageMenu != null)
 				{
-					uIVillageMenu.RefreshNewQuestCount();
+					villageMenu.RefreshNewQuestCount();
 				}
 			}
 		}
@@ -184,17 +184,17 @@ public class QuestManager : SingletonGameObjectBase<QuestManager>
 		}
 		// Dictionary enumeration order is unspecified, so the loop runs over a sorted copy to get
 		// a fixed order.
-		List<KeyValuePair<int, Quest>> list = new List<KeyValuePair<int, Quest>>(this._TutorialList);
-		list.Sort((KeyValuePair<int, Quest> src, KeyValuePair<int, Quest> des) => (src.Key <= des.Key) ? ((src.Key != des.Key) ? -1 : 0) : 1);
-		for (int i = 0; i < list.Count; i++)
+		List<KeyValuePair<int, Quest>> sortedTutorials = new List<KeyValuePair<int, Quest>>(this._TutorialList);
+		sortedTutorials.Sort((KeyValuePair<int, Quest> src, KeyValuePair<int, Quest> des) => (src.Key <= des.Key) ? ((src.Key != des.Key) ? -1 : 0) : 1);
+		for (int i = 0; i < sortedTutorials.Count; i++)
 		{
-			Quest value = list[i].Value;
-			if (!(value == null))
+			Quest tutorial = sortedTutorials[i].Value;
+			if (!(tutorial == null))
 			{
-				if (value._condition <= 0)
+				if (tutorial._condition <= 0)
 				{
-					value.StartQuest();
-					if (value._Code < 500200011)
+					tutorial.StartQuest();
+					if (tutorial._Code < 500200011)
 					{
 						break;
 					}
@@ -218,17 +218,17 @@ public class QuestManager : SingletonGameObjectBase<QuestManager>
 			{
 				return null;
 			}
-			GameObject gameObject = new GameObject("Quest_" + Convert.ToString(code));
-			if (gameObject == null)
+			GameObject questObject = new GameObject("Quest_" + Convert.ToString(code));
+			if (questObject == null)
 			{
 				return null;
 			}
-			UnityEngine.Object.DontDestroyOnLoad(gameObject);
-			renewalQuest = gameObject.AddComponent<RenewalQuest>();
+			UnityEngine.Object.DontDestroyOnLoad(questObject);
+			renewalQuest = questObject.AddComponent<RenewalQuest>();
 			if (renewalQuest != null)
 			{
-				gameObject.transform.parent = base.transform;
-				renewalQuest._ParentObject = gameObject;
+				questObject.transform.parent = base.transform;
+				renewalQuest._ParentObject = questObject;
 				renewalQuest.Init(questInformProtocol);
 			}
 		}
@@ -261,32 +261,31 @@ public class QuestManager : SingletonGameObjectBase<QuestManager>
 		Dictionary<int, Quest>.Enumerator enumerator = this._TutorialList.GetEnumerator();
 		while (enumerator.MoveNext())
 		{
-			KeyValuePair<int, Quest> current = enumerator.Current;
-			current.Value.HandleUpdate();
+			enumerator.Current.Value.HandleUpdate();
 		}
 	}
 
 	public void OnMessage(object sender, BaseEvent evt)
 	{
-		IEnumerator<Quest> enumerator = this._TutorialList.Values.GetEnumerator();
-		while (enumerator.MoveNext())
+		IEnumerator<Quest> tutorialEnumerator = this._TutorialList.Values.GetEnumerator();
+		while (tutorialEnumerator.MoveNext())
 		{
-			if (!(enumerator.Current == null))
+			if (!(tutorialEnumerator.Current == null))
 			{
-				if (enumerator.Current.ToString().CompareTo("null") != 0)
+				if (tutorialEnumerator.Current.ToString().CompareTo("null") != 0)
 				{
-					enumerator.Current.OnMessage(sender, evt);
+					tutorialEnumerator.Current.OnMessage(sender, evt);
 				}
 			}
 		}
-		IEnumerator<RenewalQuest> enumerator2 = this._renewalQuestList.Values.GetEnumerator();
-		while (enumerator2.MoveNext())
+		IEnumerator<RenewalQuest> questEnumerator = this._renewalQuestList.Values.GetEnumerator();
+		while (questEnumerator.MoveNext())
 		{
-			if (!(enumerator2.Current == null))
+			if (!(questEnumerator.Current == null))
 			{
-				if (enumerator2.Current.ToString().CompareTo("null") != 0)
+				if (questEnumerator.Current.ToString().CompareTo("null") != 0)
 				{
-					enumerator2.Current.OnMessage(sender, evt);
+					questEnumerator.Current.OnMessage(sender, evt);
 				}
 			}
 		}
@@ -298,7 +297,7 @@ public class QuestManager : SingletonGameObjectBase<QuestManager>
 	/// </summary>
 	public RenewalQuest[] GetShowingUIQuestList()
 	{
-		List<RenewalQuest> list = new List<RenewalQuest>();
+		List<RenewalQuest> visibleQuests = new List<RenewalQuest>();
 		IEnumerator<RenewalQuest> enumerator = this._renewalQuestList.Values.GetEnumerator();
 		while (enumerator.MoveNext())
 		{
@@ -306,15 +305,15 @@ public class QuestManager : SingletonGameObjectBase<QuestManager>
 			{
 				if (enumerator.Current._QuestTableInfo._ShowUI == QuestConstants.QuestShowUI.Visible)
 				{
-					list.Add(enumerator.Current);
+					visibleQuests.Add(enumerator.Current);
 				}
 			}
 		}
-		if (list.Count > 0)
+		if (visibleQuests.Count > 0)
 		{
-			list.Sort(new UIQuestSort.Sorting());
+			visibleQuests.Sort(new UIQuestSort.Sorting());
 		}
-		return list.ToArray();
+		return visibleQuests.ToArray();
 	}
 
 	/// <summary>
@@ -434,9 +433,9 @@ public class QuestManager : SingletonGameObjectBase<QuestManager>
 		{
 			return;
 		}
-		Dictionary<int, Quest> dictionary = new Dictionary<int, Quest>();
-		GenericHelper.DicAddAll(dictionary, this._TutorialList);
-		IEnumerator<Quest> enumerator = dictionary.Values.GetEnumerator();
+		Dictionary<int, Quest> tutorialsCopy = new Dictionary<int, Quest>();
+		GenericHelper.DicAddAll(tutorialsCopy, this._TutorialList);
+		IEnumerator<Quest> enumerator = tutorialsCopy.Values.GetEnumerator();
 		while (enumerator.MoveNext())
 		{
 			this.RemoveTutorial(enumerator.Current._Code);
@@ -483,9 +482,9 @@ public class QuestManager : SingletonGameObjectBase<QuestManager>
 		{
 			return;
 		}
-		Dictionary<int, RenewalQuest> dictionary = new Dictionary<int, RenewalQuest>();
-		GenericHelper.DicAddAll(dictionary, this._renewalQuestList);
-		IEnumerator<RenewalQuest> enumerator = dictionary.Values.GetEnumerator();
+		Dictionary<int, RenewalQuest> questsCopy = new Dictionary<int, RenewalQuest>();
+		GenericHelper.DicAddAll(questsCopy, this._renewalQuestList);
+		IEnumerator<RenewalQuest> enumerator = questsCopy.Values.GetEnumerator();
 		while (enumerator.MoveNext())
 		{
 			this.RemoveQuest(enumerator.Current._Code);
@@ -538,8 +537,7 @@ public class QuestManager : SingletonGameObjectBase<QuestManager>
 	/// </summary>
 	public void QuickMove(int questCode)
 	{
-		bool flag = this.IsExistTutorial(questCode);
-		if (flag)
+		if (this.IsExistTutorial(questCode))
 		{
 			Quest tutorial = this.GetTutorial(questCode);
 			if (tutorial == null)
@@ -589,10 +587,10 @@ public class QuestManager : SingletonGameObjectBase<QuestManager>
 		CompleteRewardData completeRewardData = new CompleteRewardData();
 		completeRewardData.Load(questCode);
 		QuestTableInfo questTableInfo = new QuestTableInfo(questCode);
-		int num = questTableInfo.GetRewardItemCode();
-		if (num > 0)
+		int rewardItemCode = questTableInfo.GetRewardItemCode();
+		if (rewardItemCode > 0)
 		{
-			completeRewardData._ItemCode = num;
+			completeRewardData._ItemCode = rewardItemCode;
 			int itemCount = completeRewardData._ItemCount;
 			if (itemCount != questTableInfo._ItemCount)
 			{
@@ -662,7 +660,7 @@ public class QuestManager : SingletonGameObjectBase<QuestManager>
 	public void ReceiveInformQuests(ArrayList questList)
 	{
 		this.AllRemoveQuest();
-		int num = 0;
+		int newQuestCount = 0;
 		for (int i = 0; i < questList.Count; i++)
 		{
 			Dictionary<string, object> serializedObject = questList[i] as Dictionary<string, object>;
@@ -675,13 +673,13 @@ public class QuestManager : SingletonGameObjectBase<QuestManager>
 				{
 					if (questInformProtocol._QuestCondition == 1 || questInformProtocol._QuestCondition == 100)
 					{
-						num++;
+						newQuestCount++;
 					}
 					this.AddQuest(renewalQuest);
 				}
 			}
 		}
-		SingletonGameObjectBase<QuestManager>.Instance.SetNewQuestCount(num);
+		SingletonGameObjectBase<QuestManager>.Instance.SetNewQuestCount(newQuestCount);
 	}
 
 	public void RequestQuestAccept(bool isNpcEvent, int questCode, Action<bool> afterEvent = null)
@@ -695,15 +693,13 @@ public class QuestManager : SingletonGameObjectBase<QuestManager>
 	/// </summary>
 	public void RequestReward(int questCode, Action<bool> afterEvent = null)
 	{
-		bool flag = this.IsExistTutorial(questCode);
-		if (flag)
+		if (this.IsExistTutorial(questCode))
 		{
 			this.RequestTutorialReward(questCode, afterEvent);
 		}
 		else
 		{
-			bool flag2 = this.IsExistQuest(questCode);
-			if (flag2)
+			if (this.IsExistQuest(questCode))
 			{
 				this.RequestQuestReward(questCode, afterEvent);
 			}
@@ -809,8 +805,8 @@ public class QuestManager : SingletonGameObjectBase<QuestManager>
 		{
 			if (SingletonGameObjectBase<UIControlManager>.Instance.IsExistUIContainer(UIQuestRewardBox.GetDefaultName()))
 			{
-				UIQuestRewardBox uIQuestRewardBox = SingletonGameObjectBase<UIControlManager>.Instance.GetUIContainerBase(UIQuestRewardBox.GetDefaultName()) as UIQuestRewardBox;
-				if (!uIQuestRewardBox.AutoClose)
+				UIQuestRewardBox rewardBox = SingletonGameObjectBase<UIControlManager>.Instance.GetUIContainerBase(UIQuestRewardBox.GetDefaultName()) as UIQuestRewardBox;
+				if (!rewardBox.AutoClose)
 				{
 					SingletonGameObjectBase<UIControlManager>.Instance.CloseUIContainer(UIQuestRewardBox.GetDefaultName());
 				}
@@ -827,24 +823,21 @@ public class QuestManager : SingletonGameObjectBase<QuestManager>
 	/// </summary>
 	public bool IsQuestStage(int stageCode, out int state)
 	{
-		List<RenewalQuest> list = new List<RenewalQuest>();
+		List<RenewalQuest> stageQuests = new List<RenewalQuest>();
 		Dictionary<int, RenewalQuest>.Enumerator enumerator = this._renewalQuestList.GetEnumerator();
 		while (enumerator.MoveNext())
 		{
-			KeyValuePair<int, RenewalQuest> current = enumerator.Current;
-			if (current.Value._CurrentQuestState == QuestConstants.QuestState.Progress)
+			if (enumerator.Current.Value._CurrentQuestState == QuestConstants.QuestState.Progress)
 			{
-				KeyValuePair<int, RenewalQuest> current2 = enumerator.Current;
-				if (current2.Value._QuestTableInfo._DirectMoveCode == stageCode)
+				if (enumerator.Current.Value._QuestTableInfo._DirectMoveCode == stageCode)
 				{
-					KeyValuePair<int, RenewalQuest> current3 = enumerator.Current;
-					list.Add(current3.Value);
+					stageQuests.Add(enumerator.Current.Value);
 				}
 			}
 		}
-		if (list.Count > 0)
+		if (stageQuests.Count > 0)
 		{
-			state = this.ReturnQuestState(list);
+			state = this.ReturnQuestState(stageQuests);
 			return true;
 		}
 		state = -1;
@@ -941,14 +934,14 @@ public class QuestManager : SingletonGameObjectBase<QuestManager>
 		}
 		else
 		{
-			bool flag = false;
+			bool showPopup = false;
 			// Keys are copied first so the lookup does not depend on a live enumerator over the
 			// dictionary.
-			int[] array = new int[this._renewalQuestList.Keys.Count];
-			this._renewalQuestList.Keys.CopyTo(array, 0);
-			for (int i = 0; i < array.Length; i++)
+			int[] questCodes = new int[this._renewalQuestList.Keys.Count];
+			this._renewalQuestList.Keys.CopyTo(questCodes, 0);
+			for (int i = 0; i < questCodes.Length; i++)
 			{
-				int key = array[i];
+				int key = questCodes[i];
 				RenewalQuest renewalQuest = this._renewalQuestList[key];
 				if (!(renewalQuest == null))
 				{
@@ -957,13 +950,13 @@ public class QuestManager : SingletonGameObjectBase<QuestManager>
 						// The popup is shown only for a Main quest in the Give or Complete state.
 						if (renewalQuest._CurrentQuestState == QuestConstants.QuestState.Give || renewalQuest._CurrentQuestState == QuestConstants.QuestState.Complete)
 						{
-							flag = true;
+							showPopup = true;
 							break;
 						}
 					}
 				}
 			}
-			if (flag)
+			if (showPopup)
 			{
 				UISystemPopUp.Show(new SystemPopupInfo(920803006, delegate
 				{
@@ -1046,33 +1039,33 @@ public class QuestManager : SingletonGameObjectBase<QuestManager>
 	{
 		for (int i = 0; i < this._CompulsionEnterTutorialCodeList.Count; i++)
 		{
-			Quest quest = this.FindTutorial(this._CompulsionEnterTutorialCodeList[i]);
-			if (quest != null && quest._CurrentStep > 1 && quest.IsActiveStep())
+			Quest enterTutorial = this.FindTutorial(this._CompulsionEnterTutorialCodeList[i]);
+			if (enterTutorial != null && enterTutorial._CurrentStep > 1 && enterTutorial.IsActiveStep())
 			{
 				return true;
 			}
 		}
 		for (int j = 0; j < this._CompulsionTutorialCodeList.Count; j++)
 		{
-			Quest quest2 = this.FindTutorial(this._CompulsionTutorialCodeList[j]);
-			if (quest2 != null && quest2._CurrentStep > 1 && quest2.IsActiveStep())
+			Quest compulsionTutorial = this.FindTutorial(this._CompulsionTutorialCodeList[j]);
+			if (compulsionTutorial != null && compulsionTutorial._CurrentStep > 1 && compulsionTutorial.IsActiveStep())
 			{
 				return true;
 			}
 		}
 		for (int k = 0; k < this._CompulsionOptionalTutorialCodeList.Count; k++)
 		{
-			Quest quest3 = this.FindTutorial(this._CompulsionOptionalTutorialCodeList[k]);
-			if (quest3 != null)
+			Quest optionalTutorial = this.FindTutorial(this._CompulsionOptionalTutorialCodeList[k]);
+			if (optionalTutorial != null)
 			{
-				if (quest3.IsTwoConditionQuest())
+				if (optionalTutorial.IsTwoConditionQuest())
 				{
-					if (quest3._CurrentStep > 2 && quest3.IsActiveStep())
+					if (optionalTutorial._CurrentStep > 2 && optionalTutorial.IsActiveStep())
 					{
 						return true;
 					}
 				}
-				else if (quest3._CurrentStep > 1 && quest3.IsActiveStep())
+				else if (optionalTutorial._CurrentStep > 1 && optionalTutorial.IsActiveStep())
 				{
 					return true;
 				}
