@@ -83,52 +83,52 @@ public class SkillInfoModeController
 		{
 			// The slot index is 0-based but the table columns are numbered from 1, so slot 0 reads
 			// evolve_material_item1_code.
-			int num = (int)SingletonGameObjectBase<DataTable>.Instance.GetData(skillCode, "evolve_material_item" + (_index + 1) + "_code");
+			int materialCode = (int)SingletonGameObjectBase<DataTable>.Instance.GetData(skillCode, "evolve_material_item" + (_index + 1) + "_code");
 			// A code of 0 or less means this skill uses fewer materials; the slot is hidden and
 			// the count is not filled in.
-			if (num <= 0)
+			if (materialCode <= 0)
 			{
 				Enable(enable: false);
 				return false;
 			}
-			_evolveItem.SetData(num);
-			_materialCode = num;
-			ItemBase item = SingletonBase<ItemManager>.Instance.FindItem(SingletonGameObjectBase<CharacterManager>.Instance._HeroSeq, num);
+			_evolveItem.SetData(materialCode);
+			_materialCode = materialCode;
+			ItemBase item = SingletonBase<ItemManager>.Instance.FindItem(SingletonGameObjectBase<CharacterManager>.Instance._HeroSeq, materialCode);
 			return true;
 		}
 
 		private bool SetEvolveItemCout(int skillCode)
 		{
-			int num = (int)SingletonGameObjectBase<DataTable>.Instance.GetData(skillCode, "evolve_material_item" + (_index + 1) + "_code");
-			int num2 = (int)SingletonGameObjectBase<DataTable>.Instance.GetData(skillCode, "evolve_material_item" + (_index + 1) + "_count");
-			int num3 = 0;
-			ItemBase item = SingletonBase<ItemManager>.Instance.FindItem(SingletonGameObjectBase<CharacterManager>.Instance._HeroSeq, num);
+			int materialCode = (int)SingletonGameObjectBase<DataTable>.Instance.GetData(skillCode, "evolve_material_item" + (_index + 1) + "_code");
+			int requiredCount = (int)SingletonGameObjectBase<DataTable>.Instance.GetData(skillCode, "evolve_material_item" + (_index + 1) + "_count");
+			int ownedCount = 0;
+			ItemBase item = SingletonBase<ItemManager>.Instance.FindItem(SingletonGameObjectBase<CharacterManager>.Instance._HeroSeq, materialCode);
 			if (item != null)
 			{
 				// Stays 0 when the hero holds none of this item.
-				num3 = item._Amount;
+				ownedCount = item._Amount;
 			}
-			string text = "[#ff403f]";
-			string text2 = "[#00ff00]";
-			string text3 = "[#ffffff]";
+			string redColor = "[#ff403f]";
+			string greenColor = "[#00ff00]";
+			string whiteColor = "[#ffffff]";
 			StringBuilder stringBuilder = new StringBuilder();
 			// Red when the hero holds fewer than required, green otherwise; the text reads
 			// "owned/required", e.g. 3 owned of 5 gives red "3" then white "/5".
-			if (num2 > num3)
+			if (requiredCount > ownedCount)
 			{
-				stringBuilder.Append(text);
+				stringBuilder.Append(redColor);
 			}
 			else
 			{
-				stringBuilder.Append(text2);
+				stringBuilder.Append(greenColor);
 			}
-			stringBuilder.Append(num3);
-			stringBuilder.Append(text3);
+			stringBuilder.Append(ownedCount);
+			stringBuilder.Append(whiteColor);
 			stringBuilder.Append("/");
-			stringBuilder.Append(num2);
+			stringBuilder.Append(requiredCount);
 			_txtEvolveItemCount.Text = stringBuilder.ToString();
 			stringBuilder.Length = 0;
-			_materialCode = num;
+			_materialCode = materialCode;
 			return true;
 		}
 
@@ -276,7 +276,7 @@ public class SkillInfoModeController
 		_txtSkillMode[0] = UIContainerRoot.FindChildComponent<SpriteText>(_tab.transform, "_txtLearn");
 		_txtSkillMode[1] = UIContainerRoot.FindChildComponent<SpriteText>(_tab.transform, "_txtLevelUp");
 		_txtSkillMode[2] = UIContainerRoot.FindChildComponent<SpriteText>(_tab.transform, "_txtEvolve");
-		int[] array = new int[3]
+		int[] modeTextCodes = new int[3]
 		{
 			920251102,
 			920250102,
@@ -284,9 +284,9 @@ public class SkillInfoModeController
 		};
 		for (int j = 0; j < _txtSkillMode.Length; j++)
 		{
-			if (SingletonGameObjectBase<DataTable>.Instance.HasCode(array[j]))
+			if (SingletonGameObjectBase<DataTable>.Instance.HasCode(modeTextCodes[j]))
 			{
-				_txtSkillMode[j].Text = LocalizationUtil.GetMent(array[j]);
+				_txtSkillMode[j].Text = LocalizationUtil.GetMent(modeTextCodes[j]);
 			}
 		}
 		_modeContainer[0] = UIContainerRoot.FindChildComponent<Transform>(_btnSkillMode[0].transform, "_infoModeContainer");
@@ -515,11 +515,11 @@ public class SkillInfoModeController
 	{
 		if (enable)
 		{
-			bool flag = GameUtil.IsPracticeSkill(_selectSkillCode);
-			_imgPracticeAlaram.gameObject.SetActive(flag);
+			bool canPractice = GameUtil.IsPracticeSkill(_selectSkillCode);
+			_imgPracticeAlaram.gameObject.SetActive(canPractice);
 			// The evolve badge needs both the material items and the required skill level.
-			bool flag2 = GameUtil.IsEvolveSkillMaterialItem(_selectSkillCode) && IsEvolveSkillLevel(_selectSkillCode);
-			_imgEvolveAlaram.gameObject.SetActive(flag2);
+			bool canEvolve = GameUtil.IsEvolveSkillMaterialItem(_selectSkillCode) && IsEvolveSkillLevel(_selectSkillCode);
+			_imgEvolveAlaram.gameObject.SetActive(canEvolve);
 		}
 		else
 		{
@@ -539,167 +539,167 @@ public class SkillInfoModeController
 
 	protected List<string> GetDefaultSkillInfo()
 	{
-		List<string> list = new List<string>();
-		int num = 0;
-		int table = Constants.GenericTable<Constants.SkillColum>.GetTable<int>(_selectSkillCode, Constants.SkillColum.effect_level);
-		num = GetSkillLevel(_selectSkillCode);
-		sb.Append(LocalizationUtil.GetMent(920250011) + num);
-		list.Add(sb.ToString());
+		List<string> skillInfo = new List<string>();
+		int skillLevel = 0;
+		int grade = Constants.GenericTable<Constants.SkillColum>.GetTable<int>(_selectSkillCode, Constants.SkillColum.effect_level);
+		skillLevel = GetSkillLevel(_selectSkillCode);
+		sb.Append(LocalizationUtil.GetMent(920250011) + skillLevel);
+		skillInfo.Add(sb.ToString());
 		sb.Length = 0;
-		list.Add(LocalizationUtil.GetMent(920251300 + table));
+		skillInfo.Add(LocalizationUtil.GetMent(920251300 + grade));
 		int skillCode = GameUtil.CalSkillCode((Constants.HeroClassCode)SingletonGameObjectBase<CharacterManager>.Instance._Hero._ActorRoot._ObjectCode, _selectSkillCode);
-		list.Add(Convert.ToInt32(CalSkillDamage(skillCode, num)).ToString());
-		list.Add(Convert.ToString(CalSkillMana(_selectSkillCode, num)));
-		list.Add(Convert.ToString(CalSkillCoolTime(_selectSkillCode, num)));
-		list.Add(GetSpecialEffectSkill(_selectSkillCode));
+		skillInfo.Add(Convert.ToInt32(CalSkillDamage(skillCode, skillLevel)).ToString());
+		skillInfo.Add(Convert.ToString(CalSkillMana(_selectSkillCode, skillLevel)));
+		skillInfo.Add(Convert.ToString(CalSkillCoolTime(_selectSkillCode, skillLevel)));
+		skillInfo.Add(GetSpecialEffectSkill(_selectSkillCode));
 		int passiveEffectValueType = GetPassiveEffectValueType(_selectSkillCode);
-		int table2 = Constants.GenericTable<Constants.SkillColum>.GetTable<int>(_selectSkillCode, Constants.SkillColum.passive_code);
-		int num2 = (int)SingletonGameObjectBase<DataTable>.Instance.GetData(table2, "name_code");
-		string name = LocalizationUtil.GetName(num2);
+		int passiveCode = Constants.GenericTable<Constants.SkillColum>.GetTable<int>(_selectSkillCode, Constants.SkillColum.passive_code);
+		int passiveNameCode = (int)SingletonGameObjectBase<DataTable>.Instance.GetData(passiveCode, "name_code");
+		string name = LocalizationUtil.GetName(passiveNameCode);
 		if (passiveEffectValueType == 1)
 		{
 			// Type 1 values are whole numbers; adding 0.5 before ToInt32 rounds halves upward for
 			// positive values, e.g. 7.5 becomes 8 rather than banker's 8 or 6 at other ties. Other
 			// value types append nothing and leave the passive column empty.
-			sb.Append(GameUtil.InsertName(name, Convert.ToInt32(CalPassiveEffect(_selectSkillCode, num) + 0.5).ToString()));
+			sb.Append(GameUtil.InsertName(name, Convert.ToInt32(CalPassiveEffect(_selectSkillCode, skillLevel) + 0.5).ToString()));
 		}
 		else if (passiveEffectValueType == 2)
 		{
 			// Type 2 values are fractions shown as percentages with two decimals. Adding 0.005
 			// before "F2" nudges halfway values up, e.g. 0.12345 * 100 = 12.345 then 12.350 shows
 			// "12.35".
-			sb.Append(GameUtil.InsertName(name, (CalPassiveEffect(_selectSkillCode, num) * 100.0 + 0.005).ToString("F2")));
+			sb.Append(GameUtil.InsertName(name, (CalPassiveEffect(_selectSkillCode, skillLevel) * 100.0 + 0.005).ToString("F2")));
 		}
-		list.Add(sb.ToString());
+		skillInfo.Add(sb.ToString());
 		sb.Length = 0;
-		return list;
+		return skillInfo;
 	}
 
 	protected List<string> GetPracticeSkillInfo(SkillPractice type)
 	{
-		List<string> list = new List<string>();
-		int num = 0;
-		int table = Constants.GenericTable<Constants.SkillColum>.GetTable<int>(_selectSkillCode, Constants.SkillColum.effect_level);
-		num = GetSkillLevel(_selectSkillCode);
-		int num2 = num + 1;
+		List<string> skillInfo = new List<string>();
+		int skillLevel = 0;
+		int grade = Constants.GenericTable<Constants.SkillColum>.GetTable<int>(_selectSkillCode, Constants.SkillColum.effect_level);
+		skillLevel = GetSkillLevel(_selectSkillCode);
+		int targetLevel = skillLevel + 1;
 		if (type == SkillPractice.SeleBulk)
 		{
 			// Bulk practice previews the jump straight to the hero level, so the "after" level is
 			// the character's level rather than one step up.
-			num2 = SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Levels[0]._Value;
+			targetLevel = SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Levels[0]._Value;
 		}
-		string text = "[#00cc00]";
-		sb.Append(LocalizationUtil.GetMent(920250011) + num);
-		sb.Append(text);
+		string greenColor = "[#00cc00]";
+		sb.Append(LocalizationUtil.GetMent(920250011) + skillLevel);
+		sb.Append(greenColor);
 		sb.Append(" >> ");
-		sb.Append(LocalizationUtil.GetMent(920250011) + num2);
-		list.Add(sb.ToString());
+		sb.Append(LocalizationUtil.GetMent(920250011) + targetLevel);
+		skillInfo.Add(sb.ToString());
 		sb.Length = 0;
-		list.Add(LocalizationUtil.GetMent(920251300 + table));
+		skillInfo.Add(LocalizationUtil.GetMent(920251300 + grade));
 		int skillCode = GameUtil.CalSkillCode((Constants.HeroClassCode)SingletonGameObjectBase<CharacterManager>.Instance._Hero._ActorRoot._ObjectCode, _selectSkillCode);
 		// Each damage is truncated to int before subtracting, so the shown gain matches the
 		// difference between the two shown whole numbers.
-		int num3 = (int)CalSkillDamage(skillCode, num2) - (int)CalSkillDamage(skillCode, num);
-		sb.Append((int)CalSkillDamage(skillCode, num));
-		sb.Append(text);
+		int damageGain = (int)CalSkillDamage(skillCode, targetLevel) - (int)CalSkillDamage(skillCode, skillLevel);
+		sb.Append((int)CalSkillDamage(skillCode, skillLevel));
+		sb.Append(greenColor);
 		sb.Append(" (+");
-		sb.Append(num3);
+		sb.Append(damageGain);
 		sb.Append(")");
-		list.Add(sb.ToString());
+		skillInfo.Add(sb.ToString());
 		sb.Length = 0;
-		list.Add(Convert.ToString(CalSkillMana(_selectSkillCode, num)));
-		list.Add(Convert.ToString(CalSkillCoolTime(_selectSkillCode, num)));
-		list.Add(GetSpecialEffectSkill(_selectSkillCode));
+		skillInfo.Add(Convert.ToString(CalSkillMana(_selectSkillCode, skillLevel)));
+		skillInfo.Add(Convert.ToString(CalSkillCoolTime(_selectSkillCode, skillLevel)));
+		skillInfo.Add(GetSpecialEffectSkill(_selectSkillCode));
 		int passiveEffectValueType = GetPassiveEffectValueType(_selectSkillCode);
 		// The passive gain between the current and target level, shown after the current value in
 		// green.
-		double num5 = CalPassiveEffect(_selectSkillCode, num2) - CalPassiveEffect(_selectSkillCode, num);
-		int table2 = Constants.GenericTable<Constants.SkillColum>.GetTable<int>(_selectSkillCode, Constants.SkillColum.passive_code);
-		int num4 = (int)SingletonGameObjectBase<DataTable>.Instance.GetData(table2, "name_code");
-		string name = LocalizationUtil.GetName(num4);
+		double passiveGain = CalPassiveEffect(_selectSkillCode, targetLevel) - CalPassiveEffect(_selectSkillCode, skillLevel);
+		int passiveCode = Constants.GenericTable<Constants.SkillColum>.GetTable<int>(_selectSkillCode, Constants.SkillColum.passive_code);
+		int passiveNameCode = (int)SingletonGameObjectBase<DataTable>.Instance.GetData(passiveCode, "name_code");
+		string name = LocalizationUtil.GetName(passiveNameCode);
 		if (passiveEffectValueType == 1)
 		{
-			sb.Append(GameUtil.InsertName(name, Convert.ToInt32(CalPassiveEffect(_selectSkillCode, num) + 0.5).ToString()));
+			sb.Append(GameUtil.InsertName(name, Convert.ToInt32(CalPassiveEffect(_selectSkillCode, skillLevel) + 0.5).ToString()));
 		}
 		else if (passiveEffectValueType == 2)
 		{
-			sb.Append(GameUtil.InsertName(name, (CalPassiveEffect(_selectSkillCode, num) * 100.0 + 0.005).ToString("F2")));
+			sb.Append(GameUtil.InsertName(name, (CalPassiveEffect(_selectSkillCode, skillLevel) * 100.0 + 0.005).ToString("F2")));
 		}
-		sb.Append(text);
+		sb.Append(greenColor);
 		sb.Append(" (+");
 		if (passiveEffectValueType == 1)
 		{
-			sb.Append(Convert.ToInt32(num5 + 0.5));
+			sb.Append(Convert.ToInt32(passiveGain + 0.5));
 		}
 		else if (passiveEffectValueType == 2)
 		{
 			// This gain skips the +0.005 nudge used for the current value, so the two can round
 			// differently at a half.
-			sb.Append((num5 * 100.0).ToString("F2"));
+			sb.Append((passiveGain * 100.0).ToString("F2"));
 			sb.Append("%");
 		}
 		sb.Append(")");
-		list.Add(sb.ToString());
+		skillInfo.Add(sb.ToString());
 		sb.Length = 0;
-		return list;
+		return skillInfo;
 	}
 
 	protected List<string> GetEvolveSkillInfo()
 	{
-		List<string> list = new List<string>();
-		int num = 0;
-		int table = Constants.GenericTable<Constants.SkillColum>.GetTable<int>(_selectSkillCode, Constants.SkillColum.effect_level);
-		num = GetSkillLevel(_selectSkillCode);
-		int table2 = Constants.GenericTable<Constants.SkillColum>.GetTable<int>(_selectSkillCode, Constants.SkillColum.next_skill_code);
+		List<string> skillInfo = new List<string>();
+		int skillLevel = 0;
+		int grade = Constants.GenericTable<Constants.SkillColum>.GetTable<int>(_selectSkillCode, Constants.SkillColum.effect_level);
+		skillLevel = GetSkillLevel(_selectSkillCode);
+		int nextSkillCode = Constants.GenericTable<Constants.SkillColum>.GetTable<int>(_selectSkillCode, Constants.SkillColum.next_skill_code);
 		// Grade of the skill this one evolves into; used for the "grade >> next grade" text.
-		int table3 = Constants.GenericTable<Constants.SkillColum>.GetTable<int>(table2, Constants.SkillColum.effect_level);
-		string text = "[#00cc00]";
-		sb.Append(LocalizationUtil.GetMent(920250011) + num);
-		list.Add(sb.ToString());
+		int nextGrade = Constants.GenericTable<Constants.SkillColum>.GetTable<int>(nextSkillCode, Constants.SkillColum.effect_level);
+		string greenColor = "[#00cc00]";
+		sb.Append(LocalizationUtil.GetMent(920250011) + skillLevel);
+		skillInfo.Add(sb.ToString());
 		sb.Length = 0;
-		sb.Append(LocalizationUtil.GetMent(920251300 + table));
-		sb.Append(text);
+		sb.Append(LocalizationUtil.GetMent(920251300 + grade));
+		sb.Append(greenColor);
 		sb.Append(" >> ");
-		sb.Append(LocalizationUtil.GetMent(920251300 + table3));
-		list.Add(sb.ToString());
+		sb.Append(LocalizationUtil.GetMent(920251300 + nextGrade));
+		skillInfo.Add(sb.ToString());
 		sb.Length = 0;
-		int skillCode = GameUtil.CalSkillCode((Constants.HeroClassCode)SingletonGameObjectBase<CharacterManager>.Instance._Hero._ActorRoot._ObjectCode, table2);
-		int skillCode2 = GameUtil.CalSkillCode((Constants.HeroClassCode)SingletonGameObjectBase<CharacterManager>.Instance._Hero._ActorRoot._ObjectCode, _selectSkillCode);
+		int skillCode = GameUtil.CalSkillCode((Constants.HeroClassCode)SingletonGameObjectBase<CharacterManager>.Instance._Hero._ActorRoot._ObjectCode, nextSkillCode);
+		int currentSkillCode = GameUtil.CalSkillCode((Constants.HeroClassCode)SingletonGameObjectBase<CharacterManager>.Instance._Hero._ActorRoot._ObjectCode, _selectSkillCode);
 		// Compares the evolved skill against the current one at the same level, so the delta
 		// reflects only the evolution. The extra is shown only when the evolved skill deals more.
-		float num2 = CalSkillDamage(skillCode, num) - CalSkillDamage(skillCode2, num);
-		sb.Append((int)CalSkillDamage(skillCode2, num));
-		if (num2 > 0f)
+		float damageGain = CalSkillDamage(skillCode, skillLevel) - CalSkillDamage(currentSkillCode, skillLevel);
+		sb.Append((int)CalSkillDamage(currentSkillCode, skillLevel));
+		if (damageGain > 0f)
 		{
-			sb.Append(text);
+			sb.Append(greenColor);
 			sb.Append(" (+");
-			sb.Append((int)num2);
+			sb.Append((int)damageGain);
 			sb.Append(")");
 		}
-		list.Add(sb.ToString());
+		skillInfo.Add(sb.ToString());
 		sb.Length = 0;
-		float num3 = CalSkillMana(table2, num) - CalSkillMana(_selectSkillCode, num);
-		sb.Append(CalSkillMana(_selectSkillCode, num));
-		if (num3 > 0f)
+		float manaGain = CalSkillMana(nextSkillCode, skillLevel) - CalSkillMana(_selectSkillCode, skillLevel);
+		sb.Append(CalSkillMana(_selectSkillCode, skillLevel));
+		if (manaGain > 0f)
 		{
-			sb.Append(text);
+			sb.Append(greenColor);
 			sb.Append(" >> ");
-			sb.Append(CalSkillMana(table2, num));
+			sb.Append(CalSkillMana(nextSkillCode, skillLevel));
 		}
-		list.Add(sb.ToString());
+		skillInfo.Add(sb.ToString());
 		sb.Length = 0;
-		float num4 = CalSkillCoolTime(table2, num) - CalSkillCoolTime(_selectSkillCode, num);
-		sb.Append(CalSkillCoolTime(_selectSkillCode, num));
-		if (num4 > 0f)
+		float coolTimeGain = CalSkillCoolTime(nextSkillCode, skillLevel) - CalSkillCoolTime(_selectSkillCode, skillLevel);
+		sb.Append(CalSkillCoolTime(_selectSkillCode, skillLevel));
+		if (coolTimeGain > 0f)
 		{
-			sb.Append(text);
+			sb.Append(greenColor);
 			sb.Append(" >> ");
-			sb.Append(CalSkillCoolTime(table2, num));
+			sb.Append(CalSkillCoolTime(nextSkillCode, skillLevel));
 		}
-		list.Add(sb.ToString());
+		skillInfo.Add(sb.ToString());
 		sb.Length = 0;
 		sb.Append(GetSpecialEffectSkill(_selectSkillCode));
-		sb.Append(text);
+		sb.Append(greenColor);
 		sb.Append(" (");
 		// A fixed localized note takes the place of the next skill's special effect text whenever
 		// that ment exists in the table.
@@ -709,42 +709,42 @@ public class SkillInfoModeController
 		}
 		else
 		{
-			sb.Append(GetSpecialEffectSkill(table2));
+			sb.Append(GetSpecialEffectSkill(nextSkillCode));
 		}
 		sb.Append(")");
-		list.Add(sb.ToString());
+		skillInfo.Add(sb.ToString());
 		sb.Length = 0;
 		int passiveEffectValueType = GetPassiveEffectValueType(_selectSkillCode);
-		double num5 = CalPassiveEffect(table2, num) - CalPassiveEffect(_selectSkillCode, num);
-		int table4 = Constants.GenericTable<Constants.SkillColum>.GetTable<int>(_selectSkillCode, Constants.SkillColum.passive_code);
-		int num6 = (int)SingletonGameObjectBase<DataTable>.Instance.GetData(table4, "name_code");
-		string name = LocalizationUtil.GetName(num6);
+		double passiveGain = CalPassiveEffect(nextSkillCode, skillLevel) - CalPassiveEffect(_selectSkillCode, skillLevel);
+		int passiveCode = Constants.GenericTable<Constants.SkillColum>.GetTable<int>(_selectSkillCode, Constants.SkillColum.passive_code);
+		int passiveNameCode = (int)SingletonGameObjectBase<DataTable>.Instance.GetData(passiveCode, "name_code");
+		string name = LocalizationUtil.GetName(passiveNameCode);
 		if (passiveEffectValueType == 1)
 		{
-			sb.Append(GameUtil.InsertName(name, Convert.ToInt32(CalPassiveEffect(_selectSkillCode, num) + 0.5).ToString()));
+			sb.Append(GameUtil.InsertName(name, Convert.ToInt32(CalPassiveEffect(_selectSkillCode, skillLevel) + 0.5).ToString()));
 		}
 		else if (passiveEffectValueType == 2)
 		{
-			sb.Append(GameUtil.InsertName(name, (CalPassiveEffect(_selectSkillCode, num) * 100.0 + 0.005).ToString("F2")));
+			sb.Append(GameUtil.InsertName(name, (CalPassiveEffect(_selectSkillCode, skillLevel) * 100.0 + 0.005).ToString("F2")));
 		}
-		if (num5 > 0.0)
+		if (passiveGain > 0.0)
 		{
-			sb.Append(text);
+			sb.Append(greenColor);
 			sb.Append(" (+");
 			if (passiveEffectValueType == 1)
 			{
-				sb.Append(Convert.ToInt32(num5 + 0.5));
+				sb.Append(Convert.ToInt32(passiveGain + 0.5));
 			}
 			else if (passiveEffectValueType == 2)
 			{
-				sb.Append((num5 * 100.0).ToString("F2"));
+				sb.Append((passiveGain * 100.0).ToString("F2"));
 				sb.Append("%");
 			}
 			sb.Append(")");
 		}
-		list.Add(sb.ToString());
+		skillInfo.Add(sb.ToString());
 		sb.Length = 0;
-		return list;
+		return skillInfo;
 	}
 
 	protected void PracticeModeSkillInfo()
@@ -757,25 +757,25 @@ public class SkillInfoModeController
 	{
 		_allPracticePopup.Show();
 		_allPracticePopup.SelectSkill(_selectSkillCode);
-		int value = SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Levels[0]._Value;
-		int value2 = SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Gold._Value;
+		int heroLevel = SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Levels[0]._Value;
+		int heroGold = SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Gold._Value;
 		int skillLevel = GetSkillLevel(_selectSkillCode);
-		int num = value - skillLevel;
-		int num2 = 0;
+		int stepCount = heroLevel - skillLevel;
+		int totalPrice = 0;
 		// Sums the single-step price from the current skill level up to one below the hero level.
 		// Example: skill level 3, hero level 6 gives the prices at levels 3, 4 and 5. When the
-		// skill is already at or above the hero level num is zero or negative, the loop never runs
+		// skill is already at or above the hero level stepCount is zero or negative, the loop never runs
 		// and the total is 0.
-		for (int i = 0; i < num; i++)
+		for (int i = 0; i < stepCount; i++)
 		{
 			// Each iteration prices the step from level skillLevel + i, matching what one press of
 			// the single level-up button would charge at that level.
-			num2 += CalPracticeSkillPriceGold(_selectSkillCode, skillLevel + i);
+			totalPrice += CalPracticeSkillPriceGold(_selectSkillCode, skillLevel + i);
 		}
-		sb.Append(value2.ToString("N0"));
+		sb.Append(heroGold.ToString("N0"));
 		sb.Append(" / ");
-		sb.Append(num2.ToString("N0"));
-		_allPracticePopup.SetPracticePriceGold(sb.ToString(), num2);
+		sb.Append(totalPrice.ToString("N0"));
+		_allPracticePopup.SetPracticePriceGold(sb.ToString(), totalPrice);
 		sb.Length = 0;
 		List<string> practiceSkillInfo = GetPracticeSkillInfo(SkillPractice.SeleBulk);
 		_allPracticePopup.SelectSkillInfo(practiceSkillInfo[0], practiceSkillInfo[1], practiceSkillInfo[2], practiceSkillInfo[3], practiceSkillInfo[4], practiceSkillInfo[5], practiceSkillInfo[6]);
@@ -783,18 +783,18 @@ public class SkillInfoModeController
 
 	protected void EvolveModeSkillInfo()
 	{
-		List<string> list = null;
+		List<string> skillInfo = null;
 		// A learned skill with no next skill code, or any skill not in the active list, falls back
 		// to the plain info rows.
 		if (GetEvolveSkillCode(_selectSkillCode) <= 0)
 		{
-			list = GetDefaultSkillInfo();
+			skillInfo = GetDefaultSkillInfo();
 		}
 		else
 		{
-			list = GetEvolveSkillInfo();
+			skillInfo = GetEvolveSkillInfo();
 		}
-		SelectSkillInfo(list[0], list[1], list[2], list[3], list[4], list[5], list[6]);
+		SelectSkillInfo(skillInfo[0], skillInfo[1], skillInfo[2], skillInfo[3], skillInfo[4], skillInfo[5], skillInfo[6]);
 	}
 
 	public void SelectSkillInfo(string level, string grade, string damage, string mana, string cooltime, string speical, string passive)
@@ -843,17 +843,17 @@ public class SkillInfoModeController
 		// is hidden.
 		if (GameUtil.GetPlayerAlreadyLearnedSkillCode(skillList, _selectSkillCode) <= 0)
 		{
-			int table = Constants.GenericTable<Constants.SkillColum>.GetTable<int>(_selectSkillCode, Constants.SkillColum.need_cha_level);
+			int needLevel = Constants.GenericTable<Constants.SkillColum>.GetTable<int>(_selectSkillCode, Constants.SkillColum.need_cha_level);
 			// A non-positive required level is treated as not learnable here, so the panel is
 			// hidden.
-			if (table <= 0)
+			if (needLevel <= 0)
 			{
 				_modeContainer[0].gameObject.SetActive(value: false);
 			}
-			else if (table > SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Levels[0]._Value)
+			else if (needLevel > SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Levels[0]._Value)
 			{
 				string ment = LocalizationUtil.GetMent(920251101);
-				string text = GameUtil.InsertName(ment, Convert.ToString(table));
+				string text = GameUtil.InsertName(ment, Convert.ToString(needLevel));
 				_txtLearnSkillInfo.Text = text;
 				_btnLearnSkill.gameObject.SetActive(value: false);
 			}
@@ -861,9 +861,9 @@ public class SkillInfoModeController
 			{
 				_txtLearnSkillInfo.gameObject.SetActive(value: false);
 				_btnLearnSkill.gameObject.SetActive(value: true);
-				int table2 = Constants.GenericTable<Constants.SkillColum>.GetTable<int>(_selectSkillCode, Constants.SkillColum.price_gold);
+				int priceGold = Constants.GenericTable<Constants.SkillColum>.GetTable<int>(_selectSkillCode, Constants.SkillColum.price_gold);
 				_txtLearn.Text = LocalizationUtil.GetMent(920251102);
-				_txtLearnSkill.Text = table2.ToString("N0");
+				_txtLearnSkill.Text = priceGold.ToString("N0");
 				// Places the gold icon just left of the price text, 10 units beyond its width, so
 				// the icon follows the number's length.
 				_imgLearnGold.transform.localPosition = new Vector3(0f - (_txtLearnSkill.TotalWidth + 10f), 0f, -10f);
@@ -878,10 +878,10 @@ public class SkillInfoModeController
 	protected void PracticeModeProccess()
 	{
 		int skillLevel = GetSkillLevel(_selectSkillCode);
-		int value = SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Levels[0]._Value;
+		int heroLevel = SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Levels[0]._Value;
 		// Skill level is capped by the hero level: at or above it both level-up buttons are hidden
 		// and a message is shown instead.
-		if (skillLevel < value)
+		if (skillLevel < heroLevel)
 		{
 			_btnAllPracticeSkill.gameObject.SetActive(value: true);
 			_btnPracticeSkill.gameObject.SetActive(value: true);
@@ -889,9 +889,9 @@ public class SkillInfoModeController
 			float skillBasicPriceGold = SingletonBase<GameDefines>.Instance.skillBasicPriceGold;
 			float skillIncPriceGold = SingletonBase<GameDefines>.Instance.skillIncPriceGold;
 			float skillOffsetCurve = SingletonBase<GameDefines>.Instance.skillOffsetCurve;
-			int num = CalPracticeSkillPriceGold(_selectSkillCode, skillLevel);
+			int priceGold = CalPracticeSkillPriceGold(_selectSkillCode, skillLevel);
 			_txtPracticeName.Text = LocalizationUtil.GetMent(920251002);
-			_txtPractice.Text = num.ToString("N0");
+			_txtPractice.Text = priceGold.ToString("N0");
 			_txtPracticeSkillInfo.gameObject.SetActive(value: false);
 			_imgPracticeGold.transform.localPosition = new Vector3(0f - (_txtPractice.TotalWidth + 10f), 0f, -10f);
 		}
@@ -925,9 +925,9 @@ public class SkillInfoModeController
 				{
 					_btnEvolveSkill.gameObject.SetActive(value: true);
 					_txtEvolve.gameObject.SetActive(value: false);
-					int table = Constants.GenericTable<Constants.SkillColum>.GetTable<int>(_selectSkillCode, Constants.SkillColum.evolve_price_gold);
+					int priceGold = Constants.GenericTable<Constants.SkillColum>.GetTable<int>(_selectSkillCode, Constants.SkillColum.evolve_price_gold);
 					_txtEvolveName.Text = LocalizationUtil.GetMent(920251201);
-					_txtEvolveSkillPrice.Text = table.ToString("N0");
+					_txtEvolveSkillPrice.Text = priceGold.ToString("N0");
 					_imgEvolveMoney.transform.localPosition = new Vector3(0f - (_txtEvolveSkillPrice.TotalWidth + 10f), 0f, -10f);
 				}
 			}
@@ -997,110 +997,110 @@ public class SkillInfoModeController
 
 	protected string GetSpecialEffectSkill(int skillCode)
 	{
-		int table = Constants.GenericTable<Constants.SkillColum>.GetTable<int>(skillCode, Constants.SkillColum.skill_ment_code);
-		if (!SingletonGameObjectBase<DataTable>.Instance.HasCode(table))
+		int mentCode = Constants.GenericTable<Constants.SkillColum>.GetTable<int>(skillCode, Constants.SkillColum.skill_ment_code);
+		if (!SingletonGameObjectBase<DataTable>.Instance.HasCode(mentCode))
 		{
 			return string.Empty;
 		}
-		return LocalizationUtil.GetMent(table);
+		return LocalizationUtil.GetMent(mentCode);
 	}
 
 	protected float CalSkillDamage(int skillCode, int level)
 	{
-		int table = Constants.GenericTable<Constants.SkillColum>.GetTable<int>(skillCode, Constants.SkillColum.buff1_code);
-		int table2 = Constants.GenericTable<Constants.SkillColum>.GetTable<int>(skillCode, Constants.SkillColum.buff2_code);
-		float table3 = 0f;
-		float table4 = 0f;
-		float table5 = 0f;
-		Constants.SkillColum colum = Constants.SkillColum.buff1_value;
-		Constants.SkillColum colum2 = Constants.SkillColum.buff1_value2;
-		Constants.SkillColum colum3 = Constants.SkillColum.buff1_value3;
+		int buff1Code = Constants.GenericTable<Constants.SkillColum>.GetTable<int>(skillCode, Constants.SkillColum.buff1_code);
+		int buff2Code = Constants.GenericTable<Constants.SkillColum>.GetTable<int>(skillCode, Constants.SkillColum.buff2_code);
+		float baseValue = 0f;
+		float growth = 0f;
+		float exponent = 0f;
+		Constants.SkillColum baseColum = Constants.SkillColum.buff1_value;
+		Constants.SkillColum growthColum = Constants.SkillColum.buff1_value2;
+		Constants.SkillColum exponentColum = Constants.SkillColum.buff1_value3;
 		// The damage columns come from whichever buff slot carries this buff code, checking slot 1
 		// first. If neither slot matches, the buff1 columns are used.
-		if (table == 330120001)
+		if (buff1Code == 330120001)
 		{
-			colum = Constants.SkillColum.buff1_value;
-			colum2 = Constants.SkillColum.buff1_value2;
-			colum3 = Constants.SkillColum.buff1_value3;
+			baseColum = Constants.SkillColum.buff1_value;
+			growthColum = Constants.SkillColum.buff1_value2;
+			exponentColum = Constants.SkillColum.buff1_value3;
 		}
-		else if (table2 == 330120001)
+		else if (buff2Code == 330120001)
 		{
-			colum = Constants.SkillColum.buff2_value;
-			colum2 = Constants.SkillColum.buff2_value2;
-			colum3 = Constants.SkillColum.buff2_value3;
+			baseColum = Constants.SkillColum.buff2_value;
+			growthColum = Constants.SkillColum.buff2_value2;
+			exponentColum = Constants.SkillColum.buff2_value3;
 		}
-		table3 = Constants.GenericTable<Constants.SkillColum>.GetTable<float>(skillCode, colum);
-		table4 = Constants.GenericTable<Constants.SkillColum>.GetTable<float>(skillCode, colum2);
-		table5 = Constants.GenericTable<Constants.SkillColum>.GetTable<float>(skillCode, colum3);
+		baseValue = Constants.GenericTable<Constants.SkillColum>.GetTable<float>(skillCode, baseColum);
+		growth = Constants.GenericTable<Constants.SkillColum>.GetTable<float>(skillCode, growthColum);
+		exponent = Constants.GenericTable<Constants.SkillColum>.GetTable<float>(skillCode, exponentColum);
 		// Damage grows from the base value by value2 times (level - 1) raised to value3. Example:
 		// base 100, value2 20, value3 1.5 at level 5 gives 100 + 20 * 4^1.5 = 100 + 160 = 260. At
 		// level 1 the power term is 0^value3, which is 0 for a positive exponent, so level 1
 		// always shows the base value.
-		return table3 + table4 * Mathf.Pow(level - 1, table5);
+		return baseValue + growth * Mathf.Pow(level - 1, exponent);
 	}
 
 	protected float CalSkillMana(int skillCode, int level)
 	{
-		float table = Constants.GenericTable<Constants.SkillColum>.GetTable<float>(skillCode, Constants.SkillColum.need_mp_value);
-		float table2 = Constants.GenericTable<Constants.SkillColum>.GetTable<float>(skillCode, Constants.SkillColum.need_mp_value2);
-		float table3 = Constants.GenericTable<Constants.SkillColum>.GetTable<float>(skillCode, Constants.SkillColum.need_mp_value3);
+		float baseMana = Constants.GenericTable<Constants.SkillColum>.GetTable<float>(skillCode, Constants.SkillColum.need_mp_value);
+		float growth = Constants.GenericTable<Constants.SkillColum>.GetTable<float>(skillCode, Constants.SkillColum.need_mp_value2);
+		float exponent = Constants.GenericTable<Constants.SkillColum>.GetTable<float>(skillCode, Constants.SkillColum.need_mp_value3);
 		// Mana falls with level: the power term is subtracted from the base.
-		float num = table - table2 * Mathf.Pow(level - 1, table3);
+		float mana = baseMana - growth * Mathf.Pow(level - 1, exponent);
 		// The curve value is returned as computed.
-		return num;
+		return mana;
 	}
 
 	protected float CalSkillCoolTime(int skillCode, int level)
 	{
-		float table = Constants.GenericTable<Constants.SkillColum>.GetTable<float>(skillCode, Constants.SkillColum.cooltime_value);
-		float table2 = Constants.GenericTable<Constants.SkillColum>.GetTable<float>(skillCode, Constants.SkillColum.cooltime_value2);
-		float table3 = Constants.GenericTable<Constants.SkillColum>.GetTable<float>(skillCode, Constants.SkillColum.cooltime_value3);
+		float baseCoolTime = Constants.GenericTable<Constants.SkillColum>.GetTable<float>(skillCode, Constants.SkillColum.cooltime_value);
+		float growth = Constants.GenericTable<Constants.SkillColum>.GetTable<float>(skillCode, Constants.SkillColum.cooltime_value2);
+		float exponent = Constants.GenericTable<Constants.SkillColum>.GetTable<float>(skillCode, Constants.SkillColum.cooltime_value3);
 		// Cool time also falls with level, using the same curve shape as mana.
-		float num = table - table2 * Mathf.Pow(level - 1, table3);
-		return num;
+		float coolTime = baseCoolTime - growth * Mathf.Pow(level - 1, exponent);
+		return coolTime;
 	}
 
 	protected string GetPassiveEffectName(int skillCode)
 	{
-		int table = Constants.GenericTable<Constants.SkillColum>.GetTable<int>(skillCode, Constants.SkillColum.passive_code);
-		if (!SingletonGameObjectBase<DataTable>.Instance.HasCode(table))
+		int passiveCode = Constants.GenericTable<Constants.SkillColum>.GetTable<int>(skillCode, Constants.SkillColum.passive_code);
+		if (!SingletonGameObjectBase<DataTable>.Instance.HasCode(passiveCode))
 		{
 			return string.Empty;
 		}
-		int num = (int)SingletonGameObjectBase<DataTable>.Instance.GetData(table, "name_code");
-		if (!SingletonGameObjectBase<DataTable>.Instance.HasCode(num))
+		int nameCode = (int)SingletonGameObjectBase<DataTable>.Instance.GetData(passiveCode, "name_code");
+		if (!SingletonGameObjectBase<DataTable>.Instance.HasCode(nameCode))
 		{
 			return string.Empty;
 		}
-		string name = LocalizationUtil.GetName(num);
-		int num2 = Convert.ToInt32(CalPassiveEffect(skillCode, GetSkillLevel(skillCode)) * 100.0);
-		return GameUtil.InsertName(name, Convert.ToString(num2));
+		string name = LocalizationUtil.GetName(nameCode);
+		int effectPercent = Convert.ToInt32(CalPassiveEffect(skillCode, GetSkillLevel(skillCode)) * 100.0);
+		return GameUtil.InsertName(name, Convert.ToString(effectPercent));
 	}
 
 	protected double CalPassiveEffect(int skillCode, int level)
 	{
-		int table = Constants.GenericTable<Constants.SkillColum>.GetTable<int>(skillCode, Constants.SkillColum.passive_code);
-		if (!SingletonGameObjectBase<DataTable>.Instance.HasCode(table))
+		int passiveCode = Constants.GenericTable<Constants.SkillColum>.GetTable<int>(skillCode, Constants.SkillColum.passive_code);
+		if (!SingletonGameObjectBase<DataTable>.Instance.HasCode(passiveCode))
 		{
 			return 0.0;
 		}
-		float num = (float)SingletonGameObjectBase<DataTable>.Instance.GetData(table, "buff_value");
-		float num2 = (float)SingletonGameObjectBase<DataTable>.Instance.GetData(table, "buff_value2");
-		float num3 = (float)SingletonGameObjectBase<DataTable>.Instance.GetData(table, "buff_value3");
+		float baseValue = (float)SingletonGameObjectBase<DataTable>.Instance.GetData(passiveCode, "buff_value");
+		float growth = (float)SingletonGameObjectBase<DataTable>.Instance.GetData(passiveCode, "buff_value2");
+		float exponent = (float)SingletonGameObjectBase<DataTable>.Instance.GetData(passiveCode, "buff_value3");
 		// Same curve as damage but with a plus sign: buff_value + buff_value2 * (level -
 		// 1)^buff_value3. Returns 0 when the skill has no passive row, so deltas built from it
 		// show +0.
-		return num + num2 * Mathf.Pow(level - 1, num3);
+		return baseValue + growth * Mathf.Pow(level - 1, exponent);
 	}
 
 	protected int GetPassiveEffectValueType(int skillCode)
 	{
-		int table = Constants.GenericTable<Constants.SkillColum>.GetTable<int>(skillCode, Constants.SkillColum.passive_code);
-		if (!SingletonGameObjectBase<DataTable>.Instance.HasCode(table))
+		int passiveCode = Constants.GenericTable<Constants.SkillColum>.GetTable<int>(skillCode, Constants.SkillColum.passive_code);
+		if (!SingletonGameObjectBase<DataTable>.Instance.HasCode(passiveCode))
 		{
 			return 0;
 		}
-		return (int)SingletonGameObjectBase<DataTable>.Instance.GetData(table, "buff_value_type");
+		return (int)SingletonGameObjectBase<DataTable>.Instance.GetData(passiveCode, "buff_value_type");
 	}
 
 	protected int CalPracticeSkillPriceGold(int skillCode, int level)
@@ -1116,19 +1116,19 @@ public class SkillInfoModeController
 
 	protected void SelectSkillName(int skillCode)
 	{
-		int table = Constants.GenericTable<Constants.SkillColum>.GetTable<int>(skillCode, Constants.SkillColum.name_code);
-		int table2 = Constants.GenericTable<Constants.SkillColum>.GetTable<int>(skillCode, Constants.SkillColum.effect_level);
-		if (!SingletonGameObjectBase<DataTable>.Instance.HasCode(table))
+		int nameCode = Constants.GenericTable<Constants.SkillColum>.GetTable<int>(skillCode, Constants.SkillColum.name_code);
+		int grade = Constants.GenericTable<Constants.SkillColum>.GetTable<int>(skillCode, Constants.SkillColum.effect_level);
+		if (!SingletonGameObjectBase<DataTable>.Instance.HasCode(nameCode))
 		{
 			_txtSkillName.Text = "None";
 			return;
 		}
-		string name = LocalizationUtil.GetName(table);
-		int num = 0;
-		num = GetSkillLevel(skillCode);
-		string ment = LocalizationUtil.GetMent(920251300 + table2);
+		string name = LocalizationUtil.GetName(nameCode);
+		int skillLevel = 0;
+		skillLevel = GetSkillLevel(skillCode);
+		string ment = LocalizationUtil.GetMent(920251300 + grade);
 		sb.Append(LocalizationUtil.GetMent(920250011));
-		sb.Append(num);
+		sb.Append(skillLevel);
 		sb.Append(" ");
 		sb.Append(name);
 		sb.Append(" ");
@@ -1141,8 +1141,8 @@ public class SkillInfoModeController
 
 	protected void SelectSkillIcon(int skillCode)
 	{
-		int table = Constants.GenericTable<Constants.SkillColum>.GetTable<int>(skillCode, Constants.SkillColum.icon_img_key);
-		if (table <= 0)
+		int iconKey = Constants.GenericTable<Constants.SkillColum>.GetTable<int>(skillCode, Constants.SkillColum.icon_img_key);
+		if (iconKey <= 0)
 		{
 			return;
 		}
@@ -1152,19 +1152,19 @@ public class SkillInfoModeController
 		}
 		if (SingletonGameObjectBase<UIControlManager>.Instance.IsExistUIContainer(UISkillInfo.GetDefaultName()))
 		{
-			UISkillInfo uISkillInfo = SingletonGameObjectBase<UIControlManager>.Instance.GetUIContainerBase(UISkillInfo.GetDefaultName()) as UISkillInfo;
-			if (null == uISkillInfo)
+			UISkillInfo uiSkillInfo = SingletonGameObjectBase<UIControlManager>.Instance.GetUIContainerBase(UISkillInfo.GetDefaultName()) as UISkillInfo;
+			if (null == uiSkillInfo)
 			{
 				return;
 			}
-			uISkillInfo.ChangeSimpleSprite(_imgSkillIcon, table, 92, 92);
+			uiSkillInfo.ChangeSimpleSprite(_imgSkillIcon, iconKey, 92, 92);
 		}
 	}
 
 	protected void SelectEvolveSkillIcon(int skillCode)
 	{
-		int table = Constants.GenericTable<Constants.SkillColum>.GetTable<int>(skillCode, Constants.SkillColum.icon_img_key);
-		if (table > 0)
+		int iconKey = Constants.GenericTable<Constants.SkillColum>.GetTable<int>(skillCode, Constants.SkillColum.icon_img_key);
+		if (iconKey > 0)
 		{
 			if (_imgCurrentSkillIcon != null)
 			{
@@ -1172,22 +1172,22 @@ public class SkillInfoModeController
 			}
 			if (SingletonGameObjectBase<UIControlManager>.Instance.IsExistUIContainer(UISkillInfo.GetDefaultName()))
 			{
-				UISkillInfo uISkillInfo = SingletonGameObjectBase<UIControlManager>.Instance.GetUIContainerBase(UISkillInfo.GetDefaultName()) as UISkillInfo;
-				if (null == uISkillInfo)
+				UISkillInfo uiSkillInfo = SingletonGameObjectBase<UIControlManager>.Instance.GetUIContainerBase(UISkillInfo.GetDefaultName()) as UISkillInfo;
+				if (null == uiSkillInfo)
 				{
 					return;
 				}
-				uISkillInfo.ChangeSimpleSprite(_imgCurrentSkillIcon, table, 92, 92);
+				uiSkillInfo.ChangeSimpleSprite(_imgCurrentSkillIcon, iconKey, 92, 92);
 			}
 		}
 		// The evolved icon falls back to the current skill's icon when there is no next skill
 		// code.
-		int table2 = Constants.GenericTable<Constants.SkillColum>.GetTable<int>(skillCode, Constants.SkillColum.next_skill_code);
-		if (table2 > 0)
+		int nextSkillCode = Constants.GenericTable<Constants.SkillColum>.GetTable<int>(skillCode, Constants.SkillColum.next_skill_code);
+		if (nextSkillCode > 0)
 		{
-			table = Constants.GenericTable<Constants.SkillColum>.GetTable<int>(table2, Constants.SkillColum.icon_img_key);
+			iconKey = Constants.GenericTable<Constants.SkillColum>.GetTable<int>(nextSkillCode, Constants.SkillColum.icon_img_key);
 		}
-		if (table <= 0)
+		if (iconKey <= 0)
 		{
 			return;
 		}
@@ -1197,12 +1197,12 @@ public class SkillInfoModeController
 		}
 		if (SingletonGameObjectBase<UIControlManager>.Instance.IsExistUIContainer(UISkillInfo.GetDefaultName()))
 		{
-			UISkillInfo uISkillInfo2 = SingletonGameObjectBase<UIControlManager>.Instance.GetUIContainerBase(UISkillInfo.GetDefaultName()) as UISkillInfo;
-			if (null == uISkillInfo2)
+			UISkillInfo uiSkillInfo = SingletonGameObjectBase<UIControlManager>.Instance.GetUIContainerBase(UISkillInfo.GetDefaultName()) as UISkillInfo;
+			if (null == uiSkillInfo)
 			{
 				return;
 			}
-			uISkillInfo2.ChangeSimpleSprite(_imgEvolveSkillIcon, table, 92, 92);
+			uiSkillInfo.ChangeSimpleSprite(_imgEvolveSkillIcon, iconKey, 92, 92);
 		}
 	}
 
@@ -1236,21 +1236,21 @@ public class SkillInfoModeController
 
 	protected void SelectSkillGrade(int skillCode)
 	{
-		int table = Constants.GenericTable<Constants.SkillColum>.GetTable<int>(skillCode, Constants.SkillColum.effect_level);
+		int grade = Constants.GenericTable<Constants.SkillColum>.GetTable<int>(skillCode, Constants.SkillColum.effect_level);
 		// Grades are 1-based in the table while the animation index is 0-based.
-		_imgSkillGrade.PlayAnim(table - 1);
+		_imgSkillGrade.PlayAnim(grade - 1);
 	}
 
 	protected void SelectEvolveSkillGrade(int skillCode)
 	{
-		int table = Constants.GenericTable<Constants.SkillColum>.GetTable<int>(skillCode, Constants.SkillColum.effect_level);
-		_imgCurrentSkillGrade.PlayAnim(table - 1);
-		int table2 = Constants.GenericTable<Constants.SkillColum>.GetTable<int>(skillCode, Constants.SkillColum.next_skill_code);
-		if (table2 > 0)
+		int grade = Constants.GenericTable<Constants.SkillColum>.GetTable<int>(skillCode, Constants.SkillColum.effect_level);
+		_imgCurrentSkillGrade.PlayAnim(grade - 1);
+		int nextSkillCode = Constants.GenericTable<Constants.SkillColum>.GetTable<int>(skillCode, Constants.SkillColum.next_skill_code);
+		if (nextSkillCode > 0)
 		{
-			table = Constants.GenericTable<Constants.SkillColum>.GetTable<int>(table2, Constants.SkillColum.effect_level);
+			grade = Constants.GenericTable<Constants.SkillColum>.GetTable<int>(nextSkillCode, Constants.SkillColum.effect_level);
 		}
-		_imgEvolveSkillGrade.PlayAnim(table - 1);
+		_imgEvolveSkillGrade.PlayAnim(grade - 1);
 	}
 
 	protected void SelectSkillLock(int skillCode)
@@ -1260,11 +1260,11 @@ public class SkillInfoModeController
 		if (playerAlreadyLearnedSkillCode <= 0)
 		{
 			_imgSkillLockBg.gameObject.SetActive(value: true);
-			int table = Constants.GenericTable<Constants.SkillColum>.GetTable<int>(skillCode, Constants.SkillColum.need_cha_level);
-			int value = SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Levels[0]._Value;
+			int needLevel = Constants.GenericTable<Constants.SkillColum>.GetTable<int>(skillCode, Constants.SkillColum.need_cha_level);
+			int heroLevel = SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Levels[0]._Value;
 			// The learn button is enabled only once the hero level reaches the required character
 			// level.
-			if (value >= table)
+			if (heroLevel >= needLevel)
 			{
 				_btnLearnSkill.controlIsEnabled = true;
 				_txtUnLockLevel.Text = string.Empty;
@@ -1272,7 +1272,7 @@ public class SkillInfoModeController
 			else
 			{
 				_btnLearnSkill.controlIsEnabled = false;
-				_txtUnLockLevel.Text = LocalizationUtil.GetMent(920250011) + table;
+				_txtUnLockLevel.Text = LocalizationUtil.GetMent(920250011) + needLevel;
 			}
 		}
 		else
@@ -1310,11 +1310,11 @@ public class SkillInfoModeController
 
 	protected void SelectSkillMent(int skillCode)
 	{
-		int table = Constants.GenericTable<Constants.SkillColum>.GetTable<int>(skillCode, Constants.SkillColum.description_code);
+		int descriptionCode = Constants.GenericTable<Constants.SkillColum>.GetTable<int>(skillCode, Constants.SkillColum.description_code);
 		string text = string.Empty;
-		if (SingletonGameObjectBase<DataTable>.Instance.HasCode(table))
+		if (SingletonGameObjectBase<DataTable>.Instance.HasCode(descriptionCode))
 		{
-			text = LocalizationUtil.GetMent(table);
+			text = LocalizationUtil.GetMent(descriptionCode);
 		}
 		_txtSkillInfoDes.Text = text;
 	}
@@ -1322,17 +1322,17 @@ public class SkillInfoModeController
 	protected int PrevSelectSkill()
 	{
 		List<CharacterSkill> skillList = SingletonGameObjectBase<CharacterManager>.Instance._Hero._SkillController.GetSkillList();
-		List<int> list = new List<int>();
+		List<int> skillCodes = new List<int>();
 		int characterClassCode = SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._CharacterClassCode;
 		List<int> classBasicSkills = GameUtil.GetClassBasicSkills(characterClassCode);
 		for (int i = 0; i < classBasicSkills.Count; i++)
 		{
-			int num = Convert.ToInt32(classBasicSkills[i]);
-			int playerAlreadyLearnedSkillCode = GameUtil.GetPlayerAlreadyLearnedSkillCode(skillList, num);
+			int basicSkillCode = Convert.ToInt32(classBasicSkills[i]);
+			int playerAlreadyLearnedSkillCode = GameUtil.GetPlayerAlreadyLearnedSkillCode(skillList, basicSkillCode);
 			int skillCode = 0;
 			if (playerAlreadyLearnedSkillCode <= 0)
 			{
-				skillCode = num;
+				skillCode = basicSkillCode;
 			}
 			else
 			{
@@ -1343,19 +1343,19 @@ public class SkillInfoModeController
 			CharacterSkill characterSkill = SingletonGameObjectBase<CharacterManager>.Instance._Hero._SkillController.FindSkill(skillCode);
 			if (characterSkill != null)
 			{
-				list.Add(characterSkill._Code);
+				skillCodes.Add(characterSkill._Code);
 			}
 			else
 			{
-				list.Add(skillCode);
+				skillCodes.Add(skillCode);
 			}
 		}
 		// Default is the last entry, so moving back from the first skill, or from a skill not in
 		// the list, wraps to the end.
-		int num2 = ((list.Count <= 0) ? 0 : (list.Count - 1));
-		for (int j = 0; j < list.Count; j++)
+		int targetIndex = ((skillCodes.Count <= 0) ? 0 : (skillCodes.Count - 1));
+		for (int j = 0; j < skillCodes.Count; j++)
 		{
-			if (list[j] != _selectSkillCode)
+			if (skillCodes[j] != _selectSkillCode)
 			{
 				continue;
 			}
@@ -1363,33 +1363,33 @@ public class SkillInfoModeController
 			// wrap-around default.
 			if (j - 1 > -1)
 			{
-				num2 = j - 1;
+				targetIndex = j - 1;
 				break;
 			}
 		}
-		// Indexing throws if the class has no basic skills, because list is then empty. An entry
+		// Indexing throws if the class has no basic skills, because skillCodes is then empty. An entry
 		// of 0 keeps the current selection.
-		if (list[num2] == 0)
+		if (skillCodes[targetIndex] == 0)
 		{
 			return _selectSkillCode;
 		}
-		return list[num2];
+		return skillCodes[targetIndex];
 	}
 
 	protected int NextSelectSkill()
 	{
 		List<CharacterSkill> skillList = SingletonGameObjectBase<CharacterManager>.Instance._Hero._SkillController.GetSkillList();
-		List<int> list = new List<int>();
+		List<int> skillCodes = new List<int>();
 		int characterClassCode = SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._CharacterClassCode;
 		List<int> classBasicSkills = GameUtil.GetClassBasicSkills(characterClassCode);
 		for (int i = 0; i < classBasicSkills.Count; i++)
 		{
-			int num = Convert.ToInt32(classBasicSkills[i]);
-			int playerAlreadyLearnedSkillCode = GameUtil.GetPlayerAlreadyLearnedSkillCode(skillList, num);
+			int basicSkillCode = Convert.ToInt32(classBasicSkills[i]);
+			int playerAlreadyLearnedSkillCode = GameUtil.GetPlayerAlreadyLearnedSkillCode(skillList, basicSkillCode);
 			int skillCode = 0;
 			if (playerAlreadyLearnedSkillCode <= 0)
 			{
-				skillCode = num;
+				skillCode = basicSkillCode;
 			}
 			else
 			{
@@ -1398,33 +1398,33 @@ public class SkillInfoModeController
 			CharacterSkill characterSkill = SingletonGameObjectBase<CharacterManager>.Instance._Hero._SkillController.FindSkill(skillCode);
 			if (characterSkill != null)
 			{
-				list.Add(characterSkill._Code);
+				skillCodes.Add(characterSkill._Code);
 			}
 			else
 			{
-				list.Add(skillCode);
+				skillCodes.Add(skillCode);
 			}
 		}
 		// Default is the first entry, so moving forward from the last skill, or from one not in
 		// the list, wraps to the start.
-		int num2 = 0;
-		for (int j = 0; j < list.Count; j++)
+		int targetIndex = 0;
+		for (int j = 0; j < skillCodes.Count; j++)
 		{
-			if (list[j] != _selectSkillCode)
+			if (skillCodes[j] != _selectSkillCode)
 			{
 				continue;
 			}
-			if (j + 1 < list.Count)
+			if (j + 1 < skillCodes.Count)
 			{
-				num2 = j + 1;
+				targetIndex = j + 1;
 				break;
 			}
 		}
-		if (list[num2] == 0)
+		if (skillCodes[targetIndex] == 0)
 		{
 			return _selectSkillCode;
 		}
-		return list[num2];
+		return skillCodes[targetIndex];
 	}
 
 	private void PrevSelectSkillClick(ref POINTER_INFO ptr)
@@ -1456,10 +1456,10 @@ public class SkillInfoModeController
 			SingletonGameObjectBase<UIControlManager>.Instance._uiManager.DetargetAllExcept(ptr.id);
 			UIContainerRoot.PlayClickAction(ptr.targetObj.transform, null);
 			UIContainerRoot.PlayUISound(UIConstants.UISound.button_basic);
-			int table = Constants.GenericTable<Constants.SkillColum>.GetTable<int>(_selectSkillCode, Constants.SkillColum.price_gold);
+			int priceGold = Constants.GenericTable<Constants.SkillColum>.GetTable<int>(_selectSkillCode, Constants.SkillColum.price_gold);
 			// The learn price is read from the table when the button is pressed; on success the
 			// screen moves straight to Practice.
-			SingletonBase<CharacterSkillManager>.Instance.LearnSkill(SingletonGameObjectBase<CharacterManager>.Instance._HeroSeq, 0, _selectSkillCode, table, 0, delegate(bool isSuccess)
+			SingletonBase<CharacterSkillManager>.Instance.LearnSkill(SingletonGameObjectBase<CharacterManager>.Instance._HeroSeq, 0, _selectSkillCode, priceGold, 0, delegate(bool isSuccess)
 			{
 				if (isSuccess)
 				{
@@ -1489,9 +1489,9 @@ public class SkillInfoModeController
 			SingletonGameObjectBase<UIControlManager>.Instance._uiManager.DetargetAllExcept(ptr.id);
 			UIContainerRoot.PlayClickAction(ptr.targetObj.transform, null);
 			UIContainerRoot.PlayUISound(UIConstants.UISound.button_basic);
-			int num = CalPracticeSkillPriceGold(_selectSkillCode, GetSkillLevel(_selectSkillCode));
+			int priceGold = CalPracticeSkillPriceGold(_selectSkillCode, GetSkillLevel(_selectSkillCode));
 			// The price is taken at the current level, the same value shown on the button.
-			SingletonBase<CharacterSkillManager>.Instance.LevelUpSkill(SingletonGameObjectBase<CharacterManager>.Instance._HeroSeq, _selectSkillCode, SkillPractice.Single, num, 0, RefreshSkillInfo());
+			SingletonBase<CharacterSkillManager>.Instance.LevelUpSkill(SingletonGameObjectBase<CharacterManager>.Instance._HeroSeq, _selectSkillCode, SkillPractice.Single, priceGold, 0, RefreshSkillInfo());
 		}
 	}
 
@@ -1537,11 +1537,11 @@ public class SkillInfoModeController
 			SingletonGameObjectBase<UIControlManager>.Instance._uiManager.DetargetAllExcept(ptr.id);
 			UIContainerRoot.PlayClickAction(ptr.targetObj.transform, null);
 			UIContainerRoot.PlayUISound(UIConstants.UISound.button_basic);
-			int table = Constants.GenericTable<Constants.SkillColum>.GetTable<int>(_selectSkillCode, Constants.SkillColum.evolve_price_gold);
+			int priceGold = Constants.GenericTable<Constants.SkillColum>.GetTable<int>(_selectSkillCode, Constants.SkillColum.evolve_price_gold);
 			// The skill is remembered here because its code changes on evolution; the callback
 			// looks it up again to get the new code.
 			_selectSkillSeq = SingletonBase<CharacterSkillManager>.Instance.GetSkillCode(SingletonGameObjectBase<CharacterManager>.Instance._HeroSeq, _selectSkillCode);
-			SingletonBase<CharacterSkillManager>.Instance.EvolveSkill(SingletonGameObjectBase<CharacterManager>.Instance._HeroSeq, _selectSkillCode, table, 0, SuccessEvolveSkill);
+			SingletonBase<CharacterSkillManager>.Instance.EvolveSkill(SingletonGameObjectBase<CharacterManager>.Instance._HeroSeq, _selectSkillCode, priceGold, 0, SuccessEvolveSkill);
 		}
 	}
 
@@ -1559,14 +1559,14 @@ public class SkillInfoModeController
 				_evolveResultPopup.EvolveSkill(skill._Code);
 				if (SingletonGameObjectBase<UIControlManager>.Instance.IsExistUIContainer(UISkillInfo.GetDefaultName()))
 				{
-					UISkillInfo uISkillInfo = SingletonGameObjectBase<UIControlManager>.Instance.GetUIContainerBase(UISkillInfo.GetDefaultName()) as UISkillInfo;
-					if (null == uISkillInfo)
+					UISkillInfo uiSkillInfo = SingletonGameObjectBase<UIControlManager>.Instance.GetUIContainerBase(UISkillInfo.GetDefaultName()) as UISkillInfo;
+					if (null == uiSkillInfo)
 					{
 						return;
 					}
-					uISkillInfo.CreateEffect();
-					uISkillInfo._particle.gameObject.SetActive(value: true);
-					uISkillInfo._particle.Play();
+					uiSkillInfo.CreateEffect();
+					uiSkillInfo._particle.gameObject.SetActive(value: true);
+					uiSkillInfo._particle.Play();
 				}
 			}
 		}
