@@ -145,23 +145,23 @@ public class ScriptMgr
             string res = string.Empty;
             while (true)
             {
-                int next1 = data.IndexOf('"', begin);
-                if (next1 < 0)
+                int openQuote = data.IndexOf('"', begin);
+                if (openQuote < 0)
                     break;
-                begin = next1 + 1;
-                int next2 = data.IndexOf('"', begin);
-                if (next2 < 0)
+                begin = openQuote + 1;
+                int closeQuote = data.IndexOf('"', begin);
+                if (closeQuote < 0)
                     break;
-                if (next2>0 && next2 - begin > 1)
+                if (closeQuote>0 && closeQuote - begin > 1)
                 {
-                      res = data.Substring(begin, next2 - begin);//Res/Prefabs/Character/FSM_golem
+                      res = data.Substring(begin, closeQuote - begin);//Res/Prefabs/Character/FSM_golem
                       res += ".prefab";
                       if (File.Exists(Application.dataPath + "/Resources/" + res))
                           listPath.Add("Assets/Resources/" + res);
                 }
 
 
-                begin = next2 + 1;
+                begin = closeQuote + 1;
                 i++;
             }
         }
@@ -593,8 +593,8 @@ public class ScriptMgr
         }
         if (obj is Vector3)
         {
-            Vector3 num = (Vector3)obj;
-            return num.x.ToString(CultureInfo.InvariantCulture) + "_" + num.y.ToString(CultureInfo.InvariantCulture) + "_" + num.z.ToString(CultureInfo.InvariantCulture) + ":" + (int)ScriptData.DataType.Vector3;
+            Vector3 vec = (Vector3)obj;
+            return vec.x.ToString(CultureInfo.InvariantCulture) + "_" + vec.y.ToString(CultureInfo.InvariantCulture) + "_" + vec.z.ToString(CultureInfo.InvariantCulture) + ":" + (int)ScriptData.DataType.Vector3;
         }
         // Flat list of x_y_z triples. For example, two vectors give "1_2_3_4_5_6", and loading
         // reads them back three numbers at a time.
@@ -620,10 +620,10 @@ public class ScriptMgr
         }
         if (obj is Vector2)
         {
-            Vector2 num = (Vector2)obj;
-            return num.x.ToString(CultureInfo.InvariantCulture) + "_" + num.y.ToString(CultureInfo.InvariantCulture) + ":" + (int)ScriptData.DataType.Vector2;
+            Vector2 vec = (Vector2)obj;
+            return vec.x.ToString(CultureInfo.InvariantCulture) + "_" + vec.y.ToString(CultureInfo.InvariantCulture) + ":" + (int)ScriptData.DataType.Vector2;
         }
-        string result1 = string.Empty;
+        string idText = string.Empty;
         IFormatter format = new BinaryFormatter();
         using (MemoryStream memoryStream = new MemoryStream())
         {
@@ -637,9 +637,9 @@ public class ScriptMgr
         }
         // m_curId keeps counting across components and prefabs until InitData, so ids stay unique
         // inside a field file.
-        result1 = m_curId + "";
+        idText = m_curId + "";
         m_curId++;
-        return result1 + ":" + (int)ScriptData.DataType.Other;
+        return idText + ":" + (int)ScriptData.DataType.Other;
     }
     static ScripDataDic GetScriptDataDic()
     {
