@@ -245,22 +245,22 @@ public class SkillInfoModeController
 		_parent = parent;
 		_txtSkill = UIContainerRoot.FindChildComponent<SpriteText>(_parent, "_txtSkill");
 		_txtSkill.Text = LocalizationUtil.GetMent(920251001);
-		BTButton bTButton = UIContainerRoot.FindChildComponent<BTButton>(_parent, "_imgSkillInfosBg");
-		if (bTButton != null)
+		BTButton skillInfosBg = UIContainerRoot.FindChildComponent<BTButton>(_parent, "_imgSkillInfosBg");
+		if (skillInfosBg != null)
 		{
 			SkillInfoColumName skillInfoColumName = new SkillInfoColumName();
 			for (int i = 0; i < _txtSkillInfoColumName.Length; i++)
 			{
-				_txtSkillInfoColumName[i] = UIContainerRoot.FindChildComponent<SpriteText>(bTButton.transform, skillInfoColumName.infoNames[i]);
+				_txtSkillInfoColumName[i] = UIContainerRoot.FindChildComponent<SpriteText>(skillInfosBg.transform, skillInfoColumName.infoNames[i]);
 				_txtSkillInfoColumName[i].Text = LocalizationUtil.GetMent(920250202 + i);
-				_txtSkillInfoColum[i] = UIContainerRoot.FindChildComponent<SpriteText>(bTButton.transform, skillInfoColumName.colums[i]);
+				_txtSkillInfoColum[i] = UIContainerRoot.FindChildComponent<SpriteText>(skillInfosBg.transform, skillInfoColumName.colums[i]);
 			}
 		}
-		BTButton bTButton2 = UIContainerRoot.FindChildComponent<BTButton>(_parent, "_imgSkillDesBg");
-		if (bTButton2 != null)
+		BTButton skillDesBg = UIContainerRoot.FindChildComponent<BTButton>(_parent, "_imgSkillDesBg");
+		if (skillDesBg != null)
 		{
-			_txtSkillInfoDes = UIContainerRoot.FindChildComponent<SpriteText>(bTButton2.transform, "_txtSkillDes");
-			_txtSkillName = UIContainerRoot.FindChildComponent<SpriteText>(bTButton2.transform, "_txtSkillName");
+			_txtSkillInfoDes = UIContainerRoot.FindChildComponent<SpriteText>(skillDesBg.transform, "_txtSkillDes");
+			_txtSkillName = UIContainerRoot.FindChildComponent<SpriteText>(skillDesBg.transform, "_txtSkillName");
 		}
 		_selectSkillsContainer = UIContainerRoot.FindChildComponent<Transform>(_parent, "_selectSkillsContainer");
 		_selectSkillsContainer.gameObject.SetActive(value: true);
