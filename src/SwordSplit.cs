@@ -171,29 +171,27 @@ public class SwordSplit : KnightSkillBase
                             // The buffs are cloned so the edits below do not change the shared
                             // _BuffEvents. Key 99 replaces them with the extra buffs under code +
                             // 100.
-                            List<BuffEvent> temp = GameUtil.CloneBuffList(_BuffEvents);
+                            List<BuffEvent> buffs = GameUtil.CloneBuffList(_BuffEvents);
                             if (animEvent._KeyIndex == 99)
                             {
-                                List<BuffEvent> temp2 = GameUtil.GetBuffs(_MyCode + 100, _ownerRoot);
-
-                                temp = temp2;
+                                buffs = GameUtil.GetBuffs(_MyCode + 100, _ownerRoot);
                             }
 
-                            for (int i = 0; i < temp.Count; ++i)
+                            for (int i = 0; i < buffs.Count; ++i)
                             {
                                 // An oust override is applied to buff 330130014 only when its
                                 // time, index 1, is positive; index 0 supplies the value.
-                                if (temp[i]._BuffCode == 330130014 &&
+                                if (buffs[i]._BuffCode == 330130014 &&
                                     _oustInfo != null && _oustInfo[1] > 0.0f)
                                 {
-                                    temp[i]._BuffValue = _oustInfo[0];
-                                    temp[i]._BuffTotalTime = _oustInfo[1];
+                                    buffs[i]._BuffValue = _oustInfo[0];
+                                    buffs[i]._BuffTotalTime = _oustInfo[1];
                                 }
                             }
 
-                            SetDamageValue(temp, 1);
+                            SetDamageValue(buffs, 1);
 
-                            List<ObjectBase> targetList = SingletonGameObjectBase<ObjectManager>.Instance.AutoDistributionBuffs(temp);
+                            List<ObjectBase> targetList = SingletonGameObjectBase<ObjectManager>.Instance.AutoDistributionBuffs(buffs);
 
                             if (targetList.Count > 0)
                                 PlayHittingSense();
