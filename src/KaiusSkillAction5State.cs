@@ -60,7 +60,7 @@ public class KaiusSkillAction5State : MonsterSkillStateBase
 
   public override bool OnMessage(object sender, BaseEvent evt)
   {
-    bool flag = false;
+    bool handled = false;
     switch (evt._commonEventType)
     {
       case CommonEventType.AnimationEvent:
@@ -69,12 +69,12 @@ public class KaiusSkillAction5State : MonsterSkillStateBase
         {
           case AnimationEventType.Attack:
             SpawnBullet();
-            flag = true;
+            handled = true;
             break;
         }
         break;
     }
-    if (flag)
+    if (handled)
       return true;
     else
       return base.OnMessage(sender, evt);

@@ -81,24 +81,24 @@ public class KaiusSkillAction6State : MonsterSkillStateBase
   /// </summary>
   private void SetTargetPosition()
   {
-    Vector3 normalized = (this._owner._TargetObject.transform.position - this._owner.transform.position).normalized;
-    float num1 = this._maxLength * 0.01f;
-    float num2 = 0.0f;
-    float maxDistance = 0.001f;
-    Vector3 vector3 = this._owner.transform.position;
+    Vector3 direction = (this._owner._TargetObject.transform.position - this._owner.transform.position).normalized;
+    float reach = this._maxLength * 0.01f;
+    float walked = 0.0f;
+    float step = 0.001f;
+    Vector3 lastOnMesh = this._owner.transform.position;
     // Up to 150 samples. The first miss ends the walk, and if even the first step misses the
     // target stays at the boss's own position.
-    while ((double) num2 <= (double) num1)
+    while ((double) walked <= (double) reach)
     {
-      num2 += maxDistance;
-      Vector3 position = this._owner.transform.position + normalized * num2;
+      walked += step;
+      Vector3 position = this._owner.transform.position + direction * walked;
       NavMeshHit hit;
-      if (NavMesh.SamplePosition(position, out hit, maxDistance, -1))
-        vector3 = hit.position;
+      if (NavMesh.SamplePosition(position, out hit, step, -1))
+        lastOnMesh = hit.position;
       else
         break;
     }
-    this._owner._TargetPosition = vector3;
+    this._owner._TargetPosition = lastOnMesh;
   }
 
   protected void UpdateStart()
@@ -228,7 +228,7 @@ public class KaiusSkillAction6State : MonsterSkillStateBase
 
   public override bool OnMessage(object senderObj, BaseEvent evt)
   {
-    bool flag = false;
+    bool handled = false;
     switch (evt._commonEventType)
     {
       case CommonEventType.AnimationEvent:
@@ -236,12 +236,12 @@ public class KaiusSkillAction6State : MonsterSkillStateBase
         switch (animationEvent._AniEventType)
         {
           case AnimationEventType.Attack:
-            List<BuffEvent> buffEventList1 = GameUtil.CloneBuffList(this._BuffEvents);
-            this._owner.SetSendBuffEvents(buffEventList1);
+            List<BuffEvent> hitBuffs = GameUtil.CloneBuffList(this._BuffEvents);
+            this._owner.SetSendBuffEvents(hitBuffs);
             // Seen as (forward*1)/100, so the hit centre is 0.01 ahead of the body.
-            Vector3 position1 = this._owner.transform.position + this._owner.transform.forward * 1f / 100f;
-            SingletonGameObjectBase<ObjectManager>.Instance.AutoDistributionBuffs(buffEventList1, new Vector3?(position1));
-            flag = true;
+            Vector3 hitCentre = this._owner.transform.position + this._owner.transform.forward * 1f / 100f;
+            SingletonGameObjectBase<ObjectManager>.Instance.AutoDistributionBuffs(hitBuffs, new Vector3?(hitCentre));
+            handled = true;
             break;
           case AnimationEventType.EndAni:
             switch (this._state)
@@ -258,16 +258,16 @@ public class KaiusSkillAction6State : MonsterSkillStateBase
                 // monster_skill6_code, centred 0.058 ahead.
                 this._subBuffs = GameUtil.GetBuffs(ownerMonsterSkillCode + 1, this._owner, null);
                 this._owner.SetSendBuffEvents(this._subBuffs);
-                Vector3 position2 = this._owner.transform.position + this._owner.transform.forward * (5.8f / 100f);
-                SingletonGameObjectBase<ObjectManager>.Instance.AutoDistributionBuffs(this._subBuffs, new Vector3?(position2));
+                Vector3 blastCentre = this._owner.transform.position + this._owner.transform.forward * (5.8f / 100f);
+                SingletonGameObjectBase<ObjectManager>.Instance.AutoDistributionBuffs(this._subBuffs, new Vector3?(blastCentre));
                 break;
             }
-            flag = true;
+            handled = true;
             break;
         }
         break;
     }
-    if (flag)
+    if (handled)
       return true;
     else
       return base.OnMessage(senderObj, evt);
