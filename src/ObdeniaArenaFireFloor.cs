@@ -34,10 +34,10 @@ public class ObdeniaArenaFireFloorAttackState : ObdeniaArenaFireFloorStateBase
 	{
 		// The first hit comes one full delay after entering.
 		_curTick = (_totalTick = _owner._Delay);
-		string text = "fire_floor";
+		string namePrefix = "fire_floor";
 		for (int i = 1; i <= 4; i++)
 		{
-			_checkTrans.Add(GameUtil.FindTransformByName(_owner.transform, text + i.ToString()));
+			_checkTrans.Add(GameUtil.FindTransformByName(_owner.transform, namePrefix + i.ToString()));
 		}
 	}
 
@@ -58,31 +58,31 @@ public class ObdeniaArenaFireFloorAttackState : ObdeniaArenaFireFloorStateBase
 			return;
 		}
 		_curTick = _totalTick;
-		List<BuffEvent> list = GameUtil.CloneBuffList(_owner._BuffEvents);
-		List<ObjectBase> list2 = new List<ObjectBase>();
+		List<BuffEvent> buffs = GameUtil.CloneBuffList(_owner._BuffEvents);
+		List<ObjectBase> hitTargets = new List<ObjectBase>();
 		// Same rectangle as in solo: reach 0.24, with the origin moved back 0.12 so the area is
 		// centred on each plate.
-		float num = 0.24f;
+		float reach = 0.24f;
 		for (int i = 0; i < _checkTrans.Count; i++)
 		{
-			for (int j = 0; j < list.Count; j++)
+			for (int j = 0; j < buffs.Count; j++)
 			{
-				list[j]._BuffAreaType = BuffAreaType.Rectangle;
-				list[j]._BuffScope = 0.025f;
-				list[j]._BuffReach = num;
+				buffs[j]._BuffAreaType = BuffAreaType.Rectangle;
+				buffs[j]._BuffScope = 0.025f;
+				buffs[j]._BuffReach = reach;
 			}
-			List<ObjectBase> list3 = SingletonGameObjectBase<ObjectManager>.Instance.SearchBuffsTargets(list, _checkTrans[i].position - _checkTrans[i].up * num * 0.5f, _checkTrans[i].up);
-			for (int k = 0; k < list3.Count; k++)
+			List<ObjectBase> targets = SingletonGameObjectBase<ObjectManager>.Instance.SearchBuffsTargets(buffs, _checkTrans[i].position - _checkTrans[i].up * reach * 0.5f, _checkTrans[i].up);
+			for (int k = 0; k < targets.Count; k++)
 			{
 				// Targets found on several plates are added once, so each receives the buffs a
 				// single time per tick.
-				if (!list2.Contains(list3[k]))
+				if (!hitTargets.Contains(targets[k]))
 				{
-					list2.Add(list3[k]);
+					hitTargets.Add(targets[k]);
 				}
 			}
 		}
-		SingletonGameObjectBase<ObjectManager>.Instance.DistributionBuffEvents(list2, list);
+		SingletonGameObjectBase<ObjectManager>.Instance.DistributionBuffEvents(hitTargets, buffs);
 	}
 }
 /// <summary>
@@ -113,7 +113,7 @@ public class ObdeniaArenaFireFloorCloseState : ObdeniaArenaFireFloorStateBase
 
 	public override void Update()
 	{
-		bool flag = true;
+		bool noneAlive = true;
 		if (_systems != null)
 		{
 			ParticleSystem[] systems = _systems;
@@ -121,12 +121,12 @@ public class ObdeniaArenaFireFloorCloseState : ObdeniaArenaFireFloorStateBase
 			{
 				if (particleSystem.IsAlive(false))
 				{
-					flag = false;
+					noneAlive = false;
 					break;
 				}
 			}
 		}
-		if (flag)
+		if (noneAlive)
 		{
 			SingletonGameObjectBase<ResourceManager>.Instance.DestroyObject(_owner.gameObject, 0f);
 		}
