@@ -10,11 +10,11 @@ public class ObdeniaFungus : ObdeniaMonsterRootBase {
 	/// the base lookup is used.
 	/// </summary>
 	public override int GetEffectPathKey(string effectName) {
-		int num = FungusEffect.GetEffectPathKey(effectName, GameUtil.IsMarked((int)this._ExistType, 10));
+		int pathKey = FungusEffect.GetEffectPathKey(effectName, GameUtil.IsMarked((int)this._ExistType, 10));
 		
-		if (0 < num) {
+		if (0 < pathKey) {
 			
-			return num;
+			return pathKey;
 		}
 		return base.GetEffectPathKey(effectName);
 	}
@@ -69,72 +69,72 @@ public class ObdeniaFungus : ObdeniaMonsterRootBase {
 	/// </summary>
 	public override void InitStateMachine() {
 		this._StateMachine.SetGlobalState(new FungusGlobalState(this));
-		FungusStartState state = new FungusStartState(this);
-		this._StateMachine.AddState(Constants.ObjectState.ActorStart, state);
-		FungusIdleState state2 = new FungusIdleState(this);
-		this._StateMachine.AddState(Constants.ObjectState.ActorIdle, state2);
-		FungusPatrolState state3 = new FungusPatrolState(this);
-		this._StateMachine.AddState(Constants.ObjectState.ActorPatrol, state3);
-		FungusPrepareCombatState state4 = new FungusPrepareCombatState(this);
-		this._StateMachine.AddState(Constants.ObjectState.ActorPrepareCombat, state4);
-		FungusMoveToPositionState state5 = new FungusMoveToPositionState(this);
-		this._StateMachine.AddState(Constants.ObjectState.ActorMoveToPosition, state5);
+		FungusStartState startState = new FungusStartState(this);
+		this._StateMachine.AddState(Constants.ObjectState.ActorStart, startState);
+		FungusIdleState idleState = new FungusIdleState(this);
+		this._StateMachine.AddState(Constants.ObjectState.ActorIdle, idleState);
+		FungusPatrolState patrolState = new FungusPatrolState(this);
+		this._StateMachine.AddState(Constants.ObjectState.ActorPatrol, patrolState);
+		FungusPrepareCombatState prepareCombatState = new FungusPrepareCombatState(this);
+		this._StateMachine.AddState(Constants.ObjectState.ActorPrepareCombat, prepareCombatState);
+		FungusMoveToPositionState moveToPositionState = new FungusMoveToPositionState(this);
+		this._StateMachine.AddState(Constants.ObjectState.ActorMoveToPosition, moveToPositionState);
 		if (this.IsVaildSkillCode(this._ObjectCode, "monster_skill1_code")) {
-			FungusSkillActionState state6 = new FungusSkillActionState(this);
-			this._StateMachine.AddState(Constants.ObjectState.ActorSkillAction, state6);
-			state6.SetActionValue(new object[] {
+			FungusSkillActionState skillActionState = new FungusSkillActionState(this);
+			this._StateMachine.AddState(Constants.ObjectState.ActorSkillAction, skillActionState);
+			skillActionState.SetActionValue(new object[] {
 				this.GetSkillInfo("monster_skill1_code"),
 				GameUtil.GetBuffs((int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(this._ObjectCode, "monster_skill1_code"), this, null)
 			});
 		}
 		if (this.IsVaildSkillCode(this._ObjectCode, "monster_skill2_code")) {
-			FungusSkillAction2State state7 = new FungusSkillAction2State(this);
-			this._StateMachine.AddState(Constants.ObjectState.ActorSkillAction2, state7);
-			state7.SetActionValue(new object[] {
+			FungusSkillAction2State skillActionState2 = new FungusSkillAction2State(this);
+			this._StateMachine.AddState(Constants.ObjectState.ActorSkillAction2, skillActionState2);
+			skillActionState2.SetActionValue(new object[] {
 				this.GetSkillInfo("monster_skill2_code"),
 				GameUtil.GetBuffs((int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(this._ObjectCode, "monster_skill2_code"), this, null)
 			});
 		}
 		if (this.IsVaildSkillCode(this._ObjectCode, "monster_skill3_code")) {
-			FungusSkillAction3State state8 = new FungusSkillAction3State(this);
-			this._StateMachine.AddState(Constants.ObjectState.ActorSkillAction3, state8);
-			state8.SetActionValue(new object[] {
+			FungusSkillAction3State skillActionState3 = new FungusSkillAction3State(this);
+			this._StateMachine.AddState(Constants.ObjectState.ActorSkillAction3, skillActionState3);
+			skillActionState3.SetActionValue(new object[] {
 				this.GetSkillInfo("monster_skill3_code"),
 				GameUtil.GetBuffs((int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(this._ObjectCode, "monster_skill3_code"), this, null)
 			});
 		}
-		FungusAttackDelayState state9 = new FungusAttackDelayState(this);
-		this._StateMachine.AddState(Constants.ObjectState.ActorAttackDelay, state9);
-		FungusDamagedState state10 = new FungusDamagedState(this);
-		this._StateMachine.AddState(Constants.ObjectState.ActorDamaged, state10);
-		FungusKnockBackState state11 = new FungusKnockBackState(this);
-		this._StateMachine.AddState(Constants.ObjectState.ActorKnockBack, state11);
-		FungusStunState state12 = new FungusStunState(this);
-		this._StateMachine.AddState(Constants.ObjectState.ActorStun, state12);
-		FungusReturnToSpawnPosState state13 = new FungusReturnToSpawnPosState(this);
-		this._StateMachine.AddState(Constants.ObjectState.ActorReturnPosition, state13);
-		FungusDieState state14 = new FungusDieState(this);
-		this._StateMachine.AddState(Constants.ObjectState.ActorDie, state14);
-		FungusNextActionThinkState state15 = new FungusNextActionThinkState(this);
-		this._StateMachine.AddState(Constants.ObjectState.ActorNextActionThink, state15);
-		MonsterMagnetState state16 = new MonsterMagnetState(this);
-		this._StateMachine.AddState(Constants.ObjectState.ActorMagnet, state16);
-		MonsterStoneState state17 = new MonsterStoneState(this);
-		this._StateMachine.AddState(Constants.ObjectState.ActorStone, state17);
-		MonsterFrozenState state18 = new MonsterFrozenState(this);
-		this._StateMachine.AddState(Constants.ObjectState.ActorFrozen, state18);
-		MonsterFearState state19 = new MonsterFearState(this);
-		this._StateMachine.AddState(Constants.ObjectState.ActorFear, state19);
-		MonsterSleepState state20 = new MonsterSleepState(this);
-		this._StateMachine.AddState(Constants.ObjectState.ActorSleep, state20);
-		ObdeniaMonsterChaseState state21 = new ObdeniaMonsterChaseState(this);
-		this._StateMachine.AddState(Constants.ObjectState.ActorChase, state21);
-		MonsterDetourChaseState state22 = new MonsterDetourChaseState(this);
-		this._StateMachine.AddState(Constants.ObjectState.ActorDetourChase, state22);
-		ObdeniaMonsterReadyOrderState state23 = new ObdeniaMonsterReadyOrderState(this);
-		this._StateMachine.AddState(Constants.ObjectState.ActorReadyOrder, state23);
-		MonsterArmorBreaked state24 = new MonsterArmorBreaked(this);
-		this._StateMachine.AddState(Constants.ObjectState.ActorArmorBreak, state24);
+		FungusAttackDelayState attackDelayState = new FungusAttackDelayState(this);
+		this._StateMachine.AddState(Constants.ObjectState.ActorAttackDelay, attackDelayState);
+		FungusDamagedState damagedState = new FungusDamagedState(this);
+		this._StateMachine.AddState(Constants.ObjectState.ActorDamaged, damagedState);
+		FungusKnockBackState knockBackState = new FungusKnockBackState(this);
+		this._StateMachine.AddState(Constants.ObjectState.ActorKnockBack, knockBackState);
+		FungusStunState stunState = new FungusStunState(this);
+		this._StateMachine.AddState(Constants.ObjectState.ActorStun, stunState);
+		FungusReturnToSpawnPosState returnToSpawnPosState = new FungusReturnToSpawnPosState(this);
+		this._StateMachine.AddState(Constants.ObjectState.ActorReturnPosition, returnToSpawnPosState);
+		FungusDieState dieState = new FungusDieState(this);
+		this._StateMachine.AddState(Constants.ObjectState.ActorDie, dieState);
+		FungusNextActionThinkState nextActionThinkState = new FungusNextActionThinkState(this);
+		this._StateMachine.AddState(Constants.ObjectState.ActorNextActionThink, nextActionThinkState);
+		MonsterMagnetState magnetState = new MonsterMagnetState(this);
+		this._StateMachine.AddState(Constants.ObjectState.ActorMagnet, magnetState);
+		MonsterStoneState stoneState = new MonsterStoneState(this);
+		this._StateMachine.AddState(Constants.ObjectState.ActorStone, stoneState);
+		MonsterFrozenState frozenState = new MonsterFrozenState(this);
+		this._StateMachine.AddState(Constants.ObjectState.ActorFrozen, frozenState);
+		MonsterFearState fearState = new MonsterFearState(this);
+		this._StateMachine.AddState(Constants.ObjectState.ActorFear, fearState);
+		MonsterSleepState sleepState = new MonsterSleepState(this);
+		this._StateMachine.AddState(Constants.ObjectState.ActorSleep, sleepState);
+		ObdeniaMonsterChaseState chaseState = new ObdeniaMonsterChaseState(this);
+		this._StateMachine.AddState(Constants.ObjectState.ActorChase, chaseState);
+		MonsterDetourChaseState detourChaseState = new MonsterDetourChaseState(this);
+		this._StateMachine.AddState(Constants.ObjectState.ActorDetourChase, detourChaseState);
+		ObdeniaMonsterReadyOrderState readyOrderState = new ObdeniaMonsterReadyOrderState(this);
+		this._StateMachine.AddState(Constants.ObjectState.ActorReadyOrder, readyOrderState);
+		MonsterArmorBreaked armorBreakState = new MonsterArmorBreaked(this);
+		this._StateMachine.AddState(Constants.ObjectState.ActorArmorBreak, armorBreakState);
 		// With no direction, the networked variant waits for orders instead of going to idle.
 		if (this.IsNoDirection()) {
 			this.ChangeState(Constants.ObjectState.ActorReadyOrder, true, new object[0]);
@@ -163,8 +163,8 @@ public class ObdeniaFungus : ObdeniaMonsterRootBase {
 			}
 			case 2: {
 				// When flag bit 2 is set, skill 2 uses the "atk02_boss" animation.
-				bool flag = GameUtil.IsMarked((int)this._ExistType, 2);
-				if (!flag) {
+				bool isElite = GameUtil.IsMarked((int)this._ExistType, 2);
+				if (!isElite) {
 					result = MonsterRootBase._atk02;
 				}
 				else {
