@@ -10,12 +10,12 @@ public class ObdeniaDragonuteLord : ObdeniaMonsterRootBase
 	{
 		// Bit 10 of the exist type selects the boss effect table; a result of 0 means the name is
 		// not in that table.
-		int num = DragonuteLordEffect.GetEffectPathKey(effectName, GameUtil.IsMarked((int)this._ExistType, 10));
+		int pathKey = DragonuteLordEffect.GetEffectPathKey(effectName, GameUtil.IsMarked((int)this._ExistType, 10));
 		// Only positive keys are taken, so any effect the lord table lacks falls back to the base
 		// lookup.
-		if (0 < num)
+		if (0 < pathKey)
 		{
-			return num;
+			return pathKey;
 		}
 		return base.GetEffectPathKey(effectName);
 	}
