@@ -109,10 +109,10 @@ public class MagmaLava : MonsterRootBase
 					break;
 				if (_Bones.Count == 0)
 				{
-					int []	array = new int[] {3, 6, 8, 10};
-					for (int i = 0; i < array.Length; i++)
+					int []	bonesNum = new int[] {3, 6, 8, 10};
+					for (int i = 0; i < bonesNum.Length; i++)
 					{
-						_Bones.Add(GameUtil.FindTransformByName(transform, "Bone" + array[i].ToString("00")));		
+						_Bones.Add(GameUtil.FindTransformByName(transform, "Bone" + bonesNum[i].ToString("00")));		
 					}
 				}
 
@@ -196,10 +196,10 @@ public class MagmaLava : MonsterRootBase
 		_Bones = new List<Transform>();
 		// The same bone numbers as the Rectangles branch; their order defines the body chain, and
 		// each number is padded to two digits.
-		int []	array = new int[] {3, 6, 8, 10};
-		for (int i = 0; i < array.Length; i++)
+		int []	bonesNum = new int[] {3, 6, 8, 10};
+		for (int i = 0; i < bonesNum.Length; i++)
 		{
-			_Bones.Add(GameUtil.FindTransformByName(transform, "Bone" + array[i].ToString("00")));		
+			_Bones.Add(GameUtil.FindTransformByName(transform, "Bone" + bonesNum[i].ToString("00")));		
 		}
 	}
 

@@ -119,8 +119,8 @@ public class ObdeniaMagmaLava : ObdeniaMonsterRootBase
                     {
                         int[] bonesNum = new int[] { 3, 6, 8, 10};
 
-                        foreach(int num in bonesNum)
-                            _Bones.Add(GameUtil.FindTransformByName(transform, "Bone" + num.ToString("00")));
+                        foreach(int boneNum in bonesNum)
+                            _Bones.Add(GameUtil.FindTransformByName(transform, "Bone" + boneNum.ToString("00")));
                     }
 
                     // These are the same eligibility gates the default check goes through; any
