@@ -38,15 +38,15 @@ public class MonsterFrozenState : MonsterStopState
 		Vector3 position = _owner.transform.position;
 		// Spine bone preferred as anchor; root used when missing so the effect still has something
 		// to trace.
-		Transform transform = GameUtil.FindTransformByName(_owner.transform, "Bip001 Spine");
-		if (transform != null)
+		Transform anchor = GameUtil.FindTransformByName(_owner.transform, "Bip001 Spine");
+		if (anchor != null)
 		{
-			_abnormalEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(Constants.CommonActorEffectPath.EffectPath(Constants.CommonActorEffectPrefab.FrozenEffect), "AssetBundleCacheAutoDelete", transform.position + new Vector3(0f, -0.0045f, 0f));
+			_abnormalEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(Constants.CommonActorEffectPath.EffectPath(Constants.CommonActorEffectPrefab.FrozenEffect), "AssetBundleCacheAutoDelete", anchor.position + new Vector3(0f, -0.0045f, 0f));
 		}
 		else
 		{
 			_abnormalEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(Constants.CommonActorEffectPath.EffectPath(Constants.CommonActorEffectPrefab.FrozenEffect), "AssetBundleCacheAutoDelete", position);
-			transform = _owner.transform;
+			anchor = _owner.transform;
 		}
 		TraceObject traceObject = _abnormalEffect._RootObject.GetComponent<TraceObject>();
 		if (traceObject == null)
@@ -55,7 +55,7 @@ public class MonsterFrozenState : MonsterStopState
 		}
 		if (traceObject != null)
 		{
-			traceObject.SetOffset(transform, _abnormalEffect.transform.position - transform.position);
+			traceObject.SetOffset(anchor, _abnormalEffect.transform.position - anchor.position);
 		}
 	}
 }

@@ -41,15 +41,15 @@ public class MonsterStoneState : MonsterStopState
 		Vector3 position = _owner.transform.position;
 		// Effect anchors to the spine bone when present and falls back to the root transform so
 		// that models without that bone still show it.
-		Transform transform = GameUtil.FindTransformByName(_owner.transform, "Bip001 Spine");
-		if (transform != null)
+		Transform anchor = GameUtil.FindTransformByName(_owner.transform, "Bip001 Spine");
+		if (anchor != null)
 		{
-			_abnormalEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(Constants.CommonActorEffectPath.EffectPath(Constants.CommonActorEffectPrefab.StoneEffect), "AssetBundleCacheAutoDelete", transform.position + new Vector3(0f, -0.0045f, 0f));
+			_abnormalEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(Constants.CommonActorEffectPath.EffectPath(Constants.CommonActorEffectPrefab.StoneEffect), "AssetBundleCacheAutoDelete", anchor.position + new Vector3(0f, -0.0045f, 0f));
 		}
 		else
 		{
 			_abnormalEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(Constants.CommonActorEffectPath.EffectPath(Constants.CommonActorEffectPrefab.StoneEffect), "AssetBundleCacheAutoDelete", position);
-			transform = _owner.transform;
+			anchor = _owner.transform;
 		}
 		TraceObject traceObject = _abnormalEffect._RootObject.GetComponent<TraceObject>();
 		if (traceObject == null)
@@ -60,7 +60,7 @@ public class MonsterStoneState : MonsterStopState
 		{
 			// Offset is measured from whichever transform was chosen, so the effect follows that
 			// bone or root as the monster moves.
-			traceObject.SetOffset(transform, _abnormalEffect.transform.position - transform.position);
+			traceObject.SetOffset(anchor, _abnormalEffect.transform.position - anchor.position);
 		}
 	}
 }
