@@ -363,14 +363,14 @@ namespace OBTARIX
         {
             if (this._audioCountMap.ContainsKey(pathKey))
             {
-                int num = this._audioCountMap[pathKey];
-                if (num == 1)
+                int count = this._audioCountMap[pathKey];
+                if (count == 1)
                 {
                     this._audioCountMap.Remove(pathKey);
                 }
                 else
                 {
-                    this._audioCountMap[pathKey] = --num;
+                    this._audioCountMap[pathKey] = --count;
                 }
             }
         }
