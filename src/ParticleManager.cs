@@ -162,7 +162,7 @@ public class ParticleManager : SingletonGameObjectBase<ParticleManager>
 	{
 		if (obj == null) { return; }
 		
-		bool flag = false;
+		bool destroyObj = false;
 		SimpleParticle simpleParticle = null;
 
         //子供のシンプルパーティクルを探して、完全にアタッチされているオブジェクトをゲット
@@ -180,7 +180,7 @@ public class ParticleManager : SingletonGameObjectBase<ParticleManager>
 			}
 			else
 			{
-				flag = true;
+				destroyObj = true;
 			}
 		}
 		else
@@ -189,9 +189,9 @@ public class ParticleManager : SingletonGameObjectBase<ParticleManager>
 			{
 				SingletonGameObjectBase<ResourceManager>.Instance.DestroyObject(simpleParticle._MeshObject);
 			}
-			flag = true;
+			destroyObj = true;
 		}
-		if (flag)
+		if (destroyObj)
 		{
 			SingletonGameObjectBase<ResourceManager>.Instance.DestroyObject(obj, time);
 		}
