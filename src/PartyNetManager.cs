@@ -416,10 +416,10 @@ public class PartyNetManager : RealtimeGroupWorldNetManager<PartyNetManager>
 	protected override void OnLeaveServer()
 	{
 		UISystemFadeOutPopUp.Confirm(920101011, null, new string[0]);
-		List<P2PUserInfo> list = new List<P2PUserInfo>(base._UserInfos);
-		for (int i = 0; i < list.Count; i++)
+		List<P2PUserInfo> userInfos = new List<P2PUserInfo>(base._UserInfos);
+		for (int i = 0; i < userInfos.Count; i++)
 		{
-			this.ChangeAI(list[i]);
+			this.ChangeAI(userInfos[i]);
 		}
 	}
 
@@ -438,8 +438,8 @@ public class PartyNetManager : RealtimeGroupWorldNetManager<PartyNetManager>
 		{
 			return false;
 		}
-		bool flag = base.RecvSystemInfo(remote, rmi, info, response);
-		if (!flag)
+		bool isDone = base.RecvSystemInfo(remote, rmi, info, response);
+		if (!isDone)
 		{
 			return false;
 		}
@@ -460,7 +460,7 @@ public class PartyNetManager : RealtimeGroupWorldNetManager<PartyNetManager>
 			}
 			this.SetOtherCharacterToStageUI(info);
 		});
-		return flag;
+		return isDone;
 	}
 
 	private void SetOtherCharacterToStageUI(P2PUserInfo p2pUserInfo)
@@ -485,21 +485,21 @@ public class PartyNetManager : RealtimeGroupWorldNetManager<PartyNetManager>
 		waitRoomUI.SetOtherSeq(p2pUserInfo._CharInfo._Sequence);
 		waitRoomUI.SetWaitCountdown(null);
 		Dictionary<Constants.EquipmentParts, EquipmentItem> characterEquipItems = SingletonBase<ItemManager>.Instance.GetCharacterEquipItems(p2pUserInfo._CharInfo._Sequence);
-		List<int> list = new List<int>();
-		Dictionary<int, int> dictionary = new Dictionary<int, int>();
+		List<int> itemCodes = new List<int>();
+		Dictionary<int, int> enchantLevels = new Dictionary<int, int>();
 		// Only item codes and enchant levels are taken from the equipment. Two parts holding the
 		// same item code share one enchant entry.
 		for (int i = 0; i < characterEquipItems.Count; i++)
 		{
-			list.Add(characterEquipItems.ElementAt(i).Value._ItemCode);
-			dictionary[characterEquipItems.ElementAt(i).Value._ItemCode] = characterEquipItems.ElementAt(i).Value._EnchantLevel;
+			itemCodes.Add(characterEquipItems.ElementAt(i).Value._ItemCode);
+			enchantLevels[characterEquipItems.ElementAt(i).Value._ItemCode] = characterEquipItems.ElementAt(i).Value._EnchantLevel;
 		}
 		int[] levels = new int[]
 		{
 			p2pUserInfo._CharInfo.GetLevel(LevelType.Normal),
 			p2pUserInfo._CharInfo.GetLevel(LevelType.Paragon)
 		};
-		Constants.LobbyCharacterInfo owner = new Constants.LobbyCharacterInfo(p2pUserInfo._CharInfo._Sequence, p2pUserInfo._CharInfo._CharacterClassCode, p2pUserInfo._CharInfo._Name, levels, list);
+		Constants.LobbyCharacterInfo owner = new Constants.LobbyCharacterInfo(p2pUserInfo._CharInfo._Sequence, p2pUserInfo._CharInfo._CharacterClassCode, p2pUserInfo._CharInfo._Name, levels, itemCodes);
 		waitRoomUI.SetOther(p2pUserInfo._CharInfo._Sequence, p2pUserInfo._VipLevel, p2pUserInfo._CharInfo._Gs._Value, owner);
 	}
 
@@ -512,21 +512,21 @@ public class PartyNetManager : RealtimeGroupWorldNetManager<PartyNetManager>
 	private void ChangeNetMaster(P2PUserInfo leaveUserInfo)
 	{
 		this._uid = int.MaxValue;
-		Dictionary<int, P2PPuppet>.Enumerator enumerator = this._Puppets.GetEnumerator();
-		while (enumerator.MoveNext())
+		Dictionary<int, P2PPuppet>.Enumerator puppetEnumerator = this._Puppets.GetEnumerator();
+		while (puppetEnumerator.MoveNext())
 		{
-			int sequence = enumerator.Current.Value._Info._Sequence;
+			int sequence = puppetEnumerator.Current.Value._Info._Sequence;
 			if (sequence != leaveUserInfo._CharInfo._Sequence)
 			{
-				int num = this.FindUserInfoIndex(sequence);
-				if (num < 0)
+				int userInfoIndex = this.FindUserInfoIndex(sequence);
+				if (userInfoIndex < 0)
 				{
 					Debug.LogError("FindUserInfoIndex fail");
 				}
 				else
 				{
-					P2PUserInfo p2PUserInfo = this._UserInfos[num];
-					if (!p2PUserInfo._Leave)
+					P2PUserInfo userInfo = this._UserInfos[userInfoIndex];
+					if (!userInfo._Leave)
 					{
 						this._uid = Math.Min(this._uid, sequence);
 					}
@@ -607,7 +607,7 @@ public class PartyNetManager : RealtimeGroupWorldNetManager<PartyNetManager>
 				}
 				else
 				{
-					bool flag = false;
+					bool pushedThrough = false;
 					// For each awake, unfinished zone, the AI partner is pushed through every
 					// block trigger the local hero has already passed. That way the hero is not
 					// left stranded behind a barrier the partner never crossed.
@@ -616,28 +616,28 @@ public class PartyNetManager : RealtimeGroupWorldNetManager<PartyNetManager>
 						ZoneController zoneController = SingletonGameObjectBase<FieldPlayManager>.Instance._currentStageController._ZoneControllers[i];
 						if (!(zoneController == null) && !zoneController.IsComplete() && zoneController._IsWakeUp)
 						{
-							ZoneBlockTrigger[] componentsInChildren = zoneController.GetComponentsInChildren<ZoneBlockTrigger>(true);
-							for (int j = 0; j < componentsInChildren.Length; j++)
+							ZoneBlockTrigger[] blockTriggers = zoneController.GetComponentsInChildren<ZoneBlockTrigger>(true);
+							for (int j = 0; j < blockTriggers.Length; j++)
 							{
-								if (componentsInChildren[j].IsPassedPlayer(this._heroRoot._UniqueCode) && !componentsInChildren[j].IsPassedPlayer(spawnHero._ActorRoot._UniqueCode))
+								if (blockTriggers[j].IsPassedPlayer(this._heroRoot._UniqueCode) && !blockTriggers[j].IsPassedPlayer(spawnHero._ActorRoot._UniqueCode))
 								{
-									componentsInChildren[j].EnterTrigger(spawnHero._ActorRoot);
-									flag = true;
+									blockTriggers[j].EnterTrigger(spawnHero._ActorRoot);
+									pushedThrough = true;
 								}
 							}
 							// If the partner has passed a trigger the hero has not, it is ahead of
 							// the hero. Teleporting it back would then be wrong, so the move is
 							// cancelled.
-							for (int k = 0; k < componentsInChildren.Length; k++)
+							for (int k = 0; k < blockTriggers.Length; k++)
 							{
-								if (!componentsInChildren[k].IsPassedPlayer(this._heroRoot._UniqueCode) && componentsInChildren[k].IsPassedPlayer(spawnHero._ActorRoot._UniqueCode))
+								if (!blockTriggers[k].IsPassedPlayer(this._heroRoot._UniqueCode) && blockTriggers[k].IsPassedPlayer(spawnHero._ActorRoot._UniqueCode))
 								{
-									flag = false;
+									pushedThrough = false;
 								}
 							}
 						}
 					}
-					if (flag)
+					if (pushedThrough)
 					{
 						// The AI partner is only moved to the hero's position when it had to be
 						// pushed through a barrier. Its own facing is kept.
@@ -804,12 +804,12 @@ public class PartyNetManager : RealtimeGroupWorldNetManager<PartyNetManager>
 			// Users who left while assets were loading are replaced by AI once loading finishes.
 			// The copy keeps the loop stable while ChangeAI changes state.
 			this._sceneStatus = PartyNetManager.SceneStatus.Field;
-			List<P2PUserInfo> list = new List<P2PUserInfo>(this._UserInfos);
-			for (int i = 0; i < list.Count; i++)
+			List<P2PUserInfo> userInfos = new List<P2PUserInfo>(this._UserInfos);
+			for (int i = 0; i < userInfos.Count; i++)
 			{
-				if (list[i]._Leave)
+				if (userInfos[i]._Leave)
 				{
-					this.ChangeAI(list[i]);
+					this.ChangeAI(userInfos[i]);
 				}
 			}
 		}));
