@@ -115,11 +115,11 @@ public class PetIceWolfActiveState : PetActiveState
 
     public override bool OnMessage(object senderObj, BaseEvent evt)
     {
-        bool flag = false;
+        bool handled = false;
         if (evt._commonEventType == CommonEventType.AnimationEvent)
         {
-            AnimationEvent event2 = evt as AnimationEvent;
-            if (event2._AniEventType == AnimationEventType.Attack)
+            AnimationEvent animationEvent = evt as AnimationEvent;
+            if (animationEvent._AniEventType == AnimationEventType.Attack)
             {
                 // A missing or dead summoner still counts as handled, so the base state never sees
                 // this attack event.
@@ -139,10 +139,10 @@ public class PetIceWolfActiveState : PetActiveState
                 }
                 this._owner.SetSendBuffEvents(buffs);
                 SingletonGameObjectBase<ObjectManager>.Instance.AutoDistributionBuffs(buffs, null, null);
-                flag = true;
+                handled = true;
             }
         }
-        if (flag)
+        if (handled)
         {
             return true;
         }
