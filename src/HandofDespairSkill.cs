@@ -652,12 +652,12 @@ public class HandofDespairSkill : AssassinSkillBase
                 {
                     if (Buff.IsDamageBuff(tempBuffs[i]._BuffCode))
                     {
-                        List<ObjectBase> targets1 = new List<ObjectBase>();
-                        List<ObjectBase> targets2 = new List<ObjectBase>();
+                        List<ObjectBase> firstHitTargets = new List<ObjectBase>();
+                        List<ObjectBase> repeatHitTargets = new List<ObjectBase>();
 
                         // Split the hit foes by whether any blade of this cast has already damaged
                         // them. _targetsList is shared by all eight blades, so a foe
-                        // touched by one blade and then another lands in targets2.
+                        // touched by one blade and then another lands in repeatHitTargets.
                         for (int j = 0; j < targets.Count; j++)
                         {
                             if (false == _targetsList.Contains(targets[j]._UniqueCode))
@@ -665,20 +665,20 @@ public class HandofDespairSkill : AssassinSkillBase
                                 // The first hit is recorded here, so a later hit from any blade of
                                 // the same cast, in either direction, counts as a repeat.
                                 _targetsList.Add(targets[j]._UniqueCode);
-                                targets1.Add(targets[j]);
+                                firstHitTargets.Add(targets[j]);
                             }
                             else
                             {
-                                targets2.Add(targets[j]);
+                                repeatHitTargets.Add(targets[j]);
                             }
                         }
 
-                        SingletonGameObjectBase<ObjectManager>.Instance.DistributionBuffEvent(targets1, tempBuffs[i]);
+                        SingletonGameObjectBase<ObjectManager>.Instance.DistributionBuffEvent(firstHitTargets, tempBuffs[i]);
 
-                        if (targets2.Count > 0)
+                        if (repeatHitTargets.Count > 0)
                         {
                             // The buff is cloned before halving, so the shared event in tempBuffs
-                            // keeps full values for the later loop steps and for targets1.
+                            // keeps full values for the later loop steps and for firstHitTargets.
                             BuffEvent be = tempBuffs[i].Clone();
                             DamageEvent de = be as DamageEvent;
                             if (de != null)
@@ -690,7 +690,7 @@ public class HandofDespairSkill : AssassinSkillBase
                                 de._NormalAtkMax *= 0.5f;
                             }
 
-                            SingletonGameObjectBase<ObjectManager>.Instance.DistributionBuffEvent(targets2, be);
+                            SingletonGameObjectBase<ObjectManager>.Instance.DistributionBuffEvent(repeatHitTargets, be);
                         }
                     }
                     else
