@@ -131,8 +131,8 @@ public class ModeDailyDungeonManager : SingletonGameObjectBase<ModeDailyDungeonM
 
 				easyCircle1Code = (int)DataTable.Instance.GetData(easyCircle[i], "easy_object_data_code");
 
-				int code1 = 0;
-				int code2 = 0;
+				int summonCode = 0;
+				int eliteCode = 0;
 
 				// Up to three summon codes per circle, each taken only if present and positive. An
 				// elite code is added only for a summon that has one, so the two lists can differ
@@ -143,22 +143,22 @@ public class ModeDailyDungeonManager : SingletonGameObjectBase<ModeDailyDungeonM
 					if (!DataTable.Instance.HasData(easyCircle1Code, rateCode))
 						continue;
 
-					code1 = (int)DataTable.Instance.GetData(easyCircle1Code, rateCode);
-					if (code1 <= 0)
+					summonCode = (int)DataTable.Instance.GetData(easyCircle1Code, rateCode);
+					if (summonCode <= 0)
 						continue;
 
 					// These lists are cleared at the start of each SetData call, so they hold
 					// only the codes of the current dungeon.
-					SpawnCircleMonsterCodeList.Add(code1);
+					SpawnCircleMonsterCodeList.Add(summonCode);
 
-					if (!DataTable.Instance.HasData(code1, "elite_monster_code"))
+					if (!DataTable.Instance.HasData(summonCode, "elite_monster_code"))
 						continue;
 
-					code2 = (int)DataTable.Instance.GetData(code1, "elite_monster_code");
-					if (code2 <= 0)
+					eliteCode = (int)DataTable.Instance.GetData(summonCode, "elite_monster_code");
+					if (eliteCode <= 0)
 						continue;
 
-					EliteMonsterCodeList.Add(code2);
+					EliteMonsterCodeList.Add(eliteCode);
 				}
 			}
 			BossMonsterCode = System.Convert.ToInt32(DataTable.Instance.GetData(dungeonCode, "boss_monster_code"));
