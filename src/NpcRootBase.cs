@@ -1339,16 +1339,16 @@ public class NpcRootBase : Actor
 		default:
 			base.TakeDamageProcess(resultDamage, critical, buffEvt, effectPosition);
 		
-			ObjectBase owner1 = buffEvt._Owner;
-			if (owner1 == null)
+			ObjectBase buffOwner = buffEvt._Owner;
+			if (buffOwner == null)
 				return;
 				
 			//! 내가 플레이어에게 준 데미지 (통계내기)
 			bool isDamgeFromPlayer = true;
 			
-			if (owner1.IsPlayer())
+			if (buffOwner.IsPlayer())
 			{
-				Player player = owner1 as Player;
+				Player player = buffOwner as Player;
 				if (player != null )
 				{
 					//! 원격 puppet에 의한 데미지는 통계에서 제외한다.
@@ -1394,27 +1394,27 @@ public class NpcRootBase : Actor
 			{
 				if (_ThreatLevelList.Count == 0)
 				{
-					SetThreat(owner1, (int)resultDamage, true);
+					SetThreat(buffOwner, (int)resultDamage, true);
 					if (_ThreatLevelList.Count > 0)
 					{
-						AppriseDamaged(owner1);
+						AppriseDamaged(buffOwner);
 					}
 				}
 				else
 				{
-					SetThreat(owner1, (int)resultDamage, true);
+					SetThreat(buffOwner, (int)resultDamage, true);
 				}
 			}
             if (buffEvt._BuffEventType == BuffEventType.Damage || buffEvt._BuffEventType == BuffEventType.ProjectileDamage)
             {
                 bool isComboCounts = false;
-                if (owner1.IsHero())
+                if (buffOwner.IsHero())
                     isComboCounts = true;
 
-                Constants.ObjectType ownerTypes = owner1._ObjectType & Constants.ObjectType.Projectile;
+                Constants.ObjectType ownerTypes = buffOwner._ObjectType & Constants.ObjectType.Projectile;
                 if (ownerTypes != 0)
                 {
-                    Projectile Check = owner1 as Projectile;
+                    Projectile Check = buffOwner as Projectile;
                     if (Check != null && Check._ShootingOwner != null && Check._ShootingOwner.IsHero())
                     {
                         isComboCounts = true;
