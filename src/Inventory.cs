@@ -64,8 +64,8 @@ public class Inventory {
 	public bool IsExistItemByCode(int itemCode)
 	{
 		foreach (var pair in _inven) {
-			foreach (var pair2 in pair.Value) {
-				if (pair2.Value._ItemCode == itemCode) {
+			foreach (var itemPair in pair.Value) {
+				if (itemPair.Value._ItemCode == itemCode) {
 					return true;
 				}
 			}
@@ -242,8 +242,8 @@ public class Inventory {
 		// 원본 딕셔너리가 노출되지 않도록 새 리스트에 담는다.
 		List<ItemBase> retList = new List<ItemBase>();
 		foreach (var pair in _inven) {
-			foreach (var pair2 in pair.Value) {
-				retList.Add(pair2.Value);
+			foreach (var itemPair in pair.Value) {
+				retList.Add(itemPair.Value);
 			}
 		}
 
@@ -336,11 +336,11 @@ public class Inventory {
 	{
         foreach (var pair in _inven)
         {
-            foreach (var pair2 in pair.Value)
+            foreach (var itemPair in pair.Value)
             {
-                if (pair2.Value._ItemCode == itemCode)
+                if (itemPair.Value._ItemCode == itemCode)
                 {
-                    return pair2.Value;
+                    return itemPair.Value;
                 }
                     
             }
@@ -352,9 +352,9 @@ public class Inventory {
 	{
 		List<ItemBase> retList = new List<ItemBase>();
 		foreach (var pair in _inven) {
-			foreach (var pair2 in pair.Value) {
-				if (pair2.Value._ItemCode == itemCode)
-					retList.Add(pair2.Value);
+			foreach (var itemPair in pair.Value) {
+				if (itemPair.Value._ItemCode == itemCode)
+					retList.Add(itemPair.Value);
 			}
 		}
 		return retList;
@@ -369,22 +369,22 @@ public class Inventory {
 		int itemCategory2;
 		CodeTableCategory itemCategory;
 		foreach (var pair in _inven) {
-			foreach (var pair2 in pair.Value) {
+			foreach (var itemPair in pair.Value) {
 				// 1차카테고리 조회
-				itemCategory = Constans.GetCategory(pair2.Value._ItemCode);
+				itemCategory = Constans.GetCategory(itemPair.Value._ItemCode);
 				if (category != itemCategory)
 					continue;
 
 				// 2차카테고리 전달안됌.
 				if (category2 == 0) {
-					retList.Add(pair2.Value);
+					retList.Add(itemPair.Value);
 					continue;
 				}
 				// 2차카테고리 조회
-				itemCategory2 = Constans.GetCategory2(pair2.Value._ItemCode);
+				itemCategory2 = Constans.GetCategory2(itemPair.Value._ItemCode);
 				// 2차카테고리 일치
 				if (category2 == itemCategory2) {
-					retList.Add(pair2.Value);
+					retList.Add(itemPair.Value);
 				}
 			}
 		}
