@@ -853,8 +853,8 @@ public class ModeProtocol : ProtocolBase
             // Page must have two entries, current then max. Otherwise both stay 0.
             if (pages != null && pages.Count == 2)
             {
-                curPage = (int)System.Convert.ToInt32(pages[0]);
-                maxPage = (int)System.Convert.ToInt32(pages[1]);
+                curPage = System.Convert.ToInt32(pages[0]);
+                maxPage = System.Convert.ToInt32(pages[1]);
             }
 
             ArrayList rankArray = receivedData["Ranker"] as ArrayList;
@@ -1587,8 +1587,8 @@ public class ModeProtocol : ProtocolBase
         requestData.AddData(Constants.Networks.ProtocolKey.ServerID, SingletonBase<GameInfo>.Instance._userInfo._ServerID);
         requestData.AddData(Constants.Networks.ProtocolKey.CharacterSeq, SingletonGameObjectBase<CharacterManager>.Instance._HeroSeq);
         // Round and monster count are sent as plain ints.
-        requestData.AddData("round", (int)round);
-        requestData.AddData("monster", (int)monsterCount);
+        requestData.AddData("round", round);
+        requestData.AddData("monster", monsterCount);
         int sentIndex = NetworkManager.instance.SendRequest(160302, requestData, true);
         SetProcessAfterEvent(sentIndex, afterEvent);
 
@@ -1685,7 +1685,7 @@ public class ModeProtocol : ProtocolBase
         requestData.AddData(Constants.Networks.ProtocolKey.UserSeq, SingletonBase<GameInfo>.Instance._userInfo._Sequence);
         requestData.AddData(Constants.Networks.ProtocolKey.ServerID, SingletonBase<GameInfo>.Instance._userInfo._ServerID);
         requestData.AddData(Constants.Networks.ProtocolKey.CharacterSeq, SingletonGameObjectBase<CharacterManager>.Instance._HeroSeq);
-        requestData.AddData("monster", (int)killMonster);
+        requestData.AddData("monster", killMonster);
         // The untreated list is sent as it is. The caller's ArrayList becomes part of the request.
         requestData.AddData("untreated", hpRemainMonsterArr);
         int sentIndex = NetworkManager.instance.SendRequest(160402, requestData, true);
@@ -1803,8 +1803,8 @@ public class ModeProtocol : ProtocolBase
         }
 
         // The character point and rank are read but not passed on.
-        int arg0 = 0;
-        int arg1 = 0;
+        int characterPoint = 0;
+        int characterRank = 0;
 
         if (dataField.ContainsKey("character"))
         {
@@ -1812,9 +1812,9 @@ public class ModeProtocol : ProtocolBase
             if (characterData != null)
             {
                 if (characterData.ContainsKey("point"))
-                    arg0 = System.Convert.ToInt32(characterData["point"]);
+                    characterPoint = System.Convert.ToInt32(characterData["point"]);
                 if (characterData.ContainsKey("rank"))
-                    arg1 = System.Convert.ToInt32(characterData["rank"]);
+                    characterRank = System.Convert.ToInt32(characterData["rank"]);
             }
         }
 
@@ -2272,15 +2272,15 @@ public class ModeProtocol : ProtocolBase
         PVPSystem.Self._totalPlayCount = System.Convert.ToInt32(dataField["season_play"]);
         PVPSystem.Self._winnings = System.Convert.ToInt32(dataField["ing_victory"]);
 
-        PVPSystem.Self._gradeRewardDic = PVPSystem.RankerParser.RewardDicParse((Dictionary<string, object>)dataField);
+        PVPSystem.Self._gradeRewardDic = PVPSystem.RankerParser.RewardDicParse(dataField);
 
         PVPSystem.Self._matchingPoint = System.Convert.ToInt32(dataField["mpoint"]);
 
         var season = dataField["current_season"] as Dictionary<string, object>;
         // The season object is edited in place through this reference.
         PVPSystem.Info.Season pvpSeason = PVPSystem.Season;
-        pvpSeason._totalUserCount = (int)System.Convert.ToInt32(dataField["participant"]);
-        pvpSeason._remainDay = (int)System.Convert.ToInt32(season["remain"]);
+        pvpSeason._totalUserCount = System.Convert.ToInt32(dataField["participant"]);
+        pvpSeason._remainDay = System.Convert.ToInt32(season["remain"]);
 
         int advacementNum = System.Convert.ToInt32(dataField["advancement"]);
         // Any positive advancement opens the promotion popup. Its code is offset by the ELO index
@@ -2332,7 +2332,7 @@ public class ModeProtocol : ProtocolBase
                                     case "cash":
                                         // If a category holds several cash entries, the last one
                                         // wins.
-                                        cashCount = (int)System.Convert.ToInt32(rewardArr["count"]);
+                                        cashCount = System.Convert.ToInt32(rewardArr["count"]);
                                         break;
                                 }
                             }
