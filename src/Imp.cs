@@ -64,7 +64,7 @@ public class Imp : MonsterRootBase
             return;
 
         // Shadow size 0.8, smaller than the hobgoblin's 1.0.
-        _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 0.8f, 0.0f, (int)Constants.ShadowType.Default);
+        _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 0.8f, 0.0f, Constants.ShadowType.Default);
 
         //애니메이션 컨트롤러 초기화
         _AnimationController = _PartsController._MeshObject.GetComponent<AnimationControllerBase>();

@@ -101,12 +101,12 @@ public class ImpSkillActionState : MonsterSkillStateBase
                             bool isBoss = GameUtil.IsMarked((int)_owner._ExistType, (int)Constants.ActorExistType.Boss);
                             if (isBoss == true)
                             {
-                                shadowObj = SingletonBase<ShadowManager>.Instance.CreateShadow(element.gameObject, 1.2f, 0.0f, (int)Constants.ShadowType.Projectile);
+                                shadowObj = SingletonBase<ShadowManager>.Instance.CreateShadow(element.gameObject, 1.2f, 0.0f, Constants.ShadowType.Projectile);
                                 shadowYAdjust = -2.0f;
                             }
                             else
                             {
-                                shadowObj = SingletonBase<ShadowManager>.Instance.CreateShadow(element.gameObject, 0.6f, 0.0f, (int)Constants.ShadowType.Projectile);
+                                shadowObj = SingletonBase<ShadowManager>.Instance.CreateShadow(element.gameObject, 0.6f, 0.0f, Constants.ShadowType.Projectile);
                                 shadowYAdjust = -1.2f;
                             }
 
