@@ -1331,7 +1331,7 @@ public class NpcRootBase : Actor
 
 		// BossRaid skips the base damage processing entirely; every other scene runs the base
 		// handling first and then the statistics below.
-		switch ((SceneType)curScene)
+		switch (curScene)
 		{
 		case SceneType.BossRaid:
 			break;
