@@ -1745,7 +1745,7 @@ namespace OBTARIX
 				{
 					foreach(var i in tarr)
 					{
-						func((int)i);
+						func(i);
 					}
 				}
 			}
@@ -1780,7 +1780,7 @@ namespace OBTARIX
 				{
 					foreach(var i in tarr)
 					{
-						func((int)i);
+						func(i);
 					}
 				}
 			}
