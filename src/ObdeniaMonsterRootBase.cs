@@ -331,7 +331,7 @@ public class ObdeniaMonsterRootBase : MonsterRootBase
 	public override bool IsPlayingByOrder()
 	{
 		// Host runs the AI itself; every other client follows orders.
-		if ((bool)SingletonGameObjectBase<PartyNetManager>.Instance._NetMaster)
+		if (SingletonGameObjectBase<PartyNetManager>.Instance._NetMaster)
 		{
 			return false;
 		}
