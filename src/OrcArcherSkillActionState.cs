@@ -113,7 +113,7 @@ public class OrcArcherSkillActionState : MonsterSkillStateBase
                         {
                             case "wind_wing":
                             {
-                                _windWing = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect((int)_owner.GetEffectPathKey(animationEvent._KeyName.ToLower()), "AssetBundleCacheAutoDelete", _owner.transform);
+                                _windWing = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_owner.GetEffectPathKey(animationEvent._KeyName.ToLower()), "AssetBundleCacheAutoDelete", _owner.transform);
                                 // Moves the effect under the effect manager so it does not follow
                                 // the archer's movement.
                                 _windWing.SetParent(((Component)SingletonGameObjectBase<EffectManager>.Instance).gameObject.transform);
