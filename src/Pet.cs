@@ -185,7 +185,7 @@ public class PetSpiderOrcActiveState : PetActiveState
 				switch(aniEvt._KeyName.ToLower())
 				{
 				case "swing":
-					_swingParticle = (SimpleParticle)SingletonGameObjectBase<ParticleManager>.Instance.CreateParticle(_owner.GetEffectPathKey(aniEvt._KeyName.ToLower()), "AssetBundleCacheNoDelete", _owner.transform);
+					_swingParticle = SingletonGameObjectBase<ParticleManager>.Instance.CreateParticle(_owner.GetEffectPathKey(aniEvt._KeyName.ToLower()), "AssetBundleCacheNoDelete", _owner.transform);
 					break;
 				}
 				break;
@@ -218,7 +218,7 @@ public class PetSpiderOrcActiveState : PetActiveState
 				break;
 			case AnimationEventType.StartAni:
 				// Only events from the pet itself create the casting particle at the right hand.
-				if(senderObj == _owner) _castingParticle = (SimpleParticle)SingletonGameObjectBase<ParticleManager>.Instance.CreateParticle(_owner.GetEffectPathKey("casting"), "AssetBundleCacheNoDelete", _rightHand);
+				if(senderObj == _owner) _castingParticle = SingletonGameObjectBase<ParticleManager>.Instance.CreateParticle(_owner.GetEffectPathKey("casting"), "AssetBundleCacheNoDelete", _rightHand);
 				isProcess = true;
 				break;
 			case AnimationEventType.EndAni:
