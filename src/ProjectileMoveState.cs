@@ -259,7 +259,7 @@ public class ProjectileMoveState : BaseProjectileState
 		{
 			for (int index = 0, indexMax = tempBuffs.Count; index < indexMax; index++)
 			{
-				ObjectManager.Instance.DistributionBuffEvent(targets, tempBuffs[(int)index]);
+				ObjectManager.Instance.DistributionBuffEvent(targets, tempBuffs[index]);
 			}
 			return true;
 		}
