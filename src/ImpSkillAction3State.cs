@@ -65,9 +65,9 @@ public class ImpSkillAction3State : MonsterSkillStateBase
 		{
 		case CommonEventType.AnimationEvent:
 			
-			AnimationEvent state = (AnimationEvent)evt;
+			AnimationEvent animationEvent = (AnimationEvent)evt;
 			
-			switch(state._AniEventType)
+			switch(animationEvent._AniEventType)
 			{
 			case AnimationEventType.Attack:
 			{

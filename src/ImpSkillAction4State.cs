@@ -62,9 +62,9 @@ public class ImpSkillAction4State : MonsterSkillStateBase
 		{
 		case CommonEventType.AnimationEvent:
 			
-			AnimationEvent state = (AnimationEvent)evt;
+			AnimationEvent animationEvent = (AnimationEvent)evt;
 			
-			switch(state._AniEventType)
+			switch(animationEvent._AniEventType)
 			{
 			case AnimationEventType.Attack:
 				
@@ -130,7 +130,7 @@ public class ImpSkillAction4State : MonsterSkillStateBase
 				
 				break;
 			}
-			// endof switch(state._AniEventType)
+			// endof switch(animationEvent._AniEventType)
 			break;
 		}
 		// endof switch(evt._commonEventType)
