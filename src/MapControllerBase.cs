@@ -704,11 +704,11 @@ public class MapControllerBase : MonoBehaviour, IStageCommander
 			
 			for ( int i = 0; i < zbs.Length; i++ )
 			{
-				Dictionary<int, Player>.Enumerator player = ObjectManager.Instance._PlayerList.GetEnumerator();
-				while ( player.MoveNext() )
+				Dictionary<int, Player>.Enumerator playerEnumerator = ObjectManager.Instance._PlayerList.GetEnumerator();
+				while ( playerEnumerator.MoveNext() )
 				{
-					if ( !zbs[ i ].IsPassedPlayer( player.Current.Key ) )
-						zbs[ i ].EnterTrigger( player.Current.Value );
+					if ( !zbs[ i ].IsPassedPlayer( playerEnumerator.Current.Key ) )
+						zbs[ i ].EnterTrigger( playerEnumerator.Current.Value );
 				}
 			}
 		}
