@@ -40,9 +40,9 @@ public class MagmaLava : MonsterRootBase
 	{
 		// A positive key from the lava table takes priority; zero or less falls back to the base
 		// lookup.
-		int k = MagmaLavaEffect.GetEffectPathKey(effectName, GameUtil.IsMarked((int)_ExistType, 10));
-		if (0 < k)
-			return k;
+		int pathKey = MagmaLavaEffect.GetEffectPathKey(effectName, GameUtil.IsMarked((int)_ExistType, 10));
+		if (0 < pathKey)
+			return pathKey;
 
 		return base.GetEffectPathKey(effectName);
 	}
