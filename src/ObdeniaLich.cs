@@ -358,14 +358,14 @@ public class ObdeniaLich : ObdeniaMonsterRootBase
 
         float vel = -0.07f;
 
-        float l = Camera.main.transform.localPosition.z;
-        l += vel * Time.deltaTime;
-        if (l < -0.07f)
-            l = -0.07f;
+        float cameraZ = Camera.main.transform.localPosition.z;
+        cameraZ += vel * Time.deltaTime;
+        if (cameraZ < -0.07f)
+            cameraZ = -0.07f;
 
-        Camera.main.transform.localPosition = new Vector3(0, 0, l);
+        Camera.main.transform.localPosition = new Vector3(0, 0, cameraZ);
 
-        if (l <= -0.07f)
+        if (cameraZ <= -0.07f)
             break;
     }
   }
@@ -384,14 +384,14 @@ public class ObdeniaLich : ObdeniaMonsterRootBase
 
         float vel = 0.21f;
 
-        float l = Camera.main.transform.localPosition.z;
-        l += vel * Time.deltaTime;
-        if (l > 0)
-            l = 0;
+        float cameraZ = Camera.main.transform.localPosition.z;
+        cameraZ += vel * Time.deltaTime;
+        if (cameraZ > 0)
+            cameraZ = 0;
 
-        Camera.main.transform.localPosition = new Vector3(0, 0, l);
+        Camera.main.transform.localPosition = new Vector3(0, 0, cameraZ);
 
-        if (l == 0)
+        if (cameraZ == 0)
             break;
     }
   }
