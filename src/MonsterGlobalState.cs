@@ -97,7 +97,7 @@ public class MonsterGlobalState : BaseMonsterState
 
                 for (int i = 0, cnt = findList.Count; i < cnt; i++)
                 {
-                    if (GameUtil.IsMarked((int)findList[i]._ObjectType, 1) == false)
+                    if (GameUtil.IsMarked((int)findList[i]._ObjectType, (int)Constants.ObjectType.Actor) == false)
                     {
                         continue;
                     }
@@ -109,7 +109,7 @@ public class MonsterGlobalState : BaseMonsterState
                         continue;
                     }
 
-                    if (monsterRootBase._IsCombat && GameUtil.IsMarked((int)monsterRootBase._ExistType, 64) && monsterRootBase._TargetObject != null && !monsterRootBase._TargetObject._IsDie)
+                    if (monsterRootBase._IsCombat && GameUtil.IsMarked((int)monsterRootBase._ExistType, (int)Constants.ActorExistType.Monster) && monsterRootBase._TargetObject != null && !monsterRootBase._TargetObject._IsDie)
                     {
                         _owner.SetThreat(monsterRootBase._TargetObject);
                     }
@@ -200,8 +200,8 @@ public class MonsterGlobalState : BaseMonsterState
         SimpleEffect effect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(550403, "AssetBundleCacheAutoDelete", _owner.transform);
         effect.SetParent(SingletonGameObjectBase<EffectManager>.Instance.transform);
 
-        UnityEngine.Color c = new UnityEngine.Color(71.0f / 255.0f, 17.0f / 255.0f, 17.0f / 255.0f);
-        _owner._ColorFader.ChangeOriginalColor(c);
+        UnityEngine.Color furyColor = new UnityEngine.Color(71.0f / 255.0f, 17.0f / 255.0f, 17.0f / 255.0f);
+        _owner._ColorFader.ChangeOriginalColor(furyColor);
 
         if (_owner._furyMentCode > 0)
         {
