@@ -216,7 +216,7 @@ public class InputController : SingletonGameObjectBase<InputController>
     public void UpdateScreenTouchMove(TouchInfo touchInfo)
     {
         // Bit 1 of the allowed input mask gates movement, bit 2 actions and bit 4 pets.
-        if (!GameUtil.IsMarked((int)_allowInputType, 1)) return;
+        if (!GameUtil.IsMarked((int)_allowInputType, (int)AllowInputType.Move)) return;
 
         if (_moveBlocked) return;
 
@@ -255,7 +255,7 @@ public class InputController : SingletonGameObjectBase<InputController>
 
     public void UpdateScreenTouchSwipe(TouchInfo touchInfo)
     {
-        if (!GameUtil.IsMarked((int)_allowInputType, 1)) return;
+        if (!GameUtil.IsMarked((int)_allowInputType, (int)AllowInputType.Move)) return;
 
         if (_player == null) return;
 
@@ -298,7 +298,7 @@ public class InputController : SingletonGameObjectBase<InputController>
 
     public Vector3 GetMovementDirection()
     {
-        if (!GameUtil.IsMarked((int)_allowInputType, 1)) return new Vector3(0.0f, 0.0f, 0.0f);
+        if (!GameUtil.IsMarked((int)_allowInputType, (int)AllowInputType.Move)) return new Vector3(0.0f, 0.0f, 0.0f);
 
         if (_moveBlocked) return new Vector3(0.0f, 0.0f, 0.0f);
 
@@ -325,7 +325,7 @@ public class InputController : SingletonGameObjectBase<InputController>
 
     public bool InputAction(int actionCode)
     {
-        if (!GameUtil.IsMarked((int)_allowInputType, 2))
+        if (!GameUtil.IsMarked((int)_allowInputType, (int)AllowInputType.Skill))
         {
             UINotice notice = UINotice.Create(false);
             notice.ShowNotice(UINotice.NoticeMent.NotAvailable);
@@ -344,7 +344,7 @@ public class InputController : SingletonGameObjectBase<InputController>
 
     public bool SpawnPet(int petSeq)
     {
-        if (!GameUtil.IsMarked((int)_allowInputType, 4))
+        if (!GameUtil.IsMarked((int)_allowInputType, (int)AllowInputType.Pet))
         {
             UINotice notice = UINotice.Create(false);
             notice.ShowNotice(UINotice.NoticeMent.NotAvailable);
