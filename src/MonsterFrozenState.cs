@@ -16,7 +16,7 @@ public class MonsterFrozenState : MonsterStopState
 		base.SetActionValue(args);
 		// Holds the tint for the rest of the frozen time, clamped at zero, only when the frozen
 		// bit is set.
-		if (GameUtil.IsMarked((int)_owner._CurrentAbnormal, 2))
+		if (GameUtil.IsMarked((int)_owner._CurrentAbnormal, (int)Constants.AbnormalType.Frozen))
 		{
 			_owner._ColorFader.SetTime(Mathf.Max(_abnormalTime - _fadeInTime, 0f), ColorFader.FadeState.Keep, true);
 		}

@@ -19,7 +19,7 @@ public class MonsterStoneState : MonsterStopState
 		_fadeInTime = 0.3f;
 		// When the stone abnormal bit is already set, the tint holds for the remaining abnormal
 		// time minus the fade-in, clamped at zero so a short stun never gets a negative time.
-		if (GameUtil.IsMarked((int)_owner._CurrentAbnormal, 16))
+		if (GameUtil.IsMarked((int)_owner._CurrentAbnormal, (int)Constants.AbnormalType.Stone))
 		{
 			_owner._ColorFader.SetTime(Mathf.Max(_abnormalTime - _fadeInTime, 0f), ColorFader.FadeState.Keep, true);
 		}

@@ -782,7 +782,7 @@ public class Player : Actor
         if (SingletonGameObjectBase<AsyncCreateManager>.Instance._CurCachingType != GetType())
         {
             // 특정 opt 상태이면 컬러 패이드 연출을 막는다.
-            if ((!GameUtil.IsMarked((int)_CurrentAbnormal, 16)) && (!GameUtil.IsMarked((int)_CurrentAbnormal, 2)))
+            if ((!GameUtil.IsMarked((int)_CurrentAbnormal, (int)Constants.AbnormalType.Stone)) && (!GameUtil.IsMarked((int)_CurrentAbnormal, (int)Constants.AbnormalType.Frozen)))
             {
                 _ColorFader.Fade(
                     0.2f,
