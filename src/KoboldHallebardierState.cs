@@ -289,12 +289,12 @@ public class KoboldHallebardierSkillAction3State : MonsterSkillStateBase
 
         // Bit 2 of the exist type gives super armor for the length of the skill. Leave always
         // clears it, even when it was never set.
-        if (GameUtil.IsMarked((int)_owner._ExistType, 2))
+        if (GameUtil.IsMarked((int)_owner._ExistType, (int)Constants.ActorExistType.Elite))
             _owner.SetSuperArmor(true);
 
         _effect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_owner.GetEffectPathKey("attack_03"), "AssetBundleCacheAutoDelete", _owner.transform, null);
 
-        bool elite = GameUtil.IsMarked((int)_owner._ExistType, 2);
+        bool elite = GameUtil.IsMarked((int)_owner._ExistType, (int)Constants.ActorExistType.Elite);
 
         if (elite)
         {

@@ -163,7 +163,7 @@ public class ObdeniaFungus : ObdeniaMonsterRootBase {
 			}
 			case 2: {
 				// When flag bit 2 is set, skill 2 uses the "atk02_boss" animation.
-				bool isElite = GameUtil.IsMarked((int)this._ExistType, 2);
+				bool isElite = GameUtil.IsMarked((int)this._ExistType, (int)Constants.ActorExistType.Elite);
 				if (!isElite) {
 					result = MonsterRootBase._atk02;
 				}

@@ -299,7 +299,7 @@ public class ObdeniaMonsterRootBase : MonsterRootBase
 	public bool IsPlayingDirection()
 	{
 		// Bit 2 of the exist type marks a monster that can play a boss direction.
-		if (GameUtil.IsMarked((int)_ExistType, 2) && _bPlayingDirection)
+		if (GameUtil.IsMarked((int)_ExistType, (int)Constants.ActorExistType.Elite) && _bPlayingDirection)
 		{
 			return true;
 		}
@@ -308,7 +308,7 @@ public class ObdeniaMonsterRootBase : MonsterRootBase
 
 	public void StartBossDirection()
 	{
-		if (GameUtil.IsMarked((int)_ExistType, 2) && !_bPlayingDirection)
+		if (GameUtil.IsMarked((int)_ExistType, (int)Constants.ActorExistType.Elite) && !_bPlayingDirection)
 		{
 			// Previous state saved before the flag is set, since ChangeState is ignored while a
 			// direction plays.

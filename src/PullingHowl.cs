@@ -203,7 +203,7 @@ public class PullingHowl : KnightSkillBase
                                                 {
                                                     // Monsters carrying exist-type flag 8 or flag 2 are
                                                     // never marked.
-                                                    if (!GameUtil.IsMarked((int)temp[i]._ExistType, 8) && !GameUtil.IsMarked((int)temp[i]._ExistType, 2))
+                                                    if (!GameUtil.IsMarked((int)temp[i]._ExistType, (int)Constants.ActorExistType.Boss) && !GameUtil.IsMarked((int)temp[i]._ExistType, (int)Constants.ActorExistType.Elite))
                                                         _targetList.Add(temp[i]);
                                                 }
                                                 else if (temp[i].IsPuppet() && SingletonBase<GameInfo>.Instance._FieldPlayType == FieldPlayType.PVP)
