@@ -70,10 +70,10 @@ public class OffscreenEnemyTracker : MonoBehaviour
 		//targetsの設定
 		List<Actor> actors = ObjectManager.Instance.GetActorsList();
 		if(actors != null && actors.Count > 0) {
-			for(int i = 0, num = actors.Count; i < num; i++) {
+			for(int i = 0, count = actors.Count; i < count; i++) {
 				if (actors[i] is MonsterRootBase) {
 					Actor actor = actors[i];
-					if (actor != null && GameUtil.IsMarked((int)actor._ExistType, 64)) {
+					if (actor != null && GameUtil.IsMarked((int)actor._ExistType, (int)Constants.ActorExistType.Monster)) {
 						AddTarget(actors[i] as MonsterRootBase);
 					}
 				}
