@@ -108,12 +108,12 @@ public class ImpSkillAction3State : MonsterSkillStateBase
 				bool isElite = GameUtil.IsMarked((int)_owner._ExistType, (int)(Constants.ActorExistType.Elite));
 				if(isElite == true)
 				{
-					shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(projectile.gameObject, 1.2f, 0f, 4002);
+					shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(projectile.gameObject, 1.2f, 0f, Constants.ShadowType.Projectile);
 					y = -2f;
 				}
 				else
 				{
-					shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(projectile.gameObject, 1.2f, 0f, 4002);
+					shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(projectile.gameObject, 1.2f, 0f, Constants.ShadowType.Projectile);
 					y = -1.1f;
 				}
 				

@@ -106,14 +106,14 @@ public class ImpSkillAction4State : MonsterSkillStateBase
 					bool isElite = GameUtil.IsMarked((int)_owner._ExistType, (int)(Constants.ActorExistType.Elite));
 					if(isElite == true)
 					{
-						shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(projectile.gameObject, 1.2f, 0f, 4002);
+						shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(projectile.gameObject, 1.2f, 0f, Constants.ShadowType.Projectile);
 						y = -2f;
 					}
 					else
 					{
 						// Normal shots get half the shadow size of elite ones (0.6 vs 1.2) and sit
 						// 0.012 below instead of 0.02.
-						shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(projectile.gameObject, 0.6f, 0f, 4002);
+						shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(projectile.gameObject, 0.6f, 0f, Constants.ShadowType.Projectile);
 						y = -1.2f;
 					}
 					projectile.transform.localRotation = Quaternion.identity;
