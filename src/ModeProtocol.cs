@@ -2553,7 +2553,7 @@ public class ModeProtocol : ProtocolBase
             SingletonGameObjectBase<QuestManager>.Instance.OnMessage(this, new PlaySyncPvPEvent());
         }
 
-        int elo2 = 0;
+        int characterPoint = 0;
         int rank = 0;
 
         if (dataField.ContainsKey("character"))
@@ -2562,7 +2562,7 @@ public class ModeProtocol : ProtocolBase
             if (characterData != null)
             {
                 if (characterData.ContainsKey("point"))
-                    elo2 = System.Convert.ToInt32(characterData["point"]);
+                    characterPoint = System.Convert.ToInt32(characterData["point"]);
                 if (characterData.ContainsKey("rank"))
                     rank = System.Convert.ToInt32(characterData["rank"]);
             }
