@@ -103,8 +103,7 @@ public class ObdeniaArenaFireFloorCloseState : ObdeniaArenaFireFloorStateBase
 		_systems = _owner.GetComponentsInChildren<ParticleSystem>();
 		if (_systems != null)
 		{
-			ParticleSystem[] systems = _systems;
-			foreach (ParticleSystem particleSystem in systems)
+			foreach (ParticleSystem particleSystem in _systems)
 			{
 				particleSystem.loop = false;
 			}
@@ -116,8 +115,7 @@ public class ObdeniaArenaFireFloorCloseState : ObdeniaArenaFireFloorStateBase
 		bool noneAlive = true;
 		if (_systems != null)
 		{
-			ParticleSystem[] systems = _systems;
-			foreach (ParticleSystem particleSystem in systems)
+			foreach (ParticleSystem particleSystem in _systems)
 			{
 				if (particleSystem.IsAlive(false))
 				{
