@@ -65,9 +65,9 @@ public class ImpSkillAction3State : MonsterSkillStateBase
 		{
 		case CommonEventType.AnimationEvent:
 			
-			AnimationEvent state = (AnimationEvent)evt;
+			AnimationEvent animationEvent = (AnimationEvent)evt;
 			
-			switch(state._AniEventType)
+			switch(animationEvent._AniEventType)
 			{
 			case AnimationEventType.Attack:
 			{
@@ -108,12 +108,12 @@ public class ImpSkillAction3State : MonsterSkillStateBase
 				bool isElite = GameUtil.IsMarked((int)_owner._ExistType, (int)(Constants.ActorExistType.Elite));
 				if(isElite == true)
 				{
-					shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(projectile.gameObject, 1.2f, 0f, 4002);
+					shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(projectile.gameObject, 1.2f, 0f, Constants.ShadowType.Projectile);
 					y = -2f;
 				}
 				else
 				{
-					shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(projectile.gameObject, 1.2f, 0f, 4002);
+					shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(projectile.gameObject, 1.2f, 0f, Constants.ShadowType.Projectile);
 					y = -1.1f;
 				}
 				
