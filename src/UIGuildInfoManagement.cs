@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using EZGUI;
 
 public class UIGuildInfoManagement : UIContainerBase
 {
@@ -484,7 +483,7 @@ public class UIGuildInfoManagement : UIContainerBase
 		_imgPrice.transform.localPosition = new Vector3(- (_txtPrice.TotalWidth + 5.0f), 0.0f, -10f);
 	}
 
-    private void OnCommitInputInfo(EZGUI.IKeyFocusable obj)
+    private void OnCommitInputInfo(IKeyFocusable obj)
     {
         // A destroyed Unity object compares equal to null, so this guards a commit that arrives
         // after the container has been destroyed.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using EZGUI;
 using OBTARIX;
 
 /// <summary>

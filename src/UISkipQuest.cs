@@ -39,7 +39,7 @@ public class UISkipQuest : UIContainerBase
 
     protected override void SetChild()
     {
-        _btnSkip = SetInputDelegate<UIButton>(transform, "_btnSkip", new EZGUI.EZInputDelegate(this.ClickSkipButton));
+        _btnSkip = SetInputDelegate<UIButton>(transform, "_btnSkip", new EZInputDelegate(this.ClickSkipButton));
     }
 
     protected void Setup(int questSeq)

@@ -1,5 +1,4 @@
 using UnityEngine;
-using EZGUI;
 using OBTARIX;
 using Con = UIConstants;
 

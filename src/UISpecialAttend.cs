@@ -137,7 +137,7 @@ public class UISpecialAttend : UIContainerBase
             _slots[i]._imgStamp = UIContainerRoot.FindChildComponent<PackedSprite>(_slots[i]._imgSlot.transform, "_imgStamp");
         }
 
-        _btnOK = UIContainerRoot.AddInputDelegate<UIButton>(imgBg.transform, "_btnOK", new EZGUI.EZInputDelegate(this.OnClickOK));
+        _btnOK = UIContainerRoot.AddInputDelegate<UIButton>(imgBg.transform, "_btnOK", new EZInputDelegate(this.OnClickOK));
         _txtOK = UIContainerRoot.FindChildComponent<SpriteText>(_btnOK.transform, "_txtOK");
 
         _txtTitle = UIContainerRoot.FindChildComponent<SpriteText>(imgBg.transform, "_txtTitle");

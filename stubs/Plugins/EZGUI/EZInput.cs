@@ -47,8 +47,12 @@ public interface IUIObject
 }
 
 /// <summary>A control that can hold the keyboard focus (a text field).</summary>
-public interface IKeyFocusable : EZGUI.IKeyFocusable
+public interface IKeyFocusable
 {
+    string GetInputText(ref KEYBOARD_INFO info);
+    void Commit();
+    void GotFocus();
+    void LostFocus();
 }
 
 /// <summary>An item of a UIScrollList.</summary>
@@ -59,28 +63,4 @@ public interface IUIListObject
     string name { get; }
     int Index { get; set; }
     void SetList(UIScrollList list);
-}
-
-namespace EZGUI
-{
-    // Three files name these through the namespace (EZGUI.EZInputDelegate, EZGUI.IKeyFocusable);
-    // the rest use the global names. IKeyFocusable above derives from this one, so a method taking
-    // EZGUI.IKeyFocusable serves as an EZKeyboardCommitDelegate.
-    public interface IKeyFocusable
-    {
-        string GetInputText(ref KEYBOARD_INFO info);
-        void Commit();
-        void GotFocus();
-        void LostFocus();
-    }
-
-    /// <summary>Wraps an input delegate made under this name and passes as the global one.</summary>
-    public sealed class EZInputDelegate
-    {
-        readonly global::EZInputDelegate del;
-
-        public EZInputDelegate(global::EZInputDelegate del) { this.del = del; }
-
-        public static implicit operator global::EZInputDelegate(EZInputDelegate wrapper) => wrapper?.del;
-    }
 }
