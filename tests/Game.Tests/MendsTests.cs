@@ -1,6 +1,6 @@
 using Xunit;
 
-// Issue 17 and issue 18's sign-in answers and gates at the intro.
+// The sign-in answers and the gates at the intro: social sign-in, maintenance, forced update.
 public class MendsTests
 {
     // host/jobs/sign-in.txt: Google and Facebook answer "not signed in" and the game starts its intro over

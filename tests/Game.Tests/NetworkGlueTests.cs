@@ -7,7 +7,7 @@ using System.Threading.Tasks;
 using Constants.Networks;
 using Xunit;
 
-// Issue 9: a request of the game's protocols goes to the setting's server as the DATA field in the
+// A request of the game's protocols goes to the setting's server as the DATA field in the
 // DataTransmuter encoding; the reply line fires the protocol's callback, false for a failed reply.
 public class NetworkGlueTests
 {

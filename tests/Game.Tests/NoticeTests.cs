@@ -1,6 +1,6 @@
 using Xunit;
 
-// Issue 18's notices: the notice a server setting adds reaches the game's notice screen.
+// Notices: the notice a server setting adds reaches the game's notice screen.
 public class NoticeTests
 {
     // host/jobs/notice.txt: against a server holding a notice (--notice), a player who comes back to the

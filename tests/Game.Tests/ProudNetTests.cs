@@ -4,7 +4,7 @@ using Nettention.Proud;
 using UnityEngine;
 using Xunit;
 
-// Issue 6: an RMI sent through the game's generated proxy over the stand-in NetClient and the stand-in
+// An RMI sent through the game's generated proxy over the stand-in NetClient and the stand-in
 // server's relay reaches the game's generated stub on a second client with its arguments intact.
 public class ProudNetTests
 {

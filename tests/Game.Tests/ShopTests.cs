@@ -1,7 +1,7 @@
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Issue 29: the cash shop and its gacha, the daily shops, VIP.
+// The cash shop and its gacha, the daily shops, VIP.
 public class ShopTests
 {
     // host/jobs/shop.txt against a server that gives 650 gems: the gem product shows its price tier's price and goes to
