@@ -1,4 +1,4 @@
-// Stand-in for the game's server: the crafting at the blacksmith that the bag's part leaves (ItemProtocol):
+// Stand-in for the game's server: the crafting at the blacksmith that the bag's commands leave (ItemProtocol):
 // the equipment level up and the option change. The level up checks that the item is the character's and
 // levels up, that the story has opened it (ContentsExcuteManager.ComposeItem: stage 611010004 cleared) and
 // that the gold and fairy powder can be paid, from the data tables (10 items, 11 grades, 80 the prices per

@@ -1,4 +1,4 @@
-// Stand-in for the game's server: the social part's commands, mail (PostCommands.cs), friends
+// Stand-in for the game's server: the social commands, mail (PostCommands.cs), friends
 // (FriendCommands.cs) and guilds (GuildCommands.cs); the nickname search that a tap on a chat line's name sends, and
 // another player's characters and gear that the friend list's, the guild members' and the chat menu's info buttons ask for.
 using System;

@@ -1,6 +1,6 @@
 using Xunit;
 
-// The blacksmith's crafting that the bag's part leaves (host/jobs/equip-levelup.txt, option-change.txt,
+// The blacksmith's crafting that the bag's jobs leave (host/jobs/equip-levelup.txt, option-change.txt,
 // transfer.txt, alchemy.txt), each played by
 // the host as its own process after a new user's start, with the server set to give the items and gems the job needs.
 public class EquipTests

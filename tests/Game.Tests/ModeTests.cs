@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-// The modes part's jobs as a player plays them: each job's script run through the host after
+// The modes' jobs as a player plays them: each job's script run through the host after
 // host/new-user.txt, its own process, and the screens' text checked in the log. The mode list's open
 // slots walk the hero to buildings the level's design places (none stands here), so a mode's own
 // screens are not reached that way; the locked boss raid is refused at the list with the game's message.

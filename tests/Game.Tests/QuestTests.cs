@@ -3,7 +3,7 @@ using System.Threading;
 using System.Linq;
 using Xunit;
 
-// The quests part's jobs as a player plays them: each job's script run through the host after
+// The quests' jobs as a player plays them: each job's script run through the host after
 // host/new-user.txt, its own process, and the server's lines and the screens' text checked in the log.
 public class QuestTests
 {
