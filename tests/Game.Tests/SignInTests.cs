@@ -1,7 +1,7 @@
 using Xunit;
 
 // The sign-in answers and the gates at the intro: social sign-in, maintenance, forced update.
-public class MendsTests
+public class SignInTests
 {
     // host/jobs/sign-in.txt: Google and Facebook answer "not signed in" and the game starts its intro over
     // to the account screen; no social sign-in reaches the server; then a guest signs in.
