@@ -64,7 +64,7 @@ public class FlameElemental : MonsterRootBase
 
     public override void InitStateMachine()
     {
-        // The global idleState is set before any regular idleState so that it exists when the first
+        // The global state is set before any regular state so that it exists when the first
         // ChangeState at the end runs.
         this._StateMachine.SetGlobalState(new FlameElementalGlobalState(this));
         FlameElementalIdleState idleState = new FlameElementalIdleState(this);
@@ -81,7 +81,7 @@ public class FlameElemental : MonsterRootBase
         this._StateMachine.AddState(Constants.ObjectState.ActorDetourChase, detourChaseState);
         FlameElementalNextActionThinkState nextActionThinkState = new FlameElementalNextActionThinkState(this);
         this._StateMachine.AddState(Constants.ObjectState.ActorNextActionThink, nextActionThinkState);
-        // Each skill idleState is added only if its table code is valid; its action value is the skill
+        // Each skill state is added only if its table code is valid; its action value is the skill
         // info followed by the buffs built from the same code.
         if (base.IsVaildSkillCode(this._ObjectCode, "monster_skill1_code"))
         {
@@ -131,7 +131,7 @@ public class FlameElemental : MonsterRootBase
         this._StateMachine.AddState(Constants.ObjectState.ActorSleep, sleepState);
         MonsterArmorBreaked armorBreakState = new MonsterArmorBreaked(this);
         this._StateMachine.AddState(Constants.ObjectState.ActorArmorBreak, armorBreakState);
-        // Idle is entered last, after every idleState it might transition to has been registered.
+        // Idle is entered last, after every state it might transition to has been registered.
         this.ChangeState(Constants.ObjectState.ActorIdle, true, new object[0]);
     }
 

@@ -27,7 +27,7 @@ public class Fungus_Elite : Fungus {
 		this._StateMachine.AddState(Constants.ObjectState.ActorPrepareCombat, prepareCombatState);
 		FungusChaseState chaseState = new FungusChaseState(this);
 		this._StateMachine.AddState(Constants.ObjectState.ActorChase, chaseState);
-		// Detour chase uses the shared monster startState, not a Fungus-specific one.
+		// Detour chase uses the shared monster state, not a Fungus-specific one.
 		MonsterDetourChaseState detourChaseState = new MonsterDetourChaseState(this);
 		this._StateMachine.AddState(Constants.ObjectState.ActorDetourChase, detourChaseState);
 		FungusMoveToPositionState moveToPositionState = new FungusMoveToPositionState(this);
@@ -92,7 +92,7 @@ public class Fungus_Elite : Fungus {
 			this.ChangeState(Constants.ObjectState.ActorStart, true, new object[0]);
 		}
 		// Skill 0 is registered after the first ChangeState, so it cannot be used while that first
-		// startState is being entered.
+		// state is being entered.
 		if (this.IsVaildSkillCode(this._ObjectCode, "monster_skill0_code")) {
 			FungusSkillAction0State skillAction0State = new FungusSkillAction0State(this);
 			this._StateMachine.AddState(Constants.ObjectState.ActorSkillAction0, skillAction0State);
