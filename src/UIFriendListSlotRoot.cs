@@ -11,8 +11,8 @@ public class UIFriendListSlotRoot : UILItemRoot
 
 	public static UIFriendListSlotRoot Create(UIScrollList targetScroll)
 	{
-		UIFriendListSlotRoot uIFriendListSlotRoot = UILItemRoot.Create<UIFriendListSlotRoot>(GetDefaultName(), targetScroll, 1225f, 105f);
-		return uIFriendListSlotRoot;
+		UIFriendListSlotRoot root = UILItemRoot.Create<UIFriendListSlotRoot>(GetDefaultName(), targetScroll, 1225f, 105f);
+		return root;
 	}
 
 	protected override void _Awake()

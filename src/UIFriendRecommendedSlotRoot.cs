@@ -11,8 +11,8 @@ public class UIFriendRecommendedSlotRoot : UILItemRoot
 
 	public static UIFriendRecommendedSlotRoot Create(UIScrollList targetScroll)
 	{
-		UIFriendRecommendedSlotRoot uIFriendRecommendedSlotRoot = UILItemRoot.Create<UIFriendRecommendedSlotRoot>(GetDefaultName(), targetScroll, 1210f, 90f);
-		return uIFriendRecommendedSlotRoot;
+		UIFriendRecommendedSlotRoot root = UILItemRoot.Create<UIFriendRecommendedSlotRoot>(GetDefaultName(), targetScroll, 1210f, 90f);
+		return root;
 	}
 
 	protected override void _Awake()

@@ -13,8 +13,8 @@ public class UIPostBoxSlotRoot : UILItemRoot
 
 	public static UIPostBoxSlotRoot Create(UIScrollList targetScroll, float w, float h)
 	{
-		UIPostBoxSlotRoot uIPostBoxSlotRoot = UILItemRoot.Create<UIPostBoxSlotRoot>(GetDefaultName(), targetScroll, w, h);
-		return uIPostBoxSlotRoot;
+		UIPostBoxSlotRoot root = UILItemRoot.Create<UIPostBoxSlotRoot>(GetDefaultName(), targetScroll, w, h);
+		return root;
 	}
 
 	protected override void _Awake()

@@ -12,11 +12,11 @@ public class UISkillInfoSlotRoot : UILItemRoot
 	public static UISkillInfoSlotRoot Create(UIScrollList targetScroll, int i)
 	{
 		// Each entry is 700 by 160 units in the scroll list.
-		UISkillInfoSlotRoot uISkillInfoSlotRoot = UILItemRoot.Create<UISkillInfoSlotRoot>(UISkillInfoSlotRoot.GetDefaultName(), targetScroll, 700f, 160f);
+		UISkillInfoSlotRoot root = UILItemRoot.Create<UISkillInfoSlotRoot>(UISkillInfoSlotRoot.GetDefaultName(), targetScroll, 700f, 160f);
 		// The two-digit index suffix keeps entry names distinct and sortable, e.g. index 7 gives
 		// "UISkillInfoSlotRoot07".
-		uISkillInfoSlotRoot.name = UISkillInfoSlotRoot.GetDefaultName() + i.ToString("D2");
-		return uISkillInfoSlotRoot;
+		root.name = UISkillInfoSlotRoot.GetDefaultName() + i.ToString("D2");
+		return root;
 	}
 
 	protected override void _Awake()

@@ -14,8 +14,8 @@ public class UIStageRankRewardSlotRoot : UILItemRoot
 	/// </summary>
 	public static UIStageRankRewardSlotRoot Create(UIScrollList targetScroll, float w, float h)
 	{
-		UIStageRankRewardSlotRoot uIStageRankRewardSlotRoot = UILItemRoot.Create<UIStageRankRewardSlotRoot>(UIStageRankRewardSlotRoot.GetDefaultName(), targetScroll, w, h);
-		return uIStageRankRewardSlotRoot;
+		UIStageRankRewardSlotRoot root = UILItemRoot.Create<UIStageRankRewardSlotRoot>(UIStageRankRewardSlotRoot.GetDefaultName(), targetScroll, w, h);
+		return root;
 	}
 
 	protected override void _Awake()

@@ -12,8 +12,8 @@ public class UIStatueRankingSlotRoot : UILItemRoot
 	public static UIStatueRankingSlotRoot Create(UIScrollList targetScroll)
 	{
 		// Each entry is 755 by 100 units.
-		UIStatueRankingSlotRoot uIStatueRankingSlotRoot = UILItemRoot.Create<UIStatueRankingSlotRoot>(UIStatueRankingSlotRoot.GetDefaultName(), targetScroll, 755f, 100f);
-		return uIStatueRankingSlotRoot;
+		UIStatueRankingSlotRoot root = UILItemRoot.Create<UIStatueRankingSlotRoot>(UIStatueRankingSlotRoot.GetDefaultName(), targetScroll, 755f, 100f);
+		return root;
 	}
 
 	protected override void _Awake()

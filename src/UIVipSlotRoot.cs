@@ -12,8 +12,8 @@ public class UIVipSlotRoot : UILItemRoot
 	public static UIVipSlotRoot Create(UIScrollList targetScroll)
 	{
 		// Each entry is 454 by 55 units and holds one slot.
-		UIVipSlotRoot uIVipSlotRoot = UILItemRoot.Create<UIVipSlotRoot>(UIVipSlotRoot.GetDefaultName(), targetScroll, 454f, 55f);
-		return uIVipSlotRoot;
+		UIVipSlotRoot root = UILItemRoot.Create<UIVipSlotRoot>(UIVipSlotRoot.GetDefaultName(), targetScroll, 454f, 55f);
+		return root;
 	}
 
 	protected override void _Awake()
