@@ -40,12 +40,12 @@ public class UIStageInstantCompleteItemSlotBase : UILItemChildContainerBase
 
 	protected override GameObject GetChildResource()
 	{
-		UIStageInstantCompleteItemSlot uIStageInstantCompleteItemSlot = SingletonGameObjectBase<PrefabPoolManager>.Instance.GetResource(typeof(UIStageInstantCompleteItemSlot).ToString()) as UIStageInstantCompleteItemSlot;
-		if (uIStageInstantCompleteItemSlot == null)
+		UIStageInstantCompleteItemSlot slot = SingletonGameObjectBase<PrefabPoolManager>.Instance.GetResource(typeof(UIStageInstantCompleteItemSlot).ToString()) as UIStageInstantCompleteItemSlot;
+		if (slot == null)
 		{
 			return null;
 		}
-		return uIStageInstantCompleteItemSlot.gameObject;
+		return slot.gameObject;
 	}
 
 	protected override void SetChildObject()

@@ -40,12 +40,12 @@ public class UIStageRankRewardSlotBase : UILItemChildContainerBase
 
 	protected override GameObject GetChildResource()
 	{
-		UIStageRankRewardSlot uIStageRankRewardSlot = SingletonGameObjectBase<PrefabPoolManager>.Instance.GetResource(typeof(UIStageRankRewardSlot).ToString()) as UIStageRankRewardSlot;
-		if (uIStageRankRewardSlot == null)
+		UIStageRankRewardSlot slot = SingletonGameObjectBase<PrefabPoolManager>.Instance.GetResource(typeof(UIStageRankRewardSlot).ToString()) as UIStageRankRewardSlot;
+		if (slot == null)
 		{
 			return null;
 		}
-		return uIStageRankRewardSlot.gameObject;
+		return slot.gameObject;
 	}
 
 	protected override void SetChildObject()

@@ -30,12 +30,12 @@ public class UIVipSlotBase : UILItemChildContainerBase
 
 	protected override GameObject GetChildResource()
 	{
-		UIVipSlot uIVipSlot = SingletonGameObjectBase<PrefabPoolManager>.Instance.GetResource(typeof(UIVipSlot).ToString()) as UIVipSlot;
-		if (uIVipSlot == null)
+		UIVipSlot slot = SingletonGameObjectBase<PrefabPoolManager>.Instance.GetResource(typeof(UIVipSlot).ToString()) as UIVipSlot;
+		if (slot == null)
 		{
 			return null;
 		}
-		return uIVipSlot.gameObject;
+		return slot.gameObject;
 	}
 
 	protected override int GetChildObjectPathKey()
