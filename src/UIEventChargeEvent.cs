@@ -12,10 +12,10 @@ public class UIEventChargeEvent : UIContainerRoot, INewBadgeChecker
 
 	public static UIEventChargeEvent Create(Transform parent, int EventCode)
 	{
-		GameObject original = SingletonGameObjectBase<ResourceManager>.Instance.LoadResource(351404, null, true) as GameObject;
-		UIEventChargeEvent uIEventChargeEvent = original.AddComponent<UIEventChargeEvent>();
-		uIEventChargeEvent.Setup(parent, EventCode);
-		return uIEventChargeEvent;
+		GameObject prefab = SingletonGameObjectBase<ResourceManager>.Instance.LoadResource(351404, null, true) as GameObject;
+		UIEventChargeEvent ui = prefab.AddComponent<UIEventChargeEvent>();
+		ui.Setup(parent, EventCode);
+		return ui;
 	}
 
 	protected void Awake()
@@ -58,8 +58,8 @@ public class UIEventChargeEvent : UIContainerRoot, INewBadgeChecker
 		while (enumerator.MoveNext())
 		{
 			KeyValuePair<int, EventItemInfo> current = enumerator.Current;
-			UIEventSlotChargeEvent uIEventSlotChargeEvent = this._scr.AddItem<UIEventSlotChargeEvent>();
-			uIEventSlotChargeEvent.SetData(this._eventCode, current.Key);
+			UIEventSlotChargeEvent slot = this._scr.AddItem<UIEventSlotChargeEvent>();
+			slot.SetData(this._eventCode, current.Key);
 		}
 	}
 

@@ -22,10 +22,10 @@ public class UIEventForm_Banner : UIContainerRoot
 
 	public static UIEventForm_Banner Create(string txtTitle = "", string txtMent = "", int bgImgCode = 0)
 	{
-		GameObject original = SingletonGameObjectBase<ResourceManager>.Instance.LoadResource(351394, null, true) as GameObject;
-		UIEventForm_Banner uIEventForm_Banner = original.AddComponent<UIEventForm_Banner>();
-		uIEventForm_Banner.Setup(txtTitle, txtMent, bgImgCode);
-		return uIEventForm_Banner;
+		GameObject prefab = SingletonGameObjectBase<ResourceManager>.Instance.LoadResource(351394, null, true) as GameObject;
+		UIEventForm_Banner ui = prefab.AddComponent<UIEventForm_Banner>();
+		ui.Setup(txtTitle, txtMent, bgImgCode);
+		return ui;
 	}
 
 	protected void Awake()
