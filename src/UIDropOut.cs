@@ -53,9 +53,9 @@ public class UIDropOut : UIContainerBase
 
     public static UIDropOut Create(UIDropOut.UIState uiState, System.Action<bool> afterAction = null)
     {
-        UIDropOut uIDropOut = UIContainerBase.Create<UIDropOut>(UIDropOut.GetDefaultName(), 567703, false);
-        uIDropOut.Setup(uiState, afterAction);
-        return uIDropOut;
+        UIDropOut ui = UIContainerBase.Create<UIDropOut>(UIDropOut.GetDefaultName(), 567703, false);
+        ui.Setup(uiState, afterAction);
+        return ui;
     }
 
     protected override void SetActivatedInputBack()

@@ -77,9 +77,9 @@ public class UIFade : UIContainerBase
 
 	public static UIFade Create(UIFade.UIFadeInfo info, bool autoDestroy = true)
 	{
-		UIFade uIFade = UIContainerBase.Create<UIFade>(UIFade.GetDefaultName(), 351114, false, null);
-		uIFade.Setup(info, autoDestroy);
-		return uIFade;
+		UIFade ui = UIContainerBase.Create<UIFade>(UIFade.GetDefaultName(), 351114, false, null);
+		ui.Setup(info, autoDestroy);
+		return ui;
 	}
 
 	protected override void SetActivatedInputBack()

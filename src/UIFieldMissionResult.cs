@@ -24,9 +24,9 @@ public class UIFieldMissionResult : UIContainerBase
 
 	public static UIFieldMissionResult Create(bool isSuccess)
 	{
-		UIFieldMissionResult uIFieldMissionResult = UIContainerBase.Create<UIFieldMissionResult>(UIFieldMissionResult.GetDefaultName(), 351116, false, null);
-		uIFieldMissionResult.Setup(isSuccess);
-		return uIFieldMissionResult;
+		UIFieldMissionResult ui = UIContainerBase.Create<UIFieldMissionResult>(UIFieldMissionResult.GetDefaultName(), 351116, false, null);
+		ui.Setup(isSuccess);
+		return ui;
 	}
 
 	protected override void SetActivatedInputBack()

@@ -64,19 +64,19 @@ public class UIStageFailPopup : UIContainerBase
 	{
 		if (SingletonGameObjectBase<UIControlManager>.Instance.IsExistUIContainer(UIRevivePopup.GetDefaultName()))
 		{
-			UIRevivePopup uIContainerBase = SingletonGameObjectBase<UIControlManager>.Instance.GetUIContainerBase(UIRevivePopup.GetDefaultName()) as UIRevivePopup;
-			SingletonGameObjectBase<UIControlManager>.Instance.DestroyUIContainer(uIContainerBase._name, null);
+			UIRevivePopup revivePopup = SingletonGameObjectBase<UIControlManager>.Instance.GetUIContainerBase(UIRevivePopup.GetDefaultName()) as UIRevivePopup;
+			SingletonGameObjectBase<UIControlManager>.Instance.DestroyUIContainer(revivePopup._name, null);
 		}
 		if (SingletonGameObjectBase<UIControlManager>.Instance.IsExistUIContainer(UIStageFailPopup.GetDefaultName()))
 		{
-			UIStageFailPopup uIContainerBase2 = SingletonGameObjectBase<UIControlManager>.Instance.GetUIContainerBase(UIStageFailPopup.GetDefaultName()) as UIStageFailPopup;
-			uIContainerBase2.Setup(closeEvent);
-			return uIContainerBase2;
+			UIStageFailPopup failPopup = SingletonGameObjectBase<UIControlManager>.Instance.GetUIContainerBase(UIStageFailPopup.GetDefaultName()) as UIStageFailPopup;
+			failPopup.Setup(closeEvent);
+			return failPopup;
 		}
 		UIContainerRoot.PlayUISound(UIConstants.UISound.effect_end, 1f, false);
-		UIStageFailPopup uIStageFailPopup = UIContainerBase.Create<UIStageFailPopup>(UIStageFailPopup.GetDefaultName(), 351262, false, null);
-		uIStageFailPopup.Setup(closeEvent);
-		return uIStageFailPopup;
+		UIStageFailPopup ui = UIContainerBase.Create<UIStageFailPopup>(UIStageFailPopup.GetDefaultName(), 351262, false, null);
+		ui.Setup(closeEvent);
+		return ui;
 	}
 
 	protected override void SetActivatedInputBack()
