@@ -12,10 +12,10 @@ public class UICombatValueAniEvent : MonoBehaviour
 	public void StartAlphaFadeOut(string str = "")
 	{
 		// Only normal attack values fade; other owner types ignore the event.
-		UICtnNormalAtkValue uICtnNormalAtkValue = this._owner as UICtnNormalAtkValue;
-		if (uICtnNormalAtkValue != null)
+		UICtnNormalAtkValue normalAtkValue = this._owner as UICtnNormalAtkValue;
+		if (normalAtkValue != null)
 		{
-			uICtnNormalAtkValue.StartAlphaFadeOut(str);
+			normalAtkValue.StartAlphaFadeOut(str);
 		}
 	}
 }
