@@ -142,7 +142,7 @@ public class UIAsyncPvpChallengeSlotBase : UILItemChildContainerBase
                 {
                     // The callback recalculates the list clipping once the sprite changes, so the
                     // new image is clipped like the rest of the row.
-                    _uiRoot.ChangeSimpleSprite(_imgGradeFrame, imgFrame, 265, 398, false, delegate(bool obj)
+                    _uiRoot.ChangeSimpleSprite(_imgGradeFrame, imgFrame, 265, 398, false, delegate(bool isSuccess)
                     {
                         _uiLitemRoot.RefreshClipedRect();
                     });
@@ -151,7 +151,7 @@ public class UIAsyncPvpChallengeSlotBase : UILItemChildContainerBase
                 int grade = (int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(gradeCode, "tier_img_key");
                 if (grade > 0)
                 {
-                    _uiRoot.ChangeSimpleSprite(_imgGrade, grade, 50, 50, false, delegate(bool obj)
+                    _uiRoot.ChangeSimpleSprite(_imgGrade, grade, 50, 50, false, delegate(bool isSuccess)
                     {
                         _uiLitemRoot.RefreshClipedRect();
                     });
@@ -204,7 +204,7 @@ public class UIAsyncPvpChallengeSlotBase : UILItemChildContainerBase
             // shows nothing from the previous player.
             if (_curPvpInfo._EmblemCode > 0)
             {
-                _uiRoot.ChangeSimpleSprite(_imgEmblem, _curPvpInfo._EmblemCode, 25, 25, false, delegate(bool obj)
+                _uiRoot.ChangeSimpleSprite(_imgEmblem, _curPvpInfo._EmblemCode, 25, 25, false, delegate(bool isSuccess)
                 {
                     _uiLitemRoot.RefreshClipedRect();
                 });
@@ -217,7 +217,7 @@ public class UIAsyncPvpChallengeSlotBase : UILItemChildContainerBase
             if (_curPvpInfo._ClassCode > 0)
             {
                 int imgClass = (int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_curPvpInfo._ClassCode, "thumbnail_key");
-                _uiRoot.ChangeSimpleSprite(_imgClass, imgClass, 110, 110, false, delegate(bool obj)
+                _uiRoot.ChangeSimpleSprite(_imgClass, imgClass, 110, 110, false, delegate(bool isSuccess)
                 {
                     _uiLitemRoot.RefreshClipedRect();
                 });

@@ -188,9 +188,9 @@ public class UIAsyncPvpRewardSlotBase : UILItemChildContainerBase
 
 				// The icon loads asynchronously; the clip rect is refreshed only on success and
 				// only while the row root still exists.
-				_rewardSlot2.SetData(itemInfo.IconPathKey, item1Count, itemInfo.GradeInt, delegate (bool obj)
+				_rewardSlot2.SetData(itemInfo.IconPathKey, item1Count, itemInfo.GradeInt, delegate (bool isSuccess)
 				{
-					if (obj && _uiLitemRoot != null)
+					if (isSuccess && _uiLitemRoot != null)
 						_uiLitemRoot.RefreshClipedRect();
 				});
 			}
@@ -205,9 +205,9 @@ public class UIAsyncPvpRewardSlotBase : UILItemChildContainerBase
 				strBuilder.Append(item2Count);
 				strBuilder.Append(str);
 
-				_rewardSlot2.SetData(itemInfo.IconPathKey, item2Count, itemInfo.GradeInt, delegate (bool obj)
+				_rewardSlot2.SetData(itemInfo.IconPathKey, item2Count, itemInfo.GradeInt, delegate (bool isSuccess)
 				{
-					if (obj && _uiLitemRoot != null)
+					if (isSuccess && _uiLitemRoot != null)
 						_uiLitemRoot.RefreshClipedRect();
 				});
 			}
@@ -227,9 +227,9 @@ public class UIAsyncPvpRewardSlotBase : UILItemChildContainerBase
 			strBuilder.Append(item1Count);
 			strBuilder.Append(str);
 
-			_rewardSlot1.SetData(itemInfo.IconPathKey, item1Count, itemInfo.GradeInt, delegate (bool obj)
+			_rewardSlot1.SetData(itemInfo.IconPathKey, item1Count, itemInfo.GradeInt, delegate (bool isSuccess)
 			{
-				if (obj && _uiLitemRoot != null)
+				if (isSuccess && _uiLitemRoot != null)
 					_uiLitemRoot.RefreshClipedRect();
 			});
 
@@ -244,9 +244,9 @@ public class UIAsyncPvpRewardSlotBase : UILItemChildContainerBase
 				strBuilder.Append(item2Count);
 				strBuilder.Append(str);
 
-				_rewardSlot2.SetData(itemInfo2.IconPathKey, item2Count, itemInfo2.GradeInt, delegate (bool obj)
+				_rewardSlot2.SetData(itemInfo2.IconPathKey, item2Count, itemInfo2.GradeInt, delegate (bool isSuccess)
 				{
-					if (obj && _uiLitemRoot != null)
+					if (isSuccess && _uiLitemRoot != null)
 						_uiLitemRoot.RefreshClipedRect();
 				});
 			}
@@ -346,7 +346,7 @@ public class UIAsyncPvpRewardSlotBase : UILItemChildContainerBase
 
 		if (imgKey > 0)
 		{
-			_uiRoot.ChangeSimpleSprite(_imgBattleGrade, imgKey, 100, 100, false, delegate (bool obj)
+			_uiRoot.ChangeSimpleSprite(_imgBattleGrade, imgKey, 100, 100, false, delegate (bool isSuccess)
 			{
 				_uiLitemRoot.RefreshClipedRect();
 			}, false);
@@ -383,9 +383,9 @@ public class UIAsyncPvpRewardSlotBase : UILItemChildContainerBase
 				ItemTableInfo itemInfo = new ItemTableInfo(item1Code);
 				Constants.StringReplace replaceText2 = new Constants.StringReplace(str, new string[] { itemInfo.ItemName, item1Count.ToString("N0") });
 				strBuilder.Append(replaceText2._NewText);
-				_rewardSlot2.SetData(itemInfo.IconPathKey, item1Count, itemInfo.GradeInt, delegate (bool obj)
+				_rewardSlot2.SetData(itemInfo.IconPathKey, item1Count, itemInfo.GradeInt, delegate (bool isSuccess)
 				{
-					if (obj && _uiLitemRoot != null)
+					if (isSuccess && _uiLitemRoot != null)
 						_uiLitemRoot.RefreshClipedRect();
 				});
 			}
@@ -397,9 +397,9 @@ public class UIAsyncPvpRewardSlotBase : UILItemChildContainerBase
 				ItemTableInfo itemInfo = new ItemTableInfo(item2Code);
 				Constants.StringReplace replaceText2 = new Constants.StringReplace(str, new string[] { itemInfo.ItemName, item2Count.ToString("N0") });
 				strBuilder.Append(replaceText2._NewText);
-				_rewardSlot2.SetData(itemInfo.IconPathKey, item2Count, itemInfo.GradeInt, delegate (bool obj)
+				_rewardSlot2.SetData(itemInfo.IconPathKey, item2Count, itemInfo.GradeInt, delegate (bool isSuccess)
 				{
-					if (obj && _uiLitemRoot != null)
+					if (isSuccess && _uiLitemRoot != null)
 						_uiLitemRoot.RefreshClipedRect();
 				});
 			}
@@ -418,9 +418,9 @@ public class UIAsyncPvpRewardSlotBase : UILItemChildContainerBase
 			Constants.StringReplace replaceText = new Constants.StringReplace(str, new string[] { itemInfo.ItemName, item1Count.ToString("N0") });
 			strBuilder.Append(replaceText._NewText);
 
-			_rewardSlot1.SetData(itemInfo.IconPathKey, item1Count, itemInfo.GradeInt, delegate (bool obj)
+			_rewardSlot1.SetData(itemInfo.IconPathKey, item1Count, itemInfo.GradeInt, delegate (bool isSuccess)
 			{
-				if (obj && _uiLitemRoot != null)
+				if (isSuccess && _uiLitemRoot != null)
 					_uiLitemRoot.RefreshClipedRect();
 			});
 
@@ -434,9 +434,9 @@ public class UIAsyncPvpRewardSlotBase : UILItemChildContainerBase
 				Constants.StringReplace replaceText2 = new Constants.StringReplace(str, new string[] { itemInfo2.ItemName, item2Count.ToString("N0") });
 				strBuilder.Append(replaceText2._NewText);
 
-				_rewardSlot2.SetData(itemInfo2.IconPathKey, item2Count, itemInfo2.GradeInt, delegate (bool obj)
+				_rewardSlot2.SetData(itemInfo2.IconPathKey, item2Count, itemInfo2.GradeInt, delegate (bool isSuccess)
 				{
-					if (obj && _uiLitemRoot != null)
+					if (isSuccess && _uiLitemRoot != null)
 						_uiLitemRoot.RefreshClipedRect();
 				});
 			}

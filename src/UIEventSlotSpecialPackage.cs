@@ -112,9 +112,9 @@ public class UIEventSlotSpecialPackage : UILItemChildContainerBaseEx
 		{
 			// 268 x 218 is the size the picture is loaded at. Once it has loaded, the clip rect is
 			// refreshed so the new sprite is clipped by the scrolling list.
-			this._uiLitemRoot.ChangeSimpleSprite(this._imgItem, itemImgKey, 268, 218, false, delegate(bool obj)
+			this._uiLitemRoot.ChangeSimpleSprite(this._imgItem, itemImgKey, 268, 218, false, delegate(bool isSuccess)
 			{
-				if (obj)
+				if (isSuccess)
 				{
 					this._uiLitemRoot.RefreshClipedRect();
 				}

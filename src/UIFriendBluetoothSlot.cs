@@ -147,8 +147,8 @@ public class UIFriendBluetoothSlot : UILItemChildContainerBaseEx
 				if (cardCode > 0) {
 					// Loading is asynchronous, so clipping is refreshed only once the sprite has
 					// actually arrived.
-					_uiLitemRoot.ChangeSimpleSprite (_imgThumbnail, cardCode, 70, 70, false, (bool obj) => {
-						if (obj) {
+					_uiLitemRoot.ChangeSimpleSprite (_imgThumbnail, cardCode, 70, 70, false, (bool isSuccess) => {
+						if (isSuccess) {
 							_uiLitemRoot.RefreshClipedRect();
 						}
 					}, false);

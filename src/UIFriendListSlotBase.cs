@@ -257,9 +257,9 @@ public class UIFriendListSlotBase : UILItemChildContainerBase
 				int thumbnailKey = (int)SingletonGameObjectBase<DataTable>.Instance.GetData(_curFriend._ClassCode, "thumbnail_key");
 				if (thumbnailKey > 0)
 				{
-					_uiRoot.ChangeSimpleSprite(_imgThumbnail, thumbnailKey, 70, 70, false, delegate(bool obj)
+					_uiRoot.ChangeSimpleSprite(_imgThumbnail, thumbnailKey, 70, 70, false, delegate(bool isSuccess)
 					{
-						if (obj)
+						if (isSuccess)
 						{
 							_uiLitemRoot.RefreshClipedRect();
 						}
@@ -348,9 +348,9 @@ public class UIFriendListSlotBase : UILItemChildContainerBase
 			{
 				UISystemPopUp.Show(new SystemPopupInfo(920815006, delegate
 				{
-					ProtocolManager.Instance.friendProtocol.RequestGiveStamina(_curFriend._CharSeq, delegate(bool obj)
+					ProtocolManager.Instance.friendProtocol.RequestGiveStamina(_curFriend._CharSeq, delegate(bool isSuccess)
 					{
-						if (obj)
+						if (isSuccess)
 						{
 							UISystemFadeOutPopUp.ConfirmDynamicFont(920815014, true, null, _curFriend._Name);
 							UIContainerRoot.PlayUISound(UIConstants.UISound.effect_send, 1f, false);

@@ -164,9 +164,9 @@ public class UIFriendRecommendedSlotBase : UILItemChildContainerBase
 		}
 		if (rewardImgKey > 0)
 		{
-			_uiRoot.ChangeSimpleSprite(_imgReward, rewardImgKey, -1, 60, false, delegate(bool obj)
+			_uiRoot.ChangeSimpleSprite(_imgReward, rewardImgKey, -1, 60, false, delegate(bool isSuccess)
 			{
-				if (obj)
+				if (isSuccess)
 				{
 					_uiLitemRoot.RefreshClipedRect();
 				}
@@ -255,9 +255,9 @@ public class UIFriendRecommendedSlotBase : UILItemChildContainerBase
 					break;
 				}
 				string textMent = new Constants.StringReplace(LocalizationUtil.GetMent(920910021), itemName, _itemAmount.ToString("N0"))._NewText;
-				ProtocolManager.Instance.characterProtocol.RequestRewardRecommend(recommendRewardState, textTitle, textMent, _itemType, _itemCode, _itemAmount, _isAccumulated, delegate(bool obj)
+				ProtocolManager.Instance.characterProtocol.RequestRewardRecommend(recommendRewardState, textTitle, textMent, _itemType, _itemCode, _itemAmount, _isAccumulated, delegate(bool isSuccess)
 				{
-					if (obj)
+					if (isSuccess)
 					{
 						UISystemPopUp.Show(new SystemPopupInfo(920815101 + _curIndex));
 					}

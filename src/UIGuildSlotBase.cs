@@ -309,8 +309,8 @@ public class UIGuildSlotBase : UILItemChildContainerBase
             _imgEmblem.transform.localPosition = new Vector3( -300.0f, 0.0f, -10.0f );
 
             _uiRoot.ChangeSimpleSprite(_imgEmblem, thumnailKey, 100, 100, false, 
-                                       (bool obj) => { 
-                                            if (obj) {
+                                       (bool isSuccess) => { 
+                                            if (isSuccess) {
                                                 _uiLitemRoot.RefreshClipedRect();
                                             }
                                        }

@@ -474,9 +474,9 @@ public class UIPostBoxSlotBase : UILItemChildContainerBase
 			int thumbnailKey = (int)SingletonGameObjectBase<DataTable>.Instance.GetData(code, "icon_thumbnail_key");
 			if (thumbnailKey > 0 && !(_uiRoot == null) && !(_imgPicture == null))
 			{
-				_uiRoot.ChangeSimpleSprite(_imgPicture, thumbnailKey, 108, 108, false, delegate(bool obj)
+				_uiRoot.ChangeSimpleSprite(_imgPicture, thumbnailKey, 108, 108, false, delegate(bool isSuccess)
 				{
-					if (obj)
+					if (isSuccess)
 					{
 						// Shown only once the sprite has loaded, then clipping is refreshed so it
 						// respects the scroll bounds.

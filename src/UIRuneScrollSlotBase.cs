@@ -163,6 +163,6 @@ public class UIRuneScrollSlotBase : UILItemChildContainerBase
         _imgItemGrade.PlayAnim(itemGrade);
         // The icon loads asynchronously; the clip rect is refreshed again only when loading
         // succeeds.
-        _uiRoot.ChangeSimpleSprite(_imgItem, pathKey, 56, 56, false, (bool obj) => { if (obj) { _uiLitemRoot.RefreshClipedRect(); } });
+        _uiRoot.ChangeSimpleSprite(_imgItem, pathKey, 56, 56, false, (bool isSuccess) => { if (isSuccess) { _uiLitemRoot.RefreshClipedRect(); } });
     }
 }

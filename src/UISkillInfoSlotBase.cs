@@ -421,7 +421,7 @@ public class UISkillInfoSlotBase : UILItemChildContainerBase
         {
             try
             {
-                _uiRoot.ChangeSimpleSprite(_imgSkill, pathKey, 92, 92, false, (bool obj) => { if (obj) { _uiLitemRoot.RefreshClipedRect(); } });
+                _uiRoot.ChangeSimpleSprite(_imgSkill, pathKey, 92, 92, false, (bool isSuccess) => { if (isSuccess) { _uiLitemRoot.RefreshClipedRect(); } });
             }
             catch (NullReferenceException e)
             {

@@ -152,9 +152,9 @@ public class UIStatueRankingSlotBase : UILItemChildContainerBase
 		// A zero or negative thumbnail key clears the class image instead of loading one.
 		if (thumbnailKey > 0)
 		{
-			this._uiRoot.ChangeSimpleSprite(this._imgClass, thumbnailKey, 72, 72, false, delegate(bool obj)
+			this._uiRoot.ChangeSimpleSprite(this._imgClass, thumbnailKey, 72, 72, false, delegate(bool isSuccess)
 			{
-				if (obj)
+				if (isSuccess)
 				{
 					// The sprite loads asynchronously, so clipping is recalculated once it has
 					// actually changed.
