@@ -626,9 +626,9 @@ public class AsyncPvpManager : SingletonGameObjectBase<AsyncPvpManager> {
 
         if (_targetUser != null)
         {
-            ProtocolManager.Instance.modeProtocol.RequestInformPVPUser(_targetUser._CharSeq, (bool obj) =>
+            ProtocolManager.Instance.modeProtocol.RequestInformPVPUser(_targetUser._CharSeq, (bool isSuccess) =>
                 {
-                    if (obj)
+                    if (isSuccess)
                     {
                         SingletonGameObjectBase<AsyncPvpManager>.Instance.ReceiveAsyncPvpChallenger();
                     }

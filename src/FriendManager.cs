@@ -126,8 +126,8 @@ public class FriendManager : SingletonGameObjectBase<FriendManager> {
 
 	public void SendUpdateProtocol(Action afterAction = null)
 	{
-		ProtocolManager.Instance.couponProtocol.RequestSysServerTime((bool obj) => {
-			if(obj)
+		ProtocolManager.Instance.couponProtocol.RequestSysServerTime((bool isSuccess) => {
+			if(isSuccess)
 			{
 				UIVillageMenu.RefreshFriendCount();
 
@@ -141,8 +141,8 @@ public class FriendManager : SingletonGameObjectBase<FriendManager> {
 
 	private void SendSysServerTime()
 	{
-		ProtocolManager.Instance.couponProtocol.RequestSysServerTime((bool obj) => {
-			if(obj)
+		ProtocolManager.Instance.couponProtocol.RequestSysServerTime((bool isSuccess) => {
+			if(isSuccess)
 			{
 				UIVillageMenu.RefreshFriendCount();
 			}
@@ -276,9 +276,9 @@ public class FriendManager : SingletonGameObjectBase<FriendManager> {
 		}
 		else
 		{
-			ProtocolManager.Instance.friendProtocol.RequestAccept(charSeq, invite, (bool obj) =>
+			ProtocolManager.Instance.friendProtocol.RequestAccept(charSeq, invite, (bool isSuccess) =>
 			{
-				if(obj)
+				if(isSuccess)
 				{
 					UIContainerRoot.PlayUISound(UIConstants.UISound.effect_accept);
 					_WaitConfirmFirendList.RemoveFriend(charSeq);
@@ -406,9 +406,9 @@ public class FriendManager : SingletonGameObjectBase<FriendManager> {
 
 		// Only used to decide whether anything is eligible; the request passes -1 rather than the
 		// collected list.
-		ProtocolManager.Instance.friendProtocol.RequestGiveStamina(-1, (bool obj) =>
+		ProtocolManager.Instance.friendProtocol.RequestGiveStamina(-1, (bool isSuccess) =>
 		{
-		    if (obj)
+		    if (isSuccess)
 		    {
 		        UISystemPopUp.Show(new SystemPopupInfo(920815020, null, UISystemPopUp.ButtonTextCode.OK));
 				UIContainerRoot.PlayUISound(UIConstants.UISound.effect_send);

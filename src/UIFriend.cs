@@ -163,9 +163,9 @@ public class UIFriend : UIContainerBase
 		{
 			// 서버시간동기화
 			ProtocolManager.Instance.couponProtocol.RequestSysServerTime(
-				(bool obj) =>
+				(bool isSuccess) =>
 				{
-					if (obj)
+					if (isSuccess)
 						CallSetFromState(curState);
 				});
 		}
