@@ -407,8 +407,8 @@ public class UIModeBossRelayHUD : UIContainerBase
 
 					// The load action is added before ChangeState, so it is in place when the
 					// village load finishes.
-					SingletonGameObjectBase<SceneManager>.Instance.AddSceneLoadCompleteAction(delegate(SceneType obj) {
-						if( obj == SceneType.MyVillage )
+					SingletonGameObjectBase<SceneManager>.Instance.AddSceneLoadCompleteAction(delegate(SceneType sceneType) {
+						if( sceneType == SceneType.MyVillage )
 							SingletonGameObjectBase<ModeBossRelayManager>.Instance._UIBossRelayController.EnterBossRelay();
 					} );
 

@@ -145,9 +145,9 @@ public class UIModeDailyDungeonHUD : UIContainerBase
             {
                 if (isSuccess == true)
                 {
-                    SingletonGameObjectBase<SceneManager>.Instance.AddSceneLoadCompleteAction((SceneType obj) =>
+                    SingletonGameObjectBase<SceneManager>.Instance.AddSceneLoadCompleteAction((SceneType sceneType) =>
                         {
-                            if (obj == SceneType.MyVillage)
+                            if (sceneType == SceneType.MyVillage)
                             {
                                 SingletonGameObjectBase<ModeDailyDungeonManager>.Instance.RequestDailyDungeonInform((isSuccess2) =>
                                     {

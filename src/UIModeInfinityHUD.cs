@@ -365,9 +365,9 @@ public class UIModeInfinityHUD : UIContainerBase
             _isShowPopup = true;
             UISystemPopUp.Show(new SystemPopupInfo(
             		okEvent: () => {_isShowPopup = false; SetTimeScale(true); SingletonGameObjectBase<ModeInfinityManager>.Instance.Release();
-                                    SingletonGameObjectBase<SceneManager>.Instance.AddSceneLoadCompleteAction((SceneType obj) =>
+                                    SingletonGameObjectBase<SceneManager>.Instance.AddSceneLoadCompleteAction((SceneType sceneType) =>
                                     {
-                                        if (obj == SceneType.MyVillage)
+                                        if (sceneType == SceneType.MyVillage)
                                         {
                                             SingletonGameObjectBase<ModeInfinityManager>.Instance._UIInfinityController.EnterInfinity();
                                         }

@@ -679,9 +679,9 @@ public class UIModeResultDailyDungeon : UIContainerBase
 		// selection UI opens on arrival. It opens whether or not the info request succeeds.
 		Close();
 		// 마을 신으로 넘어가는 설정
-		SingletonGameObjectBase<SceneManager>.Instance.AddSceneLoadCompleteAction((SceneType obj) =>
+		SingletonGameObjectBase<SceneManager>.Instance.AddSceneLoadCompleteAction((SceneType sceneType) =>
 		{
-			if (obj == SceneType.MyVillage)
+			if (sceneType == SceneType.MyVillage)
 			{
 				SingletonGameObjectBase<ModeDailyDungeonManager>.Instance.RequestDailyDungeonInform((isSuccess) =>
 				{
