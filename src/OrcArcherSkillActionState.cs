@@ -168,10 +168,10 @@ public class OrcArcherSkillActionState : MonsterSkillStateBase
                         // range. For example, a range of 10 with the bow 0.5 away leaves 9.5.
                         projectileInfo._LifeValue -= Vector3.Distance( _owner.transform.position, new Vector3((float)_shootingPos.Value.x, _owner.transform.position.y, (float)_shootingPos.Value.z) );
                         Projectile projectile = SingletonGameObjectBase<ObjectManager>.Instance.CreateProjectile(_owner.GetEffectPathKey("orc_archer_arrow"), "AssetBundleCacheAutoDelete", _shootingPos.Value, projectileInfo, stateMachine);
-                        GameObject obj = (GameObject)SingletonGameObjectBase<ResourceManager>.Instance.LoadResource(_owner.GetEffectPathKey("tail_root"));
-                        obj.transform.parent = projectile._ModelObject.transform;
-                        obj.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
-                        obj.transform.localRotation = Quaternion.identity;
+                        GameObject tailGo = (GameObject)SingletonGameObjectBase<ResourceManager>.Instance.LoadResource(_owner.GetEffectPathKey("tail_root"));
+                        tailGo.transform.parent = projectile._ModelObject.transform;
+                        tailGo.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
+                        tailGo.transform.localRotation = Quaternion.identity;
                         // The shadow sits just below the projectile origin, at -0.009 on the local
                         // y axis.
                         GameObject shadowObj = SingletonBase<ShadowManager>.Instance.CreateShadow( projectile.gameObject, 1.0f, 0, 4003);
