@@ -97,9 +97,9 @@ public class ImpSkillAction2State : MonsterSkillStateBase
 		{
 		case CommonEventType.AnimationEvent:
 			
-			AnimationEvent state = (AnimationEvent)evt;
+			AnimationEvent animationEvent = (AnimationEvent)evt;
 			
-			switch(state._AniEventType)
+			switch(animationEvent._AniEventType)
 			{
 			case AnimationEventType.Attack:
 			{
@@ -171,7 +171,7 @@ public class ImpSkillAction2State : MonsterSkillStateBase
 				break;
 			case AnimationEventType.SpawnEffect:
 				{
-					switch(state._KeyName)
+					switch(animationEvent._KeyName)
 					{
 					case "circle":
 						// The "circle" key fixes the disappear point 0.02 ahead of the imp at its
@@ -212,7 +212,7 @@ public class ImpSkillAction2State : MonsterSkillStateBase
 				}
 				break;
 			}
-			// endof switch(state._AniEventType)
+			// endof switch(animationEvent._AniEventType)
 			break;
 		}
 		// endof switch(evt._commonEventType)
