@@ -11,7 +11,7 @@ public class ShadowManager : SingletonBase<ShadowManager>
 	Dictionary<int, Texture> _cacheTextures = new Dictionary<int, Texture>();
 	// ---------------------------------------------------------------------------------------------
 
-	public GameObject CreateShadow(GameObject parentGameObject, float scale = 1f, float height = 0f, int shadowTexturePathKey = 4001)
+	public GameObject CreateShadow(GameObject parentGameObject, float scale = 1f, float height = 0f, int shadowTexturePathKey = Constants.ShadowType.Default)
 	{
 		GameObject shadow = new GameObject("Shadow");
 		MeshFilter meshFilter	= shadow.AddComponent<MeshFilter>();
