@@ -231,7 +231,7 @@ public class AutoBattleWizardAttackState : AutoBattlePlayerStateBase {
 		projectile.transform.LookAt(projectile.transform.position + info._MoveDirection);
 		
 		//미사일 그림자 생성
-		GameObject shadow = ShadowManager.Instance.CreateShadow(projectile.gameObject, 0.7f, 0f, 4002);
+		GameObject shadow = ShadowManager.Instance.CreateShadow(projectile.gameObject, 0.7f, 0f, Constants.ShadowType.Projectile);
 		shadow.transform.localRotation = Quaternion.identity;
 		Vector3 localPos = shadow.transform.localPosition;
 		// Drops the shadow toward the owner's feet by 60% of the spawn height.

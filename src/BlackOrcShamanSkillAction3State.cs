@@ -124,7 +124,7 @@ public class BlackOrcShamanSkillAction3State : MonsterSkillStateBase
 							Projectile listner = SingletonGameObjectBase<ObjectManager>.Instance.CreateProjectile(
 								_owner.GetEffectPathKey("ghost_ball"), "AssetBundleCacheAutoDelete", _attackTrans.position + defaultProjectileInfo._MoveDirection * 0.01f, defaultProjectileInfo, null);
 
-							GameObject shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(listner.gameObject, 1.0f, 0f, 4002);
+							GameObject shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(listner.gameObject, 1.0f, 0f, Constants.ShadowType.Projectile);
 							// The shadow's rotation is reset so it lies flat regardless of the
 							// projectile's facing.
 							shadow.transform.localRotation = Quaternion.identity;

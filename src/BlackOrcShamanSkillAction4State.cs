@@ -135,7 +135,7 @@ public class BlackOrcShamanSkillAction4State : MonsterSkillStateBase
                             // rotation and pushed down by 90% of the muzzle height. That keeps it
                             // near the ground while the projectile flies at muzzle height.
                             var currShadow = SingletonBase<ShadowManager>.Instance.CreateShadow(currProj.gameObject, 1f, 0f,
-                                                                 4002);
+                                                                 Constants.ShadowType.Projectile);
                             currShadow.transform.localRotation = Quaternion.identity;
                             var shadowPos = currShadow.transform.localPosition;
                             shadowPos.y = (_owner.transform.position.y - _attackTrans.position.y) * 0.9f;

@@ -128,7 +128,7 @@ public class BugbearWizardSkillAction3State : MonsterSkillStateBase {
 
                             // 그림자 생성
                             GameObject shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(proj.gameObject, 2f, 0f, 
-                                                                                            4002);
+                                                                                            Constants.ShadowType.Projectile);
                             // 그림자 위치 조정
                             Vector3 pos = shadow.transform.localPosition;
                             // Drops the shadow to 90% of the height gap between the weapon bone

@@ -141,7 +141,7 @@ public class BugbearWizardSkillAction4State : MonsterSkillStateBase {
 
                                 // 그림자 생성
                                 GameObject shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(proj.gameObject, 2f, 0f,
-                                                                                                4002);
+                                                                                                Constants.ShadowType.Projectile);
                                 // 그림자 위치 조정
                                 Vector3 pos = shadow.transform.localPosition;
                                 // The shadow offset still uses the weapon bone height, even though

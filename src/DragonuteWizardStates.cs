@@ -143,7 +143,7 @@ public class DragonuteWizardSkillActionState : MonsterSkillStateBase
                             Projectile projectile = SingletonGameObjectBase<ObjectManager>.Instance.CreateProjectile( _owner.GetEffectPathKey( "1p" ), Constants.AssetCacheType.AssetBundleCacheAutoDelete, workPos, projectileInfo, projectileStateMachine );
 
                             // 그림자 생성
-                            GameObject shadow = SingletonBase<ShadowManager>.Instance.CreateShadow( projectile.gameObject, 1f, 0, 4002 );
+                            GameObject shadow = SingletonBase<ShadowManager>.Instance.CreateShadow( projectile.gameObject, 1f, 0, Constants.ShadowType.Projectile );
                             // Rotation is reset to identity after creation; the shadow keeps its
                             // own reset as well.
                             projectile.transform.localRotation = Quaternion.identity;

@@ -167,7 +167,7 @@ public class FlameElementalSkillAction4State : MonsterSkillStateBase
                             // Turning the shadow back to identity and placing it at 90% of the
                             // hand-to-ground drop puts it near the floor under the rock; the throw
                             // state then holds its world y.
-                            GameObject shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(projObj.gameObject, 3f, 0f, 4002);
+                            GameObject shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(projObj.gameObject, 3f, 0f, Constants.ShadowType.Projectile);
                             shadow.transform.localRotation = Quaternion.identity;
                             Vector3 shadowLocalPos = shadow.transform.localPosition;
                             shadowLocalPos.y = (_owner.transform.position.y - handPos.y) * 0.90f;

@@ -120,7 +120,7 @@ public class GoblinWizardSkillActionState : MonsterSkillStateBase
 				                                                                             stateMachine);
 				
 				// The shadow parent is the projectile, so it moves with the ice ball.
-				GameObject shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(projectile.gameObject, 100, 0, 4002);
+				GameObject shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(projectile.gameObject, 100, 0, Constants.ShadowType.Projectile);
 				
 				projectile.transform.localRotation = Quaternion.identity;
 				shadow.transform.localRotation = Quaternion.identity;

@@ -115,7 +115,7 @@ public class GreatSeedShooterSkillAction4State : MonsterSkillStateBase {
                                 scale = 1.5f;
                             }
 
-                            GameObject pShadow = SingletonBase<ShadowManager>.Instance.CreateShadow( proj.gameObject, 1.0f * scale, 0.0f, 4002 );
+                            GameObject pShadow = SingletonBase<ShadowManager>.Instance.CreateShadow( proj.gameObject, 1.0f * scale, 0.0f, Constants.ShadowType.Projectile );
                             pShadow.transform.localRotation = Quaternion.identity;
                             Vector3 shadowPos = pShadow.transform.localPosition;
                             // Drops the shadow toward the owner's ground level. The 0.9 and the

@@ -148,12 +148,12 @@ public class ImpSkillAction2State : MonsterSkillStateBase
 				if(isElite == true)
 				{
 					// Both branches use the same shadow size; only the vertical offset differs.
-					shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(projectile.gameObject, 1f, 0f, 4002);
+					shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(projectile.gameObject, 1f, 0f, Constants.ShadowType.Projectile);
 					y = -2f;
 				}
 				else
 				{
-					shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(projectile.gameObject, 1f, 0f, 4002);
+					shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(projectile.gameObject, 1f, 0f, Constants.ShadowType.Projectile);
 					y = -1f;
 				}
 				
@@ -186,7 +186,7 @@ public class ImpSkillAction2State : MonsterSkillStateBase
 						_castCircle._RootObject.transform.forward = _owner.transform.forward;
 						
 						bool isElite = GameUtil.IsMarked((int)_owner._ExistType, (int)(Constants.ActorExistType.Elite));
-						GameObject shadow  = SingletonBase<ShadowManager>.Instance.CreateShadow(_castCircle._RootObject, 1f, 0f,  4002);
+						GameObject shadow  = SingletonBase<ShadowManager>.Instance.CreateShadow(_castCircle._RootObject, 1f, 0f,  Constants.ShadowType.Projectile);
 						shadow.transform.localRotation = Quaternion.identity;
 						Vector3 position = shadow.transform.localPosition;
 						Vector3 scale = shadow.transform.localScale;
@@ -335,7 +335,7 @@ public class ImpSkillAction2State : MonsterSkillStateBase
 			
 			// The shadow uses the same elite and normal offsets and scales as the cast circle's
 			// shadow.
-			GameObject shadow  = SingletonBase<ShadowManager>.Instance.CreateShadow(_circle._RootObject, 1f, 0f, 4002);
+			GameObject shadow  = SingletonBase<ShadowManager>.Instance.CreateShadow(_circle._RootObject, 1f, 0f, Constants.ShadowType.Projectile);
 			shadow.transform.localRotation = Quaternion.identity;
 			Vector3 position = shadow.transform.localPosition;
 			Vector3 scale = shadow.transform.localScale;

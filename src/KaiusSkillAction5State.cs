@@ -97,7 +97,7 @@ public class KaiusSkillAction5State : MonsterSkillStateBase
     // body.
     projectileInfo._LifeValue -= Vector3.Distance(new Vector3(position.x, _owner.transform.position.y, position.z), _owner.transform.position);
     Projectile projectile = SingletonGameObjectBase<ObjectManager>.Instance.CreateProjectile(_owner.GetEffectPathKey("4f"), "AssetBundleCacheAutoDelete", position, projectileInfo, stateMachine, null, true, 0);
-    GameObject shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(projectile.gameObject, 1.5f, 0.0f, 4002);
+    GameObject shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(projectile.gameObject, 1.5f, 0.0f, Constants.ShadowType.Projectile);
     // Reset the rotation so the shadow lies flat whatever the projectile's heading is.
     shadow.transform.localRotation = Quaternion.identity;
     Vector3 localPosition = shadow.transform.localPosition;

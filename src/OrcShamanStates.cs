@@ -242,7 +242,7 @@ public class OrcShamanSkillAction3State : MonsterSkillStateBase
 					projectileInfo._MoveDirection = new Vector3(direction.x, 0, direction.z);
 					// The projectile spawns 0.01 ahead of shot_dummy along its flight direction.
 					Projectile weaponProj = SingletonGameObjectBase<ObjectManager>.Instance.CreateProjectile(_owner.GetEffectPathKey("ghost_ball"), "AssetBundleCacheAutoDelete", _attackTrans.position + projectileInfo._MoveDirection * 0.01f, projectileInfo);
-					GameObject objShadow = SingletonBase<ShadowManager>.Instance.CreateShadow(weaponProj.gameObject, 1f, 0f, 4002);
+					GameObject objShadow = SingletonBase<ShadowManager>.Instance.CreateShadow(weaponProj.gameObject, 1f, 0f, Constants.ShadowType.Projectile);
 					objShadow.transform.localRotation = Quaternion.identity;
 					Vector3 shadowLocalPos = objShadow.transform.localPosition;
 					// The shadow sits at 0.9 of the height drop from the shot point to the owner's
@@ -368,7 +368,7 @@ public class OrcShamanSkillAction4State : MonsterSkillStateBase
 					Vector3 direction = _owner.transform.localRotation * Quaternion.Euler (0, _angle * i, 0) * Vector3.forward;
 					projectileInfo._MoveDirection = new Vector3(direction.x, 0, direction.z);
 					Projectile weaponProj = SingletonGameObjectBase<ObjectManager>.Instance.CreateProjectile(_owner.GetEffectPathKey("ghost_ball"), "AssetBundleCacheAutoDelete", _attackTrans.position + projectileInfo._MoveDirection * 0.01f, projectileInfo);
-					GameObject objShadow = SingletonBase<ShadowManager>.Instance.CreateShadow(weaponProj.gameObject, 1f, 0f, 4002);
+					GameObject objShadow = SingletonBase<ShadowManager>.Instance.CreateShadow(weaponProj.gameObject, 1f, 0f, Constants.ShadowType.Projectile);
 					objShadow.transform.localRotation = Quaternion.identity;
 					Vector3 shadowLocalPos = objShadow.transform.localPosition;
 					shadowLocalPos.y = (_owner.transform.position.y - _attackTrans.position.y) * 0.9f;

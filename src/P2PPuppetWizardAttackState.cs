@@ -146,7 +146,7 @@ public class P2PPuppetWizardAttackState : P2PPuppetPlayerAttackState
 		GameObject shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(projectile.gameObject,
 		                                                                       0.7f,
 		                                                                       0.0f,
-		                                                                       4002);
+		                                                                       Constants.ShadowType.Projectile);
 		shadow.transform.localRotation = Quaternion.identity;
 
 		Vector3 shadowPos = shadow.transform.localPosition;

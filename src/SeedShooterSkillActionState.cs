@@ -120,7 +120,7 @@ public class SeedShooterSkillActionState : MonsterSkillStateBase
 						shadowScale = 1.5f;
 					}
 
-                    GameObject shadow = SingletonBase<ShadowManager>.Instance.CreateShadow( p.gameObject, 1.0f * shadowScale, 0.0f, 4002 );
+                    GameObject shadow = SingletonBase<ShadowManager>.Instance.CreateShadow( p.gameObject, 1.0f * shadowScale, 0.0f, Constants.ShadowType.Projectile );
 					// The shadow is unrotated so it lies flat relative to the projectile.
 					shadow.transform.localRotation = Quaternion.identity;
 

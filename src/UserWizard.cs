@@ -385,7 +385,7 @@ public class UserWizardAttackState : UserPlayerAttackState
         attackBullet.transform.LookAt(attackBullet.transform.position + defaultInfo._MoveDirection);
 
         // 그림자
-        GameObject shadowObj = SingletonBase<ShadowManager>.Instance.CreateShadow(attackBullet.gameObject, 0.7f, 0, 4002);
+        GameObject shadowObj = SingletonBase<ShadowManager>.Instance.CreateShadow(attackBullet.gameObject, 0.7f, 0, Constants.ShadowType.Projectile);
         shadowObj.transform.localRotation = Quaternion.identity;
 
         Vector3 sPos = shadowObj.transform.localPosition;
