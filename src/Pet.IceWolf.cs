@@ -49,7 +49,7 @@ public class PetIceWolf : PetBase
         // _AnimationController would find none.
         if (this._PartsController._MeshObject != null)
         {
-            this._Shadow = this._Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(base.gameObject, 2f, 0f, 0xfa1);
+            this._Shadow = this._Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(base.gameObject, 2f, 0f, Constants.ShadowType.Default);
             this._AnimationController = this._PartsController._MeshObject.GetComponent<AnimationControllerBase>();
             // Reuses a controller already on the mesh and adds one only when it is absent.
             if (this._AnimationController == null)

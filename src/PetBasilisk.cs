@@ -39,7 +39,7 @@ public class PetBasilisk : PetBase
 			return;
 		}
 
-		_Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 3f, 0f, 4001);
+		_Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 3f, 0f, Constants.ShadowType.Default);
 		// The shadow is stretched slightly on its local Z axis.
 		_Shadow.transform.localScale += new Vector3(0f, 0f, 0.01f);
 

@@ -39,7 +39,7 @@ public class PetBugbearSoldier : PetBase
 		}
 
 		// The shadow is wider than the Basilisk's, at 3.5 against 3.
-		_Shadow = _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 3.5f, 0f, 4001);
+		_Shadow = _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 3.5f, 0f, Constants.ShadowType.Default);
 		// This pet uses the BugbearSoldier animation controller instead of the base one.
 		_AnimationController = _PartsController._MeshObject.GetComponent<BugbearSoldierAnimationController>();
 		if( _AnimationController == null ) {

@@ -39,7 +39,7 @@ public class PetBugbearWizard : PetBase
 		}
 
 		// Same shadow size as the Soldier, but with the base animation controller.
-		_Shadow = _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 3.5f, 0f, 4001);
+		_Shadow = _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 3.5f, 0f, Constants.ShadowType.Default);
 		_AnimationController = _PartsController._MeshObject.GetComponent<AnimationControllerBase>();
 		if( _AnimationController == null ) {
 			_AnimationController = _PartsController._MeshObject.AddComponent<AnimationControllerBase>();

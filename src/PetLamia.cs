@@ -49,7 +49,7 @@ public class PetLamia : PetBase
             return;
         }
 
-		_Shadow = _Shadow = SingletonBase< ShadowManager >.Instance.CreateShadow( gameObject, 2.0f, 0, 4001);
+		_Shadow = _Shadow = SingletonBase< ShadowManager >.Instance.CreateShadow( gameObject, 2.0f, 0, Constants.ShadowType.Default);
 	
 		_AnimationController = _PartsController._MeshObject.GetComponent<AnimationControllerBase>();
 		

@@ -41,7 +41,7 @@ public class PetLandShark : PetBase
             return;
         }
 
-		_Shadow = _Shadow = SingletonBase< ShadowManager >.Instance.CreateShadow( gameObject, 4.0f, 0, 4001);
+		_Shadow = _Shadow = SingletonBase< ShadowManager >.Instance.CreateShadow( gameObject, 4.0f, 0, Constants.ShadowType.Default);
 		// Stretches the shadow slightly along its local z axis.
 		_Shadow.transform.localScale += new Vector3( 0, 0, 0.01f );
 	

@@ -70,7 +70,7 @@ public class PetLich : PetBase {
 		}
 		
 		// The same shadow is assigned to _Shadow twice; only one shadow is created.
-		_Shadow = _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 2.0f, 0.0f, 4001);
+		_Shadow = _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 2.0f, 0.0f, Constants.ShadowType.Default);
 		
 		_AnimationController = _PartsController._MeshObject.GetComponent<AnimationControllerBase>();
 		if (_AnimationController == null) {

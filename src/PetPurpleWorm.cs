@@ -34,7 +34,7 @@ public class PetPurpleWorm : PetBase
         if (_PartsController._MeshObject == null)
             return;
 
-        _Shadow = _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 4.0f, 0.0f, 4001);
+        _Shadow = _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 4.0f, 0.0f, Constants.ShadowType.Default);
         _Shadow.SetActive(false);
 
         _AnimationController = _PartsController._MeshObject.GetComponent<AnimationControllerBase>();

@@ -43,7 +43,7 @@ public class PetTreant : PetBase {
 		
 		
 		//그림자
-        _Shadow = _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 2.6f, 0, 4001);
+        _Shadow = _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 2.6f, 0, Constants.ShadowType.Default);
 		
 		
 		//Animation 초기화

@@ -42,7 +42,7 @@ public class PetUndine : PetBase {
 		
 		
 		//그림자
-        _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 2.0f, 0, 4001);
+        _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 2.0f, 0, Constants.ShadowType.Default);
 		
 		
 		//Animation 초기화
