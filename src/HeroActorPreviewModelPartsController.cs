@@ -521,7 +521,7 @@ public class HeroActorPreviewModelPartsController : ObjectPartsControllerBase
 		} else {
 			if(_shadow == null) {
 				// The blob shadow is created only once and is later released by DetachParts.
-				_shadow	= ShadowManager.Instance.CreateShadow(obj, 1.3f, 0.0f, 4001);
+				_shadow	= ShadowManager.Instance.CreateShadow(obj, 1.3f, 0.0f, Constants.ShadowType.Default);
 			}
 		}
 	}

@@ -540,7 +540,7 @@ public class Player : Actor
         _AnimationController.Initialize(this, modelType, hairUpperPath + "Characters/" + assetPath);
         _AnimationController.LoadAnimations(isStatue);
 
-        _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 1.3f, 0.01f, 4001);
+        _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 1.3f, 0.01f, Constants.ShadowType.Default);
     }
 
     protected virtual void SetClassPassive()

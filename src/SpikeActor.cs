@@ -61,7 +61,7 @@ public class Spike : MonsterRootBase
 		if(_PartsController._MeshObject == null)
 			return;
 
-		_Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 1, 0, 4001);
+		_Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 1, 0, Constants.ShadowType.Default);
 
 		_AnimationController = _PartsController._MeshObject.GetComponent<AnimationControllerBase>();
 		// An AnimationControllerBase already on the mesh prefab is reused; one is added only when

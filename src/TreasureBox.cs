@@ -64,7 +64,7 @@ public class TreasureBox : StageObjectBase , IOpenCloseObject
         _AnimationController.Initialize( this , "treasurebox_", "Background/prop/" +"model_treasurebox_001/Animation/"  );
 
         // The shadow is attached to the root object, not the mesh.
-        _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(this.gameObject, 2.3f, 0.0f, 4001);
+        _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(this.gameObject, 2.3f, 0.0f, Constants.ShadowType.Default);
     }
 
     protected override void Update()
