@@ -63,12 +63,12 @@ public class Beholder : MonsterRootBase
 
 		if(isBoss == false)
 		{
-			_Shadow = ShadowManager.Instance.CreateShadow(gameObject, 1f, 0f, 4001);
+			_Shadow = ShadowManager.Instance.CreateShadow(gameObject, 1f, 0f, Constants.ShadowType.Default);
 			_AnimationController.Initialize(this, "beholder_", "Characters/" + "Monster/beholder/Animation/");
 		}
 		else
 		{
-			_Shadow = ShadowManager.Instance.CreateShadow(gameObject, 2f, 0f, 4001);
+			_Shadow = ShadowManager.Instance.CreateShadow(gameObject, 2f, 0f, Constants.ShadowType.Default);
 			_AnimationController.Initialize(this, "beholder_", "Characters/" + "Monster/beholder_boss/Animation/");			
 		}
 	}

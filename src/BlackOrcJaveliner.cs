@@ -60,7 +60,7 @@ public class BlackOrcJaveliner : MonsterRootBase
             return;
 
         // Unlike the Beholder, this shadow size does not depend on the boss flag.
-        _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 2.25f, 0f, 4001);
+        _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 2.25f, 0f, Constants.ShadowType.Default);
 
         _AnimationController = _PartsController._MeshObject.GetComponent<AnimationControllerBase>();
         // Reuse an existing controller so the mesh never carries two.

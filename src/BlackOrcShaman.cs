@@ -59,7 +59,7 @@ public class BlackOrcShaman : MonsterRootBase
 			return;
 		}
 
-		_Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 2.5f, 0f, 4001);
+		_Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 2.5f, 0f, Constants.ShadowType.Default);
 
 		_AnimationController = _PartsController._MeshObject.GetComponent<AnimationControllerBase>();
 		if (_AnimationController == null)

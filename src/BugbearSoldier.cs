@@ -41,7 +41,7 @@ public class BugbearSoldier: MonsterRootBase
         if (_PartsController._MeshObject == null)
             return;
 
-        _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(this.gameObject, 3.5f, 0.0f, 4001);
+        _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(this.gameObject, 3.5f, 0.0f, Constants.ShadowType.Default);
         _AnimationController = _PartsController._MeshObject.GetComponent<BugbearSoldierAnimationController>();
         // Reuses a controller already on the mesh prefab and adds one only when absent, so two
         // never run on the same object.

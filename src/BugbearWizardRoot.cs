@@ -140,7 +140,7 @@ public class BugbearWizard : MonsterRootBase
 			return;
 
 		//그림자 생성
-		_Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 3.5f, 0f, 4001);
+		_Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 3.5f, 0f, Constants.ShadowType.Default);
 
 		// Uses the generic animation controller, unlike the soldier, which has its own controller
 		// type.

@@ -32,7 +32,7 @@ public class DragonuteMinion : MonsterRootBase
 		{
 			return;
 		}
-		this._Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(base.gameObject, 1.3f, 0f, 4001);
+		this._Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(base.gameObject, 1.3f, 0f, Constants.ShadowType.Default);
 		this._AnimationController = this._PartsController._MeshObject.GetComponent<AnimationControllerBase>();
 		if (this._AnimationController == null)
 		{

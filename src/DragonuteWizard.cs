@@ -65,7 +65,7 @@ public class DragonuteWizard : MonsterRootBase
         if ( _PartsController._MeshObject == null )
             return;
 
-        _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow( gameObject, 1.3f, 0, 4001 );
+        _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow( gameObject, 1.3f, 0, Constants.ShadowType.Default );
 
         // 애니메이션 컨트롤러
         _AnimationController = _PartsController._MeshObject.GetComponent<AnimationControllerBase>();

@@ -77,7 +77,7 @@ public class FireElemental : ElementalBase
 		}
 	
 		//create shadow
-		_Shadow = ShadowManager.Instance.CreateShadow(this.gameObject, 4.5f, 0f, 4001);
+		_Shadow = ShadowManager.Instance.CreateShadow(this.gameObject, 4.5f, 0f, Constants.ShadowType.Default);
 
 		//attach animation controller
 		_AnimationController = _PartsController._MeshObject.GetComponent<AnimationControllerBase>();

@@ -34,7 +34,7 @@ public class Firegolem : MonsterRootBase
 		{
 			return;
 		}
-		this._Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(base.gameObject, 3.5f, 0f, 4001);
+		this._Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(base.gameObject, 3.5f, 0f, Constants.ShadowType.Default);
 		// Reuses an animation controller already on the mesh and adds one only when none exists.
 		this._AnimationController = this._PartsController._MeshObject.GetComponent<AnimationControllerBase>();
 		if (this._AnimationController == null)

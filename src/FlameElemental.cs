@@ -44,7 +44,7 @@ public class FlameElemental : MonsterRootBase
         // skipped and stay unset.
         if (!(this._PartsController._MeshObject == null))
         {
-            this._Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(base.gameObject, 2.8f, 0f, 0xfa1);
+            this._Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(base.gameObject, 2.8f, 0f, Constants.ShadowType.Default);
             this._AnimationController = this._PartsController._MeshObject.GetComponent<AnimationControllerBase>();
             // An existing controller on the mesh is reused; one is added only when none is
             // present.

@@ -56,7 +56,7 @@ public class GoblinBerserk : MonsterRootBase
         if (null == _PartsController._MeshObject)
             return;
 
-        _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 1f, 0f, 4001);
+        _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 1f, 0f, Constants.ShadowType.Default);
         _AnimationController = _PartsController._MeshObject.GetComponent<AnimationControllerBase>();
 
         // If the mesh prefab has no controller, one is added so that _AnimationController is never

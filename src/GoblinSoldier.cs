@@ -41,7 +41,7 @@ public class GoblinSoldier : MonsterRootBase
         if (_PartsController._MeshObject == null)
             return;
 
-        _Shadow = ShadowManager.Instance.CreateShadow(this.gameObject, 1f, 0f, 4001);
+        _Shadow = ShadowManager.Instance.CreateShadow(this.gameObject, 1f, 0f, Constants.ShadowType.Default);
 
         _AnimationController = _PartsController._MeshObject.GetComponent<AnimationControllerBase>();
         if (_AnimationController == null)

@@ -59,7 +59,7 @@ public class GoblinWizard : MonsterRootBase
 			return;
 		
 		// The shadow is larger than the soldier's, at 1.4 against 1.0.
-		_Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 1.4f, 0.0f, 4001);
+		_Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 1.4f, 0.0f, Constants.ShadowType.Default);
 		
 		_AnimationController = _PartsController._MeshObject.GetComponent<AnimationControllerBase>();
 		

@@ -55,7 +55,7 @@ public class Hellhound : MonsterRootBase
         if (_PartsController._MeshObject == null) return;
 
         //그림자
-        _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(this.gameObject, 1.8f, 0f, 4001);
+        _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(this.gameObject, 1.8f, 0f, Constants.ShadowType.Default);
 
 
         //AnimationControllerBase

@@ -55,7 +55,7 @@ public class HobGoblin_Swordman : MonsterRootBase
 			return;
 
         // Shadow size 1.0, smaller than the wizard's 1.4.
-        _Shadow = ShadowManager.Instance.CreateShadow(gameObject, 1.0f, 0.0f, 4001);
+        _Shadow = ShadowManager.Instance.CreateShadow(gameObject, 1.0f, 0.0f, Constants.ShadowType.Default);
 		_AnimationController = _PartsController._MeshObject.GetComponent<AnimationControllerBase>();
 		if (_AnimationController == null)
 			_AnimationController = _PartsController._MeshObject.AddComponent<AnimationControllerBase>();

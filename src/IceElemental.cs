@@ -47,7 +47,7 @@ public class IceElemental : ElementalBase
 			return;
 		} // if (_PartsController._MeshObject == null)
 
-		_Shadow = ShadowManager.Instance.CreateShadow(gameObject, 4.5f, 0f, 4001);
+		_Shadow = ShadowManager.Instance.CreateShadow(gameObject, 4.5f, 0f, Constants.ShadowType.Default);
 		// An existing controller on the mesh is reused. One is added only when missing, so the
 		// mesh never carries two.
 		_AnimationController = _PartsController._MeshObject.GetComponent<AnimationControllerBase>();

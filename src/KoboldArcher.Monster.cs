@@ -38,7 +38,7 @@ public class KoboldArcher : MonsterRootBase
         if (_PartsController._MeshObject == null)
             return;
 
-        _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 1.8f, 0f, 4001);
+        _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 1.8f, 0f, Constants.ShadowType.Default);
 
         _AnimationController = _PartsController._MeshObject.GetComponent<AnimationControllerBase>();
         if (_AnimationController == null)

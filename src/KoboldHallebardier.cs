@@ -38,7 +38,7 @@ public class KoboldHallebardier : MonsterRootBase
             return;
 
         // The shadow size is 1.3, smaller than the archer's 1.8. The other arguments are the same.
-        _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 1.3f, 0f, 4001);
+        _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 1.3f, 0f, Constants.ShadowType.Default);
 
         _AnimationController = _PartsController._MeshObject.GetComponent<AnimationControllerBase>();
         if (_AnimationController == null)

@@ -142,7 +142,7 @@ public class KoboldSoldier : MonsterRootBase
 		}
 
 		// 그림자 초기화
-		_Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 1.3f, 0.0f, 4001);
+		_Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 1.3f, 0.0f, Constants.ShadowType.Default);
 
 		_AnimationController = _PartsController._MeshObject.GetComponent<AnimationControllerBase>();
 		if(_AnimationController == null)

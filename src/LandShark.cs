@@ -61,7 +61,7 @@ public class LandShark : MonsterRootBase
 			return;
 		
 		//Shadow
-		_Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 4f, 0f, 4001);
+		_Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 4f, 0f, Constants.ShadowType.Default);
 		// Stretches the shadow a little along z.
 		_Shadow.transform.localScale += new Vector3(0f, 0f, 0.01f);
 		

@@ -99,7 +99,7 @@ public class Lich : MonsterRootBase
             return;
         }
 
-        _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 2, 0, 4001);
+        _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 2, 0, Constants.ShadowType.Default);
 
         // Reuses an existing controller on the mesh and adds one only when missing, so calling
         // this again does not stack controllers.

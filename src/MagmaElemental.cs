@@ -41,7 +41,7 @@ public class MagmaElemental : MonsterRootBase
         if (_PartsController._MeshObject == null)
             return;
 
-        _Shadow = ShadowManager.Instance.CreateShadow(gameObject, 3.5f, 0.0f, 4001);
+        _Shadow = ShadowManager.Instance.CreateShadow(gameObject, 3.5f, 0.0f, Constants.ShadowType.Default);
         _AnimationController = _PartsController._MeshObject.GetComponent<AnimationControllerBase>();
         if (_AnimationController == null)
         {

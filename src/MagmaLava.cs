@@ -185,7 +185,7 @@ public class MagmaLava : MonsterRootBase
 		// stays null.
 		if (null == _PartsController._MeshObject)			return;
 
-		_Shadow					= SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 7.0f, 0.0f, 4001);				// 동적 그림자
+		_Shadow					= SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 7.0f, 0.0f, Constants.ShadowType.Default);				// 동적 그림자
 		// The shadow starts hidden; the start state shows it on the StartAni animation event.
 		_Shadow.SetActive(false);
 		_AnimationController	= _PartsController._MeshObject.GetComponent<AnimationControllerBase>();

@@ -197,7 +197,7 @@ public class MoonDrake : MonsterRootBase
 
         // The shadow and elite effect are created and then hidden right away. They are shown again
         // by code outside this method.
-        _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 2.0f, 0.0f, 4001);
+        _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 2.0f, 0.0f, Constants.ShadowType.Default);
         if (_Shadow != null)
             _Shadow.SetActive(false);
 

@@ -46,7 +46,7 @@ public class ObdeniaBaphomet : ObdeniaMonsterRootBase
             return;
         }
 
-        _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 3f, 0f, 4001);
+        _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 3f, 0f, Constants.ShadowType.Default);
 
         _AnimationController = _PartsController._MeshObject.GetComponent<AnimationControllerBase>();
         if (_AnimationController == null)

@@ -59,7 +59,7 @@ public class ObdeniaBasilisk : ObdeniaMonsterRootBase
 		if(_PartsController._MeshObject == null)
 			return;
 
-		GameObject shadow = _Shadow = ShadowManager.Instance.CreateShadow(gameObject, 3f, 0f, 4001);
+		GameObject shadow = _Shadow = ShadowManager.Instance.CreateShadow(gameObject, 3f, 0f, Constants.ShadowType.Default);
 		// Only the z scale of the shadow is stretched, by 0.01, on top of whatever CreateShadow
 		// set.
 		shadow.transform.localScale = shadow.transform.localScale + new Vector3(0f, 0f, 0.01f);	

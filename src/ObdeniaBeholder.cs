@@ -73,12 +73,12 @@ public class ObdeniaBeholder : ObdeniaMonsterRootBase
         bool isBoss = GameUtil.IsMarked((int)_ExistType, (int)Constants.ExistType.BossNetworked);
         if (!isBoss)
         {
-            _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 1.0f, 0f, 4001);
+            _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 1.0f, 0f, Constants.ShadowType.Default);
             _AnimationController.Initialize(this, "beholder_", string.Concat("Characters/", "Monster/beholder/Animation/"));
         }
         else
         {
-            _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 2f, 0f, 4001);
+            _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 2f, 0f, Constants.ShadowType.Default);
             _AnimationController.Initialize(this, "beholder_", string.Concat("Characters/", "Monster/beholder_boss/Animation/"));
         }
     }

@@ -71,7 +71,7 @@ public class ObdeniaBlackOrcMinion:ObdeniaMonsterRootBase
 			return;
 		}
 
-		_Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 2.5f, 0f, 4001);
+		_Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 2.5f, 0f, Constants.ShadowType.Default);
 
 		// An existing controller on the mesh is reused; one is added only when none is present, so
 		// two never end up on it.

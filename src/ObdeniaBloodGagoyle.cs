@@ -76,7 +76,7 @@ public class ObdeniaBloodGagoyle : ObdeniaMonsterRootBase
 		if(_PartsController._MeshObject == null)
 			return;
 
-		_Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 2.5f, 0f, 4001);
+		_Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 2.5f, 0f, Constants.ShadowType.Default);
 
 		_AnimationController = _PartsController._MeshObject.GetComponent<AnimationControllerBase>();
 		// An existing controller on the prefab is reused, and one is added only when missing.

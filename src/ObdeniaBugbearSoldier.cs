@@ -41,7 +41,7 @@ public class ObdeniaBugbearSoldier : ObdeniaMonsterRootBase
 			return;
 
 		//그림자 생성
-		_Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 3.5f, 0f, 4001);
+		_Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 3.5f, 0f, Constants.ShadowType.Default);
 
 		//	애니메이션 컨트롤러 생성및 초기화
 		_AnimationController = _PartsController._MeshObject.GetComponent<BugbearSoldierAnimationController>();

@@ -43,7 +43,7 @@ public class ObdeniaBugbearWizard : ObdeniaMonsterRootBase {
         }        
 
                 /// [참고] 그림자 만들기(메시가 준비된 상황이다)
-                _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 3.5f, 0f, 4001);
+                _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 3.5f, 0f, Constants.ShadowType.Default);
 
         // An AnimationController already present on the mesh prefab is reused; one is added only
         // when missing.

@@ -59,7 +59,7 @@ public class ObdeniaDragonuteLord : ObdeniaMonsterRootBase
 		{
 			return;
 		}
-		this._Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(base.gameObject, 3f, 0f, 4001);
+		this._Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(base.gameObject, 3f, 0f, Constants.ShadowType.Default);
 		this._AnimationController = this._PartsController._MeshObject.GetComponent<AnimationControllerBase>();
 		// Reuses an animation controller already on the mesh and only adds one when none exists,
 		// so repeated init does not stack components.

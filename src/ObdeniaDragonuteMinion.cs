@@ -50,7 +50,7 @@ public class ObdeniaDragonuteMinion : ObdeniaMonsterRootBase
         if ( _PartsController._MeshObject == null )
             return;
 
-        _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow( gameObject, 1.8f, 0f, 4001 );
+        _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow( gameObject, 1.8f, 0f, Constants.ShadowType.Default );
 
         // 애니메이션 컨트롤러
         _AnimationController = _PartsController._MeshObject.GetComponent<AnimationControllerBase>();

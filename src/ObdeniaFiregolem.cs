@@ -32,7 +32,7 @@ public class ObdeniaFiregolem : ObdeniaMonsterRootBase
 			return;
 
 		// Shadow.
-		this._Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(this.gameObject, 3.5f, 0.0f, 4001);
+		this._Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(this.gameObject, 3.5f, 0.0f, Constants.ShadowType.Default);
 
 		this._AnimationController = this._PartsController._MeshObject.GetComponent<AnimationControllerBase>();
 		if (this._AnimationController == null)

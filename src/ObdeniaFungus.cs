@@ -51,7 +51,7 @@ public class ObdeniaFungus : ObdeniaMonsterRootBase {
 		if (this._PartsController._MeshObject == null) {
 			return;
 		}
-		this._Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(base.gameObject, 0.8f, 0f, 4001);
+		this._Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(base.gameObject, 0.8f, 0f, Constants.ShadowType.Default);
 		// An existing controller on the mesh is reused; one is added only when none is present.
 		this._AnimationController = this._PartsController._MeshObject.GetComponent<AnimationControllerBase>();
 		if (this._AnimationController == null) {

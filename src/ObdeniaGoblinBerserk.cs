@@ -51,7 +51,7 @@ public class ObdeniaGoblinBerserk : ObdeniaMonsterRootBase
         if (_PartsController._MeshObject == null)
             return;
 
-        _Shadow = ShadowManager.Instance.CreateShadow(this.gameObject, 1f, 0f, 4001);
+        _Shadow = ShadowManager.Instance.CreateShadow(this.gameObject, 1f, 0f, Constants.ShadowType.Default);
 
         // An animation controller already on the mesh is reused, so a second one is never added.
         _AnimationController = _PartsController._MeshObject.GetComponent<AnimationControllerBase>();

@@ -52,7 +52,7 @@ public class ObdeniaGoblinSoldier : ObdeniaMonsterRootBase
 		if (null == _PartsController._MeshObject)
 			return;
 		
-		_Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 1.0f, 0.0f, 4001);										
+		_Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 1.0f, 0.0f, Constants.ShadowType.Default);										
 		
 		// An existing AnimationControllerBase on the mesh is reused, and one is added only when it
 		// is missing, so a mesh never gets a second controller.

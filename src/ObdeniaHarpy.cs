@@ -66,7 +66,7 @@ public class ObdeniaHarpy : ObdeniaMonsterRootBase
         if (_PartsController._MeshObject == null) return;
 
         //그림자        
-        _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(this.gameObject, 1f, 0f, 4001);
+        _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(this.gameObject, 1f, 0f, Constants.ShadowType.Default);
 
         //AnimationControllerBase
         _AnimationController = _PartsController._MeshObject.GetComponent<AnimationControllerBase>();

@@ -64,7 +64,7 @@ public class ObdeniaHobGoblinWizard : ObdeniaMonsterRootBase
 		if (_PartsController._MeshObject == null)
 			return;
 
-        _Shadow = ShadowManager.Instance.CreateShadow(gameObject, 1.4f, 0.0f, 4001);
+        _Shadow = ShadowManager.Instance.CreateShadow(gameObject, 1.4f, 0.0f, Constants.ShadowType.Default);
 		// An animation controller already on the mesh is reused; one is added only when it is
 		// missing.
 		_AnimationController = _PartsController._MeshObject.GetComponent<AnimationControllerBase>();

@@ -55,7 +55,7 @@ public class ObdeniaImp : ObdeniaMonsterRootBase
 		// With no mesh there is nothing to animate, so shadow and animation setup are skipped.
 		if(_PartsController._MeshObject == null)
 			return ;
-		_Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(this.gameObject, 0.8f, 0f, 4001);
+		_Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(this.gameObject, 0.8f, 0f, Constants.ShadowType.Default);
 		
 		_AnimationController = _PartsController._MeshObject.GetComponent<AnimationControllerBase>();
 		

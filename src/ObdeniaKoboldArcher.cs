@@ -51,7 +51,7 @@ public class ObdeniaKoboldArcher : ObdeniaMonsterRootBase
         if (_PartsController._MeshObject == null)
             return;
 
-        _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 1.8f, 0f, 4001);
+        _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 1.8f, 0f, Constants.ShadowType.Default);
 
         // Reuse an animation controller already on the mesh and add one only when none exists, so
         // a second init cannot stack duplicates.

@@ -77,7 +77,7 @@ public class ObdeniaLich : ObdeniaMonsterRootBase
     if (_PartsController._MeshObject == null)
       return;
 
-    _Shadow = ShadowManager.Instance.CreateShadow(gameObject, 2.0f, 0.0f, 4001);
+    _Shadow = ShadowManager.Instance.CreateShadow(gameObject, 2.0f, 0.0f, Constants.ShadowType.Default);
     _AnimationController = _PartsController._MeshObject.GetComponent<AnimationControllerBase>();
     if (_AnimationController == null)
     {

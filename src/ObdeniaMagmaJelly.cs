@@ -63,7 +63,7 @@ public class ObdeniaMagmaJelly : ObdeniaMonsterRootBase
 			return;
 
 
-        _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 2f, 0f, 4001);
+        _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 2f, 0f, Constants.ShadowType.Default);
 
         _AnimationController = _PartsController._MeshObject.GetComponent<AnimationControllerBase>();
 		// Reuses an animation controller already on the mesh, and adds one only if it is missing.

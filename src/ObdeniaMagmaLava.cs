@@ -230,7 +230,7 @@ public class ObdeniaMagmaLava : ObdeniaMonsterRootBase
         if(_PartsController._MeshObject == null)
             return;
 
-        _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 4f, 0f, 4001);
+        _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 4f, 0f, Constants.ShadowType.Default);
         // Shadow is created hidden and shown later by other code.
         _Shadow.SetActive(false);
                 

@@ -53,7 +53,7 @@ public class ObdeniaMandrake : ObdeniaMonsterRootBase
         if (_PartsController._MeshObject == null)
             return;
 
-        _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 1.0f, 0.0f, 4001);
+        _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 1.0f, 0.0f, Constants.ShadowType.Default);
 
         // Reuses an existing controller on the mesh so a second call never adds a duplicate
         // component.

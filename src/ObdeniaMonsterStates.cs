@@ -450,7 +450,7 @@ public class DragonuteLancer : MonsterRootBase
             return;
         }
 
-        _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(this.gameObject, 1.3f, 0.0f, 4001);
+        _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(this.gameObject, 1.3f, 0.0f, Constants.ShadowType.Default);
 
         // An existing controller on the mesh is reused. One is added only when it is missing.
         _AnimationController = _PartsController._MeshObject.GetComponent<AnimationControllerBase>();

@@ -39,7 +39,7 @@ public class ObdeniaMoonDrake : ObdeniaMonsterRootBase
         // Without a mesh object there is no shadow or animation controller, so setup stops here.
         if (_PartsController._MeshObject == null) { return; }
         //------------------------------------------------------------------
-        _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(this.gameObject, 2f, 0, 4001);
+        _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(this.gameObject, 2f, 0, Constants.ShadowType.Default);
         if (_Shadow != null) { _Shadow.SetActive(false); }
         //-----------------------------------------------------------
         if (_eliteEffect != null)

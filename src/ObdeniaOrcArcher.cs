@@ -40,7 +40,7 @@ public class ObdeniaOrcArcher : ObdeniaMonsterRootBase
         if( _PartsController._MeshObject == null )
             return;
 
-        _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 1.8f, 0, 4001);
+        _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 1.8f, 0, Constants.ShadowType.Default);
         // Reuses an animation controller already on the mesh and adds one only when none exists,
         // so a mesh never gets two.
         _AnimationController = _PartsController._MeshObject.GetComponent<AnimationControllerBase>();

@@ -54,7 +54,7 @@ public class ObdeniaOrcShaman : ObdeniaMonsterRootBase
 			return;
 		}
 
-		_Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 1.8f, 0, 4001);
+		_Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 1.8f, 0, Constants.ShadowType.Default);
 
 		_AnimationController = _PartsController._MeshObject.GetComponent<AnimationControllerBase>();
 

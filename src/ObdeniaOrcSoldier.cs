@@ -74,7 +74,7 @@ public class ObdeniaOrcSoldier : ObdeniaMonsterRootBase
 			return;
 		}
 
-		_Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 2.5f, 0f, 4001);
+		_Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 2.5f, 0f, Constants.ShadowType.Default);
 
 		_AnimationController = _PartsController._MeshObject.GetComponent<AnimationControllerBase>();
 		// When the mesh has no animation controller, one is added so the controller is never null

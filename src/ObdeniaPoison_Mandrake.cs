@@ -39,7 +39,7 @@ public class ObdeniaPoison_Mandrake :	ObdeniaMonsterRootBase
 		}
 		
 		// Uses a smaller shadow than the orc, 1.2 against 2.5.
-		_Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 1.2f, 0, 4001);
+		_Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 1.2f, 0, Constants.ShadowType.Default);
 		
 		_AnimationController = _PartsController._MeshObject.GetComponent<AnimationControllerBase>();
 		if(_AnimationController == null)

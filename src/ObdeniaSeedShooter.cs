@@ -67,7 +67,7 @@ public class ObdeniaSeedShooter : ObdeniaMonsterRootBase
 		// skipped.
 		if(_PartsController._MeshObject == null) return;
 		
-		_Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 1.95f, 0.0f, 4001);
+		_Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 1.95f, 0.0f, Constants.ShadowType.Default);
 		
 		_AnimationController = _PartsController._MeshObject.GetComponent<AnimationControllerBase>();
 		if(_AnimationController == null)

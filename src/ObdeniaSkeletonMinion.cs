@@ -77,7 +77,7 @@ public class ObdeniaSkeletonMinion : ObdeniaMonsterRootBase
 		
 		// Unlike SkeletonMinion, the shadow is left active here; the start state also turns it on
 		// at EndAni.
-		_Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(this.gameObject, 1.5f, 0f, 4001);
+		_Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(this.gameObject, 1.5f, 0f, Constants.ShadowType.Default);
 		
 		_AnimationController = _PartsController._MeshObject.GetComponent<AnimationControllerBase>();
 		

@@ -52,7 +52,7 @@ public class ObdeniaSpike : ObdeniaMonsterRootBase
 		if(_PartsController._MeshObject == null)
 			return;
 
-		_Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 1f, 0f, 4001);
+		_Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 1f, 0f, Constants.ShadowType.Default);
 		_AnimationController = _PartsController._MeshObject.GetComponent<AnimationControllerBase>();
 		if (_AnimationController == null)
 		{

@@ -52,7 +52,7 @@ public class ObdeniaSpikedFungus : ObdeniaMonsterRootBase
 			return;
 		
 		// The shadow is 1.33 times the size Spike uses, to match the larger body.
-		_Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 1.33f, 0, 4001);
+		_Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 1.33f, 0, Constants.ShadowType.Default);
 		
 		_AnimationController = _PartsController._MeshObject.GetComponent<AnimationControllerBase>();
 		if(null == _AnimationController)

@@ -56,7 +56,7 @@ public class ObdeniaTreant : ObdeniaMonsterRootBase
 		}
 
         // set shadow
-        _Shadow = ShadowManager.Instance.CreateShadow(gameObject, 2.6f, 0f, 4001);
+        _Shadow = ShadowManager.Instance.CreateShadow(gameObject, 2.6f, 0f, Constants.ShadowType.Default);
 
 		// A controller already on the mesh is reused, and one is added only when absent, so a
 		// second init never stacks controllers.

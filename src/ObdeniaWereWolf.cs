@@ -74,7 +74,7 @@ public class ObdeniaWereWolf : ObdeniaMonsterRootBase
 			return;
 
 		// This shadow size is 1.75, while the local WereWolf uses 3.0.
-		_Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 1.75f, 0.0f, 4001);
+		_Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 1.75f, 0.0f, Constants.ShadowType.Default);
 
 		// Attach Animation
 		_AnimationController = _PartsController._MeshObject.GetComponent<AnimationControllerBase>();

@@ -64,7 +64,7 @@ public class ObdeniaWillOWisp : ObdeniaMonsterRootBase
 		// Without a mesh object, neither the shadow nor the animation controller is created.
 		if(_PartsController._MeshObject == null){ return; }
 
-		_Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(this.gameObject, 2.5f, 0f, 4001);
+		_Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(this.gameObject, 2.5f, 0f, Constants.ShadowType.Default);
 
 		//add animation controller
 		_AnimationController = _PartsController._MeshObject.GetComponent<AnimationControllerBase>();

@@ -133,7 +133,7 @@ public class OrcArcher : MonsterRootBase
         if( _PartsController._MeshObject == null )
             return;
 
-        _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 1.8f, 0, 4001);
+        _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 1.8f, 0, Constants.ShadowType.Default);
         _AnimationController = _PartsController._MeshObject.GetComponent<AnimationControllerBase>();
         if( _AnimationController == null )
             _AnimationController = _PartsController._MeshObject.AddComponent<AnimationControllerBase>();

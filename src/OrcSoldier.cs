@@ -79,7 +79,7 @@ public class OrcSoldier :	MonsterRootBase
 		
 		// The shadow is only created once a mesh exists, so a monster without a mesh has no shadow
 		// and no animation controller.
-		_Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 2.5f, 0, 4001);
+		_Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 2.5f, 0, Constants.ShadowType.Default);
 		
 		_AnimationController = _PartsController._MeshObject.GetComponent<AnimationControllerBase>();
 		// Reuse an animation controller already on the mesh, adding one only when none is present.

@@ -236,7 +236,7 @@ public class PurpleWorm : MonsterRootBase {
             return;
         }
 
-        _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 7.0f, 0.0f, 4001);
+        _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 7.0f, 0.0f, Constants.ShadowType.Default);
         // The shadow stays hidden until the emergence animation starts. The start state enables it
         // on StartAni.
         _Shadow.SetActive(false);

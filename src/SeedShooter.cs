@@ -67,7 +67,7 @@ public class SeedShooter : MonsterRootBase
 		if( _PartsController._MeshObject == null )
 			return;
 
-		_Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow( this.gameObject, 1.95f, 0.0f, 4001 );
+		_Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow( this.gameObject, 1.95f, 0.0f, Constants.ShadowType.Default );
 
 		_AnimationController = _PartsController._MeshObject.GetComponent< AnimationControllerBase >();
 		// Reuses an existing animation controller on the mesh and only adds one when none is

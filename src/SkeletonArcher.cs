@@ -29,7 +29,7 @@ public class SkeletonArcher : MonsterRootBase
         {
             return;
         }
-        _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 1.8f, 0.0f, 4001);
+        _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 1.8f, 0.0f, Constants.ShadowType.Default);
         // The shadow starts hidden. The start state turns it on when the intro animation ends, so
         // a path that skips that state would leave it hidden.
         _Shadow.SetActive(false);

@@ -36,7 +36,7 @@ public class ObdeniaSkeletonArcher : ObdeniaMonsterRootBase
             return;
         }
         // Unlike the solo archer, this shadow is left active at creation.
-        _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 1.8f, 0.0f, 4001);
+        _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 1.8f, 0.0f, Constants.ShadowType.Default);
 
         _AnimationController = _PartsController._MeshObject.GetComponent<AnimationControllerBase>();
         // An existing animation controller on the mesh is reused, and one is added only if none is

@@ -57,7 +57,7 @@ public class SkeletonMinion : MonsterRootBase
 		if (_PartsController._MeshObject == null)
 			return;
 		
-		_Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(this.gameObject, 1.5f, 0f, 4001);
+		_Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(this.gameObject, 1.5f, 0f, Constants.ShadowType.Default);
 		// Hidden until the start animation ends or idle begins, both of which turn it on.
 		_Shadow.SetActive(false);
 		

@@ -68,7 +68,7 @@ public class SpikedFungus : MonsterRootBase
 			return;	
 		}
 									
-		_Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 1.33f, 0f, 4001);
+		_Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 1.33f, 0f, Constants.ShadowType.Default);
 		
 		// Reuses an animation controller already on the mesh and adds one only when none exists,
 		// so the mesh never carries two.

@@ -46,7 +46,7 @@ public class ThunderElemental : ElementalBase
 			return;
 		} // if (_PartsController._MeshObject == null)
 
-		_Shadow = ShadowManager.Instance.CreateShadow(gameObject, 4.5f, 0f, 4001);
+		_Shadow = ShadowManager.Instance.CreateShadow(gameObject, 4.5f, 0f, Constants.ShadowType.Default);
 		// The controller is reused if one is present, so calling this again does not stack
 		// components.
 		_AnimationController = _PartsController._MeshObject.GetComponent<AnimationControllerBase>();

@@ -182,7 +182,7 @@ public class Treant : MonsterRootBase
 		}
 
         // set shadow
-        _Shadow = ShadowManager.Instance.CreateShadow(gameObject, 2.6f, 0f, 4001);
+        _Shadow = ShadowManager.Instance.CreateShadow(gameObject, 2.6f, 0f, Constants.ShadowType.Default);
 
 		// An existing controller is reused so that a repeated init does not add a second one.
 		_AnimationController = _PartsController._MeshObject.GetComponent<AnimationControllerBase>();

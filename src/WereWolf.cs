@@ -68,7 +68,7 @@ public class WereWolf : MonsterRootBase
 			return;
 
 		// This shadow size is 3.0, larger than the networked variant's 1.75.
-		_Shadow				= SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 3.0f, 0.0f, 4001);
+		_Shadow				= SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 3.0f, 0.0f, Constants.ShadowType.Default);
 
 		// Attach Animation
 		_AnimationController = _PartsController._MeshObject.GetComponent<AnimationControllerBase>();

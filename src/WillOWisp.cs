@@ -62,7 +62,7 @@ public class WillOWisp : MonsterRootBase
 		// Without a mesh object, the shadow and the animation controller are both skipped.
 		if(_PartsController._MeshObject == null){ return; }
 		
-		_Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(this.gameObject, 2.5f, 0f, 4001);
+		_Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(this.gameObject, 2.5f, 0f, Constants.ShadowType.Default);
 
 		//add animation controller
 		_AnimationController = _PartsController._MeshObject.GetComponent<AnimationControllerBase>();

@@ -45,7 +45,7 @@ public class WindElemental : ElementalBase
 			return;
 		} // if (_PartsController._MeshObject == null)
 
-		_Shadow = ShadowManager.Instance.CreateShadow(gameObject, 4.5f, 0f, 4001);
+		_Shadow = ShadowManager.Instance.CreateShadow(gameObject, 4.5f, 0f, Constants.ShadowType.Default);
 		// Any controller already on the mesh is reused. A new one is added only when none exists.
 		_AnimationController = _PartsController._MeshObject.GetComponent<AnimationControllerBase>();
 

@@ -51,7 +51,7 @@ public class ObdeniaKoboldHallebardier : ObdeniaMonsterRootBase
 		}
 
 		// 그림자 초기화
-		_Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 1.8f, 0.0f, 4001);
+		_Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 1.8f, 0.0f, Constants.ShadowType.Default);
 
 		// An existing controller on the mesh is reused, so running this again does not add a
 		// second component.

@@ -49,7 +49,7 @@ public class ObdeniaKoboldSoldier : ObdeniaMonsterRootBase
 		}
 
 		// 그림자 초기화
-		_Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 1.8f, 0.0f, 4001);
+		_Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 1.8f, 0.0f, Constants.ShadowType.Default);
 
 		// An existing controller on the mesh is reused rather than a second one being added.
 		_AnimationController = _PartsController._MeshObject.GetComponent<AnimationControllerBase>();
