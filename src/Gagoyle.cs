@@ -73,7 +73,7 @@ public class Gagoyle : MonsterRootBase
             return;
         }
 
-        _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 2.5f, 0.0f, (int)ShadowType.Collapse);
+        _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 2.5f, 0.0f, ShadowType.Collapse);
 
         _AnimationController = _PartsController._MeshObject.GetComponent<AnimationControllerBase>();
 

@@ -99,7 +99,7 @@ public class GoldMandrake : MonsterRootBase
 		// 액터가 가진 캐릭터 정보에 따라서 그림자의 크기를 조절하고 싶다면
 		// 그림자 매니저에서 만들어질 때의 파라미터를 전달할 수 있도록
 		// 파라미터 조절 부분 수정을 요합니다.
-		_Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 1f, 0f, (int)Constants.ShadowType.Default);
+		_Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 1f, 0f, Constants.ShadowType.Default);
 		
 		// Animation
         _AnimationController = _PartsController._MeshObject.GetComponent<AnimationControllerBase>();

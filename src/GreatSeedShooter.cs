@@ -59,7 +59,7 @@ public class GreatSeedShooter : MonsterRootBase {
 		if (_PartsController._MeshObject == null)
 			return;
 
-		_Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 1.95f, 0.0f, (int)Constants.ShadowType.Default);
+		_Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 1.95f, 0.0f, Constants.ShadowType.Default);
 
 		_AnimationController = _PartsController._MeshObject.GetComponent<AnimationControllerBase>();
 		// The existing animation controller is reused, and one is added only if the mesh has none.

@@ -89,7 +89,7 @@ public class GreatSeedShooterSkillActionState : MonsterSkillStateBase {
 							//보스몬스터일 경우
 							sizeMagni = 1.5f;
 						}
-						GameObject shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(projectile.gameObject, 1.0f * sizeMagni, 0.0f, (int)Constants.ShadowType.Projectile);
+						GameObject shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(projectile.gameObject, 1.0f * sizeMagni, 0.0f, Constants.ShadowType.Projectile);
 						// Rotation is reset so the shadow does not tilt with the projectile.
 						shadow.transform.localRotation = Quaternion.identity;
 						//x축넘버를 고정해서 회전값이 바뀌지 않게해준다.

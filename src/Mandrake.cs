@@ -54,7 +54,7 @@ public class Mandrake : MonsterRootBase
 		// 파라미터 조절 부분 수정을 요합니다.
 		if(_PartsController._MeshObject == null)
             return;
-        _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 1f, 0f, (int)Constants.ShadowType.Default);
+        _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 1f, 0f, Constants.ShadowType.Default);
 		
 		// Animation
         _AnimationController = _PartsController._MeshObject.GetComponent<AnimationControllerBase>();

@@ -69,7 +69,7 @@ public class ObdeniaHobGoblin_Swordman : ObdeniaMonsterRootBase
         if (_PartsController._MeshObject == null)
             return;
 
-        _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 1.0f, 0.0f, (int)Constants.ShadowType.Default);
+        _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(gameObject, 1.0f, 0.0f, Constants.ShadowType.Default);
 
         //애니메이션 컨트롤러 초기화
         _AnimationController = _PartsController._MeshObject.GetComponent<AnimationControllerBase>();

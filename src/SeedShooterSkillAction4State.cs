@@ -134,7 +134,7 @@ public class SeedShooterSkillAction4State : MonsterSkillStateBase
 						shadow_size = 1.5f;
 					}
 
-					GameObject shadow = SingletonBase<ShadowManager>.Instance.CreateShadow( proj.gameObject, 1.0f * shadow_size, 0.0f, (int)Constants.ShadowType.Default );
+					GameObject shadow = SingletonBase<ShadowManager>.Instance.CreateShadow( proj.gameObject, 1.0f * shadow_size, 0.0f, Constants.ShadowType.Default );
 					shadow.transform.localRotation = Quaternion.identity;
 					Vector3 pos = shadow.transform.localPosition;
 					// The shadow is moved down toward the monster's foot height; the factor of 100
