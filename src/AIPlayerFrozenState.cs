@@ -23,7 +23,7 @@ public class AIPlayerFrozenState : AIPlayerStopState
 		// Only when the owner's current abnormal mask has the bit that IsMarked checks for 2 is
 		// the fader held; the hold ends a fade-in before the abnormal ends, clamped at 0 so a
 		// fade-in longer than the abnormal never gives a negative time.
-		if (GameUtil.IsMarked((int)_owner._CurrentAbnormal, 2))
+		if (GameUtil.IsMarked((int)_owner._CurrentAbnormal, (int)Constants.AbnormalType.Frozen))
 		{
 			_owner._ColorFader.SetTime( Mathf.Max( _abnormalTime - _fadeInTime, 0), ColorFader.FadeState.Keep, true);
 		}
