@@ -444,7 +444,7 @@ public class MapControllerBase : MonoBehaviour, IStageCommander
 		{
 			// Only actors whose _ExistType carries flag 64 are cleared. Inactive ones are removed
 			// at once, while active ones are killed so that they go through the die state.
-			if ( GameUtil.IsMarked( ( int )actors[ i ]._ExistType, 64 ) )
+			if ( GameUtil.IsMarked( ( int )actors[ i ]._ExistType, ( int )Constants.ActorExistType.Monster ) )
 			{
 				if ( !actors[ i ].gameObject.activeInHierarchy )
 				{
