@@ -59,7 +59,7 @@ public class Beholder : MonsterRootBase
 
 		// Bit 2 of the exist type picks the boss shadow size and the beholder_boss animation
 		// folder.
-		bool isBoss = GameUtil.IsMarked((int)_ExistType, 2);
+		bool isBoss = GameUtil.IsMarked((int)_ExistType, (int)Constants.ActorExistType.Elite);
 
 		if(isBoss == false)
 		{
@@ -166,7 +166,7 @@ public class Beholder : MonsterRootBase
 	public override string GetSkillAnimationName(int skillNum)
 	{
 		string animationName = string.Empty;
-		bool isBoss = GameUtil.IsMarked((int)_ExistType, 2);
+		bool isBoss = GameUtil.IsMarked((int)_ExistType, (int)Constants.ActorExistType.Elite);
 
 		// Both branches give the same name, so the boss and normal forms use the same skill
 		// animation names.

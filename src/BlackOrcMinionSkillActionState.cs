@@ -21,7 +21,7 @@ public class BlackOrcMinionSkillActionState : MonsterSkillStateBase {
         base.StartSkillAnimation();
 
         // Super armor is turned on only when bit 2 of the exist type is set.
-        if (GameUtil.IsMarked((int)_owner._ExistType, 2)) {
+        if (GameUtil.IsMarked((int)_owner._ExistType, (int)Constants.ActorExistType.Elite)) {
             _owner.SetSuperArmor(true);
         }
     }

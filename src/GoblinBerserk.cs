@@ -180,7 +180,7 @@ public class GoblinBerserk : MonsterRootBase
             case 2:
                 // Flag bit 2 on _ExistType selects the "atk02_boss" clip instead of the shared
                 // atk02 clip.
-                bool bIsElite = GameUtil.IsMarked((int)_ExistType, 2);
+                bool bIsElite = GameUtil.IsMarked((int)_ExistType, (int)Constants.ActorExistType.Elite);
 
                 if (false == bIsElite)
                     animName = MonsterRootBase._atk02;

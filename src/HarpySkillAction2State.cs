@@ -67,7 +67,7 @@ public class HarpySkillAction2State : MonsterSkillStateBase
     public override void StartSkillAnimation()
     {
         //엘리트 여부
-        _isElite = GameUtil.IsMarked((int)_owner._ExistType, 2);
+        _isElite = GameUtil.IsMarked((int)_owner._ExistType, (int)Constants.ActorExistType.Elite);
 
         //추적 시간 구하기
         if (_traceAniTime == null)

@@ -220,7 +220,7 @@ public class ObdeniaHobGoblinWizard : ObdeniaMonsterRootBase
     public override string GetSkillAnimationName(int skillNum)
     {
         string animationName = string.Empty;
-		bool isBoss = GameUtil.IsMarked((int)_ExistType, 2);
+		bool isBoss = GameUtil.IsMarked((int)_ExistType, (int)Constants.ActorExistType.Elite);
 		switch (skillNum)
         {
         case 1: 

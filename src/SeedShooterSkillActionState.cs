@@ -111,7 +111,7 @@ public class SeedShooterSkillActionState : MonsterSkillStateBase
 					Projectile p = SingletonGameObjectBase<ObjectManager>.Instance.CreateProjectile( _owner.GetEffectPathKey( "bobble" ), "AssetBundleCacheAutoDelete", hitTransform.position, info, fsm, null, true, 0 );
 
 					// 몬스터 기둥 타입이면 투사체 그림자 크기를 키운다...
-					bool isMonsterCyliner = GameUtil.IsMarked( (int)_owner._ExistType, 2 );
+					bool isMonsterCyliner = GameUtil.IsMarked( (int)_owner._ExistType, (int)Constants.ActorExistType.Elite );
 
 					float shadowScale = 1.1f;
 					// Actors marked with bit 2 get a 1.5 shadow instead of 1.1.
