@@ -56,9 +56,9 @@ public class DragonuteWizardSkillAction2State : MonsterSkillStateBase
 		{
 		case CommonEventType.AnimationEvent:
 		{
-			AnimationEvent event3 = evt as AnimationEvent;
+			AnimationEvent animationEvent = evt as AnimationEvent;
 			
-			switch (event3._AniEventType)
+			switch (animationEvent._AniEventType)
 			{
 			case AnimationEventType.Attack:
 			{

@@ -54,9 +54,9 @@ public class DragonuteWizardSkillAction3State : MonsterSkillStateBase
 		{
 		case CommonEventType.AnimationEvent:
 		{
-			AnimationEvent event3 = evt as AnimationEvent;
+			AnimationEvent animationEvent = evt as AnimationEvent;
 			
-			switch (event3._AniEventType)
+			switch (animationEvent._AniEventType)
 			{
 			case AnimationEventType.Attack:
 			{

@@ -48,9 +48,9 @@ public class DragonuteWizardSkillAction4State : MonsterSkillStateBase
 		{
 		case CommonEventType.AnimationEvent:
 		{
-			AnimationEvent event3 = evt as AnimationEvent;
+			AnimationEvent animationEvent = evt as AnimationEvent;
 			
-			switch (event3._AniEventType)
+			switch (animationEvent._AniEventType)
 			{
 			case AnimationEventType.Attack:				
 				// Moved under the effect manager so the muzzle effect does not follow the owner
