@@ -801,9 +801,9 @@ public static float GetPassiveValue(Player p, ActionType actionType, ConditionTy
 				break;
 
 			case ConditionType.MyLevel:
-				float value2 = (float)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(passiveCode, "condition_value");
-				float value3 = (float)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(passiveCode, "condition_value2");
-				condition = new ValueCondition(passive, (ConditionType)conditionTypeInt, value2, value3);
+				float minLevel = (float)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(passiveCode, "condition_value");
+				float maxLevel = (float)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(passiveCode, "condition_value2");
+				condition = new ValueCondition(passive, (ConditionType)conditionTypeInt, minLevel, maxLevel);
 				break;
 
 			default:
