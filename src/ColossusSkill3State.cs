@@ -324,12 +324,12 @@ public class ColossusSkill3State : ColossusBaseSkillState
             UnityEngine.Random.State tmpState = UnityEngine.Random.state;
             UnityEngine.Random.seed = _useSeed;
 
-            Vector3 vector = _owner.transform.forward;
+            Vector3 forward = _owner.transform.forward;
             // Angle range is ±60 degrees, turned about the vertical axis.
             float angle = UnityEngine.Random.Range(-60f, 60f);
             // Distance up to 0.13 units; the result is an offset from the stone.
             float shotDistance = UnityEngine.Random.Range(0.001f, 0.130f);
-            Vector3 direction = Quaternion.AngleAxis(angle, Vector3.up) * vector;
+            Vector3 direction = Quaternion.AngleAxis(angle, Vector3.up) * forward;
 
             // Next seed comes from this stream, so the sequence of positions repeats for every
             // stone.
