@@ -33,9 +33,9 @@ public class PetSpiderOrc : PetBase {
 		// skipped.
 		if(_PartsController._MeshObject == null) return;
 		
-		GameObject obj = _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(this.gameObject, 6.5f, 0.0f, 567907);
+		GameObject shadow = _Shadow = SingletonBase<ShadowManager>.Instance.CreateShadow(this.gameObject, 6.5f, 0.0f, 567907);
 		// Drops the shadow slightly below the pet's origin.
-		obj.transform.localPosition = new Vector3(0f, 0f, -0.005f);
+		shadow.transform.localPosition = new Vector3(0f, 0f, -0.005f);
 		
 		_AnimationController = _PartsController._MeshObject.GetComponent<AnimationControllerBase>();
 		if(_AnimationController == null) {
