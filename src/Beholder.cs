@@ -59,16 +59,16 @@ public class Beholder : MonsterRootBase
 
 		// Bit 2 of the exist type picks the boss shadow size and the beholder_boss animation
 		// folder.
-		bool isBoss = GameUtil.IsMarked((int)_ExistType, 2);
+		bool isBoss = GameUtil.IsMarked((int)_ExistType, (int)Constants.ActorExistType.Elite);
 
 		if(isBoss == false)
 		{
-			_Shadow = ShadowManager.Instance.CreateShadow(gameObject, 1f, 0f, 4001);
+			_Shadow = ShadowManager.Instance.CreateShadow(gameObject, 1f, 0f, Constants.ShadowType.Default);
 			_AnimationController.Initialize(this, "beholder_", "Characters/" + "Monster/beholder/Animation/");
 		}
 		else
 		{
-			_Shadow = ShadowManager.Instance.CreateShadow(gameObject, 2f, 0f, 4001);
+			_Shadow = ShadowManager.Instance.CreateShadow(gameObject, 2f, 0f, Constants.ShadowType.Default);
 			_AnimationController.Initialize(this, "beholder_", "Characters/" + "Monster/beholder_boss/Animation/");			
 		}
 	}
@@ -166,7 +166,7 @@ public class Beholder : MonsterRootBase
 	public override string GetSkillAnimationName(int skillNum)
 	{
 		string animationName = string.Empty;
-		bool isBoss = GameUtil.IsMarked((int)_ExistType, 2);
+		bool isBoss = GameUtil.IsMarked((int)_ExistType, (int)Constants.ActorExistType.Elite);
 
 		// Both branches give the same name, so the boss and normal forms use the same skill
 		// animation names.

@@ -55,7 +55,7 @@ public class HobGoblin_Swordman : MonsterRootBase
 			return;
 
         // Shadow size 1.0, smaller than the wizard's 1.4.
-        _Shadow = ShadowManager.Instance.CreateShadow(gameObject, 1.0f, 0.0f, 4001);
+        _Shadow = ShadowManager.Instance.CreateShadow(gameObject, 1.0f, 0.0f, Constants.ShadowType.Default);
 		_AnimationController = _PartsController._MeshObject.GetComponent<AnimationControllerBase>();
 		if (_AnimationController == null)
 			_AnimationController = _PartsController._MeshObject.AddComponent<AnimationControllerBase>();
@@ -187,7 +187,7 @@ public class HobGoblin_Swordman : MonsterRootBase
 	public override string GetSkillAnimationName(int skillNum)
 	{
 		string animationName = string.Empty;
-		bool isBoss = GameUtil.IsMarked((int)_ExistType, 2);
+		bool isBoss = GameUtil.IsMarked((int)_ExistType, (int)Constants.ActorExistType.Elite);
 		switch (skillNum)
 		{
 		case 1:
