@@ -344,10 +344,6 @@ public class UICharacterSelect : UIContainerBase
 			case SelectType.Create:
 				_classCodes = SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetCodes(GameUtil.GetCategoryCode(Constants.CodeTableCategory.CharacterClass));
 
-				// The returned index picks the initial slot, and is taken before the loop below
-				// removes classes, so it indexes the unfiltered list.
-				_currentIndex = SingletonBase<LobbyCharacterManager>.Instance.IsCreatableCharacter(_classCodes); //가장 최선행에 있는 Character Index가 selected index
-
 				_btnDelete.gameObject.SetActive(false);
 				_btnRepresent.gameObject.SetActive(false);
 
@@ -377,6 +373,10 @@ public class UICharacterSelect : UIContainerBase
 						_classCodes.RemoveAt(i);
 					}
 				}
+
+				// The returned index picks the initial slot, and is taken after the loop above
+				// removes classes, so it indexes the list the slots are made from.
+				_currentIndex = SingletonBase<LobbyCharacterManager>.Instance.IsCreatableCharacter(_classCodes); //가장 최선행에 있는 Character Index가 selected index
 				break;
 			case SelectType.Select:
 				//서버에서 받아온 코드로 인덱스 설정
