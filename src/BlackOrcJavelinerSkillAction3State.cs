@@ -64,12 +64,11 @@ public class BlackOrcJavelinerSkillAction3State : MonsterSkillStateBase
                             bool isBoss = GameUtil.IsMarked((int)_owner._ExistType, (int)Constants.ExistType.BossNetworked);
                             if (isBoss)
                             {
-                                // The boss adds a second pair at the same angles, at radius minus
-                                // 0.01, just inside the first pair.
-                                Pos = _owner.transform.position + _owner.transform.rotation * Quaternion.Euler(Vector3.up * -45.0f) * Vector3.forward * (_owner._Radius + (-0.01f));
+                                // The boss adds a second pair behind it, mirroring the first pair.
+                                Pos = _owner.transform.position + _owner.transform.rotation * Quaternion.Euler(Vector3.up * -45.0f) * Vector3.back * (_owner._Radius + 0.01f);
                                 SpawnMinion(Pos);
 
-                                Pos = _owner.transform.position + _owner.transform.rotation * Quaternion.Euler(Vector3.up * 45.0f) * Vector3.forward * (_owner._Radius + (-0.01f));
+                                Pos = _owner.transform.position + _owner.transform.rotation * Quaternion.Euler(Vector3.up * 45.0f) * Vector3.back * (_owner._Radius + 0.01f);
                                 SpawnMinion(Pos);
                             }
                             commonResult = true;
