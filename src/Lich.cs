@@ -360,14 +360,11 @@ public class Lich : MonsterRootBase
         // Removing destroyed fogs comes first so the list stays valid even while the boss is
         // inactive or dead.
         base.Update();
-        // Base update runs before this check and again after it, so an active boss runs it twice
-        // per frame.
         if (!_IsCompleteCreate || !_IsActive)
         {
             return;
         }
 
-        base.Update();
         if (_IsDie)
         {
             return;
