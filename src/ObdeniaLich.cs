@@ -297,14 +297,10 @@ public class ObdeniaLich : ObdeniaMonsterRootBase
         _Fogs.RemoveAt(i);
     }
 
-    // base.Update is called twice when the lich is created and active, so its per-frame work runs
-    // twice in that case.
     base.Update();
 
     if (!_IsCompleteCreate || !_IsActive)
       return;
-
-    base.Update();
 
     if (_IsDie)
       return;
