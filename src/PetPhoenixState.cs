@@ -230,9 +230,6 @@ public class PetPhoenixActiveState : PetActiveState
         }
         else
         {
-            // Here delta is added to _curLength a second time, so ticks fire after about half of
-            // _attackLength of real travel. For example, 0.0125 units when _attackLength is 0.025.
-            _curLength += delta;
             if (_curLength >= _attackLength)
             {
                 _curLength = 0.0f;
