@@ -196,8 +196,6 @@ public class SkeletonArcherSkillAction4State : MonsterSkillStateBase
 							projState.AddState(ObjectState.CommonMove, new ProjectileMoveState());
 							projState.AddState(ObjectState.CommonEnd, new ProjectileFinish2State());
 							ProjectileInfo projInfo = GameUtil.GetDefaultProjectileInfo(_owner, _BuffEvents);
-                            // Life is cut by the body-to-bow distance here and again below, so
-                            // each spread arrow loses it twice.
                             projInfo._LifeValue -= 
                                 Vector3.Distance(
                                     _owner.transform.position,
@@ -208,11 +206,6 @@ public class SkeletonArcherSkillAction4State : MonsterSkillStateBase
 
 							// Flattened to the ground plane so arrows fly level.
 							projInfo._MoveDirection = new Vector3( direction.x, 0f, direction.z );
-							projInfo._LifeValue -= 
-                                Vector3.Distance(
-                                    _owner.transform.position,
-                                    new Vector3( _shootingPos.Value.x, _owner.transform.position.y, _shootingPos.Value.z )
-                                        );
 							Projectile proj = SingletonGameObjectBase<ObjectManager>.Instance.CreateProjectile(
                                 _owner.GetEffectPathKey( "arrow" ),
                                 "AssetBundleCacheAutoDelete",
