@@ -20,13 +20,9 @@ public class ObdeniaSkeletonMinion : ObdeniaMonsterRootBase
 		return base.GetEffectPathKey (effectName);	
 	}
 	
-	/// <summary>
-	/// This returns a SkeletonMinion, not an ObdeniaSkeletonMinion, so callers get the non-Obdenia
-	/// component.
-	/// </summary>
-	public static SkeletonMinion create(string objectName, Transform parent, Vector3 localPosition, Vector3 localScale)
+	public static ObdeniaSkeletonMinion create(string objectName, Transform parent, Vector3 localPosition, Vector3 localScale)
 	{
-		SkeletonMinion skeletonMinion = Create<SkeletonMinion>(objectName, parent, localPosition, localScale);
+		ObdeniaSkeletonMinion skeletonMinion = Create<ObdeniaSkeletonMinion>(objectName, parent, localPosition, localScale);
 	
 	return skeletonMinion;
 }
