@@ -26,12 +26,9 @@ public class ObdeniaHobGoblinMinion : ObdeniaMonsterRootBase
 		return base.GetEffectPathKey(effectName);
 	}
 
-    /// <summary>
-    /// Creates a HobGoblinMinion rather than this class.
-    /// </summary>
-    public static HobGoblinMinion create(string objectName, Transform parent, Vector3 localPosition, Vector3 localScale)
+    public static ObdeniaHobGoblinMinion create(string objectName, Transform parent, Vector3 localPosition, Vector3 localScale)
     {
-        HobGoblinMinion hobGoblinMinion = ObjectBase.Create<HobGoblinMinion>(objectName, parent, localPosition, localScale);
+        ObdeniaHobGoblinMinion hobGoblinMinion = ObjectBase.Create<ObdeniaHobGoblinMinion>(objectName, parent, localPosition, localScale);
         return hobGoblinMinion;
     }
 
