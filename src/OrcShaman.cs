@@ -10,8 +10,8 @@ public class OrcShaman : MonsterRootBase
 	public OrcShaman() { }
 	public override int GetEffectPathKey(string effectName)
 	{
-		// The AlliedBonus flag selects the boss table; a key of 0 defers to the base lookup.
-		int key = OrcShamanEffect.GetEffectPathKey(effectName, GameUtil.IsMarked((int)_ExistType, (int)Constants.ExistType.AlliedBonus));
+		// The Boss flag selects the boss table; a key of 0 defers to the base lookup.
+		int key = OrcShamanEffect.GetEffectPathKey(effectName, GameUtil.IsMarked((int)_ExistType, (int)Constants.ActorExistType.Boss));
 		if (0 < key)
 		{
 			return key;

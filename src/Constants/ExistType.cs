@@ -3,7 +3,7 @@ namespace Constants
 	/// <summary>
 	/// More flags of an actor's _ExistType mask (an ActorExistType), above the bits ActorExistType
 	/// names (up to Npc, 0x400); tested with GameUtil.IsMarked like those. The "boss" variants
-	/// (Networked, BossNetworked, AlliedBonus, RaidBoss, DrakeHalloween, CorpEvent, AIBoss) choose a
+	/// (Networked, BossNetworked, RaidBoss, DrakeHalloween, CorpEvent, AIBoss) choose a
 	/// monster's second effect table. Actor marks every actor kind (all ActorExistType bits but
 	/// Trap).
 	/// </summary>
