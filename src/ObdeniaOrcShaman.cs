@@ -11,9 +11,9 @@ public class ObdeniaOrcShaman : ObdeniaMonsterRootBase
 	public ObdeniaOrcShaman() { }
 	public override int GetEffectPathKey(string effectName)
 	{
-		// The AlliedBonus flag selects the boss effect table; names missing from it give 0 and
+		// The Boss flag selects the boss effect table; names missing from it give 0 and
 		// fall through to the base lookup.
-		int key = OrcShamanEffect.GetEffectPathKey(effectName, GameUtil.IsMarked((int)_ExistType, (int)Constants.ExistType.AlliedBonus));
+		int key = OrcShamanEffect.GetEffectPathKey(effectName, GameUtil.IsMarked((int)_ExistType, (int)Constants.ActorExistType.Boss));
 		if (0 < key)
 		{
 			return key;
