@@ -364,7 +364,7 @@ public class GameInfo : SingletonBase<GameInfo> {
                     skillLevel = new int[] { 1, 1, 1, 1, 1 };
                     break;
                 case Constants.HeroClassCode.Assassin:
-                    skillCode = new int[] { 325100001, 324100001, 324101001, 324103001, 324107001 };
+                    skillCode = new int[] { 325100001, 325100001, 325101001, 325103001, 325107001 };
                     skillLevel = new int[] { 1, 1, 1, 1, 1 };
                     break;
             }
