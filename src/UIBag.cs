@@ -613,13 +613,15 @@ public class UIBag : UIContainerRoot
             _uiTab[index]._imgTab.PlayAnim("0");
     }
 
-    public void SetCustomMovePage()
+    public bool SetCustomMovePage()
     {
-        // Moves one page forward but never past _maxPage.
+        // Moves one page forward but never past _maxPage; false when the page did not change.
+        int oldPageNum = _pageNum;
         _pageNum++;
         if (_pageNum > _maxPage)
             _pageNum = _maxPage;
         SetPage(false);
+        return _pageNum != oldPageNum;
     }
 
     public void SetPage(bool isItemRefresh = false)
