@@ -96,15 +96,14 @@ public class QuestTriggerCondition_FindItemPage : QuestTriggerConditionBase
 
 	/// <summary>
 	/// Returns the slot holding itemCode, moving the bag's page and searching again each time the
-	/// item isn't found on the current page. The recursion has no depth limit, so it ends only once
-	/// FindItemSlot returns a slot.
+	/// item isn't found on the current page. The search ends at the last page, returning null when
+	/// no page holds the item.
 	/// </summary>
 	private UIItem GetItemSlot( UIBag uiBag, int itemCode )
 	{
 		UIItem targetItemSlot = uiBag.FindItemSlot( itemCode );
-		if( targetItemSlot == null )
+		if( targetItemSlot == null && uiBag.SetCustomMovePage() )
 		{
-			uiBag.SetCustomMovePage();
 			targetItemSlot = GetItemSlot( uiBag, itemCode );
 		}
 
