@@ -1198,13 +1198,13 @@ public class AsyncPvpManager : SingletonGameObjectBase<AsyncPvpManager> {
             case UIAsyncPvpHud.InfoConatinerIdx.Hero:
                 if(SingletonGameObjectBase<CharacterManager>.Instance._Hero != null)
                 {
-                    _uiHud.SetFromCharacterInfo(UIAsyncPvpHud.InfoConatinerIdx.Hero, SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info);
+                    _uiHud.SetFromCharacterInfo(UIAsyncPvpHud.InfoConatinerIdx.Hero, SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info, SingletonGameObjectBase<VipBenefitInfo>.Instance._VipLevel);
                 }
                 break;
             case UIAsyncPvpHud.InfoConatinerIdx.AsyncHero:
                 if(_asyncPvpHero != null)
                 {
-                    _uiHud.SetFromCharacterInfo(UIAsyncPvpHud.InfoConatinerIdx.AsyncHero, _asyncPvpHero._Info);
+                    _uiHud.SetFromCharacterInfo(UIAsyncPvpHud.InfoConatinerIdx.AsyncHero, _asyncPvpHero._Info, _targetUser._Vip);
                 }
                 break;
         }

@@ -175,7 +175,7 @@ public class UIAsyncPvpHud : UIContainerBase
 		SetTime(_PVPTime);
 	}
 
-	public void SetFromCharacterInfo(InfoConatinerIdx idx, CharacterInfo charInfo)
+	public void SetFromCharacterInfo(InfoConatinerIdx idx, CharacterInfo charInfo, int vipLevel)
 	{
 		System.Text.StringBuilder sb = new System.Text.StringBuilder();
 
@@ -210,7 +210,7 @@ public class UIAsyncPvpHud : UIContainerBase
 		sb.Length = 0;
 
 		//VIP 레벨 표시
-		infoContainer._txtVIP.Text = SingletonGameObjectBase<VipBenefitInfo>.Instance._VipLevel.ToString();
+		infoContainer._txtVIP.Text = vipLevel.ToString();
 
 		//아바타
 		int smallFaceKey = (int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(charInfo._CharacterClassCode, "prefab_key");
