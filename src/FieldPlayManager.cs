@@ -687,10 +687,10 @@ public class FieldPlayManager : SingletonGameObjectBase<FieldPlayManager>
 			return;
 		}
 		this.ChangeStagePlayState(eFieldPlayState.eNONE);
-		SingletonGameObjectBase<CharacterManager>.Instance._Hero._ActorRoot.StopSoundByEndField();
 		this._StagePlayingInfo._killMonsterList.Clear();
 		if (SingletonGameObjectBase<CharacterManager>.Instance._Hero != null)
 		{
+			SingletonGameObjectBase<CharacterManager>.Instance._Hero._ActorRoot.StopSoundByEndField();
 			SingletonGameObjectBase<CharacterManager>.Instance._Hero.ClearDelayExpUpdater(LevelType.Normal);
 			SingletonGameObjectBase<CharacterManager>.Instance._Hero.ClearDelayExpUpdater(LevelType.Paragon);
 		}
