@@ -44,10 +44,6 @@ public class MapObjectController : MonoBehaviour {
 	public void Init(MapControllerBase stageController)
 	{
 		_StageController = stageController;
-		
-		// May call WakeUp at once when no QualificationController is present, while the state
-		// machine is still null.
-		InitWakeUpQualification();
 
 		_TickMillisecond = 0.1;
 
@@ -65,6 +61,10 @@ public class MapObjectController : MonoBehaviour {
 		_StateMachine.AddState(MapObject.MapObjectControllerState.Destroy, new MapObjectControllerDestroyState (this));
 		_StateMachine.AddState(MapObject.MapObjectControllerState.End, new MapObjectControllerEndState (this));
 		_StateMachine.ChangeState (MapObject.MapObjectControllerState.Ready);
+
+		// May call WakeUp at once when no QualificationController is present, so it comes after
+		// the state machine is made.
+		InitWakeUpQualification();
 	}
 
 	private void InitWakeUpQualification()
