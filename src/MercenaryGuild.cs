@@ -26,14 +26,14 @@ public class MercenaryGuild : BuildingBase
 
 	protected override void BuildingAction1()
 	{
-        base.BuildingAction2();
+        base.BuildingAction1();
 
         ContentsExcuteManager.Instance.TryExcuteContents(ContentsExcuteManager.ContentsType.LearnSkill);
 	}
 
 	protected override void BuildingAction2()
 	{
-        base.BuildingAction1();
+        base.BuildingAction2();
 
         // The popup has no callback, so closing it does nothing further.
         SystemPopupInfo info = new SystemPopupInfo(920101001, null, UISystemPopUp.ButtonTextCode.OK);
