@@ -618,7 +618,7 @@ public class Skill
             evt._SkillAtkAddRatio = _ownerRoot._SkillAttack;
 
             evt._CriProbability = _ownerRoot._SkillCriProbability;
-            evt._CriAtkAddRatio = _ownerRoot._SkillAttack;
+            evt._CriAtkAddRatio = _ownerRoot.GetStatusValue(ObjectStatusType.Total_SkillCriticalAtk);
         }
     }
 
