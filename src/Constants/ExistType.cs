@@ -23,7 +23,6 @@ namespace Constants
 		VolcanoQueen = 0x400000,
 		Networked = 0x800000,
 		BossNetworked = 0x1000000,
-		AlliedBonus = 0x2000000,
 		DrakeHalloween = 0x4000000,
 		CorpEvent = 0x8000000,
 		SuperArmor = 0x10000000,
