@@ -14,7 +14,7 @@ public class QuestStepBase : MonoBehaviour
     }
 
     /// <summary>
-    /// Only a step in Ready can start, so calling this again does not restart its triggers.
+    /// Only a step not yet started (None) can start, so calling this again does not restart its triggers.
     /// </summary>
     public void StartStep()
     {
