@@ -469,8 +469,8 @@ namespace OBTARIX
             {
                 if (this._audioList[i].clip != null)
                 {
-                    // Sets 1 rather than the stored per-audio or effect volume.
-                    this._audioList[i].volume = 1f;
+                    // The audio's own volume times the effect volume, as SetEffectSoundVolume sets it.
+                    this._audioList[i].volume = this._playAudioList.Find(a => a._audioSource == this._audioList[i])._volume * this._effectVolume;
                 }
             }
         }
@@ -538,14 +538,14 @@ namespace OBTARIX
             {
                 if ((audio._audioSource.clip != null) && (audio._pathKey != this._controlSoundPathKey))
                 {
-                    audio._audioSource.volume = volume;
+                    audio._audioSource.volume = volume * audio._volume * this._effectVolume;
                 }
             }
         }
 
         /// <summary>
-        /// Raises the volume by 0.05 per step, clamped at 1; from 0 that takes 20 steps of at least
-        /// 0.01 s each.
+        /// Raises the volume (a share of each audio's own volume times the effect volume) by 0.05 per
+        /// step, clamped at 1; from 0 that takes 20 steps of at least 0.01 s each.
         /// </summary>
         public IEnumerator RestoreVolumeDelay(float volume)
         {
