@@ -346,7 +346,7 @@ namespace OBTARIX
 								if (needLevel >= neenCharLevel)
 								{
 									resultList.Add(data);
-									totalRate = 50;
+									totalRate += 50;
 								}
 							}
 						}
