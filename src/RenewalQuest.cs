@@ -650,7 +650,7 @@ public class RenewalQuest : MonoBehaviour
 
             // A first complete code of 0 matches any item code. For example, with a target of 3
             // and progress at 2, one more match sets progress to 3, and the condition is marked
-            // complete only after the server reports success.
+            // complete once the server has accepted the quest.
             if (_CompleteConditionList[i]._FirstCompleteCode != 0 && _CompleteConditionList[i]._FirstCompleteCode != code)
                 continue;
 
@@ -792,6 +792,8 @@ public class RenewalQuest : MonoBehaviour
             || IsFindCompleteType(QuestConstants.QuestCompleteType.Kill_Monster))
         {
             RefreshQuestTask();
+            if(afterEvent != null)
+                afterEvent(true);
             return;
         }
 
@@ -801,6 +803,8 @@ public class RenewalQuest : MonoBehaviour
             if(_CurrentAcceptNpcState == QuestConstants.QuestState.Progress)
             {
                 RefreshQuestTask();
+                if(afterEvent != null)
+                    afterEvent(true);
                 return;
             }
             else
@@ -811,6 +815,8 @@ public class RenewalQuest : MonoBehaviour
             if(_CurrentAcceptState == QuestConstants.QuestState.Progress)
             {
                 RefreshQuestTask();
+                if(afterEvent != null)
+                    afterEvent(true);
                 return;
             }
             else
