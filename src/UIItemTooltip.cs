@@ -871,7 +871,7 @@ public class UIItemTooltip : UIContainerBase
 	}
 
 	/// <summary>
-	/// Only the first option code is shown, in orange, and it takes the next free slot.
+	/// Only the first option is shown, with its value, in orange, and it takes the next free slot.
 	/// </summary>
 	public void SetDefault(EquipmentItem equip)
 	{
@@ -879,11 +879,14 @@ public class UIItemTooltip : UIContainerBase
 		{
 			int optionValue1 = equip.GetOptionCode(0);
 			string ment = LocalizationUtil.FindName(optionValue1);
+			float value = equip.GetOptionValue(optionValue1);
+			if (EquipItemOption.GetOptionData(optionValue1).BuffValueType == EquipItemOption.eBUFF_VALUE_TYPE._PERCENT)
+				value *= 100f;
 
 			_option[_setOptionCount]._imgOption.gameObject.SetActive(true);
 			_option[_setOptionCount]._imgLock.gameObject.SetActive(false);
 			
-			Constants.StringReplace str = new StringReplace(ment, optionValue1.ToString("N0"));
+			Constants.StringReplace str = new StringReplace(ment, value.ToString("N0"));
 			_option[_setOptionCount]._txtOption.Text = str._NewText;
 			_option[_setOptionCount]._txtOption.gameObject.transform.localPosition = new Vector3(15f, 0f, 0f);
 			_option[_setOptionCount]._imgOption.PlayAnim("1");
