@@ -577,9 +577,8 @@ public class NpcRootBase : Actor
 		result = MonsterStatCalculator.GetStat(_Level, parameter1, parameter2, parameter3, MonsterStatCalculator.MonsterStatType.Attack);
 
 		result *= (1f - maxMultiple);
-		// The min-attack result is stored under the Total_AtkMin key, replacing the formula set a
-		// few lines above rather than being written to a Level entry.
-		_StatusRenewal.SetStatus(ObjectStatusType.Total_AtkMin, new FORMULA.StatusBase(result));
+		// The min-attack result is the Level entry that the Total_AtkMin formula above reads.
+		_StatusRenewal.SetStatus(ObjectStatusType.Level_AtkMin, new FORMULA.StatusBase(result));
 
 
 		_StatusRenewal.SetStatus(ObjectStatusType.Total_SkillAtk, new FORMULA.NPC.Total_SkillAtk(this));
