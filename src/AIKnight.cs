@@ -20,7 +20,7 @@ public class AIKnight : KnightBase
         // 상태 머신 초기화
         _StateMachine.SetGlobalState(new AIKnightGlobalState(this));
 
-        // Each state slot gets a knight-specific or shared AI player state. The return-position
+        // Each state slot gets a knight-specific or shared AI player state. The resurrection
         // slot uses the resurrection state.
         _StateMachine.AddState(Constants.ObjectState.ActorIdle, new AIKnightIdleState(this));
         _StateMachine.AddState(Constants.ObjectState.ActorFollowMove, new AIKnightFollowMoveState(this));
@@ -41,7 +41,7 @@ public class AIKnight : KnightBase
         _StateMachine.AddState(Constants.ObjectState.ActorSleep, new AIPlayerSleepState(this));
         _StateMachine.AddState(Constants.ObjectState.ActorFear, new AIPlayerFearState(this));
         _StateMachine.AddState(Constants.ObjectState.ActorNextActionThink, new AIPlayerNextActionThinkState(this));
-        _StateMachine.AddState(Constants.ObjectState.ActorReturnPosition, new AIPlayerResurrectionState(this));
+        _StateMachine.AddState(Constants.ObjectState.ActorResurrection, new AIPlayerResurrectionState(this));
 
         // The actor starts in Idle once all states are registered.
         ChangeState(Constants.ObjectState.ActorIdle);
