@@ -47,8 +47,8 @@ public class AIWizard : WizardBase
 		_StateMachine.AddState(Constants.ObjectState.ActorSleep, new AIPlayerSleepState(this));
 		_StateMachine.AddState(Constants.ObjectState.ActorFear, new AIPlayerFearState(this));
 		_StateMachine.AddState(Constants.ObjectState.ActorNextActionThink, new AIPlayerNextActionThinkState(this));
-		// ActorReturnPosition is mapped to the shared resurrection state.
-		_StateMachine.AddState(Constants.ObjectState.ActorReturnPosition, new AIPlayerResurrectionState(this));
+		// ActorResurrection is mapped to the shared resurrection state.
+		_StateMachine.AddState(Constants.ObjectState.ActorResurrection, new AIPlayerResurrectionState(this));
 		
 		ChangeState(Constants.ObjectState.ActorIdle);
 	}
