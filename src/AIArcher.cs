@@ -47,9 +47,9 @@ public class AIArcher : ArcherBase
         _StateMachine.AddState(Constants.ObjectState.ActorSleep, new AIPlayerSleepState(this));
         _StateMachine.AddState(Constants.ObjectState.ActorFear, new AIPlayerFearState(this));
         _StateMachine.AddState(Constants.ObjectState.ActorNextActionThink, new AIPlayerNextActionThinkState(this));
-        // The ReturnPosition key is mapped to the resurrection state, so entering
-        // ActorReturnPosition runs resurrection logic.
-        _StateMachine.AddState(Constants.ObjectState.ActorReturnPosition, new AIPlayerResurrectionState(this));
+        // The Resurrection key is mapped to the resurrection state, so entering
+        // ActorResurrection runs resurrection logic.
+        _StateMachine.AddState(Constants.ObjectState.ActorResurrection, new AIPlayerResurrectionState(this));
 
         // Starts in Idle, which also shows the held arrow through AIArcherIdleState.Enter.
         ChangeState(Constants.ObjectState.ActorIdle);
