@@ -54,7 +54,7 @@ public class AIAssassin : AssassinBase
         _StateMachine.AddState(Constants.ObjectState.ActorFear, new AIPlayerFearState(this));				// Fear.
         _StateMachine.AddState(Constants.ObjectState.ActorNextActionThink, new AIPlayerNextActionThinkState(this));	// 행동 처리.
         // 기타
-        _StateMachine.AddState(Constants.ObjectState.ActorReturnPosition, new AIPlayerResurrectionState(this));			// Ai전용		
+        _StateMachine.AddState(Constants.ObjectState.ActorResurrection, new AIPlayerResurrectionState(this));			// Ai전용		
 
         //시작 상태는 아이들
         ChangeState(Constants.ObjectState.ActorIdle);
