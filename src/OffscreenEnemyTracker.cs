@@ -13,8 +13,8 @@ public class OffscreenEnemyTracker : MonoBehaviour
 
 	protected int													_lastUpdateFrameCount;
 	/// <summary>
-	/// Sorts farthest first because positive differences return -1; with the check i &lt; 3 in
-	/// UpdateMarkers, the three farthest targets are marked.
+	/// Sorts nearest first because positive differences return 1; with the check i &lt; 3 in
+	/// UpdateMarkers, the three nearest targets are marked.
 	/// </summary>
 	class EnemyDistanceSortComparer : IComparer<MonsterRootBase>
 	{
@@ -27,9 +27,9 @@ public class OffscreenEnemyTracker : MonoBehaviour
 		{
 			float distance = (x.transform.position - _Target).sqrMagnitude - (y.transform.position - _Target).sqrMagnitude;
 			if(distance > 0) {
-				return -1;
-			} else if(distance < 0) {
 				return 1;
+			} else if(distance < 0) {
+				return -1;
 			} else {
 				return 0;
 			}
