@@ -212,15 +212,15 @@ public class AssassinAnimationController : AnimationControllerBase
 
         string fullName = GetHairClipFullName(clipName);
         if (string.IsNullOrEmpty(fullName))
-            return -1;
+            return length;
 
         if (_tailAnimation == null)
-            return -1; 
+            return length; 
 
         if (_tailAnimation[fullName] == null)
         {
             Debug.LogError("animation is nulll : " + fullName);
-            return -1;
+            return length;
         }
 
         _tailAnimation[fullName].speed = aniSpeed;
@@ -241,10 +241,7 @@ public class AssassinAnimationController : AnimationControllerBase
 
         _CurrentTailClipName = fullName;
 
-        if (_tailAnimation[fullName].speed == 1.0f)
-            return _tailAnimation[fullName].length;
-        else
-            return _tailAnimation[fullName].length / _tailAnimation[fullName].speed;
+        return length;
     }
 
     public float PlayByFullHairName(string clipFullName, float aniSpeed, WrapMode mode, bool forced = false)
