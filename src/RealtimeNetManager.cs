@@ -158,7 +158,7 @@ public abstract class RealtimeNetManager<T> : SingletonGameObjectBase<T> where T
         _ip = ip;
         _port = port;
 
-        // The callback is kept until the join completes and is cleared after one call.
+        // The callback is kept until the join completes and is cleared as it is called, once.
         _connectedCallback 				= connectedCallback;
 
         // 서버접속 시도
@@ -180,8 +180,9 @@ public abstract class RealtimeNetManager<T> : SingletonGameObjectBase<T> where T
 		
 		if (_connectedCallback != null)
 		{
-		    _connectedCallback(success);
+		    var connectedCallback = _connectedCallback;
 		    _connectedCallback = null;
+		    connectedCallback(success);
 		}
 	}
 	protected abstract void OnJoinServerComplete(bool hasConnection);

@@ -49,4 +49,24 @@ public class ProudNetTests
 
         Assert.Equal(new object[] { sender.LocalHostID, new Vector3(1.5f, 0, -2), Vector3.forward, 7 }, got);
     }
+
+    class Net : RealtimeNetManager<Net>
+    {
+        protected override void SetNetworkCallback() { }
+        protected override void NetClientAttachProxy() { }
+        protected override void NetClientAttachSub() { }
+        protected override void OnJoinServerComplete(bool hasConnection) { }
+        protected override void OnLeaveServer() { }
+    }
+
+    // A connect callback that tries again after a failed join is told the retry's result too.
+    [Fact]
+    public void RealtimeConnect_RetriedFromItsFailedCallback_ReportsTheRetry()
+    {
+        ushort port = (ushort)GameLoop.FreePort();
+        bool? retried = null;
+        Assert.True(Net.Instance.Connect("127.0.0.1", port, ok => Net.Instance.Connect("127.0.0.1", port, again => retried = again)));
+        GameLoop.RunUntil(() => retried.HasValue);
+        Assert.False(retried);
+    }
 }
