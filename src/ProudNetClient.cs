@@ -343,6 +343,7 @@ public class ProudNetClient
             if (hostInfos.ContainsKey(hostID))
             {
                 int charSeq = hostInfos[hostID].seq;
+                SingletonGameObjectBase<ChannelActManager>.Instance.DestroyPuppet(charSeq);
                 hostInfos.Remove(hostID);
             }
         }
