@@ -199,11 +199,10 @@ public class UIControlManager : SingletonGameObjectBase<UIControlManager>
 		}
 		
 		// If the name is already registered, the existing container is destroyed and the new one
-		// is not registered in this call.
+		// takes its place.
 		if(IsExistUIContainer(uiContainer.name))
 		{
 			DestroyUIContainer(uiContainer.name);
-			return;
 		}
 			
 		// Reparenting under this manager lets FindUIContainerBase recover the container by child
