@@ -42,7 +42,10 @@ public class UICtnNormalAtkValue : UICtnCombatValueBase
 
         SetAlphas( 1.0f );
         SetupProcess(value, moveType, scale, shake);
-        _animation.Play();
+        if (_animation != null)
+        {
+            _animation.Play();
+        }
     }
 
     protected override void SetupProcess(int value, MoveType moveType, bool scale, bool shake)
@@ -80,11 +83,10 @@ public class UICtnNormalAtkValue : UICtnCombatValueBase
         if (_animation != null)
         {
             _animation.Stop();
-        }
-        // This loop runs even when no animation was found.
-        foreach (AnimationState state in _animation)
-        {
-            state.time = 0.0f;
+            foreach (AnimationState state in _animation)
+            {
+                state.time = 0.0f;
+            }
         }
         Init();
     }
