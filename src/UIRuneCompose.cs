@@ -952,31 +952,27 @@ public class UIRuneCompose : UIContainerBase, IRuneDragDropAction
         // Placement is marked impossible first, so the value stays false when no response callback
         // is set.
         _isEquipPossible = false;
-        bool isHit = false;
         for (int i = 0; i < targetRunes.Length; ++i)
         {
+            bool isHit = false;
             RaycastHit hit;
             if (Physics.Raycast(targetRunes[i].transform.position, Vector3.forward, out hit))
             {
                 if (hit.collider.name.Contains("_btnSlot"))
                 {
                     isHit = true;
-                    break;
                 }
             }
 
-            // A result is recorded only for runes checked before the first hit, because the loop
-            // breaks before adding it. A hit on the first rune leaves the list empty, and an empty
-            // list counts as all hit.
+            // One result is recorded for each rune. An empty list (no rune transforms given)
+            // counts as all hit.
             _hitSlotList.Add(isHit);
         }
 
         if (_response != null)
         {
             bool isAllHit = true;
-            // Each recorded entry is false, since a true one ends the loop. So "all hit" holds
-            // only when the list is empty, which means the first rune hit a slot or no rune
-            // transforms were given.
+            // "All hit" holds only when no rune's entry is false.
             for (int i = 0; i < _hitSlotList.Count; ++i)
             {
                 if (_hitSlotList[i] == false)
