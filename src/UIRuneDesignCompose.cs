@@ -798,14 +798,13 @@ public class UIRuneDesignCompose : UIContainerBase, IRuneDragDropAction
         // The flag is reset on every update, so DragDrop sees only the result of the latest frame.
         _isEquipPossible = false;
 
-        bool isHitCollider = false;
-
         // Rays are cast along +z from each dragged piece to find the slot colliders under it. This
         // matches the rune being placed at negative z.
         Vector3 dir = new Vector3(0, 0, 1);
 
         for (int i = 0; i < targetRunes.Length; ++i)
         {
+            bool isHitCollider = false;
             RaycastHit hit;
             if (Physics.Raycast(targetRunes[i].gameObject.transform.position, dir, out hit))
             {
@@ -816,7 +815,6 @@ public class UIRuneDesignCompose : UIContainerBase, IRuneDragDropAction
                 if (col.name.Contains("_btnSlot"))
                 {
                     isHitCollider = true;
-                    break;
                 }
             }
 
