@@ -183,8 +183,8 @@ public class UIEquipAlchemy : UIContainerBase
 		// Infinity or NaN.
 		float position = System.Convert.ToSingle(toLevel) / System.Convert.ToSingle((_scrList.Count / 4) - 1);
 
-		// This clamps the scroll to 0..1. A NaN fails both tests and is passed through unchanged.
-		if (0 > position)
+		// This clamps the scroll to 0..1. A NaN (band 0 over 0) scrolls to the top, as band 0 does.
+		if (0 > position || float.IsNaN(position))
 		{
 			_scrList.ScrollListTo(0);
 		}
