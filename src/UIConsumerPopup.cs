@@ -59,6 +59,10 @@ public class UIConsumerPopup : UIContainerBase
 		{
 			SetDefualtPopup();
 		}
+		else
+		{
+			SetKoreaPopup();
+		}
 		
 		Open();
 	}

@@ -18,7 +18,7 @@ using Xunit;
 static class HostProcess
 {
     public static string Run(string[] scripts, int port = 0, string data = null, bool fresh = true, long frames = 40000, int minutes = 5,
-                             params (string Name, string Value)[] environment)
+                             string language = null, params (string Name, string Value)[] environment)
     {
         bool ownServer = port == 0;
         if (ownServer) port = GameLoop.FreePort();
@@ -33,6 +33,7 @@ static class HostProcess
         foreach (string a in new[] { "--fast", "--port", port.ToString(), "--data", data, "--frames", frames.ToString() })
             info.ArgumentList.Add(a);
         if (fresh) info.ArgumentList.Add("--fresh");
+        if (language != null) { info.ArgumentList.Add("--language"); info.ArgumentList.Add(language); } // the device's language
         foreach (var (name, value) in environment) info.Environment[name] = value; // settings of the host's own server
         if (!ownServer) info.ArgumentList.Add("--no-server");
         foreach (string script in scripts)

@@ -98,4 +98,13 @@ public class QuestTests
         HostProcess.InOrder(day2, "UIBtnAttendanceSlot230010001/_btnBg/_btnCoverBg", "\"Day 2's reward\"", "host> press UIAttendanceReward",
                             "UIBtnAttendanceSlot230010002/_btnBg/_btnCoverBg", "UIBtnTitleGem/_btnProperty  [UIButton]  \"10\"");
     }
+
+    // host/jobs/consumer-popup.txt on a Korean device: the first charge's explanation opens the consumer popup in Korean.
+    [Fact]
+    public void ConsumerPopup_OnAKoreanDevice_ReadsInKorean()
+    {
+        string log = HostProcess.Run(new[] { "new-user.txt", "jobs/consumer-popup.txt" }, language: "Korean", environment: ("GAME_SERVER_EVENTS", "261400001"));
+        HostProcess.NoQuit(log);
+        HostProcess.InOrder(log, "host> press _btnExplanation", "UIConsumerPopup/_btnbg  [BTButton]  \"청약철회 및 미성년자 결제 안내\"");
+    }
 }
