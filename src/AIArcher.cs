@@ -47,8 +47,8 @@ public class AIArcher : ArcherBase
         _StateMachine.AddState(Constants.ObjectState.ActorSleep, new AIPlayerSleepState(this));
         _StateMachine.AddState(Constants.ObjectState.ActorFear, new AIPlayerFearState(this));
         _StateMachine.AddState(Constants.ObjectState.ActorNextActionThink, new AIPlayerNextActionThinkState(this));
-        // The Resurrection key is mapped to the resurrection state, so entering
-        // ActorResurrection runs resurrection logic.
+        // The revive passive enters ActorResurrection, so the shared resurrection state is kept
+        // under that key.
         _StateMachine.AddState(Constants.ObjectState.ActorResurrection, new AIPlayerResurrectionState(this));
 
         // Starts in Idle, which also shows the held arrow through AIArcherIdleState.Enter.

@@ -20,8 +20,7 @@ public class AIKnight : KnightBase
         // 상태 머신 초기화
         _StateMachine.SetGlobalState(new AIKnightGlobalState(this));
 
-        // Each state slot gets a knight-specific or shared AI player state. The resurrection
-        // slot uses the resurrection state.
+        // Each state slot gets a knight-specific or shared AI player state.
         _StateMachine.AddState(Constants.ObjectState.ActorIdle, new AIKnightIdleState(this));
         _StateMachine.AddState(Constants.ObjectState.ActorFollowMove, new AIKnightFollowMoveState(this));
         _StateMachine.AddState(Constants.ObjectState.ActorMoveToAttack, new AIKnightMoveToAttackState(this));
