@@ -3,8 +3,9 @@ using UnityEngine;
 /// <summary>
 /// Scene state for a realtime PvP match. The wait room has already matched the two players through
 /// PVPNetManager, which keeps the chosen map. The steps clear the previous scene, load the map
-/// level and the arena assets, place both players, exchange ready skills, and wait until both
-/// sides have reported that loading is complete before the match is started.
+/// level and the arena assets, place both players (each side waiting until the other has placed its
+/// hero), exchange ready skills, and wait until both sides have reported that loading is complete
+/// before the match is started.
 /// </summary>
 public class PvpFieldScene : SceneStateBase
 {
@@ -120,6 +121,7 @@ public class PvpFieldScene : SceneStateBase
 				pvpNetManager.SetTrap();
 
 				step._CompleteStep++;
+				step._CompleteStep++;
 
 				pvpNetManager.SetActors(delegate
 				{
@@ -129,6 +131,14 @@ public class PvpFieldScene : SceneStateBase
 			};
 			step.UpdateAction = delegate
 			{
+				PVPNetManager pvpNetManager = SingletonGameObjectBase<PVPNetManager>.Instance;
+
+				// Then the other side's puppet of this hero (HeroCompletePuppet): until it stands, that game drops
+				// this side's loading complete (ReceivedLoadingComplete), and a master never starts the match.
+				if (step._CurrentStep == 1 && (pvpNetManager.HasServerConnection == false || pvpNetManager._CompletePuppet))
+				{
+					step._CurrentStep++;
+				}
 			};
 			_stepController.AddStep(step);
 		}
